@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+
+using TemplateObjet.ParamsControl;
+
+namespace Parametrage.Controls
+{
+    /// <summary>
+    /// Search row for a collection; it needs a database connection for its lookup.
+    /// </summary>
+    class CParamCollection : CParamAvTextBox
+    {
+        #region Property
+
+        public override Boolean NeedSQLConnection
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        #endregion
+
+        #region constructor
+
+        public CParamCollection(Param definition, piu_Systeme.Parametre.MetierParametre MetierParametre, Dictionary<string, CParam> ListDesControlParametre)
+            : base(definition, MetierParametre, ListDesControlParametre)
+        {
+        }
+
+        #endregion
+
+        #region Override CParamAvTextBox
+
+
+        protected override void UpdateControl(AvTextBox.AvRechFile AvRechFile)
+        {
+            if (AvRechFile == null)
+                return;
+
+            AvRechFile.TableToUse = AvTextBox.AvRechFile.table.Collection;
+            // With no collection stored, the search is given a default choice and the label is not
+            // shown.
+            if (this.ParamValue as string == "") { AvRechFile.Choix = ((int)SearchPluginsAv.TypeDefaultChoice.Toujours).ToString(); return; }
+            this.AffichageLibelle();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+
+using TemplateObjet.ParamsControl;
+
+using AvTextBox;
+
+namespace Parametrage.Controls
+{
+    /// <summary>
+    /// Search row for a depot.
+    /// </summary>
+    class CParamDepot : CParamAvTextBox
+    {
+        #region Constructor
+
+        public CParamDepot(Param definition, piu_Systeme.Parametre.MetierParametre MetierParametre, Dictionary<string, CParam> ListDesControlParametre)
+            : base(definition, MetierParametre, ListDesControlParametre)
+        {
+        }
+
+
+        #endregion
+
+        #region Override CParamAvTextBox
+
+
+        protected override void UpdateControl(AvRechFile AvRechFile)
+        {
+            if (AvRechFile == null)
+                return;
+            AvRechFile.TableToUse = AvTextBox.AvRechFile.table.Depot;
+            // With no depot stored, the search is given a default choice and the label is not
+            // shown.
+            if (this.ParamValue as string == "") { AvRechFile.Choix = ((int)SearchPluginsAv.TypeDefaultChoice.Toujours).ToString(); return; }
+            this.AffichageLibelle();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,101 @@
+namespace Parametrage.Controls
+{
+    using LanveTo;
+    using AvForm;
+    using piu_Systeme.Parametre;
+    using System;
+    using System.Collections.Generic;
+    using System.Windows.Forms;
+    using VegaControl;
+
+    /// <summary>
+    /// Multi-select list built from Definition.Configuration. Plugin entries are filtered by the
+    /// current user's licence, and the list is sorted. The value is a string.
+    /// </summary>
+    internal class CParamSortedMultiList : CParam
+    {
+        private ControlList _CtrlList;
+
+
+        public override object SetParametre
+        {
+            set
+            {
+                _CtrlList.Value = (string)value;
+            } 
+        }
+
+        public CParamSortedMultiList(TemplateObjet.ParamsControl.Param definition, MetierParametre MetierParametre, Dictionary<string, CParam> ListDesControlParametre)
+            : base(definition, MetierParametre, ListDesControlParametre)
+        {
+        }
+
+        public override int ConstructControl(Control pParent, VTooltip toolTip, ref int TabIndex, int WhereIAm, EventHandler myEventHandler, bool Right)
+        {
+            _OriginalEnabledFlag = Right;
+            // Fixed height shared by the panel and the list, whatever the number of entries.
+            int Hauteur = 184;
+
+            // Only plugin menu arrays are filtered. Any other configuration must be an Array, or
+            // the cast below throws.
+            if (Definition.Configuration is PluginMenuEntry[])
+            {
+                List<PluginMenuEntry> sortedList = new List<PluginMenuEntry>();
+                PluginMenuEntry[] unsortedList = Definition.Configuration as PluginMenuEntry[];
+
+                foreach (PluginMenuEntry entry in unsortedList)
+                {
+                    // Every entry is cast to PlugIns.PluginEntry. An entry of another type throws
+                    // instead of being skipped.
+                    if (((PlugIns.PluginEntry)entry).ControlLicence(Parametre.CurrentUser.Params.Licence))
+                    {
+                        sortedList.Add(entry);
+                    }
+                }
+                // Entries whose licence check fails are left out of the choices entirely.
+                _CtrlList = new ControlList(Definition.Title, sortedList.ToArray());
+            }
+            else
+            {
+                _CtrlList = new ControlList(Definition.Title, (Array)Definition.Configuration);
+            }
+
+            // Sorting is turned on before the stored value is applied.
+            _CtrlList.ActiveSorting();
+
+            this.GeneratedControl = new PanelIndicateur(Definition.SaveMethod, toolTip);
+            this.GeneratedControl.Size = new System.Drawing.Size(264, Hauteur);
+            _CtrlList.Text = Definition.Title;
+            // The value is set before CheckChanged is hooked, so loading it does not count as an
+            // edit.
+            _CtrlList.Value = (string)ParamValue;
+            _CtrlList.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            _CtrlList.Size = new System.Drawing.Size(248, Hauteur);
+            _CtrlList.Location = new System.Drawing.Point(0, 0);
+            GeneratedControl.Controls.Add(_CtrlList);
+            if (myEventHandler != null)
+                _CtrlList.CheckChanged += myEventHandler;
+
+            GeneratedControl.Location = new System.Drawing.Point(pParent.DisplayRectangle.X + 8, WhereIAm + 8);
+            GeneratedControl.Width = pParent.DisplayRectangle.Width - 16;
+            GeneratedControl.Height = Hauteur;
+            GeneratedControl.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
+            GeneratedControl.Tag = this;
+            GeneratedControl.Enabled = Right;
+            GeneratedControl.TabIndex = TabIndex++;
+            if (toolTip != null)
+                toolTip.SetToolTip(_CtrlList, Definition.Description);
+            pParent.Controls.Add(GeneratedControl);
+            // This handler is added after the caller's, so the caller's handler runs while
+            // ParamValue still holds the previous value.
+            _CtrlList.CheckChanged += new System.EventHandler(this.myNewControl_CheckedChanged);
+            // 184 + 16 = 200 pixels consumed in the layout.
+            return GeneratedControl.Height + 16;
+        }
+
+        private void myNewControl_CheckedChanged(object sender, EventArgs e)
+        {
+            ParamValue = ((ControlList)sender).Value;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using TemplateObjet.ParamsControl;
+
+namespace norteRo.Metier
+{
+    /// <summary>
+    /// Implementers supply the rounding option applied to values computed under that setting.
+    /// </summary>
+    public interface IOptionOArondi
+    {
+        TypeParametre.Arrondi GetArrondi();
+    }
+}

@@ -1,0 +1,58 @@
+using System.Windows.Forms;
+using Common;
+using TextBox=System.Windows.Forms.TextBox;
+using mellaNia;
+using logger ;
+using Microsoft.VisualBasic ;
+using ErreurNotifier=logger.Error;
+using RepCommon;
+using RepGestionBase;
+using RepGestionBase.Replication ;
+using TemplateObjet ;
+using RepGestionStock;
+using RepGestionSQL;
+using TemplateObjet.ParamsControl;
+
+using LoadResources;
+using mellaNia.Common;
+using mellaNia.Utilitaire;
+
+namespace mellaNia.Importateur
+{
+    /// <summary>
+    /// Imports level-2 categories with the shared behaviour; code in code_categorie2, label in
+    /// libelle.
+    /// </summary>
+    public class ICategorie2 : IBaseGeneral
+    {
+        public ICategorie2(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier)
+            : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier)
+        {
+        }
+        public override TImp TypeImport { get { return TImp.Cat2 ; } }
+        public override string TitreTraitement { get { return LoadPack.Translate("Importation des catégories 2"); } }
+        public override string ActionTraitement { get { return LoadPack.Translate("Traitement des catégories 2"); } }
+
+        public override string Table
+        {
+            get
+            {
+                return "categorie2";
+            }
+        }
+        public override string Nom
+        {
+            get
+            {
+                return "libelle";
+            }
+        }
+        public override string Code
+        {
+            get
+            {
+                return "code_categorie2";
+            }
+        }
+    }
+}

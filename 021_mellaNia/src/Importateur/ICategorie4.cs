@@ -1,0 +1,58 @@
+using System.Windows.Forms;
+using Common;
+using TextBox=System.Windows.Forms.TextBox;
+using mellaNia;
+using logger ;
+using Microsoft.VisualBasic ;
+using ErreurNotifier=logger.Error;
+using RepCommon;
+using RepGestionBase;
+using RepGestionBase.Replication ;
+using TemplateObjet ;
+using RepGestionStock;
+using RepGestionSQL;
+using TemplateObjet.ParamsControl;
+
+using LoadResources;
+using mellaNia.Common;
+using mellaNia.Utilitaire;
+
+namespace mellaNia.Importateur
+{
+    /// <summary>
+    /// Imports level-4 categories with the shared behaviour; code in code_categorie4, label in
+    /// libelle.
+    /// </summary>
+    public class ICategorie4 : IBaseGeneral
+    {
+        public ICategorie4(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier)
+            : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier)
+        {
+        }
+        public override TImp TypeImport { get { return TImp.Cat4 ; } }
+        public override string TitreTraitement { get { return LoadPack.Translate("Importation des catégories 4"); } }
+        public override string ActionTraitement { get { return LoadPack.Translate("Traitement des catégories 4"); } }
+
+        public override string Table
+        {
+            get
+            {
+                return "categorie4";
+            }
+        }
+        public override string Nom
+        {
+            get
+            {
+                return "libelle";
+            }
+        }
+        public override string Code
+        {
+            get
+            {
+                return "code_categorie4";
+            }
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System.Windows.Forms;
+using Common;
+using TextBox=System.Windows.Forms.TextBox;
+using mellaNia;
+using logger ;
+using Microsoft.VisualBasic ;
+using ErreurNotifier=logger.Error;
+using RepCommon;
+using RepGestionBase;
+using RepGestionBase.Replication ;
+using TemplateObjet ;
+using RepGestionStock;
+using RepGestionSQL;
+using TemplateObjet.ParamsControl;
+
+using LoadResources;
+using mellaNia.Common;
+using mellaNia.Utilitaire;
+
+namespace mellaNia.Importateur
+{
+    /// <summary>
+    /// Imports seasons using only the shared behaviour: code in code_saison, label in libelle.
+    /// </summary>
+    public class ISaison : IBaseGeneral
+    {
+        public ISaison(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier)
+            : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier)
+        {
+        }
+        public override TImp TypeImport { get { return TImp.Saison ; } }
+        public override string TitreTraitement { get { return LoadPack.Translate("Importation des saisons"); } }
+        public override string ActionTraitement { get { return LoadPack.Translate("Traitement des saisons"); } }
+
+        public override string Table
+        {
+            get
+            {
+                return "saison";
+            }
+        }
+        public override string Nom
+        {
+            get
+            {
+                return "libelle";
+            }
+        }
+        public override string Code
+        {
+            get
+            {
+                return "code_saison";
+            }
+        }
+    }
+}
