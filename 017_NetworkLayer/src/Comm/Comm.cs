@@ -14,7 +14,6 @@ using logger;
 using LoadResources;
 using TemplateObjet;
 
-using crypting = TemplateObjet.Tools.Crypting;
 using NetworkLayer.Stats;
 
 
@@ -688,7 +687,8 @@ namespace NetworkLayer.Comm
 	{
 		Never,
 		IfNetworkUnsure,
-		Always
+		Always,
+		Crypted = Always, AES256 = Always
 	}
 
 	/// <summary>Méthode de cryptage pour internet volant </summary>

@@ -236,10 +236,10 @@ namespace NetworkLayer.Comm
                 {
                     // Process pour Linux
 
-                    // Icis les choses ont changé avec les nouvelles version de linux compatible ipv6
-                    // non testé la regexpression ci-dessous devrait être suffisante
+                    // Icis les choses ont changé avec les nouvelles version de linux compatible ipv6 :
+                    // ifconfig écrit "inet adr:IP ... Masque:M" (ancien) ou "inet IP  netmask M" (actuel)
 
-                    Regex r = new Regex(@"inet(.*) adr:(?<ip>[0-9.]+)(.*) (Masque|Mask):(?<mask>[0-9.]+)", RegexOptions.IgnoreCase);
+                    Regex r = new Regex(@"inet (addr:|adr:)?(?<ip>[0-9.]+)(.*) (Masque:|Mask:|netmask )(?<mask>[0-9.]+)", RegexOptions.IgnoreCase);
                     var s = new ProcessStartInfo("/sbin/ifconfig") { CreateNoWindow = true, UseShellExecute = false, RedirectStandardOutput = true };
                     var p = System.Diagnostics.Process.Start(s);
                     while (!p.StandardOutput.EndOfStream)

@@ -340,7 +340,7 @@ namespace NetworkLayer.Comm
                         // Création du service de cryptage
                         try
                         {
-                            VNWCryptoService oCrypto = new VNWCryptoService(sourcecaps._CryptProvider);
+                            TALDABEXCryptoService oCrypto = new TALDABEXCryptoService(sourcecaps._CryptProvider);
                             data = oCrypto.Decrypt(data);
                         }
                         catch (Exception x)

@@ -1,11 +1,9 @@
 using System.Net.Sockets;
 
-using TemplateObjet.Xml;
 
 using NetworkLayer.Comm;
 using NetworkLayer.Stats;
 using LoadResources;
-using NetworkLayer.ListTools;
 using myProperties=LoadResources.Properties.NetLink.VNWServer;
 
 namespace NetworkLayer.Comm

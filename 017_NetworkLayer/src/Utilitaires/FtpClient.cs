@@ -9,7 +9,6 @@ using System.Threading;
 using System.Text.RegularExpressions;
 using TemplateObjet;
 using System.Globalization;
-using NetworkLayer.Web.EndPointRPC.Client.Models;
 using Renci.SshNet;
 using Renci.SshNet.Sftp;
 
@@ -683,7 +682,7 @@ namespace NetworkLayer.Utilitaires
         /// <param name="LocalFileName">Le nom du fichier local où sera sauvegardé le fichier téléchargé</param>
         public void Download(ProgressTraitment Source, string FTPFileName, string LocalFileName)
         {
-            VNWChrono c = new VNWChrono();
+            TALDABEXChrono c = new TALDABEXChrono();
             long Total = GetFileSize(Source, FTPFileName);
             int pc = 0;
             int lastpc = -1;

@@ -652,10 +652,9 @@ namespace NetworkLayer.Utilitaires
                 try
                 {
                     StringBuilder newServerAddr = new StringBuilder();
-                    // The query is rebuilt from the parsed original plus Args. The port is not
-                    // kept. If the original URL had no query, Args are dropped and "?&_a=su" is
-                    // sent.
-                    newServerAddr.Append(serverAddr.Scheme + "://" + serverAddr.Host + serverAddr.AbsolutePath);
+                    // The query is rebuilt from the parsed original plus Args. If the original
+                    // URL had no query, Args are dropped and "?&_a=su" is sent.
+                    newServerAddr.Append(serverAddr.GetLeftPart(UriPartial.Path));
                     if (serverAddr.Query == "")
                         newServerAddr.Append("?");
                     else

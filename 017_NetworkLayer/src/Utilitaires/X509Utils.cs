@@ -9,9 +9,7 @@ namespace NetworkLayer.Utilitaires
 	{
 		public static X509Certificate2 LoadFromPEM(string PEMFormat)
 		{
-			X509Certificate2 result = new X509Certificate2();
-			result.Import(Convert.FromBase64String(PEMFormat));
-			return result;
+			return new X509Certificate2(Convert.FromBase64String(PEMFormat));
 		}
 
 		public static string GetCertOwnerName(X509Certificate2 Cert)

@@ -112,7 +112,7 @@ namespace NetworkLayer.Utilitaires.MailClients
 			_Retrieved = true;
 			
 			// Mot comme si toutefois, c'est un header...
-			_Headers.AppendLine(Header);
+			_Headers.Append(Header).Append("\r\n");
 			
 			string headerLower = Header.ToLower();
 			
