@@ -1,7 +1,7 @@
 using logger;
 using RepClient.RepMessaging;
 using RepCommon;
-using RepCommon.StringSQL;
+using static RepCommon.StringSQL;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using System;

@@ -43,10 +43,12 @@ namespace TemplateObjet
     [System.Serializable]
     public partial class SerializableXml<T> where T : class
     {
+        /// <summary>Texte XML sur une seule ligne.</summary>
         public string ToXml()
         {
             System.IO.StringWriter W = new System.IO.StringWriter();
-            new System.Xml.Serialization.XmlSerializer(typeof(T)).Serialize(W, this);
+            using (System.Xml.XmlWriter X = System.Xml.XmlWriter.Create(W, new System.Xml.XmlWriterSettings { Indent = false }))
+                new System.Xml.Serialization.XmlSerializer(typeof(T)).Serialize(X, this);
             return W.ToString();
         }
 
@@ -127,6 +129,113 @@ namespace TemplateObjet.API
             this.FlagE = FlagE;
             this.PariteR = PariteR;
             this.FlagR = FlagR;
+        }
+    }
+}
+
+namespace TemplateObjet
+{
+    public static partial class EnumDescriptionExtensions
+    {
+        /// <summary>Description de la valeur ([Description], traduite), sinon son nom.</summary>
+        public static string ReturnDescription(this System.Enum Value) { return EnumDescription.ReturnDescription(Value); }
+    }
+}
+
+namespace TemplateObjet.ParamsControl
+{
+    public partial interface IParamsValues
+    {
+        /// <summary>Comportement du logiciel réglé par les paramètres.</summary>
+        ParamsComportement Comportement { get; }
+
+        /// <summary>Profil dont ce sont les paramètres.</summary>
+        string No_Profil { get; }
+    }
+
+    /// <summary>Paramètres d'un profil : son numéro et son comportement.</summary>
+    public partial class ParamsValues : IParamsValues
+    {
+        public ParamsComportement Comportement { get; set; } = new ParamsComportement();
+        public string No_Profil { get; set; } = "";
+    }
+
+    /// <summary>Comportement du logiciel (création d'articles, prix, gencods, plans d'achat).</summary>
+    public partial class ParamsComportement
+    {
+        public bool GenerationAllArticle;
+        public bool GenerationAllPrix;
+        public bool GenerationGencod;
+        /// <summary>Masque des gencods générés (&lt;id&gt; : numéro du réplicateur, &lt;key&gt; : clé).</summary>
+        public string MaskGencod = "";
+        public bool GenerationScriptGencod;
+        public ScriptGencodParams GenerationScriptGencodParams = new ScriptGencodParams();
+        public string MonnaieDefaut = "";
+        public int TailleDecimal = 2;
+        public bool CreationPrixCatalogue;
+        public bool PlanAchatTempReel;
+    }
+
+    /// <summary>Règles de génération de gencods par script.</summary>
+    [System.Serializable]
+    public partial class ScriptGencodParams : SerializableXml<ScriptGencodParams>
+    {
+        public System.Collections.Generic.List<ScriptGencod> ScriptGencods = new System.Collections.Generic.List<ScriptGencod>();
+    }
+
+    /// <summary>Une règle : masque du gencod, filtre SQL (booléen) sur le modèle/la taille, évalué à chaque taille ou une fois.</summary>
+    [System.Serializable]
+    public partial class ScriptGencod
+    {
+        public string MaskGencod = "";
+        public string Filtre = "";
+        public bool FiltreALaTaille;
+    }
+}
+
+namespace TemplateObjet.API
+{
+    public partial class FormatString
+    {
+        /// <summary>Remplace chaque caractère de Caracteres par Par.</summary>
+        public static string Replace(string Texte, char[] Caracteres, char Par)
+        {
+            if (Texte == null) return null;
+            char[] T = Texte.ToCharArray();
+            for (int i = 0; i < T.Length; i++) if (System.Array.IndexOf(Caracteres, T[i]) >= 0) T[i] = Par;
+            return new string(T);
+        }
+
+        /// <summary>Code barre affiché : un code numérique de 9 à 12 chiffres (zéros de tête ôtés en base) reprend ses 13 chiffres.</summary>
+        public static string FormatageCodeBarre(string Code)
+        {
+            if (Code == null) return "";
+            Code = Code.Trim();
+            bool Numerique = Code.Length > 0;
+            foreach (char C in Code) if (!char.IsDigit(C)) Numerique = false;
+            return Numerique && Code.Length > 8 && Code.Length < 13 ? Code.PadLeft(13, '0') : Code;
+        }
+
+        /// <summary>Texte protégé pour un message HTML.</summary>
+        public static string Style(string Texte) { return System.Net.WebUtility.HtmlEncode(Texte ?? "").Trim(); }
+
+        /// <summary>Textes non vides séparés par un espace.</summary>
+        public static string SansChaineVide(params string[] Textes)
+        {
+            return string.Join(" ", System.Array.FindAll(Textes, T => !string.IsNullOrEmpty(T) && T.Trim() != "" && T != "<b></b>"));
+        }
+    }
+
+    /// <summary>Codes EAN-13.</summary>
+    public static partial class Ean13
+    {
+        /// <summary>Code de 13 chiffres : les 12 premiers chiffres et leur clé.</summary>
+        public static string CalculEan(string Douze)
+        {
+            Douze = Douze.PadLeft(12, '0');
+            int Somme = 0;
+            for (int i = 0; i < 12; i++) Somme += (Douze[i] - '0') * (i % 2 == 0 ? 1 : 3);
+            return Douze + ((10 - Somme % 10) % 10);
         }
     }
 }

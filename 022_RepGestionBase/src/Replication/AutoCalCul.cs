@@ -7,7 +7,6 @@ using TemplateObjet;
 using LoadResources;
 using logger;
 
-using TemplateObjet.Instances;
 
 using RepCommon;
 using RepGestionSQL;

@@ -360,9 +360,9 @@ namespace RepGestionBase.Replication
                 // The link is updated only when the current revision is not newer than this one.
                 // That way a late replay cannot replace a more recent revision. {0} takes the
                 // no_<table> value.
-                InsUpdateConditionMagic updateMagic = new InsUpdateConditionMagic(table, mgf,
+                InsUpdateConditionMagic updateMagic = new InsUpdateConditionMagic(table, new Field[] { mgf },
                     $"no_{table} = {{0}}  and (SELECT count(*) FROM rev_entite as r WHERE r.no_rev_entite = {table}.no_rev_entite and date_modif > \'{vs.ReturnObject("date_modif").Value }\') = 0"
-                    , new Field("no_" + table, no_t));
+                    , new Field[] { new Field("no_" + table, no_t) });
                 // The link update must not cascade into further updates.
                 updateMagic.MAJUpdate = false;
                 updateMagic.NewIdReplicateur();

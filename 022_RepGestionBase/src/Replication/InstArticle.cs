@@ -7,7 +7,6 @@ using logger;
 using RepGestionSQL;
 using RepCommon;
 using TemplateObjet;
-using RepGestionBase.Filter;
 
 namespace RepGestionBase.Replication
 {

@@ -1,6 +1,5 @@
 using RepCommon;
 using RepGestionBase.BaseObjet;
-using RepGestionBase.Replication.ContextesObjets;
 using RepSGBD;
 using System;
 using System.Collections.Generic;

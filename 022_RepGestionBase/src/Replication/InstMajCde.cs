@@ -4,7 +4,6 @@ using System.Data;
 using System.Text;
 using RepCommon;
 using RepClient;
-using logger = RepClient.logger.logger;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using RepGestionSQL;

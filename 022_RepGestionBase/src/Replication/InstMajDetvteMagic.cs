@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using RepCommon;
-using RepCommon.Transferts;
-using RepClient.Dialogues.Options;
 
 namespace RepGestionBase.Replication
 {

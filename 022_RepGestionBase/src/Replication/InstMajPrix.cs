@@ -3,7 +3,6 @@ using System.Data;
 using System.Xml.Serialization;
 using RepGestionBase.Utilitaire;
 using RepClient;
-using logger = RepClient.logger.logger;
 using RepCommon;
 using Filters;
 using RepGestionSQL;

@@ -1,6 +1,5 @@
 using System;
 using RepCommon;
-using RepCommon.Transferts;
 
 namespace RepGestionBase.Replication
 {

@@ -4,6 +4,9 @@ namespace RepGestionBase.Replication
 	{
 		public readonly uint Magic;
 
+		/// <summary>Valeur d'un champ magique sans valeur (NULL).</summary>
+		public const string NullMagic = "%nil%";
+
 		private MagicNumber()
 		{
 		}

@@ -9,7 +9,6 @@ using System.Data;
 
 using RepCommon;
 using RepCommon.Constantes;
-using RepCommon.Operations;
 using RepGestionBase.Replication;
 using RepGestionBase.Replication.Utilities;
 using RepGestionSQL;

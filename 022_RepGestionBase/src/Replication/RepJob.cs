@@ -13,10 +13,11 @@ using logger;
 using RepCommon;
 using RepGestionSQL;
 using RepGestionBase.Replication.Utilities;
+using Constantes = RepCommon.Constantes;
 
 namespace RepGestionBase.Replication
 {
-	public class RepJob : SerializableXml<RepJob>
+	public partial class RepJob : SerializableXml<RepJob>
 	{
 		public const string JobSelectFields = "op_id, flag, version, typeoperation, instruction, oa, maj, no_magasins, rs, priority, typeop";
 

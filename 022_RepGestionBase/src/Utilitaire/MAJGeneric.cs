@@ -6,13 +6,8 @@ using IOLicence;
 using logger;
 using RepClient;
 using RepCommon;
-using RepEdit;
-using RepGestion;
-using RepGestion.Editeur;
 using RepGestionBase.Utilitaire;
 using RepGestionBase.Utilitaires;
-using RepGestionModuleGestion;
-using RepGestionReglement;
 
 
 namespace RepGestionBase.Utilitaire

@@ -3,15 +3,10 @@ using System.Xml.Serialization;
 
 using LoadResources;
 using RepCommon;
-using RepCommon.Reporting;
 using System.ComponentModel;
 using VReport;
 using TemplateObjet;
-using RepGestionVReport;
-using VReport.Map;
 using logger;
-using RepGestionCaisse;
-using RepGestionReglement;
 
 namespace RepGestionBase.Utilitaire.TacheCron
 {

@@ -119,7 +119,7 @@ namespace RepGestionBase.Utilitaire.TacheCron
         {
             switch (SpecialFormat)
             {
-                case ReportSpecialFormats.None:
+                case ReportSpecialFormats.Standard:
                     PdfRenderer.PageType = PageSize;
                     break;
                 case ReportSpecialFormats.iPhone:

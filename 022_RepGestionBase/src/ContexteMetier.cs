@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using logger;
+using RepGestionBase.Replication;
+using RepGestionSQL;
+using TemplateObjet;
+using TemplateObjet.ParamsControl;
+
+namespace RepGestionBase
+{
+    /// <summary>Travail mis en file par un contexte métier, exécuté plus tard par le démon.</summary>
+    public abstract class RepQueuedWork
+    {
+        public abstract void Run(ContexteMetier Contexte);
+    }
+
+    /// <summary>
+    /// Contexte métier : connexion à la base, droits et paramètres de l'utilisateur, envoi d'instructions au réplicateur.
+    /// </summary>
+    public abstract class ContexteMetier : IDisposable
+    {
+        /// <summary>Retours d'un COMMIT.</summary>
+        public class ContextEventCommitArgs : EventArgs
+        {
+            public readonly NoReturns NoReturns;
+            public ContextEventCommitArgs(NoReturns NoReturns) { this.NoReturns = NoReturns; }
+        }
+
+        /// <summary>Transaction ouverte : les opérations sont gardées sous son nom jusqu'au COMMIT.</summary>
+        public class ContexteTransaction
+        {
+            public string TransactionName = "";
+            public int Cpt;
+            public event EventHandler<ContextEventCommitArgs> EvReload;
+            public event EventHandler<ContextEventCommitArgs> EvCloture;
+            public void OnEvReload(ContextEventCommitArgs Args) { if (EvReload != null) EvReload(this, Args); }
+            public void OnEvCloture(ContextEventCommitArgs Args) { if (EvCloture != null) EvCloture(this, Args); }
+        }
+
+        public readonly ProgressTraitment ProgressTraitment;
+        public readonly ISqlConnectionsPool Pool;
+        public readonly IParamsValues UserParams;
+        public readonly IOLicence.Rights UserRights;
+        public readonly bool TestingMode;
+        public readonly string NoMagasin;
+        public readonly IOLicence.IOLicence Licence;
+        public readonly int NoReplicateur;
+        public readonly bool IsTLR;
+        public readonly int NUR;
+        public readonly bool IsIsolated;
+        public readonly string MacHash;
+        public readonly bool ModeEcoleCaisse;
+
+        /// <summary>Opérations envoyées hors transaction par ce contexte.</summary>
+        protected int _Compteur;
+
+        protected RepClient.WebAPI _WebAPI;
+
+        protected ContexteMetier(ProgressTraitment ProgressTraitment, ISqlConnectionsPool Pool, IParamsValues UserParams, IOLicence.Rights UserRights, bool TestingMode, string NoMagasin, int NoPoste, IOLicence.IOLicence Licence, int NoReplicateur, bool IsTLR, bool IsClient, int NUR, bool IsIsolated, string MacHash, bool ModeEcoleCaisse)
+        {
+            this.ProgressTraitment = ProgressTraitment;
+            this.Pool = Pool;
+            this.UserParams = UserParams;
+            this.UserRights = UserRights;
+            this.TestingMode = TestingMode;
+            this.NoMagasin = NoMagasin;
+            this.Licence = Licence;
+            this.NoReplicateur = NoReplicateur;
+            this.IsTLR = IsTLR;
+            this.NUR = NUR;
+            this.IsIsolated = IsIsolated;
+            this.MacHash = MacHash;
+            this.ModeEcoleCaisse = ModeEcoleCaisse;
+        }
+
+        public ULog Logs { get { return ProgressTraitment.Logs; } }
+
+        /// <summary>Ouvre une étape nommée dans le journal du contexte.</summary>
+        public IDisposable UseLog(string Nom) { return Logs.Do(Nom); }
+
+        /// <summary>Ouvre une étape nommée ; Tracer : l'étape est aussi écrite au journal.</summary>
+        public IDisposable UseLog(string Nom, bool Tracer) { return Tracer ? Logs.DoAndLog(Nom) : Logs.Do(Nom); }
+
+        public virtual RepClient.WebAPI WebAPI { get { return _WebAPI; } }
+
+        /// <summary>Première valeur de la requête (null si aucune ligne).</summary>
+        public object SQLReader(string Query)
+        {
+            object Result = null;
+            SQLDirectReader Reader = new SQLDirectReader(Pool, "", new SQLQuery(0, TypeQuery.Scalar, Query));
+            Reader.DatasTraitment += (R, D) => { Result = D.ScalarResult is DBNull ? null : D.ScalarResult; };
+            Reader.Execute(ProgressTraitment);
+            return Result;
+        }
+
+        /// <summary>Passe le résultat de la requête au traitement.</summary>
+        public void SQLReader(string Query, Action<SQLReaderResult> Traitement)
+        {
+            SQLDirectReader Reader = new SQLDirectReader(Pool, Query);
+            Reader.DatasTraitment += (R, D) => Traitement(D);
+            Reader.Execute(ProgressTraitment);
+        }
+
+        public abstract ContexteMetier GetNewConnexion();
+        public abstract void EnqueueWork(RepQueuedWork Work, DateTime executionDate = default(DateTime));
+        public abstract NoReturns SendToReplicateur(Instructions Instructions, RepCommon.Constantes.RepPriorities RepPriorities = RepCommon.Constantes.RepPriorities.mid, RepCommon.Constantes.JobTypes JobTypes = RepCommon.Constantes.JobTypes.immediat, string[] No_Magasins = null, bool Differee = false);
+        public abstract NoReturns SendToReplicateur(RepJob Job);
+        public abstract string GetTempFilename();
+        public abstract ContexteTransaction Transaction(bool Reload = true, bool purgeOlD = false);
+        public abstract bool IsTransaction { get; }
+        public abstract string SendFilesToReplicateur(Stream data, string filename_to = null);
+        public abstract NoReturns Commit();
+        public abstract void RollBack();
+        public abstract ContexteMetier LockContexteMetier();
+        public abstract void UnLock();
+
+        /// <summary>Envoie une instruction seule.</summary>
+        public NoReturns SendToReplicateur(Instruction Instruction, RepCommon.Constantes.RepPriorities RepPriorities = RepCommon.Constantes.RepPriorities.mid)
+        {
+            Instructions L = new Instructions();
+            L.Add(Instruction);
+            return SendToReplicateur(L, RepPriorities);
+        }
+
+        public virtual void Dispose() { }
+
+        /// <summary>Vide les caches des contextes (après restauration ou rollback).</summary>
+        public static void ClearBuffer() { }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Data;
+using RepGestionSQL;
+
+namespace Tests.RepGestionBase
+{
+    /// <summary>
+    /// Base PostgreSQL des tests, créée par .ci/setup-db.sh : chaîne Npgsql de RENSAREN_PG,
+    /// sinon 127.0.0.1:5432, base rensaren, rôle rensaren / rensaren.
+    /// </summary>
+    static class Db
+    {
+        public static readonly string ConnectionString = Environment.GetEnvironmentVariable("RENSAREN_PG")
+            ?? "Host=127.0.0.1;Port=5432;Database=rensaren;Username=rensaren;Password=rensaren";
+
+        public static readonly SqlConnectionsPool Pool = new SqlConnectionsPool(ConnectionString);
+
+        /// <summary>Première valeur d'une requête lue sur une connexion à part (valeurs : @p0, @p1...).</summary>
+        public static object Scalar(string Sql, params object[] Valeurs)
+        {
+            IDbConnection C = Pool.GetConnection(null);
+            try
+            {
+                IDbCommand Cmd = C.CreateCommand();
+                Cmd.CommandText = Sql;
+                for (int i = 0; i < Valeurs.Length; i++)
+                {
+                    IDbDataParameter P = Cmd.CreateParameter();
+                    P.ParameterName = "p" + i;
+                    P.Value = Valeurs[i];
+                    Cmd.Parameters.Add(P);
+                }
+                object R = Cmd.ExecuteScalar();
+                return R is DBNull ? null : R;
+            }
+            finally { Pool.Delock(C); }
+        }
+
+        /// <summary>Code unique pour les lignes d'un test.</summary>
+        public static string Code() { return Guid.NewGuid().ToString("N").Substring(0, 12); }
+    }
+}

@@ -1,0 +1,114 @@
+using System;
+using global::RepCommon;
+using global::RepGestionBase;
+using global::RepGestionBase.Replication;
+using global::TemplateObjet;
+using Xunit;
+
+namespace Tests.RepGestionBase
+{
+    public class EngineTests
+    {
+        private readonly ReplicationDaemon Daemon = new ReplicationDaemon(Db.Pool);
+        private readonly ProgressTraitment Tt = new ProgressTraitment(logger.ULog.AppLog);
+
+        private NoReturns Send(params Instruction[] Instrs)
+        {
+            Instructions L = new Instructions();
+            L.Add(Instrs);
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+                return Ctx.SendToReplicateur(L);
+        }
+
+        /// <summary>Opérations numérotées (op_id, oa) dont les instructions contiennent le texte.</summary>
+        private static long NbOperations(string Texte) { return Convert.ToInt64(Db.Scalar("SELECT count(*) FROM operations WHERE op_id IS NOT NULL AND oa IS NOT NULL AND strpos(instruction, @p0) > 0", Texte)); }
+
+        [Fact]
+        public void InstructionListIsStoredAndApplied()
+        {
+            string CodeA = Db.Code(), CodeB = Db.Code();
+            MagicNumber M = MagicNumber.CreateMagic();
+            NoReturns R = Send(
+                new InsInsertMagic("marque", new Field[] { new MagicField("no_marque", "", M), new Field("code", CodeA), new Field("libelle", "A") }),
+                new InstructionUpdate("marque", new Field[] { new Field("libelle", "A modifiée") }, M),
+                new InstructionInsert("marque", new Field[] { new Field("code", CodeB), new Field("libelle", "B") }));
+
+            string NoA = R.ReturnMagic(M);
+            Assert.Equal("A modifiée", Db.Scalar("SELECT libelle FROM marque WHERE no_marque = @p0", Convert.ToInt64(NoA)));
+            Assert.Equal(1L, Convert.ToInt64(NoA) & 16383);
+            string NoB = Convert.ToString(Db.Scalar("SELECT no_marque FROM marque WHERE code = @p0", CodeB));
+
+            Send(new InstructionQuarantaine("marque", NoB, TypeQuarantaine.Quarantaine));
+            Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT quarantaine FROM marque WHERE no_marque = @p0", Convert.ToInt64(NoB))));
+            Assert.Equal(1, NbOperations(CodeA));
+            Assert.Equal(1, NbOperations("Numero=\"" + NoB + "\""));
+        }
+
+        [Fact]
+        public void FailingInstructionRollsBackTheWholeOperation()
+        {
+            string Code = Db.Code();
+            Assert.Throws<logger.UEG_Exception>(() => Send(
+                new InstructionInsert("marque", new Field[] { new Field("code", Code), new Field("libelle", "X") }),
+                new InstructionUpdate("marque", new Field[] { new Field("libelle", "Y") }, "999999999")));
+            Assert.Null(Db.Scalar("SELECT no_marque FROM marque WHERE code = @p0", Code));
+            Assert.Equal(0, NbOperations(Code));
+        }
+
+        [Fact]
+        public void UpdateOfAnUnknownMagicNumberIsRefused()
+        {
+            logger.UEG_Exception E = Assert.Throws<logger.UEG_Exception>(() => Send(new InstructionUpdate("marque", new Field[] { new Field("libelle", "Z") }, MagicNumber.CreateMagic())));
+            Assert.Equal(logger.UEG_Errors.REP_MagicError, E.Code);
+        }
+
+        [Fact]
+        public void StoreCountCheckRefusesAStoreWithoutLicence()
+        {
+            logger.UEG_Exception E = Assert.Throws<logger.UEG_Exception>(() => Send(new InstInsertMagasin(new Field[] { new Field("code_magasin", 7), new Field("nom", "Sans licence") })));
+            Assert.Equal((int)eRepGestionBase.LicenceNombreValueSupDepasse, E.ErrorCode);
+            Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT count(*) FROM magasin WHERE nom = @p0", "Sans licence")));
+        }
+
+        [Fact]
+        public void TransactionAppliesOnlyAtTheOutermostCommit()
+        {
+            string Code = Db.Code();
+            Instructions L = new Instructions();
+            L.Add(new InstructionInsert("marque", new Field[] { new Field("code", Code), new Field("libelle", "T") }));
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+            {
+                Ctx.Transaction();
+                Ctx.Transaction();
+                Ctx.SendToReplicateur(L);
+                Ctx.Commit();
+                Assert.Null(Db.Scalar("SELECT no_marque FROM marque WHERE code = @p0", Code));
+                Ctx.Commit();
+            }
+            Assert.NotNull(Db.Scalar("SELECT no_marque FROM marque WHERE code = @p0", Code));
+
+            string Annule = Db.Code();
+            L = new Instructions();
+            L.Add(new InstructionInsert("marque", new Field[] { new Field("code", Annule), new Field("libelle", "R") }));
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+            {
+                Ctx.Transaction();
+                Ctx.SendToReplicateur(L);
+                Ctx.RollBack();
+                Assert.Throws<logger.UEG_Exception>(() => Ctx.Commit());
+            }
+            Assert.Null(Db.Scalar("SELECT no_marque FROM marque WHERE code = @p0", Annule));
+        }
+
+        [Fact]
+        public void NumberOfAnotherSiteIsMappedToTheLocalRow()
+        {
+            string Code = Db.Code();
+            NoReturns R = Send(new InstructionInsert("marque", new Field[] { new Field("code", Code), new Field("libelle", "M") }));
+            string Local = R.ReturnNo_Interne("marque"), Distant = "16386" + Local;
+            Send(new InstMappage(new Field("vno_interne", Distant), new Field("rno_interne", Local), new Field("nomtable", "marque")));
+            Send(new InstructionQuarantaine("marque", Distant, TypeQuarantaine.Quarantaine));
+            Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT quarantaine FROM marque WHERE no_marque = @p0", Convert.ToInt64(Local))));
+        }
+    }
+}
