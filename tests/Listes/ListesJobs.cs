@@ -1,0 +1,275 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Listes;
+using Npgsql;
+using TemplateObjet;
+using Xunit;
+
+namespace Tests.Listes
+{
+    // The grid control run in a real window (xvfb-run): each job goes through the list's own API,
+    // its keyboard and its search box.
+    public class ListesJobs
+    {
+        const string Db = "Host=127.0.0.1;Port=5432;Database=rensaren;Username=rensaren;Password=rensaren";
+
+        public class Article
+        {
+            public string Nom;
+            public int Qte;
+            public Article(string nom, int qte) { Nom = nom; Qte = qte; }
+        }
+
+        public class ListeArticles : BrowseMem<Article>
+        {
+            // The context menu as it opens, then a click on one of its entries.
+            public void Menu(string Entree)
+            {
+                MBrowse_Popup();
+                foreach (MenuItem m in MBrowse.MenuItems)
+                    if (m.Text == Entree && m.Visible)
+                        m.PerformClick();
+            }
+        }
+
+        public class Fenetre : Form
+        {
+            public readonly ListeArticles Liste = new ListeArticles();
+            public readonly BColumnHeader Nom = new BColumnHeader("Nom", 120);
+            public readonly BColumnHeader Qte = new BColumnHeader("Qté", 60);
+
+            public Fenetre()
+            {
+                Liste.Name = "liste";
+                Liste.Dock = DockStyle.Fill;
+                Qte.FormatChamp = RepCommon.ColumnCasing.Entier;
+                Qte.ColAlign = ContentAlignment.MiddleRight;
+                Nom.CheckBox = true;
+                Liste.Columns.AddRange(new[] { Nom, Qte });
+                Liste.AppelLigneParLigne += (l, a, ligne) =>
+                {
+                    ligne.data[Nom.Index].donnee = a.Nom;
+                    ligne.data[Qte.Index].donnee = a.Qte;
+                };
+                Controls.Add(Liste);
+                Size = new Size(320, 260);
+                Show();
+                Application.DoEvents();
+                Liste.Liste = new List<Article> { new Article("MARTIN", 3), new Article("DUPONT", 12), new Article("BERNARD", 7), new Article("DURAND", 1) };
+            }
+
+            public List<string> Noms()
+            {
+                List<string> l = new List<string>();
+                foreach (BListViewItem i in Liste.Items)
+                    l.Add((string)i.data[0].donnee);
+                return l;
+            }
+        }
+
+        static void Attendre(Func<bool> Condition)
+        {
+            for (int i = 0; i < 200 && !Condition(); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        static string Cherche(BListView Liste, string Texte)
+        {
+            Liste.PanelRecherche.vTextBoxRecherche.Text = Texte;
+            Attendre(() => Liste.RechercheEnAttente < 0);
+            return (string)Liste.SelectedItem.data[0].donnee;
+        }
+
+        [Fact]
+        public void FillsRowsFromAQuery()
+        {
+            using (Form f = new Form())
+            {
+                ListeAvecBouton liste = new ListeAvecBouton { Dock = DockStyle.Fill };
+                liste.Columns.Add(new BColumnHeader("Magasin", 150));
+                liste.ThreadStart = (ref BListViewItem choix, BListViewItemCollection items) =>
+                {
+                    using (NpgsqlConnection c = new NpgsqlConnection(Db))
+                    {
+                        c.Open();
+                        using (NpgsqlDataReader r = new NpgsqlCommand("SELECT nom, no_magasin FROM magasin ORDER BY no_magasin", c).ExecuteReader())
+                            while (r.Read())
+                                items.Add(new BListViewItem(r.GetString(0), r.GetInt64(1)));
+                    }
+                };
+                bool construite = false;
+                liste.ApresConstructionListe += (s, e) => construite = true;
+                f.Controls.Add(liste);
+                f.Show();
+                liste.GeneListe();
+                Attendre(() => construite);
+                Assert.True(construite);
+                using (NpgsqlConnection c = new NpgsqlConnection(Db))
+                {
+                    c.Open();
+                    Assert.Equal(Convert.ToInt32(new NpgsqlCommand("SELECT count(*) FROM magasin", c).ExecuteScalar()), liste.Items.Count);
+                    Assert.Equal(new NpgsqlCommand("SELECT nom FROM magasin ORDER BY no_magasin LIMIT 1", c).ExecuteScalar(), liste.Items[0].data[0].donnee);
+                }
+                Assert.Equal(0, liste.Selected);
+            }
+        }
+
+        [Fact]
+        public void SortsAColumnBothWays()
+        {
+            using (Fenetre f = new Fenetre())
+            {
+                f.Liste.TrieColonne(f.Qte, false);
+                Assert.Equal(new[] { "DURAND", "MARTIN", "BERNARD", "DUPONT" }, f.Noms());
+                f.Liste.TrieColonne(f.Qte, false);
+                Assert.Equal(new[] { "DUPONT", "BERNARD", "MARTIN", "DURAND" }, f.Noms());
+            }
+        }
+
+        [Fact]
+        public void SearchSelectsTheFirstRowStartingWithTheTypedText()
+        {
+            using (Fenetre f = new Fenetre())
+            {
+                f.Liste.TrieColonne(f.Nom, false);
+                Assert.Equal("DUPONT", Cherche(f.Liste, "du"));
+                Assert.Equal("DURAND", Cherche(f.Liste, "dur"));
+                f.Liste.TrieColonne(f.Qte, false);
+                Assert.Equal("BERNARD", Cherche(f.Liste, "5"));
+                f.Liste.AnnuleTri();
+                Assert.Equal("MARTIN", Cherche(f.Liste, "MA"));
+            }
+        }
+
+        [Fact]
+        public void RowsAreCheckedBySpaceAndByTheContextMenu()
+        {
+            using (Fenetre f = new Fenetre())
+            {
+                List<BListViewItem> coches = null;
+                f.Liste.EvCheckBoxChange += (s, e) => coches = e.Items;
+                f.Liste.Selected = 1;
+                f.Liste.bPanel.Touche(Keys.Space);
+                Assert.Equal(CheckState.Checked, f.Liste.Items[1].data[0].Check);
+                Assert.Same(f.Liste.Items[1], coches[0]);
+                f.Liste.Menu("Inverser les coches");
+                Assert.Equal(new[] { CheckState.Checked, CheckState.Unchecked, CheckState.Checked, CheckState.Checked },
+                    new[] { f.Liste.Items[0].data[0].Check, f.Liste.Items[1].data[0].Check, f.Liste.Items[2].data[0].Check, f.Liste.Items[3].data[0].Check });
+                Assert.Equal(4, coches.Count);
+                f.Liste.Menu("Tout décocher");
+                foreach (BListViewItem i in f.Liste.Items)
+                    Assert.Equal(CheckState.Unchecked, i.data[0].Check);
+            }
+        }
+
+        [Fact]
+        public void TreeRowsOpenCloseAndCheckTheirSubRows()
+        {
+            using (Form f = new Form())
+            {
+                BListView liste = new BListView { Dock = DockStyle.Fill };
+                BColumnHeader col = new BColumnHeader("Droits", 200) { CheckBox = true };
+                liste.Columns.Add(col);
+                liste.TreeColumn = col;
+                BListViewItemCollection items = new BListViewItemCollection();
+                BListViewItem ventes = new BListViewItem("Ventes"), caisse = new BListViewItem("Caisse"), remise = new BListViewItem("Remise");
+                items.AddTree(ventes, null);
+                items.AddTree(caisse, ventes);
+                items.AddTree(new BListViewItem("Stock"), null);
+                items.AddTree(remise, caisse);
+                liste.Items = items;
+                f.Controls.Add(liste);
+                f.Show();
+                Application.DoEvents();
+                liste.Selected = 0;
+                liste.bPanel.Touche(Keys.Left);
+                Assert.Equal(2, liste._Visibles.Count);
+                liste.bPanel.Touche(Keys.Right);
+                Assert.Equal(4, liste._Visibles.Count);
+                liste.Selected = 2;
+                liste.bPanel.Touche(Keys.Space);
+                Assert.Equal(CheckState.Checked, caisse.data[0].Check);
+                Assert.Equal(CheckState.Checked, ventes.data[0].Check);
+                liste.Selected = 1;
+                liste.bPanel.Touche(Keys.Space);
+                Assert.Equal(CheckState.Unchecked, remise.data[0].Check);
+                Assert.Equal(CheckState.Unchecked, ventes.data[0].Check);
+            }
+        }
+
+        [Fact]
+        public void SortingATreeKeepsSubRowsUnderTheirParent()
+        {
+            using (Form f = new Form())
+            {
+                BListView liste = new BListView { Dock = DockStyle.Fill };
+                BColumnHeader col = new BColumnHeader("Nom", 200);
+                liste.Columns.Add(col);
+                liste.TreeColumn = col;
+                BListViewItemCollection items = new BListViewItemCollection();
+                BListViewItem a = new BListViewItem("A"), b = new BListViewItem("B");
+                items.AddTree(a, null);
+                items.AddTree(new BListViewItem("A2"), a);
+                items.AddTree(new BListViewItem("A1"), a);
+                items.AddTree(b, null);
+                items.AddTree(new BListViewItem("B1"), b);
+                liste.Items = items;
+                f.Controls.Add(liste);
+                f.Show();
+                liste.TrieColonne(col, false);
+                liste.TrieColonne(col, false);
+                List<string> ordre = new List<string>();
+                foreach (BListViewItem i in liste.Items)
+                    ordre.Add((string)i.data[0].donnee);
+                Assert.Equal(new[] { "B", "B1", "A", "A2", "A1" }, ordre);
+            }
+        }
+
+        [Fact]
+        public void SearchInANumberColumnIgnoresText()
+        {
+            using (Fenetre f = new Fenetre())
+            {
+                f.Liste.TrieColonne(f.Qte, false);
+                f.Liste.Selected = 2;
+                f.Liste.PanelRecherche.vTextBoxRecherche.Text = "abc";
+                Assert.Equal(-1, f.Liste.RechercheEnAttente);
+                Assert.Equal(2, f.Liste.Selected);
+            }
+        }
+
+        [Fact]
+        public void LayoutIsSavedAndLoadedBack()
+        {
+            string fichier = Path.GetTempFileName();
+            try
+            {
+                using (Fenetre f = new Fenetre())
+                {
+                    f.Liste.UpdateIU(new UserConfort(fichier));
+                    f.Nom.Width = 90;
+                    f.Liste.DeplaceColonne(f.Qte, 0);
+                    f.Liste.TrieColonne(f.Qte, false);
+                }
+                using (Fenetre f = new Fenetre())
+                {
+                    f.Liste.UpdateIU(new UserConfort(fichier));
+                    Assert.Equal(90, f.Nom.Width);
+                    Assert.Equal(f.Qte, f.Liste.Columns.OriginalOrder[0]);
+                    Assert.Equal(0, f.Qte.ImageIndex);
+                    Assert.Equal(new[] { "DURAND", "MARTIN", "BERNARD", "DUPONT" }, f.Noms());
+                }
+            }
+            finally
+            {
+                File.Delete(fichier);
+            }
+        }
+    }
+}
