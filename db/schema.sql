@@ -67,4 +67,25 @@ CREATE TABLE IF NOT EXISTS marque (
 -- Données de départ : un magasin (numéro interne du réplicateur 1), un profil administrateur (admin / admin).
 INSERT INTO magasin (no_magasin, code_magasin, nom) VALUES (16385, 0, 'Magasin') ON CONFLICT DO NOTHING;
 INSERT INTO profil (no_profil, utilisateur, password, rights, no_magasin)
-    VALUES (16385, 'admin', '_21232F297A57A5A743894A0E4A801FC3', 'admin', 16385) ON CONFLICT DO NOTHING;
+    VALUES (16385, 'admin', '_21232F297A57A5A743894A0E4A801FC3', 'Right_Admin_System Right_Login', 16385) ON CONFLICT DO NOTHING;
+
+-- Tâches planifiées du service (service : tâches cron des plug-ins ; 018 : VisualRepConf).
+CREATE SEQUENCE IF NOT EXISTS crontab_no_crontab_seq;
+CREATE TABLE IF NOT EXISTS crontab (
+    no_crontab bigint PRIMARY KEY DEFAULT nextval('crontab_no_crontab_seq'),
+    no_rep_replicateur bigint,
+    libelle varchar(100) NOT NULL DEFAULT '',
+    no_profil bigint REFERENCES profil (no_profil),
+    minutes varchar(100) NOT NULL DEFAULT '*',
+    heures varchar(100) NOT NULL DEFAULT '*',
+    jom varchar(100) NOT NULL DEFAULT '*',
+    mois varchar(100) NOT NULL DEFAULT '*',
+    annee varchar(100) NOT NULL DEFAULT '*',
+    jos varchar(100) NOT NULL DEFAULT '*',
+    operation text NOT NULL DEFAULT '',
+    args text NOT NULL DEFAULT '',
+    options text NOT NULL DEFAULT '',
+    lastexecution timestamp,
+    nextexecution timestamp,
+    quarantaine integer NOT NULL DEFAULT 0
+);

@@ -933,11 +933,12 @@ namespace SqlPhotosCollection
         {
             if (MetierSequencePhoto != null)
             {
-                // Control-level settings are pushed into every newly bound object, and the
-                // sequence name is reset to the control's default title.
+                // Control-level settings are pushed into every newly bound object; a sequence
+                // without a name takes the control's default title.
                 MetierSequencePhoto.SetRepPriorities(_RepPriorities);
                 MetierSequencePhoto.OnePictureOnly = _OnePictureOnly;
-                MetierSequencePhoto.SetSequencePhotoNom(_TitleDefaultNameDiaporama);
+                if (MetierSequencePhoto.GetSequencePhotoNom() == "")
+                    MetierSequencePhoto.SetSequencePhotoNom(_TitleDefaultNameDiaporama);
             }
         }
 

@@ -1244,7 +1244,8 @@ namespace torbeZo
             {
                 EvConstruction += delegate (object sender, EventArgsConstruction e)
                 {
-
+                    // Code barres calculé à l'insertion d'un code laissé vide (masque fixé avant la sauvegarde).
+                    e.Parent.AddAutoCalcul(new AutoCodeBarres("29<id>______<key>", new TTypeDeCode[] { TTypeDeCode.Client }));
                 };
             }
         }

@@ -807,7 +807,7 @@ namespace torbeZo
             ralrifen_Systeme.IMail.UMessage UMessage = new ralrifen_Systeme.IMail.UMessage();
 
             UMessage.Subject = Sujet;
-            UMessage.Priority = IMailPriorities.Three;
+            UMessage.Priority = IMailPriorities.Medium;
             // The short body is cut to the first 160 characters of the raw text before HTML
             // conversion. The full text goes in BigBody.
             UMessage.SmallBody = ralrifen_Systeme.IMail.UMessage.ConvertHtmlMsg(Body.Length > 160 ? Body.Substring(0, 160) : Body);
@@ -924,10 +924,10 @@ namespace torbeZo
                 throw new Exception("AjoutCleExterieure ne fonctionne que sur les membres créés et existants dans la base !");
 
             RepGestionBase.Replication.Instructions instructions = new RepGestionBase.Replication.Instructions();
-            instructions.Add(new RepGestionBase.Replication.InsInsertMagic("cachemembre",
+            instructions.Add(new RepGestionBase.Replication.InsInsertMagic("cachemembre", new Field[] {
                 new Field("prefix", prefix),
                 new Field("cle", cle),
-                new Field("no_membre", this.GetMembreNoMembre())));
+                new Field("no_membre", this.GetMembreNoMembre()) }));
 
             ctx.SendToReplicateur(instructions, this.RepPriorities, Constantes.JobTypes.Insert, new string[] { this.GetFamilleClientNoMagasin().ToString() });
         }
@@ -1155,7 +1155,7 @@ namespace torbeZo
                 Text.Append(" + ");
             }
             // The trailing 0 closes the chain of " + " terms left by the blocks above.
-            Text.Append(string.Format(" 0, {0}", TotalNiveauDisantance));
+            Text.Append(string.Format(" 0, {0} ", TotalNiveauDisantance));
 
             Text.Append("FROM membre AS m ");
 

@@ -57,6 +57,7 @@ namespace torbeZo
         SelonArticle,
         [Description("Pourcentage du prochain débit")]
         PourcentageProchainDebit,
+        Remise = PourcentageDebit,
     }
     #endregion
     #region Construction des paramètres

@@ -32,7 +32,9 @@ namespace torbeZo
         ArticleDebit = 5,
 
         [System.ComponentModel.Description("Gestion extérieure")]
-        GestionExterieur = 6
+        GestionExterieur = 6,
+
+        Montant = MontantCumule
     }
 
     /// <summary>
@@ -119,5 +121,8 @@ namespace torbeZo
         /// </summary>
         [System.ComponentModel.Description("Date précise dans l'année")]
         Fix = 3,
+
+        Day = RelativeCreation,
+        Month = RelativeVente,
     }
 }

@@ -27,7 +27,7 @@ namespace torbeZo
         public decimal Montant;
         public DateTime DateDeb;
         public OptionCP Option;
-        public Replication.MagicNumber MagicModReg;
+        public RepGestionBase.Replication.MagicNumber MagicModReg;
         public IModReg ModReg;
     }
 

@@ -95,11 +95,11 @@ namespace RepGestionBase
             return Result;
         }
 
-        /// <summary>Passe le résultat de la requête au traitement.</summary>
+        /// <summary>Passe chaque ligne du résultat de la requête au traitement.</summary>
         public void SQLReader(string Query, Action<SQLReaderResult> Traitement)
         {
             SQLDirectReader Reader = new SQLDirectReader(Pool, Query);
-            Reader.DatasTraitment += (R, D) => Traitement(D);
+            Reader.DatasTraitment += (R, D) => { while (D.DataReader.Read()) Traitement(D); };
             Reader.Execute(ProgressTraitment);
         }
 

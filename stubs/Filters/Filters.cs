@@ -48,7 +48,7 @@ namespace Filters
     /// <summary>Valeurs choisies d'un filtre, incluses ou exclues.</summary>
     public partial class Filter
     {
-        public enum FilterMode { Include, Exclude }
+        public enum FilterMode { Include, Exclude, Accepted }
 
         public string Name = "";
         public readonly ConcurrentDictionary<string, FilterMode> Datas = new ConcurrentDictionary<string, FilterMode>();

@@ -1,5 +1,4 @@
 // Additions for 023 to the plain stand-in of the product's licence library: options and specifics are never held (no licence).
-// 023 also needs CSTRights.Right_Login and CSTRights.Right_Admin_System (GrantOnInterfaceDialogue, GrantOnAdmin): enum members the owner adds.
 using System;
 
 namespace IOLicence

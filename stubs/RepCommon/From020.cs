@@ -3,13 +3,101 @@ using System;
 
 namespace RepCommon
 {
-    /// <summary>Lecture/écriture d'une table ou d'une colonne d'un métier (bits : lecture 1, écriture 2, écrite à la création 4).</summary>
+    /// <summary>
+    /// Lecture/écriture d'une table ou d'une colonne d'un métier (bits : lecture 1, écriture 2, écrite à la création 4,
+    /// création bloquée 8, modification bloquée 16). Les noms des appelants pour un même mode sont des alias.
+    /// </summary>
     [Flags]
     public enum TypeRW
     {
-        Aucun = 0, Off = Aucun,
-        Read = 1, Lecture = Read, READ = Read, eLecture = Read, ReadOnly = Read, READONLY = Read, eLectureSeule = Read,
-        Write = 2 | Read, RW = Write, ReadWrite = Write,
+        Aucun = 0, Off = Aucun, N = Aucun, No = Aucun, T_AUCUN = Aucun, Notype = Aucun, NoAccess = Aucun,
+        Read = 1, Lecture = Read, READ = Read, eLecture = Read, ReadOnly = Read, READONLY = Read, eLectureSeule = Read, R = Read,
+        T_LECTURE = Read, LECTURE = Read, SELECT = Read,
+        Write = 2 | Read, RW = Write, ReadWrite = Write, Yes = Write, W = Write, Ecriture = Write, Ecrit = Write, LectureEcriture = Write,
+        T_MODIF_IF_NOTNULL = Write, ReadModif = Write, Update = Write, ReadPreWrite = Write, All = Write, WriteAll = Write, RWI = Write,
+        ReadAdd = Write, WRTable = Write, Autorise = Write,
         PremierCree = 4 | Read,
+        T_CREATION_BLOQUE = 8, T_MODIF_BLOQUE = 16,
     }
+}
+
+namespace RepCommon
+{
+    public static partial class StringSQL
+    {
+        /// <summary>Numéro de téléphone tel qu'enregistré : chiffres seuls, avec le « + » d'un indicatif.</summary>
+        public static string PhoneNumberToSQL(string Numero)
+        {
+            if (string.IsNullOrEmpty(Numero)) return "";
+            System.Text.StringBuilder R = new System.Text.StringBuilder();
+            foreach (char C in Numero) if (char.IsDigit(C) || C == '+' && R.Length == 0) R.Append(C);
+            return R.ToString();
+        }
+
+        /// <summary>Liste de textes entre apostrophes pour un IN (...) : 'a', 'b'.</summary>
+        public static string GenerationINCote(System.Collections.Generic.IEnumerable<string> Valeurs)
+        {
+            System.Collections.Generic.List<string> L = new System.Collections.Generic.List<string>();
+            foreach (string V in Valeurs) L.Add("'" + (V ?? "").Replace("'", "''") + "'");
+            return string.Join(", ", L);
+        }
+    }
+}
+
+namespace RepCommon
+{
+    public static partial class ConditionCode
+    {
+        /// <summary>Codes des cartes internes (cartes prépayées et de fidélité des clients).</summary>
+        public static string RetourWhereCarteInterne(string Alias) { return Alias + ".type IN (" + (int)TTypeDeCode.Client + ")"; }
+    }
+
+    public static partial class ConvertionMetrique
+    {
+        /// <summary>Nombre d'articles de la taille Metrique (millièmes de l'unité) pour une valeur saisie dans l'unité (« 1,5 » kg).</summary>
+        public static int NormalisationValeur(string Valeur, SystemeMetrique Systeme, int Metrique)
+        {
+            decimal V = decimal.Parse((Valeur ?? "").Trim().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+            return (int)Math.Round(V * 1000m / (Metrique == 0 ? 1 : Metrique));
+        }
+    }
+
+    public static partial class ProcedureFormatage
+    {
+        /// <summary>Référence d'un article : référence du modèle puis celle de la déclinaison (valeurs vides omises).</summary>
+        public static string PCodeRef(TemplateObjet.ParamsControl.IParamsValues UserParams, IDonneeTransform Donnee, params object[] Reader)
+        {
+            return PMagasin(UserParams, Donnee, Array.FindAll(Reader, O => O != null && !(O is DBNull)));
+        }
+    }
+
+    /// <summary>Lignes de mvtmagasin qui ne sont pas des mouvements de stock (typeent) : entête de ticket, détail de vente, règlement.</summary>
+    public enum TTable { ENTMVTMAG = 0x100, DTVTE = 0x101, DREGLT = 0x102 }
+}
+
+namespace RepCommon
+{
+    /// <summary>Sorte d'une commande (colonne flag_type de l'entête de commande).</summary>
+    public enum TypeCde { NonDefini = 0, Magasin = 1, CdeAchat = 2, TypeCdeUniversalCde = 3 }
+
+    /// <summary>Mode de saisie d'une réception sur commande (bits 0 à 2 du drapeau de l'entête).</summary>
+    public enum TSaisieRecCde { }
+}
+
+namespace RepCommon
+{
+    /// <summary>Rang d'une taxe d'un pays (colonne ordre) : la taxe de vente (nomtaxe1), puis la taxe fédérale (nomtaxe2).</summary>
+    public enum TypeTaxe { VENTE = 1, FEDERALE = 2 }
+}
+
+namespace RepCommon
+{
+    /// <summary>État d'un inventaire (colonne invent.state) : créé, en préparation, préparé, terminé.</summary>
+    public enum InventaireStates { Nouveau = 0, EnPreparation = 1, Prepare = 2, Finish = 3 }
+}
+
+namespace RepCommon
+{
+    /// <summary>Sorte d'un journal comptable (colonne cpt_journal.type).</summary>
+    public enum JournauxCompta { }
 }

@@ -22,7 +22,7 @@ namespace RepCommon
         Differee = 1, Erreur = 2, HaveError = Erreur, FromOut = 4, JobException = 8, NotSoft = 16, NotExecutedYet = 32, ExecutionInterupted = 64,
     }
 
-    public enum TypeQuarantaine { NonEnQuarantaine = 0, Quarantaine = 1, desactivation = 2 }
+    public enum TypeQuarantaine { NonEnQuarantaine = 0, Valide = NonEnQuarantaine, None = NonEnQuarantaine, Quarantaine = 1, Bloquée = Quarantaine, desactivation = 2 }
 
     /// <summary>Type d'un code (table code) : codes d'articles (0 à 5), de bons, de cartes client, de vendeurs.</summary>
     public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = 3, EAN13 = EAN, UPC = 4, Texte = 5, Bon = 6, Client = 7, Vendeur = 8 }
@@ -329,8 +329,8 @@ namespace RepCommon
 
 namespace RepCommon.Constantes
 {
-    public enum RepPriorities { Normal = 0, mid = Normal, Basse = 1, Haute = 2, Urgent = 3 }
+    public enum RepPriorities { Normal = 0, mid = Normal, ReadLocalWriteAll = Normal, Membre = Normal, Metier = Normal, Basse = 1, BackgroundNormal = Basse, Haute = 2, Urgent = 3 }
 
     [Flags]
-    public enum JobTypes { Standard = 0, immediat = Standard, NoStore = 1, NoStoreOnTLR = 2 }
+    public enum JobTypes { Standard = 0, immediat = Standard, Insert = Standard, JobUse = Standard, NoStore = 1, NoStoreOnTLR = 2 }
 }

@@ -47,6 +47,7 @@ namespace logger
                 }
                 if (FileName != null) System.IO.File.AppendAllText(FileName, line + Environment.NewLine);
             }
+            if (line.Level == LogLevel.AUDIT) AuditNF525?.Audit(line);
             LogsCallback?.Invoke(line);
         }
     }

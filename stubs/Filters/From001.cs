@@ -1,0 +1,72 @@
+// Additions for 001 to the replacement of the product's Filters library: a filter's values chosen one by one (all excluded, then some included) and the component's selection-changed notice.
+using System;
+using System.Collections.Generic;
+
+namespace Filters
+{
+    public partial class Filter
+    {
+        private bool _ExcluTout;
+
+        /// <summary>Forme sous laquelle le filtre est enregistré.</summary>
+        public FilterMode SaveMode = FilterMode.Include;
+
+        /// <summary>0 si la valeur passe le filtre, 1 si elle en est exclue.</summary>
+        public int this[string Valeur]
+        {
+            get
+            {
+                FilterMode m;
+                if (Datas.TryGetValue(Valeur, out m)) return m == FilterMode.Exclude ? 1 : 0;
+                return _ExcluTout ? 1 : 0;
+            }
+        }
+
+        /// <summary>Exclut toutes les valeurs ; celles incluses ensuite passent seules.</summary>
+        public void ExcludeAll()
+        {
+            Datas.Clear();
+            _ExcluTout = true;
+        }
+    }
+
+    public static partial class FilterExtensions
+    {
+        /// <summary>Le filtre nommé, créé vide s'il n'existe pas.</summary>
+        public static Filter GetOrCreateFilter(this Dictionary<string, Filter> Filtres, string Nom)
+        {
+            Filter f;
+            if (!Filtres.TryGetValue(Nom, out f))
+                Filtres[Nom] = f = new Filter { Name = Nom };
+            return f;
+        }
+    }
+
+    public partial class FilterComponent
+    {
+        private int _Modifications;
+        private bool _Modifie;
+
+        /// <summary>La sélection des filtres a changé (une fois par lot entre BeginSelectionChanged et EndSelectionChanged).</summary>
+        public event EventHandler SelectionChanged;
+
+        public void Include(string Nom, string Valeur)
+        {
+            RAWFilter.GetOrCreateFilter(Nom).Datas[Valeur] = Filter.FilterMode.Include;
+            _Changement();
+        }
+
+        public void BeginSelectionChanged() { _Modifications++; }
+
+        public void EndSelectionChanged()
+        {
+            if (--_Modifications == 0 && _Modifie) _Changement();
+        }
+
+        private void _Changement()
+        {
+            _Modifie = _Modifications > 0;
+            if (!_Modifie && SelectionChanged != null) SelectionChanged(this, EventArgs.Empty);
+        }
+    }
+}

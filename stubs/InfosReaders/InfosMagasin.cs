@@ -1,0 +1,43 @@
+// Replaces the product's InfosReaders library (not in this repository): the shops read from the database (table magasin).
+using System;
+using System.Collections.Generic;
+using Filters;
+using RepGestionSQL;
+using TemplateObjet;
+
+namespace InfosReaders
+{
+    /// <summary>Un magasin : son numéro et son libellé.</summary>
+    public partial class InfosMagasin
+    {
+        public string No = "";
+        public string Libelle = "";
+
+        /// <summary>Les magasins hors quarantaine que le filtre laisse passer (alias "m" de la table magasin).</summary>
+        public static InfosMagasins CreateFromBase(ProgressTraitment Traitment, ISqlConnectionsPool Pool, FilterComponent Filtre)
+        {
+            string sql = "FROM magasin AS m";
+            Filtre.FilterQuery(sql);
+            string condition = Filtre.SQLFilter;
+            InfosMagasins liste = new InfosMagasins();
+            SQLDirectReader dr = new SQLDirectReader(Pool, "SELECT m.no_magasin, m.nom " + sql + " WHERE m.quarantaine = 0" + (condition == "" ? "" : " AND " + condition) + " ORDER BY m.no_magasin");
+            dr.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
+            {
+                while (Result.DataReader.Read())
+                    liste.Add(new InfosMagasin { No = Convert.ToString(Result.DataReader.GetValue(0)), Libelle = Convert.ToString(Result.DataReader.GetValue(1)) });
+            };
+            dr.Execute(Traitment);
+            return liste;
+        }
+    }
+
+    /// <summary>Les magasins lus.</summary>
+    public partial class InfosMagasins : List<InfosMagasin>
+    {
+        /// <summary>Le magasin No, ou un magasin vide s'il n'est pas dans la liste.</summary>
+        public InfosMagasin GetByNoSafe(string No)
+        {
+            return Find(m => m.No == No) ?? new InfosMagasin { No = No ?? "" };
+        }
+    }
+}

@@ -1,0 +1,134 @@
+// Replaces the replication service this repository does not hold: the VNW commands a client sends to one site.
+using System;
+using System.Data;
+using System.IO;
+using System.Xml.Serialization;
+using IOLicence;
+using LoadResources;
+using NetworkLayer.Comm;
+using RepGestionBase.Replication;
+using TemplateObjet;
+
+namespace RepDaemon
+{
+    /// <summary>Etat d'un client connecté : profil identifié et ses droits</summary>
+    public partial class RepSlotContext
+    {
+        public string NoProfil;
+        public string Utilisateur;
+        public Rights Rights;
+    }
+
+    /// <summary>
+    /// Commandes du service (réponse "=code - données") :
+    /// login "utilisateur\nmot de passe" → no_profil ; sql "requête" → DataTable XML (avec schéma) ;
+    /// sendops "RepJob XML" → l'opération est enregistrée dans operations et appliquée, ses retours (NoReturns) en XML.
+    /// </summary>
+    public abstract partial class RepQuery : IVNWQuery
+    {
+        public const int Refuse = 10, NonIdentifie = 11, Erreur = 12;
+        protected readonly RepDaemon Daemon;
+        private readonly string _Cmd;
+        private readonly bool _NeedLogin;
+
+        protected RepQuery(RepDaemon daemon, string cmd, bool needLogin)
+        {
+            Daemon = daemon;
+            _Cmd = cmd;
+            _NeedLogin = needLogin;
+        }
+
+        public string GetQueryCmd() { return _Cmd; }
+
+        public VNWPacket ValidateQuery(VNWSlot slot, ProgressTraitment tt, VNWPacket packet, out object[] args)
+        {
+            args = null;
+            if (_NeedLogin && ((RepSlotContext)slot.ContextData).NoProfil == null)
+                return VNWPacket.BuildResponse(packet, NonIdentifie, LoadPack.Translate("Identification requise"));
+            return null;
+        }
+
+        public VNWPacket ExecuteQuery(VNWSlot slot, ProgressTraitment tt, VNWPacket packet, object[] args)
+        {
+            try
+            {
+                return VNWPacket.BuildResponse(packet, 0, Run(slot, (RepSlotContext)slot.ContextData, tt, packet.Data));
+            }
+            catch (Exception e)
+            {
+                tt.Logs.Error(e);
+                return VNWPacket.BuildResponse(packet, e is UnauthorizedAccessException ? Refuse : Erreur, e.Message);
+            }
+        }
+
+        protected abstract string Run(VNWSlot slot, RepSlotContext context, ProgressTraitment tt, string data);
+    }
+
+    /// <summary>Identification contre la table profil</summary>
+    public partial class RepQueryLogin : RepQuery
+    {
+        public RepQueryLogin(RepDaemon daemon) : base(daemon, "login", false) { }
+
+        protected override string Run(VNWSlot slot, RepSlotContext context, ProgressTraitment tt, string data)
+        {
+            string[] a = (data ?? "").Split(new[] { '\n' }, 2);
+            RepSlotContext profil = Daemon.CheckLogin(tt, a[0], a.Length > 1 ? a[1] : "");
+            if (profil == null)
+            {
+                tt.Logs.Warning(LoadPack.StringFormat("Identification refusée pour {0}", a[0]));
+                throw new UnauthorizedAccessException(LoadPack.Translate("Utilisateur ou mot de passe incorrect"));
+            }
+            context.NoProfil = profil.NoProfil;
+            context.Utilisateur = profil.Utilisateur;
+            context.Rights = profil.Rights;
+            slot.SlotName = profil.Utilisateur;
+            tt.Logs.Info(LoadPack.StringFormat("{0} identifié", profil.Utilisateur));
+            return profil.NoProfil;
+        }
+    }
+
+    /// <summary>Lecture : la requête passe sur une connexion de la réserve, les lignes reviennent en XML</summary>
+    public partial class RepQuerySql : RepQuery
+    {
+        public RepQuerySql(RepDaemon daemon) : base(daemon, "sql", true) { }
+
+        protected override string Run(VNWSlot slot, RepSlotContext context, ProgressTraitment tt, string data)
+        {
+            IDbConnection cnx = Daemon.SqlPool.GetConnection(tt);
+            try
+            {
+                using (IDbCommand cmd = cnx.CreateCommand())
+                {
+                    cmd.CommandText = data;
+                    DataTable table = new DataTable("rows");
+                    using (IDataReader reader = cmd.ExecuteReader())
+                        table.Load(reader);
+                    StringWriter sw = new StringWriter();
+                    table.WriteXml(sw, XmlWriteMode.WriteSchema);
+                    return sw.ToString();
+                }
+            }
+            finally { Daemon.SqlPool.Delock(cnx); }
+        }
+    }
+
+    /// <summary>Liste d'instructions envoyée par un client (SendToReplicateur) : passe par le moteur de 022</summary>
+    public partial class RepQuerySendOps : RepQuery
+    {
+        public RepQuerySendOps(RepDaemon daemon) : base(daemon, "sendops", true) { }
+
+        protected override string Run(VNWSlot slot, RepSlotContext context, ProgressTraitment tt, string data)
+        {
+            RepJob job = SerializableXml<RepJob>.LoadFromXMLWithError(data);
+            IDbConnection cnx = Daemon.SqlPool.GetConnection(tt);
+            try
+            {
+                NoReturns r = new Operation(job).TraitementOperation(tt, Daemon.CreateEnvironment(tt, cnx, context.NoProfil), cnx, RepJob.OperationWay.Inner);
+                StringWriter sw = new StringWriter();
+                new XmlSerializer(typeof(NoReturns)).Serialize(sw, r);
+                return sw.ToString();
+            }
+            finally { Daemon.SqlPool.Delock(cnx); }
+        }
+    }
+}

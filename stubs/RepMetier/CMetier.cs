@@ -1,0 +1,663 @@
+// Replaces the product's RepMetier library (not in this repository): business objects over table rows, loaded from PostgreSQL and saved through the replication service.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using RepCommon;
+using RepGestionBase;
+using RepGestionBase.Replication;
+using RepGestionSQL;
+
+namespace RepMetier
+{
+    /// <summary>Condition SQL posée sur une table (par son alias) au chargement d'un métier.</summary>
+    public partial class ChampWhere
+    {
+        public readonly string Alias;
+        public readonly string Where;
+        public ChampWhere(string Alias, string Where) { this.Alias = Alias; this.Where = Where; }
+        public ChampWhere(string Alias, string Where, string Jointure, string OrderBy) : this(Alias, Where) { }
+    }
+
+    /// <summary>Documente les codes d'erreur rendus par ListCheckData.</summary>
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+    public partial class ErreurAttribut : Attribute
+    {
+        public readonly string Description;
+        public ErreurAttribut(string Description) { this.Description = Description; }
+    }
+
+    /// <summary>Comportement d'écriture d'une ligne : insertion et/ou mise à jour, ou lecture seule.</summary>
+    public enum TypeInsWrite
+    {
+        IU = 0, UI = IU, UpdateElseInsert = IU, AllLinesInsertedOrUpdated = IU, Reelle = IU, Inheritance = IU,
+        Update = 1,
+        Insert = 2, InsertOnly = Insert, OnlyInsert = Insert, Create = Insert, Ins = Insert, insCopy = Insert, InsertNow = Insert,
+        AllLinesInserted = Insert, OnlyIfTheirIsSomethingToInsert = Insert,
+        MergeInfosSup = 3,
+        Lecture = 4, Reads = Lecture, AddLecture = Lecture, ToClient = Lecture,
+    }
+
+    /// <summary>Instructions d'une ligne, complétées par ses abonnés avant l'envoi.</summary>
+    public partial class InstructionsEventArgs : EventArgs
+    {
+        public readonly List<Instruction> Instructions;
+        public InstructionsEventArgs(List<Instruction> Instructions) { this.Instructions = Instructions; }
+    }
+
+    /// <summary>Ligne ajoutée à une liste, avec les valeurs données à l'ajout.</summary>
+    public partial class EventArgsAddNewClassTable : EventArgs
+    {
+        public readonly TClassTable ClassTable;
+        public readonly object[] Champs;
+        public EventArgsAddNewClassTable(TClassTable ClassTable, object[] Champs) { this.ClassTable = ClassTable; this.Champs = Champs; }
+    }
+
+    /// <summary>Description d'une table d'un métier : nom, alias, lecture/écriture, construction de ses liens.</summary>
+    public partial class TRefTable
+    {
+        public partial class EventArgsConstruction : EventArgs
+        {
+            public readonly TClassTable Parent;
+            public EventArgsConstruction(TClassTable Parent) { this.Parent = Parent; }
+        }
+
+        public readonly string Table;
+        public readonly string Alias;
+        public TypeRW TypeRW = TypeRW.RW;
+        public TypeInsWrite TypeInsWrite = TypeInsWrite.IU;
+        public event EventHandler<EventArgsConstruction> EvConstruction;
+        /// <summary>Une ligne est ajoutée à une liste de cette table (AddNewClassTable).</summary>
+        public event EventHandler<EventArgsAddNewClassTable> EvAddNewClassTable;
+        internal void OnAddNewClassTable(TClassTable L, object[] Champs) { if (EvAddNewClassTable != null) EvAddNewClassTable(this, new EventArgsAddNewClassTable(L, Champs)); }
+
+        public TRefTable(string Table) : this(Table, Table) { }
+        public TRefTable(string Table, string Alias)
+        {
+            this.Table = Table.ToLower();
+            this.Alias = string.IsNullOrEmpty(Alias) ? this.Table : Alias.ToLower();
+        }
+
+        /// <summary>Instruction propre à la table pour écrire une ligne (null : insertion ou mise à jour ordinaire).</summary>
+        public virtual Instruction OnCreateInstructionForManual(TClassTable obj, string table, Fields fields) { return null; }
+
+        internal void OnConstruction(TClassTable ClassTable)
+        {
+            if (EvConstruction != null) EvConstruction(this, new EventArgsConstruction(ClassTable));
+        }
+    }
+
+    /// <summary>Table ajoutée par un plug-in métier aux lignes de la table principale.</summary>
+    public abstract partial class TPluginTable
+    {
+        public abstract void EvConstruction(object sender, TRefTable.EventArgsConstruction e);
+    }
+
+    /// <summary>Plug-in d'un métier : ajoute ses tables à la table principale (Parent) et suit ses chargements.</summary>
+    public abstract partial class PluginMetier
+    {
+        public readonly string Table;
+        protected TClassTable _Parent;
+        public event EventHandler<CMetier.ContexteMetierForLoadEventArgs> EvAvantLoad;
+        public event EventHandler<CMetier.ContexteMetierForLoadEventArgs> EvApresLoad;
+
+        protected PluginMetier(string Table) { this.Table = Table.ToLower(); }
+        protected abstract TPluginTable PluginTable { get; }
+
+        internal void Attach(TClassTable Parent)
+        {
+            _Parent = Parent;
+            PluginTable.EvConstruction(this, new TRefTable.EventArgsConstruction(Parent));
+        }
+        internal void OnAvantLoad(CMetier.ContexteMetierForLoadEventArgs e) { if (EvAvantLoad != null) EvAvantLoad(this, e); }
+        internal void OnApresLoad(CMetier.ContexteMetierForLoadEventArgs e) { if (EvApresLoad != null) EvApresLoad(this, e); }
+    }
+
+    /// <summary>Lecture/écriture de chaque colonne d'une ligne.</summary>
+    public partial class Comportement
+    {
+        private readonly TClassTable _Table;
+        private readonly Dictionary<string, TypeRW> _Colonnes = new Dictionary<string, TypeRW>(StringComparer.OrdinalIgnoreCase);
+        private TypeRW? _Tout;
+        internal Comportement(TClassTable Table) { _Table = Table; }
+
+        public string Table { get { return _Table.RefTable.Table; } }
+        public string Alias { get { return _Table.RefTable.Alias; } }
+        /// <summary>Colonne du numéro interne (« no_table »).</summary>
+        public string NomNo_Interne { get { return "no_" + Table; } }
+
+        public void Force(TypeRW TypeRW, params string[] Colonnes) { foreach (string C in Colonnes) _Colonnes[C] = TypeRW; }
+        public void ForceAll(TypeRW TypeRW) { _Colonnes.Clear(); _Tout = TypeRW; }
+
+        public TypeRW Get(string Colonne)
+        {
+            TypeRW T;
+            return _Colonnes.TryGetValue(Colonne, out T) ? T : (_Tout ?? _Table.RefTable.TypeRW);
+        }
+    }
+
+    /// <summary>
+    /// Une ligne d'une table, avec ses tables liées : lignes filles (TClassTables, clé « no_parent ») et ligne
+    /// référencée (TClassTable enfant, clé « no_table » de la ligne parente).
+    /// </summary>
+    public partial class TClassTable : IEnumerable<TClassTable>
+    {
+        public readonly TRefTable RefTable;
+        public readonly TClassTable Parent;
+        public readonly TClassTables ParentList;
+        public readonly Comportement Comportement;
+        public MagicNumber MagicNumber { get; private set; } = MagicNumber.CreateMagic();
+        /// <summary>Calculs faits par le réplicateur à l'insertion de la ligne (codes, numéros...).</summary>
+        public readonly AutoCalCuls AutoCalCuls = new AutoCalCuls();
+        protected internal CMetier.ContexteCMetier _ContexteCMetier;
+        private readonly Dictionary<string, object> _Values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, object> _Old = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        internal readonly List<TClassTables> _Listes = new List<TClassTables>();
+        internal readonly List<TClassTable> _Liens = new List<TClassTable>();
+        private bool _Creation = true;
+        private bool _Supprime;
+
+        /// <summary>Ligne principale d'un métier, ou ligne référencée par Parent.</summary>
+        public TClassTable(TClassTable Parent, TRefTable RefTable, CMetier.ContexteCMetier ContexteCMetier)
+            : this(null, Parent, RefTable, ContexteCMetier) { }
+
+        public TClassTable(TClassTable Parent, TRefTable RefTable) : this(null, Parent, RefTable, Parent._ContexteCMetier) { }
+
+        public TClassTable(TRefTable RefTable, CMetier.ContexteCMetier ContexteCMetier) : this(null, null, RefTable, ContexteCMetier) { }
+
+        /// <summary>Ligne d'une liste de lignes filles.</summary>
+        public TClassTable(TClassTables ParentList, TClassTable Parent, TRefTable RefTable, CMetier.ContexteCMetier ContexteCMetier)
+        {
+            this.ParentList = ParentList;
+            this.Parent = Parent;
+            this.RefTable = RefTable;
+            _ContexteCMetier = ContexteCMetier ?? new CMetier.ContexteCMetier();
+            Comportement = new Comportement(this);
+            if (Parent != null && ParentList == null && !(this is TClassTables)) Parent._Liens.Add(this);
+            if (!(this is TClassTables)) RefTable.OnConstruction(this);
+        }
+
+        private readonly Fields _Donnees = new Fields();
+        /// <summary>Les instructions de la ligne sont construites : les abonnés les complètent.</summary>
+        public event EventHandler<InstructionsEventArgs> EvConstructionInstructions;
+        /// <summary>Première instruction écrite pour la ligne à la dernière sauvegarde.</summary>
+        public Instruction Instruction;
+
+        public bool IsCreation { get { return _Creation; } }
+        public bool A_Supprimer { get { return _Supprime; } }
+        public object GetValue(string Colonne) { return this[Colonne]; }
+
+        /// <summary>Champ écrit tel quel avec la ligne (ex. numéro magique d'une ligne pas encore créée).</summary>
+        public void SetChampDonnee(string Colonne, Field Champ) { Champ.Champ = Colonne.ToLower(); _Donnees.Add(Champ); }
+        public Field GetChampDonnee(string Colonne) { return GetMagicField(Colonne); }
+        public bool IsSupprime { get { return _Supprime; } }
+        /// <summary>Vrai si la ligne existe en base (elle a son numéro interne).</summary>
+        public bool IsPrimaryKey { get { return !_Creation; } }
+
+        public object this[string Colonne]
+        {
+            get { object V; return _Values.TryGetValue(Colonne, out V) ? V : null; }
+            set
+            {
+                if (!_Old.ContainsKey(Colonne)) _Old[Colonne] = this[Colonne];
+                _Values[Colonne] = value;
+            }
+        }
+
+        /// <summary>Valeur de départ d'une colonne (remplacée par celle de la base au chargement).</summary>
+        public void SetLecture(string Colonne, object Valeur) { _Values[Colonne] = Valeur; }
+
+        /// <summary>Ancienne valeur marquant une colonne à réécrire même inchangée (SetModifDonnee).</summary>
+        private static readonly object _AReecrire = new object();
+
+        public object GetOldValue(string Colonne) { object V; return _Old.TryGetValue(Colonne, out V) && V != _AReecrire ? V : this[Colonne]; }
+
+        /// <summary>La colonne sera écrite à la prochaine sauvegarde même si sa valeur n'a pas changé.</summary>
+        public void SetModifDonnee(string Colonne) { _Old[Colonne] = _AReecrire; }
+
+        /// <summary>Vrai si une de ces colonnes a changé depuis le chargement.</summary>
+        public bool GetIsModifDonnee(params string[] Colonnes)
+        {
+            foreach (string C in Colonnes)
+                if (_Old.ContainsKey(C) && !Equals(_Old[C], this[C])) return true;
+            return false;
+        }
+
+        public TClassTables GetTables(string Alias)
+        {
+            TClassTables L = _Listes.Find(T => T.RefTable.Alias == Alias.ToLower());
+            if (L == null) throw new KeyNotFoundException(RefTable.Alias + " : " + Alias);
+            return L;
+        }
+
+        /// <summary>Remplace la ligne référencée de cet alias.</summary>
+        public void SetTable(string Alias, TClassTable Table)
+        {
+            _Liens.RemoveAll(T => T.RefTable.Alias == Alias.ToLower());
+            _Liens.Add(Table);
+        }
+
+        /// <summary>Lignes d'une liste (aucune pour une ligne seule).</summary>
+        public virtual IEnumerator<TClassTable> GetEnumerator() { yield break; }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+
+        /// <summary>Ligne d'une liste par son numéro interne (null si absente).</summary>
+        public virtual TClassTable GetNo(object No) { return null; }
+
+        public TClassTable GetTable(string Alias)
+        {
+            TClassTable L = _Liens.Find(T => T.RefTable.Alias == Alias.ToLower());
+            if (L == null) throw new KeyNotFoundException(RefTable.Alias + " : " + Alias);
+            return L;
+        }
+
+        /// <summary>Champ du numéro interne : la valeur si la ligne existe, sinon le numéro magique de la ligne à créer.</summary>
+        public MagicField GetMagicField(string Colonne)
+        {
+            object V = this[Colonne];
+            return V == null ? new MagicField(Colonne, "", MagicNumber) : new MagicField(Colonne, V, MagicNumber);
+        }
+
+        public void AddAutoCalcul(AutoCalCul AutoCalCul) { AutoCalCuls.Add(AutoCalCul); }
+
+        /// <summary>La ligne et ses lignes filles deviennent des lignes à créer (copie du métier chargé).</summary>
+        public virtual void CloneNew()
+        {
+            _Creation = true;
+            MagicNumber = MagicNumber.CreateMagic();
+            _Values.Remove(Comportement.NomNo_Interne);
+            _Old.Clear();
+            foreach (TClassTable L in this) L.CloneNew();
+            foreach (TClassTables T in _Listes) T.CloneNew();
+        }
+
+        public void Delete() { _Supprime = true; }
+        public void Restore() { _Supprime = false; }
+
+        /// <summary>Ligne d'une liste par son numéro magique.</summary>
+        public virtual TClassTable this[MagicNumber Magic] { get { throw new KeyNotFoundException(); } }
+        public virtual void Delete(MagicNumber Magic) { this[Magic].Delete(); }
+
+        /// <summary>Charge la ligne (première ligne rendue) et ses tables liées.</summary>
+        public virtual void Read(ContexteMetier Contexte, params ChampWhere[] ChampWheres)
+        {
+            List<string> Where = new List<string>();
+            foreach (ChampWhere W in ChampWheres) if (W.Alias == RefTable.Alias && !string.IsNullOrEmpty(W.Where)) Where.Add("(" + W.Where + ")");
+            if (Parent != null)
+            {
+                string Cle = "no_" + RefTable.Table;
+                if (Parent[Cle] == null) { _ReadLiens(Contexte, ChampWheres); return; }
+                Where.Add(RefTable.Alias + "." + Cle + " = " + SQL(Parent[Cle]));
+            }
+            List<Dictionary<string, object>> Lignes = Select(Contexte, RefTable, Where);
+            if (Lignes.Count > 0) Fill(Lignes[0]);
+            _ReadLiens(Contexte, ChampWheres);
+        }
+
+        internal void Fill(Dictionary<string, object> Ligne)
+        {
+            foreach (KeyValuePair<string, object> C in Ligne) _Values[C.Key] = C.Value;
+            _Old.Clear();
+            _Creation = false;
+        }
+
+        internal void _ReadLiens(ContexteMetier Contexte, ChampWhere[] ChampWheres)
+        {
+            foreach (TClassTable L in _Liens) L.Read(Contexte, ChampWheres);
+            foreach (TClassTables L in _Listes) L.Read(Contexte, ChampWheres);
+        }
+
+        /// <summary>Texte SQL d'une valeur.</summary>
+        internal static string SQL(object V)
+        {
+            if (V == null) return "NULL";
+            if (V is string) return "'" + ((string)V).Replace("'", "''") + "'";
+            return Field.ToValue(V);
+        }
+
+        internal static List<Dictionary<string, object>> Select(ContexteMetier Contexte, TRefTable Ref, List<string> Where)
+        {
+            string Q = "SELECT " + Ref.Alias + ".* FROM " + Ref.Table + " " + Ref.Alias + (Where.Count > 0 ? " WHERE " + string.Join(" AND ", Where) : "");
+            List<Dictionary<string, object>> Res = new List<Dictionary<string, object>>();
+            IDbConnection Cnx = Contexte.Pool.GetConnection(Contexte.ProgressTraitment);
+            try
+            {
+                IDbCommand Cmd = Cnx.CreateCommand();
+                Cmd.CommandText = Q;
+                using (IDataReader R = Cmd.ExecuteReader())
+                    while (R.Read())
+                    {
+                        Dictionary<string, object> L = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+                        for (int i = 0; i < R.FieldCount; i++) L[R.GetName(i)] = R.IsDBNull(i) ? null : R.GetValue(i);
+                        Res.Add(L);
+                    }
+            }
+            finally { Contexte.Pool.Delock(Cnx); }
+            return Res;
+        }
+
+        /// <summary>Instruction de suppression de la ligne.</summary>
+        protected virtual Instruction InstructionDelete(string reference, string Quarantaine)
+        {
+            return new RepGestionBase.Replication.InstructionDelete(RefTable.Table, reference);
+        }
+
+        /// <summary>Instructions qui écrivent la ligne : une insertion (ligne créée) ou une mise à jour des colonnes changées.</summary>
+        protected virtual List<Instruction> ConstructionWrite(Fields Fields, ref int Pos)
+        {
+            List<Instruction> L = new List<Instruction>();
+            Instruction Propre = RefTable.OnCreateInstructionForManual(this, RefTable.Table, Fields);
+            if (Propre != null) L.Add(Propre);
+            else if (_Creation) L.Add(AutoCalCuls.Count > 0 ? new InstructionInsert(RefTable.Table, Fields, AutoCalCuls.ToArray()) : new InstructionInsert(RefTable.Table, Fields));
+            else if (Fields.Count > 0) L.Add(new InstructionUpdate(RefTable.Table, Fields, Convert.ToString(this[Comportement.NomNo_Interne])));
+            Pos += L.Count;
+            return L;
+        }
+
+        /// <summary>Complète les instructions de la ligne.</summary>
+        protected virtual void ConstructionWrite(Fields Fields, List<Instruction> EnCours, int Pos) { }
+
+        private static bool _Ecrit(TypeRW T, bool Creation)
+        {
+            return (T & TypeRW.Write) != 0 || (Creation && (T & TypeRW.PremierCree) == TypeRW.PremierCree);
+        }
+
+        /// <summary>Ajoute les instructions de la ligne puis de ses tables liées.</summary>
+        internal virtual void Write(List<Instruction> EnCours, ref int Pos)
+        {
+            string Cle = Comportement.NomNo_Interne;
+            if (_Supprime)
+            {
+                if (!_Creation) EnCours.Add(InstructionDelete(Convert.ToString(this[Cle]), ((int)TypeQuarantaine.Quarantaine).ToString()));
+                return;
+            }
+            // Les lignes référencées (à créer) s'écrivent d'abord : leur numéro magique sert à cette ligne.
+            foreach (TClassTable L in _Liens) L.Write(EnCours, ref Pos);
+            bool Ecrit = (RefTable.TypeRW & TypeRW.Write) != 0;
+            if (_Creation && RefTable.TypeInsWrite == TypeInsWrite.Update || !_Creation && RefTable.TypeInsWrite == TypeInsWrite.Insert || RefTable.TypeInsWrite == TypeInsWrite.Lecture) Ecrit = false;
+            if (Ecrit)
+            {
+                Fields F = new Fields();
+                foreach (KeyValuePair<string, object> C in _Values)
+                {
+                    if (string.Equals(C.Key, Cle, StringComparison.OrdinalIgnoreCase)) continue;
+                    if (!_Ecrit(Comportement.Get(C.Key), _Creation)) continue;
+                    if (_Creation ? C.Value != null : _Old.ContainsKey(C.Key) && !Equals(_Old[C.Key], C.Value)) F.Add(new Field(C.Key, C.Value));
+                }
+                if (_Creation)
+                {
+                    F.Add(new MagicField(Cle, "", MagicNumber));
+                    // Une ligne créée reçoit le numéro de chacune de ses lignes référencées (colonne « no_table »).
+                    foreach (TClassTable Lien in _Liens)
+                    {
+                        string K = Lien.Comportement.NomNo_Interne;
+                        bool Cree = Lien.IsCreation && !Lien.IsSupprime && (Lien.RefTable.TypeRW & TypeRW.Write) != 0;
+                        if (this[K] == null && (Lien[K] != null || Cree)) F.Add(Lien.GetMagicField(K));
+                    }
+                    if (ParentList != null && Parent != null) F.Add(Parent.GetMagicField(Parent.Comportement.NomNo_Interne));
+                }
+                foreach (Field D in _Donnees) F.Add(D);
+                List<Instruction> L = ConstructionWrite(F, ref Pos);
+                ConstructionWrite(F, L, Pos);
+                if (EvConstructionInstructions != null) EvConstructionInstructions(this, new InstructionsEventArgs(L));
+                Instruction = L.Count > 0 ? L[0] : null;
+                EnCours.AddRange(L);
+            }
+            foreach (TClassTables T in _Listes) T.Write(EnCours, ref Pos);
+        }
+
+        /// <summary>Oublie les changements : la ligne est telle qu'en base (après une sauvegarde).</summary>
+        internal void Valide(NoReturns Retours)
+        {
+            string No = _Creation && Retours != null ? Retours.ReturnMagic(MagicNumber) : null;
+            if (No != null) { _Values[Comportement.NomNo_Interne] = Convert.ToInt64(No); _Creation = false; _Donnees.Clear(); }
+            _Old.Clear();
+            foreach (TClassTable L in this) L.Valide(Retours);
+            foreach (TClassTables T in _Listes) T.Valide(Retours);
+        }
+    }
+
+    /// <summary>Lignes filles d'une ligne : celles dont la colonne « no_parent » vaut le numéro interne du parent.</summary>
+    public partial class TClassTables : TClassTable
+    {
+        protected readonly TClassTable _Parent;
+        protected readonly TRefTable _RefTable;
+        private readonly List<TClassTable> _Lignes = new List<TClassTable>();
+        public event EventHandler<TRefTable.EventArgsConstruction> EvAddNewClassTable;
+
+        public TClassTables(TClassTable Parent, TRefTable RefTable) : this(Parent, RefTable, Parent._ContexteCMetier) { }
+
+        /// <summary>Liste fille de Parent, ou liste principale d'un métier (Parent null).</summary>
+        public TClassTables(TClassTable Parent, TRefTable RefTable, CMetier.ContexteCMetier ContexteCMetier) : base(null, Parent, RefTable, ContexteCMetier)
+        {
+            _Parent = Parent;
+            _RefTable = RefTable;
+            if (Parent != null) Parent._Listes.Add(this);
+        }
+
+        public virtual TClassTable NewClassTable() { return new TClassTable(this, _Parent, _RefTable, _ContexteCMetier); }
+
+        /// <summary>Ajoute une ligne à créer ; Champs va aux abonnés de EvAddNewClassTable de la table.</summary>
+        public TClassTable AddNewClassTable(params object[] Champs)
+        {
+            TClassTable L = NewClassTable();
+            _Lignes.Add(L);
+            _RefTable.OnAddNewClassTable(L, Champs);
+            if (EvAddNewClassTable != null) EvAddNewClassTable(this, new TRefTable.EventArgsConstruction(L));
+            return L;
+        }
+
+        /// <summary>Lignes à afficher : celles qui ne sont pas supprimées.</summary>
+        public List<TClassTable> A_Afficher { get { return _Lignes.FindAll(L => !L.A_Supprimer); } }
+
+        public void Sort(IComparer<TClassTable> Comparer) { _Lignes.Sort(Comparer); }
+
+        public int Count { get { return _Lignes.Count; } }
+        public TClassTable this[int Index] { get { return _Lignes[Index]; } }
+        public override TClassTable this[MagicNumber Magic]
+        {
+            get
+            {
+                TClassTable L = _Lignes.Find(T => T.MagicNumber.Magic == Magic.Magic);
+                if (L == null) throw new KeyNotFoundException(_RefTable.Alias);
+                return L;
+            }
+        }
+
+        public override IEnumerator<TClassTable> GetEnumerator() { return _Lignes.GetEnumerator(); }
+
+        public override TClassTable GetNo(object No)
+        {
+            string Cle = "no_" + _RefTable.Table;
+            return _Lignes.Find(T => T[Cle] != null && Convert.ToString(T[Cle]) == Convert.ToString(No));
+        }
+
+        public override void Read(ContexteMetier Contexte, params ChampWhere[] ChampWheres)
+        {
+            _Lignes.Clear();
+            List<string> Where = new List<string>();
+            if (_Parent != null)
+            {
+                string Cle = "no_" + _Parent.RefTable.Table;
+                if (_Parent[Cle] == null) return;
+                Where.Add(_RefTable.Alias + "." + Cle + " = " + SQL(_Parent[Cle]));
+            }
+            foreach (ChampWhere W in ChampWheres) if (W.Alias == _RefTable.Alias && !string.IsNullOrEmpty(W.Where)) Where.Add("(" + W.Where + ")");
+            foreach (Dictionary<string, object> Ligne in Select(Contexte, _RefTable, Where))
+            {
+                TClassTable L = NewClassTable();
+                L.Fill(Ligne);
+                _Lignes.Add(L);
+                L._ReadLiens(Contexte, ChampWheres);
+            }
+        }
+
+        internal override void Write(List<Instruction> EnCours, ref int Pos)
+        {
+            foreach (TClassTable L in _Lignes) L.Write(EnCours, ref Pos);
+            _Lignes.RemoveAll(L => L.IsSupprime);
+        }
+    }
+
+    /// <summary>Accès typé à une ligne d'un métier.</summary>
+    public partial interface IMetierData { }
+
+    public abstract partial class MetierData : IMetierData
+    {
+        protected readonly TClassTable _ClassTable;
+        protected MetierData(TClassTable ClassTable) { _ClassTable = ClassTable; }
+        public MagicNumber Magic { get { return _ClassTable.MagicNumber; } }
+        public bool IsCreation { get { return _ClassTable.IsCreation; } }
+    }
+
+    public abstract partial class AutoMetierData : MetierData
+    {
+        protected AutoMetierData(TClassTable ClassTable) : base(ClassTable) { }
+    }
+
+    /// <summary>
+    /// Objet métier : un ensemble de lignes (NewClass) chargées par Load et écrites par Sauvegarde, qui envoie
+    /// leurs instructions au réplicateur.
+    /// </summary>
+    public abstract partial class CMetier
+    {
+        public partial class ContexteCMetier { }
+
+        public partial class ContexteMetierEventArgs : EventArgs
+        {
+            public readonly ContexteMetier ContexteMetier;
+            public ContexteMetierEventArgs(ContexteMetier ContexteMetier) { this.ContexteMetier = ContexteMetier; }
+        }
+
+        public partial class ContexteMetierNoReturnsEventArgs : ContexteMetierEventArgs
+        {
+            public readonly NoReturns NoReturns;
+            public ContexteMetierNoReturnsEventArgs(ContexteMetier ContexteMetier, NoReturns NoReturns) : base(ContexteMetier) { this.NoReturns = NoReturns; }
+        }
+
+        public partial class ContexteMetierNoReturnsEnTransactionEventArgs : ContexteMetierNoReturnsEventArgs
+        {
+            public ContexteMetierNoReturnsEnTransactionEventArgs(ContexteMetier ContexteMetier, NoReturns NoReturns) : base(ContexteMetier, NoReturns) { }
+        }
+
+        public partial class MetierEventArgs : EventArgs
+        {
+            public readonly CMetier Metier;
+            public MetierEventArgs(CMetier Metier) { this.Metier = Metier; }
+        }
+
+        public partial class ContexteMetierForLoadEventArgs : ContexteMetierEventArgs
+        {
+            public readonly List<ChampWhere> ChampWheres;
+            public ContexteMetierForLoadEventArgs(ContexteMetier ContexteMetier, List<ChampWhere> ChampWheres) : base(ContexteMetier) { this.ChampWheres = ChampWheres; }
+        }
+
+        /// <summary>Les instructions sont gardées dans la transaction du client (sinon envoyées tout de suite).</summary>
+        public bool TransactionClient = true;
+        public RepCommon.Constantes.RepPriorities RepPriorities = RepCommon.Constantes.RepPriorities.mid;
+        public RepCommon.Constantes.JobTypes JobTypes = RepCommon.Constantes.JobTypes.immediat;
+        /// <summary>Les opérations sont marquées du magasin du contexte.</summary>
+        public bool SegmentationMagasin = true;
+        /// <summary>Nombre d'instructions par opération envoyée (0 : une seule opération).</summary>
+        public int TailleBlockInstructions;
+        protected readonly List<PluginMetier> _PluginMetiers;
+        /// <summary>Lignes principales du métier.</summary>
+        public TClassTable[] ClassTables = new TClassTable[0];
+        protected ContexteCMetier _ContexteCMetier = new ContexteCMetier();
+
+        public event EventHandler<ContexteMetierForLoadEventArgs> EvAvantLoad;
+        public event EventHandler<ContexteMetierForLoadEventArgs> EvApresLoad;
+        public event EventHandler<ContexteMetierEventArgs> EvAvantSauvegarde;
+        public event EventHandler<ContexteMetierNoReturnsEventArgs> EvApresSauvegarde;
+        /// <summary>Après l'envoi des instructions, dans la transaction du contexte, avant son COMMIT.</summary>
+        public event EventHandler<ContexteMetierNoReturnsEnTransactionEventArgs> EvApresSauvegardeAvantCommit;
+        /// <summary>Avant la construction des instructions : les variables du métier sont reportées sur ses lignes.</summary>
+        public event EventHandler<MetierEventArgs> EvMiseAjourVariable;
+
+        protected CMetier(List<PluginMetier> PluginMetiers = null, bool AutoNew = true)
+        {
+            _PluginMetiers = PluginMetiers ?? new List<PluginMetier>();
+            if (AutoNew) NewMetier();
+        }
+
+        /// <summary>Construit les lignes (vides) du métier.</summary>
+        protected abstract TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier);
+
+        /// <summary>Codes des erreurs qui empêchent la sauvegarde (vide : données valides).</summary>
+        public virtual List<int> ListCheckData(ContexteMetier ContexteMetier) { return new List<int>(); }
+
+        /// <summary>Repart d'un métier à créer.</summary>
+        public void NewMetier()
+        {
+            _ContexteCMetier = new ContexteCMetier();
+            ClassTables = NewClass(null, _ContexteCMetier);
+            foreach (PluginMetier P in _PluginMetiers)
+                foreach (TClassTable T in ClassTables) if (T.RefTable.Table == P.Table) P.Attach(T);
+        }
+
+        public virtual bool IsCreation() { return ClassTables.Length > 0 && ClassTables[0].IsCreation; }
+
+        /// <summary>Le métier chargé devient un métier à créer (copie).</summary>
+        public virtual void CloneNew() { foreach (TClassTable T in ClassTables) T.CloneNew(); }
+
+        /// <summary>Chargement d'une partie du métier ; Data précise la partie pour les métiers qui le redéfinissent.</summary>
+        public void LoadPartiel(ContexteMetier Contexte, object Data, params ChampWhere[] ChampWheres) { _LoadPartiel(Contexte, Data, ChampWheres); }
+        protected virtual void _LoadPartiel(ContexteMetier Contexte, object Data, params ChampWhere[] ChampWheres) { Load(Contexte, ChampWheres); }
+        public bool IsModification() { return !IsCreation(); }
+
+        /// <summary>Charge le métier : les lignes principales selon leurs conditions, puis leurs tables liées.</summary>
+        public void Load(ContexteMetier Contexte, params ChampWhere[] ChampWheres)
+        {
+            NewMetier();
+            ContexteMetierForLoadEventArgs E = new ContexteMetierForLoadEventArgs(Contexte, new List<ChampWhere>(ChampWheres));
+            if (EvAvantLoad != null) EvAvantLoad(this, E);
+            foreach (PluginMetier P in _PluginMetiers) P.OnAvantLoad(E);
+            ChampWhere[] Wheres = E.ChampWheres.ToArray();
+            foreach (TClassTable T in ClassTables) T.Read(Contexte, Wheres);
+            if (EvApresLoad != null) EvApresLoad(this, E);
+            foreach (PluginMetier P in _PluginMetiers) P.OnApresLoad(E);
+        }
+
+        /// <summary>Envoie au réplicateur les écritures des lignes créées, changées ou supprimées ; Reload recharge le métier.</summary>
+        public virtual void Sauvegarde(ContexteMetier ContexteMetier, bool Reload = false)
+        {
+            if (EvAvantSauvegarde != null) EvAvantSauvegarde(this, new ContexteMetierEventArgs(ContexteMetier));
+            if (EvMiseAjourVariable != null) EvMiseAjourVariable(this, new MetierEventArgs(this));
+            List<Instruction> EnCours = new List<Instruction>();
+            int Pos = 0;
+            foreach (TClassTable T in ClassTables) T.Write(EnCours, ref Pos);
+            NoReturns Retours = null;
+            string[] Magasins = SegmentationMagasin && !string.IsNullOrEmpty(ContexteMetier.NoMagasin) ? new[] { ContexteMetier.NoMagasin } : null;
+            int Bloc = TailleBlockInstructions > 0 ? TailleBlockInstructions : Math.Max(1, EnCours.Count);
+            for (int i = 0; i < EnCours.Count; i += Bloc)
+            {
+                Instructions L = new Instructions();
+                foreach (Instruction I in EnCours.GetRange(i, Math.Min(Bloc, EnCours.Count - i))) L.Add(I);
+                NoReturns R = ContexteMetier.SendToReplicateur(L, RepPriorities, JobTypes, Magasins);
+                if (Retours == null) Retours = R;
+                else if (R != null) { Retours.ListReturn.AddRange(R.ListReturn); Retours.ListMagic.AddRange(R.ListMagic); }
+            }
+            if (EvApresSauvegardeAvantCommit != null) EvApresSauvegardeAvantCommit(this, new ContexteMetierNoReturnsEnTransactionEventArgs(ContexteMetier, Retours));
+            if (EvApresSauvegarde != null) EvApresSauvegarde(this, new ContexteMetierNoReturnsEventArgs(ContexteMetier, Retours));
+            if (Reload && ClassTables.Length > 0) _Recharge(ContexteMetier, Retours);
+            else foreach (TClassTable T in ClassTables) T.Valide(Retours);
+        }
+
+        private void _Recharge(ContexteMetier Contexte, NoReturns Retours)
+        {
+            TClassTable T = ClassTables[0];
+            string Cle = T.Comportement.NomNo_Interne;
+            object No = T[Cle];
+            if (No == null && Retours != null) No = Retours.ReturnMagic(T.MagicNumber);
+            if (No != null) Load(Contexte, new ChampWhere(T.RefTable.Alias, T.RefTable.Alias + "." + Cle + " = " + TClassTable.SQL(No)));
+        }
+
+        /// <summary>Instructions qui suppriment le métier de ce numéro.</summary>
+        public virtual Instructions InstructionDelete(string No_Metier, TypeQuarantaine Quarantaine)
+        {
+            Instructions L = new Instructions();
+            if (ClassTables.Length > 0) L.Add(new RepGestionBase.Replication.InstructionDelete(ClassTables[0].RefTable.Table, No_Metier));
+            return L;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+// Replaces part of the product's RepMetier library (not in this repository): the user's forced filter of a business context, and its reader with the reader's handler.
+using Filters;
+using RepGestionSQL;
+
+namespace RepGestionBase
+{
+    public static partial class ContexteMetierFiltre
+    {
+        /// <summary>Filtre imposé à l'utilisateur du contexte (ses paramètres), à appliquer aux requêtes d'articles.</summary>
+        public static UserFilterComponent CreateFilter(this ContexteMetier Contexte)
+        {
+            UserFilterComponent F = new UserFilterComponent(Contexte.Pool, Contexte.UserParams, Contexte.NoMagasin);
+            F.RegisterAllFilters();
+            return F;
+        }
+
+        /// <summary>Passe le résultat de la requête au traitement, avec le lecteur (pour ses contrôles d'annulation).</summary>
+        public static void SQLReader(this ContexteMetier Contexte, string Query, SQLDirectReader.DatasTraitmentHandler Traitement)
+        {
+            SQLDirectReader Reader = new SQLDirectReader(Contexte.Pool, Query);
+            Reader.DatasTraitment += Traitement;
+            Reader.Execute(Contexte.ProgressTraitment);
+        }
+    }
+}

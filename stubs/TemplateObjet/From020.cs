@@ -1,0 +1,60 @@
+// Additions for 020_norteRo to the replacement of the product's TemplateObjet library (not in this repository): voucher kinds and the rounding setting type.
+namespace TemplateObjet
+{
+    /// <summary>Sorte d'un bon (colonne bon.type_bon).</summary>
+    public enum TType_Bon { BEF = 0, BON_CADEAU = 1, BON_CHEQUE_CADEAU = 2, BON_DEBIT = 3, BON_FIDELITE = 4, BON_REMISE = 5 }
+}
+
+namespace TemplateObjet.ParamsControl.TypeParametre
+{
+    /// <summary>Règle d'arrondi d'un paramètre.</summary>
+    public partial class Arrondi
+    {
+    }
+}
+
+namespace TemplateObjet.ParamsControl
+{
+    public partial interface IParamsValues
+    {
+        /// <summary>Comportement réglé pour le poste (les mêmes réglages que Comportement).</summary>
+        ParamsComportement LocalComportement { get; }
+    }
+
+    public partial class ParamsValues
+    {
+        public ParamsComportement LocalComportement { get { return Comportement; } }
+    }
+
+    public partial class ParamsComportement
+    {
+        /// <summary>Nombre de tailles d'une grille de tailles.</summary>
+        public int NombreMaxTaille = 20;
+        /// <summary>La collection des réceptions est choisie par date (sinon CollectionDefaut).</summary>
+        public bool AutoCollection;
+        /// <summary>Numéro de la collection par défaut.</summary>
+        public string CollectionDefaut = "";
+        public ParamCodeBarres ParamCodeBarres = new ParamCodeBarres();
+    }
+
+    /// <summary>Lecture des codes barres.</summary>
+    public partial class ParamCodeBarres
+    {
+        /// <summary>Un code saisi en partie est cherché comme début de code.</summary>
+        public bool Partiel;
+        /// <summary>La clé de contrôle des codes numériques est vérifiée.</summary>
+        public bool VerifeCle;
+    }
+}
+
+namespace TemplateObjet.API
+{
+    public partial class FormatString
+    {
+        /// <summary>Vrai si le texte n'est fait que de chiffres.</summary>
+        public static bool IsEntier(string Texte) { return !string.IsNullOrEmpty(Texte) && System.Linq.Enumerable.All(Texte, char.IsDigit); }
+
+        /// <summary>Vrai si le texte est un entier 64 bits.</summary>
+        public static bool IsInt64(string Texte) { long V; return long.TryParse(Texte, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out V); }
+    }
+}

@@ -1,0 +1,140 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Xml.Serialization;
+using NetworkLayer.Comm;
+using Npgsql;
+using RepCommon;
+using RepGestionBase.Replication;
+using TemplateObjet;
+using Xunit;
+
+namespace Tests.RensarenRepConsole
+{
+    // PostgreSQL of .ci/setup-db.sh (rensaren/rensaren on 127.0.0.1, profile admin/admin); the console run as README says.
+    public class RensarenRepConsoleJobs
+    {
+        static readonly string Bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../bin/"));
+        static readonly string Sample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../004_RensarenRepConsole/repdconf.xml"));
+        const string Db = "Host=127.0.0.1;Port=5432;Database=rensaren;Username=rensaren;Password=rensaren";
+
+        static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int p = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return p;
+        }
+
+        static string Conf(string xml)
+        {
+            string f = Path.GetTempFileName();
+            File.WriteAllText(f, xml);
+            return f;
+        }
+
+        static Process Console(StringBuilder output, params string[] args)
+        {
+            var p = new Process { StartInfo = new ProcessStartInfo("env", "--default-signal=INT mono \"" + Bin + "RensarenRepConsole.exe\" " + string.Join(" ", args)) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true } };
+            p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            p.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            p.Start();
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
+            return p;
+        }
+
+        static string Run(params string[] args)
+        {
+            var output = new StringBuilder();
+            var p = Console(output, args);
+            Assert.True(p.WaitForExit(60000));
+            p.WaitForExit();
+            lock (output) return output.ToString();
+        }
+
+        static object Scalar(string sql)
+        {
+            using (var c = new NpgsqlConnection(Db))
+            {
+                c.Open();
+                return new NpgsqlCommand(sql, c).ExecuteScalar();
+            }
+        }
+
+        static NoReturns SendOps(VNWClient client, ProgressTraitment tt, params Instruction[] list)
+        {
+            var instrs = new Instructions();
+            instrs.Add(list);
+            VNWPacket rep = client.Query(tt, VNWPacket.BuildQuery("sendops", new RepJob(instrs).ToXml()));
+            Assert.True(rep.iResponse == 0, rep.Data);
+            return (NoReturns)new XmlSerializer(typeof(NoReturns)).Deserialize(new StringReader(rep.Data));
+        }
+
+        [Fact]
+        public void Help_RebuildConf_AndNoActiveService()
+        {
+            Assert.Contains("rebuildconf", Run("help"));
+
+            string original = File.ReadAllText(Sample), conf = Conf(original);
+            Run("rebuildconf", "conf=" + conf);
+            Assert.Equal(original, File.ReadAllText(conf + ".sav"));
+            Assert.DoesNotContain("<!--", File.ReadAllText(conf));
+            Assert.Contains("<ListenPort>3000</ListenPort>", File.ReadAllText(conf));
+
+            string inactive = Conf(File.ReadAllText(Sample).Replace("<Active>true</Active>", "<Active>false</Active>"));
+            Assert.Contains("Aucun service de réplication", Run("conf=" + inactive));
+        }
+
+        [Fact]
+        public void Service_LoginReadInstructionsAndCtrlC()
+        {
+            int port = FreePort();
+            string conf = Conf(File.ReadAllText(Sample).Replace("<ListenPort>3000</ListenPort>", "<ListenPort>" + port + "</ListenPort>").Replace("<HttpPort>3080</HttpPort>", "<HttpPort>0</HttpPort>"));
+            var output = new StringBuilder();
+            Process service = Console(output, "conf=" + conf, "verbose");
+            try
+            {
+                for (int i = 0; i < 300 && !output.ToString().Contains("démarré"); i++) Thread.Sleep(100);
+                Assert.Contains("démarré", output.ToString());
+
+                var tt = new ProgressTraitment();
+                var client = new VNWClient();
+                client.Connect(tt, "127.0.0.1", port);
+                Assert.Equal(11, client.Query(tt, VNWPacket.BuildQuery("sql", "SELECT 1")).iResponse);
+                Assert.Equal(10, client.Query(tt, VNWPacket.BuildQuery("login", "admin\nfaux")).iResponse);
+                VNWPacket rep = client.Query(tt, VNWPacket.BuildQuery("login", "admin\nadmin"));
+                Assert.Equal(0, rep.iResponse);
+                Assert.Equal("16385", rep.Data);
+
+                rep = client.Query(tt, VNWPacket.BuildQuery("sql", "SELECT utilisateur FROM profil"));
+                Assert.Equal(0, rep.iResponse);
+                Assert.Contains("<utilisateur>admin</utilisateur>", rep.Data);
+
+                string code = "T" + DateTime.Now.Ticks % 100000000;
+                long ops = Convert.ToInt64(Scalar("SELECT count(*) FROM operations"));
+                MagicNumber m = MagicNumber.CreateMagic();
+                NoReturns r = SendOps(client, tt,
+                    new InsInsertMagic("marque", new Field[] { new MagicField("no_marque", "", m), new Field("code", code), new Field("libelle", "A") }),
+                    new InstructionUpdate("marque", new[] { new Field("libelle", "A modifiée") }, m));
+                string no = r.ReturnMagic(m);
+                Assert.Equal("A modifiée", Scalar("SELECT libelle FROM marque WHERE code = '" + code + "' AND no_marque = " + no));
+                SendOps(client, tt, new InstructionQuarantaine("marque", no, TypeQuarantaine.Quarantaine));
+                Assert.Equal(1, Convert.ToInt32(Scalar("SELECT quarantaine FROM marque WHERE no_marque = " + no)));
+                Assert.Equal(ops + 2, Convert.ToInt64(Scalar("SELECT count(*) FROM operations")));
+
+                Process.Start("kill", "-INT " + service.Id).WaitForExit();
+                Assert.True(service.WaitForExit(30000));
+            }
+            finally
+            {
+                if (!service.HasExited) service.Kill();
+            }
+        }
+    }
+}
