@@ -126,9 +126,9 @@ namespace LanveTo
             this._FournisseursParMarque[noMarque].Add(noFournisseur);
         }
 
-        private string _TransformNiveau(ParamsControl.IParamsValues UserParams, IDonneeTransform IDonneeTransform, object[] Reader)
+        private string _TransformNiveau(TemplateObjet.ParamsControl.IParamsValues UserParams, IDonneeTransform IDonneeTransform, object[] Reader)
         {
-            return API.FormatString.Style((string) Reader[0]);
+            return TemplateObjet.API.FormatString.Style((string) Reader[0]);
         }
 
         protected override void Dispose(bool disposing)

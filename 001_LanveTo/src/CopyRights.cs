@@ -34,7 +34,7 @@ namespace LanveTo
             {
                 // Single quotes in the profile number are doubled so the value stays inside the
                 // SQL string literal.
-                SQLReader rd = new SQLReader(RepGestionSQL.TypeQuery.Read, "SELECT rights FROM profil WHERE no_profil = '" + Convert.ToString((object)avRechFile1.Choix).Replace("'", "''") + "'");
+                SQLReader rd = new SQLReader(RepGestionSQL.TypeQuery.Scalar, "SELECT rights FROM profil WHERE no_profil = '" + Convert.ToString((object)avRechFile1.Choix).Replace("'", "''") + "'");
                 rd.Title = LoadPack.Translate("Lecture des droits du profil");
                 rd.DatasTraitment += readRights_DatasTraitment;
                 rd.TraitmentComplete += readRights_TraitmentComplete;

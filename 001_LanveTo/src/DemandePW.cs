@@ -10,6 +10,7 @@ using System.Text;
 using System.Windows.Forms;
 using DesignProgress;
 using RepClient;
+using RepClient.RepMessaging;
 using RepGestionBase;
 using RepMetier;
 using RepMetier.MsgLog;

@@ -205,11 +205,11 @@ namespace LanveTo
                     {
                         _lD.Add(itDroit);
                     }
-                    else if (ContexteMetier.Rights.ContainsAll(itDroit.DroitRc))
+                    else if (ContexteMetier.UserRights.ContainsAll(itDroit.DroitRc))
                     {
                         // The HashSet plus the Contains check drops duplicate entries, so the
                         // dialog lists each right only once.
-                        if ((itDroit.QuestionRc != CSTRights.Null) && (!ContexteMetier.Rights.ContainsAll(itDroit.QuestionRc)) && (!_lD.Contains(itDroit)))
+                        if ((itDroit.QuestionRc != CSTRights.Null) && (!ContexteMetier.UserRights.ContainsAll(itDroit.QuestionRc)) && (!_lD.Contains(itDroit)))
                         {
                             _lD.Add(itDroit);
                         }

@@ -189,7 +189,7 @@ namespace TelleLio
                 // the request is simply refused.
                 if (this.Liste.GetMultiSelect().Count <= 1)
                 {
-                    MsgLog.UMsgLogCSTRights MsgError = new RepMetier.MsgLog.UMsgLogCSTRights(logger.ULog.AppLog);
+                    RepMetier.MsgLog.UMsgLogCSTRights MsgError = new RepMetier.MsgLog.UMsgLogCSTRights(logger.ULog.AppLog);
 
                     LanveTo.VBVerrouNext.Autorisation(new ContexteFrontEnd(new Traitment())
                         , _Droit,

@@ -3,18 +3,12 @@ using System.Collections.Generic;
 using IOLicence;
 using LoadResources;
 using logger;
-using PlugIns;
-using RepCommon.Formats;
 using RepGestionBase;
 using RepGestionBase.Utilitaire;
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
-using TemplateObjet.ParamsControl.TypeParametre;
 using norteRo.GeoLocalisation;
 using norteRo.Metier.Mouvement;
-using TypeJourSemaine = RepCommon.Formats.TypeJourSemaine;
-using TypeMembre = RepCommon.Formats.TypeMembre;
-using TypeModele = RepCommon.Formats.TypeModele;
 using ModeFacturationMembre = norteRo.Metier.Mouvement.MetierFacture.ModeFacturationMembre;
 using ModeFacturationTra = norteRo.Metier.Mouvement.MetierFacture.ModeFacturationTra;
 using IntervaleFacturation = norteRo.Metier.Mouvement.MetierFacture.IntervaleFacturation;
@@ -25,6 +19,8 @@ using norteRo.StockMini;
 using norteRo.Utilitaire;
 using norteRo.Utilitaire.Inventaires;
 using ModeFacturationCli = norteRo.Metier.Mouvement.MetierFacture.ModeFacturationMembre;
+using PlugIns;
+using TemplateObjet.ParamsControl.TypeParametre;
 
 namespace norteRo
 {

@@ -1,5 +1,4 @@
 // Additions for 010 to the replacement of the product's Browse library: the address of the client's home page on the service's HTTP API, and the messages that page exchanges with the client.
-using System.Runtime.Serialization;
 using LienSGBDM;
 
 namespace Browse
@@ -27,10 +26,9 @@ namespace ConnecteurWebFrom
     }
 
     /// <summary>Commande envoyée par la page au client (JSON) : l'action et ses références.</summary>
-    [DataContract]
     public partial class DataCommandeUI
     {
-        [DataMember] public string Action = "";
-        [DataMember] public string[] ActionRef = new string[0];
+        public string Action = "";
+        public string[] ActionRef = new string[0];
     }
 }

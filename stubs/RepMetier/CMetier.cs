@@ -30,12 +30,12 @@ namespace RepMetier
     /// <summary>Comportement d'écriture d'une ligne : insertion et/ou mise à jour, ou lecture seule.</summary>
     public enum TypeInsWrite
     {
-        IU = 0, UI = IU, UpdateElseInsert = IU, AllLinesInsertedOrUpdated = IU, Reelle = IU, Inheritance = IU,
+        IU = 0, UI = IU, UpdateElseInsert = IU, AllLinesInsertedOrUpdated = IU, Reelle = IU, Inheritance = IU, AddLecture = IU, Reads = IU,
         Update = 1,
         Insert = 2, InsertOnly = Insert, OnlyInsert = Insert, Create = Insert, Ins = Insert, insCopy = Insert, InsertNow = Insert,
         AllLinesInserted = Insert, OnlyIfTheirIsSomethingToInsert = Insert,
         MergeInfosSup = 3,
-        Lecture = 4, Reads = Lecture, AddLecture = Lecture, ToClient = Lecture,
+        Lecture = 4, ToClient = Lecture,
     }
 
     /// <summary>Instructions d'une ligne, complétées par ses abonnés avant l'envoi.</summary>
@@ -286,6 +286,8 @@ namespace RepMetier
             if (Parent != null)
             {
                 string Cle = "no_" + RefTable.Table;
+                // Sans colonne no_<table> chez le parent, c'est la ligne liée qui porte le numéro du parent.
+                if (!Parent._Values.ContainsKey(Cle)) Cle = Parent.Comportement.NomNo_Interne;
                 if (Parent[Cle] == null) { _ReadLiens(Contexte, ChampWheres); return; }
                 Where.Add(RefTable.Alias + "." + Cle + " = " + SQL(Parent[Cle]));
             }
@@ -348,8 +350,8 @@ namespace RepMetier
             List<Instruction> L = new List<Instruction>();
             Instruction Propre = RefTable.OnCreateInstructionForManual(this, RefTable.Table, Fields);
             if (Propre != null) L.Add(Propre);
-            else if (_Creation) L.Add(AutoCalCuls.Count > 0 ? new InstructionInsert(RefTable.Table, Fields, AutoCalCuls.ToArray()) : new InstructionInsert(RefTable.Table, Fields));
-            else if (Fields.Count > 0) L.Add(new InstructionUpdate(RefTable.Table, Fields, Convert.ToString(this[Comportement.NomNo_Interne])));
+            else if (_Creation) L.Add(AutoCalCuls.Count > 0 ? new InsInsertMagic(RefTable.Table, Fields, AutoCalCuls.ToArray()) : new InsInsertMagic(RefTable.Table, Fields));
+            else if (Fields.Count > 0) L.Add(new InsUpdateMagic(RefTable.Table, Fields, Convert.ToString(this[Comportement.NomNo_Interne])));
             Pos += L.Count;
             return L;
         }
@@ -362,7 +364,36 @@ namespace RepMetier
             return (T & TypeRW.Write) != 0 || (Creation && (T & TypeRW.PremierCree) == TypeRW.PremierCree);
         }
 
-        /// <summary>Ajoute les instructions de la ligne puis de ses tables liées.</summary>
+        /// <summary>Colonnes des tables de la base, lues une fois.</summary>
+        private static readonly Dictionary<string, HashSet<string>> _Colonnes = new Dictionary<string, HashSet<string>>();
+        /// <summary>Ligne liée qui porte le numéro de son parent (sinon c'est le parent qui porte le sien).</summary>
+        private bool _Montante;
+        /// <summary>Numéro (magique) du parent créé, écrit avec la ligne liée montante.</summary>
+        private Field _CleParent;
+
+        /// <summary>Sens de chaque ligne liée, d'après les colonnes de la table du parent.</summary>
+        internal void PrepareLiens(ContexteMetier Contexte)
+        {
+            foreach (TClassTable L in _Liens)
+            {
+                HashSet<string> C;
+                lock (_Colonnes)
+                    if (!_Colonnes.TryGetValue(RefTable.Table, out C))
+                    {
+                        C = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                        Contexte.SQLReader("SELECT column_name FROM information_schema.columns WHERE table_name = " + SQL(RefTable.Table), (SQLReaderResult D) => C.Add(D.DataReader.GetString(0)));
+                        _Colonnes[RefTable.Table] = C;
+                    }
+                L._Montante = !C.Contains("no_" + L.RefTable.Table);
+                L.PrepareLiens(Contexte);
+            }
+            foreach (TClassTables T in _Listes) foreach (TClassTable L in T) L.PrepareLiens(Contexte);
+        }
+
+        /// <summary>Ligne liée à créer sans aucune valeur donnée : elle n'est pas écrite.</summary>
+        private bool _Vide { get { return _Creation && _Old.Count == 0 && _Donnees.Count == 0 && AutoCalCuls.Count == 0; } }
+
+        /// <summary>Ajoute les instructions des lignes liées descendantes, de la ligne, des lignes liées montantes, puis des listes.</summary>
         internal virtual void Write(List<Instruction> EnCours, ref int Pos)
         {
             string Cle = Comportement.NomNo_Interne;
@@ -372,9 +403,17 @@ namespace RepMetier
                 return;
             }
             // Les lignes référencées (à créer) s'écrivent d'abord : leur numéro magique sert à cette ligne.
-            foreach (TClassTable L in _Liens) L.Write(EnCours, ref Pos);
+            List<Field> Liens = new List<Field>();
+            foreach (TClassTable L in _Liens)
+                if (!L._Montante && !L._Vide)
+                {
+                    bool Cree = L._Creation;
+                    L.Write(EnCours, ref Pos);
+                    string K = L.Comportement.NomNo_Interne;
+                    if (Cree || _Creation && this[K] == null && L[K] != null) Liens.Add(L.GetMagicField(K));
+                }
             bool Ecrit = (RefTable.TypeRW & TypeRW.Write) != 0;
-            if (_Creation && RefTable.TypeInsWrite == TypeInsWrite.Update || !_Creation && RefTable.TypeInsWrite == TypeInsWrite.Insert || RefTable.TypeInsWrite == TypeInsWrite.Lecture) Ecrit = false;
+            if (!_Creation && RefTable.TypeInsWrite == TypeInsWrite.Insert || RefTable.TypeInsWrite == TypeInsWrite.Lecture) Ecrit = false;
             if (Ecrit)
             {
                 Fields F = new Fields();
@@ -384,16 +423,12 @@ namespace RepMetier
                     if (!_Ecrit(Comportement.Get(C.Key), _Creation)) continue;
                     if (_Creation ? C.Value != null : _Old.ContainsKey(C.Key) && !Equals(_Old[C.Key], C.Value)) F.Add(new Field(C.Key, C.Value));
                 }
+                // Numéros des lignes liées créées, et du parent créé pour une ligne liée montante.
+                foreach (Field X in Liens) F.Add(X);
+                if (_CleParent != null) F.Add(_CleParent);
                 if (_Creation)
                 {
                     F.Add(new MagicField(Cle, "", MagicNumber));
-                    // Une ligne créée reçoit le numéro de chacune de ses lignes référencées (colonne « no_table »).
-                    foreach (TClassTable Lien in _Liens)
-                    {
-                        string K = Lien.Comportement.NomNo_Interne;
-                        bool Cree = Lien.IsCreation && !Lien.IsSupprime && (Lien.RefTable.TypeRW & TypeRW.Write) != 0;
-                        if (this[K] == null && (Lien[K] != null || Cree)) F.Add(Lien.GetMagicField(K));
-                    }
                     if (ParentList != null && Parent != null) F.Add(Parent.GetMagicField(Parent.Comportement.NomNo_Interne));
                 }
                 foreach (Field D in _Donnees) F.Add(D);
@@ -403,6 +438,13 @@ namespace RepMetier
                 Instruction = L.Count > 0 ? L[0] : null;
                 EnCours.AddRange(L);
             }
+            foreach (TClassTable L in _Liens)
+                if (L._Montante && !L._Vide)
+                {
+                    L._CleParent = _Creation ? GetMagicField(Cle) : null;
+                    L.Write(EnCours, ref Pos);
+                    L._CleParent = null;
+                }
             foreach (TClassTables T in _Listes) T.Write(EnCours, ref Pos);
         }
 
@@ -413,6 +455,7 @@ namespace RepMetier
             if (No != null) { _Values[Comportement.NomNo_Interne] = Convert.ToInt64(No); _Creation = false; _Donnees.Clear(); }
             _Old.Clear();
             foreach (TClassTable L in this) L.Valide(Retours);
+            foreach (TClassTable L in _Liens) L.Valide(Retours);
             foreach (TClassTables T in _Listes) T.Valide(Retours);
         }
     }
@@ -625,8 +668,13 @@ namespace RepMetier
             if (EvMiseAjourVariable != null) EvMiseAjourVariable(this, new MetierEventArgs(this));
             List<Instruction> EnCours = new List<Instruction>();
             int Pos = 0;
+            foreach (TClassTable T in ClassTables) T.PrepareLiens(ContexteMetier);
             foreach (TClassTable T in ClassTables) T.Write(EnCours, ref Pos);
             NoReturns Retours = null;
+            // Les instructions du métier et celles des abonnés avant COMMIT forment une seule opération.
+            if (TransactionClient) ContexteMetier.Transaction();
+            try
+            {
             string[] Magasins = SegmentationMagasin && !string.IsNullOrEmpty(ContexteMetier.NoMagasin) ? new[] { ContexteMetier.NoMagasin } : null;
             int Bloc = TailleBlockInstructions > 0 ? TailleBlockInstructions : Math.Max(1, EnCours.Count);
             for (int i = 0; i < EnCours.Count; i += Bloc)
@@ -638,6 +686,13 @@ namespace RepMetier
                 else if (R != null) { Retours.ListReturn.AddRange(R.ListReturn); Retours.ListMagic.AddRange(R.ListMagic); }
             }
             if (EvApresSauvegardeAvantCommit != null) EvApresSauvegardeAvantCommit(this, new ContexteMetierNoReturnsEnTransactionEventArgs(ContexteMetier, Retours));
+            if (TransactionClient) Retours = ContexteMetier.Commit() ?? Retours;
+            }
+            catch
+            {
+                if (TransactionClient && ContexteMetier.IsTransaction) ContexteMetier.RollBack();
+                throw;
+            }
             if (EvApresSauvegarde != null) EvApresSauvegarde(this, new ContexteMetierNoReturnsEventArgs(ContexteMetier, Retours));
             if (Reload && ClassTables.Length > 0) _Recharge(ContexteMetier, Retours);
             else foreach (TClassTable T in ClassTables) T.Valide(Retours);

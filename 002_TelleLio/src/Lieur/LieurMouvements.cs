@@ -1,8 +1,5 @@
 using System;
-using Mouvements;
-using GestionStockArticle;
 using RepCommon;
-using TelleLio.Listeur;
 using Browse;
 using Listes;
 using VegaControl;

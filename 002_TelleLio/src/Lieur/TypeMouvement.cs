@@ -6,6 +6,7 @@ namespace TelleLio.Lieur
     public enum TypeMouvement
     {
         Commande = 0,
+        COM = Commande,
         Transfert = 1,
         Reception = 2
     }

@@ -1,7 +1,7 @@
 using LoadResources;
 using logger;
 using torbeZo;
-using ralrifen_Systeme.Utilitaire;
+using piu_Systeme.Utilitaire;
 using RepCommon;
 using RepGestionBase;
 using RepGestionBase.Replication;

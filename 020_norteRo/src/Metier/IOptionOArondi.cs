@@ -1,4 +1,5 @@
 using TemplateObjet.ParamsControl;
+using TypeParametre = TemplateObjet.ParamsControl.TypeParametre;
 
 namespace norteRo.Metier
 {

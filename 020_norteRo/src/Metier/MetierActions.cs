@@ -1,4 +1,5 @@
 using RepMetier;
+using RepCommon;
 using System;
 using System.Collections.Generic;
 
@@ -50,7 +51,7 @@ namespace norteRo.Metier
     public abstract class MetierAction<T> : CMetier
         where T : TRefTable, new()
     {
-        protected override TClassTable[] NewClass(TClassTable Parent, CContexteCMetier ContexteCMetier)
+        protected override TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier)
         {
             return new TClassTable[] { new TClassTables(Parent, new T(), ContexteCMetier) };
         }

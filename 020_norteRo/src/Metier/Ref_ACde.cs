@@ -1,6 +1,3 @@
-using RepCommon.Refs;
-using RepGestionBase.Refs;
-using RepMetier.Mouvements;
 using norteRo.Metier.Mouvement;
 
 namespace norteRo.Metier

@@ -6,6 +6,7 @@ using System.Text;
 using RepCommon;
 using RepGestionSQL;
 using TemplateObjet;
+using ParamsControl = TemplateObjet.ParamsControl;
 
 namespace norteRo.StockMini
 {

@@ -6,20 +6,13 @@ using TemplateObjet;
 using TemplateObjet.ParamsControl;
 using RepGestionSQL;
 using RepGestionBase;
-using RepGestionBase.ArticlesType;
-using RepGestionBase.Fournisseurs;
-using RepGestionBase.Parameters;
-using RepGestionBase.Ventes;
 using RepGestionBase.Replication;
-using RepGestionBase.PseudoSql;
 using RepCommon;
 using RepClient;
-using RepClient.Articles;
-using RepClient.Articles.Internet;
-using LienSGBDM;
 using InfosReaders;
 using System.Xml.Serialization;
 using logger;
+using LienSGBDM;
 
 namespace norteRo.StockMini
 {

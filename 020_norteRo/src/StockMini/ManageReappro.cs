@@ -63,8 +63,8 @@ namespace norteRo.StockMini
         /// that have several.
         /// </summary>
         private Dictionary<string, List<string>> _MarqFourns = new Dictionary<string, List<string>>();
-        public enum MethReappro { Tra, Cde, Both }
-        public enum StockSecu { Aucun, Fixe, Pourcentage }
+        public enum MethReappro { Tra, Cde, Both, Transfert = Tra, Commande = Cde, TransferCommande = Both }
+        public enum StockSecu { Aucun, Fixe, Pourcentage, SecuFixe = Fixe, SecuPourcent = Pourcentage }
         private bool _Transferts = false;
         public object Tag;
         public event CreateCdeEventHandler CreateCde = null;

@@ -12,7 +12,8 @@ namespace norteRo.StockMini
     {
         //! ModeCalculPrioReappro contient des EnumDescription
         [Description("Proportion des ventes de l'article par magasin puis par marque")]
-        VentesSurLivr
+        VentesSurLivr,
+        VenteMouvement = VentesSurLivr
     }
 
     /// <summary>
@@ -26,7 +27,9 @@ namespace norteRo.StockMini
         PourcentVentesStock,
         //! TypeAlerte contient des EnumDescription
         [Description("Ne pas atteindre un % de ventes par rapport au stock")]
-        PourcentNonVentesStock
+        PourcentNonVentesStock,
+        ReleveVente = PourcentVentesStock,
+        ReleveStock = PourcentNonVentesStock
     }
 
     /// <summary>
@@ -35,6 +38,7 @@ namespace norteRo.StockMini
     /// </summary>
     public enum TypePrio
     {
-        SavedPrio, AutoPrio, ForcedPrio
+        SavedPrio, AutoPrio, ForcedPrio,
+        Definie = SavedPrio, Calculer = AutoPrio, Manuel = ForcedPrio
     }
 }

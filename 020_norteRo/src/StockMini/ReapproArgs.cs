@@ -9,7 +9,7 @@ using Filters;
 using RepCommon;
 
 using norteRo.Metier.Mouvement;
-using ralrifen_Systeme.Utilitaire;
+using piu_Systeme.Utilitaire;
 
 namespace norteRo.StockMini
 {

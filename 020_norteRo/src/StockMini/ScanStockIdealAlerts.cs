@@ -12,8 +12,8 @@ using RepGestionBase.Replication;
 using RepCommon;
 using logger;
 
-using ralrifen_Systeme.IMail;
-using ralrifen_Systeme.Utilitaire;
+using piu_Systeme.IMail;
+using piu_Systeme.Utilitaire;
 
 using LoadResources;
 using System.Data;

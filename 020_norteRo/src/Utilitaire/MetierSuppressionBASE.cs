@@ -10,7 +10,7 @@ using Npgsql;
 using Filters;
 using RepGestionSQL;
 using RepMetier;
-using ralrifen_Systeme.Utilitaire;
+using piu_Systeme.Utilitaire;
 using norteRo.Metier.Mouvement;
 using norteRo.Metier.Client;
 

@@ -3,14 +3,13 @@ using logger;
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
 
-using norteRo.Metier.Client.MetierClient;
 using RepGestionSQL;
 using RepCommon;
 using Filters;
 
 
 using LoadResources;
-using ralrifen_Systeme.Utilitaire;
+using piu_Systeme.Utilitaire;
 using norteRo.Metier.Mouvement;
 
 namespace norteRo.Utilitaire

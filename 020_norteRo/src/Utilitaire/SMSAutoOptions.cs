@@ -8,14 +8,12 @@ using norteRo.Metier.Client;
 using TemplateObjet.ParamsControl;
 using RepGestionBase;
 using RepMetier;
-using ralrifen_Systeme.Utilitaire;
+using piu_Systeme.Utilitaire;
 using RepCommon;
-using norteRo.Metier.Mouvement.MetierEnt;
 using norteRo.Metier;
 using RepGestionSQL;
-using ralrifen_Systeme;
+using piu_Systeme;
 using static norteRo.Metier.Client.MetierMailing;
-using norteRo.Metier.Client.MetierClient;
 using EndUserMessage = RepMetier.CMetier.EndUserMessage;
 
 

@@ -7,7 +7,7 @@ using logger;
 using LoadResources;
 using RepGestionBase;
 using norteRo.Metier.Mouvement;
-using ralrifen_Systeme.Utilitaire;
+using piu_Systeme.Utilitaire;
 
 namespace norteRo.Utilitaire
 {

@@ -1,7 +1,7 @@
 using IOLicence;
 using LoadResources;
+using piu_Systeme.Utilitaire;
 using PlugIns;
-using ralrifen_Systeme.Utilitaire;
 
 namespace torbeZo
 {

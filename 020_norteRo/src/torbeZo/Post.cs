@@ -1,5 +1,4 @@
 using RepGestionBase;
-using RepGestionBase.PP.Remote;
 
 namespace torbeZo
 {

@@ -6,18 +6,17 @@ using RepCommon.Constantes;
 using RepGestionBase;
 using RepMetier;
 using RepGestionSQL;
-using PlugIns;
 using RepGestionBase.Metier;
 using RepGestionBase.Replication;
 using System.Text;
-using ralrifen_Systeme.Utilitaire;
+using piu_Systeme.Utilitaire;
 using logger;
 using System.Data;
 using TemplateObjet;
-using RepGestionSQL.Reader;
 using NpgsqlTypes;
 using System.IO;
 using LoadResources;
+using PlugIns;
 
 namespace torbeZo
 {
@@ -162,21 +161,21 @@ namespace torbeZo
 
                 for (int ivar = 1; ivar <= nbpc; ivar++)
                 {
-                    ralrifen_Systeme.Utilitaire.FidelisaApi.Customers customers = fa.GetClientsPage(debut);
+                    piu_Systeme.Utilitaire.FidelisaApi.Customers customers = fa.GetClientsPage(debut);
                     int nfirst = 0;
                     // 1.1 Creer et modifier les nouveux comptes clients
-                    foreach (ralrifen_Systeme.Utilitaire.FidelisaApi.customer customer in customers.customers)
+                    foreach (piu_Systeme.Utilitaire.FidelisaApi.customer customer in customers.customers)
                     {
                         if (nfirst != 0)
                             ctx.ProgressTraitment.Stats.CurrentNbMade = ctx.ProgressTraitment.Stats.CurrentNbMade + 2;
                         nfirst = 1;
                         VerifNull(customer);
-                        ralrifen_Systeme.Utilitaire.FidelisaApi.Cards cardslist = new ralrifen_Systeme.Utilitaire.FidelisaApi.Cards();
+                        piu_Systeme.Utilitaire.FidelisaApi.Cards cardslist = new piu_Systeme.Utilitaire.FidelisaApi.Cards();
                         cardslist.cards = customer.cards;
                         try
                         {
                             List<string> lcode = new List<string>();
-                            foreach (ralrifen_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
+                            foreach (piu_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
                             {
                                 VerifNull(code);
                                 code.card_number = code.card_number.Trim().TrimStart('0');
@@ -283,7 +282,7 @@ namespace torbeZo
                                     continue;
                                 }
                             }
-                            foreach (ralrifen_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
+                            foreach (piu_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
                             {
                                 VerifNull(code);
                                 code.card_number = code.card_number.Trim().TrimStart('0');
@@ -333,7 +332,7 @@ namespace torbeZo
                             {
                                 tMembre.SetFamilleClientNoMagasin(no_magasin);
                                 tMembre.SetMembreMotDePasse(IOLicence.Md5Hash.HexaHash(System.Text.Encoding.UTF8.GetBytes(string.Concat(customer.email.Trim(), customer.phone).Trim())));
-                                foreach (ralrifen_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
+                                foreach (piu_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
                                 {
                                     long no_typecarte = RetourTypeCarte(code.title);
                                     if (listecartedejautilise.ContainsKey(no_typecarte))
@@ -355,7 +354,7 @@ namespace torbeZo
                             }
                             else
                             {
-                                foreach (ralrifen_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
+                                foreach (piu_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
                                 {
                                     long no_typecarte = RetourTypeCarte(code.title);
                                     if (listecartedejautilise.ContainsKey(no_typecarte))
@@ -394,7 +393,7 @@ namespace torbeZo
                             if (clefidelisa.IndexOf(customer.uuid) < 0 && no_membre != null)
                             {
                                 Instructs.Add(new RepGestionBase.Replication.InsInsertMagic("cachemembre", new Field("cle", customer.uuid), new Field("no_membre", no_membre)));
-                                ctx.SendToReplicateur(Instructs, RepPriorities.Haute, JobTypes.Rejouer_ici, new string[] { }, false, false);
+                                ctx.SendToReplicateur(Instructs, RepPriorities.Haute, JobTypes.Standard, new string[] { }, false, false);
                                 Instructs.Clear();
                             }
                             if (no_membre == null)
@@ -410,7 +409,7 @@ namespace torbeZo
                             Instructs.Add(new RepGestionBase.Replication.InstructionUpdateWithCondition("familleclient", new Field[] { new Field("t_lastmaj", StringSQL.FormatSQLDateTime(StringSQL.FromSQLDateTime(customer.updated_at))) }, "no_familleclient IN(SELECT no_familleclient FROM familleclient LEFT JOIN membre USING(no_familleclient) WHERE no_membre = {0})", new Field[] { new Field("nombre", no_membre) }, true));
                             if (Instructs.Count > 0)
                             {
-                                ctx.SendToReplicateur(Instructs, RepPriorities.Haute, JobTypes.Rejouer_ici, new string[] { }, false, false);
+                                ctx.SendToReplicateur(Instructs, RepPriorities.Haute, JobTypes.Standard, new string[] { }, false, false);
                                 Instructs.Clear();
                             }
                             if (!listemembreupdate.Contains(no_membre))
@@ -430,13 +429,13 @@ namespace torbeZo
                 ctx.ProgressTraitment.Stats[0].Quantifiable = false;
                 ctx.ProgressTraitment.Stats.ChangeToStep(0);
 
-                List<ralrifen_Systeme.Utilitaire.FidelisaApi.customer> listcustomer = new List<ralrifen_Systeme.Utilitaire.FidelisaApi.customer>();
+                List<piu_Systeme.Utilitaire.FidelisaApi.customer> listcustomer = new List<piu_Systeme.Utilitaire.FidelisaApi.customer>();
                 ctx.SQLReader(string.Format("SELECT nom, prenom , adresse1, adresse2, code_postal, ville, no_pays, sexe, m.tel1, m.mail, jj1, mm1, aa1, (m.flag & 1) = 0, m.memo, n_point, m.no_membre, COALESCE((SELECT MAX(cle) FROM cachemembre as cm WHERE cm.no_membre = m.no_membre), '')\r\nFROM membre as m\r\nLEFT JOIN carte ON(carte.no_membre = m.no_membre)\r\nLEFT JOIN familleclient USING(no_familleclient) \r\nLEFT JOIN adresses USING(no_adresses)\r\n\r\nWHERE m.quarantaine = 0 and (m.mail <> '' or m.tel1 <> '') AND m.no_membre IN(\r\nSELECT distinct no_membre \r\nFROM carte \r\nLEFT JOIN codecarte USING(no_carte)\r\nLEFT JOIN code as c1 USING(no_code)\r\nWHERE (c1.type = '3' OR c1.type = '4' OR c1.type = '8')\r\nEXCEPT ALL\r\nSELECT distinct no_membre \r\nFROM carte \r\nLEFT JOIN codecarte USING(no_carte)\r\nLEFT JOIN code as c1 USING(no_code)\r\nWHERE {0} and c1.code IN({1}))\r\nGROUP BY nom, prenom , adresse1, adresse2, code_postal, ville, no_pays, sexe, m.tel1, m.mail, jj1, mm1, aa1, m.flag , m.memo, n_point, m.no_membre",
                     ConditionCode.RetourWhereClient("c1"), StringSQL.GenerationINCote(lbidents)), delegate(SQLReaderResult data)
                 {
                     if (listemembreupdate.Contains(data.DataReader.GetString(16)))
                         return;
-                    ralrifen_Systeme.Utilitaire.FidelisaApi.customer customer_dmt = new ralrifen_Systeme.Utilitaire.FidelisaApi.customer();// Lorsque tu dis disallow_message = true ca arrete de recevoir les mails
+                    piu_Systeme.Utilitaire.FidelisaApi.customer customer_dmt = new piu_Systeme.Utilitaire.FidelisaApi.customer();// Lorsque tu dis disallow_message = true ca arrete de recevoir les mails
                     customer_dmt.last_name = data.DataReader.GetString(0);
                     customer_dmt.first_name = data.DataReader.GetString(1);
                     customer_dmt.address1 = data.DataReader.GetString(2);
@@ -461,10 +460,10 @@ namespace torbeZo
                 ctx.ProgressTraitment.Stats[0].Quantifiable = true;
                 ctx.ProgressTraitment.Stats.ChangeToStep(0, listcustomer.Count);
                 // Test du client sur la base fidelisa.
-                foreach (ralrifen_Systeme.Utilitaire.FidelisaApi.customer customer in listcustomer)
+                foreach (piu_Systeme.Utilitaire.FidelisaApi.customer customer in listcustomer)
                 {
                     VerifNull(customer);
-                    ralrifen_Systeme.Utilitaire.FidelisaApi.customer customerrecu = null;
+                    piu_Systeme.Utilitaire.FidelisaApi.customer customerrecu = null;
                     ctx.ProgressTraitment.Stats.CurrentNbMade++;
                     try
                     {
@@ -473,13 +472,13 @@ namespace torbeZo
                         customer.third_id = null;
                         if (customer.uuid == null || customer.uuid == "")
                         {
-                            ralrifen_Systeme.Utilitaire.FidelisaApi.customer retourFa = fa.PostClient(customer);
+                            piu_Systeme.Utilitaire.FidelisaApi.customer retourFa = fa.PostClient(customer);
                             if (retourFa.uuid == null)
                                 retourFa = customer;
                             if (retourFa.uuid != null)
                             {
                                 fa.AffectationDuCodeCodeBarres(ctx, Convert.ToInt64(no_membre), retourFa);
-                                ctx.SendToReplicateur(new InsInsertMagic("cachemembre", new Field("cle", retourFa.uuid), new Field("no_membre", no_membre)), RepPriorities.Normale, JobTypes.Rejouer_ici, null, false);
+                                ctx.SendToReplicateur(new InsInsertMagic("cachemembre", new Field("cle", retourFa.uuid), new Field("no_membre", no_membre)), RepPriorities.Normal, JobTypes.Standard, null, false);
                             }
                         }
                         else
@@ -505,7 +504,7 @@ namespace torbeZo
                             && customerrecu.note.ToLower() == customer.note.ToLower()
                                 )
                                 continue;
-                            ralrifen_Systeme.Utilitaire.FidelisaApi.customer retourFa = fa.PostClient(customer);
+                            piu_Systeme.Utilitaire.FidelisaApi.customer retourFa = fa.PostClient(customer);
                             if (retourFa.uuid == null)
                                 retourFa = customer;
                             if (retourFa.uuid != null)
@@ -583,7 +582,7 @@ namespace torbeZo
                         {
                             Instructions Instructs = new Instructions();
                             Instructs.Add(new InsUpdateMagic("ligvte", new Field[] { new UField("fidelite", 1, "+", "0") }, donnee.no_ligvte.ToString()));
-                            ctx.SendToReplicateur(Instructs, RepPriorities.Normale, JobTypes.Rejouer_ici, new string[] { donnee.no_magasin.ToString() }, false, false);
+                            ctx.SendToReplicateur(Instructs, RepPriorities.Normal, JobTypes.Standard, new string[] { donnee.no_magasin.ToString() }, false, false);
                         }
                     }
                 }
@@ -797,7 +796,7 @@ namespace torbeZo
                             LogClient(contexte, Convert.ToInt64(codes[numbercode - 1]), "Vers");
                             try
                             {
-                                contexte.SendToReplicateur(tLocalFusion.FusionUnClient(contexte, Convert.ToInt64(codes[numbercode - 1]), Convert.ToInt64(codes[numbercode])), RepPriorities.Basse, JobTypes.Rejouer_ici, new string[] { }, false, false);
+                                contexte.SendToReplicateur(tLocalFusion.FusionUnClient(contexte, Convert.ToInt64(codes[numbercode - 1]), Convert.ToInt64(codes[numbercode])), RepPriorities.Basse, JobTypes.Standard, new string[] { }, false, false);
                             }
                             catch (Exception ex)
                             {

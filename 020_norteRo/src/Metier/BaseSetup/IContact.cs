@@ -1,5 +1,4 @@
 using RepCommon;
-using norteRo.Metier.Client;
 using Filters;
 using RepGestionBase;
 using TemplateObjet.ParamsControl;

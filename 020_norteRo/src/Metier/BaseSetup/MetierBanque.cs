@@ -6,6 +6,7 @@ using RepGestionBase;
 using RepGestionSQL;
 using RepMetier;
 using TemplateObjet;
+using Constantes = RepCommon.Constantes;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -23,7 +24,7 @@ namespace norteRo.Metier.BaseSetup
             // This uses the same settings as the other setup objects: no client transaction, and
             // the RepWallpaper replication priority.
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.RepWallpaper;
+            RepPriorities = Constantes.RepPriorities.Basse;
         }
 
         /// <summary>Retourne le nom de la banque</summary>

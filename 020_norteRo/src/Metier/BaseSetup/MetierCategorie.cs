@@ -6,6 +6,7 @@ using RepMetier;
 using TemplateObjet;
 using LoadResources;
 using logger;
+using Constantes = RepCommon.Constantes;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -35,7 +36,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierCategorie(List<PluginMetier> PluginMetiers, byte NumeroCategorie) : base(PluginMetiers, false)
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.RepWallpaper;
+            RepPriorities = Constantes.RepPriorities.Basse;
             
             // This must be stored and checked before NewMetier. NewClass reads it to build the
             // table name, and an out-of-range value would name a table such as categorie0 or

@@ -7,6 +7,7 @@ using RepMetier;
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Constantes = RepCommon.Constantes;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -68,7 +69,7 @@ namespace norteRo.Metier.BaseSetup
         private MetierColis()
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.Instant;
+            RepPriorities = Constantes.RepPriorities.Haute;
             
             // After each load, every size row is indexed by its composite key. Two rows that give
             // the same key make Dictionary.Add throw, so a grid must not hold duplicate
@@ -293,7 +294,7 @@ namespace norteRo.Metier.BaseSetup
             // Only rows marked Valide are returned.
             foreach (TClassTable ColisTaille in _ColisGrille.GetTables("colistaille").A_Afficher)
             {
-                if ((TypeQuarantaine)ColisTaille["quarantaine"] == TypeQuarantaine.Valide)
+                if ((TypeQuarantaine)ColisTaille["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
                 {
                     listTailles.Add(new ColisTaille(ColisTaille));
                 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RepCommon;
-using RepCommon.ChampSQL;
-using RepCommon.GenericClassRep;
 using RepGestionBase;
 using RepMetier;
 using LoadResources;
@@ -22,7 +20,7 @@ namespace norteRo.Metier.BaseSetup
             : base(PluginMetiers)
         {
             this.TransactionClient = false;
-            this.RepPriorities = RepPriorities.Admins;
+            this.RepPriorities = RepPriorities.Normal;
         }
 
         //Révéler nos tables de gestion

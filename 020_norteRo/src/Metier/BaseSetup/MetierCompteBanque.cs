@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RepCommon;
-using RepCommon.ChampSQL;
-using RepCommon.GenericClassRep;
 using RepGestionBase;
 using RepMetier;
 using LoadResources;
@@ -20,7 +18,7 @@ namespace norteRo.Metier.BaseSetup
             : base()
         {
             this.TransactionClient = false;
-            this.RepPriorities = RepPriorities.Admins;
+            this.RepPriorities = RepPriorities.Normal;
         }
 
         //Révéler nos tables de gestion

@@ -3,6 +3,7 @@ using RepCommon;
 using RepMetier;
 using System.Collections.Generic;
 using RepGestionBase.Replication;
+using Constantes = RepCommon.Constantes;
 
 namespace norteRo.Metier.BaseSetup
 {

@@ -15,7 +15,6 @@ using RepGestionBase;
 
 using TemplateObjet;
 using TemplateObjet.API;
-using TemplateObjet.Interfaces;
 
 using RepMetier;
 using RepCommon;

@@ -19,7 +19,7 @@ namespace norteRo.Metier.BaseSetup
         internal MetierFamille(List<PluginMetier> PluginMetiers = null) : base(PluginMetiers)
         {
             TransactionClient = false;
-            RepPriorities = RepPriorities.eFamille;
+            RepPriorities = RepPriorities.Normal;
         }
 
         protected override TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier)

@@ -8,6 +8,7 @@ using RepGestionBase.Replication;
 using RepMetier;
 using LoadResources;
 using logger;
+using Constantes = RepCommon.Constantes;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -198,7 +199,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierFournisseur(List<PluginMetier> PluginMetiers = null) : base(PluginMetiers)
         {
             TransactionClient = true;
-            RepPriorities = Constantes.RepPriorities.Normale;
+            RepPriorities = Constantes.RepPriorities.Normal;
             EvApresSauvegardeAvantCommit += (sender, e) =>
             {
                 // Runs only when SetPaZero has set "pazero" to true; a null value or false skips
@@ -226,7 +227,7 @@ WHERE (pa <> 0 or pa_hc <> 0 or pamp <> 0) and no_fournisseur = {0} ORDER BY no_
                             Instructions instructions = new Instructions();
                             InstructionUpdateMasse InsUp = new InstructionUpdateMasse("article", new Field[] { new Field("pa", 0), new Field("pa_hc", 0), new Field("pamp", 0) }, liste);
                             instructions.Add(InsUp);
-                            e.ContexteMetier.SendToReplicateur(instructions, Constantes.RepPriorities.Basse, Constantes.JobTypes.Instructions, new string[] { oldmagasin.ToString() }, false);
+                            e.ContexteMetier.SendToReplicateur(instructions, Constantes.RepPriorities.Basse, Constantes.JobTypes.Standard, new string[] { oldmagasin.ToString() }, false);
                             liste = new List<string>();
                         }
                         // The store is recorded after the article is added. The size check below
@@ -240,7 +241,7 @@ WHERE (pa <> 0 or pa_hc <> 0 or pamp <> 0) and no_fournisseur = {0} ORDER BY no_
                             Instructions instructions = new Instructions();
                             InstructionUpdateMasse InsUp = new InstructionUpdateMasse("article", new Field[] { new Field("pa", 0), new Field("pa_hc", 0), new Field("pamp", 0) }, liste);
                             instructions.Add(InsUp);
-                            e.ContexteMetier.SendToReplicateur(instructions, Constantes.RepPriorities.Basse, Constantes.JobTypes.Instructions, new string[] { oldmagasin.ToString() }, false);
+                            e.ContexteMetier.SendToReplicateur(instructions, Constantes.RepPriorities.Basse, Constantes.JobTypes.Standard, new string[] { oldmagasin.ToString() }, false);
                             liste = new List<string>();
                         }
                     });
@@ -251,7 +252,7 @@ WHERE (pa <> 0 or pa_hc <> 0 or pamp <> 0) and no_fournisseur = {0} ORDER BY no_
                         Instructions instructions = new Instructions();
                         InstructionUpdateMasse InsUp = new InstructionUpdateMasse("article", new Field[] { new Field("pa", 0), new Field("pa_hc", 0), new Field("pamp", 0) }, liste);
                         instructions.Add(InsUp);
-                        e.ContexteMetier.SendToReplicateur(instructions, Constantes.RepPriorities.Basse, Constantes.JobTypes.Instructions, new string[] { oldmagasin.ToString() }, false);
+                        e.ContexteMetier.SendToReplicateur(instructions, Constantes.RepPriorities.Basse, Constantes.JobTypes.Standard, new string[] { oldmagasin.ToString() }, false);
                         liste = new List<string>();
                     }
                 }
@@ -262,7 +263,7 @@ WHERE (pa <> 0 or pa_hc <> 0 or pamp <> 0) and no_fournisseur = {0} ORDER BY no_
         /// Creates the root supplier table. Every accessor in this class depends on _Fournisseur
         /// being set here.
         /// </summary>
-        protected override TClassTable[] NewClass(TClassTable Parent, CContexteCMetier ContexteCMetier)
+        protected override TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier)
         {
             _Fournisseur = new TClassTable(Parent, new Ref_Fournisseur(), ContexteCMetier);
 
@@ -346,7 +347,7 @@ WHERE (pa <> 0 or pa_hc <> 0 or pamp <> 0) and no_fournisseur = {0} ORDER BY no_
             // from the next save.
             foreach (TClassTable row in _Fournisseur.GetTables("contactfournisseur").A_Afficher)
             {
-                if ((TypeQuarantaine)row["quarantaine"] == TypeQuarantaine.Normal)
+                if ((TypeQuarantaine)row["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
                 {
                     liste.Add(new ContactFournisseur(row));
                 }
@@ -591,7 +592,7 @@ WHERE (pa <> 0 or pa_hc <> 0 or pamp <> 0) and no_fournisseur = {0} ORDER BY no_
                     _Fournisseur.EvConstructionInstructions += (sender, e) =>
                     {
                         //on associe la marque au fournisseur
-                        e.Instructions.Add(new InsUpdateMagic("fournisseur", ((InstructionIU)_MarqueAuto.Instruction).Fields.ReturnObject("no_marque"), _Fournisseur.MagicNumber));
+                        e.Instructions.Add(new InsUpdateMagic("fournisseur", new Field[] { ((InstructionIU)_MarqueAuto.Instruction).Fields.ReturnObject("no_marque") }, _Fournisseur.MagicNumber));
                     };
                 }
             }

@@ -5,15 +5,12 @@ using logger;
 
 using RepGestionBase;
 
-using RepGestionBase.Dataless;
 using RepGestionBase.Replication;
 
 using RepMetier;
 
 using RepCommon;
 using RepCommon.Constantes;
-using RepCommon.Tools;
-using RepCommon.Code;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -171,7 +168,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierGrilleNiveau(byte NumeroNiveau) : this(null , NumeroNiveau)
         {
             TransactionClient = false;
-            RepPriorities = RepPriorities.NoRead;
+            RepPriorities = RepPriorities.Normal;
         }
 
         /// <summary>
@@ -247,7 +244,7 @@ namespace norteRo.Metier.BaseSetup
             // The count is taken after the row is added, so the new link goes last, e.g. the third
             // link gets ordre 3.
             LienGrilleNiveau["ordre"] = ClassTables.Count;
-            LienGrilleNiveau["quarantaine"] = TypeQuarantaine.S_N;
+            LienGrilleNiveau["quarantaine"] = TypeQuarantaine.NonEnQuarantaine;
             // The label is written on the child level table of the new link, so the Libelle
             // property can read it back before any save.
             LienGrilleNiveau.GetTable("niveau" + _NumeroNiveau.ToString())["libelle"] = Libelle;
@@ -265,7 +262,7 @@ namespace norteRo.Metier.BaseSetup
             // effect of reading.
             foreach(TClassTable LienGrilleNiveau in _GrilleNiveau.GetTables("liengrilleniveau" + _NumeroNiveau.ToString()).A_Afficher)
             {
-                if ((TypeQuarantaine)LienGrilleNiveau["quarantaine"] == TypeQuarantaine.S_N)
+                if ((TypeQuarantaine)LienGrilleNiveau["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
                 {
                     Liste.Add(new LienGrilleNiveau(LienGrilleNiveau,_NumeroNiveau));
                 }
@@ -349,7 +346,7 @@ namespace norteRo.Metier.BaseSetup
         {
             foreach (TClassTable LienGrilleNiveau in _GrilleNiveau.GetTables("liengrilleniveau"+_NumeroNiveau.ToString()))
             {
-                if ((TypeQuarantaine)LienGrilleNiveau["quarantaine"] == TypeQuarantaine.S_Y)
+                if ((TypeQuarantaine)LienGrilleNiveau["quarantaine"] == TypeQuarantaine.Quarantaine)
                 {
                     // A null ordre pushes quarantined links to the end when _Trie runs.
                     LienGrilleNiveau["ordre"] = null;
@@ -368,7 +365,7 @@ namespace norteRo.Metier.BaseSetup
             // 2.
             foreach (TClassTable LienGrilleNiveau in ClassTables)
             {
-                if ((TypeQuarantaine)LienGrilleNiveau["quarantaine"] == TypeQuarantaine.S_Y)
+                if ((TypeQuarantaine)LienGrilleNiveau["quarantaine"] == TypeQuarantaine.Quarantaine)
                 {
                     LienGrilleNiveau["ordre"] = null;
                 }

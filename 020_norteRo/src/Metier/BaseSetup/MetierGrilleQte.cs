@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using TemplateObjet.ParamsControl;
 using Repgestion_sql = RepGestionSQL;
-using RepWin = RepCommon.Windows;
+using Constantes = RepCommon.Constantes;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -79,7 +79,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierGrilleQte(IParamsValues ParamsValues)
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.Instant;
+            RepPriorities = Constantes.RepPriorities.Haute;
             _ParamsValues = ParamsValues;
             // Before saving, newly created lines with a non-zero qt_liv are kept. Created lines
             // with a null or zero qt_liv are dropped, so the placeholders from GetListeGrilleQtes

@@ -8,45 +8,16 @@
 #define CUSTOMREPORTS
 #define REPSQLSERVEUR
 
-using LoadResources.Multilanguage;
 using logger;
-using RepCommon.AccessControls;
-using RepCommon.ClientPlateform;
-using RepCommon.CompositeUsers;
-using RepCommon.Connections;
-using RepCommon.CrossModules;
-using RepCommon.Directories;
-using RepCommon.DossierMap.App;
-using RepCommon.DossierMap.App.CompositeUsers;
-using RepCommon.DossierMap.App.Virtual.Centrales;
-using RepCommon.DossierMap.Lien.App.Centrale;
-using RepCommon.Export.Email;
-using RepCommon.Federation;
-using RepCommon.Generation;
-using RepCommon.Host;
-using RepCommon.Infos;
-using RepCommon.Information;
-using RepCommon.Login;
-using RepCommon.Multifichier;
-using RepCommon.Multifichier.HostQuery;
-using RepCommon.Multifichier.WCF;
-using RepCommon.Multilingue;
-using RepCommon.Procedures;
-using RepCommon.Processus;
-using RepCommon.SMTP;
-using RepCommon.SSO;
-using RepCommon.Wookee;
-using RepCommon.WookeeConnect;
-using RepCommon.WookeeEncryption;
-using RepCommon.WookeeTokenManagement;
 using RepGestionBase;
-using RepGestionBase.Met;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepMetier;
 using System;
 using System.Collections.Generic;
 using TemplateObjet.ParamsControl;
+using Constantes = RepCommon.Constantes;
+using RepCommon;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -63,7 +34,7 @@ namespace norteRo.Metier.BaseSetup
         {
             // The business object runs without its own client transaction and in passive mode.
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.Passif;
+            RepPriorities = Constantes.RepPriorities.Basse;
             _ParamsValues = ParamsValues;
 
             // Before saving, if any size slot had its "ordre" changed, every slot is flagged as
@@ -401,7 +372,7 @@ namespace norteRo.Metier.BaseSetup
                 // An empty label or a slot in quarantine counts as free and is filled first; "."
                 // and "?" are placeholders used only when no free slot is left. Any other label is
                 // indexed once, so a repeated label keeps only its first slot.
-                if ((Taille.Libelle == "") || (Taille.Quarantaine == TypeQuarantaine.Oui))
+                if ((Taille.Libelle == "") || (Taille.Quarantaine == TypeQuarantaine.Quarantaine))
                 {
                     LTailleLibre.Add(Taille);
                 }
@@ -427,7 +398,7 @@ namespace norteRo.Metier.BaseSetup
                         LTailleLibre[0].Libelle = Temp;
                         // Reusing a quarantined slot takes it out of quarantine so it counts as a
                         // live size again.
-                        LTailleLibre[0].Quarantaine = TypeQuarantaine.Non;
+                        LTailleLibre[0].Quarantaine = TypeQuarantaine.NonEnQuarantaine;
                         DTailleLibre.Add(Temp, LTailleLibre[0]);
                         LTailleLibre.RemoveAt(0);
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RepCommon;
-using RepCommon.ChampSQL;
-using RepCommon.GenericClassRep;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepMetier;
@@ -24,7 +22,7 @@ namespace norteRo.Metier.BaseSetup
         {
             this.TransactionClient = false;
             this.SegmentationMagasin = false;
-            this.RepPriorities = RepPriorities.AllUsers;
+            this.RepPriorities = RepPriorities.Normal;
         }
 
         //Révéler nos tables de gestion

@@ -2,12 +2,10 @@
 
 using IOLicence;
 using LoadResources;
-using norteRo.Metier.Inclusion;
 using RepCommon;
 using RepCommon.Constantes;
 using RepGestionBase;
 using RepGestionBase.Replication;
-using RepGestionBase.Replication.ApplyJob;
 using RepGestionSQL;
 using RepMetier;
 using System;
@@ -15,6 +13,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using TemplateObjet;
+using Constantes = RepCommon.Constantes;
 
 #endregion
 
@@ -34,7 +33,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierGroupeProfils()
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.TempsRéponseRapide;
+            RepPriorities = Constantes.RepPriorities.Haute;
 
             Rights newr = null;
             Rights oldr = null;

@@ -1,23 +1,19 @@
 using IOLicence;
 using LoadResources;
-using ralrifen_Systeme.Parametre;
+using piu_Systeme.Parametre;
 using RepCommon;
 using RepCommon.Constantes;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepMetier;
-using RepMetier.CMetier;
-using RepMetier.Metier.Search;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TemplateObjet.API.FormatDate;
 using TemplateObjet.ParamsControl;
-using TemplateObjet.Validator;
 using static RepMetier.CMetier;
 using static RepMetier.TRefTable;
-using static ralrifen_Systeme.Parametre.MetierParametre;
+using static piu_Systeme.Parametre.MetierParametre;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -392,7 +388,7 @@ namespace norteRo.Metier.BaseSetup
         {
 
             this.TransactionClient = true;
-            this.RepPriorities = RepPriorities.IRNetWrite;
+            this.RepPriorities = RepPriorities.Normal;
             this.SegmentationMagasin = false;
             _Licence = Licence;
             _Set = Set;
@@ -837,7 +833,7 @@ namespace norteRo.Metier.BaseSetup
                 ListIns.Add(new InsUpdateMagic("magasin", new Field("ordermagasin", orderMagasin), MagicField));
 
 
-            ContexteMetier.SendToReplicateur(ListIns, RepPriorities.IRNetWrite, JobTypes.JobForeground, null, false);
+            ContexteMetier.SendToReplicateur(ListIns, RepPriorities.Normal, JobTypes.Standard, null, false);
 
 
         }

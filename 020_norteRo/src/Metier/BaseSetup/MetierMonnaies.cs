@@ -1,16 +1,13 @@
 using LoadResources;
-using norteRo.Metier.Inclusion;
 using RepCommon;
 using RepCommon.Constantes;
 using RepGestionBase;
 using RepGestionBase.Replication;
-using RepGestionBase.Replication.ApplyJob;
-using RepGestionSQL.SQLInstance;
-using RepGestionSQL.TransactionCursor.Cursor;
 using RepMetier;
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Constantes = RepCommon.Constantes;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -25,7 +22,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierMonnaies()
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.TempsRéponseRapide;
+            RepPriorities = Constantes.RepPriorities.Haute;
             EvApresSauvegardeAvantCommit += (object sender, ContexteMetierNoReturnsEnTransactionEventArgs e) =>
             {
                 // Renaming an existing currency sends an InsRevReglement for every reglement that
@@ -47,7 +44,7 @@ namespace norteRo.Metier.BaseSetup
                         {
                             Instructions.Add(new InsRevReglement(new Field("no_reglement", reg)));
                         }
-                        e.ContexteMetier.SendToReplicateur(Instructions, Constantes.RepPriorities.TempsRéponseRapide, Constantes.JobTypes.Direct);
+                        e.ContexteMetier.SendToReplicateur(Instructions, Constantes.RepPriorities.Haute, Constantes.JobTypes.Standard);
                     }
                 }
             };

@@ -1,15 +1,12 @@
 using LoadResources;
-using norteRo.Metier.Inclusion;
 using RepCommon;
 using RepCommon.Constantes;
 using RepGestionBase;
-using RepGestionBase.Replication.ApplyJob;
-using RepGestionSQL.SQLInstance;
-using RepGestionSQL.TransactionCursor.Cursor;
 using RepMetier;
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Constantes = RepCommon.Constantes;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -23,7 +20,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierMonnaiesParites()
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.TempsRéponseRapide;
+            RepPriorities = Constantes.RepPriorities.Haute;
 
             EvApresSauvegarde += (object sender, ContexteMetierNoReturnsEventArgs e) => 
                                  {

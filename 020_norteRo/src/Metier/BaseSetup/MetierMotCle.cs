@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
 using LoadResources;
-using RepClient.FctModules;
 using RepCommon.Constantes;
 using RepMetier;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using TemplateObjet;
-using LienSGBDM;
 using RepClient;
+using LienSGBDM;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -25,7 +24,7 @@ namespace norteRo.Metier.BaseSetup
         internal MetierMotCle(List<PluginMetier> PluginMetiers = null) : base(PluginMetiers)
         {
             TransactionClient = false;
-            RepPriorities = RepPriorities.eMotCle;
+            RepPriorities = RepPriorities.Normal;
         }
 
         protected override TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier)
@@ -120,7 +119,7 @@ namespace norteRo.Metier.BaseSetup
             MetierMotCle metier = new MetierMotCle();
 
             for (int i = 0; i < reference.Length; i++)
-                liste_instructions.Add(metier.InstructionDelete(Convert.ToString(reference[i]), Convert.ToString(Quarantaine[i]) == "0" ? TypeQuarantaine.eSansQuarantaine : TypeQuarantaine.eAvecQuarantaine));
+                liste_instructions.Add(metier.InstructionDelete(Convert.ToString(reference[i]), Convert.ToString(Quarantaine[i]) == "0" ? TypeQuarantaine.NonEnQuarantaine : TypeQuarantaine.Quarantaine));
 
             RepMessage reponse = SGBDM.SendToReplicateur(DeleteTraitment, metier.GetRepPriorities(), liste_instructions);
 

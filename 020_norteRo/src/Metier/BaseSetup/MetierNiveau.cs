@@ -5,15 +5,12 @@ using logger;
 
 using RepGestionBase;
 
-using RepGestionBase.Dataless;
 using RepGestionBase.Replication;
 
 using RepMetier;
 
 using RepCommon;
 using RepCommon.Constantes;
-using RepCommon.Tools;
-using RepCommon.Code;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -64,7 +61,7 @@ namespace norteRo.Metier.BaseSetup
             : base ( PluginMetiers ,  false)
         {
             TransactionClient = false ;
-            RepPriorities = RepPriorities.NoRead;
+            RepPriorities = RepPriorities.Normal;
 
             // The level must be stored and checked before NewMetier, because NewClass uses it to
             // pick the table.

@@ -11,11 +11,12 @@ using RepGestionBase;
 using RepMetier;
 using TemplateObjet;
 using logger;
-using ralrifen_Systeme.Parametre;
+using piu_Systeme.Parametre;
 using RepGestionBase.Replication;
 using System.Drawing.Imaging;
-using PlugIns;
 using TemplateObjet.ParamsControl;
+using Constantes = RepCommon.Constantes;
+using PlugIns;
 #endregion
 
 namespace norteRo.Metier.BaseSetup
@@ -37,7 +38,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierProfil(List<PluginMetier> PluginMetiers, IOLicence.IOLicence Licence, ParamsSet Set) : base(PluginMetiers)
         {
             TransactionClient = true;
-            RepPriorities = Constantes.RepPriorities.Prioritaire;
+            RepPriorities = Constantes.RepPriorities.Haute;
             SegmentationMagasin = false;
 
             _Licence = Licence;
@@ -534,7 +535,7 @@ namespace norteRo.Metier.BaseSetup
 
             var Instructions = new Instructions();
             Instructions.Add(new InsUpdateMagic("profil", Fields, No_Profil));
-            ContexteMetier.SendToReplicateur(Instructions, Constantes.RepPriorities.Prioritaire, Constantes.JobTypes.ExecSILENT);
+            ContexteMetier.SendToReplicateur(Instructions, Constantes.RepPriorities.Haute, Constantes.JobTypes.Standard);
         }
         //*****************************
         //* Classe des référence

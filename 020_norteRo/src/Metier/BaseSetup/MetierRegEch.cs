@@ -1,14 +1,11 @@
 using LoadResources;
-using norteRo.Metier.Inclusion;
 using RepCommon;
 using RepCommon.Constantes;
 using RepGestionBase;
-using RepGestionBase.Replication.ApplyJob;
-using RepGestionSQL.SQLInstance;
-using RepGestionSQL.TransactionCursor.Cursor;
 using RepMetier;
 using System;
 using System.Collections.Generic;
+using Constantes = RepCommon.Constantes;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -23,7 +20,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierRegEch()
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.TempsRéponseMoyen;
+            RepPriorities = Constantes.RepPriorities.Normal;
         }
 
         #region Traitement du fichier source Client

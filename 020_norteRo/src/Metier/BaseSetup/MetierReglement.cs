@@ -4,21 +4,15 @@ using System.Collections.Generic;
 
 using logger;
 using torbeZo;
-using ralrifen_Systeme.API;
+using piu_Systeme.API;
 using RepCommon;
-using RepCommon.NGAPI;
-using RepCommon.Rights.Utils;
 using RepGestionBase;
-using RepGestionBase.Access;
 using RepGestionBase.Replication;
-using RepGestionSQL.Connexion;
-using RepGestionSQL.NG.SQLAPI;
 using RepMetier;
-using RepMetier.MsgLog;
-using torbeZo.Enums;
 using RepCommon.Constantes;
 using LoadResources;
 using TemplateObjet.API;
+using Constantes = RepCommon.Constantes;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -42,7 +36,7 @@ namespace norteRo.Metier.BaseSetup
     {
       // Payment methods save outside a client transaction and replicate at common priority.
       TransactionClient = false;
-      RepPriorities = Constantes.RepPriorities.Common;
+      RepPriorities = Constantes.RepPriorities.Normal;
     }
 
     #endregion
@@ -294,7 +288,7 @@ namespace norteRo.Metier.BaseSetup
       // Sending is skipped when there are no instructions, so an empty batch never reaches the
       // replicator.
       if (ListeInstructions.Count > 0)
-      { ContexteMetier.SendToReplicateur(ListeInstructions, Constantes.RepPriorities.Common, Constantes.JobTypes.Standard); }
+      { ContexteMetier.SendToReplicateur(ListeInstructions, Constantes.RepPriorities.Normal, Constantes.JobTypes.Standard); }
     }
 
     #endregion
@@ -353,7 +347,7 @@ namespace norteRo.Metier.BaseSetup
     public MetierEtiquettes()
     {
       TransactionClient = false;
-      RepPriorities = Constantes.RepPriorities.Common;
+      RepPriorities = Constantes.RepPriorities.Normal;
     }
     #endregion
 
@@ -659,7 +653,7 @@ namespace norteRo.Metier.BaseSetup
       // Unlike the other objects here, saving runs in a client transaction at very high
       // replication priority, which the logging after save depends on.
       TransactionClient = true;
-      RepPriorities = Constantes.RepPriorities.VeryHigh;
+      RepPriorities = Constantes.RepPriorities.Haute;
 
       this.EvApresSauvegardeAvantCommit += (object sender, ContexteMetierNoReturnsEnTransactionEventArgs e) =>
         {

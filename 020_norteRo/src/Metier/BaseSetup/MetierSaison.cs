@@ -4,15 +4,12 @@ using System.Collections.Generic;
 using logger;
 
 using RepGestionBase;
-using RepGestionBase.Dataless;
 using RepGestionBase.Replication;
 
 using RepMetier;
 
 using RepCommon;
 using RepCommon.Constantes;
-using RepCommon.Tools;
-using RepCommon.Code;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -47,7 +44,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierSaison()
         {
             TransactionClient = false;
-            RepPriorities = RepPriorities.NoRead;
+            RepPriorities = RepPriorities.Normal;
         }
 
 
@@ -58,7 +55,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierSaison(List< PluginMetier > PluginMetiers = null): base (PluginMetiers)
         {
             TransactionClient = false ;
-            RepPriorities = RepPriorities.NoRead;
+            RepPriorities = RepPriorities.Normal;
         }
 
 

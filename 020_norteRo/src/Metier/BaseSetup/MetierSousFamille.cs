@@ -4,15 +4,12 @@ using System.Collections.Generic;
 using logger;
 
 using RepGestionBase;
-using RepGestionBase.Dataless;
 using RepGestionBase.Replication;
 
 using RepMetier;
 
 using RepCommon;
 using RepCommon.Constantes;
-using RepCommon.Tools;
-using RepCommon.Code;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -66,7 +63,7 @@ namespace norteRo.Metier.BaseSetup
             : base ( PluginMetiers )
         {
             TransactionClient = false ;
-            RepPriorities = RepPriorities.NoRead;
+            RepPriorities = RepPriorities.Normal;
         }
 
 

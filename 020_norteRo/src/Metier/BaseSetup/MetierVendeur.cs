@@ -6,6 +6,7 @@ using RepMetier;
 using RepGestionSQL;
 using LoadResources;
 using logger;
+using Constantes = RepCommon.Constantes;
 
 namespace norteRo.Metier.BaseSetup
 {
@@ -22,7 +23,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierVendeur(List<PluginMetier> PluginMetiers = null) : base(PluginMetiers)
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.RepWallpaper;
+            RepPriorities = Constantes.RepPriorities.Basse;
         }
 
         ///<summary>Retourne le numero pays du Vendeur</summary>

@@ -3,8 +3,6 @@ using logger;
 using RepCommon;
 using RepCommon.Constantes;
 using RepGestionBase;
-using RepGestionBase.CV;
-using RepGestionBase.PluginRequetes;
 using RepGestionBase.Replication;
 using RepMetier;
 
@@ -30,7 +28,7 @@ namespace norteRo.Metier.BaseSetup
             // The brand is set to save without a client transaction, with the server taking
             // priority for replication.
             TransactionClient = false;
-            RepPriorities = RepPriorities.Serveur;
+            RepPriorities = RepPriorities.Normal;
         }
         /// <summary>
         /// The brand table is the only root. Its contacts and supplier links are attached when
@@ -174,7 +172,7 @@ namespace norteRo.Metier.BaseSetup
             // ListCheckData calls it.
             foreach (TClassTable classTable in _Marque.GetTables("contactmarque").A_Afficher)
             {
-                if (((TypeQuarantaine)classTable["quarantaine"]) == TypeQuarantaine.Stock)
+                if (((TypeQuarantaine)classTable["quarantaine"]) == TypeQuarantaine.NonEnQuarantaine)
                 {
                     result.Add(new ContactMarque(classTable));
                 }

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using MetierMailing;
 using Filters;
 using TemplateObjet.ParamsControl;
 using RepMetier;
 using RepGestionBase;
-using ralrifen_Systeme.Utilitaire;
+using piu_Systeme.Utilitaire;
+using static norteRo.Metier.Client.MetierMailing;
 
 namespace norteRo.Metier.Client
 {

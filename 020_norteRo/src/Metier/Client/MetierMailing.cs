@@ -12,13 +12,12 @@ using logger;
 using TemplateObjet;
 using System.ComponentModel;
 using norteRo.Metier.Vente;
-using IAttributeEnum = TemplateObjet.IAttributeEnum;
 using LoadResources;
 using RepGestionBase.Replication;
 using TemplateObjet.ParamsControl;
 using Filters;
 using RepCommon.Constantes;
-using ralrifen_Systeme.Utilitaire;
+using piu_Systeme.Utilitaire;
 using CustomReports;
 
 
@@ -32,7 +31,7 @@ namespace norteRo.Metier.Client
     {
         #region SMS
 
-        private ralrifen_Systeme.Utilitaire.SendSMS _SendSMS;
+        private piu_Systeme.Utilitaire.SendSMS _SendSMS;
 
         public const string FilterQuery = "FROM membre AS m LEFT JOIN familleclient AS fc ON(fc.no_familleclient = m.no_familleclient) \r\nLEFT JOIN adresses AS ad ON(ad.no_adresses = fc.no_adresses) \r\nLEFT JOIN carte AS c ON (c.no_membre = m.no_membre) ";
 
@@ -1669,7 +1668,7 @@ namespace norteRo.Metier.Client
                             // remainder is flushed after the loop.
                             if (instructions.Count > 100)
                             {
-                                ContexteMetier.SendToReplicateur(instructions, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Sync);
+                                ContexteMetier.SendToReplicateur(instructions, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Standard);
                                 instructions.Clear();
                             }
                         }
@@ -1677,7 +1676,7 @@ namespace norteRo.Metier.Client
                 }
                 if (instructions.Count > 0)
                 {
-                    ContexteMetier.SendToReplicateur(instructions, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Sync);
+                    ContexteMetier.SendToReplicateur(instructions, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Standard);
                     instructions.Clear();
                 }
             }
@@ -2021,7 +2020,7 @@ namespace norteRo.Metier.Client
                             nbSection++;
                             // Removed members' vouchers are quarantined as deleted rather than
                             // removed.
-                            Instruction ins = new InstQuarantaineMasse("bon", strsuptbons, TypeQuarantaine.Suppression);
+                            Instruction ins = new InstQuarantaineMasse("bon", strsuptbons, TypeQuarantaine.Quarantaine);
                             insts.Add(ins);
                             SauvegardeParBlock(200, insts);
                             insts.Clear();
@@ -2453,12 +2452,12 @@ namespace norteRo.Metier.Client
                         // from quarantine.
                         if (Arrondi <= 0)
                         {
-                            MBon.SetBonQuarantaine(TypeQuarantaine.Suppression);
+                            MBon.SetBonQuarantaine(TypeQuarantaine.Quarantaine);
                             Arrondi = (decimal)(0);
                         }
                         else
                         {
-                            MBon.SetBonQuarantaine(TypeQuarantaine.Normal);
+                            MBon.SetBonQuarantaine(TypeQuarantaine.NonEnQuarantaine);
                         }
                     }
                     MBon.SetBonDateEmis(ContexteMetier, GetMailingDateExp());
@@ -2637,7 +2636,7 @@ namespace norteRo.Metier.Client
                 if (strsuptbons.Count > 0)
                 {
                     nbSection++;
-                    insts.Add(new InstQuarantaineMasse("bon", strsuptbons, TypeQuarantaine.Suppression));
+                    insts.Add(new InstQuarantaineMasse("bon", strsuptbons, TypeQuarantaine.Quarantaine));
                     SauvegardeParBlock(200, insts);
                     insts.Clear();
                 }

@@ -44,7 +44,7 @@ namespace norteRo.Metier.Mouvement
         {
             // No client-side transaction and a read-oriented replication priority for this object.
             TransactionClient = false;
-            RepPriorities = RepPriorities.ReadMore;
+            RepPriorities = RepPriorities.Normal;
 
             EvApresLoad += (sender, e) => {
                 foreach (TClassTable dispo in _DispoTailles) {
@@ -327,7 +327,7 @@ namespace norteRo.Metier.Mouvement
             {
                 // Rows under quarantine are deleted from the set as a side effect of listing, so
                 // calling this method changes the data that will be saved.
-                if ((TypeQuarantaine)tab["quarantaine"] == TypeQuarantaine.Aucune)
+                if ((TypeQuarantaine)tab["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
                     dispo.Add(new DispoTaille(tab));
                 else
                     tab.Delete();

@@ -1,7 +1,5 @@
 using logger;
-using norteRo.UI.Enumeration;
 using RepCommon;
-using RepCommon.API;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepGestionSQL;

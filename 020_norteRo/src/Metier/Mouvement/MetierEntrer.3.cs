@@ -11,12 +11,12 @@ using RepCommon.Constantes;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepGestionSQL;
-using RepGestionSQL.Translate;
 
 using RepMetier;
 
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
+using Replication = RepGestionBase.Replication;
 
 namespace norteRo.Metier.Mouvement
 {
@@ -751,7 +751,7 @@ namespace norteRo.Metier.Mouvement
 		        {
 			        if (pair.Value.Count > 0)
 			        {
-				        ContexteMetier.SendToReplicateur(pair.Value, GetRepPriorities(), JobTypes.Execute,
+				        ContexteMetier.SendToReplicateur(pair.Value, GetRepPriorities(), JobTypes.Standard,
 					        new string[1] {pair.Key.ToString()});
 			        }
 		        }

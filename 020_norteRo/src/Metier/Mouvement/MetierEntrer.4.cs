@@ -1,10 +1,7 @@
 using LoadResources;
 using logger;
-using torbeZo.Metier;
 using RepCommon;
 using RepGestionBase;
-using RepGestionBase.Info;
-using RepGestionBase.Interface;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepMetier;
@@ -12,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using static norteRo.Metier.Mouvement.MetierModele;
+using Constantes = RepCommon.Constantes;
 
 namespace norteRo.Metier.Mouvement
 {
@@ -893,7 +891,7 @@ namespace norteRo.Metier.Mouvement
             {
                 foreach (KeyValuePair<long, Instructions> dic in Dicins)
                 {
-                    ContexteMetier.SendToReplicateur(dic.Value, Constantes.RepPriorities.Normal, Constantes.JobTypes.Replication, new string[] { dic.Key.ToString() }, false);
+                    ContexteMetier.SendToReplicateur(dic.Value, Constantes.RepPriorities.Normal, Constantes.JobTypes.Standard, new string[] { dic.Key.ToString() }, false);
                 }
             }
             return false;

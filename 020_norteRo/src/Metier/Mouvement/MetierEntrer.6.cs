@@ -10,15 +10,9 @@ using RepGestionBase.Replication;
 using RepGestionSQL;
 using LoadResources;
 using norteRo.Metier.BaseSetup;
-using RepGestionBase.Attribut;
+using Constantes = RepCommon.Constantes;
+using TypeParametre = TemplateObjet.ParamsControl.TypeParametre;
 
-using norteRo.MetierPreference;
-using norteRo.MetierDeclaration;
-using norteRo.Metier.Scan;
-using norteRo.Metier.Disponibilite;
-using norteRo.Metier.ArtUnique;
-using norteRo.Metier.Prix;
-using norteRo.Metier.Boutique;
 
 namespace norteRo.Metier.Mouvement
 {
@@ -481,18 +475,6 @@ namespace norteRo.Metier.Mouvement
         #endregion // Arondi en caisse
 
         #region Ajustement
-        private class Ajustement
-        {
-            public long No_Magasin;
-            public long No_Fournisseur;
-            public long No_CritMod;
-            public long No_Article;
-            public decimal Pamp;
-            public decimal PVA;
-            public int Qt_Vte;
-            public decimal PCF;
-            public decimal PVAHT;
-        }
         #endregion // Ajustement
 
 

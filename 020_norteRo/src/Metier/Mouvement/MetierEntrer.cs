@@ -11,8 +11,8 @@ using RepGestionSQL;
 
 using norteRo.Metier.BaseSetup;
 using TemplateObjet.ParamsControl;
-using RepGestionSQL.Offline;
 using TemplateObjet;
+using ParamsControl = TemplateObjet.ParamsControl;
 using norteRo.Metier.Client;
 
 namespace norteRo.Metier.Mouvement
@@ -33,11 +33,6 @@ namespace norteRo.Metier.Mouvement
         private List<MetierModele.Taille> _Tailles;
         private RepMetier.TClassTables _Entete;
         private TypeEntrer _TypeEntrer;
-        /// <summary>
-        /// Used as the table suffix (entmvt/ligmvt or entcde/ligcde). A receipt maps to "mvt";
-        /// every other type uses its own name in lower case.
-        /// </summary>
-        private String TypeText { get { return _TypeEntrer == TypeEntrer.Reception ? "mvt" : _TypeEntrer.ToString().ToLower(); } }
         private IParamsValues _UserParams;
         private ParamsControl.TypeParametre.Arrondi _Arrondi;
 

@@ -11,7 +11,7 @@ using TemplateObjet.API;
 using logger;
 using RepGestionBase.Replication;
 using RepGestionSQL;
-using ralrifen_Systeme;
+using piu_Systeme;
 using torbeZo;
 using norteRo.Metier.BaseSetup;
 using LoadResources;
@@ -41,7 +41,7 @@ namespace norteRo.Metier.Mouvement
             iduc.Erreur = false;
             Instructions ins = new Instructions();
             ins.Add(iduc);
-            ctx.SendToReplicateur(ins, RepPriorities.Sql, JobTypes.ReplicateDatabase);
+            ctx.SendToReplicateur(ins, RepPriorities.Normal, JobTypes.Standard);
         }
 
         #region outils de détermination du rapport à imprimer
@@ -1442,7 +1442,7 @@ namespace norteRo.Metier.Mouvement
 
                 InsWashingMachine.Add(new InsSignerVente("duplicata", No_Duplicata));
             }
-            ContexteMetier.SendToReplicateur(InsWashingMachine, RepPriorities.Sql, JobTypes.ReplicateDatabase);
+            ContexteMetier.SendToReplicateur(InsWashingMachine, RepPriorities.Normal, JobTypes.Standard);
         }
         #endregion
         public bool Annulation { get { return _Annulation; } }
@@ -1454,7 +1454,7 @@ namespace norteRo.Metier.Mouvement
         public MetierFacture()
         {
             TransactionClient = true;
-            RepPriorities = RepPriorities.Sql;
+            RepPriorities = RepPriorities.Normal;
             EvApresLoad += delegate(object sender, ContexteMetierForLoadEventArgs e)
             {
                 // The two dictionaries map each linked sale line or movement to its child-row
@@ -1673,7 +1673,7 @@ namespace norteRo.Metier.Mouvement
                 // through the replicator.
                 InsWashingMachine.Add(new InsSignerVente("facture", _Facture.GetMagicField("no_facture")));
 
-                e.ContexteMetier.SendToReplicateur(InsWashingMachine, this.RepPriorities, JobTypes.ReplicateDatabase);
+                e.ContexteMetier.SendToReplicateur(InsWashingMachine, this.RepPriorities, JobTypes.Standard);
             };
         }
 
@@ -2956,14 +2956,21 @@ namespace norteRo.Metier.Mouvement
             [System.ComponentModel.Description("Facturation depuis les sociétés")]
             Societe,
             [System.ComponentModel.Description("Facturation depuis les magasins")]
-            Magasin
+            Magasin,
+            Point_Vente = Magasin,
+            [System.ComponentModel.Description("Facturation des membres au terminal")]
+            MembreTerminal,
+            [System.ComponentModel.Description("Facturation des transferts terminés")]
+            TransfertTermine
         }
         public enum ModeFacturationTra
         {
             [System.ComponentModel.Description("Facturation inter-sociétés")]
             Societe,
             [System.ComponentModel.Description("Facturation inter-magasins")]
-            Magasin
+            Magasin,
+            Reference = Societe,
+            Traiter = Magasin
         }
         public class FieldAttribute : Attribute
         {
@@ -2983,7 +2990,9 @@ namespace norteRo.Metier.Mouvement
             [System.ComponentModel.Description("Factures clients"), Field("no_membre")] Client,
             [System.ComponentModel.Description("Factures clubs / familles"), Field("no_familleclient")] Famille,
             [System.ComponentModel.Description("Factures société"), Field("no_societe")] Societe,
-            [System.ComponentModel.Description("Factures magasins"), Field("no_magasin")] Magasin
+            [System.ComponentModel.Description("Factures magasins"), Field("no_magasin")] Magasin,
+            Membre = Client,
+            Tiers = Societe
         }
         public enum TypeFacture
         {
@@ -2992,7 +3001,13 @@ namespace norteRo.Metier.Mouvement
             [System.ComponentModel.Description("Ventes en gros")]
             VteEnGros,
             [System.ComponentModel.Description("Ventes internes")]
-            VteInterne
+            VteInterne,
+            Membre = VteDetail,
+            Pro4D = VteEnGros,
+            Proforma = VteEnGros,
+            Transfert = VteInterne,
+            [System.ComponentModel.Description("Factures directes")]
+            Directe
         }
         #region Gestion Factures
         public class SaisieFactureArgsDet

@@ -8,11 +8,10 @@ using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepMetier;
 
-using torbeZo.Metier;
-using norteRo.Metier.BaseSetup.MetierMagasin;
 using norteRo.Metier.Mouvement;
 
 using LoadResources;
+using static norteRo.Metier.BaseSetup.MetierMagasin;
 
 namespace norteRo.Metier.Mouvement
 {
@@ -1188,7 +1187,7 @@ namespace norteRo.Metier.Mouvement
             List<long> r = new List<long>();
             foreach (TClassTable t in _LotPlan.GetTables("lotplanmagasin").A_Afficher)
             {
-                if ((RepCommon.TypeQuarantaine)t.GetTable("magasin")["quarantaine"] == RepCommon.TypeQuarantaine.Read && (RepCommon.TypeQuarantaine)t["quarantaine"] == RepCommon.TypeQuarantaine.Read)
+                if ((RepCommon.TypeQuarantaine)t.GetTable("magasin")["quarantaine"] == RepCommon.TypeQuarantaine.NonEnQuarantaine && (RepCommon.TypeQuarantaine)t["quarantaine"] == RepCommon.TypeQuarantaine.NonEnQuarantaine)
                     r.Add((long)t["no_magasin"]);
                 else t.Delete();
             }
@@ -1491,11 +1490,11 @@ namespace norteRo.Metier.Mouvement
            
             public static Instruction Delete(string No_PromoUnite, string Quarantaine)
             {
-                TypeQuarantaine Quar = TypeQuarantaine.Delete;
+                TypeQuarantaine Quar = TypeQuarantaine.Quarantaine;
                 // Any value other than "0" restores instead of deleting.
                 if (Quarantaine != "0")
                 {
-                    Quar = TypeQuarantaine.UnDelete;
+                    Quar = TypeQuarantaine.NonEnQuarantaine;
                 }
 
                 return new InstructionQuarantaine("promogroup", No_PromoUnite, Quar);

@@ -1,23 +1,14 @@
-using LienSGBDM.Object.Filters;
 using LoadResources;
 using logger;
 using Npgsql;
 using RepClient;
-using RepClient.Object.Tables.Interface;
-using RepClient.Object.Tables.Interface.Common;
-using RepClient.Object.Tables.Interface.Mouvement;
 using RepCommon;
 using RepGestionBase.Replication;
 using RepGestionSQL;
-using RepGestionSQL.GestionSQL;
 using RepMetier;
-using RepMetier.Object;
-using RepMetier.Object.Common;
 using System.Collections.Generic;
 using TemplateObjet.ParamsControl;
-using TemplateObjet.Reference;
 using norteRo.Metier.BaseSetup;
-using RepMetier.Object.Mouvements;
 
 namespace norteRo.Metier.Mouvement
 {

@@ -2,27 +2,12 @@ using System;
 using System.Collections.Generic;
 using LoadResources;
 using Npgsql;
-using norteRo.GestionStock;
 using logger;
 using RepCommon.Constantes;
-using RepCommon.Core;
-using RepEdition.CustomReport;
-using RepEdition.ManagedReport;
-using RepFilters.Core;
 using RepGestionBase;
-using RepGestionBase.DataReader;
-using RepGestionBase.FicheMetier;
-using RepGestionBase.Inventaire;
-using RepGestionBase.MetierContexte;
-using RepGestionBase.Negoce;
 using RepGestionBase.Replication;
-using RepGestionBase.Tracabilite;
 using RepGestionSQL;
 using RepMetier;
-using RepNegoce;
-using RepNegoce.Import;
-using RepNegoce.Mouvement;
-using RepNegoce.Objets;
 using TemplateObjet;
 
 namespace norteRo.Metier.Mouvement

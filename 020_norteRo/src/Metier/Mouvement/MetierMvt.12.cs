@@ -1,17 +1,10 @@
 using logger;
 using Npgsql;
-using norteRo.Controleur;
-using norteRo.Objets;
-using norteRo.Objets.BasicObjetsEntreprise;
-using norteRo.Objets.Mouvements;
 using RepCommon;
 using RepGestionBase;
-using RepGestionBase.Datas;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepMetier;
-using RepMetier.Datas.SQL;
-using RepMetier.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,17 +1,15 @@
 using norteRo.Metier.BaseSetup;
-using norteRo.Utilitaire;
 using RepCommon;
 using RepGestionBase;
-using RepGestionBase.BDD_Access;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepMetier;
-using RepMetier.DB;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Filters;
+using norteRo.Utilitaire;
 
 namespace norteRo.Metier.Mouvement
 {

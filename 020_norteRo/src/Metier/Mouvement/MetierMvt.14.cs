@@ -2,18 +2,13 @@ using LoadResources;
 using RepCommon;
 using RepMetier;
 using RepGestionBase;
-using RepGestionBase.Ancestor;
-using RepGestionBase.Requetes;
 using RepGestionBase.Replication;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
-using TemplateObjet.Reporting;
-using RepGestionBase.AncestorXMLProcess;
 using System.Threading;
-using Logger;
 
 
 

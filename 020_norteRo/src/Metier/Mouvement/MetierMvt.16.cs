@@ -1,28 +1,13 @@
+using torbeZo;
 namespace norteRo.Metier.Mouvement
 {
     using LoadResources;
     using logger;
-    using torbeZo;
-    using norteRo.Civil;
-    using norteRo.Plugins;
-    using norteRo.Tracabilite;
     using RepClient;
-    using RepClient.Commercial;
-    using RepClient.RepMetierSys;
-    using RepClient.RepRef;
-    using RepClient.RepRef.H;
     using RepCommon;
     using RepGestionBase;
     using RepGestionBase.Replication;
     using RepMetier;
-    using RepMetier.RepCommon;
-    using RepMetier.RepMetierSys;
-    using RepMetier.RepMetierSys.RepParam;
-    using RepMetier.RepRefGestion;
-    using RepMetier.RepRefGestion.RepCommerciale;
-    using RepMetier.RepRefGestion.RepCommun;
-    using RepMetier.RepRefGestion.RepRH;
-    using RepMetier.Service.SML;
     using System;
     using System.Collections;
     using System.Collections.Generic;

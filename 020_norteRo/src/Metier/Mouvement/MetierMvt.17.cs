@@ -7,21 +7,14 @@ using RepGestionBase;
 using LoadResources;
 using RepMetier;
 using RepGestionSQL;
-using TemplateObjet.Ordon;
-using norteRo.CommonGestion;
 using RepCommon;
 using TemplateObjet;
-using LienSGBDM;
-using static RepClient.Metier.MetierEdiCli.CommandeCli;
 using static norteRo.Metier.Mouvement.MetierMvt.MajCde;
-using norteRo.ClasseCommun;
-using norteRo.CommonGestion.DataCommonClientAlimAPI;
-using norteRo.Metier.DonneeComplementaireMVT;
-using norteRo.Metier.InfosConditionnement;
-using norteRo.Metier.MajLigneGeneral;
-using InfosReaders;
 using logger;
 using RepClient;
+using TemplateObjet.API;
+using LienSGBDM;
+using InfosReaders;
 
 namespace norteRo.Metier.Mouvement
 {
@@ -38,7 +31,7 @@ namespace norteRo.Metier.Mouvement
                 return new List<int>();
             }
 
-            protected override TClassTable[] NewClass(TClassTable Parent, CContexteCMetier ContexteCMetier)
+            protected override TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier)
             {
                 // Only one class table is declared, built on an entry movement with key 0.
                 TClassTable MvtMagasin = new TClassTable(Parent, new Ref_MvtEnt(0), ContexteCMetier);

@@ -1,21 +1,15 @@
-using norteRo.Metier.Disponibilite;
-using norteRo.Metier.Magasin;
 using RepClient;
 using RepCommon;
-using RepCommon.Client;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepMetier;
-using RepMetier.Client;
 using System;
 using System.ComponentModel;
-using norteRo.Metier.Configuration.ParamMagasin;
 using System.Transactions;
 using TemplateObjet;
 using TemplateObjet.API;
 using Npgsql;
-using norteRo.Metier.Modele.Tarification;
 using LienSGBDM;
 
 namespace norteRo.Metier.Mouvement
@@ -337,6 +331,14 @@ namespace norteRo.Metier.Mouvement
 			/// </summary>
 			[Description("TRT = réception temporaire n'affecte pas le stock")]
 			TmpReception = 0x00F10000,
+			// Noms des autres parties pour les mêmes types.
+			FACTURE_ACHAT = LD,
+			mvtTransfertSortieEnMagasin = EmissionTra,
+			mvtTransfertEntreeEnMagasin = ReceptionTra,
+			mvtTransfertEntreeDepot = ReceptionAchTra,
+			mvtEntreeDirecteEnDepot = ReceptionAchCdeTra,
+			mvtCommandeRemiseAuLieu = CommandInterne,
+			mvtCommandeSortieDeLieu = PrepaTra,
 		}
 		/// <summary>
 		/// Enuméré des types d'opération
@@ -380,6 +382,41 @@ namespace norteRo.Metier.Mouvement
 			Virtuel = 0xF0,
 			[Description("Type temporaire")]
 			TmpReception = 0xF1,
+			// Noms des autres parties pour les mêmes familles.
+			Cde = CommandeFournisseur,
+			Livre = ReceptionFournisseur,
+			Mvt = AjustementStock,
+			Tra_Com = CommandeInterne,
+			Preparation = CommandeInterne,
+			Transfert = EmissionStock,
+			Expedition = EmissionStock,
+			Reception = ReceptionStock,
+			GMS = VenteClient,
+			// Types des bons d'étiquettes et des listes de bons des autres parties.
+			[Description("Atelier")]
+			Atelier = 0x100,
+			[Description("Vitrine et prix")]
+			ViPr = 0x101,
+			[Description("Contrôles d'inventaire")]
+			ControleInventaire = 0x102,
+			[Description("Hors stock")]
+			Hault = 0x103,
+			[Description("Inventaires à contrôler")]
+			AControler = 0x104,
+			[Description("Reliquats de transfert")]
+			ReliquatTransfert = 0x105,
+			[Description("Ventes régularisées")]
+			VenteRegularise = 0x106,
+			[Description("Ventes administratives")]
+			VenteAdmin = 0x107,
+			[Description("Achats régularisés")]
+			AchatRegularise = 0x108,
+			[Description("Ventes sèches")]
+			VenteSec = 0x109,
+			[Description("Transferts validés par le magasin")]
+			TransfertMagValidé = 0x10A,
+			[Description("Transferts validés par la boutique")]
+			TransfertBoutValidé = 0x10B,
 		}
 		/// <summary>
 		/// Enuméré des types de saisie au niveau du prix

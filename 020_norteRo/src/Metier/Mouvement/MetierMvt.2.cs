@@ -1,15 +1,10 @@
 using LoadResources;
-using norteRo.Metier.Compta;
-using norteRo.Metier.Line;
-using norteRo.Metier.Stock;
 using RepCommon;
 using RepCommon.Constantes;
-using RepCommon.Enumeration;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepMetier;
-using RepReports.ManageReports;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,41 +19,6 @@ namespace norteRo.Metier.Mouvement
   /// </summary>
   public partial class MetierMvt : CMetier, IOptionOArondi
   {
-    /// <summary>
-    ///   Représente les données de l'entêtes
-    /// </summary>
-    private TClassTable _MvtEnt;
-
-    /// <summary>
-    ///   Recupère l'entete Critmod
-    /// </summary>
-    private TClassTable _ModeleEnCours;
-
-    /// <summary>
-    ///   Récupère le ParamsValues
-    /// </summary>
-    private readonly TemplateObjet.ParamsControl.IParamsValues _ParamsValues;
-
-    /// <summary>
-    ///   Force la sauvegarde de l'entête
-    /// </summary>
-    private bool _ForceSauveEntete;
-
-    /// <summary>
-    ///   Modifie le prix du document
-    /// </summary>
-    private object _SaisiePrix;
-
-    /// <summary>
-    ///   Les données d'exitence de mouvement
-    /// </summary>
-    private Dictionary<long, List<TClassTable>> _DicMagasinExist;
-
-    /// <summary>
-    ///   Liste les magasins
-    /// </summary>
-    private Dictionary<string, MagicNumber> _DicMvtMagasin;
-
     /// <summary>
     ///   Cloner le mouvement en utilisant les arguments pour le clonage du nouveau mouvement.
     /// </summary>

@@ -1,3 +1,4 @@
+using piu_Systeme;
 namespace norteRo.Metier.Mouvement
 {
     using System;
@@ -12,32 +13,14 @@ namespace norteRo.Metier.Mouvement
     using RepMetier;
     using RepCommon;
 
-    using RepClient.Metier.MetierEnvironment;
-    using RepClient.Metier.MetierArticle;
-    using RepClient.Metier.MetierArticle.MetierTaille;
-    using RepClient.Metier.MetierClient;
-    using RepClient.Metier.MetierClient.MetierTarifs;
 
-    using RepClient.UniqueObjects.Stocks;
-    using RepClient.UniqueObjects.Stocks.Escompte;
-    using RepClient.UniqueObjects.Cde;
-    using RepClient.Mouvement;
 
     using TemplateObjet;
 
-    using ralrifen_Systeme;
-    using ralrifen_Systeme.Metier.MetierUsine;
 
-    using torbeZo.DataModele;
-    using torbeZo.DataModule;
-    using torbeZo.Metier.Mouvement.Stock;
-    using torbeZo.Metier.Mouvement;
-    using torbeZo.UniqueObjects.Stock;
 
     using logger;
-    using RepCommon.Descripteur;
     using norteRo.Metier;
-    using RepGestionBase.ObjetGestion;
     using LoadResources;
 
 

@@ -2,25 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RepGestionBase;
-using ralrifen_Systeme;
 using NpgsqlTypes;
 using System.Data;
 using System.Text;
 using LoadResources;
-using RepGestionBase.Filter.Vue;
 using TemplateObjet.API;
 using logger;
-using norteRo.Replication;
-using RepGestionBase.Filter;
-using RepGestionBase.Filter.Plugin;
 using TemplateObjet;
 using RepGestionBase.Replication;
-using InterfaceAPI;
 using System.Xml.Serialization;
-using ralrifen_Systeme.FormatEntite;
 using RepGestionSQL;
 using RepCommon;
-using RepMetier.IHM;
+using piu_Systeme;
 
 namespace norteRo.Metier.Mouvement
 {

@@ -2,47 +2,20 @@ namespace norteRo.Metier.Mouvement
 {
     using LoadResources;
     using logger;
-    using ralrifen_Systeme.Etat_Systeme;
-    using ralrifen_Systeme.Etat_Systeme.Expression;
-    using RepClient.Metier;
     using RepCommon;
-    using RepCommon.API.Referentiel;
     using RepGestionBase;
-    using RepGestionBase.API;
-    using RepGestionBase.API.Erreurs;
-    using RepGestionBase.API.Evenement;
-    using RepGestionBase.API.Impression;
-    using RepGestionBase.API.Requete;
-    using RepGestionBase.Expressions;
-    using RepGestionBase.ExpressionSQL;
     using RepGestionBase.Replication;
     using RepGestionSQL;
     using RepMetier;
-    using RepMetier.API;
-    using RepMetier.BD;
-    using RepMetier.BD.Critmod;
-    using RepMetier.BD.Critmod.Affectation;
-    using RepMetier.BD.Inventaire;
-    using RepMetier.BD.Maj;
-    using RepMetier.BD.Mouvement;
-    using RepMetier.BD.Paiement.Echeance;
-    using RepMetier.FileMetier;
-    using RepMetier.FileMetier.Export;
-    using RepMetier.FileMetier.Parametres_Import;
-    using RepMetier.Maj;
-    using RepMetier.Parametres;
     using System;
     using System.Collections.Generic;
     using System.Data;
     using System.Data.SqlTypes;
     using System.Linq;
     using System.Linq.Expressions;
-    using System.Linq.Expressions.Generics;
     using System.Text;
     using TemplateObjet;
     using TemplateObjet.API;
-    using TemplateObjet.ProgressTraitment;
-    using Tests_TemplateVBNet;
 
     public partial class MetierMvt : RepMetier.CMetier, IOptionOArondi
     {

@@ -7,15 +7,10 @@ using System.Text;
 using logger;
 using LoadResources;
 using Npgsql;
-using norteRo.BaseDef;
-using RepClient.API;
 using RepCommon;
-using RepCommon.API;
-using RepCommon.Tarif.Def;
 using RepGestionBase;
 using RepGestionSQL;
 using RepMetier;
-using RepMetier.Data;
 using TemplateObjet.API;
 
 namespace norteRo.Metier.Mouvement

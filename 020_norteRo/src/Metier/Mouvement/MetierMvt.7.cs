@@ -7,6 +7,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using Constantes = RepCommon.Constantes;
 
 namespace norteRo.Metier.Mouvement
 {
@@ -43,7 +44,7 @@ namespace norteRo.Metier.Mouvement
             
             NewMetier();
             TransactionClient = true;
-            RepPriorities = Constantes.RepPriorities.Bon;
+            RepPriorities = Constantes.RepPriorities.Normal;
             EvApresLoad += (object sender, ContexteMetierForLoadEventArgs e) =>
             {
                 foreach (var cde in (TClassTable)_MvtEnt.GetTables("mvtcde"))

@@ -10,6 +10,7 @@ using TemplateObjet;
 using TemplateObjet.ParamsControl;
 using logger;
 using LoadResources;
+using TypeParametre = TemplateObjet.ParamsControl.TypeParametre;
 
 namespace norteRo.Metier.Mouvement
 {

@@ -2,15 +2,12 @@ using logger;
 
 using LoadResources;
 
-using ManagedReports;
 
-using ralrifen_Systeme.FilterMgt;
 
 using RepCommon;
 using RepCommon.Constantes;
 
 using RepGestionBase;
-using RepGestionBase.AbstractCacheDonnee;
 using RepGestionBase.Replication;
 
 using RepGestionSQL;
@@ -25,6 +22,7 @@ using System.Windows.Forms;
 using TemplateObjet;
 
 using static LoadResources.LoadPack;
+using ManagedReports;
 
 namespace norteRo.Metier.Mouvement
 {

@@ -1,15 +1,11 @@
-using norteRo.Metier.Disponibilite;
 using RepClient;
 using RepCommon;
-using RepCommon.Client;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepMetier;
-using RepMetier.Client;
 using System;
 using System.Linq;
-using norteRo.Metier.Configuration.ParamMagasin;
 
 namespace norteRo.Metier.Mouvement
 {

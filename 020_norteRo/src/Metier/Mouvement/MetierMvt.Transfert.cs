@@ -1,20 +1,16 @@
 using RepClient;
 using RepCommon;
-using RepCommon.Client;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepMetier;
-using RepMetier.Client;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
-using norteRo.Metier.Magasin;
-using norteRo.Metier.Configuration.ParamMagasin;
-using LienSGBDM;
 using TemplateObjet.API;
+using LienSGBDM;
 
 namespace norteRo.Metier.Mouvement
 {

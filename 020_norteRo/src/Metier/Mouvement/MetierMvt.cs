@@ -6,16 +6,14 @@ using RepGestionBase;
 using RepGestionSQL;
 using RepCommon;
 using RepClient;
-using torbeZo.Clients;
 using RepMetier;
 using TemplateObjet.ParamsControl;
 using RepGestionBase.Utilitaire;
 using norteRo.Metier;
-using CustomReports;
 using norteRo.Metier.BaseSetup;
 using logger;
 using LoadResources;
-using norteRo.Beans;
+using CustomReports;
 
 namespace norteRo.Metier.Mouvement
 {

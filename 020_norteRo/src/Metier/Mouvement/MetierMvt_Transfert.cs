@@ -1,16 +1,10 @@
 using RepCommon;
 using RepGestionBase;
 using RepMetier;
-using RepMetier.Diez.Ordre;
 using System;
 using System.Collections.Generic;
-using ralrifen_Systeme;
-using ralrifen_Systeme.Diez;
-using ralrifen_Systeme.Bdd;
-using loggerSpecific;
 using RepGestionBase.Replication;
-using ralrifen_Systeme.Filter;
-using ralrifen_Systeme.Windows;
+using piu_Systeme;
 
 namespace norteRo.Metier.Mouvement
 {
@@ -18,29 +12,6 @@ namespace norteRo.Metier.Mouvement
     {
         public partial class MvtTransfert : IMetierData
         {
-            public enum TypeLigneAffiche
-            {
-                Demande,
-                Cde,
-                QtCde,
-                QtMvt,
-                QciM,
-                Vte,
-                Liv,
-                Stock,
-                Image,
-                QtA,
-                QtMvtCde,
-                QtTotalCdeTra,
-                QtCdeTra,
-                QtCdeTraRes,
-                DemandeMagUnique,
-                QtTotalCdeTraRes,
-                PerfVte,
-                StockFin,
-                QteReste,
-                QteStockFinAttente
-            }
 
             public int GetQuantite(int Ordre, TypeLigneAffiche TypeLigneAffiche, ref bool RefExiste)
             {

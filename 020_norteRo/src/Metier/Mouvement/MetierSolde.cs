@@ -12,7 +12,8 @@ using System.Runtime.InteropServices.ComTypes;
 using TemplateObjet;
 using TemplateObjet.API;
 using TemplateObjet.ParamsControl;
-using TemplateObjet.ParamsControl.ParamsValuesL;
+using Constantes = RepCommon.Constantes;
+using Replication = RepGestionBase.Replication;
 using TemplateObjet.ParamsControl.TypeParametre;
 
 namespace norteRo.Metier.Mouvement
@@ -492,7 +493,7 @@ namespace norteRo.Metier.Mouvement
 		{
             _ParamsValues = ParamsValues;
             TransactionClient = true;
-            RepPriorities = Constantes.RepPriorities.RedoForPlu;
+            RepPriorities = Constantes.RepPriorities.Normal;
 			// After loading, each existing soldemagasin row is attached to its known store. A row
 			// not in quarantine marks the store as active in the plan. Rows for stores missing
 			// from the loaded list are ignored.

@@ -6,27 +6,14 @@ using RepGestionBase.Replication;
 using RepMetier;
 using RepClient;
 using RepGestionSQL;
-using LienSGBDM;
-using RepCommon.SFormatedData;
-using RepGestionBase.Filter.Const;
-using TemplateObjet.Ordon;
 using TemplateObjet;
-using RepClient.Metier.MetierEdiCli;
-using norteRo.CommonGestion;
-using CommonMetier;
-using static CommonMetier.MetierMagasin;
 using static norteRo.Metier.Mouvement.MetierMvt;
-using static RepClient.Metier.MetierEdiCli.CommandeCli;
-using norteRo.ClasseCommun;
 using LoadResources;
 using norteRo;
 using norteRo.Metier.Mouvement;
-using norteRo.Metier.SourceData;
-using norteRo.CommonGestion.DataCommonClientAlimAPI;
-using norteRo.Metier.Comparatifs;
-using norteRo.Metier.ConditonnementDetail;
 using logger;
-using RepClient.Metier.MetierMvtEntete;
+using LienSGBDM;
+using static norteRo.Metier.BaseSetup.MetierMagasin;
 
 namespace norteRo.Metier.Mouvement
 {

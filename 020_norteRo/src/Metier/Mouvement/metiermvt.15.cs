@@ -7,18 +7,12 @@ using TemplateObjet;
 using RepCommon;
 using RepGestionBase;
 using RepGestionBase.Utilitaire;
-using GestionStock;
-using GestionStock.Business;
 using RepGestionSQL;
 using System.Threading;
-using LienSGBDM;
 using System.Linq;
 using RepGestionBase.Replication;
 using NpgsqlTypes;
-using GestionStock.Metier;
-using GestionStock.Metier.Mouvement;
-using GestionStock.Properties;
-using GRAV;
+using LienSGBDM;
 using InfosReaders;
 
 namespace norteRo.Metier.Mouvement

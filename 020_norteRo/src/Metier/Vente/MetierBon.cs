@@ -9,8 +9,8 @@ using System.Globalization;
 using TemplateObjet;
 using TemplateObjet.API;
 using TemplateObjet.ParamsControl;
-using TemplateObjet.ParamsControl.TypeParametre;
 using LoadResources;
+using TemplateObjet.ParamsControl.TypeParametre;
 
 namespace norteRo.Metier.Vente
 {
@@ -61,7 +61,7 @@ namespace norteRo.Metier.Vente
 
 		public MetierBon() : base()
 		{
-			this.RepPriorities = RepCommon.Constantes.RepPriorities.High;
+			this.RepPriorities = RepCommon.Constantes.RepPriorities.Haute;
 			this.SegmentationMagasin = false;
             this.TailleBlockInstructions = 30;
 
@@ -364,7 +364,7 @@ namespace norteRo.Metier.Vente
             this._Bon.GetTable("bcode")["code"] = code.Trim().TrimStart('0');
         }
 
-		protected override TClassTable[] NewClass(TClassTable Parent, CContexteCMetier ContexteCMetier)
+		protected override TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier)
 		{
 			this._Bon = new TClassTable(Parent, new Ref_Bon("bon", TypeRW.T_CREATION_BLOQUE | TypeRW.T_MODIF_BLOQUE), ContexteCMetier);
 			return new TClassTable[] { this._Bon };
@@ -443,12 +443,12 @@ namespace norteRo.Metier.Vente
 			{
 				// A zero value is accepted only when the voucher is in quarantine. IsPourcentage
 				// already guarantees pourcentage is not null in this branch.
-				if (this._Bon["pourcentage"] == null || ((decimal)this._Bon["pourcentage"] == 0 && (TypeQuarantaine)this._Bon["quarantaine"] == TypeQuarantaine.Aucun))
+				if (this._Bon["pourcentage"] == null || ((decimal)this._Bon["pourcentage"] == 0 && (TypeQuarantaine)this._Bon["quarantaine"] == TypeQuarantaine.NonEnQuarantaine))
 					VoilaCeQuiNexistePas.Add(3);
 			}
 			else
 			{
-				if (this._Bon["montant"] == null || ((decimal)this._Bon["montant"] == 0 && (TypeQuarantaine)this._Bon["quarantaine"] == TypeQuarantaine.Aucun))
+				if (this._Bon["montant"] == null || ((decimal)this._Bon["montant"] == 0 && (TypeQuarantaine)this._Bon["quarantaine"] == TypeQuarantaine.NonEnQuarantaine))
 					VoilaCeQuiNexistePas.Add(3);
 			}
 
@@ -497,7 +497,7 @@ namespace norteRo.Metier.Vente
 			if ((this.GetBonFlag() & 0x01) == 0)
 			{
 				InsUpdateMagic instruction = new InsUpdateMagic("bon", new Field[] { new Field("flag", this.GetBonFlag() | 0x01) }, GetBonNoBon().ToString());
-				ContexteMetier.SendToReplicateur(instruction, RepCommon.Constantes.RepPriorities.High, RepCommon.Constantes.JobTypes.User_Action);
+				ContexteMetier.SendToReplicateur(instruction, RepCommon.Constantes.RepPriorities.Haute, RepCommon.Constantes.JobTypes.Standard);
 			}
 		}
 
@@ -571,7 +571,7 @@ namespace norteRo.Metier.Vente
 					_Bon.CloneNew();
 					list.Add(_Bon.GetNewList(e.ContextTransaction));
 				}
-				e.ContexteMetier.SendToReplicateur(TailleBlockInstructions, list, RepPriorities, RepCommon.Constantes.JobTypes.User_Action, null, false);
+				e.ContexteMetier.SendToReplicateur(TailleBlockInstructions, list, RepPriorities, RepCommon.Constantes.JobTypes.Standard, null, false);
 			}
 		}
     }

@@ -1,6 +1,5 @@
 using LoadResources;
 using Npgsql;
-using norteRo.Metier.Client;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepMetier;
@@ -29,7 +28,7 @@ namespace norteRo.Metier.Vente
 		public MetierTicketService()
 		{
 			TransactionClient = false;
-			RepPriorities = RepCommon.Constantes.RepPriorities.New;
+			RepPriorities = RepCommon.Constantes.RepPriorities.Normal;
 			EvApresLoad += delegate(object sender, ContexteMetierForLoadEventArgs e)
 			{
 				try

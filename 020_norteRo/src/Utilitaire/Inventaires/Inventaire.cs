@@ -1,4 +1,4 @@
-using ralrifen_Systeme.Utilitaire;
+using piu_Systeme.Utilitaire;
 using RepCommon;
 using RepGestionBase;
 using System;

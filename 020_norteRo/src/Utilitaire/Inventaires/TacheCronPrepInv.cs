@@ -2,7 +2,7 @@ using logger;
 using RepGestionBase;
 using System;
 using LoadResources;
-using ralrifen_Systeme.Utilitaire;
+using piu_Systeme.Utilitaire;
 
 namespace norteRo.Utilitaire.Inventaires
 {

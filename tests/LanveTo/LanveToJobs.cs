@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using IOLicence;
+using LanveTo;
+using LanveTo.Saison;
+using LienSGBDM;
+using Listes;
+using Npgsql;
+using TemplateObjet;
+using Xunit;
+
+namespace Tests.LanveTo
+{
+    // The service console of 004 on a free port (PostgreSQL of .ci/setup-db.sh with db/001_LanveTo.sql), the client's
+    // link logged in as admin, then 001's pickers and editors in real windows (xvfb-run).
+    public class ServiceFixture : IDisposable
+    {
+        public const string Db = "Host=127.0.0.1;Port=5432;Database=rensaren;Username=rensaren;Password=rensaren";
+        static readonly string Bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../bin/"));
+        readonly Process _Service;
+
+        public ServiceFixture()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            string conf = Path.GetTempFileName();
+            File.WriteAllText(conf, File.ReadAllText(Path.Combine(Bin, "../004_RensarenRepConsole/repdconf.xml")).Replace("<ListenPort>3000</ListenPort>", "<ListenPort>" + port + "</ListenPort>").Replace("<HttpPort>3080</HttpPort>", "<HttpPort>0</HttpPort>"));
+            var output = new StringBuilder();
+            _Service = new Process { StartInfo = new ProcessStartInfo("mono", "\"" + Bin + "RensarenRepConsole.exe\" verbose conf=" + conf) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true } };
+            _Service.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            _Service.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            _Service.Start();
+            _Service.BeginOutputReadLine();
+            _Service.BeginErrorReadLine();
+            for (int i = 0; i < 300 && !output.ToString().Contains("démarré"); i++) Thread.Sleep(50);
+            Assert.True(output.ToString().Contains("démarré"), output.ToString());
+            SGBDM.Replicateur.Connect(new ProgressTraitment(), "127.0.0.1", port, "admin", "admin");
+        }
+
+        public void Dispose()
+        {
+            SGBDM.Replicateur.Close();
+            if (!_Service.HasExited) _Service.Kill();
+        }
+    }
+
+    public class Jobs : IClassFixture<ServiceFixture>
+    {
+        public static void Pump(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++) { Application.DoEvents(); Thread.Sleep(50); }
+            Assert.True(done());
+        }
+
+        static long Sql(string q, params object[] v)
+        {
+            using (var c = new NpgsqlConnection(ServiceFixture.Db))
+            {
+                c.Open();
+                var cmd = new NpgsqlCommand(q, c);
+                for (int i = 0; i < v.Length; i++) cmd.Parameters.AddWithValue("p" + i, v[i]);
+                return Convert.ToInt64(cmd.ExecuteScalar() ?? 0L);
+            }
+        }
+
+        static long Numero() { return Sql("SELECT COALESCE(MAX(n), 0) + 1 FROM (SELECT MAX(no_magasin) AS n FROM magasin UNION SELECT MAX(no_saison) FROM saison UNION SELECT MAX(no_profil) FROM profil UNION SELECT MAX(no_societe) FROM societe UNION SELECT MAX(no_monnaies) FROM monnaies) t") + 100000; }
+
+        static T Champ<T>(object o, string nom)
+        {
+            return (T)o.GetType().GetField(nom, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        static Form Fenetre(Control c)
+        {
+            var f = new Form { Size = new System.Drawing.Size(500, 400) };
+            c.Dock = DockStyle.Fill;
+            f.Controls.Add(c);
+            f.Show();
+            Application.DoEvents();
+            return f;
+        }
+
+        [Fact]
+        public void StorePicker_ListsTheStoresOfTheDatabase()
+        {
+            long ste = Numero(), eur = ste + 1, chf = ste + 2, m1 = ste + 3, m2 = ste + 4;
+            Sql("INSERT INTO societe (no_societe, nom) VALUES (@p0, 'Société test')", ste);
+            Sql("INSERT INTO monnaies (no_monnaies, nom) VALUES (@p0, 'Euro'), (@p1, 'Franc')", eur, chf);
+            Sql("INSERT INTO magasin (no_magasin, code_magasin, nom, no_societe, no_monnaies) VALUES (@p0, 91, 'Lyon test', @p2, @p3), (@p1, 92, 'Genève test', @p2, @p4)", m1, m2, ste, eur, chf);
+            var picker = new AvMultiMag();
+            Form f = Fenetre(picker);
+            try
+            {
+                picker.SelectTousMagasin();
+                List<string> tous = picker.GetListMags();
+                Assert.Contains(m1.ToString(), tous);
+                Assert.Contains(m2.ToString(), tous);
+                Assert.Equal(Sql("SELECT COUNT(*) FROM magasin"), tous.Count);
+
+                picker.IncludeListMags(new List<long> { m1 });
+                Assert.Equal(new[] { m1.ToString() }, picker.GetListMags());
+                Assert.Equal(new List<int> { 91 }, picker.GetListCodeMags());
+                Assert.False(picker.ControlSaisie(true, false, ""));
+
+                // Two stores of different currencies are refused when one currency is required; none ticked is refused too.
+                picker.IncludeListMags(new List<long> { m1, m2 });
+                Assert.True(picker.ControlSaisie(true, false, ""));
+                picker.IncludeListMags(new List<long>());
+                Assert.True(picker.ControlSaisie(false, false, ""));
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void StorePicker_BoundToAFilter_WritesTheTickedStores_AndFollowsTheFilter()
+        {
+            long m1 = Numero(), m2 = m1 + 1;
+            Sql("INSERT INTO magasin (no_magasin, code_magasin, nom) VALUES (@p0, 93, 'Nantes test'), (@p1, 94, 'Brest test')", m1, m2);
+            var filtre = new Filters.FilterComponent(SGBDM.ListeConnexions);
+            var picker = new AvMultiMag { LiaisonFiltre = filtre };
+            Form f = Fenetre(picker);
+            try
+            {
+                picker.GetListMags();
+                // The user unticks every store: the filter excludes them all. Then the filter takes one store: only it is ticked.
+                var browse = Champ<global::Browse.Browse>(picker, "browseMag");
+                browse.CocheTout(browse.Columns[0], 0);
+                Assert.Equal(1, filtre.RAWFilter["Magasin"][m1.ToString()]);
+                filtre.Include("Magasin", m1.ToString());
+                Assert.Equal(new[] { m1.ToString() }, picker.GetListMags());
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void SeasonPicker_ListsTheRecentSeasonsOfTheDatabase_AndSelectsOne()
+        {
+            long s1 = Numero();
+            string lib = "saison " + s1;
+            Sql("INSERT INTO saison (no_saison, libelle) VALUES (@p0, @p1)", s1, lib);
+            Parametre.CurrentUser.ConfortParams = new Parametre.ConfortParams(Path.GetTempFileName() + ".xml");
+            Parametre.CurrentUser.ConfortParams.SetParam("GrilleSaison", "ListRecante", new ListRecante { Liste = new List<string> { lib, "absente" } }.ToXml());
+            var picker = new AvSaison();
+            int changes = 0;
+            picker.EvChangement += delegate { changes++; };
+            Form f = Fenetre(picker);
+            try
+            {
+                // The button takes no focus (not selectable), so PerformClick does nothing: the click itself.
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(picker, new object[] { EventArgs.Empty });
+                Form pop = null;
+                Pump(() => (pop = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "PopSaison")) != null);
+                var liste = (List<GrilleSaison>)pop.GetType().GetProperty("Liste").GetValue(pop);
+                Assert.Equal(new[] { s1.ToString(), "" }, liste.Select(g => g.No_Saison));
+                Assert.Equal(lib, liste[0].Libelle);
+
+                var browse = Champ<BrowseMem<GrilleSaison>>(pop, "browseRechercheRapide1");
+                browse.Selected = 0;
+                pop.GetType().GetMethod("_Valide", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pop, null);
+                Pump(() => changes == 1);
+                Assert.Equal(s1.ToString(), picker.GrilleSaison.No_Saison);
+                Assert.Equal(lib, picker.GrilleSaison.Libelle);
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void RightsEditor_LoadsAProfile_AndWithoutLicenceSavesNoRight()
+        {
+            long p = Numero();
+            Sql("INSERT INTO profil (no_profil, utilisateur, rights) VALUES (@p0, @p1, 'GestionProfil,Stock')", p, "caisse" + p);
+            var editor = new UserRightsControl();
+            Form f = Fenetre(editor);
+            try
+            {
+                editor.LoadUserRights(p.ToString(), f);
+                var liste = Champ<ListeAvecBouton>(editor, "bListViewRights");
+                Pump(() => liste.Items.Count > 0);
+                BListViewItem stock = liste.Items.ListTree.First(i => i.data[1].donnee is CSTRights && (CSTRights)i.data[1].donnee == CSTRights.Stock);
+                // No licence: every right is outside the token, shown locked and unchecked even though the profile holds it.
+                Assert.Equal(2, stock.data[0].Apparence);
+                Assert.Equal(CheckState.Unchecked, stock.data[0].Check);
+                Assert.Equal("", editor.UserRightsString);
+            }
+            finally { f.Close(); }
+        }
+    }
+}
