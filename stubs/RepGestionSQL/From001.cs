@@ -8,10 +8,10 @@ namespace RepGestionSQL
         /// <summary>Données passées à Execute pour les traitements des résultats.</summary>
         public object[] ContextDatas = new object[0];
 
-        public void Execute(TemplateObjet.ProgressTraitment Parent, object[] Datas)
+        public void Execute(TemplateObjet.ProgressTraitment Parent, params object[] Datas)
         {
             ContextDatas = Datas ?? new object[0];
-            Execute(Parent);
+            ((TemplateObjet.ProgressTraitment)this).Execute(Parent);
         }
     }
 }

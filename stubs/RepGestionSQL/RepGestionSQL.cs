@@ -199,10 +199,10 @@ namespace RepGestionSQL
     /// </summary>
     public partial class SQLDirectReader : ProgressTraitment
     {
-        public delegate void DatasTraitmentHandler(SQLDirectReader Reader, SQLReaderResult SqlDataResult);
+        public delegate void DataTraitmentEventHandler(SQLDirectReader Reader, SQLReaderResult SqlDataResult);
         public delegate void RawTraitementHandler(SQLDirectReader Reader);
 
-        public event DatasTraitmentHandler DatasTraitment;
+        public event DataTraitmentEventHandler DatasTraitment;
 
         /// <summary>Après les requêtes, la connexion encore prise (avant qu'elle ne soit rendue à la réserve).</summary>
         public event RawTraitementHandler RawTraitement;

@@ -15,7 +15,7 @@ namespace RepGestionBase
         }
 
         /// <summary>Passe le résultat de la requête au traitement, avec le lecteur (pour ses contrôles d'annulation).</summary>
-        public static void SQLReader(this ContexteMetier Contexte, string Query, SQLDirectReader.DatasTraitmentHandler Traitement)
+        public static void SQLReader(this ContexteMetier Contexte, string Query, SQLDirectReader.DataTraitmentEventHandler Traitement)
         {
             SQLDirectReader Reader = new SQLDirectReader(Contexte.Pool, Query);
             Reader.DatasTraitment += Traitement;

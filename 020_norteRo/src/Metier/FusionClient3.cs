@@ -158,7 +158,7 @@ namespace norteRo.Metier
         long ReadSQL(ContexteMetier ContexteMetier, string Query)
         {
             RepGestionSQL.SQLDirectReader SqlReader = new RepGestionSQL.SQLDirectReader(ContexteMetier.Pool, Query);
-            SqlReader.DatasTraitment += new RepGestionSQL.SQLDirectReader.DatasTraitmentHandler(read_DatasTraitment);
+            SqlReader.DatasTraitment += new RepGestionSQL.SQLDirectReader.DataTraitmentEventHandler(read_DatasTraitment);
             SqlReader.Execute(ContexteMetier.ProgressTraitment );
             return (long)SqlReader.ContextReturnData;
         }
@@ -186,8 +186,8 @@ namespace norteRo.Metier
             // Later passage and validity dates and the earlier issue date are kept across both
             // cards.
             RepGestionSQL.SQLDirectReader SqlReader = new RepGestionSQL.SQLDirectReader(ContexteMetier.Pool, string.Format("SELECT n_article, vente, n_passage, montant_cadeaux, total_vente, total_article, total_passage, n_point,  GREATEST (date_passage, (SELECT date_passage FROM carte WHERE no_carte = {1})), LEAST (date_emit, (SELECT date_emit FROM carte WHERE no_carte = {1})), GREATEST (date_validite, (SELECT date_validite FROM carte WHERE no_carte = {1})), '{2}' FROM carte WHERE no_carte = {0}", no_carteAFusionner, no_carteConserver, "%nil%"));
-            SqlReader.DatasTraitment += new RepGestionSQL.SQLDirectReader.DatasTraitmentHandler(readCarte_DatasTraitment);
-            SqlReader.Execute(ContexteMetier.ProgressTraitment, new object[] { no_carteConserver });
+            SqlReader.DatasTraitment += new RepGestionSQL.SQLDirectReader.DataTraitmentEventHandler(readCarte_DatasTraitment);
+            SqlReader.Execute(ContexteMetier.ProgressTraitment, no_carteConserver);
             return (Instruction)SqlReader.ContextReturnData;
         }
         void readCarte_DatasTraitment(RepGestionSQL.SQLDirectReader Reader, RepGestionSQL.SQLReaderResult SqlDataResult)
@@ -230,8 +230,8 @@ namespace norteRo.Metier
             // absorbed one's; amounts are added.
             RepGestionSQL.SQLDirectReader SqlReader = new RepGestionSQL.SQLDirectReader(ContexteMetier.Pool,
                         string.Format("SELECT COALESCE (NULLIF((SELECT tel1 FROM membre WHERE no_membre = {1}), ''), tel1), t_totalavoir, t_totalcredit, t_totalarrhes, t_totalacompte, t_totalboncad, t_totalchcad, COALESCE (NULLIF((SELECT tel2 FROM membre WHERE no_membre = {1}), ''), tel2), COALESCE (NULLIF((SELECT mail FROM membre WHERE no_membre = {1}), ''), mail), COALESCE (NULLIF((SELECT memo FROM membre WHERE no_membre = {1}), ''), memo), COALESCE (NULLIF((SELECT motdepasse FROM membre WHERE no_membre = {1}), ''), motdepasse), '' , COALESCE (NULLIF((SELECT jj1 FROM membre WHERE no_membre = {1}), 0), jj1), COALESCE (NULLIF((SELECT jj2 FROM membre WHERE no_membre = {1}), 0), jj2), COALESCE (NULLIF((SELECT jj3 FROM membre WHERE no_membre = {1}), 0), jj3), COALESCE (NULLIF((SELECT mm1 FROM membre WHERE no_membre = {1}), 0), mm1), COALESCE (NULLIF((SELECT mm2 FROM membre WHERE no_membre = {1}), 0), mm2), COALESCE (NULLIF((SELECT mm3 FROM membre WHERE no_membre = {1}), 0), mm3), COALESCE (NULLIF((SELECT aa1 FROM membre WHERE no_membre = {1}), 0), aa1), COALESCE (NULLIF((SELECT aa2 FROM membre WHERE no_membre = {1}), 0), aa2), COALESCE (NULLIF((SELECT aa3 FROM membre WHERE no_membre = {1}), 0), aa3), COALESCE (NULLIF((SELECT crit1 FROM membre WHERE no_membre = {1}), 0), crit1), COALESCE (NULLIF((SELECT crit2 FROM membre WHERE no_membre = {1}), 0), crit2), COALESCE (NULLIF((SELECT crit3 FROM membre WHERE no_membre = {1}), 0), crit3), COALESCE (NULLIF((SELECT motdepasse FROM membre WHERE no_membre = {1}), ''), motdepasse), motdepasse, COALESCE (NULLIF((SELECT comptedepart FROM membre WHERE no_membre = {1}), 0),comptedepart), COALESCE (NULLIF((SELECT tva_intra FROM membre WHERE no_membre = {1}), ''),tva_intra), COALESCE (NULLIF((SELECT code_naf FROM membre WHERE no_membre = {1}), ''),code_naf), COALESCE (NULLIF((SELECT raisonsociale FROM membre WHERE no_membre = {1}), ''),raisonsociale), COALESCE (NULLIF((SELECT siret FROM membre WHERE no_membre = {1}), ''),siret) FROM membre WHERE no_membre = {0} ", no_membreAFusionner, no_membreConserver, "%nil%"));
-            SqlReader.DatasTraitment += new RepGestionSQL.SQLDirectReader.DatasTraitmentHandler(readMembre_DatasTraitment);
-            SqlReader.Execute(ContexteMetier.ProgressTraitment, new object[] { no_membreConserver });
+            SqlReader.DatasTraitment += new RepGestionSQL.SQLDirectReader.DataTraitmentEventHandler(readMembre_DatasTraitment);
+            SqlReader.Execute(ContexteMetier.ProgressTraitment, no_membreConserver);
 
             ips = (bool)((object[])SqlReader.ContextReturnData)[1];
             return (Instruction)((object[])SqlReader.ContextReturnData)[0];
@@ -289,8 +289,8 @@ namespace norteRo.Metier
         {
             // The earlier creation date of the two families is kept.
             RepGestionSQL.SQLDirectReader SqlReader = new RepGestionSQL.SQLDirectReader(ContexteMetier.Pool, string.Format("SELECT LEAST (date_create, (SELECT date_create FROM familleclient WHERE no_familleclient = {1})), t_totalavoir, t_totalcredit, t_totalarrhes, t_totalacompte, t_totalboncad, t_totalchcad FROM familleclient WHERE no_familleclient = {0}", no_familleClientAFusionner, no_familleClientConserver));
-            SqlReader.DatasTraitment += new RepGestionSQL.SQLDirectReader.DatasTraitmentHandler(readFamille_DatasTraitment);
-            SqlReader.Execute(ContexteMetier.ProgressTraitment, new object[] { no_familleClientConserver });
+            SqlReader.DatasTraitment += new RepGestionSQL.SQLDirectReader.DataTraitmentEventHandler(readFamille_DatasTraitment);
+            SqlReader.Execute(ContexteMetier.ProgressTraitment, no_familleClientConserver);
             return (Instruction)SqlReader.ContextReturnData;
         }
         void readFamille_DatasTraitment(RepGestionSQL.SQLDirectReader Reader, RepGestionSQL.SQLReaderResult SqlDataResult)
@@ -314,8 +314,8 @@ namespace norteRo.Metier
         Instruction ReadSQLAdresses(ContexteMetier ContexteMetier, long no_AdressesConserver, long no_AdressestAFusionner)
         {
             RepGestionSQL.SQLDirectReader SqlReader = new RepGestionSQL.SQLDirectReader(ContexteMetier.Pool, string.Format("SELECT COALESCE (NULLIF((SELECT tel1 FROM adresses WHERE no_adresses = {1}), ''), tel1),COALESCE (NULLIF((SELECT fax FROM adresses WHERE no_adresses = {1}), ''), fax), CASE WHEN (SELECT adresse1 FROM adresses WHERE no_adresses = {1}) <> '' THEN (SELECT adresse1 FROM adresses WHERE no_adresses = {1}) ELSE adresse1 END, CASE WHEN (SELECT adresse1 FROM adresses WHERE no_adresses = {1}) <> '' THEN (SELECT adresse2 FROM adresses WHERE no_adresses = {1}) ELSE adresse2 END, CASE WHEN (SELECT adresse1 FROM adresses WHERE no_adresses = {1}) <> '' THEN (SELECT adresse3 FROM adresses WHERE no_adresses = {1}) ELSE adresse3 END, CASE WHEN (SELECT adresse1 FROM adresses WHERE no_adresses = {1}) <> '' THEN (SELECT code_postal FROM adresses WHERE no_adresses = {1}) ELSE code_postal END, CASE WHEN (SELECT adresse1 FROM adresses WHERE no_adresses = {1}) <> '' THEN (SELECT ville FROM adresses WHERE no_adresses = {1}) ELSE ville END  FROM adresses WHERE no_adresses = {0} ", no_AdressestAFusionner, no_AdressesConserver));
-            SqlReader.DatasTraitment += new RepGestionSQL.SQLDirectReader.DatasTraitmentHandler(readAdresses_DatasTraitment);
-            SqlReader.Execute(ContexteMetier.ProgressTraitment, new object[] { no_AdressesConserver });
+            SqlReader.DatasTraitment += new RepGestionSQL.SQLDirectReader.DataTraitmentEventHandler(readAdresses_DatasTraitment);
+            SqlReader.Execute(ContexteMetier.ProgressTraitment, no_AdressesConserver);
             return (Instruction)SqlReader.ContextReturnData;
         }
         void readAdresses_DatasTraitment(RepGestionSQL.SQLDirectReader Reader, RepGestionSQL.SQLReaderResult SqlDataResult)

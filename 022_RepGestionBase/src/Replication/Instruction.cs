@@ -180,7 +180,7 @@ namespace RepGestionBase.Replication
         }
 
         /// <summary>Exécute une lecture dans la transaction de l'opération.</summary>
-        protected internal void _Execute(string Sql, SQLDirectReader.DatasTraitmentHandler Traitement)
+        protected internal void _Execute(string Sql, SQLDirectReader.DataTraitmentEventHandler Traitement)
         {
             SQLDirectReader Reader = new SQLDirectReader(_Operation._SqlConnection, Sql);
             Reader.DatasTraitment += Traitement;
