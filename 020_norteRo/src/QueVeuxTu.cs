@@ -1071,7 +1071,7 @@ namespace norteRo
                 "LEFT JOIN modele AS m ON(m.no_modele = cm.no_modele) LEFT JOIN libtaille AS lt ON(lt.no_libtaille = cc.no_libtaille) "+
                 "LEFT JOIN article AS a ON(a.no_libtaille = cc.no_libtaille AND a.no_critmod = cc.no_critmod AND a.no_magasin = {4}) "+
                 "LEFT JOIN marque As ma ON(ma.no_marque = m.no_marque) WHERE c.code = '{1}' AND c.type = {2}",
-                (int)TypeInformation.Article, ChampRecherche.Substring(0, System.Math.Max(0, ChampRecherche.Length - 1)), (int)TTypeDeCode.EAN13, (int)Action, _No_Magasin), SQLReader_DatasTraitment);
+                (int)TypeInformation.Article, ChampRecherche.Substring(0, System.Math.Max(0, ChampRecherche.Length - 1)), (int)TTypeDeCode.em13, (int)Action, _No_Magasin), SQLReader_DatasTraitment);
         }
         /// <summary>
         /// Rechercher les autres données que l'on peut avoir: client, article, reglement...etc
@@ -1114,7 +1114,7 @@ namespace norteRo
                 else Query += ")";
 
                 string Request = $"SELECT DISTINCT '{(int)TypeInformation.Article}','{(int)Action}', cc.no_critmod, cc.no_libtaille, c.code, m.code_modele,m.libelle, n1.libelle, n2.libelle, n3.libelle, n4.libelle,m.libelle , cm.libelle, lt.libelle, m.no_modele, c.type, (SELECT MIN(c1.code) FROM code As c1 LEFT JOIN critcode AS cc1 ON(c1.no_code = cc1.no_code) WHERE c1.type = 0 AND cc1.no_critmod = cc.no_critmod AND cc1.no_libtaille = cc.no_libtaille), COALESCE(a.stock, 0), COALESCE(m.quarantaine, 0) | COALESCE(cm.quarantaine, 0) | COALESCE(a.quarantaine, 0), ma.nom, m.coderef, cm.coderef "+
-                    $"FROM critcode AS cc LEFT JOIN code AS c ON(cc.no_code = c.no_code AND c.type = '{(int)TTypeDeCode.Taille}')"+
+                    $"FROM critcode AS cc LEFT JOIN code AS c ON(cc.no_code = c.no_code AND c.type = '{(int)TTypeDeCode.un}')"+
                     "LEFT JOIN critmod AS cm ON(cm.no_critmod = cc.no_critmod) "+
                     "LEFT JOIN niveau1 AS n1 ON(n1.no_niveau1 = cm.no_niveau1) LEFT JOIN niveau2 AS n2 ON(n2.no_niveau2 = cm.no_niveau2) "+
                     "LEFT JOIN niveau3 AS n3 ON(n3.no_niveau3 = cm.no_niveau3) LEFT JOIN niveau4 AS n4 ON(n4.no_niveau4 = cm.no_niveau4) "+
@@ -1171,7 +1171,7 @@ namespace norteRo
                         Article.Marque = SqlDataResult.DataReader.GetString(19);
                         Article.CodeRef = ProcedureFormatage.PCodeRef(null, null, new object[] { SqlDataResult.DataReader.GetValue(20), SqlDataResult.DataReader.GetValue(21) });
 
-                        if (Article.TypeCode == TTypeDeCode.CodeBarre || Article.TypeCode == TTypeDeCode.EAN13)
+                        if (Article.TypeCode == TTypeDeCode.ean128 || Article.TypeCode == TTypeDeCode.em13)
                         {
                             Article.Code = Article.CodeEan;
                         }

@@ -51,7 +51,11 @@ namespace RepGestionBase
         public static bool InBaseExists(ProgressTraitment Traitment, ReplicationDaemon Daemon, IDbConnection SqlConnection, RepPriorities Priority, ulong OpId, out RepCommon.OperationFlag FlagOp)
         {
             IDbCommand Cmd = SqlConnection.CreateCommand();
-            Cmd.CommandText = "SELECT flag FROM operations WHERE op_id = " + OpId;
+            Cmd.CommandText = "SELECT flag FROM operations WHERE op_id = @op_id";
+            IDbDataParameter P = Cmd.CreateParameter();
+            P.ParameterName = "op_id";
+            P.Value = (long)OpId;
+            Cmd.Parameters.Add(P);
             object R = Cmd.ExecuteScalar();
             FlagOp = R == null || R is DBNull ? 0 : (RepCommon.OperationFlag)Convert.ToUInt32(R);
             return R != null && !(R is DBNull);

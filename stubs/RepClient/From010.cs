@@ -56,6 +56,9 @@ namespace RepClient
             string noProfil;
             try
             {
+                // clé de session (AES) négociée avec le service avant l'identification : les paquets chiffrés (userok...) peuvent partir
+                Client.SetCrypting(Traitment, VNWCryptingMethod.AES);
+                _ChangeState(RepLinkStatus.LinkConnect | RepLinkStatus.LinkCipherStrengh);
                 noProfil = Query(Traitment, "login", User + "\n" + Password);
             }
             catch
@@ -69,7 +72,7 @@ namespace RepClient
             t.ReadXml(new StringReader(Query(Traitment, "sql", "SELECT no_magasin FROM profil WHERE no_profil = " + long.Parse(noProfil))));
             CurrentService = new RepServerInfos { HostName = Host, NoMagasin = t.Rows.Count > 0 ? Convert.ToString(t.Rows[0][0]) : "" };
             LastPassword = Password;
-            _ChangeState(RepLinkStatus.LinkConnect | RepLinkStatus.LinkAuthentificated);
+            _ChangeState(LinkState | RepLinkStatus.LinkAuthentificated);
             if (AfterLogin != null) AfterLogin(Traitment, this, CurrentUser);
             _ChangeState(LinkState | RepLinkStatus.FondationLoaded);
         }

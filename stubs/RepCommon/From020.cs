@@ -25,6 +25,22 @@ namespace RepCommon
 {
     public static partial class StringSQL
     {
+        /// <summary>Image lue de son texte base64 ; Size reçoit sa taille.</summary>
+        public static System.Drawing.Image ImgFromBase64(this string Base64, ref System.Drawing.SizeF Size)
+        {
+            System.Drawing.Image Img = ImgFromBase64(Base64);
+            Size = Img.Size;
+            return Img;
+        }
+
+        /// <summary>Texte base64 de l'image enregistrée au format donné (colonne d'image de la base).</summary>
+        public static string ImgToSQL(this System.Drawing.Image Img, System.Drawing.Imaging.ImageFormat Format)
+        {
+            System.IO.MemoryStream M = new System.IO.MemoryStream();
+            Img.Save(M, Format);
+            return System.Convert.ToBase64String(M.ToArray());
+        }
+
         /// <summary>Numéro de téléphone tel qu'enregistré : chiffres seuls, avec le « + » d'un indicatif.</summary>
         public static string PhoneNumberToSQL(string Numero)
         {
@@ -52,7 +68,10 @@ namespace RepCommon
         public static string RetourWhereCarteInterne(string Alias) { return Alias + ".type IN (" + (int)TTypeDeCode.Client + ")"; }
     }
 
-    public static partial class ConvertionMetrique
+    /// <summary>Codes des erreurs levées par les métiers (UEG_Exception).</summary>
+    public enum ReturnCode { OK = 0, InvalidLinkValue = 0x1000140, ModifGrilleUse = 0x1000141 }
+
+    public partial class ConvertionMetrique
     {
         /// <summary>Nombre d'articles de la taille Metrique (millièmes de l'unité) pour une valeur saisie dans l'unité (« 1,5 » kg).</summary>
         public static int NormalisationValeur(string Valeur, SystemeMetrique Systeme, int Metrique)

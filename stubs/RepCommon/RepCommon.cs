@@ -22,10 +22,14 @@ namespace RepCommon
         Differee = 1, Erreur = 2, HaveError = Erreur, FromOut = 4, JobException = 8, NotSoft = 16, NotExecutedYet = 32, ExecutionInterupted = 64,
     }
 
-    public enum TypeQuarantaine { NonEnQuarantaine = 0, Valide = NonEnQuarantaine, None = NonEnQuarantaine, Quarantaine = 1, Bloquée = Quarantaine, desactivation = 2 }
+    public enum TypeQuarantaine { NonEnQuarantaine = 0, Valide = NonEnQuarantaine, None = NonEnQuarantaine, Quarantaine = 1, Bloquée = Quarantaine, desactivation = 2,
+        Normal = NonEnQuarantaine, S_N = NonEnQuarantaine, S_Y = Quarantaine, Oui = Quarantaine, Non = NonEnQuarantaine, NORMAL = NonEnQuarantaine, eSansQuarantaine = NonEnQuarantaine, eAvecQuarantaine = Quarantaine, Stock = NonEnQuarantaine, Suppression = Quarantaine, Aucune = NonEnQuarantaine, Read = NonEnQuarantaine, Delete = Quarantaine, UnDelete = NonEnQuarantaine, Aucun = NonEnQuarantaine }
 
     /// <summary>Type d'un code (table code) : codes d'articles (0 à 5), de bons, de cartes client, de vendeurs.</summary>
-    public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = 3, EAN13 = EAN, UPC = 4, Texte = 5, Bon = 6, Client = 7, Vendeur = 8 }
+    public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = 3, EAN13 = EAN, UPC = 4, Texte = 5, Bon = 6, Client = 7, Vendeur = 8,
+        /// <summary>Code barre d'un article en stock (edStock) ; code barre d'un mouvement (edCdbMvt).</summary>
+        edStock = CodeBarre, edCdbMvt = 9,
+        em13 = EAN13, un = Taille, ean128 = CodeBarre }
 
     /// <summary>Conditions SQL qui choisissent les codes d'une famille dans la table code.</summary>
     public static partial class ConditionCode
@@ -76,10 +80,45 @@ namespace RepCommon
     }
 
     /// <summary>Unité de mesure d'un modèle vendu à la mesure (taille en millièmes de l'unité).</summary>
-    public enum SystemeMetrique { None = 0, Poids = 1, Longueur = 2, Volume = 3 }
+    public enum SystemeMetrique { None = 0, Undefined = None, Aucun = None, Poids = 1, Longueur = 2, Volume = 3, Surface = 4, Cubage = 5 }
 
-    public static partial class ConvertionMetrique
+    /// <summary>Unités de longueur ; la valeur est le nombre de millimètres (unité de stockage) de l'unité.</summary>
+    public enum UniteMettre { Undefined = 0, Millimetre = 1 }
+    /// <summary>Unités de poids ; la valeur est le nombre de grammes (unité de stockage) de l'unité.</summary>
+    public enum UnitePoid { Undefined = 0, Gramme = 1 }
+    /// <summary>Unités de volume ; la valeur est le nombre de millilitres (unité de stockage) de l'unité.</summary>
+    public enum UniteVolume { Undefined = 0, Millilitre = 1 }
+
+    /// <summary>Sorte d'un modèle (4 bits bas de modele.flag, All est le masque).</summary>
+    public enum TypeModeles
     {
+        Article = 0, Normal = Article, modele = Article, Nothing = Article,
+        Lot = 1, lot = Lot, StockArticle = Lot,
+        Service = 2, service = Service,
+        Ressource = 3,
+        MODELE_SYSTEME = 4,
+        All = 0xF,
+    }
+
+    /// <summary>Unités dans lesquelles une mesure est donnée ou voulue (Undefined : unité de stockage).</summary>
+    public partial class ConvertionMetrique
+    {
+        public UniteMettre UniteMettre;
+        public UnitePoid UnitePoid;
+        public UniteVolume UniteVolume;
+
+        /// <summary>Valeur donnée en Unite ramenée à l'unité de stockage (millimètres, puissance Exposant pour surface et cubage).</summary>
+        public static int NormalisationValeur(int Valeur, UniteMettre Unite, int Exposant)
+        {
+            return Unite == UniteMettre.Undefined ? Valeur : Valeur * (int)Math.Pow((int)Unite, Exposant);
+        }
+
+        /// <summary>Poids donné en Unite ramené en grammes.</summary>
+        public static int NormalisationValeur(int Valeur, UnitePoid Unite) { return Unite == UnitePoid.Undefined ? Valeur : Valeur * (int)Unite; }
+
+        /// <summary>Volume donné en Unite ramené en millilitres.</summary>
+        public static int NormalisationValeur(int Valeur, UniteVolume Unite) { return Unite == UniteVolume.Undefined ? Valeur : Valeur * (int)Unite; }
+
         /// <summary>Quantité dans l'unité : Qte articles de la taille Metrique (millièmes).</summary>
         public static string Qte(SystemeMetrique Systeme, decimal Qte, int Metrique)
         {
@@ -329,8 +368,10 @@ namespace RepCommon
 
 namespace RepCommon.Constantes
 {
-    public enum RepPriorities { Normal = 0, mid = Normal, ReadLocalWriteAll = Normal, Membre = Normal, Metier = Normal, Basse = 1, BackgroundNormal = Basse, Haute = 2, Urgent = 3 }
+    public enum RepPriorities { Normal = 0, mid = Normal, ReadLocalWriteAll = Normal, Membre = Normal, Metier = Normal, Basse = 1, BackgroundNormal = Basse, Haute = 2, Urgent = 3,
+        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal }
 
     [Flags]
-    public enum JobTypes { Standard = 0, immediat = Standard, Insert = Standard, JobUse = Standard, NoStore = 1, NoStoreOnTLR = 2 }
+    public enum JobTypes { Standard = 0, immediat = Standard, Insert = Standard, JobUse = Standard, NoStore = 1, NoStoreOnTLR = 2,
+        CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard }
 }

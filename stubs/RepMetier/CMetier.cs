@@ -36,6 +36,8 @@ namespace RepMetier
         AllLinesInserted = Insert, OnlyIfTheirIsSomethingToInsert = Insert,
         MergeInfosSup = 3,
         Lecture = 4, ToClient = Lecture,
+        /// <summary>Les lignes retirées sont effacées (et non mises en quarantaine).</summary>
+        Delete = 5,
     }
 
     /// <summary>Instructions d'une ligne, complétées par ses abonnés avant l'envoi.</summary>
@@ -629,6 +631,9 @@ namespace RepMetier
         /// <summary>Codes des erreurs qui empêchent la sauvegarde (vide : données valides).</summary>
         public virtual List<int> ListCheckData(ContexteMetier ContexteMetier) { return new List<int>(); }
 
+        /// <summary>Ajoute un plug-in, attaché aux lignes de sa table au prochain NewMetier.</summary>
+        protected void AddPlugin(PluginMetier Plugin) { _PluginMetiers.Add(Plugin); }
+
         /// <summary>Repart d'un métier à créer.</summary>
         public void NewMetier()
         {
@@ -664,6 +669,7 @@ namespace RepMetier
         /// <summary>Envoie au réplicateur les écritures des lignes créées, changées ou supprimées ; Reload recharge le métier.</summary>
         public virtual void Sauvegarde(ContexteMetier ContexteMetier, bool Reload = false)
         {
+            _ContexteSauvegarde = ContexteMetier;
             if (EvAvantSauvegarde != null) EvAvantSauvegarde(this, new ContexteMetierEventArgs(ContexteMetier));
             if (EvMiseAjourVariable != null) EvMiseAjourVariable(this, new MetierEventArgs(this));
             List<Instruction> EnCours = new List<Instruction>();

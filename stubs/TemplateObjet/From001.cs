@@ -36,6 +36,18 @@ namespace TemplateObjet.ParamsControl
     {
         public string Username { get; set; } = "";
     }
+
+    public partial class ParamsSet
+    {
+        /// <summary>Les paramètres de l'emplacement Location (rubriques comprises).</summary>
+        public ParamsSet FiltreSet(ParamLocation Location)
+        {
+            ParamsSet s = new ParamsSet();
+            s.Categories.AddRange(Categories);
+            s.Params.AddRange(Params.FindAll(p => p.Location == Location));
+            return s;
+        }
+    }
 }
 
 namespace TemplateObjet

@@ -58,3 +58,32 @@ namespace TemplateObjet.API
         public static bool IsInt64(string Texte) { long V; return long.TryParse(Texte, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out V); }
     }
 }
+
+namespace TemplateObjet
+{
+    /// <summary>Attribut posé sur les membres d'une énumération et portant une valeur (Tag).</summary>
+    public partial interface IAttributeEnum
+    {
+        object Tag { get; }
+    }
+
+    /// <summary>Lit la valeur (Tag) de l'attribut T posé sur un membre d'énumération ; null sans attribut.</summary>
+    public static partial class AttributeEnum<T> where T : System.Attribute, IAttributeEnum
+    {
+        public static object Return(System.Enum Valeur)
+        {
+            System.Reflection.FieldInfo Champ = Valeur.GetType().GetField(Valeur.ToString());
+            T Attr = Champ == null ? null : (T)System.Attribute.GetCustomAttribute(Champ, typeof(T));
+            return Attr == null ? null : Attr.Tag;
+        }
+    }
+}
+
+namespace TemplateObjet.API
+{
+    public partial class FormatString
+    {
+        /// <summary>Forme simple d'un UID : sans espaces ni accolades, en minuscules.</summary>
+        public static string SimpleUID(string UID) { return UID == null ? null : UID.Trim().Trim('{', '}').ToLower(); }
+    }
+}

@@ -14,5 +14,11 @@ namespace logger
         {
             _Audit(130, string.Format("{0} {1} : {2}{3}", No_Groupe, Groupe, Texte, Complement == null ? "" : " (" + Complement + ")"));
         }
+
+        /// <summary>Droit accordé ou retiré à un profil (événement 130).</summary>
+        public void Audit130_HabilitationUtilisateur(ulong No_Profil, string Texte, string Complement)
+        {
+            _Audit(130, string.Format("{0} : {1}{2}", No_Profil, Texte, Complement == null ? "" : " (" + Complement + ")"));
+        }
     }
 }

@@ -47,6 +47,23 @@ namespace piu_Systeme.Utilitaire
             _UserParams = UserParams;
         }
 
+        /// <summary>Séquence pour les paramètres d'un contexte (ceux d'un utilisateur).</summary>
+        public MetierSequencePhoto(TemplateObjet.ParamsControl.IParamsValues UserParams) : this(UserParams as global::Parametre.ParamsUser) { }
+
+        /// <summary>La séquence devient nouvelle : la sauvegarde en crée une autre, liée aux mêmes photos.</summary>
+        public void CloneNew()
+        {
+            _NoSequencePhoto = 0;
+            _DelierSequence = false;
+        }
+
+        /// <summary>Sauvegarde ; Reload relit la séquence enregistrée.</summary>
+        public void Sauvegarde(ContexteMetier Contexte, bool Reload)
+        {
+            Sauvegarde(Contexte);
+            if (Reload) Load(Contexte, _NoSequencePhoto.ToString());
+        }
+
         public long GetSequencePhotoNoSequencePhoto() { return _NoSequencePhoto; }
         public string GetSequencePhotoNom() { return _Nom; }
         public void SetSequencePhotoNom(string Nom) { _Nom = Nom ?? ""; }

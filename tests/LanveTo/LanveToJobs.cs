@@ -195,5 +195,36 @@ namespace Tests.LanveTo
             }
             finally { f.Close(); }
         }
+
+        // A right the signed-in admin lacks: a supervisor types his name and password in DemandePW (checked by the service, "userok" sent encrypted).
+        static string Autorisation(Form f, string nom, string passe)
+        {
+            string issue = null;
+            VBVerrouNext.Autorisation(new ContexteFrontEnd(new DesignProgress.Traitment()), CSTRights.RemiseEnBanque, f, new RepMetier.MsgLog.UMsgLogCSTRights(logger.ULog.AppLog), () => issue = "ok", () => issue = "refus");
+            Form d = null;
+            Pump(() => (d = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x is DemandePW)) != null);
+            Champ<AvTextBox.AvRechFile>(d, "avRechFile1").vSaisieText.Text = nom;
+            Champ<Control>(d, "vMaskedTextBox1").Text = passe;
+            Champ<Button>(d, "vOK").PerformClick();
+            Pump(() => issue != null);
+            return issue;
+        }
+
+        [Fact]
+        public void Autorisation_RightPasswordGrants_WrongOneRefuses()
+        {
+            long n = Numero();
+            string md5 = "_" + BitConverter.ToString(System.Security.Cryptography.MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("secret"))).Replace("-", "");
+            Sql("INSERT INTO profil (no_profil, utilisateur, password, rights) VALUES (@p0, @p1, @p2, 'RemiseEnBanque'), (@p3, @p4, @p2, 'Stock')", n, "chef" + n, md5, n + 1, "vendeur" + n);
+            var f = new Form();
+            f.Show();
+            try
+            {
+                Assert.Equal("ok", Autorisation(f, "chef" + n, "secret"));
+                Assert.Equal("refus", Autorisation(f, "chef" + n, "faux"));
+                Assert.Equal("refus", Autorisation(f, "vendeur" + n, "secret"));
+            }
+            finally { f.Close(); }
+        }
     }
 }

@@ -76,7 +76,7 @@ namespace Tests.Rensaren
             login.Login("127.0.0.1", _Service.Port, "admin", "admin");
             Pump(() => login.IsDisposed);
             Assert.True(login.IsDisposed);
-            Assert.Equal(RepLinkStatus.LinkConnect | RepLinkStatus.LinkAuthentificated | RepLinkStatus.FondationLoaded, SGBDM.Replicateur.LinkState);
+            Assert.Equal(RepLinkStatus.LinkConnect | RepLinkStatus.LinkCipherStrengh | RepLinkStatus.LinkAuthentificated | RepLinkStatus.FondationLoaded, SGBDM.Replicateur.LinkState);
             Assert.Equal("16385", SGBDM.Replicateur.CurrentUser.No_Profil);
             Assert.Equal("16385", SGBDM.Replicateur.CurrentService.NoMagasin);
 
@@ -85,6 +85,13 @@ namespace Tests.Rensaren
             dr.DatasTraitment += (r, res) => { if (res.DataReader.Read()) user = res.DataReader.GetString(0); };
             dr.Execute();
             Assert.Equal("admin", user);
+
+            // the link's session key: an encrypted query goes and comes back
+            var q = global::NetworkLayer.Comm.VNWPacket.BuildQuery("sql", "SELECT utilisateur FROM profil WHERE no_profil = 16385");
+            q.SetEncryption(global::NetworkLayer.Comm.VNWCrypting.AES256);
+            var ans = SGBDM.Replicateur.Send(new TemplateObjet.ProgressTraitment(), q);
+            Assert.Equal(0, ans.AnswerCode);
+            Assert.Contains("admin", ans.StrErr);
 
             SGBDM.Replicateur.Close();
             Assert.Equal(RepLinkStatus.None, SGBDM.Replicateur.LinkState);

@@ -72,5 +72,46 @@ namespace Tests.norteRo
                 Assert.Equal("chemises", Trouve.Libelle);
             }
         }
+
+        [Fact]
+        public void BrowseDefinitionImportedIsLoadedIntoTheBrowseCache()
+        {
+            string Guid = "browse-" + Db.Code();
+            var Seq = new global::ManagedReports.Params.ParameBrowseSequenceXml();
+            Seq.ParameBrowseSequence.UID = "{" + Guid.ToUpper() + "}";
+            Seq.ParameBrowseSequence.GuildBrowse = Guid;
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+            {
+                MetierDefinitions.Import(Ctx, Seq.ToXml());
+                Assert.Equal(MetierDefinitions.Category.Browse, MetierDefinitions.LoadFromDefinitions(Ctx, "{" + Guid + "}").GetDefinitionsCategory());
+                MetierDefinitions.LoadBrowseDefinition(Ctx);
+                Assert.Equal(Guid, MetierDefinitions.GetParameBrowseSequence(Guid).GuidBrowse);
+            }
+        }
+
+        [Fact]
+        public void ProfileSavedWithItsPasswordIsLoadedWithItsOwnSettings()
+        {
+            string Nom = "vendeur" + Db.Code();
+            var Set = new global::TemplateObjet.ParamsControl.ParamsSet();
+            Set.AddParam(new global::TemplateObjet.ParamsControl.Param("Remises", "ParamsP100Remise", "Remise maximale", global::TemplateObjet.ParamsControl.ParamType.Int, 10, global::TemplateObjet.ParamsControl.ParamLocation.Profil, ""));
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+            {
+                MetierProfil Profil = new MetierProfil(null, null);
+                Profil.SetProfilUtilisateur(" " + Nom.ToUpper());
+                Profil.SetProfilNoMagasin(16385);
+                Profil.SetProfilTypeProg(global::IOLicence.TokenKind.Standard);
+                Assert.Equal(new List<int> { 5 }, Profil.ListCheckData(Ctx));
+                Profil.SetProfilPassword(" secret ");
+                Profil.Sauvegarde(Ctx, true);
+                long No = Profil.GetNoProfil().Value;
+                Assert.Equal("_" + Md5Hash.HexaHash(System.Text.Encoding.UTF8.GetBytes("secret")), Db.Scalar("SELECT password FROM profil WHERE no_profil = @p0", No));
+
+                Db.Scalar("INSERT INTO params_profil (no_params_profil, no_profil, params_key, params_value) SELECT COALESCE(MAX(no_params_profil), 0) + 1, @p0, 'ParamsP100Remise', '25' FROM params_profil", No);
+                MetierProfil Lu = MetierProfil.LoadFromProfil(Ctx, No.ToString(), new List<global::RepMetier.PluginMetier>(), global::IOLicence.IOLicence.Aucune, Set);
+                Assert.Equal(Nom, Lu.GetProfilUtilisateur());
+                Assert.Equal(25, Lu.MetierParametre.GetInt32("ParamsP100Remise"));
+            }
+        }
     }
 }

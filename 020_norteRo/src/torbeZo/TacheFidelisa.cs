@@ -393,7 +393,7 @@ namespace torbeZo
                             if (clefidelisa.IndexOf(customer.uuid) < 0 && no_membre != null)
                             {
                                 Instructs.Add(new RepGestionBase.Replication.InsInsertMagic("cachemembre", new Field("cle", customer.uuid), new Field("no_membre", no_membre)));
-                                ctx.SendToReplicateur(Instructs, RepPriorities.Haute, JobTypes.Standard, new string[] { }, false, false);
+                                ctx.SendToReplicateur(Instructs, RepPriorities.Haute, JobTypes.Rejouer_ici, new string[] { }, false, false);
                                 Instructs.Clear();
                             }
                             if (no_membre == null)
@@ -409,7 +409,7 @@ namespace torbeZo
                             Instructs.Add(new RepGestionBase.Replication.InstructionUpdateWithCondition("familleclient", new Field[] { new Field("t_lastmaj", StringSQL.FormatSQLDateTime(StringSQL.FromSQLDateTime(customer.updated_at))) }, "no_familleclient IN(SELECT no_familleclient FROM familleclient LEFT JOIN membre USING(no_familleclient) WHERE no_membre = {0})", new Field[] { new Field("nombre", no_membre) }, true));
                             if (Instructs.Count > 0)
                             {
-                                ctx.SendToReplicateur(Instructs, RepPriorities.Haute, JobTypes.Standard, new string[] { }, false, false);
+                                ctx.SendToReplicateur(Instructs, RepPriorities.Haute, JobTypes.Rejouer_ici, new string[] { }, false, false);
                                 Instructs.Clear();
                             }
                             if (!listemembreupdate.Contains(no_membre))
@@ -478,7 +478,7 @@ namespace torbeZo
                             if (retourFa.uuid != null)
                             {
                                 fa.AffectationDuCodeCodeBarres(ctx, Convert.ToInt64(no_membre), retourFa);
-                                ctx.SendToReplicateur(new InsInsertMagic("cachemembre", new Field("cle", retourFa.uuid), new Field("no_membre", no_membre)), RepPriorities.Normal, JobTypes.Standard, null, false);
+                                ctx.SendToReplicateur(new InsInsertMagic("cachemembre", new Field("cle", retourFa.uuid), new Field("no_membre", no_membre)), RepPriorities.Normale, JobTypes.Rejouer_ici, null, false);
                             }
                         }
                         else
@@ -582,7 +582,7 @@ namespace torbeZo
                         {
                             Instructions Instructs = new Instructions();
                             Instructs.Add(new InsUpdateMagic("ligvte", new Field[] { new UField("fidelite", 1, "+", "0") }, donnee.no_ligvte.ToString()));
-                            ctx.SendToReplicateur(Instructs, RepPriorities.Normal, JobTypes.Standard, new string[] { donnee.no_magasin.ToString() }, false, false);
+                            ctx.SendToReplicateur(Instructs, RepPriorities.Normale, JobTypes.Rejouer_ici, new string[] { donnee.no_magasin.ToString() }, false, false);
                         }
                     }
                 }
@@ -796,7 +796,7 @@ namespace torbeZo
                             LogClient(contexte, Convert.ToInt64(codes[numbercode - 1]), "Vers");
                             try
                             {
-                                contexte.SendToReplicateur(tLocalFusion.FusionUnClient(contexte, Convert.ToInt64(codes[numbercode - 1]), Convert.ToInt64(codes[numbercode])), RepPriorities.Basse, JobTypes.Standard, new string[] { }, false, false);
+                                contexte.SendToReplicateur(tLocalFusion.FusionUnClient(contexte, Convert.ToInt64(codes[numbercode - 1]), Convert.ToInt64(codes[numbercode])), RepPriorities.Basse, JobTypes.Rejouer_ici, new string[] { }, false, false);
                             }
                             catch (Exception ex)
                             {

@@ -59,7 +59,7 @@ namespace RepGestionBase.Replication
         /// <summary>
         ///     Constructeur
         /// </summary>
-        public InstQuanrantaineWithCondition(string table, string condition, TypeQuarantaine Quarantaine, Field[] no_internes)
+        public InstQuanrantaineWithCondition(string table, string condition, TypeQuarantaine Quarantaine, params Field[] no_internes)
             : base(table, condition, no_internes)
         {
             _Quarantaine = Quarantaine;
@@ -138,7 +138,7 @@ namespace RepGestionBase.Replication
         /// <summary>
         /// Constructeur
         /// </summary>
-        public InstructionDeleteWithCondition(string table, string condition, Field[] no_internes)
+        public InstructionDeleteWithCondition(string table, string condition, params Field[] no_internes)
             : base(table, "")
         {
             _Condition = condition;

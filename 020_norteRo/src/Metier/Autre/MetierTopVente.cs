@@ -20,10 +20,10 @@ namespace norteRo.Metier.Autre
     {
       TransactionClient = true;
       TailleBlockInstructions = 50;
-      JobTypes = JobTypes.Standard;
+      JobTypes = JobTypes.CustomReplication;
       // Replication sends only inserts. The header table is cleared before each write, so each
       // save replaces the stored list.
-      RepPriorities = RepPriorities.Normal;
+      RepPriorities = RepPriorities.InsertOnly;
     }
     //-------------------------------------------------------
     protected override TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier)

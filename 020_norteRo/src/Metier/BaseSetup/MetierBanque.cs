@@ -24,7 +24,7 @@ namespace norteRo.Metier.BaseSetup
             // This uses the same settings as the other setup objects: no client transaction, and
             // the RepWallpaper replication priority.
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.Basse;
+            RepPriorities = Constantes.RepPriorities.RepWallpaper;
         }
 
         /// <summary>Retourne le nom de la banque</summary>

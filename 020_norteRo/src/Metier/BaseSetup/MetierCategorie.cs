@@ -36,7 +36,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierCategorie(List<PluginMetier> PluginMetiers, byte NumeroCategorie) : base(PluginMetiers, false)
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.Basse;
+            RepPriorities = Constantes.RepPriorities.RepWallpaper;
             
             // This must be stored and checked before NewMetier. NewClass reads it to build the
             // table name, and an out-of-range value would name a table such as categorie0 or

@@ -69,7 +69,7 @@ namespace norteRo.Metier.BaseSetup
         private MetierColis()
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.Haute;
+            RepPriorities = Constantes.RepPriorities.Instant;
             
             // After each load, every size row is indexed by its composite key. Two rows that give
             // the same key make Dictionary.Add throw, so a grid must not hold duplicate
@@ -294,7 +294,7 @@ namespace norteRo.Metier.BaseSetup
             // Only rows marked Valide are returned.
             foreach (TClassTable ColisTaille in _ColisGrille.GetTables("colistaille").A_Afficher)
             {
-                if ((TypeQuarantaine)ColisTaille["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
+                if ((TypeQuarantaine)ColisTaille["quarantaine"] == TypeQuarantaine.Valide)
                 {
                     listTailles.Add(new ColisTaille(ColisTaille));
                 }

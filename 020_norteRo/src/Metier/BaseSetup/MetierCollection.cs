@@ -20,7 +20,7 @@ namespace norteRo.Metier.BaseSetup
             : base(PluginMetiers)
         {
             this.TransactionClient = false;
-            this.RepPriorities = RepPriorities.Normal;
+            this.RepPriorities = RepPriorities.Admins;
         }
 
         //Révéler nos tables de gestion

@@ -18,7 +18,7 @@ namespace norteRo.Metier.BaseSetup
             : base()
         {
             this.TransactionClient = false;
-            this.RepPriorities = RepPriorities.Normal;
+            this.RepPriorities = RepPriorities.Admins;
         }
 
         //Révéler nos tables de gestion

@@ -24,7 +24,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierContactMarque(List<PluginMetier> PluginMetiers = null) : base(PluginMetiers)
         {
             TransactionClient = false;
-            RepPriorities = RepPriorities.Normal;
+            RepPriorities = RepPriorities.eContactMarque;
         }
 
         /// <summary>

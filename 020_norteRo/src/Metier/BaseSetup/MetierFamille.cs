@@ -19,7 +19,7 @@ namespace norteRo.Metier.BaseSetup
         internal MetierFamille(List<PluginMetier> PluginMetiers = null) : base(PluginMetiers)
         {
             TransactionClient = false;
-            RepPriorities = RepPriorities.Normal;
+            RepPriorities = RepPriorities.eFamille;
         }
 
         protected override TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier)

@@ -199,7 +199,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierFournisseur(List<PluginMetier> PluginMetiers = null) : base(PluginMetiers)
         {
             TransactionClient = true;
-            RepPriorities = Constantes.RepPriorities.Normal;
+            RepPriorities = Constantes.RepPriorities.Normale;
             EvApresSauvegardeAvantCommit += (sender, e) =>
             {
                 // Runs only when SetPaZero has set "pazero" to true; a null value or false skips
@@ -227,7 +227,7 @@ WHERE (pa <> 0 or pa_hc <> 0 or pamp <> 0) and no_fournisseur = {0} ORDER BY no_
                             Instructions instructions = new Instructions();
                             InstructionUpdateMasse InsUp = new InstructionUpdateMasse("article", new Field[] { new Field("pa", 0), new Field("pa_hc", 0), new Field("pamp", 0) }, liste);
                             instructions.Add(InsUp);
-                            e.ContexteMetier.SendToReplicateur(instructions, Constantes.RepPriorities.Basse, Constantes.JobTypes.Standard, new string[] { oldmagasin.ToString() }, false);
+                            e.ContexteMetier.SendToReplicateur(instructions, Constantes.RepPriorities.Basse, Constantes.JobTypes.Instructions, new string[] { oldmagasin.ToString() }, false);
                             liste = new List<string>();
                         }
                         // The store is recorded after the article is added. The size check below
@@ -241,7 +241,7 @@ WHERE (pa <> 0 or pa_hc <> 0 or pamp <> 0) and no_fournisseur = {0} ORDER BY no_
                             Instructions instructions = new Instructions();
                             InstructionUpdateMasse InsUp = new InstructionUpdateMasse("article", new Field[] { new Field("pa", 0), new Field("pa_hc", 0), new Field("pamp", 0) }, liste);
                             instructions.Add(InsUp);
-                            e.ContexteMetier.SendToReplicateur(instructions, Constantes.RepPriorities.Basse, Constantes.JobTypes.Standard, new string[] { oldmagasin.ToString() }, false);
+                            e.ContexteMetier.SendToReplicateur(instructions, Constantes.RepPriorities.Basse, Constantes.JobTypes.Instructions, new string[] { oldmagasin.ToString() }, false);
                             liste = new List<string>();
                         }
                     });
@@ -252,7 +252,7 @@ WHERE (pa <> 0 or pa_hc <> 0 or pamp <> 0) and no_fournisseur = {0} ORDER BY no_
                         Instructions instructions = new Instructions();
                         InstructionUpdateMasse InsUp = new InstructionUpdateMasse("article", new Field[] { new Field("pa", 0), new Field("pa_hc", 0), new Field("pamp", 0) }, liste);
                         instructions.Add(InsUp);
-                        e.ContexteMetier.SendToReplicateur(instructions, Constantes.RepPriorities.Basse, Constantes.JobTypes.Standard, new string[] { oldmagasin.ToString() }, false);
+                        e.ContexteMetier.SendToReplicateur(instructions, Constantes.RepPriorities.Basse, Constantes.JobTypes.Instructions, new string[] { oldmagasin.ToString() }, false);
                         liste = new List<string>();
                     }
                 }
@@ -347,7 +347,7 @@ WHERE (pa <> 0 or pa_hc <> 0 or pamp <> 0) and no_fournisseur = {0} ORDER BY no_
             // from the next save.
             foreach (TClassTable row in _Fournisseur.GetTables("contactfournisseur").A_Afficher)
             {
-                if ((TypeQuarantaine)row["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
+                if ((TypeQuarantaine)row["quarantaine"] == TypeQuarantaine.Normal)
                 {
                     liste.Add(new ContactFournisseur(row));
                 }

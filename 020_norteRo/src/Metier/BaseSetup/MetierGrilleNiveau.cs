@@ -168,7 +168,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierGrilleNiveau(byte NumeroNiveau) : this(null , NumeroNiveau)
         {
             TransactionClient = false;
-            RepPriorities = RepPriorities.Normal;
+            RepPriorities = RepPriorities.NoRead;
         }
 
         /// <summary>
@@ -244,7 +244,7 @@ namespace norteRo.Metier.BaseSetup
             // The count is taken after the row is added, so the new link goes last, e.g. the third
             // link gets ordre 3.
             LienGrilleNiveau["ordre"] = ClassTables.Count;
-            LienGrilleNiveau["quarantaine"] = TypeQuarantaine.NonEnQuarantaine;
+            LienGrilleNiveau["quarantaine"] = TypeQuarantaine.S_N;
             // The label is written on the child level table of the new link, so the Libelle
             // property can read it back before any save.
             LienGrilleNiveau.GetTable("niveau" + _NumeroNiveau.ToString())["libelle"] = Libelle;
@@ -262,7 +262,7 @@ namespace norteRo.Metier.BaseSetup
             // effect of reading.
             foreach(TClassTable LienGrilleNiveau in _GrilleNiveau.GetTables("liengrilleniveau" + _NumeroNiveau.ToString()).A_Afficher)
             {
-                if ((TypeQuarantaine)LienGrilleNiveau["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
+                if ((TypeQuarantaine)LienGrilleNiveau["quarantaine"] == TypeQuarantaine.S_N)
                 {
                     Liste.Add(new LienGrilleNiveau(LienGrilleNiveau,_NumeroNiveau));
                 }
@@ -346,7 +346,7 @@ namespace norteRo.Metier.BaseSetup
         {
             foreach (TClassTable LienGrilleNiveau in _GrilleNiveau.GetTables("liengrilleniveau"+_NumeroNiveau.ToString()))
             {
-                if ((TypeQuarantaine)LienGrilleNiveau["quarantaine"] == TypeQuarantaine.Quarantaine)
+                if ((TypeQuarantaine)LienGrilleNiveau["quarantaine"] == TypeQuarantaine.S_Y)
                 {
                     // A null ordre pushes quarantined links to the end when _Trie runs.
                     LienGrilleNiveau["ordre"] = null;
@@ -365,7 +365,7 @@ namespace norteRo.Metier.BaseSetup
             // 2.
             foreach (TClassTable LienGrilleNiveau in ClassTables)
             {
-                if ((TypeQuarantaine)LienGrilleNiveau["quarantaine"] == TypeQuarantaine.Quarantaine)
+                if ((TypeQuarantaine)LienGrilleNiveau["quarantaine"] == TypeQuarantaine.S_Y)
                 {
                     LienGrilleNiveau["ordre"] = null;
                 }

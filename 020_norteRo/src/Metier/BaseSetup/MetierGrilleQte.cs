@@ -79,7 +79,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierGrilleQte(IParamsValues ParamsValues)
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.Haute;
+            RepPriorities = Constantes.RepPriorities.Instant;
             _ParamsValues = ParamsValues;
             // Before saving, newly created lines with a non-zero qt_liv are kept. Created lines
             // with a null or zero qt_liv are dropped, so the placeholders from GetListeGrilleQtes

@@ -34,7 +34,7 @@ namespace norteRo.Metier.BaseSetup
         {
             // The business object runs without its own client transaction and in passive mode.
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.Basse;
+            RepPriorities = Constantes.RepPriorities.Passif;
             _ParamsValues = ParamsValues;
 
             // Before saving, if any size slot had its "ordre" changed, every slot is flagged as
@@ -372,7 +372,7 @@ namespace norteRo.Metier.BaseSetup
                 // An empty label or a slot in quarantine counts as free and is filled first; "."
                 // and "?" are placeholders used only when no free slot is left. Any other label is
                 // indexed once, so a repeated label keeps only its first slot.
-                if ((Taille.Libelle == "") || (Taille.Quarantaine == TypeQuarantaine.Quarantaine))
+                if ((Taille.Libelle == "") || (Taille.Quarantaine == TypeQuarantaine.Oui))
                 {
                     LTailleLibre.Add(Taille);
                 }
@@ -398,7 +398,7 @@ namespace norteRo.Metier.BaseSetup
                         LTailleLibre[0].Libelle = Temp;
                         // Reusing a quarantined slot takes it out of quarantine so it counts as a
                         // live size again.
-                        LTailleLibre[0].Quarantaine = TypeQuarantaine.NonEnQuarantaine;
+                        LTailleLibre[0].Quarantaine = TypeQuarantaine.Non;
                         DTailleLibre.Add(Temp, LTailleLibre[0]);
                         LTailleLibre.RemoveAt(0);
 

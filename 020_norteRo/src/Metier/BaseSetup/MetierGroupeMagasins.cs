@@ -22,7 +22,7 @@ namespace norteRo.Metier.BaseSetup
         {
             this.TransactionClient = false;
             this.SegmentationMagasin = false;
-            this.RepPriorities = RepPriorities.Normal;
+            this.RepPriorities = RepPriorities.AllUsers;
         }
 
         //Révéler nos tables de gestion

@@ -18,7 +18,7 @@ namespace norteRo.Metier.BaseSetup
             TransactionClient = false;
             // Shares eMotCle with MetierMotCle, so groups and keywords keep the same replication
             // ordering.
-            RepPriorities = RepPriorities.Normal;
+            RepPriorities = RepPriorities.eMotCle;
         }
 
         protected override TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier)

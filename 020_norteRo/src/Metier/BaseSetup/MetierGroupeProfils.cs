@@ -33,7 +33,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierGroupeProfils()
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.Haute;
+            RepPriorities = Constantes.RepPriorities.TempsRéponseRapide;
 
             Rights newr = null;
             Rights oldr = null;

@@ -26,7 +26,7 @@ namespace norteRo.Metier.BaseSetup
             : base()
         {
             this.TransactionClient = false;
-            this.RepPriorities = RepCommon.Constantes.RepPriorities.Normal;
+            this.RepPriorities = RepCommon.Constantes.RepPriorities.TLACORE;
 
             // After each save, an audit entry is written with the values before and after, as
             // tab-separated fields with "</br>" between the lines for each country and each rate.
@@ -268,7 +268,7 @@ namespace norteRo.Metier.BaseSetup
             {
                 // Rows not in NORMAL quarantine are marked deleted as a side effect of listing
                 // them. Calling this before a save drops them.
-                if ((TypeQuarantaine)Taxe["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
+                if ((TypeQuarantaine)Taxe["quarantaine"] == TypeQuarantaine.NORMAL)
                     Retour.Add(new Taxe(Taxe));
                 else
                     Taxe.Delete();
@@ -282,7 +282,7 @@ namespace norteRo.Metier.BaseSetup
             List<Taxe> Retour = new List<Taxe>();
             foreach (TClassTable Taxe in ((TClassTables)this._GroupeTaxe.GetTables("taxe")).A_Afficher)
             {
-                if ((TypeQuarantaine)Taxe["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
+                if ((TypeQuarantaine)Taxe["quarantaine"] == TypeQuarantaine.NORMAL)
                 {
                     // Rows in NORMAL quarantine for another country are deleted, not just left
                     // out. Non-NORMAL rows are left untouched here, unlike the overload without a
@@ -308,7 +308,7 @@ namespace norteRo.Metier.BaseSetup
             TClassTable Taxe = ((TClassTables)this._GroupeTaxe.GetTables("taxe"))[MagicTaxe];
             foreach (TClassTable TauxTaxe in ((TClassTables)Taxe.GetTables("tauxtaxe")).A_Afficher)
             {
-                if ((TypeQuarantaine)TauxTaxe["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
+                if ((TypeQuarantaine)TauxTaxe["quarantaine"] == TypeQuarantaine.NORMAL)
                     Retour.Add(new TauxTaxe(Taxe, TauxTaxe));
                 else
                     TauxTaxe.Delete();

@@ -388,7 +388,7 @@ namespace norteRo.Metier.BaseSetup
         {
 
             this.TransactionClient = true;
-            this.RepPriorities = RepPriorities.Normal;
+            this.RepPriorities = RepPriorities.IRNetWrite;
             this.SegmentationMagasin = false;
             _Licence = Licence;
             _Set = Set;
@@ -833,7 +833,7 @@ namespace norteRo.Metier.BaseSetup
                 ListIns.Add(new InsUpdateMagic("magasin", new Field("ordermagasin", orderMagasin), MagicField));
 
 
-            ContexteMetier.SendToReplicateur(ListIns, RepPriorities.Normal, JobTypes.Standard, null, false);
+            ContexteMetier.SendToReplicateur(ListIns, RepPriorities.IRNetWrite, JobTypes.JobForeground, null, false);
 
 
         }

@@ -22,7 +22,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierMonnaies()
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.Haute;
+            RepPriorities = Constantes.RepPriorities.TempsRéponseRapide;
             EvApresSauvegardeAvantCommit += (object sender, ContexteMetierNoReturnsEnTransactionEventArgs e) =>
             {
                 // Renaming an existing currency sends an InsRevReglement for every reglement that
@@ -44,7 +44,7 @@ namespace norteRo.Metier.BaseSetup
                         {
                             Instructions.Add(new InsRevReglement(new Field("no_reglement", reg)));
                         }
-                        e.ContexteMetier.SendToReplicateur(Instructions, Constantes.RepPriorities.Haute, Constantes.JobTypes.Standard);
+                        e.ContexteMetier.SendToReplicateur(Instructions, Constantes.RepPriorities.TempsRéponseRapide, Constantes.JobTypes.Direct);
                     }
                 }
             };

@@ -20,7 +20,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierMonnaiesParites()
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.Haute;
+            RepPriorities = Constantes.RepPriorities.TempsRéponseRapide;
 
             EvApresSauvegarde += (object sender, ContexteMetierNoReturnsEventArgs e) => 
                                  {

@@ -24,7 +24,7 @@ namespace norteRo.Metier.BaseSetup
         internal MetierMotCle(List<PluginMetier> PluginMetiers = null) : base(PluginMetiers)
         {
             TransactionClient = false;
-            RepPriorities = RepPriorities.Normal;
+            RepPriorities = RepPriorities.eMotCle;
         }
 
         protected override TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier)
@@ -119,7 +119,7 @@ namespace norteRo.Metier.BaseSetup
             MetierMotCle metier = new MetierMotCle();
 
             for (int i = 0; i < reference.Length; i++)
-                liste_instructions.Add(metier.InstructionDelete(Convert.ToString(reference[i]), Convert.ToString(Quarantaine[i]) == "0" ? TypeQuarantaine.NonEnQuarantaine : TypeQuarantaine.Quarantaine));
+                liste_instructions.Add(metier.InstructionDelete(Convert.ToString(reference[i]), Convert.ToString(Quarantaine[i]) == "0" ? TypeQuarantaine.eSansQuarantaine : TypeQuarantaine.eAvecQuarantaine));
 
             RepMessage reponse = SGBDM.SendToReplicateur(DeleteTraitment, metier.GetRepPriorities(), liste_instructions);
 

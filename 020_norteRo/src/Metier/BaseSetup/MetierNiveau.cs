@@ -61,7 +61,7 @@ namespace norteRo.Metier.BaseSetup
             : base ( PluginMetiers ,  false)
         {
             TransactionClient = false ;
-            RepPriorities = RepPriorities.Normal;
+            RepPriorities = RepPriorities.NoRead;
 
             // The level must be stored and checked before NewMetier, because NewClass uses it to
             // pick the table.

@@ -38,7 +38,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierProfil(List<PluginMetier> PluginMetiers, IOLicence.IOLicence Licence, ParamsSet Set) : base(PluginMetiers)
         {
             TransactionClient = true;
-            RepPriorities = Constantes.RepPriorities.Haute;
+            RepPriorities = Constantes.RepPriorities.Prioritaire;
             SegmentationMagasin = false;
 
             _Licence = Licence;
@@ -535,7 +535,7 @@ namespace norteRo.Metier.BaseSetup
 
             var Instructions = new Instructions();
             Instructions.Add(new InsUpdateMagic("profil", Fields, No_Profil));
-            ContexteMetier.SendToReplicateur(Instructions, Constantes.RepPriorities.Haute, Constantes.JobTypes.Standard);
+            ContexteMetier.SendToReplicateur(Instructions, Constantes.RepPriorities.Prioritaire, Constantes.JobTypes.ExecSILENT);
         }
         //*****************************
         //* Classe des référence

@@ -16,7 +16,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierRayon(List<PluginMetier> PluginMetiers = null) : base(PluginMetiers)
         {
             TransactionClient = false;
-            RepPriorities = RepPriorities.Normal;
+            RepPriorities = RepPriorities.eRayon;
         }
 
         protected override TClassTable[] NewClass(TClassTable Parent, ContexteCMetier ContexteCMetier)

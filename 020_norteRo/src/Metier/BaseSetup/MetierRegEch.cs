@@ -20,7 +20,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierRegEch()
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.Normal;
+            RepPriorities = Constantes.RepPriorities.TempsRéponseMoyen;
         }
 
         #region Traitement du fichier source Client

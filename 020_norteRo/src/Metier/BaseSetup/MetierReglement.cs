@@ -36,7 +36,7 @@ namespace norteRo.Metier.BaseSetup
     {
       // Payment methods save outside a client transaction and replicate at common priority.
       TransactionClient = false;
-      RepPriorities = Constantes.RepPriorities.Normal;
+      RepPriorities = Constantes.RepPriorities.Common;
     }
 
     #endregion
@@ -288,7 +288,7 @@ namespace norteRo.Metier.BaseSetup
       // Sending is skipped when there are no instructions, so an empty batch never reaches the
       // replicator.
       if (ListeInstructions.Count > 0)
-      { ContexteMetier.SendToReplicateur(ListeInstructions, Constantes.RepPriorities.Normal, Constantes.JobTypes.Standard); }
+      { ContexteMetier.SendToReplicateur(ListeInstructions, Constantes.RepPriorities.Common, Constantes.JobTypes.Standard); }
     }
 
     #endregion
@@ -347,7 +347,7 @@ namespace norteRo.Metier.BaseSetup
     public MetierEtiquettes()
     {
       TransactionClient = false;
-      RepPriorities = Constantes.RepPriorities.Normal;
+      RepPriorities = Constantes.RepPriorities.Common;
     }
     #endregion
 
@@ -653,7 +653,7 @@ namespace norteRo.Metier.BaseSetup
       // Unlike the other objects here, saving runs in a client transaction at very high
       // replication priority, which the logging after save depends on.
       TransactionClient = true;
-      RepPriorities = Constantes.RepPriorities.Haute;
+      RepPriorities = Constantes.RepPriorities.VeryHigh;
 
       this.EvApresSauvegardeAvantCommit += (object sender, ContexteMetierNoReturnsEnTransactionEventArgs e) =>
         {

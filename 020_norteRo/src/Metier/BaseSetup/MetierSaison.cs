@@ -44,7 +44,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierSaison()
         {
             TransactionClient = false;
-            RepPriorities = RepPriorities.Normal;
+            RepPriorities = RepPriorities.NoRead;
         }
 
 
@@ -55,7 +55,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierSaison(List< PluginMetier > PluginMetiers = null): base (PluginMetiers)
         {
             TransactionClient = false ;
-            RepPriorities = RepPriorities.Normal;
+            RepPriorities = RepPriorities.NoRead;
         }
 
 

@@ -63,7 +63,7 @@ namespace norteRo.Metier.BaseSetup
             : base ( PluginMetiers )
         {
             TransactionClient = false ;
-            RepPriorities = RepPriorities.Normal;
+            RepPriorities = RepPriorities.NoRead;
         }
 
 

@@ -23,7 +23,7 @@ namespace norteRo.Metier.BaseSetup
         public MetierVendeur(List<PluginMetier> PluginMetiers = null) : base(PluginMetiers)
         {
             TransactionClient = false;
-            RepPriorities = Constantes.RepPriorities.Basse;
+            RepPriorities = Constantes.RepPriorities.RepWallpaper;
         }
 
         ///<summary>Retourne le numero pays du Vendeur</summary>

@@ -28,7 +28,7 @@ namespace norteRo.Metier.BaseSetup
             // The brand is set to save without a client transaction, with the server taking
             // priority for replication.
             TransactionClient = false;
-            RepPriorities = RepPriorities.Normal;
+            RepPriorities = RepPriorities.Serveur;
         }
         /// <summary>
         /// The brand table is the only root. Its contacts and supplier links are attached when
@@ -172,7 +172,7 @@ namespace norteRo.Metier.BaseSetup
             // ListCheckData calls it.
             foreach (TClassTable classTable in _Marque.GetTables("contactmarque").A_Afficher)
             {
-                if (((TypeQuarantaine)classTable["quarantaine"]) == TypeQuarantaine.NonEnQuarantaine)
+                if (((TypeQuarantaine)classTable["quarantaine"]) == TypeQuarantaine.Stock)
                 {
                     result.Add(new ContactMarque(classTable));
                 }

@@ -1668,7 +1668,7 @@ namespace norteRo.Metier.Client
                             // remainder is flushed after the loop.
                             if (instructions.Count > 100)
                             {
-                                ContexteMetier.SendToReplicateur(instructions, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Standard);
+                                ContexteMetier.SendToReplicateur(instructions, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Sync);
                                 instructions.Clear();
                             }
                         }
@@ -1676,7 +1676,7 @@ namespace norteRo.Metier.Client
                 }
                 if (instructions.Count > 0)
                 {
-                    ContexteMetier.SendToReplicateur(instructions, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Standard);
+                    ContexteMetier.SendToReplicateur(instructions, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Sync);
                     instructions.Clear();
                 }
             }
@@ -2020,7 +2020,7 @@ namespace norteRo.Metier.Client
                             nbSection++;
                             // Removed members' vouchers are quarantined as deleted rather than
                             // removed.
-                            Instruction ins = new InstQuarantaineMasse("bon", strsuptbons, TypeQuarantaine.Quarantaine);
+                            Instruction ins = new InstQuarantaineMasse("bon", strsuptbons, TypeQuarantaine.Suppression);
                             insts.Add(ins);
                             SauvegardeParBlock(200, insts);
                             insts.Clear();
@@ -2452,12 +2452,12 @@ namespace norteRo.Metier.Client
                         // from quarantine.
                         if (Arrondi <= 0)
                         {
-                            MBon.SetBonQuarantaine(TypeQuarantaine.Quarantaine);
+                            MBon.SetBonQuarantaine(TypeQuarantaine.Suppression);
                             Arrondi = (decimal)(0);
                         }
                         else
                         {
-                            MBon.SetBonQuarantaine(TypeQuarantaine.NonEnQuarantaine);
+                            MBon.SetBonQuarantaine(TypeQuarantaine.Normal);
                         }
                     }
                     MBon.SetBonDateEmis(ContexteMetier, GetMailingDateExp());
@@ -2636,7 +2636,7 @@ namespace norteRo.Metier.Client
                 if (strsuptbons.Count > 0)
                 {
                     nbSection++;
-                    insts.Add(new InstQuarantaineMasse("bon", strsuptbons, TypeQuarantaine.Quarantaine));
+                    insts.Add(new InstQuarantaineMasse("bon", strsuptbons, TypeQuarantaine.Suppression));
                     SauvegardeParBlock(200, insts);
                     insts.Clear();
                 }

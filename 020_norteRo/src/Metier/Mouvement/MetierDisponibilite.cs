@@ -44,7 +44,7 @@ namespace norteRo.Metier.Mouvement
         {
             // No client-side transaction and a read-oriented replication priority for this object.
             TransactionClient = false;
-            RepPriorities = RepPriorities.Normal;
+            RepPriorities = RepPriorities.ReadMore;
 
             EvApresLoad += (sender, e) => {
                 foreach (TClassTable dispo in _DispoTailles) {
@@ -327,7 +327,7 @@ namespace norteRo.Metier.Mouvement
             {
                 // Rows under quarantine are deleted from the set as a side effect of listing, so
                 // calling this method changes the data that will be saved.
-                if ((TypeQuarantaine)tab["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
+                if ((TypeQuarantaine)tab["quarantaine"] == TypeQuarantaine.Aucune)
                     dispo.Add(new DispoTaille(tab));
                 else
                     tab.Delete();

@@ -751,7 +751,7 @@ namespace norteRo.Metier.Mouvement
 		        {
 			        if (pair.Value.Count > 0)
 			        {
-				        ContexteMetier.SendToReplicateur(pair.Value, GetRepPriorities(), JobTypes.Standard,
+				        ContexteMetier.SendToReplicateur(pair.Value, GetRepPriorities(), JobTypes.Execute,
 					        new string[1] {pair.Key.ToString()});
 			        }
 		        }

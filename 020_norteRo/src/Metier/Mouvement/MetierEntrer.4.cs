@@ -891,7 +891,7 @@ namespace norteRo.Metier.Mouvement
             {
                 foreach (KeyValuePair<long, Instructions> dic in Dicins)
                 {
-                    ContexteMetier.SendToReplicateur(dic.Value, Constantes.RepPriorities.Normal, Constantes.JobTypes.Standard, new string[] { dic.Key.ToString() }, false);
+                    ContexteMetier.SendToReplicateur(dic.Value, Constantes.RepPriorities.Normal, Constantes.JobTypes.Replication, new string[] { dic.Key.ToString() }, false);
                 }
             }
             return false;

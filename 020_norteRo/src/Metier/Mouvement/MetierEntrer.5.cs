@@ -341,7 +341,7 @@ namespace norteRo.Metier.Mouvement
                                 // Each store's batch is sent separately, with the store number as
                                 // the replication target, so a store only receives updates for
                                 // codes that concern it.
-                                ContexteMetier.SendToReplicateur(100, s.Value, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Standard, new string[] { s.Key.ToString() });                                    
+                                ContexteMetier.SendToReplicateur(100, s.Value, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Save, new string[] { s.Key.ToString() });                                    
                             }
 
                             // Once processed, the file header is marked maj = 2 and put in
@@ -350,7 +350,7 @@ namespace norteRo.Metier.Mouvement
                             insupdateflag.Add(new InsUpdateMagic("ent" + fileblock + "bar",
                                     new Field[] { new Field("maj", 2), new Field("quarantaine", 1) },
                                     NoEntBar));
-                            ContexteMetier.SendToReplicateur(100, insupdateflag, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Standard);
+                            ContexteMetier.SendToReplicateur(100, insupdateflag, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Filtre);
                             ContexteMetier.Commit();
                         }
                         catch (CancelException exc)
@@ -619,7 +619,7 @@ namespace norteRo.Metier.Mouvement
                         ins.Add(new InsUpdateMagic("ent" + fileblock + "bar",
                             new Field[] { new Field("maj", 2), new Field("quarantaine", 1) },
                             NoEntBar));
-                        ContexteMetier.SendToReplicateur(100, ins, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Standard);
+                        ContexteMetier.SendToReplicateur(100, ins, RepCommon.Constantes.RepPriorities.Normal, RepCommon.Constantes.JobTypes.Filtre);
                         ContexteMetier.Commit();
 
                     }

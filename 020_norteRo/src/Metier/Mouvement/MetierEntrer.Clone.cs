@@ -124,7 +124,7 @@ namespace norteRo.Metier.Mouvement
                     foreach (var Detvte in Ent.Value)
                         instructions.Add(new Replication.InsUpdateMagic("detvte", new Replication.Field("gdefectueux", true), Detvte.ToString()));
                     // One replication job per shop, targeted at that shop only.
-                    ctx.SendToReplicateur(100, instructions, RepPriorities.Haute, JobTypes.Standard, new String[] { Ent.Key.ToString() });
+                    ctx.SendToReplicateur(100, instructions, RepPriorities.PrioritySql, JobTypes.JobSql, new String[] { Ent.Key.ToString() });
                 }
                 if (dicAjustement.Count > 0)
                     Reception(ctx, dicAjustement, TypeMvt.Ajustement, null, Metiers);

@@ -41,7 +41,7 @@ namespace norteRo.Metier.Mouvement
             iduc.Erreur = false;
             Instructions ins = new Instructions();
             ins.Add(iduc);
-            ctx.SendToReplicateur(ins, RepPriorities.Normal, JobTypes.Standard);
+            ctx.SendToReplicateur(ins, RepPriorities.Sql, JobTypes.ReplicateDatabase);
         }
 
         #region outils de détermination du rapport à imprimer
@@ -1442,7 +1442,7 @@ namespace norteRo.Metier.Mouvement
 
                 InsWashingMachine.Add(new InsSignerVente("duplicata", No_Duplicata));
             }
-            ContexteMetier.SendToReplicateur(InsWashingMachine, RepPriorities.Normal, JobTypes.Standard);
+            ContexteMetier.SendToReplicateur(InsWashingMachine, RepPriorities.Sql, JobTypes.ReplicateDatabase);
         }
         #endregion
         public bool Annulation { get { return _Annulation; } }
@@ -1454,7 +1454,7 @@ namespace norteRo.Metier.Mouvement
         public MetierFacture()
         {
             TransactionClient = true;
-            RepPriorities = RepPriorities.Normal;
+            RepPriorities = RepPriorities.Sql;
             EvApresLoad += delegate(object sender, ContexteMetierForLoadEventArgs e)
             {
                 // The two dictionaries map each linked sale line or movement to its child-row
@@ -1673,7 +1673,7 @@ namespace norteRo.Metier.Mouvement
                 // through the replicator.
                 InsWashingMachine.Add(new InsSignerVente("facture", _Facture.GetMagicField("no_facture")));
 
-                e.ContexteMetier.SendToReplicateur(InsWashingMachine, this.RepPriorities, JobTypes.Standard);
+                e.ContexteMetier.SendToReplicateur(InsWashingMachine, this.RepPriorities, JobTypes.ReplicateDatabase);
             };
         }
 

@@ -34,7 +34,7 @@ namespace norteRo.Metier.Mouvement
         {
             // Recupérer toutes les données des tables avant la sauvegarde SaveData 
             TransactionClient = true;
-            RepPriorities = Constantes.RepPriorities.Normal;
+            RepPriorities = Constantes.RepPriorities.IDSExportationRefAna;
             // Méthode appelée par le schéma ORM juste après la fin de la requête Select pour le chargement initial des classes dans Load et NewMetier
             EvApresLoad += delegate (object sender, ContexteMetierForLoadEventArgs e)
             {

@@ -1187,7 +1187,7 @@ namespace norteRo.Metier.Mouvement
             List<long> r = new List<long>();
             foreach (TClassTable t in _LotPlan.GetTables("lotplanmagasin").A_Afficher)
             {
-                if ((RepCommon.TypeQuarantaine)t.GetTable("magasin")["quarantaine"] == RepCommon.TypeQuarantaine.NonEnQuarantaine && (RepCommon.TypeQuarantaine)t["quarantaine"] == RepCommon.TypeQuarantaine.NonEnQuarantaine)
+                if ((RepCommon.TypeQuarantaine)t.GetTable("magasin")["quarantaine"] == RepCommon.TypeQuarantaine.Read && (RepCommon.TypeQuarantaine)t["quarantaine"] == RepCommon.TypeQuarantaine.Read)
                     r.Add((long)t["no_magasin"]);
                 else t.Delete();
             }
@@ -1490,11 +1490,11 @@ namespace norteRo.Metier.Mouvement
            
             public static Instruction Delete(string No_PromoUnite, string Quarantaine)
             {
-                TypeQuarantaine Quar = TypeQuarantaine.Quarantaine;
+                TypeQuarantaine Quar = TypeQuarantaine.Delete;
                 // Any value other than "0" restores instead of deleting.
                 if (Quarantaine != "0")
                 {
-                    Quar = TypeQuarantaine.NonEnQuarantaine;
+                    Quar = TypeQuarantaine.UnDelete;
                 }
 
                 return new InstructionQuarantaine("promogroup", No_PromoUnite, Quar);

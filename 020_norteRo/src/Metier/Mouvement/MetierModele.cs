@@ -552,7 +552,7 @@ namespace norteRo.Metier.Mouvement
 
                     // The updates and the maxtable write go in one replicated batch, sent only
                     // when at least one model was numbered.
-                    ContexteMetier.SendToReplicateur(100, instr, Constantes.RepPriorities.Normal, Constantes.JobTypes.Standard);
+                    ContexteMetier.SendToReplicateur(100, instr, Constantes.RepPriorities.Medium, Constantes.JobTypes.WriteOnly);
                 }
             }
         }
@@ -596,7 +596,7 @@ namespace norteRo.Metier.Mouvement
                 // Nothing is sent when every critmod already has a reference.
                 if (instr.Count > 0)
                 {
-                    ContexteMetier.SendToReplicateur(100, instr, Constantes.RepPriorities.Normal, Constantes.JobTypes.Standard);
+                    ContexteMetier.SendToReplicateur(100, instr, Constantes.RepPriorities.Medium, Constantes.JobTypes.WriteOnly);
                 }
             }
         }
@@ -1111,7 +1111,7 @@ namespace norteRo.Metier.Mouvement
             // model.
             foreach (TClassTable Lien in _Modele.GetTables("thememodele").A_Afficher)
             {
-                if ((TypeQuarantaine)Lien.GetTable("theme")["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
+                if ((TypeQuarantaine)Lien.GetTable("theme")["quarantaine"] == TypeQuarantaine.Non)
                 {
                     liste.Add(new Theme(Lien));
                 }
@@ -2767,7 +2767,7 @@ namespace norteRo.Metier.Mouvement
             // skipped.
             foreach (TClassTable CritMod in _Modele.GetTables("critmod").A_Afficher)
             {
-                if ((TypeQuarantaine)CritMod["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
+                if ((TypeQuarantaine)CritMod["quarantaine"] == TypeQuarantaine.Non)
                 {
                     liste.Add(new CritMod(CritMod, this));
                 }
@@ -2812,7 +2812,7 @@ namespace norteRo.Metier.Mouvement
             // first valid one are deleted.
             foreach (TClassTable CritMod in _Modele.GetTables("critmod").A_Afficher)
             {
-                if ((TypeQuarantaine)CritMod["quarantaine"] == TypeQuarantaine.NonEnQuarantaine)
+                if ((TypeQuarantaine)CritMod["quarantaine"] == TypeQuarantaine.Non)
                 {
                     return new CritMod(CritMod, this);
                 }
@@ -2918,7 +2918,7 @@ namespace norteRo.Metier.Mouvement
             // A missing value counts as not quarantined.
             if (Quarantaine == null)
             {
-                return TypeQuarantaine.NonEnQuarantaine;
+                return TypeQuarantaine.Non;
             }
 
             return (TypeQuarantaine)Quarantaine;
@@ -3648,7 +3648,7 @@ namespace norteRo.Metier.Mouvement
 
             // When the quarantine is lifted, the parent model is lifted with it. Any other
             // quarantine leaves the model as it is.
-            if (Quarantaine == TypeQuarantaine.NonEnQuarantaine)
+            if (Quarantaine == TypeQuarantaine.Non)
             {
                 instr.Add(new InstQuanrantaineWithCondition("modele", "modele.no_modele = (SELECT no_modele FROM critmod WHERE no_critmod = {0})", Quarantaine, new Field("no_critmod", No_Metier)));
             }

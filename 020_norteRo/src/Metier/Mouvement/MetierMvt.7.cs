@@ -44,7 +44,7 @@ namespace norteRo.Metier.Mouvement
             
             NewMetier();
             TransactionClient = true;
-            RepPriorities = Constantes.RepPriorities.Normal;
+            RepPriorities = Constantes.RepPriorities.Bon;
             EvApresLoad += (object sender, ContexteMetierForLoadEventArgs e) =>
             {
                 foreach (var cde in (TClassTable)_MvtEnt.GetTables("mvtcde"))

@@ -312,7 +312,7 @@ namespace norteRo.Metier.Mouvement
                 contexteMetier.Logs.Warning("Le programme force la clôture des bons de commande");
                 foreach (var s in entcdemaj)
                     contexteMetier.SendToReplicateur(new InsUpdateMagic("entcde", new Field[] {new Field("maj", 2)}, s[0]),
-                            Constantes.RepPriorities.Haute, Constantes.JobTypes.Standard, new string[] { s[1].ToString() }, false);
+                            Constantes.RepPriorities.HAUTE, Constantes.JobTypes.GENERATION_AUTO, new string[] { s[1].ToString() }, false);
             }
             // When no order is found, the loops still run. Quantities can then only go to the
             // fallback reception below, and the mismatch warning is not written.

@@ -493,7 +493,7 @@ namespace norteRo.Metier.Mouvement
 		{
             _ParamsValues = ParamsValues;
             TransactionClient = true;
-            RepPriorities = Constantes.RepPriorities.Normal;
+            RepPriorities = Constantes.RepPriorities.RedoForPlu;
 			// After loading, each existing soldemagasin row is attached to its known store. A row
 			// not in quarantine marks the store as active in the plan. Rows for stores missing
 			// from the loaded list are ignored.

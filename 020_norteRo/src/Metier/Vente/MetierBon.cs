@@ -61,7 +61,7 @@ namespace norteRo.Metier.Vente
 
 		public MetierBon() : base()
 		{
-			this.RepPriorities = RepCommon.Constantes.RepPriorities.Haute;
+			this.RepPriorities = RepCommon.Constantes.RepPriorities.High;
 			this.SegmentationMagasin = false;
             this.TailleBlockInstructions = 30;
 
@@ -443,12 +443,12 @@ namespace norteRo.Metier.Vente
 			{
 				// A zero value is accepted only when the voucher is in quarantine. IsPourcentage
 				// already guarantees pourcentage is not null in this branch.
-				if (this._Bon["pourcentage"] == null || ((decimal)this._Bon["pourcentage"] == 0 && (TypeQuarantaine)this._Bon["quarantaine"] == TypeQuarantaine.NonEnQuarantaine))
+				if (this._Bon["pourcentage"] == null || ((decimal)this._Bon["pourcentage"] == 0 && (TypeQuarantaine)this._Bon["quarantaine"] == TypeQuarantaine.Aucun))
 					VoilaCeQuiNexistePas.Add(3);
 			}
 			else
 			{
-				if (this._Bon["montant"] == null || ((decimal)this._Bon["montant"] == 0 && (TypeQuarantaine)this._Bon["quarantaine"] == TypeQuarantaine.NonEnQuarantaine))
+				if (this._Bon["montant"] == null || ((decimal)this._Bon["montant"] == 0 && (TypeQuarantaine)this._Bon["quarantaine"] == TypeQuarantaine.Aucun))
 					VoilaCeQuiNexistePas.Add(3);
 			}
 
@@ -497,7 +497,7 @@ namespace norteRo.Metier.Vente
 			if ((this.GetBonFlag() & 0x01) == 0)
 			{
 				InsUpdateMagic instruction = new InsUpdateMagic("bon", new Field[] { new Field("flag", this.GetBonFlag() | 0x01) }, GetBonNoBon().ToString());
-				ContexteMetier.SendToReplicateur(instruction, RepCommon.Constantes.RepPriorities.Haute, RepCommon.Constantes.JobTypes.Standard);
+				ContexteMetier.SendToReplicateur(instruction, RepCommon.Constantes.RepPriorities.High, RepCommon.Constantes.JobTypes.User_Action);
 			}
 		}
 
@@ -571,7 +571,7 @@ namespace norteRo.Metier.Vente
 					_Bon.CloneNew();
 					list.Add(_Bon.GetNewList(e.ContextTransaction));
 				}
-				e.ContexteMetier.SendToReplicateur(TailleBlockInstructions, list, RepPriorities, RepCommon.Constantes.JobTypes.Standard, null, false);
+				e.ContexteMetier.SendToReplicateur(TailleBlockInstructions, list, RepPriorities, RepCommon.Constantes.JobTypes.User_Action, null, false);
 			}
 		}
     }

@@ -22,7 +22,7 @@ namespace norteRo.Metier.Vente
 		public MetierSuiviService()
 		{
 			TransactionClient = false;
-			RepPriorities = RepCommon.Constantes.RepPriorities.Normal;
+			RepPriorities = RepCommon.Constantes.RepPriorities.New;
 			EvApresLoad += delegate
 			{
 			};

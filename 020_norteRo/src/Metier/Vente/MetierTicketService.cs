@@ -28,7 +28,7 @@ namespace norteRo.Metier.Vente
 		public MetierTicketService()
 		{
 			TransactionClient = false;
-			RepPriorities = RepCommon.Constantes.RepPriorities.Normal;
+			RepPriorities = RepCommon.Constantes.RepPriorities.New;
 			EvApresLoad += delegate(object sender, ContexteMetierForLoadEventArgs e)
 			{
 				try

@@ -358,7 +358,7 @@ namespace norteRo.Utilitaire.Inventaires
                             // The file is marked as processed (maj 2) and quarantined in the same
                             // save, so a later run without ForceMaj leaves its rows alone.
                             imaginvent.Add(new InsUpdateMagic("entinvbar", new Field[] { new Field("maj", 2), new Field("quarantaine", 1) }, NoEntInvBar));
-                            SauvegardeParBlock(1000, imaginvent, new string[] { no_magasin }, null, JobTypes.Standard); 
+                            SauvegardeParBlock(1000, imaginvent, new string[] { no_magasin }, null, JobTypes.Inventaire); 
 
                             try
                             {
@@ -661,7 +661,7 @@ namespace norteRo.Utilitaire.Inventaires
             {
                 if (instsmagnum.Value.Count != 0)
                 {
-                    ContexteMetier.SendToReplicateur(100, instsmagnum.Value, RepCommon.Constantes.RepPriorities.Normal, JobTypes.Standard, new string[] { instsmagnum.Key == null ? null : instsmagnum.Key.ToString() });//On envoie au magasin correspondant
+                    ContexteMetier.SendToReplicateur(100, instsmagnum.Value, RepCommon.Constantes.RepPriorities.AJ, JobTypes.Inventaire, new string[] { instsmagnum.Key == null ? null : instsmagnum.Key.ToString() });//On envoie au magasin correspondant
                 }
             }
             // If the inventory was not yet linked to an entry, the link to the new entry is
@@ -671,7 +671,7 @@ namespace norteRo.Utilitaire.Inventaires
                 MagicField mfinvent = _MetierEntrer.RetourneLienEnter();
                 if (mfinvent != null)
                 {
-                    ContexteMetier.SendToReplicateur(new InsUpdateMagic("invent", new Field[] { mfinvent }, GetInventNoInvent()), RepCommon.Constantes.RepPriorities.Normal, JobTypes.Standard);
+                    ContexteMetier.SendToReplicateur(new InsUpdateMagic("invent", new Field[] { mfinvent }, GetInventNoInvent()), RepCommon.Constantes.RepPriorities.AJ, JobTypes.Inventaire);
                 }
             }
         }

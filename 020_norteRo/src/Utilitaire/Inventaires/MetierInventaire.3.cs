@@ -176,7 +176,7 @@ namespace norteRo.Utilitaire.Inventaires
                     listeIArticle.Add(new InstructionDeleteMasse("invarticle", nos));
                 }
                 nos = new List<string>();
-                SauvegardeParBlock(1, listeIArticle, null, RepCommon.Constantes.RepPriorities.Normal, JobTypes.Standard, true);
+                SauvegardeParBlock(1, listeIArticle, null, RepCommon.Constantes.RepPriorities.AJ, JobTypes.Inventaire, true);
                 listeIArticle.Clear();
 
                 // Suppression des anciennes catégories.
@@ -198,7 +198,7 @@ namespace norteRo.Utilitaire.Inventaires
                 // rows are left.
                 listeIArticle.Add(new InstructionDeleteWithCondition("invcritmod", "no_invent = {0} ", new Field[] { _Inventaires[0].GetMagicField("no_invent") }));
                 listeIArticle.Add(new InstructionDeleteWithCondition("invarticle", "no_invent = {0} ", new Field[] { _Inventaires[0].GetMagicField("no_invent") }));
-                SauvegardeParBlock(1, listeIArticle, null, RepCommon.Constantes.RepPriorities.Normal, JobTypes.Standard, true);
+                SauvegardeParBlock(1, listeIArticle, null, RepCommon.Constantes.RepPriorities.AJ, JobTypes.Inventaire, true);
                 listeIArticle.Clear();
 
                 try

@@ -33,7 +33,7 @@ namespace norteRo.Utilitaire.Inventaires
 
         private MetierInventaire()
         {
-            JobTypes = JobTypes.Standard;
+            JobTypes = JobTypes.Inventaire;
             
             // After a load, _DicMagasin is rebuilt from the loaded invmagasin rows, so it must be
             // cleared first or a reload would throw on duplicate store keys.
