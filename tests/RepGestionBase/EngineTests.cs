@@ -20,8 +20,8 @@ namespace Tests.RepGestionBase
                 return Ctx.SendToReplicateur(L);
         }
 
-        /// <summary>Opérations numérotées (op_id, oa) dont les instructions contiennent le texte.</summary>
-        private static long NbOperations(string Texte) { return Convert.ToInt64(Db.Scalar("SELECT count(*) FROM operations WHERE op_id IS NOT NULL AND oa IS NOT NULL AND strpos(instruction, @p0) > 0", Texte)); }
+        /// <summary>Opérations numérotées (op_id, oa) dont les instructions contiennent le texte (et le second, s'il est donné).</summary>
+        private static long NbOperations(string Texte, string Texte2 = "") { return Convert.ToInt64(Db.Scalar("SELECT count(*) FROM operations WHERE op_id IS NOT NULL AND oa IS NOT NULL AND strpos(instruction, @p0) > 0 AND strpos(instruction, @p1) > 0", Texte, Texte2)); }
 
         [Fact]
         public void InstructionListIsStoredAndApplied()
@@ -41,7 +41,7 @@ namespace Tests.RepGestionBase
             Send(new InstructionQuarantaine("marque", NoB, TypeQuarantaine.Quarantaine));
             Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT quarantaine FROM marque WHERE no_marque = @p0", Convert.ToInt64(NoB))));
             Assert.Equal(1, NbOperations(CodeA));
-            Assert.Equal(1, NbOperations("Numero=\"" + NoB + "\""));
+            Assert.Equal(1, NbOperations("Table=\"marque\"", "Numero=\"" + NoB + "\""));
         }
 
         [Fact]
