@@ -131,4 +131,12 @@ namespace RepDaemon
             finally { Daemon.SqlPool.Delock(cnx); }
         }
     }
+
+    /// <summary>Maintien de la liaison d'un client (PING) : réponse sans donnée.</summary>
+    public partial class RepQueryPing : RepQuery
+    {
+        public RepQueryPing(RepDaemon daemon) : base(daemon, "ping", false) { }
+
+        protected override string Run(VNWSlot slot, RepSlotContext context, ProgressTraitment tt, string data) { return ""; }
+    }
 }
