@@ -130,8 +130,7 @@ namespace RepGestionBase.Replication
         public void AssureUnicity(TemplateObjet.ProgressTraitment Traitment, IDbConnection SqlConnection, string Table)
         {
             string Base = Value.TrimEnd("0123456789".ToCharArray());
-            IDbCommand Cmd = SqlConnection.CreateCommand();
-            Cmd.CommandText = string.Format("SELECT {0} FROM {1} WHERE {0} LIKE '{2}%'", Champ, Table, Base.Replace("'", "''").Replace("%", "\\%"));
+            IDbCommand Cmd = Instruction._Command(SqlConnection, string.Format("SELECT {0} FROM {1} WHERE {0} LIKE @p0", Champ, Table), Base.Replace("%", "\\%") + "%");
             HashSet<string> Pris = new HashSet<string>();
             using (IDataReader R = Cmd.ExecuteReader())
                 while (R.Read()) if (!R.IsDBNull(0)) Pris.Add(R.GetString(0));

@@ -217,13 +217,26 @@ namespace RepGestionBase.Replication
             Dic[Tag][Cle].Add(Job);
         }
 
+        /// <summary>Commande SQL dont les valeurs (@p0, @p1...) sont passées en paramètres.</summary>
+        internal static IDbCommand _Command(IDbConnection SqlConnection, string Sql, params object[] Valeurs)
+        {
+            IDbCommand Cmd = SqlConnection.CreateCommand();
+            Cmd.CommandText = Sql;
+            for (int i = 0; i < Valeurs.Length; i++)
+            {
+                IDbDataParameter P = Cmd.CreateParameter();
+                P.ParameterName = "p" + i;
+                P.Value = Valeurs[i];
+                Cmd.Parameters.Add(P);
+            }
+            return Cmd;
+        }
+
         /// <summary>Numéro local d'un numéro venu d'un autre site (table mappage), sinon le numéro lui-même.</summary>
         protected internal string _ReturnRNoInterne(string Champ, string Valeur, string Table, string Defaut = null)
         {
             if (string.IsNullOrEmpty(Valeur) || Valeur == Field.Nil) return Defaut ?? Valeur;
-            IDbCommand Cmd = _Operation._SqlConnection.CreateCommand();
-            Cmd.CommandText = string.Format("SELECT rno_interne FROM mappage WHERE nomtable = '{0}' AND vno_interne = '{1}'", Table.Replace("'", "''"), Valeur.Replace("'", "''"));
-            object R = Cmd.ExecuteScalar();
+            object R = _Command(_Operation._SqlConnection, "SELECT rno_interne FROM mappage WHERE nomtable = @p0 AND vno_interne = @p1", Table, Valeur).ExecuteScalar();
             return R == null || R is DBNull ? Valeur : Convert.ToString(R);
         }
 

@@ -175,11 +175,8 @@ namespace RepGestionBase.Replication
         protected void _GestionMappage(string AncienNo, string NouveauNo, string Table)
         {
             if (AncienNo == NouveauNo || string.IsNullOrEmpty(AncienNo)) return;
-            IDbCommand Cmd = _Operation._SqlConnection.CreateCommand();
-            Cmd.CommandText = string.Format("DELETE FROM mappage WHERE nomtable = '{0}' AND vno_interne = '{1}'", _Escape(Table), _Escape(AncienNo));
-            Cmd.ExecuteNonQuery();
-            Cmd.CommandText = string.Format("INSERT INTO mappage (nomtable, vno_interne, rno_interne) VALUES ('{0}', '{1}', '{2}')", _Escape(Table), _Escape(AncienNo), _Escape(NouveauNo));
-            Cmd.ExecuteNonQuery();
+            _Command(_Operation._SqlConnection, "DELETE FROM mappage WHERE nomtable = @p0 AND vno_interne = @p1", Table, AncienNo).ExecuteNonQuery();
+            _Command(_Operation._SqlConnection, "INSERT INTO mappage (nomtable, vno_interne, rno_interne) VALUES (@p0, @p1, @p2)", Table, AncienNo, NouveauNo).ExecuteNonQuery();
         }
 
         /// <summary>Reporte sur les tables filles (clés étrangères vers cette table) le passage d'un numéro interne à un autre.</summary>
