@@ -91,3 +91,50 @@ CREATE TABLE IF NOT EXISTS params_magasin_profil (
     flag integer NOT NULL DEFAULT 0,
     quarantaine integer NOT NULL DEFAULT 0
 );
+
+-- Mouvements de stock (MetierMvt) : entête, mouvement par magasin (sens -1 sortie, +1 entrée), lignes par couleur de modèle,
+-- détails par taille ; liens entre mouvements magasin ; commandes et réceptions liées ; fichiers de codes barres des transferts.
+CREATE TABLE IF NOT EXISTS mvtent (
+    no_mvtent bigint PRIMARY KEY, no_collection bigint, no_magasin bigint, no_fournisseur bigint, no_membre bigint,
+    libelle varchar(200) NOT NULL DEFAULT '', textinfo text NOT NULL DEFAULT '', frais numeric(15,4) NOT NULL DEFAULT 0,
+    coef_pa numeric(15,6) NOT NULL DEFAULT 1, parite numeric(15,6) NOT NULL DEFAULT 1, multi boolean NOT NULL DEFAULT false,
+    tarification integer NOT NULL DEFAULT 0, autocoef boolean NOT NULL DEFAULT false, optionent integer NOT NULL DEFAULT 0,
+    politiquedesaisie integer NOT NULL DEFAULT 0, politiqueprixboutique integer NOT NULL DEFAULT 0, politiqueprixcession integer NOT NULL DEFAULT 0,
+    soustype integer NOT NULL DEFAULT 0, typeent integer NOT NULL DEFAULT 0, datevaleur timestamp, quarantaine integer NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS mvtmagasin (
+    no_mvtmagasin bigint PRIMARY KEY, no_mvtent bigint, no_magasin bigint, no_magasinlien bigint, no_collection bigint,
+    code_ent bigint, typeent integer NOT NULL DEFAULT 0, soustype integer NOT NULL DEFAULT 0, soustypeclone integer, sens integer NOT NULL DEFAULT 0,
+    flag integer NOT NULL DEFAULT 0, maj integer NOT NULL DEFAULT 0, annulation boolean NOT NULL DEFAULT false, anciencode varchar(40) NOT NULL DEFAULT '',
+    tag varchar(200) NOT NULL DEFAULT '', action boolean NOT NULL DEFAULT false, modifsens boolean NOT NULL DEFAULT false,
+    coef_pa numeric(15,6) NOT NULL DEFAULT 1, datevaleur timestamp, datevalidation timestamp, t_dateoriginale timestamp NOT NULL DEFAULT now(),
+    t_qt_cde integer NOT NULL DEFAULT 0, t_qt_mvtcde integer NOT NULL DEFAULT 0, t_qt_a integer NOT NULL DEFAULT 0, quarantaine integer NOT NULL DEFAULT 0);
+-- Lien entre deux mouvements magasin : ses clés étrangères en font une table de liens (InstInsertLienMagic).
+CREATE TABLE IF NOT EXISTS mvtmagasinlien (no_mvtmagasinlien bigint, no_mvtmagasinref bigint REFERENCES mvtmagasin (no_mvtmagasin),
+    no_mvtmagasinvers bigint REFERENCES mvtmagasin (no_mvtmagasin), tag varchar(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS mvtlig (
+    no_mvtlig bigint PRIMARY KEY, no_mvtmagasin bigint, no_critmod bigint, no_ligcde bigint, no_entcde bigint, code_ligne bigint, ligmulti bigint,
+    flag integer NOT NULL DEFAULT 0, maj integer NOT NULL DEFAULT 0, quarantaine integer NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS mvtdet (
+    no_mvtdet bigint PRIMARY KEY, no_mvtlig bigint, no_article bigint, no_libtaille bigint, no_detcde bigint, ordre integer NOT NULL DEFAULT 0,
+    qt_cde integer NOT NULL DEFAULT 0, qt_mvt integer NOT NULL DEFAULT 0, qt_mvtcde integer NOT NULL DEFAULT 0, qt_a integer NOT NULL DEFAULT 0,
+    qt_ann integer NOT NULL DEFAULT 0, qt_liv integer NOT NULL DEFAULT 0, qtegratuite integer NOT NULL DEFAULT 0,
+    pa numeric(15,4) NOT NULL DEFAULT 0, pa_hc numeric(15,4) NOT NULL DEFAULT 0, pv numeric(15,4) NOT NULL DEFAULT 0,
+    paht numeric(15,4) NOT NULL DEFAULT 0, paht2 numeric(15,4) NOT NULL DEFAULT 0, pcf numeric(15,4) NOT NULL DEFAULT 0, pcf2 numeric(15,4) NOT NULL DEFAULT 0,
+    pvht numeric(15,4) NOT NULL DEFAULT 0, pvht2 numeric(15,4) NOT NULL DEFAULT 0, pvttc numeric(15,4) NOT NULL DEFAULT 0, pvttc2 numeric(15,4) NOT NULL DEFAULT 0,
+    manuel integer NOT NULL DEFAULT 0, tarification integer NOT NULL DEFAULT 0, metriqueqte integer NOT NULL DEFAULT 1, metriquepv integer NOT NULL DEFAULT 1,
+    datevaleur timestamp, t_typeent integer NOT NULL DEFAULT 0, quarantaine integer NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS mvtdetdate (no_mvtdetdate bigint PRIMARY KEY, no_mvtdet bigint, datevaleur timestamp);
+CREATE TABLE IF NOT EXISTS mvtcde (no_mvtcde bigint PRIMARY KEY, no_mvtent bigint, no_entcde bigint, quarantaine integer NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS mvtrec (no_mvtrec bigint PRIMARY KEY, no_mvtent bigint, no_entmvt bigint, quarantaine integer NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS enttrabar (no_enttrabar bigint PRIMARY KEY, libelle varchar(200) NOT NULL DEFAULT '', no_collection bigint, date timestamp,
+    coef_pa numeric(15,6) NOT NULL DEFAULT 1, maj integer NOT NULL DEFAULT 0, soustype integer NOT NULL DEFAULT 0, quarantaine integer NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS tracode (no_tracode bigint PRIMARY KEY, no_enttrabar bigint, code varchar(40) NOT NULL DEFAULT '', qte_d integer NOT NULL DEFAULT 0,
+    qte_m integer NOT NULL DEFAULT 0, no_magasin bigint, no_magasinlien bigint, maj integer NOT NULL DEFAULT 0, quarantaine integer NOT NULL DEFAULT 0);
+-- Chaque magasin a sa monnaie (MetierMvt la lit pour tous les magasins) : l'euro du magasin de départ par défaut.
+INSERT INTO monnaies (no_monnaies, nom) VALUES (16384, 'Euro') ON CONFLICT DO NOTHING;
+ALTER TABLE magasin ALTER COLUMN no_monnaies SET DEFAULT 16384;
+UPDATE magasin SET no_monnaies = 16384 WHERE no_monnaies IS NULL;
+-- Parités des monnaies par période (MetierMonnaiesParites, lues par MetierMvt quand il y a plusieurs monnaies).
+CREATE TABLE IF NOT EXISTS parites (no_parites bigint PRIMARY KEY, no_monnaies bigint, date_debut timestamp, date_fin timestamp, date_validite timestamp,
+    parite numeric(15,6) NOT NULL DEFAULT 1, flag integer NOT NULL DEFAULT 1, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE monnaies ADD COLUMN IF NOT EXISTS symbole varchar(10) NOT NULL DEFAULT '';

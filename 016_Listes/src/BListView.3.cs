@@ -83,7 +83,7 @@ namespace Listes
         private BListViewItemCollection _Items = new BListViewItemCollection();
         private readonly ListColumnHeader _Columns;
         private BColumnHeader _TreeColumn;
-        private readonly List<BStyle> _StyleCase = new List<BStyle>();
+        private readonly BStyleCollection _StyleCase = new BStyleCollection();
         internal readonly List<ORecherche> _ColonnesRecherche = new List<ORecherche>();
         internal readonly List<OInfoRecherche> _OInfoRecherches = new List<OInfoRecherche>();
         internal readonly List<BListViewItem> _Visibles = new List<BListViewItem>();
@@ -309,9 +309,32 @@ namespace Listes
             }
         }
 
-        public List<BStyle> StyleCase
+        public BStyleCollection StyleCase
         {
             get { return _StyleCase; }
+        }
+
+        /// <summary>The panel that draws the rows and gets the mouse.</summary>
+        public Panel PanelPrincipal
+        {
+            get { return bPanel; }
+        }
+
+        /// <summary>The columns in display order.</summary>
+        public List<BColumnHeader> ColumnsIndex
+        {
+            get { return _Columns.OriginalOrder; }
+        }
+
+        /// <summary>Position in ColumnsIndex of the column under the mouse; -1 outside the columns.</summary>
+        public int PreColSelect
+        {
+            get { return bPanel.SurvolColonne == null ? -1 : ColumnsIndex.IndexOf(bPanel.SurvolColonne); }
+        }
+
+        internal void Clic(EventArgs e)
+        {
+            OnClick(e);
         }
 
         public List<ORecherche> ColonnesRecherche
@@ -1363,5 +1386,16 @@ namespace Listes
         }
 
         #endregion
+    }
+
+    /// <summary>The list's cell styles; a cell's Apparence is a position in it.</summary>
+    public partial class BStyleCollection : List<BStyle>
+    {
+        /// <summary>Adds the style and gives its position, the Apparence that picks it.</summary>
+        public new int Add(BStyle Style)
+        {
+            base.Add(Style);
+            return Count - 1;
+        }
     }
 }

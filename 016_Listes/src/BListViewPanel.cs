@@ -17,6 +17,7 @@ namespace Listes
         internal bool HeaderVisible = true;
         internal int DecalageX;
         internal BListViewItem Survol;
+        internal BColumnHeader SurvolColonne;
         private BColumnHeader _Redimensionne;
         private int _RedimX, _RedimLargeur;
         private BColumnHeader _Deplace;
@@ -401,6 +402,7 @@ namespace Listes
                 return;
             }
             Cursor = e.Y < HauteurEntete && _BordProche(e.X) ? Cursors.VSplit : Cursors.Default;
+            SurvolColonne = _ColonneA(e.X);
             BListViewItem s = LigneA(e.Y);
             if (s != Survol)
             {
@@ -459,11 +461,19 @@ namespace Listes
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
+            SurvolColonne = null;
             if (Survol != null)
             {
                 Survol = null;
                 Invalidate();
             }
+        }
+
+        /// <summary>A click on the rows is a click on the list.</summary>
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            _Liste.Clic(e);
         }
 
         protected override void OnMouseWheel(MouseEventArgs e)

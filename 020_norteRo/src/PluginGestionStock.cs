@@ -21,6 +21,7 @@ using norteRo.Utilitaire.Inventaires;
 using ModeFacturationCli = norteRo.Metier.Mouvement.MetierFacture.ModeFacturationMembre;
 using PlugIns;
 using TemplateObjet.ParamsControl.TypeParametre;
+using TypeParametre = TemplateObjet.ParamsControl.TypeParametre;
 
 namespace norteRo
 {

@@ -19,7 +19,7 @@ namespace RepGestionBase
     /// <summary>
     /// Contexte métier : connexion à la base, droits et paramètres de l'utilisateur, envoi d'instructions au réplicateur.
     /// </summary>
-    public abstract class ContexteMetier : IDisposable
+    public abstract partial class ContexteMetier : IDisposable
     {
         /// <summary>Retours d'un COMMIT.</summary>
         public class ContextEventCommitArgs : EventArgs
@@ -42,14 +42,19 @@ namespace RepGestionBase
         public readonly ProgressTraitment ProgressTraitment;
         public readonly ISqlConnectionsPool Pool;
         public readonly IParamsValues UserParams;
-        public readonly IOLicence.Rights UserRights;
+        public readonly global::IOLicence.Rights UserRights;
         public readonly bool TestingMode;
         public readonly string NoMagasin;
-        public readonly IOLicence.IOLicence Licence;
+        public readonly global::IOLicence.IOLicence Licence;
+        /// <summary>Numéro du magasin du réplicateur.</summary>
+        public string RepNoMagasin { get { return NoMagasin; } }
+        /// <summary>L'utilisateur a le droit d'administration du système.</summary>
+        public bool IsAdmin { get { return UserRights != null && UserRights.ContainsAll(global::IOLicence.CSTRights.Right_Admin_System); } }
         public readonly int NoReplicateur;
         public readonly bool IsTLR;
         public readonly int NUR;
         public readonly bool IsIsolated;
+        public bool IsolatedMode { get { return IsIsolated; } }
         public readonly string MacHash;
         public readonly bool ModeEcoleCaisse;
 
@@ -58,7 +63,7 @@ namespace RepGestionBase
 
         protected RepClient.WebAPI _WebAPI;
 
-        protected ContexteMetier(ProgressTraitment ProgressTraitment, ISqlConnectionsPool Pool, IParamsValues UserParams, IOLicence.Rights UserRights, bool TestingMode, string NoMagasin, int NoPoste, IOLicence.IOLicence Licence, int NoReplicateur, bool IsTLR, bool IsClient, int NUR, bool IsIsolated, string MacHash, bool ModeEcoleCaisse)
+        protected ContexteMetier(ProgressTraitment ProgressTraitment, ISqlConnectionsPool Pool, IParamsValues UserParams, global::IOLicence.Rights UserRights, bool TestingMode, string NoMagasin, int NoPoste, global::IOLicence.IOLicence Licence, int NoReplicateur, bool IsTLR, bool IsClient, int NUR, bool IsIsolated, string MacHash, bool ModeEcoleCaisse)
         {
             this.ProgressTraitment = ProgressTraitment;
             this.Pool = Pool;
@@ -78,12 +83,42 @@ namespace RepGestionBase
         public ULog Logs { get { return ProgressTraitment.Logs; } }
 
         /// <summary>Ouvre une étape nommée dans le journal du contexte.</summary>
-        public IDisposable UseLog(string Nom) { return Logs.Do(Nom); }
+        public ProgressTraitment.LogSwitch UseLog(string Nom) { return new ProgressTraitment.LogSwitch(Logs.Do(Nom)); }
 
         /// <summary>Ouvre une étape nommée ; Tracer : l'étape est aussi écrite au journal.</summary>
-        public IDisposable UseLog(string Nom, bool Tracer) { return Tracer ? Logs.DoAndLog(Nom) : Logs.Do(Nom); }
+        public ProgressTraitment.LogSwitch UseLog(string Nom, bool Tracer) { return new ProgressTraitment.LogSwitch(Tracer ? Logs.DoAndLog(Nom) : Logs.Do(Nom)); }
 
         public virtual RepClient.WebAPI WebAPI { get { return _WebAPI; } }
+
+        /// <summary>Ouvre une étape nommée ; les autres options du journal du produit ne sont pas tenues ici.</summary>
+        public ProgressTraitment.LogSwitch UseLog(string Nom, bool Tracer, bool Chrono, bool Console, bool Fichier, object Tag = null) { return UseLog(Nom, Tracer); }
+
+        /// <summary>Magasins auxquels l'utilisateur est limité (vide : tous).</summary>
+        public virtual List<long> MagasinsSegmentation { get { return new List<long>(); } }
+        public bool IsSegmentation { get { return MagasinsSegmentation.Count > 0; } }
+
+        /// <summary>Dictionnaire colonne Cle -> colonne Valeur des lignes de la requête.</summary>
+        public Dictionary<K, V> SqlQueryMap<K, V>(string Query, int Cle = 0, int Valeur = 1)
+        {
+            Dictionary<K, V> D = new Dictionary<K, V>();
+            SQLReader(Query, R => D[(K)Convert.ChangeType(R.DataReader.GetValue(Cle), typeof(K))] = R.DataReader.IsDBNull(Valeur) ? default(V) : (V)Convert.ChangeType(R.DataReader.GetValue(Valeur), typeof(V)));
+            return D;
+        }
+
+        /// <summary>Envoie les instructions par opérations d'au plus Taille instructions.</summary>
+        public NoReturns SendToReplicateur(int Taille, Instructions Instructions, RepCommon.Constantes.RepPriorities RepPriorities, RepCommon.Constantes.JobTypes JobTypes, string[] No_Magasins = null)
+        {
+            NoReturns Retours = null;
+            for (int i = 0; i < Instructions.Count; i += Taille)
+            {
+                Instructions Bloc = new Instructions();
+                for (int j = i; j < i + Taille && j < Instructions.Count; j++) Bloc.Add(Instructions[j]);
+                NoReturns R = SendToReplicateur(Bloc, RepPriorities, JobTypes, No_Magasins);
+                if (Retours == null) Retours = R;
+                else if (R != null) { Retours.ListReturn.AddRange(R.ListReturn); Retours.ListMagic.AddRange(R.ListMagic); }
+            }
+            return Retours;
+        }
 
         /// <summary>Première valeur de la requête (null si aucune ligne).</summary>
         public object SQLReader(string Query)

@@ -48,7 +48,7 @@ namespace Browse
 
     /// <summary>
     /// Liste lue par "SELECT champs des colonnes, SqlChampDeReference, SqlAddColSelect FROM SqlAddTable WHERE SqlAddWhere ORDER BY SqlAddOrder" :
-    /// une ligne a ses colonnes, puis la référence, puis les champs de SqlAddColSelect (GetCustomData).
+    /// une ligne a ses colonnes, puis la référence (en texte), puis les champs de SqlAddColSelect (GetCustomData).
     /// </summary>
     public partial class Browse : ListeAvecBouton
     {
@@ -83,6 +83,19 @@ namespace Browse
         public Browse()
         {
             ThreadStart = _Remplir;
+        }
+
+        private bool _LueAuAffichage;
+
+        /// <summary>ActiveLecture : la liste se lit d'elle-même à son premier affichage (sinon son hôte appelle GeneListe).</summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (ActiveLecture && !_LueAuAffichage && !DesignMode)
+            {
+                _LueAuAffichage = true;
+                GeneListe();
+            }
         }
 
         /// <summary>Lève le verrou de lecture : la liste n'est jamais verrouillée ici, rien à lever.</summary>
@@ -157,7 +170,9 @@ namespace Browse
                         else
                             data[c] = new BListViewModule(valeurs[0]);
                     }
-                    for (int i = colonnes.Count; i < n; i++)
+                    // La référence de la ligne est gardée en texte (GetChampDeReference), les champs de SqlAddColSelect tels quels.
+                    data[colonnes.Count] = new BListViewModule(Convert.ToString(_Valeur(Result.DataReader.GetValue(f++))));
+                    for (int i = colonnes.Count + 1; i < n; i++)
                         data[i] = new BListViewModule(_Valeur(Result.DataReader.GetValue(f++)));
                     Items.AddTree(new BListViewItem(data), parent);
                 }

@@ -56,6 +56,13 @@ namespace Filters
             _Changement();
         }
 
+        /// <summary>Exclut toutes les valeurs du filtre Nom (celles incluses ensuite passent seules).</summary>
+        public void ExcludeAll(string Nom)
+        {
+            RAWFilter.GetOrCreateFilter(Nom).ExcludeAll();
+            _Changement();
+        }
+
         public void BeginSelectionChanged() { _Modifications++; }
 
         public void EndSelectionChanged()

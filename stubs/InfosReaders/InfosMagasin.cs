@@ -12,6 +12,8 @@ namespace InfosReaders
     {
         public string No = "";
         public string Libelle = "";
+        /// <summary>Le profil connecté peut émettre (transférer) depuis ce magasin, y recevoir.</summary>
+        public bool Emetteur = true, Recepteur = true;
 
         /// <summary>Les magasins hors quarantaine que le filtre laisse passer (alias "m" de la table magasin).</summary>
         public static InfosMagasins CreateFromBase(ProgressTraitment Traitment, ISqlConnectionsPool Pool, FilterComponent Filtre)
@@ -38,6 +40,25 @@ namespace InfosReaders
         public InfosMagasin GetByNoSafe(string No)
         {
             return Find(m => m.No == No) ?? new InfosMagasin { No = No ?? "" };
+        }
+
+        /// <summary>Le magasin No, null s'il n'est pas dans la liste.</summary>
+        public InfosMagasin GetByNo(object No) { return Find(m => m.No == Convert.ToString(No)); }
+
+        /// <summary>Les magasins de la liste dont le profil peut émettre.</summary>
+        public static InfosMagasins CreateFromProfilEmetteurOnly(InfosMagasins Magasins)
+        {
+            InfosMagasins l = new InfosMagasins();
+            l.AddRange(Magasins.FindAll(m => m.Emetteur));
+            return l;
+        }
+
+        /// <summary>Les magasins de la liste où le profil peut recevoir.</summary>
+        public static InfosMagasins CreateFromProfilRecepteurOnly(InfosMagasins Magasins)
+        {
+            InfosMagasins l = new InfosMagasins();
+            l.AddRange(Magasins.FindAll(m => m.Recepteur));
+            return l;
         }
     }
 }

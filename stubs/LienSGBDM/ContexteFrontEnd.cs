@@ -21,7 +21,7 @@ namespace LienSGBDM
         private Instructions _EnAttente;
 
         public ContexteFrontEnd(ProgressTraitment Traitment)
-            : base(Traitment ?? new ProgressTraitment(), SGBDM.ListeConnexions, SGBDM.UserParams(), SGBDM.Replicateur.CurrentRights, false, "", 0, IOLicence.IOLicence.Aucune, 0, false, true, 0, false, "", false)
+            : base(Traitment ?? new ProgressTraitment(), SGBDM.ListeConnexions, SGBDM.UserParams(), SGBDM.Replicateur.CurrentRights, false, "", 0, global::IOLicence.IOLicence.Aucune, 0, false, true, 0, false, "", false)
         {
         }
 

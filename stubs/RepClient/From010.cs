@@ -328,7 +328,7 @@ namespace RepClient.RepMessaging
     public partial class RepConnectedUser
     {
         /// <summary>Jeton du profil, plug-in lancé à la connexion, icône (base64) du profil.</summary>
-        public string ProfilToken = "";
+        public IOLicence.TokenKind ProfilToken;
         public string StartPlugin = "";
         public string ProfilIcon = "";
     }

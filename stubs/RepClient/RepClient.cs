@@ -13,11 +13,24 @@ namespace RepClient
         public RepStream(NetworkLayer.Comm.VNWClient Client) { this.Client = Client; }
 
         /// <summary>Envoie une requête au service et rend sa réponse.</summary>
-        public RepMessaging.RepMessage Send(TemplateObjet.ProgressTraitment Traitment, NetworkLayer.Comm.VNWPacket Query)
+        public RepMessage Send(TemplateObjet.ProgressTraitment Traitment, NetworkLayer.Comm.VNWPacket Query)
         {
             NetworkLayer.Comm.VNWPacket R = Client.Query(Traitment, Query);
-            return new RepMessaging.RepMessage { AnswerCode = R.iResponse, StrErr = R.Data ?? "" };
+            return new RepMessage { AnswerCode = R.iResponse, StrErr = R.Data ?? "" };
         }
+    }
+
+    /// <summary>Réponse du service : code de réponse et texte (données, ou erreur sérialisée RepError).</summary>
+    public partial class RepMessage
+    {
+        public int AnswerCode;
+        public string StrErr = "";
+    }
+
+    /// <summary>Code de la réponse d'une requête acceptée par le service.</summary>
+    public static partial class stdAnswerCode
+    {
+        public const int OK = GlobalEnum.Answer.Ok;
     }
 
     /// <summary>Accès à l'API HTTP (023) d'un service.</summary>
@@ -38,13 +51,6 @@ namespace RepClient
 
 namespace RepClient.RepMessaging
 {
-    /// <summary>Réponse du service : code de réponse et texte (données, ou erreur sérialisée RepError).</summary>
-    public partial class RepMessage
-    {
-        public int AnswerCode;
-        public string StrErr = "";
-    }
-
     /// <summary>Erreur renvoyée par le service : erreur de base (SQL) ou erreur du traitement.</summary>
     public partial class RepError
     {

@@ -10,8 +10,8 @@ namespace RepCommon
     /// <summary>Mode de traitement d'une instruction (Normal : envoyée par un client ; Replicateur : déjà appliquée une fois).</summary>
     public enum TypeInstruction
     {
-        Normal = 0, Replicateur = 1, Replication = Replicateur, IU = 2, ForceInsert = 3, Insert = 4, INSERT = Insert, Insertion = Insert,
-        Update = 5, UPDATE = Update, Modification = Update, Classic = 6, AUCUN = 7, Assign = 8, Critmod = 9, Dis = 10, Local = 11,
+        Classic = 0, Normal = Classic, Replicateur = 1, Replication = Replicateur, IU = 2, ForceInsert = 3, Insert = 4, INSERT = Insert, Insertion = Insert,
+        Update = 5, UPDATE = Update, Modification = Update, AUCUN = 7, Assign = 8, Critmod = 9, Dis = 10, Local = 11,
         Poste = 12, Print = 13, Pull = 14, Push = 15, RepricationCalcul = 16, Return = 17, SOURCE = 18,
     }
 
@@ -29,7 +29,7 @@ namespace RepCommon
     public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = 3, EAN13 = EAN, UPC = 4, Texte = 5, Bon = 6, Client = 7, Vendeur = 8,
         /// <summary>Code barre d'un article en stock (edStock) ; code barre d'un mouvement (edCdbMvt).</summary>
         edStock = CodeBarre, edCdbMvt = 9,
-        em13 = EAN13, un = Taille, ean128 = CodeBarre }
+        em13 = EAN13, un = Taille, ean128 = CodeBarre, COUPON = Bon, EAN_13 = EAN13 }
 
     /// <summary>Conditions SQL qui choisissent les codes d'une famille dans la table code.</summary>
     public static partial class ConditionCode
@@ -47,9 +47,27 @@ namespace RepCommon
 
     public enum TypeDebit { Vente = 0, Annulation = 1, Debit = 2, FraisDeCaisse = 3 }
 
-    public enum TypeMvt { NonDefini = 0 }
+    /// <summary>Type d'un bon (entmvt.flag_type) : bits bas de MetierMvt.TypeUniversalMvt (0-63 réceptions, 64-127 réassorts, 128-255 ajustements, 256 et plus hors stock).
+    /// Reception, Mouvement, Entree, Sortie, ExDepot qualifient sans bit propre (Reception | AE_Vente : AV).</summary>
+    public enum TypeMvt { NonDefini = 0,
+        Reception = 0, Mouvement = 0, Entree = 0, Sortie = 0, ExDepot = 0,
+        ReceptionFournisseur = 0x01, Direct = ReceptionFournisseur, EntrerMvt = ReceptionFournisseur, ReceptionCommande = 0x02, ReceptionCde = ReceptionCommande,
+        Reception_surCommande = ReceptionCommande, EntrerCommande = ReceptionCommande, ReceptionCb = 0x03, ReceptionRecMvt = 0x0B, EntrerBonTransfertMvt = 0x0C,
+        ReceptionTransfert = 0x0D, Correction = 0x3F, ReceptionDepot = 0x40,
+        Interne = 0x80, TransfertSortie = Interne, TransfertEntree = 0x81, AE = 0x82, Inventaire = 0x83, E_Inventaire = Inventaire, AE_Vente = 0x84,
+        Reintegration = 0x85, Retour = Reintegration, AS = Reintegration, SferaVENTE = 0x88, Ajustement = 0x89, LotPlanEntrer = 0x8A,
+        ChangementPrix = 0x100, Tarifer = 0x101, Etiquette = 0x103,
+        /// <summary>Factures d'achat (rétro de prix, reports, acomptes...).</summary>
+        PrixMarchandise = 0x200, FAct_Report, FAct_Acompte, FAct_Remise, FAct_Garde, FAct_OpenRec, FAvo_ArticleDivers, CFAct_Tombole, CFAct_Cadeau,
+        /// <summary>Commandes (entcde) et sortes de saisie.</summary>
+        Commande = 0x10000, CommandeFournisseur = Commande, CdeFourn = Commande, CdeCli = 0x10001, ECh = 0x20000, Stk, Mod, ModFourn,
+        COMMANDE = Commande, BL_POINTAGE = ReceptionCommande, RepVteSurCde = 0x0E, RepVteSetLig = 0x0F }
 
-    public enum OpMaj { Valide = 0, NonImporte = 1 }
+    /// <summary>Etat de mise à jour d'un bon (colonne maj) : Aucun brouillon, bits création, modification, suppression.</summary>
+    public enum OpMaj { Valide = 0, NonImporte = 1, Aucun = 0, No = Aucun, Create = 1, Creation = Create, En_Cours = Create, Modif = 2, Delete = 4, All = Create | Modif | Delete, ISACTIF = Valide, Termine = Valide,
+        /// <summary>Etats d'un mouvement magasin (mvtmagasin.maj) : moins de 1 brouillon ou erreur ; 1 enregistré, 2 modifié, 3 modifié en priorité, 4 à effacer ; 5 en attente de validation, 6 préparation ajoutée, 8 validé.</summary>
+        Brouillon = 0, Default = Brouillon, Nothing = Brouillon, Aucune = Brouillon, RAS = Brouillon, Validate = Create, Modification = Modif, Update = Modif, UpdatePriorized = 3,
+        Effacer = Delete, ALiquider = 5, Oa = ALiquider, Ajout = 6, OV = 8, Stock = OV, DejaTraite = Modif }
 
     /// <summary>Etat « maj » d'une ligne de vente.</summary>
     public enum Maj { Aucune = 0, Maj = 1 }
@@ -64,7 +82,9 @@ namespace RepCommon
     public enum RepSyncStates { Demandee = 0, EnCours = 1, Terminee = 2 }
 
     /// <summary>Tarif appliqué à une ligne de mouvement.</summary>
-    public enum Tarification { Achat = 0, Vente = 1, Cession = 2 }
+    public enum Tarification { Achat = 0, Vente = 1, Cession = 2,
+        /// <summary>Tarif de vente d'une ligne : colonnes pva (A) à pvf (F) de l'article ; Aucune : pas de tarif.</summary>
+        Aucune = -1, TarifA = 0, TarifB, TarifC, TarifD, TarifE, TarifF, Standard = TarifA }
 
     /// <summary>Document imprimé (archives fiscales).</summary>
     public enum TypeDocumment { Ticket = 0, Facture = 1, Duplicata = 2, Note = 3 }
@@ -80,7 +100,8 @@ namespace RepCommon
     }
 
     /// <summary>Unité de mesure d'un modèle vendu à la mesure (taille en millièmes de l'unité).</summary>
-    public enum SystemeMetrique { None = 0, Undefined = None, Aucun = None, Poids = 1, Longueur = 2, Volume = 3, Surface = 4, Cubage = 5 }
+    public enum SystemeMetrique { None = 0, Undefined = None, Aucun = None, Poids = 1, Longueur = 2, Volume = 3, Surface = 4, Cubage = 5, Smu = None,
+        SM_METRE = Longueur, Metrique = None }
 
     /// <summary>Unités de longueur ; la valeur est le nombre de millimètres (unité de stockage) de l'unité.</summary>
     public enum UniteMettre { Undefined = 0, Millimetre = 1 }
@@ -369,7 +390,7 @@ namespace RepCommon
 namespace RepCommon.Constantes
 {
     public enum RepPriorities { Normal = 0, mid = Normal, ReadLocalWriteAll = Normal, Membre = Normal, Metier = Normal, Basse = 1, BackgroundNormal = Basse, Haute = 2, Urgent = 3,
-        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal }
+        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal, Priority2 = Haute }
 
     [Flags]
     public enum JobTypes { Standard = 0, immediat = Standard, Insert = Standard, JobUse = Standard, NoStore = 1, NoStoreOnTLR = 2,

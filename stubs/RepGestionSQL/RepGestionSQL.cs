@@ -157,7 +157,8 @@ namespace RepGestionSQL
         public InfoTables BaseSchema { get { return Pool.BaseSchema; } }
     }
 
-    public enum TypeQuery { Reader, NonQuery, Scalar }
+    /// <summary>Text : requête dont les appelants lisent la première valeur (ScalarResult).</summary>
+    public enum TypeQuery { Reader, NonQuery, Scalar, Text = Scalar }
 
     /// <summary>La requête n'existe pas pour ce type de base (seul PostgreSQL est servi).</summary>
     public partial class TypeBaseNonSupporter : NotSupportedException
@@ -242,6 +243,9 @@ namespace RepGestionSQL
             this.Name = Name;
             _Queries.AddRange(Queries);
         }
+
+        /// <summary>Ajoute un traitement des résultats (comme DatasTraitment).</summary>
+        public void OnData(DataTraitmentEventHandler Traitement) { DatasTraitment += Traitement; }
 
         /// <summary>Exécute le lot hors de tout traitement parent.</summary>
         public void Execute() { Execute(null); }

@@ -16,7 +16,9 @@ namespace RepMetier
         public readonly string Alias;
         public readonly string Where;
         public ChampWhere(string Alias, string Where) { this.Alias = Alias; this.Where = Where; }
-        public ChampWhere(string Alias, string Where, string Jointure, string OrderBy) : this(Alias, Where) { }
+        /// <summary>Condition Where et condition complémentaire (toutes deux requises).</summary>
+        public ChampWhere(string Alias, string Where, string Jointure, string Condition)
+            : this(Alias, string.IsNullOrEmpty(Condition) ? Where : string.IsNullOrEmpty(Where) ? Condition : "(" + Where + ") AND " + Condition) { }
     }
 
     /// <summary>Documente les codes d'erreur rendus par ListCheckData.</summary>
@@ -30,12 +32,12 @@ namespace RepMetier
     /// <summary>Comportement d'écriture d'une ligne : insertion et/ou mise à jour, ou lecture seule.</summary>
     public enum TypeInsWrite
     {
-        IU = 0, UI = IU, UpdateElseInsert = IU, AllLinesInsertedOrUpdated = IU, Reelle = IU, Inheritance = IU, AddLecture = IU, Reads = IU,
+        IU = 0, UI = IU, UpdateElseInsert = IU, AllLinesInsertedOrUpdated = IU, Reelle = IU, Inheritance = IU, AddLecture = IU, Reads = IU, ToClient = IU,
         Update = 1,
         Insert = 2, InsertOnly = Insert, OnlyInsert = Insert, Create = Insert, Ins = Insert, insCopy = Insert, InsertNow = Insert,
         AllLinesInserted = Insert, OnlyIfTheirIsSomethingToInsert = Insert,
         MergeInfosSup = 3,
-        Lecture = 4, ToClient = Lecture,
+        Lecture = 4,
         /// <summary>Les lignes retirées sont effacées (et non mises en quarantaine).</summary>
         Delete = 5,
     }
@@ -134,7 +136,7 @@ namespace RepMetier
         public TypeRW Get(string Colonne)
         {
             TypeRW T;
-            return _Colonnes.TryGetValue(Colonne, out T) ? T : (_Tout ?? _Table.RefTable.TypeRW);
+            return _Colonnes.TryGetValue(Colonne, out T) ? T : (_Tout ?? _Table.TypeRW);
         }
     }
 
@@ -174,6 +176,7 @@ namespace RepMetier
             this.Parent = Parent;
             this.RefTable = RefTable;
             _ContexteCMetier = ContexteCMetier ?? new CMetier.ContexteCMetier();
+            _ContexteCMetier._Lignes.Add(this);
             Comportement = new Comportement(this);
             if (Parent != null && ParentList == null && !(this is TClassTables)) Parent._Liens.Add(this);
             if (!(this is TClassTables)) RefTable.OnConstruction(this);
@@ -257,6 +260,9 @@ namespace RepMetier
         public MagicField GetMagicField(string Colonne)
         {
             object V = this[Colonne];
+            // Colonne pointant sur une autre ligne (SetPointeurMemoire) : son champ.
+            MagicField P = V == null ? _Donnees.Find(F => F.Champ == Colonne.ToLower()) as MagicField : null;
+            if (P != null) return P;
             return V == null ? new MagicField(Colonne, "", MagicNumber) : new MagicField(Colonne, V, MagicNumber);
         }
 
@@ -274,6 +280,12 @@ namespace RepMetier
         }
 
         public void Delete() { _Supprime = true; }
+        /// <summary>Supprime la ligne ; Lignes : avec les lignes de ses listes.</summary>
+        public void Delete(bool Lignes)
+        {
+            Delete();
+            if (Lignes) foreach (TClassTables T in _Listes) foreach (TClassTable L in T) L.Delete(true);
+        }
         public void Restore() { _Supprime = false; }
 
         /// <summary>Ligne d'une liste par son numéro magique.</summary>
@@ -290,8 +302,9 @@ namespace RepMetier
                 string Cle = "no_" + RefTable.Table;
                 // Sans colonne no_<table> chez le parent, c'est la ligne liée qui porte le numéro du parent.
                 if (!Parent._Values.ContainsKey(Cle)) Cle = Parent.Comportement.NomNo_Interne;
-                if (Parent[Cle] == null) { _ReadLiens(Contexte, ChampWheres); return; }
-                Where.Add(RefTable.Alias + "." + Cle + " = " + SQL(Parent[Cle]));
+                // Parent sans numéro : la ligne liée n'est lue que sur les conditions données pour elle.
+                if (Parent[Cle] != null) Where.Add(RefTable.Alias + "." + Cle + " = " + SQL(Parent[Cle]));
+                else if (Where.Count == 0) { _ReadLiens(Contexte, ChampWheres); return; }
             }
             List<Dictionary<string, object>> Lignes = Select(Contexte, RefTable, Where);
             if (Lignes.Count > 0) Fill(Lignes[0]);
@@ -350,12 +363,27 @@ namespace RepMetier
         protected virtual List<Instruction> ConstructionWrite(Fields Fields, ref int Pos)
         {
             List<Instruction> L = new List<Instruction>();
-            Instruction Propre = RefTable.OnCreateInstructionForManual(this, RefTable.Table, Fields);
+            // Ligne existante sans changement : rien à écrire.
+            if (!_Creation && Fields.Count == 0) return L;
+            Instruction Propre = RefTable.OnCreateInstructionForManual(this, RefTable.Table, _Creation ? Fields : _ToutesValeurs(Fields));
             if (Propre != null) L.Add(Propre);
+            // Table de liens (sans numéro propre) : le lien est créé s'il n'existe pas déjà.
+            else if (_Creation && _TableLien) L.Add(new InstInsertLienMagic(RefTable.Table, Fields));
             else if (_Creation) L.Add(AutoCalCuls.Count > 0 ? new InsInsertMagic(RefTable.Table, Fields, AutoCalCuls.ToArray()) : new InsInsertMagic(RefTable.Table, Fields));
             else if (Fields.Count > 0) L.Add(new InsUpdateMagic(RefTable.Table, Fields, Convert.ToString(this[Comportement.NomNo_Interne])));
             Pos += L.Count;
             return L;
+        }
+
+        /// <summary>Changements d'une ligne existante complétés de ses autres valeurs écrites et de son numéro (instruction propre à la table).</summary>
+        private Fields _ToutesValeurs(Fields Changes)
+        {
+            Fields F = new Fields(Changes);
+            foreach (KeyValuePair<string, object> C in _Values)
+                if (C.Value != null && F.Find(X => string.Equals(X.Champ, C.Key, StringComparison.OrdinalIgnoreCase)) == null
+                    && (string.Equals(C.Key, Comportement.NomNo_Interne, StringComparison.OrdinalIgnoreCase) || _Ecrit(Comportement.Get(C.Key), false))
+                    && (_ColonnesTable == null || _ColonnesTable.Count == 0 || _ColonnesTable.Contains(C.Key))) F.Add(new Field(C.Key, C.Value));
+            return F;
         }
 
         /// <summary>Complète les instructions de la ligne.</summary>
@@ -376,21 +404,29 @@ namespace RepMetier
         /// <summary>Sens de chaque ligne liée, d'après les colonnes de la table du parent.</summary>
         internal void PrepareLiens(ContexteMetier Contexte)
         {
+            HashSet<string> C;
+            lock (_Colonnes)
+                if (!_Colonnes.TryGetValue(RefTable.Table, out C))
+                {
+                    C = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                    Contexte.SQLReader("SELECT column_name FROM information_schema.columns WHERE table_name = " + SQL(RefTable.Table), (SQLReaderResult D) => C.Add(D.DataReader.GetString(0)));
+                    _Colonnes[RefTable.Table] = C;
+                }
+            _ColonnesTable = C;
+            _TableLien = C.Count > 0 && !C.Contains(Comportement.NomNo_Interne);
             foreach (TClassTable L in _Liens)
             {
-                HashSet<string> C;
-                lock (_Colonnes)
-                    if (!_Colonnes.TryGetValue(RefTable.Table, out C))
-                    {
-                        C = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-                        Contexte.SQLReader("SELECT column_name FROM information_schema.columns WHERE table_name = " + SQL(RefTable.Table), (SQLReaderResult D) => C.Add(D.DataReader.GetString(0)));
-                        _Colonnes[RefTable.Table] = C;
-                    }
                 L._Montante = !C.Contains("no_" + L.RefTable.Table);
                 L.PrepareLiens(Contexte);
             }
+            foreach (TClassTable L in this) L.PrepareLiens(Contexte);
             foreach (TClassTables T in _Listes) foreach (TClassTable L in T) L.PrepareLiens(Contexte);
         }
+
+        /// <summary>Colonnes de la table de la ligne (connues après PrepareLiens).</summary>
+        private HashSet<string> _ColonnesTable;
+        /// <summary>La table n'a pas de numéro propre : ses lignes sont des liens entre lignes d'autres tables.</summary>
+        private bool _TableLien;
 
         /// <summary>Ligne liée à créer sans aucune valeur donnée : elle n'est pas écrite.</summary>
         private bool _Vide { get { return _Creation && _Old.Count == 0 && _Donnees.Count == 0 && AutoCalCuls.Count == 0; } }
@@ -401,6 +437,8 @@ namespace RepMetier
             string Cle = Comportement.NomNo_Interne;
             if (_Supprime)
             {
+                // Les lignes filles effacées avec elle (Delete(true)) s'effacent d'abord.
+                foreach (TClassTables T in _Listes) T.Write(EnCours, ref Pos);
                 if (!_Creation) EnCours.Add(InstructionDelete(Convert.ToString(this[Cle]), ((int)TypeQuarantaine.Quarantaine).ToString()));
                 return;
             }
@@ -414,7 +452,7 @@ namespace RepMetier
                     string K = L.Comportement.NomNo_Interne;
                     if (Cree || _Creation && this[K] == null && L[K] != null) Liens.Add(L.GetMagicField(K));
                 }
-            bool Ecrit = (RefTable.TypeRW & TypeRW.Write) != 0;
+            bool Ecrit = (TypeRW & TypeRW.Write) != 0;
             if (!_Creation && RefTable.TypeInsWrite == TypeInsWrite.Insert || RefTable.TypeInsWrite == TypeInsWrite.Lecture) Ecrit = false;
             if (Ecrit)
             {
@@ -422,6 +460,8 @@ namespace RepMetier
                 foreach (KeyValuePair<string, object> C in _Values)
                 {
                     if (string.Equals(C.Key, Cle, StringComparison.OrdinalIgnoreCase)) continue;
+                    // Valeurs gardées sur la ligne qui ne sont pas des colonnes de sa table (objets liés) : non écrites.
+                    if (_ColonnesTable != null && _ColonnesTable.Count > 0 && !_ColonnesTable.Contains(C.Key)) continue;
                     if (!_Ecrit(Comportement.Get(C.Key), _Creation)) continue;
                     if (_Creation ? C.Value != null : _Old.ContainsKey(C.Key) && !Equals(_Old[C.Key], C.Value)) F.Add(new Field(C.Key, C.Value));
                 }
@@ -430,7 +470,7 @@ namespace RepMetier
                 if (_CleParent != null) F.Add(_CleParent);
                 if (_Creation)
                 {
-                    F.Add(new MagicField(Cle, "", MagicNumber));
+                    if (!_TableLien) F.Add(new MagicField(Cle, "", MagicNumber));
                     if (ParentList != null && Parent != null) F.Add(Parent.GetMagicField(Parent.Comportement.NomNo_Interne));
                 }
                 foreach (Field D in _Donnees) F.Add(D);
@@ -497,7 +537,7 @@ namespace RepMetier
 
         public void Sort(IComparer<TClassTable> Comparer) { _Lignes.Sort(Comparer); }
 
-        public int Count { get { return _Lignes.Count; } }
+        public override int Count { get { return _Lignes.Count; } }
         public TClassTable this[int Index] { get { return _Lignes[Index]; } }
         public override TClassTable this[MagicNumber Magic]
         {
@@ -566,7 +606,12 @@ namespace RepMetier
     /// </summary>
     public abstract partial class CMetier
     {
-        public partial class ContexteCMetier { }
+        /// <summary>Lignes construites pour un métier, retrouvées par leur numéro magique.</summary>
+        public partial class ContexteCMetier
+        {
+            internal readonly List<TClassTable> _Lignes = new List<TClassTable>();
+            public TClassTable GetClassTable(MagicNumber Magic) { return _Lignes.Find(T => T.MagicNumber.Magic == Magic.Magic); }
+        }
 
         public partial class ContexteMetierEventArgs : EventArgs
         {
@@ -672,13 +717,18 @@ namespace RepMetier
             _ContexteSauvegarde = ContexteMetier;
             if (EvAvantSauvegarde != null) EvAvantSauvegarde(this, new ContexteMetierEventArgs(ContexteMetier));
             if (EvMiseAjourVariable != null) EvMiseAjourVariable(this, new MetierEventArgs(this));
+            // Les métiers liés (EvAvantSauvegardeBlock) se sauvegardent d'abord, dans la même transaction.
+            bool Block = EvAvantSauvegardeBlock != null;
+            if (Block && TransactionClient) ContexteMetier.Transaction();
+            try { if (Block) EvAvantSauvegardeBlock(this, new ContexteMetierNoReturnsEnTransactionEventArgs(ContexteMetier, null)); }
+            catch { if (TransactionClient && ContexteMetier.IsTransaction) ContexteMetier.RollBack(); throw; }
             List<Instruction> EnCours = new List<Instruction>();
             int Pos = 0;
             foreach (TClassTable T in ClassTables) T.PrepareLiens(ContexteMetier);
             foreach (TClassTable T in ClassTables) T.Write(EnCours, ref Pos);
             NoReturns Retours = null;
             // Les instructions du métier et celles des abonnés avant COMMIT forment une seule opération.
-            if (TransactionClient) ContexteMetier.Transaction();
+            if (TransactionClient && !Block) ContexteMetier.Transaction();
             try
             {
             string[] Magasins = SegmentationMagasin && !string.IsNullOrEmpty(ContexteMetier.NoMagasin) ? new[] { ContexteMetier.NoMagasin } : null;

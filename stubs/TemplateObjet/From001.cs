@@ -1,6 +1,5 @@
-// Additions for 001 to the stand-in of the product's TemplateObjet library: a job's returned data, the plain callback and the MD5 of a password.
+// Additions for 001 to the stand-in of the product's TemplateObjet library: a job's returned data and the plain callback.
 using System;
-using System.Security.Cryptography;
 
 namespace TemplateObjet
 {
@@ -11,16 +10,6 @@ namespace TemplateObjet
     {
         /// <summary>Objet libre rendu par le traitement à celui qui l'attend.</summary>
         public object ContextReturnData;
-    }
-
-    /// <summary>Empreinte MD5 en hexadécimal (majuscules).</summary>
-    public static partial class Md5Hash
-    {
-        public static string HexaHash(byte[] Data)
-        {
-            using (MD5 md5 = MD5.Create())
-                return BitConverter.ToString(md5.ComputeHash(Data)).Replace("-", "");
-        }
     }
 }
 

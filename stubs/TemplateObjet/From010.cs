@@ -9,7 +9,7 @@ namespace TemplateObjet.ParamsControl
 
 namespace TemplateObjet
 {
-    public partial class TraitmentStats
+    public partial class ProgressStats
     {
         /// <summary>L'étape Index ; l'étape en cours est CurrentStepIndex.</summary>
         public ProgressStep this[int Index] { get { return Steps[Index]; } }

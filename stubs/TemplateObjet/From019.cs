@@ -108,17 +108,17 @@ namespace TemplateObjet
     {
         public string Title, SubTitle;
         public bool Quantifiable;
-        public ProgressStep(string Title, string SubTitle, bool Quantifiable) { this.Title = Title; this.SubTitle = SubTitle; this.Quantifiable = Quantifiable; }
+        public ProgressStep(string Title, string SubTitle, bool value) { this.Title = Title; this.SubTitle = SubTitle; Quantifiable = value; }
     }
 
-    public partial class TraitmentStats
+    public partial class ProgressStats
     {
         public readonly System.Collections.Generic.List<ProgressStep> Steps = new System.Collections.Generic.List<ProgressStep>();
         public int CurrentStep;
         public void ClearSteps() { Steps.Clear(); CurrentStep = 0; }
         public void AddStep(ProgressStep Step) { Steps.Add(Step); }
-        /// <summary>Passe à l'étape Index, qui a NbToMake éléments à traiter.</summary>
-        public void ChangeToStep(int Index, long NbToMake = 0) { CurrentStep = Index; this.NbToMake = NbToMake; CurrentNbMade = 0; }
+        /// <summary>Passe à l'étape Index, qui a NbToDo éléments à traiter.</summary>
+        public void ChangeToStep(int Index, long NbToDo = 0) { CurrentStep = Index; CurrentNbToDo = NbToDo; CurrentNbMade = 0; }
     }
 }
 

@@ -2,7 +2,7 @@
 namespace TemplateObjet
 {
     /// <summary>Sorte d'un bon (colonne bon.type_bon).</summary>
-    public enum TType_Bon { BEF = 0, BON_CADEAU = 1, BON_CHEQUE_CADEAU = 2, BON_DEBIT = 3, BON_FIDELITE = 4, BON_REMISE = 5 }
+    public enum TType_Bon { BEF = 0, BON_CADEAU = 1, BON_CHEQUE_CADEAU = 2, BON_DEBIT = 3, BON_FIDELITE = 4, BON_REMISE = 5, fidelite = BON_FIDELITE }
 }
 
 namespace TemplateObjet.ParamsControl.TypeParametre
@@ -23,7 +23,25 @@ namespace TemplateObjet.ParamsControl
 
     public partial class ParamsValues
     {
-        public ParamsComportement LocalComportement { get { return Comportement; } }
+        private static readonly System.Reflection.FieldInfo[] _ChampsComportement = typeof(ParamsComportement).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
+
+        /// <summary>Comportement où chaque champ qui porte le nom d'un paramètre (OptionsCoefAll, AutoCollection...) prend la valeur de ce paramètre.</summary>
+        public ParamsComportement LocalComportement
+        {
+            get
+            {
+                ParamsComportement L = Comportement.Copie();
+                foreach (System.Reflection.FieldInfo F in _ChampsComportement)
+                {
+                    object V;
+                    if (!Valeurs.TryGetValue(F.Name, out V) || V == null) continue;
+                    try { F.SetValue(L, F.FieldType.IsInstanceOfType(V) ? V : System.Convert.ChangeType(V, F.FieldType, System.Globalization.CultureInfo.InvariantCulture)); }
+                    catch (System.InvalidCastException) { }
+                    catch (System.FormatException) { }
+                }
+                return L;
+            }
+        }
     }
 
     public partial class ParamsComportement

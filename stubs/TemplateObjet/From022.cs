@@ -4,10 +4,10 @@ using System.Data;
 namespace TemplateObjet
 {
     /// <summary>Compteurs d'avancement d'un traitement.</summary>
-    public partial class TraitmentStats
+    public partial class ProgressStats
     {
         public long CurrentNbMade;
-        public long NbToMake;
+        public long CurrentNbToDo;
     }
 
     public partial class ProgressTraitment

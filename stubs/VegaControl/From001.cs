@@ -105,7 +105,7 @@ namespace VegaControl
 
 namespace VegaControl.Templates
 {
-    public enum VButtonTemplateType { None, OK, Ok = OK, Cancel, Validez, Exit, Annuler = Cancel, Fermer = Exit }
+    public enum VButtonTemplateType { None, OK, Ok = OK, Cancel, Validez, Exit, Annuler = Cancel, Fermer = Exit, FormOk = OK, Stop = Cancel, Creer }
 
     /// <summary>Bouton type : texte et image selon ButtonTemplate.</summary>
     public partial class VButtonTemplate : VButton

@@ -20,6 +20,7 @@ namespace piu_Systeme.Utilitaire
         public virtual CronTacheRunOutArgs Lancer(ContexteReplicateur ctx, string ArgsXml)
         {
             CronTacheRunOutArgs OutArgs = new CronTacheRunOutArgs();
+            _LireExecution(ctx);
             Run(ctx, OutArgs);
             return OutArgs;
         }

@@ -11,7 +11,9 @@ namespace piu_Systeme.Parametre
         public readonly IOLicence.IOLicence Licence;
         public readonly ParamsSet Set;
         public readonly ParamLocationParam Locations;
-        public readonly string No_Magasin, No_Profil;
+        public readonly string No_Profil;
+        /// <summary>Magasin des paramètres (il suit le magasin chargé).</summary>
+        public string No_Magasin;
         /// <summary>Seules les valeurs par défaut du jeu sont prises (aucune ligne lue).</summary>
         public readonly bool Defaut;
         private readonly Dictionary<string, object> _Valeurs = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);

@@ -9,9 +9,18 @@ namespace piu_Ventes
         public bool Connecte = true;
     }
 
-    /// <summary>Journées de vente ouvertes sur le poste.</summary>
-    public static partial class MetierJourneeVente
+    /// <summary>Journée de vente (celle d'une ligne de vente) ; journées ouvertes sur le poste.</summary>
+    public partial class MetierJourneeVente
     {
+        /// <summary>Ligne de vente par laquelle la journée a été chargée.</summary>
+        public long No_LigVte;
+
+        /// <summary>La journée de vente de la ligne No_LigVte (la vente elle-même est saisie par le module de ventes, hors de ce dépôt).</summary>
+        public static MetierJourneeVente LoadLigVte(RepGestionBase.ContexteMetier Contexte, long No_LigVte, bool Verrou, bool Complet)
+        {
+            return new MetierJourneeVente { No_LigVte = No_LigVte };
+        }
+
         public static readonly List<MetierDebit> DebitsOuverts = new List<MetierDebit>();
 
         /// <summary>Avant la déconnexion du service : chaque débit ouvert travaille hors liaison.</summary>

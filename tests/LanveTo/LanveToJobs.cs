@@ -63,7 +63,7 @@ namespace Tests.LanveTo
             Assert.True(done());
         }
 
-        static long Sql(string q, params object[] v)
+        internal static long Sql(string q, params object[] v)
         {
             using (var c = new NpgsqlConnection(ServiceFixture.Db))
             {
@@ -74,9 +74,9 @@ namespace Tests.LanveTo
             }
         }
 
-        static long Numero() { return Sql("SELECT COALESCE(MAX(n), 0) + 1 FROM (SELECT MAX(no_magasin) AS n FROM magasin UNION SELECT MAX(no_saison) FROM saison UNION SELECT MAX(no_profil) FROM profil UNION SELECT MAX(no_societe) FROM societe UNION SELECT MAX(no_monnaies) FROM monnaies) t") + 100000; }
+        internal static long Numero() { return Sql("SELECT COALESCE(MAX(n), 0) + 1 FROM (SELECT MAX(no_magasin) AS n FROM magasin UNION SELECT MAX(no_saison) FROM saison UNION SELECT MAX(no_profil) FROM profil UNION SELECT MAX(no_societe) FROM societe UNION SELECT MAX(no_monnaies) FROM monnaies) t") + 100000; }
 
-        static T Champ<T>(object o, string nom)
+        internal static T Champ<T>(object o, string nom)
         {
             return (T)o.GetType().GetField(nom, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
@@ -201,13 +201,19 @@ namespace Tests.LanveTo
         {
             string issue = null;
             VBVerrouNext.Autorisation(new ContexteFrontEnd(new DesignProgress.Traitment()), CSTRights.RemiseEnBanque, f, new RepMetier.MsgLog.UMsgLogCSTRights(logger.ULog.AppLog), () => issue = "ok", () => issue = "refus");
+            Superviseur(nom, passe);
+            Pump(() => issue != null);
+            return issue;
+        }
+
+        // Answers the open DemandePW with a supervisor's name and password.
+        internal static void Superviseur(string nom, string passe)
+        {
             Form d = null;
             Pump(() => (d = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x is DemandePW)) != null);
             Champ<AvTextBox.AvRechFile>(d, "avRechFile1").vSaisieText.Text = nom;
             Champ<Control>(d, "vMaskedTextBox1").Text = passe;
             Champ<Button>(d, "vOK").PerformClick();
-            Pump(() => issue != null);
-            return issue;
         }
 
         [Fact]
@@ -225,6 +231,46 @@ namespace Tests.LanveTo
                 Assert.Equal("refus", Autorisation(f, "vendeur" + n, "secret"));
             }
             finally { f.Close(); }
+        }
+
+        [Fact]
+        public void MovementTypePicker_ListsTheTypes_WithoutLicenceTheOneStoreTypesOnly()
+        {
+            var picker = new BrowseBonMvtType();
+            Form f = Fenetre(picker);
+            try
+            {
+                var liste = Champ<IBrowseBonMvtType>(picker, "iBrowseBonMvtType1");
+                Assert.Equal(new[] { "Ventes régularisées", "Ventes administratives", "Achats régularisés" }, liste.Items.Cast<BListViewItem>().Select(i => i.data[0].donnee));
+                picker.Selected = global::norteRo.Metier.Mouvement.MetierMvt.TypeRealMvt.AchatRegularise;
+                Assert.Equal(2, liste.Selected);
+                Assert.Equal(global::norteRo.Metier.Mouvement.MetierMvt.TypeRealMvt.AchatRegularise, picker.Selected);
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void ReportDefinitionPicker_ListsTheSharedReportsOfTheDatabase_AndGivesTheChosenOne()
+        {
+            long n = Numero();
+            Sql("INSERT INTO definitions (no_definitions, uid, libelle, category, no_profil) VALUES (@p0, @p1, 'Étiquette ' || @p0, 8, NULL), (@p0 + 1, 'b', 'Privé', 8, 'admin'), (@p0 + 2, 'c', 'Analyse', 2, NULL)", n, "uid" + n);
+            var w = new CustomReportDefChooseWindow();
+            w.Show();
+            try
+            {
+                var liste = Champ<global::Browse.Browse>(w, "browse1");
+                Pump(() => liste.Items.Count > 0);
+                List<string> libelles = liste.Items.Cast<BListViewItem>().Select(i => i.data[0].donnee.ToString()).ToList();
+                Assert.Contains("Étiquette " + n, libelles);
+                Assert.DoesNotContain("Privé", libelles);
+                Assert.DoesNotContain("Analyse", libelles);
+                Assert.Equal(Sql("SELECT COUNT(*) FROM definitions WHERE category = 8 AND no_profil IS NULL"), libelles.Count);
+
+                liste.Selected = libelles.IndexOf("Étiquette " + n);
+                Champ<Button>(w, "vButtonTemplateSelect").PerformClick();
+                Assert.Equal("uid" + n + "/Étiquette " + n, w.SelectedUID);
+            }
+            finally { w.Close(); }
         }
     }
 }

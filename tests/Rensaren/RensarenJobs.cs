@@ -149,7 +149,7 @@ namespace Tests.Rensaren
         {
             var sw = new StringWriter();
             new System.Xml.Serialization.XmlSerializer(typeof(global::RepClient.RepMessaging.RepError)).Serialize(sw, new global::RepClient.RepMessaging.RepError { BaseStringRawError = "relation absente" });
-            var rep = new global::RepGestionBase.RepException(new global::RepClient.RepMessaging.RepMessage { AnswerCode = 12, StrErr = sw.ToString() });
+            var rep = new global::RepGestionBase.RepException(new global::RepClient.RepMessage { AnswerCode = 12, StrErr = sw.ToString() });
             var line = new LogLine { Level = LogLevel.Error, Log = ULog.AppLog, Message = "Envoi refusé", Exception = new Exception("envoi", rep) };
             var w = new ErrorWindowKeys { Line = line };
             w.Show();

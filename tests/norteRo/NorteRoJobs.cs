@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using global::norteRo;
 using global::norteRo.Metier.BaseSetup;
 using global::RepGestionBase;
+using global::IOLicence;
 using global::TemplateObjet;
 using Tests.RepGestionBase;
 using Xunit;

@@ -40,7 +40,7 @@ namespace RepGestionBase.Replication
 		{
 		}
 
-		public AutoCodeBarres(string Masque, TTypeDeCode[] typeDeCode)
+		public AutoCodeBarres(string Masque, params TTypeDeCode[] typeDeCode)
 			: this()
 		{
 			_ChampAutoCalcul = "code";

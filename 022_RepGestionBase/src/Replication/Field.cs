@@ -23,6 +23,10 @@ namespace RepGestionBase.Replication
         [XmlAttribute("V")]
         public string Value = "";
 
+        /// <summary>La valeur est écrite telle quelle (nombre ou expression SQL), sans apostrophes.</summary>
+        [XmlAttribute("N"), System.ComponentModel.DefaultValue(false)]
+        public bool IsNumeric;
+
         public Field() { }
 
         public Field(string champ) : this(champ, "") { }
@@ -46,7 +50,7 @@ namespace RepGestionBase.Replication
         /// <summary>Valeur protégée pour une requête : 'texte' ou NULL.</summary>
         public virtual string SafeValue(RepEnvironment Environment, IDbConnection SqlConnection, bool Affectation = false)
         {
-            return Value == null || Value == Nil ? "NULL" : "'" + Value.Replace("'", "''") + "'";
+            return Value == null || Value == Nil ? "NULL" : IsNumeric ? Value : "'" + Value.Replace("'", "''") + "'";
         }
 
         /// <summary>Ajoute l'affectation « champ = valeur » d'un UPDATE.</summary>
@@ -72,9 +76,14 @@ namespace RepGestionBase.Replication
         [XmlAttribute("M")]
         public uint MagicID;
 
+        /// <summary>Données du métier jointes au champ (non transmises).</summary>
+        [XmlIgnore]
+        public object Tag;
+
         public MagicField() { }
         public MagicField(string champ) : this(champ, "", MagicNumber.CreateMagic()) { }
         public MagicField(string champ, object value) : this(champ, value, MagicNumber.CreateMagic()) { }
+        public MagicField(string champ, object value, uint magic) : this(champ, value, MagicNumber.CreateMagic(magic)) { }
         public MagicField(string champ, object value, MagicNumber magic) : base(champ, value)
         {
             if (Value == Nil) Value = "";

@@ -12,7 +12,7 @@ namespace RepGestionBase.Replication
     public class InsInsertMagic : InstructionInsert
     {
         public InsInsertMagic() { }
-        public InsInsertMagic(string table, Field[] fields) : base(table, fields) { }
+        public InsInsertMagic(string table, params Field[] fields) : base(table, fields) { }
 
         public InsInsertMagic(string table, Fields fields) : base(table, fields) { }
 

@@ -90,7 +90,7 @@ namespace RepGestionBase.Replication
 		/// <param name="modifs">Tableau de modifications</param>
 		/// <param name="Condition">Condition (Par exemple : numero = '{0' or numero = '{1})</param>
 		/// <param name="No_Internes">Tableau des numéros internes à mettre a jour</param>
-		public InsUpdateConditionMagic(string table, Field[] modifs, string condition, Field[] No_Internes)
+		public InsUpdateConditionMagic(string table, Field[] modifs, string condition, params Field[] No_Internes)
 			: base(table, modifs, "")
 		{
 			_Condition = condition;

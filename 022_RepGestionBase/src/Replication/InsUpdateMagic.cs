@@ -63,6 +63,22 @@ namespace RepGestionBase.Replication
 		/// <param name="fields">Champs</param>
 		/// <param name="Numero">Numéro. Heritier permettant de retrouver le numero cote distant (Magic).
 		///					Attention la clef etrangere doit avoir le suffixe Magic a la fin</param>
+		/// <summary>Condition SQL des lignes mises à jour (au lieu du numéro interne), vide sinon.</summary>
+		public string Condition = "";
+
+		/// <summary>Mise à jour d'un champ de la ligne du numéro.</summary>
+		public InsUpdateMagic(string table, Field field, System.Nullable<Int64> Numero) : this(table, new Field[] { field }, Numero) { }
+		public InsUpdateMagic(string table, Field field, string Numero) : this(table, new Field[] { field }, Numero) { }
+		public InsUpdateMagic(string table, Field field, MagicField Numero) : this(table, new Field[] { field }, Numero) { }
+		public InsUpdateMagic(string table, Field field1, Field field2, MagicField Numero) : this(table, new Field[] { field1, field2 }, Numero) { }
+
+		/// <summary>Mise à jour des lignes de la condition.</summary>
+		public InsUpdateMagic(string table, InstructionCondition Condition, params Field[] fields) : base(table, fields)
+		{
+			this.Condition = Condition.ToString();
+			Erreur = false;
+		}
+
 		public InsUpdateMagic(string table, Field[] fields, System.Nullable<Int64> Numero) : base(table, fields)
 		{
 			_Numero = (Numero == null) ? null : ((long)Numero).ToString();
@@ -196,7 +212,8 @@ namespace RepGestionBase.Replication
 			sb = sb.Remove(sb.Length - 2, 2);
 
 			#region Where
-			sb.AppendFormat(" WHERE {0} = '{1}'", _ChampInterne, (Numero ?? "").Replace("'", "''"));
+			if (!string.IsNullOrEmpty(Condition)) sb.Append(" WHERE " + Condition);
+			else sb.AppendFormat(" WHERE {0} = '{1}'", _ChampInterne, (Numero ?? "").Replace("'", "''"));
 			#endregion
 
 			return sb.ToString();
@@ -209,6 +226,7 @@ namespace RepGestionBase.Replication
 		protected internal override void _WriteSql(Operation Operation, double Version, NoReturns NoReturns)
 		{
 			_InitEnvironement(Operation);
+			if (!string.IsNullOrEmpty(Condition)) { _Execute(); return; }
 			NoReturn NoReturn = new NoReturn(this, this._Table);
 			//v1 version classique....
 			if (TypeInstruction == TypeInstruction.Replicateur)

@@ -29,7 +29,7 @@ namespace RepGestionBase.Replication
 		/// <summary>
 		/// Constructeur d'insertion de fields
 		/// </summary>
-		public InstInsertToUpdateMagic(string table, Field[] fields) : base(table, fields) { }
+		public InstInsertToUpdateMagic(string table, params Field[] fields) : base(table, fields) { }
 
 		public InstInsertToUpdateMagic(string table, Fields fields) : base(table, fields) { }
 		#endregion

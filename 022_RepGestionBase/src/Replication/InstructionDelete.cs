@@ -124,6 +124,12 @@ namespace RepGestionBase.Replication
             Erreur = ErrSiPasDeTupleTrouve;
         }
 
+        public InstructionUpdateWithCondition(string table, Field[] fields, string Condition, Field[] no_internes, bool ErrSiPasDeTupleTrouve)
+            : this(table, fields, Condition, no_internes)
+        {
+            Erreur = ErrSiPasDeTupleTrouve;
+        }
+
         protected internal override string _SqlQuery()
         {
             StringBuilder Sql = new StringBuilder("UPDATE ");

@@ -35,6 +35,8 @@ namespace RepGestionBase.Replication
         /// <summary>Une insertion sur le serveur maître génère la mise à jour répliquée vers les autres sites.</summary>
         [NonSerialized, XmlIgnore]
         protected bool _ForceUpdateMaster = true;
+        /// <summary>Sur le réplicateur maître, la ligne est aussi mise à jour quand elle existe déjà.</summary>
+        public bool ForceUpdateMaster { get { return _ForceUpdateMaster; } set { _ForceUpdateMaster = value; } }
 
         /// <summary>Nom du champ numéro interne.</summary>
         [NonSerialized, XmlIgnore]

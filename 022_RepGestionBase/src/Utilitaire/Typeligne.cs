@@ -9,6 +9,9 @@ namespace RepGestionBase.Utilitaire
 		[Description("Alerte")]             	 	Warning,
 		[Description("Erreur")]        	        	Erreur,
 	    [Description("Erreur critique")]    	 	Critique,
+	    /// <summary>Lignes d'un compte rendu de bon : entête (code inconnu) et ligne d'article.</summary>
+	    [Description("Entête")]                 	Entete,
+	    [Description("Ligne")]                  	Ligne,
 	    /// <summary>
 	    /// Max is 63 (1+2+4+8+16+32), above every real severity (0 to 3), and has an empty
 	    /// description.

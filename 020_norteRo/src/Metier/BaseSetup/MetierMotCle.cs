@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
 using LoadResources;
+using RepCommon;
 using RepCommon.Constantes;
 using RepMetier;
 using RepGestionBase;

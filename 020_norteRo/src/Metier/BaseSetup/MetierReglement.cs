@@ -9,6 +9,7 @@ using RepCommon;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepMetier;
+using RepMetier.MsgLog;
 using RepCommon.Constantes;
 using LoadResources;
 using TemplateObjet.API;

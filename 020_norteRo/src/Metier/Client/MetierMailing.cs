@@ -15,6 +15,7 @@ using norteRo.Metier.Vente;
 using LoadResources;
 using RepGestionBase.Replication;
 using TemplateObjet.ParamsControl;
+using TypeParametre = TemplateObjet.ParamsControl.TypeParametre;
 using Filters;
 using RepCommon.Constantes;
 using piu_Systeme.Utilitaire;

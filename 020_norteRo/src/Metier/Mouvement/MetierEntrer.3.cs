@@ -800,7 +800,7 @@ namespace norteRo.Metier.Mouvement
 				MetierMonnaiesParites metierBaseMonnaiesParitesMag = this.RetourMonnaiesMagasin(ContexteMetier, (long)eTableEnt["no_magasin"]);
 				// The parity of each header is the value of 1 in its shop's currency converted to
 				// the target currency, rounded to the user's decimal size.
-				eTableEnt["parite"] = metierBaseMonnaiesParitesMag.ToConvert(1, MetierMonnaiesParites, ContexteMetier.UserParams.LocalComportement.TailleDecimal);
+				eTableEnt["parite"] = metierBaseMonnaiesParitesMag.ToConvert(1m, MetierMonnaiesParites, ContexteMetier.UserParams.LocalComportement.TailleDecimal);
 			}
 		}
 

@@ -17,6 +17,7 @@ using System.Windows.Forms;
 using LoadResources;
 using TemplateObjet.API;
 using RepClient;
+using logger;
 
 namespace norteRo.Metier.Mouvement
 {
@@ -324,7 +325,7 @@ namespace norteRo.Metier.Mouvement
                                                             sql.Values(new List<ISqlData>() { new ValField("soldemagasin", "scdesira", 0), new ValField("soldemagasin", "scmaxi", 0), new ValField("soldemagasin", "scmini", 0), new ValField("soldemagasin", "ssmaxi", 0), new ValField("soldemagasin", "ssmini", 0) });                                                                
                                                             upd.Table(sql);
                                                             upd.Where(new CondField("soldemagasin", "no_soldemagasin", (long)no_soldemagasin, CondField.OpType.OpEquals));
-                                                            ContexteMetier.SqlExecute(upd.GetSql());
+                                                            ContexteMetier.SQLReaderNonQuery(upd.GetSql());
                                                         }
                                                     }
                                                 }
@@ -461,7 +462,7 @@ namespace norteRo.Metier.Mouvement
                     sbcodeMvt.Append(") AS lfm ON(lfm.no_marque = marq.no_marque) ");
                     sbcodeMvt.AppendFormat("WHERE t.no_ent{0}bar = {1} AND t.quarantaine = {2} and mag.quarantaine = 0", fileblock, NoEntBar, (int)RepCommon.Constantes.Quarantaine.False);
                     if (!ForceMaj) 
-                        sbcodeMvt.AppendFormat("AND ( t.maj = '{0}' OR t.maj = '{1}' ) ", (int)RepCommon.Constantes.FlagMaj.False, (int)RepCommon.Constantes.FlagMaj.EnCours);
+                        sbcodeMvt.AppendFormat(" AND ( t.maj = '{0}' OR t.maj = '{1}' ) ", (int)RepCommon.Constantes.FlagMaj.False, (int)RepCommon.Constantes.FlagMaj.EnCours);
                     // Sorting by model (no_critmod) keeps all sizes of a model consecutive. The
                     // group change detection in the callback relies on this.
                     sbcodeMvt.Append("ORDER BY cc.no_critmod, cc.no_libtaille");
@@ -477,10 +478,14 @@ namespace norteRo.Metier.Mouvement
                     try
                     {
                         HashSet<long> hcode = new HashSet<long>();
+                        // Chaque ligne du fichier fait ses lignes et détails d'entrée (bk.vg) : mêmes entrées, codes et instructions.
+                        bk b = new bk(new EtatFichier { vb = new EtatJournal { ulog = ulog, metierreccde = metierreccde, us = new ParamsFichier { Type = Type, fileblock = fileblock, ContexteMetier = ContexteMetier, NoEntBar = NoEntBar, ForceMaj = ForceMaj, ListNo_Fournisseurs = ListNo_Fournisseurs } },
+                            ins = ins, diccode = diccode, bEt = bEt, metierentrer = metierentrer, dicFournisseur = dicFournisseur });
                         using (RepGestionBase.ContexteMetier connexioninterne = ContexteMetier.GetNewConnexion())
                         {
                             connexioninterne.SQLReader(sbcodeMvt.ToString(), delegate(SQLReaderResult data)
                             {
+                                b.vg(data);
 
                                 // colonnes : t_no_code, t_code, t_qte_d, t_qte_m, t_pa, t_pv, a_pa, c_code, cc_no_critmod, cc_no_libtaille, a_no_article, mag_codemag, a_stock, pt_pv, lfm_no_fournisseur, type, code_modele, niv1, niv2, niv3, niv4, taille, cpt, marq_no_marque, magnom, ville, t_nomsociete, pt_pvht
                                 long no_code = data.ReaderValue.GetInt64("t_no_code");
@@ -605,6 +610,7 @@ namespace norteRo.Metier.Mouvement
                             metierentrer.SetAllFlagMaj(RepCommon.OpMaj.No);
                             metierentrer.Sauvegarde(ContexteMetier);
                         }
+                        foreach (MetierEntrer m in dicFournisseur.Values) m.Sauvegarde(ContexteMetier);
                         
                         // For receipts against orders, the order-based entry is saved after the
                         // reading loop, before the header flag is sent and the transaction is

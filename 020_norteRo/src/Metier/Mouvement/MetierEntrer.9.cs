@@ -135,7 +135,7 @@ namespace norteRo.Metier.Mouvement
                     string marque = reader.GetString(reader.GetOrdinal("marq_no_marque"));
                     if (marque == null)
                     {
-                        vf.vb.ulog.Warning(LoadPack.StringFormat("Impossible de définir la marque du code {0} du modèle {1} {2} {3}", DescriptionCode(data, "libt_libelle")));
+                        vf.vb.ulog.Warning(LoadPack.StringFormat("Impossible de définir la marque du code {0} du modèle {1} {2} {3}", DescriptionCode(data, "taille")));
                         return;
                     }
 

@@ -2,6 +2,7 @@ using LoadResources;
 using RepCommon;
 using RepCommon.Constantes;
 using RepGestionBase;
+using Replication = RepGestionBase.Replication;
 using RepGestionSQL;
 using System;
 using System.Collections.Generic;

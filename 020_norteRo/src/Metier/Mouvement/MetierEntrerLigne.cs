@@ -817,7 +817,7 @@ namespace norteRo.Metier.Mouvement
 
 
                     //seul dans les affectation ou lignes apres insertion d un CM avec grille taille
-                    _MetierModele.GetTailles(ContexteMetier, SetTaille: true,AddDefaultTaille:false,NegatifSiZero:true);
+                    _MetierModele.GetTailles(ContexteMetier, ForceALLExiste: true, AutoComplite: false);
 
                     //On rajoute les tailles figée.
                     AllTaille(ContexteMetier, AddNewLigne(), true);

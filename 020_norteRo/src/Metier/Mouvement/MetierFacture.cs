@@ -13,6 +13,7 @@ using RepGestionBase.Replication;
 using RepGestionSQL;
 using piu_Systeme;
 using torbeZo;
+using MetierPays = ralrifen_Systeme.MetierPays;
 using norteRo.Metier.BaseSetup;
 using LoadResources;
 using CustomReports;

@@ -779,7 +779,7 @@ namespace norteRo.Metier.Mouvement
                 return LoadLot(ContexteMetier, "lot.no_critmod = " + IsData + " and lot.no_lotplan = " + (GetLotPlanNoLotPlan() ?? 0));
             }
 
-            MetierModele m = MetierModele.LoadFromCritMod(ContexteMetier, No_CritMod, null);
+            MetierModele m = norteRo.Metier.Mouvement.MetierModele.LoadFromCritMod(ContexteMetier, No_CritMod, null);
             string CodeModele = m.GetModeleCode_Modele() + "x" + Qte;
             MetierModele MetierModele = null;
             // An existing model with that code is reused; otherwise a copy of the source model's

@@ -567,7 +567,7 @@ namespace norteRo.Metier.Mouvement
                         }
                         if (lignesDirectes.Count > 0)
                         {
-                            CreateTransfert(ContexteMetier, lignesDirectes, ulog, mvtMagasins, Coef_Pa, Libelle, transfertEnCours: false, instructionsMaj, DicMetierMvt);
+                            CreateTransfert(ContexteMetier, lignesDirectes, ulog, mvtMagasins, Coef_Pa, Libelle, Preparation: false, instructionsMaj, DicMetierMvt);
                         }
                         if (lignesVersDepot.Count > 0)
                         {
@@ -607,7 +607,7 @@ namespace norteRo.Metier.Mouvement
                                 }
                             }
                             Dictionary<string, MetierMvt> metierMvtsVersDepot = new Dictionary<string, MetierMvt>();
-                            CreateTransfert(ContexteMetier, lignesVersDepot, ulog, mvtMagasinsVersDepot, Coef_Pa, Libelle, transfertEnCours: false, instructionsMaj, metierMvtsVersDepot);
+                            CreateTransfert(ContexteMetier, lignesVersDepot, ulog, mvtMagasinsVersDepot, Coef_Pa, Libelle, Preparation: false, instructionsMaj, metierMvtsVersDepot);
                             foreach (KeyValuePair<string, MetierMvt> metier in metierMvtsVersDepot)
                             {
                                 // The suffixes "-1" and "-2" keep the keys of the two legs apart
@@ -647,7 +647,7 @@ namespace norteRo.Metier.Mouvement
                                     }
                                 }
                             }
-                            CreateTransfert(ContexteMetier, lignesDepuisDepot, ulog, mvtMagasinsDepuisDepot, Coef_Pa, Libelle, transfertEnCours: false, instructionsMaj, metierMvtsDepuisDepot);
+                            CreateTransfert(ContexteMetier, lignesDepuisDepot, ulog, mvtMagasinsDepuisDepot, Coef_Pa, Libelle, Preparation: false, instructionsMaj, metierMvtsDepuisDepot);
                             foreach (KeyValuePair<string, MetierMvt> metier in metierMvtsDepuisDepot)
                             {
                                 DicMetierMvt.Add(metier.Key + "-2", metier.Value);
@@ -663,7 +663,7 @@ namespace norteRo.Metier.Mouvement
                     DicMetierMvt.Add("", metierMvt);
                     metierMvt.BeginTransation(ContexteMetier, true, true).InterContexteTransaction.EvCloture += delegate
                     {
-                        metierMvt.SetValideMvt(ContexteMetier, generationRettraitAutomatique: false);
+                        metierMvt.SetValideMvt(ContexteMetier, conserverprix: false);
                     };
                     foreach (KeyValuePair<long, HashSet<long>> bonMagasin in bons)
                     {

@@ -339,6 +339,10 @@ namespace norteRo.Metier.Mouvement
 			mvtEntreeDirecteEnDepot = ReceptionAchCdeTra,
 			mvtCommandeRemiseAuLieu = CommandInterne,
 			mvtCommandeSortieDeLieu = PrepaTra,
+			// Types de la facturation des transferts (MetierFacture).
+			ReceptionTraAller = ReceptionTra,
+			AnnulationEmissionRet = EmissionRet | 0xFF,
+			SortieInventaireArrivee = ReceptionTra | AI,
 		}
 		/// <summary>
 		/// Enuméré des types d'opération
@@ -391,7 +395,16 @@ namespace norteRo.Metier.Mouvement
 			Transfert = EmissionStock,
 			Expedition = EmissionStock,
 			Reception = ReceptionStock,
+			ReceptionRet = ReceptionStock,
 			GMS = VenteClient,
+			// Familles des mouvements magasin lus à la validation d'un transfert direct (typeent & NoUseLow).
+			NoUseLow = 0xFFF,
+			ReceptionTraMagOkSortieMag = EmissionStock,
+			ReceptionManuelle = ReceptionStock,
+			ReceptionFacture = ReceptionFournisseur,
+			RetourInventaire = AjustementStock,
+			ReapproHabilie = CommandeInterne,
+			ReceptionTraMagKo = TmpReception,
 			// Types des bons d'étiquettes et des listes de bons des autres parties.
 			[Description("Atelier")]
 			Atelier = 0x100,

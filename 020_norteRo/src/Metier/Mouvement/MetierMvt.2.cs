@@ -152,17 +152,17 @@ namespace norteRo.Metier.Mouvement
         switch ((int)(OpMaj)mvt["maj"])
         {
           case (int)OpMaj.Brouillon:
-            _LectureMvtMagasinAnnulation(ContexteMetier, (long)mvt["no_mvtmagasin"], (long)mvt["no_magasin"], mvt["no_magasinlien"], dicInst, opmvtlig: OpMaj.Brouillon);
+            _LectureMvtMagasinAnnulation(ContexteMetier, (long)mvt["no_mvtmagasin"], (long)mvt["no_magasin"], mvt["no_magasinlien"], dicInst, OpMaj: OpMaj.Brouillon);
             break;
           case (int)OpMaj.Modification:
             if (GetAnnuleBon())
             {
-              _LectureMvtMagasinAnnulation(ContexteMetier, (long)mvt["no_mvtmagasin"], (long)mvt["no_magasin"], mvt["no_magasinlien"], dicInst, opmvtlig: OpMaj.Modification);
+              _LectureMvtMagasinAnnulation(ContexteMetier, (long)mvt["no_mvtmagasin"], (long)mvt["no_magasin"], mvt["no_magasinlien"], dicInst, OpMaj: OpMaj.Modification);
               ListMvtMagasins.Add(mvt);
             }
             else
             {
-              _LectureMvtMagasinAnnulation(ContexteMetier, (long)mvt["no_mvtmagasin"], (long)mvt["no_magasin"], mvt["no_magasinlien"], dicInst, opmvtlig: (OpMaj)mvt["maj"]);
+              _LectureMvtMagasinAnnulation(ContexteMetier, (long)mvt["no_mvtmagasin"], (long)mvt["no_magasin"], mvt["no_magasinlien"], dicInst, OpMaj: (OpMaj)mvt["maj"]);
             }              
             break;
           // Hitting a movement marked for deletion stops the whole pass, so the later movements
@@ -176,7 +176,7 @@ namespace norteRo.Metier.Mouvement
             }
             else
             {
-              _LectureMvtMagasinAnnulation(ContexteMetier, (long)mvt["no_mvtmagasin"], (long)mvt["no_magasin"], mvt["no_magasinlien"], dicInst, opmvtlig: (OpMaj)mvt["maj"]);
+              _LectureMvtMagasinAnnulation(ContexteMetier, (long)mvt["no_mvtmagasin"], (long)mvt["no_magasin"], mvt["no_magasinlien"], dicInst, OpMaj: (OpMaj)mvt["maj"]);
             }
             //les mouvements avec ce status ont étét enregistry au minimum une fois donc il faut qu'il soit ajouter aux mvtlot/mvtsrl à annuler
             break;

@@ -370,7 +370,7 @@ namespace norteRo.Metier.Mouvement
             ulog.Warning(donne);
             if (list != null)
             {
-                list.Add(new MetierDiff(new object[] { LoadPack.Translate("Erreur de validation"), "", "", "", "" }, new object[] { 0, "" }, new object[2], donne, Utilitaire.Typeligne.Erreur));
+                list.Add(new MetierDiff(new object[] { LoadPack.Translate("Erreur de validation"), "", "", "", "" }, new object[] { 0, "" }, new object[2], donne, RepGestionBase.Utilitaire.Typeligne.Erreur));
             }
         }
 
@@ -379,7 +379,7 @@ namespace norteRo.Metier.Mouvement
             ulog.Warning(donne);
             if (list != null)
             {
-                list.Add(new MetierDiff(new object[] { LoadPack.Translate("Erreur de validation"), "", "", "", "" }, new object[] { 0, "" }, new object[2], donne, Utilitaire.Typeligne.Information));
+                list.Add(new MetierDiff(new object[] { LoadPack.Translate("Erreur de validation"), "", "", "", "" }, new object[] { 0, "" }, new object[2], donne, RepGestionBase.Utilitaire.Typeligne.Information));
             }
         }
 

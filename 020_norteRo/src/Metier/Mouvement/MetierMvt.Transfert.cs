@@ -425,7 +425,7 @@ namespace norteRo.Metier.Mouvement
 			/// <summary>
 			/// Constructeur
 			/// </summary>
-			internal MvtTransfert(MetierMvt MetierMvt, TypeLigneAffiche Type, long No_Magasin, TClassTable CritMod, int Sens, object No_MagasinLien = null, bool Modifiable = false, MvtTransfert StockDebutEmetteur = null, MvtTransfert StockFinEmetteur = null)
+			internal MvtTransfert(MetierMvt MetierMvt, TypeLigneAffiche Type, long No_Magasin, TClassTable CritMod, int Sens = 0, object No_MagasinLien = null, bool Modifiable = false, MvtTransfert StockDebutEmetteur = null, MvtTransfert StockFinEmetteur = null)
 			{
 				_MetierMvt = MetierMvt;
 				_Type = Type;

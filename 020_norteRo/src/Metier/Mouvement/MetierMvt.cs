@@ -26,8 +26,8 @@ namespace norteRo.Metier.Mouvement
         private TypeUniversalMvt _SousType;
         private bool _ForceSauveEntete = false;
         public bool ControlMagasin = true;
-        private object _TarifcationEncours = false;
-        private object _SaisiePrix = true;
+        private object _TarifcationEncours = null;
+        private object _SaisiePrix = null;
         private TypeRealMvt _TypeRealMvtConfiguration;
         private Boolean _IsSaisie = false;
         private Dictionary<long, MetierMonnaiesParites> _DicMonnaies = null;

@@ -949,6 +949,8 @@ namespace norteRo.Metier.Mouvement
             }
             #endregion
             #region Constructeur
+            /// <summary>Ligne de message sans quantité ni bon.</summary>
+            public MetierDiff(object[] ModCrit, object[] Taille, object[] CodeRef, string Erreur, Typeligne Typeligne) : this(ModCrit, Taille, CodeRef, Erreur, Typeligne, 0, "", 0) { }
             public MetierDiff(object[] ModCrit, object[] Taille, object[] CodeRef, string Erreur, Typeligne Typeligne, int Qte, string Collection, long Code_Bon)
             {
                 _ModCrit = ModCrit;

@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using global::norteRo.Metier.BaseSetup;
+using global::norteRo.Metier.Mouvement;
+using global::RepGestionBase;
+using global::TemplateObjet;
+using Tests.RepGestionBase;
+using Xunit;
+using Intervale = global::norteRo.Metier.Mouvement.MetierFacture.IntervaleFacturation;
+
+namespace Tests.norteRo
+{
+    public class BaseJobs
+    {
+        private readonly ReplicationDaemon Daemon = new ReplicationDaemon(Db.Pool);
+        private readonly ProgressTraitment Tt = new ProgressTraitment(logger.ULog.AppLog);
+
+        private static long NbLiens(long NoCompte, long NoSousFamille)
+        {
+            return Convert.ToInt64(Db.Scalar("SELECT count(*) FROM cpt_liencomptarfs WHERE no_cpt_compte = @p0 AND no_sous_famille = @p1 AND quarantaine = 0", NoCompte, NoSousFamille));
+        }
+
+        [Fact]
+        public void AccountLinkedToSubFamiliesKeepsOnlyTheRequestedLinksAfterReload()
+        {
+            string Compte = "411" + Db.Code();
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+            {
+                MetierCptCompte Cpt = new MetierCptCompte();
+                Cpt.SetCptCompteSens(SensCompta.Credit);
+                Cpt.SetCptLienComptaRFS(new List<long> { 5, 7 });
+                Assert.Equal(new List<int> { 1, 2, 4 }, Cpt.ListCheckData(Ctx));
+                Cpt.SetCptCompteLibelle(" Ventes ");
+                Cpt.SetCptCompteCompte(Compte.ToUpper());
+                Cpt.SetCptCompteNoMagasin(16385);
+                Assert.Empty(Cpt.ListCheckData(Ctx));
+                Cpt.Sauvegarde(Ctx, true);
+                long No = Convert.ToInt64(Db.Scalar("SELECT no_cpt_compte FROM cpt_compte WHERE compte = @p0", Compte));
+                Assert.Equal(1L, NbLiens(No, 5));
+
+                MetierCptCompte Lu = MetierCptCompte.LoadFromCptCompte(Ctx, No.ToString());
+                Assert.Equal(LienCompta.LienRFS, Lu.GetCptCompteLien());
+                Assert.Equal("ventes", Lu.GetCptCompteLibelle());
+                Lu.SetCptLienComptaRFS(new List<string> { "7", "9" });
+                Lu.Sauvegarde(Ctx);
+                Assert.Equal(new long[] { 0, 1, 1 }, new[] { NbLiens(No, 5), NbLiens(No, 7), NbLiens(No, 9) });
+                Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT count(*) FROM cpt_liencomptarfs WHERE no_cpt_compte = @p0 AND no_sous_famille = 9 AND sens = 1 AND no_magasin = 16385", No)));
+            }
+        }
+
+        [Fact]
+        public void AutomaticInvoicingCoversTheLastClosedPeriod()
+        {
+            // Mois de 30 jours avec un jour de facturation 31 : tout avril ; semaine : jusqu'au dimanche précédent, non compris le jour même.
+            Tuple<DateTime, DateTime> Mois = MetierFacture.GetDatesWithIntervaleFacturation(Intervale.Mensuelle, new DateTime(2026, 5, 3, 10, 0, 0), DayOfWeek.Monday, 31);
+            Assert.Equal(new DateTime(2026, 4, 1), Mois.Item1);
+            Assert.Equal(new DateTime(2026, 4, 30, 23, 59, 59), Mois.Item2);
+            Tuple<DateTime, DateTime> Semaine = MetierFacture.GetDatesWithIntervaleFacturation(Intervale.Hebdomadaire, new DateTime(2026, 12, 13), DayOfWeek.Sunday, 1);
+            Assert.Equal(new DateTime(2026, 11, 29), Semaine.Item1);
+            Assert.Equal(new DateTime(2026, 12, 6, 23, 59, 59), Semaine.Item2);
+        }
+    }
+}
