@@ -106,14 +106,14 @@ namespace RepGestionBase
         }
 
         /// <summary>Envoie les instructions par opérations d'au plus Taille instructions.</summary>
-        public NoReturns SendToReplicateur(int Taille, Instructions Instructions, RepCommon.Constantes.RepPriorities RepPriorities, RepCommon.Constantes.JobTypes JobTypes, string[] No_Magasins = null)
+        public NoReturns SendToReplicateur(int Taille, Instructions Instructions, RepCommon.Constantes.RepPriorities RepPriorities, RepCommon.Constantes.JobTypes JobTypes, string[] No_Magasins = null, bool Differee = false)
         {
             NoReturns Retours = null;
             for (int i = 0; i < Instructions.Count; i += Taille)
             {
                 Instructions Bloc = new Instructions();
                 for (int j = i; j < i + Taille && j < Instructions.Count; j++) Bloc.Add(Instructions[j]);
-                NoReturns R = SendToReplicateur(Bloc, RepPriorities, JobTypes, No_Magasins);
+                NoReturns R = SendToReplicateur(Bloc, RepPriorities, JobTypes, No_Magasins, Differee);
                 if (Retours == null) Retours = R;
                 else if (R != null) { Retours.ListReturn.AddRange(R.ListReturn); Retours.ListMagic.AddRange(R.ListMagic); }
             }

@@ -44,36 +44,42 @@ namespace Gecko
             System.Security.Cryptography.X509Certificates.X509Certificate certificate = null;
             try
             {
-                WebRequest request = WebRequest.Create(uri);
-                HttpWebRequest http = request as HttpWebRequest;
-                if (http != null)
+                // about: pages (about:blank) are the engine's own empty page: nothing to fetch.
+                if (uri.Scheme == "about")
+                    Document = new GeckoDocument("");
+                else
                 {
-                    http.CookieContainer = CookieManager.Container;
-                    if (referrer != null)
-                        http.Referer = referrer;
-                    http.ServerCertificateValidationCallback = (s, cert, chain, errors) =>
+                    WebRequest request = WebRequest.Create(uri);
+                    HttpWebRequest http = request as HttpWebRequest;
+                    if (http != null)
                     {
-                        certificate = cert;
-                        return errors == System.Net.Security.SslPolicyErrors.None || CertOverrideService.GetService().HasOverride(uri, cert);
-                    };
-                }
-                if (postData != null)
-                {
-                    request.Method = "POST";
-                    foreach (var header in postData.Headers)
-                    {
-                        if (header.Key == "Content-Type")
-                            request.ContentType = header.Value;
-                        else
-                            request.Headers[header.Key] = header.Value;
+                        http.CookieContainer = CookieManager.Container;
+                        if (referrer != null)
+                            http.Referer = referrer;
+                        http.ServerCertificateValidationCallback = (s, cert, chain, errors) =>
+                        {
+                            certificate = cert;
+                            return errors == System.Net.Security.SslPolicyErrors.None || CertOverrideService.GetService().HasOverride(uri, cert);
+                        };
                     }
-                    byte[] body = Encoding.UTF8.GetBytes(postData.Data ?? "");
-                    using (Stream stream = request.GetRequestStream())
-                        stream.Write(body, 0, body.Length);
+                    if (postData != null)
+                    {
+                        request.Method = "POST";
+                        foreach (var header in postData.Headers)
+                        {
+                            if (header.Key == "Content-Type")
+                                request.ContentType = header.Value;
+                            else
+                                request.Headers[header.Key] = header.Value;
+                        }
+                        byte[] body = Encoding.UTF8.GetBytes(postData.Data ?? "");
+                        using (Stream stream = request.GetRequestStream())
+                            stream.Write(body, 0, body.Length);
+                    }
+                    using (WebResponse response = request.GetResponse())
+                    using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                        Document = new GeckoDocument(reader.ReadToEnd());
                 }
-                using (WebResponse response = request.GetResponse())
-                using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                    Document = new GeckoDocument(reader.ReadToEnd());
             }
             catch (WebException e)
             {

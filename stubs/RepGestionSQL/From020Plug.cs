@@ -4,6 +4,6 @@ namespace RepGestionSQL
     public partial class SQLDirectReader
     {
         /// <summary>Durée maximale d'une requête du lot, en millisecondes (0 : celle de la connexion).</summary>
-        public int QueryTimeOut;
+        public int QueryTimeOut; // ms (1800000 for a restocking run)
     }
 }

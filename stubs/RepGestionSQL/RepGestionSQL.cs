@@ -261,6 +261,7 @@ namespace RepGestionSQL
                 {
                     IDbCommand Cmd = SQLConnection.CreateCommand();
                     Cmd.CommandText = Q.Query;
+                    if (QueryTimeOut > 0) Cmd.CommandTimeout = QueryTimeOut / 1000;
                     SQLReaderResult Result = new SQLReaderResult(Q);
                     try
                     {

@@ -62,19 +62,5 @@ namespace RepGestionBase
     {
         /// <summary>Ajoute une liste d'instructions.</summary>
         public static void Add(this Instructions Instructions, List<Instruction> Liste) { foreach (Instruction I in Liste) Instructions.Add(I); }
-
-        /// <summary>Envoie les instructions au réplicateur par blocs de TailleBlock (toutes ensemble si TailleBlock &lt;= 0).</summary>
-        public static NoReturns SendToReplicateur(this ContexteMetier Contexte, int TailleBlock, Instructions Instructions, RepCommon.Constantes.RepPriorities RepPriorities, RepCommon.Constantes.JobTypes JobTypes, string[] No_Magasins = null, bool Differee = false)
-        {
-            if (TailleBlock <= 0 || Instructions.Count <= TailleBlock) return Contexte.SendToReplicateur(Instructions, RepPriorities, JobTypes, No_Magasins, Differee);
-            NoReturns Retour = null;
-            for (int i = 0; i < Instructions.Count; i += TailleBlock)
-            {
-                Instructions Bloc = new Instructions();
-                for (int j = i; j < Math.Min(i + TailleBlock, Instructions.Count); j++) Bloc.Add(Instructions[j]);
-                Retour = Contexte.SendToReplicateur(Bloc, RepPriorities, JobTypes, No_Magasins, Differee);
-            }
-            return Retour;
-        }
     }
 }
