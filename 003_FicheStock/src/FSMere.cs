@@ -34,7 +34,7 @@ using SqlPhotosCollection.MiniPhoto;
 using RepGestionSQL;
 using RepMetier;
 using DesignProgress;
-using RepCommon.ProcedureFormatage;
+using static RepCommon.ProcedureFormatage;
 using static LienSGBDM.SGBDM;
 using ModuleCodeBarres;
 using IOLicence;

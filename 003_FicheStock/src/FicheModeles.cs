@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using AvForm.FormFlottante;
 
 using Listes;
-using LienSGBDM.SGBDM;
+using static LienSGBDM.SGBDM;
 using TemplateRecord;
 
 namespace FicheStock

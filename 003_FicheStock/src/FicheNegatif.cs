@@ -16,7 +16,7 @@ using LectureCodeBarres;
 using Listes;
 using LoadResources;
 using norteRo;
-using RepCommon.ProcedureFormatage;
+using static RepCommon.ProcedureFormatage;
 using RepCommon.Constantes;
 using RepGestionBase;
 using SqlPhotosCollection;

@@ -24,7 +24,7 @@ using AvForm;
 using RepMetier;
 using AvForm.FormFlottante;
 using norteRo.Metier.Mouvement;
-using RepGestionSQL.Sql;
+using static RepGestionSQL.Sql;
 using LoadResources;
 
 namespace FicheStock

@@ -19,7 +19,7 @@ using RepCommon;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepGestionSQL;
-using RepGestionSQL.Sql;
+using static RepGestionSQL.Sql;
 using RepMetier;
 using TemplateObjet;
 using TemplateRecord;

@@ -6,7 +6,7 @@ using AvTextBox;
 using LoadResources;
 using Browse;
 using Listes;
-using LienSGBDM.SGBDM;
+using static LienSGBDM.SGBDM;
 using RepCommon;
 using Filters;
 using Filters.Extractor;

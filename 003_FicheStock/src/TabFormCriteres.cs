@@ -9,7 +9,7 @@ using Listes.Data;
 using VegaControl;
 using AvForm.FormFlottante;
 using RepCommon.ClassesGenerees;
-using norteRo.Metier.Mouvement.MetierModele;
+using static norteRo.Metier.Mouvement.MetierModele;
 using RepMetier;
 
 namespace FicheStock

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 using AvForm;
 
-using LienSGBDM.SGBDM;
+using static LienSGBDM.SGBDM;
 using VegaGecko64;
 
 namespace FicheStock

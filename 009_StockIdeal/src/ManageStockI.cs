@@ -9,7 +9,7 @@ using RepGestionSQL;
 using InfosReaders;
 using GestionBase;
 using RepGestionBase.Replication;
-using GestionBase.ClassWrite;
+using static GestionBase.ClassWrite;
 using norteRo.StockMini;
 using ExtractionWindow;
 using LienSGBDM;
@@ -203,7 +203,7 @@ namespace StockIdeal
                                 StockArticle Art = new StockArticle(
                                        new ArticleKey(SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("a_no_critmod")),
                                             SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("a_no_libtaille"))), 
-                                            SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("a_no_article")));
+                                            SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("a_no_article")), null, 0);
 
                                 Art.Stock = SqlDataResult.DataReader.GetInt32(SqlDataResult.DataReader.GetOrdinal("a_stock"));
                                 // The qsm column holds the ideal level. The loaded value is also

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using norteRo;
-using norteRo.QueVeuxTu;
+using static norteRo.QueVeuxTu;
 
 namespace LectureCodeBarres
    {

@@ -79,6 +79,7 @@ namespace LectureCodeBarres
 		Article,
 		Client,
 		Bon,
-		MajMouvement
+		MajMouvement,
+		CodeArticle
 	}
 }

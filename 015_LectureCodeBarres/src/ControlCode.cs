@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using DesignProgress;
 using logger;
 using norteRo;
-using norteRo.QueVeuxTu;
+using static norteRo.QueVeuxTu;
 
 namespace LectureCodeBarres
    {

@@ -17,6 +17,7 @@ namespace Parametrage
     using LoadResources;
     using LienSGBDM;
     using RepGestionBase;
+    using ParamsControl = TemplateObjet.ParamsControl;
     using Parametrage.Controls;
 
     /// <summary>

@@ -78,8 +78,10 @@ namespace Parametrage
 
         protected override PluginEntry[] GetEntries()
         {
-            // The plugin declares no entries of its own; it only contributes options.
-            return new PlugIns.PluginEntry[0];
+            // The settings editor and the theme export/import, opened from the menu; the plugin also contributes the toolbar options.
+            return new PlugIns.PluginEntry[] { new PluginMenuEntry("", LoadPack.Translate("&Utilitaires") + "|" + LoadPack.Translate("&Paramètres..."), "", typeof(WinParams)),
+                new PluginMenuEntry("", LoadPack.Translate("&Utilitaires") + "|" + LoadPack.Translate("&Exporter le thème..."), "", typeof(ExportTheme)),
+                new PluginMenuEntry("", LoadPack.Translate("&Utilitaires") + "|" + LoadPack.Translate("&Importer un thème..."), "", typeof(ImportTheme)) };
         }
     }
 }

@@ -1,29 +1,11 @@
-// Additions for 002 to the replacement of the product's AvForm library: a coded error with its arguments, shown beside a control.
+// Additions for 002 to the replacement of the product's AvForm library: a coded error (logger.UEG_Error) shown beside a control.
 using System.Windows.Forms;
 
 namespace AvForm
 {
-    /// <summary>Erreur codée et ses arguments (texte : le numéro en hexadécimal puis les arguments).</summary>
-    public partial class UEG_Error
-    {
-        public readonly int Code;
-        public readonly object[] Args;
-
-        public UEG_Error(int Code, object[] Args = null)
-        {
-            this.Code = Code;
-            this.Args = Args ?? new object[0];
-        }
-
-        public override string ToString()
-        {
-            return string.Format("Erreur 0x{0:X}", Code) + (Args.Length > 0 ? " : " + string.Join(", ", Args) : "");
-        }
-    }
-
     public partial class VCtrlHotSpot
     {
-        public VCtrlHotSpot(Control Control, UEG_Error Erreur) : this(Control, Erreur.ToString()) { }
+        public VCtrlHotSpot(Control Control, logger.UEG_Error Erreur) : this(Control, Erreur.ToString()) { }
     }
 }
 

@@ -11,7 +11,7 @@ namespace AvTextBox
     public partial class AvRechFile : VegaControl.VUserControl
     {
         /// <summary>Tables où chercher.</summary>
-        public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR }
+        public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie }
 
         public readonly VegaControl.VTextBox vSaisieText = new VegaControl.VTextBox();
         public table TableToUse { get; set; }
@@ -87,6 +87,8 @@ namespace AvTextBox
                 case table.MagasinEmetteur:
                 case table.MagasinRecepteur: return new Definition("magasin", "no_magasin", "nom");
                 case table.FOURNISSEUR: return new Definition("fournisseur", "no_fournisseur", "nom");
+                case table.monnaies: return new Definition("monnaies", "no_monnaies", "nom");
+                case table.membre: return new Definition("membre", "no_membre", "nom");
                 default: return new Definition("profil", "no_profil", "utilisateur");
             }
         }

@@ -149,7 +149,7 @@ namespace RepClient.Constantes
 {
     /// <summary>Etat de la liaison avec le service.</summary>
     [Flags]
-    public enum RepLinkStatus { None = 0, LinkConnect = 1, LinkCipherStrengh = 2, LinkNetworkSecure = 4, LinkAuthentificated = 8, FondationLoaded = 16 }
+    public enum RepLinkStatus { None = 0, LinkConnect = 1, LinkCipherStrengh = 2, LinkNetworkSecure = 4, LinkAuthentificated = 8, FondationLoaded = 16, WorkOffLine = 32 }
 
     /// <summary>Raison d'une fermeture de la liaison.</summary>
     public enum RepBrokeReason

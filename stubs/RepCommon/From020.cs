@@ -17,7 +17,7 @@ namespace RepCommon
         T_MODIF_IF_NOTNULL = Write, ReadModif = Write, Update = Write, ReadPreWrite = Write, All = Write, WriteAll = Write, RWI = Write,
         ReadAdd = Write, WRTable = Write, Autorise = Write,
         PremierCree = 4 | Read,
-        T_CREATION_BLOQUE = 8, T_MODIF_BLOQUE = 16,
+        T_CREATION_BLOQUE = 8 | Write, T_MODIF_BLOQUE = 16 | Write,
     }
 }
 

@@ -39,6 +39,8 @@ namespace TemplateObjet.ParamsControl
                     catch (System.InvalidCastException) { }
                     catch (System.FormatException) { }
                 }
+                object C;
+                L.ParamCodeBarres = new ParamCodeBarres { VerifeCle = Valeurs.TryGetValue("ParamsVerifeCle", out C) && true.Equals(C), Partiel = Valeurs.TryGetValue("ParamsCodeBarresparciel", out C) && true.Equals(C) };
                 return L;
             }
         }

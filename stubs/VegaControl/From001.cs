@@ -21,7 +21,7 @@ namespace VegaControl
     /// <summary>Zone de texte ; PressTabKey signale la touche Tab (Handled : la touche ne passe pas au contrôle suivant).</summary>
     public partial class VTextBox : TextBox
     {
-        public class EventArgTab : System.EventArgs
+        public partial class EventArgTab : System.EventArgs
         {
             public bool Shift;
             public bool Handled;
@@ -105,7 +105,7 @@ namespace VegaControl
 
 namespace VegaControl.Templates
 {
-    public enum VButtonTemplateType { None, OK, Ok = OK, Cancel, Validez, Exit, Annuler = Cancel, Fermer = Exit, FormOk = OK, Stop = Cancel, Creer }
+    public enum VButtonTemplateType { None, OK, Ok = OK, Cancel, Validez, Exit, Annuler = Cancel, Fermer = Exit, FormOk = OK, Stop = Cancel, Creer, ButtonValider = Validez, _Close = Exit, _Ok = OK, Normal = None, VCancel = Cancel, Valider = Validez, Ajouter, Modifier, Supprimer, TerminateRight, ActionRight, Apply, Editer, Selectionner, Quitter = Exit, cancel = Cancel, valider = Validez, Blue, Gray, ExcelLike }
 
     /// <summary>Bouton type : texte et image selon ButtonTemplate.</summary>
     public partial class VButtonTemplate : VButton

@@ -102,6 +102,7 @@ namespace lansaVex
                         CronArgsSplio cronArgsSplio = new CronArgsSplio();
                         cronArgsSplio.Univers = _Configuration.Univers;
                         cronArgsSplio.CleAPI = _Configuration.CleAPI;
+                        cronArgsSplio.DSN = _Configuration.DSN;
 
                         SplioUI poster = new SplioUI(cronArgsSplio);
 

@@ -3,8 +3,8 @@ using System;
 using Listes;
 using AvTextBox;
 using norteRo.Metier.Mouvement;
-using norteRo.Metier.Mouvement.MetierModele;
-using norteRo.Metier.Mouvement.MetierLotPlan;
+using static norteRo.Metier.Mouvement.MetierModele;
+using static norteRo.Metier.Mouvement.MetierLotPlan;
 using TemplateObjet.ParamsControl;
 
 namespace GestionVte.Lot

@@ -583,6 +583,10 @@ namespace mellaNia.Common {
 	[TagTImp(TImp.Commande | TImp.Reception)]
 	[TagTParam(TypeParam.Boolean)]
 	AutoTransaction,
+	[ComponentModel.Description("Importer")]
+	[TagTImp(TImp.All)]
+	[TagTParam(TypeParam.Separateur)]
+	IMPORT,
 	#endregion
 	}
 

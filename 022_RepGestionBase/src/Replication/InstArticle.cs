@@ -20,7 +20,7 @@ namespace RepGestionBase.Replication
         }
 
         public InstArticle() : base() { }
-        public InstArticle(Field[] fields) :
+        public InstArticle(params Field[] fields) :
             base("article", fields) { }
         public InstArticle(Fields fields)
             : base("article", fields) { }

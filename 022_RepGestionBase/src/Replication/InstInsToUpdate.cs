@@ -19,7 +19,7 @@ namespace RepGestionBase.Replication
 		{
 		}
 
-		public InstInsToUpdate(String table, Field[] fields)
+		public InstInsToUpdate(String table, params Field[] fields)
 			: base(table, fields)
 		{
 		}

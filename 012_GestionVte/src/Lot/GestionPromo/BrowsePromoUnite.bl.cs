@@ -12,7 +12,7 @@ namespace GestionVte.Lot.GestionPromo
 	using IOLicence;
 	using LoadResources;
 	using System.Collections.Generic;
-	using norteRo.Metier.Mouvement.MetierLotPlan;
+	using static norteRo.Metier.Mouvement.MetierLotPlan;
 
 	class BrowsePromoUnite : BrowseMem<PromoUnite>
 	{

@@ -31,6 +31,12 @@ namespace Parametrage.Controls.Afficheur
         /// Défilement vers la gauche
         /// </summary>
         [Description("Défilement vers la gauche")]
-        DGauche = 4
+        DGauche = 4,
+        [Description("Aller-retour vers la gauche")]
+        ARGauche = 5,
+        [Description("Aller-retour vers la droite")]
+        ARDroite = 6,
+        [Description("Affichage direct")]
+        Direct = 7
     }
 }

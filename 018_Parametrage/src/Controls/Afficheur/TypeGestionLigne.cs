@@ -21,6 +21,8 @@ namespace Parametrage.Controls.Afficheur
         /// Défilement vers le haut
         /// </summary>
         [Description("Défilement vers le haut")]
-        DHaut = 2
+        DHaut = 2,
+        [Description("Lignes en alternance")]
+        Alternatif = 3
     }
 }

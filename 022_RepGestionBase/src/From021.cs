@@ -1,0 +1,8 @@
+namespace RepGestionBase
+{
+    public partial class ReplicationConfig
+    {
+        /// <summary>Dossier des fichiers temporaires (importations, exports), avec son séparateur final.</summary>
+        public string TmpPath { get { return ZonePath.TrimEnd('/') + "/"; } }
+    }
+}

@@ -1,0 +1,10 @@
+-- 021_mellaNia: import settings (référencier), links from a supplier's codes to the reference tables, imported files.
+CREATE TABLE IF NOT EXISTS param_referencier (no_param_referencier bigint PRIMARY KEY, libelle varchar(100) NOT NULL DEFAULT '', no_fournisseur bigint, donneexml text NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS ref_categorie1 (no_ref_categorie1 bigint PRIMARY KEY, no_categorie1 bigint NOT NULL, code_categorie1 varchar(50) NOT NULL, no_param_referencier bigint NOT NULL, UNIQUE (code_categorie1, no_param_referencier));
+CREATE TABLE IF NOT EXISTS ref_categorie2 (no_ref_categorie2 bigint PRIMARY KEY, no_categorie2 bigint NOT NULL, code_categorie2 varchar(50) NOT NULL, no_param_referencier bigint NOT NULL, UNIQUE (code_categorie2, no_param_referencier));
+CREATE TABLE IF NOT EXISTS ref_categorie3 (no_ref_categorie3 bigint PRIMARY KEY, no_categorie3 bigint NOT NULL, code_categorie3 varchar(50) NOT NULL, no_param_referencier bigint NOT NULL, UNIQUE (code_categorie3, no_param_referencier));
+CREATE TABLE IF NOT EXISTS ref_categorie4 (no_ref_categorie4 bigint PRIMARY KEY, no_categorie4 bigint NOT NULL, code_categorie4 varchar(50) NOT NULL, no_param_referencier bigint NOT NULL, UNIQUE (code_categorie4, no_param_referencier));
+CREATE TABLE IF NOT EXISTS ref_saison (no_ref_saison bigint PRIMARY KEY, no_saison bigint NOT NULL, code_saison varchar(50) NOT NULL, no_param_referencier bigint NOT NULL, UNIQUE (code_saison, no_param_referencier));
+CREATE TABLE IF NOT EXISTS ref_collection (no_ref_collection bigint PRIMARY KEY, no_collection bigint NOT NULL, code_collection varchar(50) NOT NULL, no_param_referencier bigint NOT NULL, UNIQUE (code_collection, no_param_referencier));
+CREATE TABLE IF NOT EXISTS ref_magasin (no_ref_magasin bigint PRIMARY KEY, no_magasin bigint NOT NULL, code_magasin varchar(50) NOT NULL, no_param_referencier bigint NOT NULL, UNIQUE (code_magasin, no_param_referencier));
+CREATE TABLE IF NOT EXISTS controle_fichier (no_controle_fichier bigint PRIMARY KEY, no_param_referencier bigint, type_import varchar(50) NOT NULL DEFAULT '', fichier varchar(255) NOT NULL DEFAULT '', date_import timestamp);

@@ -1,0 +1,68 @@
+// Additions for 018 to the replacement of the product's piu_Systeme library (not in this repository): the settings of a shop and/or a profile read from and saved to params_<table>.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using RepGestionBase;
+using RepGestionBase.Replication;
+using TemplateObjet.ParamsControl;
+
+namespace piu_Systeme.Parametre
+{
+    public partial class MetierParametre : global::Parametre.ParamsUser
+    {
+        /// <summary>Change la valeur du paramètre.</summary>
+        public new void SetValue(string Nom, object Valeur) { _Valeurs[Nom] = Valeur; Valeurs[Nom] = Valeur; }
+
+        /// <summary>Table des lignes des paramètres : selon le magasin et le profil donnés (params_global sans l'un ni l'autre), avec leurs colonnes de numéro.</summary>
+        private static KeyValuePair<string, Field[]> _Table(string No_Magasin, string No_Profil)
+        {
+            List<Field> Cles = new List<Field>();
+            if (!string.IsNullOrEmpty(No_Magasin)) Cles.Add(new Field("no_magasin", Convert.ToInt64(No_Magasin)));
+            if (!string.IsNullOrEmpty(No_Profil)) Cles.Add(new Field("no_profil", Convert.ToInt64(No_Profil)));
+            string Table = Cles.Count == 2 ? "params_magasin_profil" : Cles.Count == 0 ? "params_global" : "params_" + Cles[0].Champ.Substring(3);
+            return new KeyValuePair<string, Field[]>(Table, Cles.ToArray());
+        }
+
+        /// <summary>Paramètres du jeu Set : leurs valeurs par défaut, remplacées par les lignes du magasin et du profil donnés.</summary>
+        public static MetierParametre LoadFromMagasinProfil(ContexteMetier Contexte, IOLicence.IOLicence Licence, ParamsSet Set, ParamLocationParam Locations, string No_Magasin, string No_Profil)
+        {
+            MetierParametre M = new MetierParametre(Licence, Set, Locations, No_Magasin, No_Profil, false);
+            ((global::Parametre.ParamsUser)M).Licence = Licence;
+            KeyValuePair<string, Field[]> T = _Table(No_Magasin, No_Profil);
+            string Where = "quarantaine = 0";
+            foreach (Field F in T.Value) Where += " AND " + F.Champ + " = " + Convert.ToInt64(F.Value);
+            foreach (KeyValuePair<string, string> L in Contexte.SqlQueryMap<string, string>("SELECT params_key, params_value FROM " + T.Key + " WHERE " + Where))
+            {
+                Param P = Set.Params.Find(p => p.Name == L.Key);
+                try { M._Valeurs[L.Key] = P == null || P.Defaut == null || P.Defaut is string ? L.Value : TypeDescriptor.GetConverter(P.Defaut.GetType()).ConvertFromInvariantString(L.Value); }
+                catch (Exception) { M._Valeurs[L.Key] = L.Value; }
+            }
+            foreach (KeyValuePair<string, object> V in M._Valeurs) M.Valeurs[V.Key] = V.Value;
+            return M;
+        }
+
+        /// <summary>Enregistre les valeurs des paramètres du jeu : une ligne par valeur différente de la valeur par défaut (les anciennes lignes sont supprimées).</summary>
+        public void Sauvegarde(ContexteMetier Contexte, bool Complet)
+        {
+            KeyValuePair<string, Field[]> T = _Table(No_Magasin, No_Profil);
+            string Condition = "params_key = '{0}'";
+            for (int i = 0; i < T.Value.Length; i++) Condition += " AND " + T.Value[i].Champ + " = '{" + (i + 1) + "}'";
+            Instructions L = new Instructions();
+            foreach (Param P in Set.Params)
+            {
+                object V = GetValue(P.Name);
+                TypeConverter C = V == null ? null : TypeDescriptor.GetConverter(V.GetType());
+                if (C == null || !C.CanConvertTo(typeof(string))) continue;
+                List<Field> Cles = new List<Field> { new Field("params_key", P.Name) };
+                Cles.AddRange(T.Value);
+                L.Add(new InstructionDeleteWithCondition(T.Key, Condition, Cles.ToArray()));
+                if (Equals(V, P.Defaut)) continue;
+                Cles.Add(new Field("params_value", C.ConvertToInvariantString(V)));
+                L.Add(new InstructionInsert(T.Key, Cles.ToArray()));
+            }
+            if (L.Count > 0) Contexte.SendToReplicateur(L);
+        }
+    }
+}
+

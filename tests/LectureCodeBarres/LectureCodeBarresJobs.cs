@@ -1,0 +1,61 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using global::LectureCodeBarres;
+using global::norteRo;
+using global::PlugIns;
+using global::TemplateObjet.ParamsControl;
+using Tests.LanveTo;
+using Xunit;
+
+namespace Tests.LectureCodeBarres
+{
+    // 015 in the client: its settings plug-in loaded from the program's folder, and the code box searching through
+    // norteRo's QueVeuxTu on the service (Tests.LanveTo.ServiceFixture: the service console, the client logged in).
+    public class LectureCodeBarresJobs : IClassFixture<ServiceFixture>
+    {
+        [Fact]
+        public void SettingsPluginLoadsWithTheBarcodeSettings()
+        {
+            PluginManager Manager = new PluginManager();
+            Manager.LookForPlugins(AppDomain.CurrentDomain.BaseDirectory, "*.dll", true, null, true);
+            ParamsSet Set = new ParamsSet();
+            Manager.SetParamsList(Set);
+            Assert.Contains(Manager, p => p.PluginName == "LectureCodeBarres");
+            Assert.Equal(true, Set.Params.Single(p => p.Name == "ParamsVerifeCle").Defaut);
+            Assert.Equal(ParamLocation.LocalUser, Set.Params.Single(p => p.Name == "ParamsCodeBarresparciel").Location);
+        }
+
+        [Fact]
+        public void CodeOfTwoArticlesOpensThePickListAndThePickedOneIsRaised()
+        {
+            string Code = "t" + new Random().Next(100000, 999999);
+            long No = 16384L * 700 + new Random().Next(1, 8000) * 2;
+            Jobs.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p2, 5), (@p1, @p2, 5)", No, No + 1, Code);
+            Jobs.Sql("INSERT INTO critcode (no_critmod, no_libtaille, no_code) VALUES (32769, 5, @p0), (49153, 7, @p1)", No, No + 1);
+            try
+            {
+                using (var F = new AvForm.VForm())
+                {
+                    var Box = new ControlCode { TypeRecherche = TypeRecherche.Article };
+                    F.Controls.Add(Box);
+                    F.Controls.Add(new TextBox());
+                    F.Show();
+                    EventArgsSelect Choisi = null;
+                    Box.EvRechercheTerminee += (s, e) => Choisi = e;
+                    Box.RechercheParCode(" " + Code + " ");
+                    Jobs.Pump(() => Application.OpenForms.OfType<Ambiguite>().Any());
+                    Ambiguite A = Application.OpenForms.OfType<Ambiguite>().First();
+                    var Liste = (global::Listes.BListView)A.Controls["bList"];
+                    Assert.Equal(2, Liste.Items.Count);
+                    Liste.Selected = 1;
+                    ((Button)A.Controls["vSelect"]).PerformClick();
+                    Assert.NotNull(Choisi);
+                    var Article = Assert.IsType<QueVeuxTu.RetourArticle>(Choisi.Parametre);
+                    Assert.Contains(Article.No_CritMod, new long?[] { 32769, 49153 });
+                }
+            }
+            finally { Jobs.Sql("DELETE FROM code WHERE code = @p0", Code); }
+        }
+    }
+}

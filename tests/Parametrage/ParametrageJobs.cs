@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using global::Parametrage;
+using global::Parametrage.Controls;
+using global::PlugIns;
+using piu_Systeme.Parametre;
+using TemplateObjet.ParamsControl;
+using Tests.LanveTo;
+using Xunit;
+
+namespace Tests.Parametrage
+{
+    // 018 in the client: its plug-in loaded from the program's folder, its menu entry opening the settings editor,
+    // which shows the settings the loaded plug-ins register and saves one; the theme written to a file and read back.
+    public class ParametrageJobs : IClassFixture<ServiceFixture>
+    {
+        static ParamsSet ChargePlugins()
+        {
+            PluginManager.DefaultManager.LookForPlugins(AppDomain.CurrentDomain.BaseDirectory, "*.dll", true, null, true);
+            Parametre.Params.Set = new ParamsSet();
+            PluginManager.DefaultManager.SetParamsList(Parametre.Params.Set);
+            return Parametre.Params.Set;
+        }
+
+        static MetierParametre Lit(ParamsSet Set)
+        {
+            return MetierParametre.LoadFromMagasinProfil(new LienSGBDM.ContexteFrontEnd(new DesignProgress.Traitment()), null, Set, new MetierParametre.ParamLocationParam(ParamLocation.All), "", "");
+        }
+
+        [Fact]
+        public void MenuEntryOpensTheSettingsEditorWhichShowsTheRegisteredSettingsAndSavesOne()
+        {
+            ParamsSet Set = ChargePlugins();
+            PluginEntry Entree = PluginManager.DefaultManager.GetAllEntries().Single(e => e.PlugType == typeof(WinParams));
+            Assert.Equal("&Utilitaires|&Paramètres...", Entree.Title);
+            Jobs.Sql("DELETE FROM params_global WHERE params_key = 'ToolBarSize'");
+            using (var F = (WinParams)Entree.Launch())
+            {
+                AvForm.WindowsManager.Manager.SetMainWindow(F);
+                Jobs.Pump(() => F.Visible);
+                var Editeur = Jobs.Champ<ParamsUsers>(F, "ParamsUsers");
+                Editeur.Chargement(Lit(Set));
+
+                var Liste = Jobs.Champ<ListView>(Editeur, "listViewMainCategory");
+                var Rubrique = Liste.Items.Cast<ListViewItem>().Select(i => (CategoryTreeItem)i.Tag).Single(r => r.AllParams.Any(p => p.Name == "ToolBarSize"));
+                Editeur.GetControls(Rubrique);
+                var Champs = Jobs.Champ<System.Collections.Generic.Dictionary<string, CParam>>(Editeur, "ObjetsGraphiques");
+                Assert.Contains("ToolBarCompo", Champs.Keys);
+                Champs["ToolBarSize"].ParamValue = AvForm.PluginMenuEntry.IconSize.TresGrande;
+                Editeur.SaveParams(new DesignProgress.Traitment());
+            }
+            Assert.Equal(AvForm.PluginMenuEntry.IconSize.TresGrande, Lit(Set).GetValue("ToolBarSize"));
+        }
+
+        [Fact]
+        public void ThemeIsExportedToAFileAndImportedBack()
+        {
+            ParamsSet Set = ChargePlugins();
+            var Metier = Lit(Set);
+            Parametre.CurrentUser.Params = Metier;
+            Metier.SetValue("EcritureLinecolor3", System.Drawing.Color.Red);
+            string Fichier = Path.GetTempFileName();
+            using (XmlWriter Xml = XmlWriter.Create(Fichier))
+                ThemeFileContent.CreateWithCurrent().WriteXml(Xml);
+
+            Metier.SetValue("EcritureLinecolor3", System.Drawing.Color.Blue);
+            var Theme = new ThemeFileContent();
+            using (XmlReader Xml = XmlReader.Create(Fichier))
+                Theme.ReadXml(Xml);
+            Theme.ApplyToCurrent();
+            Assert.Equal(System.Drawing.Color.Red, Metier.GetValue("EcritureLinecolor3"));
+            File.Delete(Fichier);
+        }
+    }
+}
