@@ -218,7 +218,7 @@ namespace RepGestionBase.Replication
         }
 
         /// <summary>Commande SQL dont les valeurs (@p0, @p1...) sont passées en paramètres.</summary>
-        internal static IDbCommand _Command(IDbConnection SqlConnection, string Sql, params object[] Valeurs)
+        public static IDbCommand _Command(IDbConnection SqlConnection, string Sql, params object[] Valeurs)
         {
             IDbCommand Cmd = SqlConnection.CreateCommand();
             Cmd.CommandText = Sql;

@@ -52,18 +52,8 @@ namespace norteRo.Metier.Mouvement
             IDbConnection Cnx = ContexteMetier.Pool.GetConnection(ContexteMetier.ProgressTraitment);
             try
             {
-                using (IDbCommand Cmd = Cnx.CreateCommand())
-                {
-                    Cmd.CommandText = Sql;
-                    for (int i = 0; i < Valeurs.Length; i++)
-                    {
-                        IDbDataParameter P = Cmd.CreateParameter();
-                        P.ParameterName = "p" + i;
-                        P.Value = Valeurs[i];
-                        Cmd.Parameters.Add(P);
-                    }
-                    using (IDataReader R = Cmd.ExecuteReader()) while (R.Read()) Ligne(R);
-                }
+                using (IDbCommand Cmd = Instruction._Command(Cnx, Sql, Valeurs))
+                using (IDataReader R = Cmd.ExecuteReader()) while (R.Read()) Ligne(R);
             }
             finally { ContexteMetier.Pool.Delock(Cnx); }
         }
