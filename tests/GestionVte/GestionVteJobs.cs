@@ -49,6 +49,7 @@ namespace Tests.GestionVte
             Assert.Equal(25m, lu.GetBonMontant());
             Assert.Equal(TType_Bon.BON_CADEAU, lu.GetBonTypeBon());
             Assert.Equal("Bon test 012", lu.GetBonLibelle());
+            global::Tests.RepGestionBase.Db.RelireNumeros("code", "bon");
         }
 
         [Fact]

@@ -36,6 +36,15 @@ namespace Tests.RepGestionBase
             finally { Pool.Delock(C); }
         }
 
+        /// <summary>Après les écritures du service des tests (un autre processus) : le moteur de ce processus relit les numéros internes des tables qu'il garde en mémoire.</summary>
+        public static void RelireNumeros(params string[] Tables)
+        {
+            var D = new global::RepGestionBase.ReplicationDaemon(Pool);
+            IDbConnection C = Pool.GetConnection(null);
+            try { foreach (string T in Tables) global::RepGestionBase.Replication.InstructionInsert.PreLoadMaxNoInterne(C, T, "no_" + T, D.Licence.LicenceID, D.NUR); }
+            finally { Pool.Delock(C); }
+        }
+
         /// <summary>Code unique pour les lignes d'un test.</summary>
         public static string Code() { return Guid.NewGuid().ToString("N").Substring(0, 12); }
     }
