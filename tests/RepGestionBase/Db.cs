@@ -41,7 +41,7 @@ namespace Tests.RepGestionBase
         {
             var D = new global::RepGestionBase.ReplicationDaemon(Pool);
             IDbConnection C = Pool.GetConnection(null);
-            try { foreach (string T in Tables) global::RepGestionBase.Replication.InstructionInsert.PreLoadMaxNoInterne(C, T, "no_" + T, D.Licence.LicenceID, D.NUR); }
+            try { foreach (string T in Tables) global::RepGestionBase.Replication.InstructionInsert.PreLoadMaxNoInterne(C, T, "no_" + T, D.Licence.LicenceID, D.Environment.NUR); }
             finally { Pool.Delock(C); }
         }
 
