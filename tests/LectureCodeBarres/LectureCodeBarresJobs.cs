@@ -32,7 +32,10 @@ namespace Tests.LectureCodeBarres
             string Code = "t" + new Random().Next(100000, 999999);
             long No = 16384L * 700 + new Random().Next(1, 8000) * 2;
             Jobs.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p2, 5), (@p1, @p2, 5)", No, No + 1, Code);
-            Jobs.Sql("INSERT INTO critcode (no_critmod, no_libtaille, no_code) VALUES (32769, 5, @p0), (49153, 7, @p1)", No, No + 1);
+            Jobs.Sql("INSERT INTO modele (no_modele, libelle) VALUES (@p0, 'M'), (@p1, 'M') ON CONFLICT DO NOTHING", No, No + 1);
+            Jobs.Sql("INSERT INTO critmod (no_critmod, no_modele) VALUES (@p0, @p0), (@p1, @p1) ON CONFLICT DO NOTHING", No, No + 1);
+            Jobs.Sql("INSERT INTO libtaille (no_libtaille, libelle) VALUES (@p0, 'T') ON CONFLICT DO NOTHING", No);
+            Jobs.Sql("INSERT INTO critcode (no_critmod, no_libtaille, no_code) VALUES (@p0, @p0, @p0), (@p1, @p0, @p1)", No, No + 1);
             try
             {
                 using (var F = new AvForm.VForm())
@@ -52,7 +55,7 @@ namespace Tests.LectureCodeBarres
                     ((Button)A.Controls["vSelect"]).PerformClick();
                     Assert.NotNull(Choisi);
                     var Article = Assert.IsType<QueVeuxTu.RetourArticle>(Choisi.Parametre);
-                    Assert.Contains(Article.No_CritMod, new long?[] { 32769, 49153 });
+                    Assert.Contains(Article.No_CritMod, new long?[] { No, No + 1 });
                 }
             }
             finally { Jobs.Sql("DELETE FROM code WHERE code = @p0", Code); }
