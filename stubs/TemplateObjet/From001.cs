@@ -28,12 +28,13 @@ namespace TemplateObjet.ParamsControl
 
     public partial class ParamsSet
     {
-        /// <summary>Les paramètres de l'emplacement Location (rubriques comprises).</summary>
+        /// <summary>Les paramètres de l'emplacement Location (rubriques comprises) : All les prend tous, Bdd ceux que la base garde (tous sauf LocalUser et Xml).</summary>
         public ParamsSet FiltreSet(ParamLocation Location)
         {
             ParamsSet s = new ParamsSet();
             s.Categories.AddRange(Categories);
-            s.Params.AddRange(Params.FindAll(p => p.Location == Location));
+            s.Params.AddRange(Params.FindAll(p => Location == ParamLocation.All || p.Location == Location
+                || (Location == ParamLocation.Bdd && p.Location != ParamLocation.LocalUser && p.Location != ParamLocation.Xml)));
             return s;
         }
     }
