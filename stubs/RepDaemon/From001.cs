@@ -26,13 +26,8 @@ namespace RepDaemon
             IDbConnection cnx = Daemon.SqlPool.GetConnection(tt);
             try
             {
-                using (IDbCommand cmd = cnx.CreateCommand())
+                using (IDbCommand cmd = RepGestionBase.Replication.Instruction._Command(cnx, "SELECT password, rights FROM profil WHERE no_profil = @p0 AND quarantaine = 0", noProfil))
                 {
-                    cmd.CommandText = "SELECT password, rights FROM profil WHERE no_profil = @p AND quarantaine = 0";
-                    IDbDataParameter p = cmd.CreateParameter();
-                    p.ParameterName = "p";
-                    p.Value = noProfil;
-                    cmd.Parameters.Add(p);
                     using (IDataReader r = cmd.ExecuteReader())
                     {
                         if (!r.Read() || !string.Equals(r.GetValue(0).ToString(), "_" + a[1], StringComparison.OrdinalIgnoreCase))

@@ -119,13 +119,8 @@ namespace RepDaemon
             IDbConnection cnx = SqlPool.GetConnection(tt);
             try
             {
-                using (IDbCommand cmd = cnx.CreateCommand())
+                using (IDbCommand cmd = RepGestionBase.Replication.Instruction._Command(cnx, "SELECT no_profil, password, rights FROM profil WHERE utilisateur = @p0 AND quarantaine = 0", utilisateur))
                 {
-                    cmd.CommandText = "SELECT no_profil, password, rights FROM profil WHERE utilisateur = @u AND quarantaine = 0";
-                    IDbDataParameter p = cmd.CreateParameter();
-                    p.ParameterName = "u";
-                    p.Value = utilisateur;
-                    cmd.Parameters.Add(p);
                     using (IDataReader r = cmd.ExecuteReader())
                     {
                         if (!r.Read()) return null;

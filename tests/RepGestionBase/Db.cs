@@ -21,15 +21,7 @@ namespace Tests.RepGestionBase
             IDbConnection C = Pool.GetConnection(null);
             try
             {
-                IDbCommand Cmd = C.CreateCommand();
-                Cmd.CommandText = Sql;
-                for (int i = 0; i < Valeurs.Length; i++)
-                {
-                    IDbDataParameter P = Cmd.CreateParameter();
-                    P.ParameterName = "p" + i;
-                    P.Value = Valeurs[i];
-                    Cmd.Parameters.Add(P);
-                }
+                IDbCommand Cmd = global::RepGestionBase.Replication.Instruction._Command(C, Sql, Valeurs);
                 object R = Cmd.ExecuteScalar();
                 return R is DBNull ? null : R;
             }
