@@ -185,7 +185,7 @@ namespace Filters
                     if (!Contains(F.Name) || _Impossibles.Contains(F.Name)) continue;
                     string Champ = this[F.Name].Category.ExtractInfos.SqlField;
                     string Alias = Champ.Split('.')[0];
-                    if (!Regex.IsMatch(_Query, @"(?i)\b(FROM|JOIN)\s+\w+\s+(AS\s+)?" + Regex.Escape(Alias) + @"\b")) continue;
+                    if (!Regex.IsMatch(_Query, @"(?i)\b(FROM|JOIN)\s+(\w+\s+(AS\s+)?)?" + Regex.Escape(Alias) + @"\b")) continue;
                     List<string> In = new List<string>(), Out = new List<string>();
                     foreach (KeyValuePair<string, Filter.FilterMode> D in F.Datas) (D.Value == Filter.FilterMode.Include ? In : Out).Add(D.Key);
                     if (In.Count > 0) Conditions.Add(Champ + " IN (" + StringSQL.GenerationIN(In) + ")");

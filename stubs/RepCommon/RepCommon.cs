@@ -394,5 +394,5 @@ namespace RepCommon.Constantes
 
     [Flags]
     public enum JobTypes { Standard = 0, immediat = Standard, Insert = Standard, JobUse = Standard, NoStore = 1, NoStoreOnTLR = 2,
-        CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard }
+        CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard, Http_Json = Standard }
 }

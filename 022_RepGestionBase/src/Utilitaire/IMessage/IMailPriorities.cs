@@ -13,6 +13,8 @@ namespace RepGestionBase.Utilitaire.IMessage
         /// <summary>Medium priority.</summary>
 	    [Description("Moyenne")]	  Medium = 50,
         /// <summary>Low priority.</summary>
-	    [Description("Basse")]	  Low = 90
+	    [Description("Basse")]	  Low = 90,
+        /// <summary>Critical priority.</summary>
+	    [Description("Critique")]	  CRITICAL = 0
 	}
 }
