@@ -6,7 +6,7 @@ using TemplateObjet.ParamsControl;
 namespace Filters.Extractor.Filters
 {
     /// <summary>Prise en compte des lignes en quarantaine par un filtre.</summary>
-    public enum QuarantineState { None = 0, NoQuarantine = 1, NotInQuarantine = NoQuarantine, Exclude = NoQuarantine, Excluded = NoQuarantine }
+    public enum QuarantineState { None = 0, NoQuarantine = 1, NotInQuarantine = NoQuarantine, Exclude = NoQuarantine, Excluded = NoQuarantine, Quarantine_no_display = NoQuarantine }
 }
 
 namespace Filters
