@@ -39,11 +39,40 @@ namespace Tests.StockIdeal
             return n;
         }
 
+        // "Saisie dynamique": an alert created in AlertesModif (opened by the list's Créer), read back by Modifier, then changed.
         [Fact]
-        public void Plugin_LoadsWithItsMenuEntries()
+        public void SaisieDynamique_CreatesAnAlertInAlertesModif_ThatReadsBackAndChanges()
         {
-            foreach (string fin in new[] { "Saisie &manuelle", "&Réapprovisionnement", "&Saisie dynamique", "&Journal des alertes" })
-                Assert.StartsWith("&Stock|Stock d'&alerte|", Entree(fin).Title);
+            string libelle = "Alerte " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Form f = (Form)Entree("&Saisie dynamique").Launch();
+            Browse.Browse liste = (Browse.Browse)f.GetType().GetField("listeAlertes").GetValue(f);
+            Func<object> fiche = () => Application.OpenForms.OfType<global::TemplateRecord.RecordWindow>().Select(w => w.Record).OfType<global::StockIdeal.AlertesModif>().SingleOrDefault();
+            liste.Creer();
+            var alerte = (global::StockIdeal.AlertesModif)fiche();
+            Champ<Control>(alerte, "schemaTextBoxLibelle").Text = libelle;
+            Champ<ComboBox>(alerte, "avComboBoxEnumTypeAlerte").SelectedItem = global::norteRo.StockMini.TypeAlerte.ReleveVente;
+            Champ<NumericUpDown>(alerte, "schemaNumericUpDownNbJours").Value = 12;
+            // A coefficient of 0 is refused: nothing is written.
+            alerte.Valider();
+            Application.DoEvents();
+            Assert.Equal(0, Jobs.Sql("SELECT COUNT(*) FROM alerte WHERE libelle = @p0", libelle));
+            Champ<NumericUpDown>(alerte, "VNumericUpDownParam").Value = 0.5m;
+            alerte.Valider();
+            Jobs.Pump(() => fiche() == null);
+            long no = Jobs.Sql("SELECT no_alerte FROM alerte WHERE libelle = @p0 AND nb_jours = 12 AND type_alerte = @p1", libelle, (int)global::norteRo.StockMini.TypeAlerte.ReleveVente);
+            Assert.NotEqual(0, no);
+
+            Jobs.Pump(() => liste.Items.Cast<BListViewItem>().Any(i => Convert.ToString(liste.GetChampDeReference(i)) == no.ToString()));
+            liste.Selected = liste.Items.Cast<BListViewItem>().ToList().FindIndex(i => Convert.ToString(liste.GetChampDeReference(i)) == no.ToString());
+            liste.Modifier();
+            alerte = (global::StockIdeal.AlertesModif)fiche();
+            Jobs.Pump(() => Champ<NumericUpDown>(alerte, "VNumericUpDownParam").Value == 0.5m);
+            Assert.Equal(libelle, Champ<Control>(alerte, "schemaTextBoxLibelle").Text);
+            Champ<NumericUpDown>(alerte, "VNumericUpDownParam").Value = 0.8m;
+            alerte.Valider();
+            Jobs.Pump(() => fiche() == null);
+            Assert.Equal(1, Jobs.Sql("SELECT COUNT(*) FROM alerte WHERE no_alerte = @p0 AND valeur LIKE '%0.8%'", no));
+            f.Close();
         }
 
         [Fact]
