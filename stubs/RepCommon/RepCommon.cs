@@ -75,8 +75,21 @@ namespace RepCommon
     /// <summary>Gestion du stock d'un modèle (bits AnalyseFLAG_GEST_STOCK du drapeau du modèle).</summary>
     public enum Warehouse { FLAG_GEST_STOCK_NONE = 0, FLAG_GEST_STOCK_MODEL = 1, FLAG_GEST_STOCK_COLOR_SIZE = 2, AnalyseFLAG_GEST_STOCK = 3 }
 
-    /// <summary>Etats d'une commande client (réservation).</summary>
-    public enum CdeClientState { Reservation = 0, ReservationPartielPrepa = 1, ReservationOkPrepa = 2, ReservationCompletAnnule = 3, ReservationAllAnnule = 4 }
+    /// <summary>Etats d'une commande client (réservation, commande internet : si_entcdecli.etat).</summary>
+    public enum CdeClientState { [System.ComponentModel.Description("Nouvelle")] New = 0, Reservation = New, Creation = New,
+        [System.ComponentModel.Description("En préparation")] Preparation = 1, ReservationPartielPrepa = Preparation, Prepare = Preparation,
+        [System.ComponentModel.Description("Terminée")] Finished = 2, ReservationOkPrepa = Finished, Termine = Finished,
+        [System.ComponentModel.Description("Annulée")] CancelByOwner = 3, ReservationCompletAnnule = CancelByOwner,
+        [System.ComponentModel.Description("Annulée (non payée)")] CancelNotPaied = 4, ReservationAllAnnule = CancelNotPaied,
+        [System.ComponentModel.Description("En attente de paiement")] Paying = 5, EnAttentePaiement = Paying,
+        [System.ComponentModel.Description("En attente")] OnHold = 6,
+        [System.ComponentModel.Description("En attente de complément")] WaintingForFurther = 7,
+        [System.ComponentModel.Description("Partiellement expédiée")] FinishedPartial = 8,
+        [System.ComponentModel.Description("Expédiée")] Sent = 9, Encours = Sent,
+        [System.ComponentModel.Description("Contrôlée")] ControleOK = 10, vControlee = ControleOK,
+        [System.ComponentModel.Description("Etiquetée")] vLabelise = 11,
+        [System.ComponentModel.Description("A valider")] vAvalider = 12,
+        [System.ComponentModel.Description("En attente d'OA validée")] vCde_Attente_OA_validee = 13 }
 
     /// <summary>Etat d'une demande de synchronisation d'un réplicateur.</summary>
     public enum RepSyncStates { Demandee = 0, EnCours = 1, Terminee = 2 }

@@ -15,7 +15,7 @@ using System.Linq;
 using System.Text;
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
-using ralrifen_iCatalog.GestionCdes;
+using piu_iCatalog.GestionCdes;
 
 namespace mellaNia.Importateur
 {
