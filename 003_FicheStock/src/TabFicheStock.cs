@@ -24,14 +24,14 @@ namespace FicheStock
             public EventInfo(string[] InfoCurrentModele) { this.InfoCurrentModele = InfoCurrentModele; }
         }
 
-        /// <summary>Requête des infos d'un modèle-critère ({0} : son numéro), dans l'ordre de EventInfo.</summary>
+        /// <summary>Requête des infos d'un modèle-critère (@p0 : son numéro), dans l'ordre de EventInfo.</summary>
         const string _QueryInfo = "SELECT m.code_modele, c1.libelle, c2.libelle, c3.libelle, c4.libelle, sf.libelle, ma.libelle, s.libelle, co.libelle, m.libelle, c.libelle"
             + " FROM critmod c JOIN modele m ON m.no_modele = c.no_modele"
             + " LEFT JOIN categorie1 c1 ON c1.no_categorie1 = m.no_categorie1 LEFT JOIN categorie2 c2 ON c2.no_categorie2 = m.no_categorie2"
             + " LEFT JOIN categorie3 c3 ON c3.no_categorie3 = m.no_categorie3 LEFT JOIN categorie4 c4 ON c4.no_categorie4 = m.no_categorie4"
             + " LEFT JOIN sous_famille sf ON sf.no_sous_famille = m.no_sous_famille LEFT JOIN marque ma ON ma.no_marque = m.no_marque"
             + " LEFT JOIN saison s ON s.no_saison = c.no_saison LEFT JOIN collection co ON co.no_collection = c.no_collection"
-            + " WHERE c.no_critmod = {0}";
+            + " WHERE c.no_critmod = @p0";
 
         public event EventHandler<EventInfo> EvEventInfo;
 
@@ -126,7 +126,7 @@ namespace FicheStock
             _NoCritmods = nos.FindAll(n => long.TryParse(n, out long _));
             if (_NoCritmods.Count == 0) return;
 
-            LienSGBDM.SQLReader reader = new LienSGBDM.SQLReader(string.Format(_QueryInfo, long.Parse(_NoCritmods[0])));
+            LienSGBDM.SQLReader reader = new LienSGBDM.SQLReader(TypeQuery.Reader, _QueryInfo, long.Parse(_NoCritmods[0]));
             string[] info = new string[11];
             reader.DatasTraitment += delegate (LienSGBDM.SQLReader r, SQLReaderResult result)
             {

@@ -98,10 +98,13 @@ namespace RepGestionBase
         public bool IsSegmentation { get { return MagasinsSegmentation.Count > 0; } }
 
         /// <summary>Dictionnaire colonne Cle -> colonne Valeur des lignes de la requête.</summary>
-        public Dictionary<K, V> SqlQueryMap<K, V>(string Query, int Cle = 0, int Valeur = 1)
+        public Dictionary<K, V> SqlQueryMap<K, V>(string Query, int Cle = 0, int Valeur = 1) { return SqlQueryMap<K, V>(Query, new object[0], Cle, Valeur); }
+
+        /// <summary>Même dictionnaire, les valeurs de la requête passées en paramètres @p0, @p1...</summary>
+        public Dictionary<K, V> SqlQueryMap<K, V>(string Query, object[] Valeurs, int Cle = 0, int Valeur = 1)
         {
             Dictionary<K, V> D = new Dictionary<K, V>();
-            SQLReader(Query, R => D[(K)Convert.ChangeType(R.DataReader.GetValue(Cle), typeof(K))] = R.DataReader.IsDBNull(Valeur) ? default(V) : (V)Convert.ChangeType(R.DataReader.GetValue(Valeur), typeof(V)));
+            SQLReaderParam(Query, Valeurs, R => D[(K)Convert.ChangeType(R.DataReader.GetValue(Cle), typeof(K))] = R.DataReader.IsDBNull(Valeur) ? default(V) : (V)Convert.ChangeType(R.DataReader.GetValue(Valeur), typeof(V)));
             return D;
         }
 
@@ -121,19 +124,25 @@ namespace RepGestionBase
         }
 
         /// <summary>Première valeur de la requête (null si aucune ligne).</summary>
-        public object SQLReader(string Query)
+        public object SQLReader(string Query) { return SQLReaderParam(Query); }
+
+        /// <summary>Première valeur de la requête, ses valeurs passées en paramètres @p0, @p1... (null si aucune ligne).</summary>
+        public object SQLReaderParam(string Query, params object[] Valeurs)
         {
             object Result = null;
-            SQLDirectReader Reader = new SQLDirectReader(Pool, "", new SQLQuery(0, TypeQuery.Scalar, Query));
+            SQLDirectReader Reader = new SQLDirectReader(Pool, "", new SQLQuery(0, TypeQuery.Scalar, Query, Valeurs));
             Reader.DatasTraitment += (R, D) => { Result = D.ScalarResult is DBNull ? null : D.ScalarResult; };
             Reader.Execute(ProgressTraitment);
             return Result;
         }
 
         /// <summary>Passe chaque ligne du résultat de la requête au traitement.</summary>
-        public void SQLReader(string Query, Action<SQLReaderResult> Traitement)
+        public void SQLReader(string Query, Action<SQLReaderResult> Traitement) { SQLReaderParam(Query, new object[0], Traitement); }
+
+        /// <summary>Passe chaque ligne au traitement, les valeurs de la requête passées en paramètres @p0, @p1...</summary>
+        public void SQLReaderParam(string Query, object[] Valeurs, Action<SQLReaderResult> Traitement)
         {
-            SQLDirectReader Reader = new SQLDirectReader(Pool, Query);
+            SQLDirectReader Reader = new SQLDirectReader(Pool, "", new SQLQuery(0, TypeQuery.Reader, Query, Valeurs));
             Reader.DatasTraitment += (R, D) => { while (D.DataReader.Read()) Traitement(D); };
             Reader.Execute(ProgressTraitment);
         }

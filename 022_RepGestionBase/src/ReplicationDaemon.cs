@@ -124,18 +124,13 @@ namespace RepGestionBase
             return new RepEnvironment(this, -1, 0, Config.RemoteConfiguration.NoMagasin, new Rights(), new ParamsValues(), "");
         }
 
-        /// <summary>Environnement d'un profil (table profil).</summary>
+        /// <summary>Environnement d'un profil (table profil) : ses droits.</summary>
         public virtual RepEnvironment CreateEnvironment(ProgressTraitment Traitment, IDbConnection SqlConnection, string no_profil)
         {
-            IDbCommand Cmd = SqlConnection.CreateCommand();
-            Cmd.CommandText = "SELECT count(*) FROM profil WHERE no_profil = @p";
-            IDbDataParameter P = Cmd.CreateParameter();
-            P.ParameterName = "p";
-            P.Value = Convert.ToInt64(no_profil);
-            Cmd.Parameters.Add(P);
-            if (Convert.ToInt64(Cmd.ExecuteScalar()) == 0)
+            object Droits = Instruction._Command(SqlConnection, "SELECT rights FROM profil WHERE no_profil = @p0", Convert.ToInt64(no_profil)).ExecuteScalar();
+            if (Droits == null)
                 throw new UEG_Exception(UEG_Errors.SQL_ExceptionWithDetail, "profil " + no_profil);
-            return new RepEnvironment(this, -1, 0, Config.RemoteConfiguration.NoMagasin, new Rights(), new ParamsValues { No_Profil = no_profil }, "");
+            return new RepEnvironment(this, -1, 0, Config.RemoteConfiguration.NoMagasin, Rights.FromString(Convert.ToString(Droits), false), new ParamsValues { No_Profil = no_profil }, "");
         }
 
         private ulong _NextVal(IDbConnection SqlConnection, string Sequence)

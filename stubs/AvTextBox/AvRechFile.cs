@@ -1,4 +1,4 @@
-// Replaces the product's AvTextBox library (not in this repository): a field where a record of a table (profile, store, supplier) is typed by its name or number, read through the service.
+// Replaces the product's AvTextBox library (not in this repository): a field where a record of a table (profile, store, supplier, country, tax...) is typed by its name or number, read through the service.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -43,7 +43,7 @@ namespace AvTextBox
             set
             {
                 _Choix = value ?? "";
-                string[] r = _Choix == "" ? null : _Lit(_Table().Cle + " = '" + StringSQL.AddSlash(_Choix) + "'");
+                string[] r = _Choix == "" ? null : _Lit("CAST(" + _Table().Cle + " AS text) = @p0", _Choix);
                 vSaisieText.Text = _TexteChoix = r == null ? "" : r[1];
             }
         }
@@ -64,12 +64,12 @@ namespace AvTextBox
 
         private void _Cherche()
         {
-            string t = StringSQL.AddSlash(vSaisieText.Text.Trim());
+            string t = vSaisieText.Text.Trim();
             Definition d = _Table();
-            string where = "lower(" + d.Libelle + ") = lower('" + t + "') OR CAST(" + d.Cle + " AS text) = '" + t + "'";
+            string where = "lower(CAST(" + d.Libelle + " AS text)) = lower(@p0) OR CAST(" + d.Cle + " AS text) = @p0";
             if (TableToUse == table.FOURNISSEUR && Filtre != "")
-                where = "(" + where + ") AND no_fournisseur IN (SELECT no_fournisseur FROM marque_fournisseur WHERE no_marque = '" + StringSQL.AddSlash(Filtre) + "')";
-            string[] r = t == "" ? null : _Lit(where);
+                where = "(" + where + ") AND no_fournisseur IN (SELECT no_fournisseur FROM marque_fournisseur WHERE CAST(no_marque AS text) = @p1)";
+            string[] r = t == "" ? null : where.Contains("@p1") ? _Lit(where, t, Filtre) : _Lit(where, t);
             _Choix = r == null || r[0] == IgnoreRef ? "" : r[0];
             _TexteChoix = vSaisieText.Text;
         }
@@ -80,25 +80,40 @@ namespace AvTextBox
             public Definition(string Table, string Cle, string Libelle) { this.Table = Table; this.Cle = Cle; this.Libelle = Libelle; }
         }
 
+        /// <summary>
+        /// Table de TableToUse (son nom, sauf les profils, magasins, devises, grilles de tailles et alertes), sa clé no_&lt;table&gt;
+        /// et la colonne affichée : Champ, sinon la première de libelle, nom, utilisateur, &lt;table&gt; qu'elle a dans le schéma.
+        /// </summary>
         private Definition _Table()
         {
+            string t;
             switch (TableToUse)
             {
+                case table.User:
+                case table.t_profil: t = "profil"; break;
                 case table.MagasinEmetteur:
-                case table.MagasinRecepteur: return new Definition("magasin", "no_magasin", "nom");
-                case table.FOURNISSEUR: return new Definition("fournisseur", "no_fournisseur", "nom");
-                case table.monnaies: return new Definition("monnaies", "no_monnaies", "nom");
-                case table.membre: return new Definition("membre", "no_membre", "nom");
-                default: return new Definition("profil", "no_profil", "utilisateur");
+                case table.MagasinRecepteur: t = "magasin"; break;
+                case table.Devises: t = "monnaies"; break;
+                case table.t_gratai: t = "grille_taille"; break;
+                case table.Clavie: t = "claviers"; break;
+                // 009 AvAlertes : le choix est un no_alerte
+                case table.tArticles_cpl1: t = "alerte"; break;
+                default: t = TableToUse.ToString().ToLowerInvariant(); break;
             }
+            InfoTable it = SGBDM.ListeConnexions.BaseSchema.ReturnObject(t);
+            string lib = Champ;
+            foreach (string c in new[] { "libelle", "nom", "utilisateur", t })
+                if (lib == "" && it != null && it.Champs.ReturnPos(c) >= 0) lib = c;
+            return new Definition(t, "no_" + t, lib == "" ? "no_" + t : lib);
         }
 
-        /// <summary>Référence et nom du premier enregistrement (hors quarantaine) qui répond à Where, null si aucun.</summary>
-        private string[] _Lit(string Where)
+        /// <summary>Référence et nom du premier enregistrement (hors quarantaine) qui répond à Where (valeurs @p0, @p1...), null si aucun ou si la base n'a pas la table.</summary>
+        private string[] _Lit(string Where, params object[] Valeurs)
         {
             Definition d = _Table();
             string[] r = null;
-            SQLDirectReader lecteur = new SQLDirectReader(SGBDM.ListeConnexions, "SELECT " + d.Cle + ", " + d.Libelle + " FROM " + d.Table + " WHERE quarantaine = 0 AND (" + Where + ") ORDER BY " + d.Cle + " LIMIT 1");
+            if (SGBDM.ListeConnexions.BaseSchema.ReturnObject(d.Table) == null) return null;
+            SQLDirectReader lecteur = new SQLDirectReader(SGBDM.ListeConnexions, "", new SQLQuery(0, TypeQuery.Reader, "SELECT " + d.Cle + ", " + d.Libelle + " FROM " + d.Table + " WHERE quarantaine = 0 AND (" + Where + ") ORDER BY " + d.Cle + " LIMIT 1", Valeurs));
             lecteur.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
             {
                 if (Result.DataReader.Read()) r = new[] { Convert.ToString(Result.DataReader.GetValue(0)), Convert.ToString(Result.DataReader.GetValue(1)) };

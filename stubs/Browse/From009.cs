@@ -52,7 +52,11 @@ namespace BaseSetup
             {
                 using (System.Data.IDbCommand cmd = cnx.CreateCommand())
                 {
-                    cmd.CommandText = "SELECT no_grille_qte, libelle FROM grille_qte WHERE quarantaine = 0 AND no_grille_taille = " + (_NoGrilleTaille == "" ? "NULL" : long.Parse(_NoGrilleTaille).ToString()) + " ORDER BY libelle";
+                    cmd.CommandText = "SELECT no_grille_qte, libelle FROM grille_qte WHERE quarantaine = 0 AND no_grille_taille = @g ORDER BY libelle";
+                    System.Data.IDbDataParameter g = cmd.CreateParameter();
+                    g.ParameterName = "g";
+                    g.Value = _NoGrilleTaille == "" ? (object)System.DBNull.Value : long.Parse(_NoGrilleTaille);
+                    cmd.Parameters.Add(g);
                     using (System.Data.IDataReader dr = cmd.ExecuteReader())
                         while (dr.Read())
                             _Liste.Items.Add(new System.Windows.Forms.ListViewItem(System.Convert.ToString(dr.GetValue(1))) { Tag = System.Convert.ToString(dr.GetValue(0)) });

@@ -10,7 +10,8 @@ namespace ExtractionWindow
         /// <summary>Filtres forcés sur la session (XML &lt;filters&gt; du profil, vide : aucun).</summary>
         public static string SessionForcedDataFilters { get; private set; } = "";
 
-        public FrontEndFilterComponent() : base(SGBDM.ListeConnexions, global::Parametre.CurrentUser.Params, "") { }
+        /// <summary>Composant du poste : les filtres forcés sur la session lui sont imposés.</summary>
+        public FrontEndFilterComponent() : base(SGBDM.ListeConnexions, global::Parametre.CurrentUser.Params, "") { ForceFilters(SessionForcedDataFilters); }
 
         /// <summary>Retient les filtres forcés du profil (XML) après les avoir lus dans Component (un XML illisible lève).</summary>
         public static void ApplySessionForcedDataFilters(FrontEndFilterComponent Component, string Xml)

@@ -55,8 +55,8 @@ namespace Filters
     }
 
     /// <summary>
-    /// Composant de filtres : lit et écrit le XML &lt;filters&gt;&lt;filter name=".."&gt;&lt;data mode="Include"&gt;valeur&lt;/data&gt;...,
-    /// et en tire la condition SQL des filtres enregistrés dont l'alias figure dans la requête filtrée.
+    /// Composant de filtres : lit et écrit le XML &lt;filters&gt;&lt;filter name=".." excludeall="1"&gt;&lt;data mode="Include"&gt;valeur&lt;/data&gt;...,
+    /// et en tire la condition SQL des filtres enregistrés sur les tables de la requête filtrée (les valeurs sont des numéros internes).
     /// </summary>
     public partial class FilterComponent
     {
@@ -69,6 +69,8 @@ namespace Filters
         private readonly List<FilterComponent> _SubComponents = new List<FilterComponent>();
         private readonly HashSet<string> _Impossibles = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         private string _Query = "";
+        /// <summary>Filtres imposés (au profil) ajoutés à la condition.</summary>
+        protected FilterComponent _Forced;
 
         public FilterComponent(ISqlConnectionsPool Pool) { this.Pool = Pool; }
 
@@ -147,6 +149,7 @@ namespace Filters
                 else if (E.LocalName == "filter")
                 {
                     Filter F = new Filter { Name = E.GetAttribute("name") };
+                    if (E.GetAttribute("excludeall") == "1") F.ExcludeAll();
                     foreach (XmlElement D in E.GetElementsByTagName("data"))
                         F.Datas[D.InnerText] = D.GetAttribute("mode") == "Exclude" ? Filter.FilterMode.Exclude : Filter.FilterMode.Include;
                     RAWFilter[F.Name] = F;
@@ -161,6 +164,7 @@ namespace Filters
             {
                 W.WriteStartElement("filter");
                 W.WriteAttributeString("name", F.Name);
+                if (F.ExcluTout) W.WriteAttributeString("excludeall", "1");
                 foreach (KeyValuePair<string, Filter.FilterMode> D in F.Datas)
                 {
                     W.WriteStartElement("data");
@@ -180,18 +184,26 @@ namespace Filters
             get
             {
                 List<string> Conditions = new List<string>();
+                Dictionary<string, string> Tables = _Tables(_Query);
                 foreach (Filter F in RAWFilter.Values)
                 {
                     if (!Contains(F.Name) || _Impossibles.Contains(F.Name)) continue;
-                    string Champ = this[F.Name].Category.ExtractInfos.SqlField;
-                    string Alias = Champ.Split('.')[0];
-                    if (!Regex.IsMatch(_Query, @"(?i)\b(FROM|JOIN)\s+\w+\s+(AS\s+)?" + Regex.Escape(Alias) + @"\b")) continue;
-                    List<string> In = new List<string>(), Out = new List<string>();
-                    foreach (KeyValuePair<string, Filter.FilterMode> D in F.Datas) (D.Value == Filter.FilterMode.Include ? In : Out).Add(D.Key);
-                    if (In.Count > 0) Conditions.Add(Champ + " IN (" + StringSQL.GenerationIN(In) + ")");
-                    if (Out.Count > 0) Conditions.Add(Champ + " NOT IN (" + StringSQL.GenerationIN(Out) + ")");
+                    string Champ = _Champ(this[F.Name].Category.ExtractInfos, Tables);
+                    if (Champ == null) continue;
+                    List<long> In = new List<long>(), Out = new List<long>();
+                    foreach (KeyValuePair<string, Filter.FilterMode> D in F.Datas)
+                        (D.Value == Filter.FilterMode.Exclude ? Out : In).Add(long.Parse(D.Key, System.Globalization.CultureInfo.InvariantCulture));
+                    // ExcludeAll : seules les valeurs incluses passent (aucune s'il n'y en a pas)
+                    if (F.ExcluTout) Conditions.Add(In.Count > 0 ? Champ + " IN (" + string.Join(", ", In) + ")" : "false");
+                    else
+                    {
+                        if (In.Count > 0) Conditions.Add(Champ + " IN (" + string.Join(", ", In) + ")");
+                        if (Out.Count > 0) Conditions.Add(Champ + " NOT IN (" + string.Join(", ", Out) + ")");
+                    }
                 }
-                foreach (FilterComponent Sub in _SubComponents)
+                List<FilterComponent> Subs = new List<FilterComponent>(_SubComponents);
+                if (_Forced != null) Subs.Add(_Forced);
+                foreach (FilterComponent Sub in Subs)
                 {
                     Sub.FilterQuery(_Query);
                     string S = Sub.SQLFilter;
@@ -199,6 +211,40 @@ namespace Filters
                 }
                 return string.Join(" AND ", Conditions);
             }
+        }
+
+        /// <summary>Tables de la requête (FROM / JOIN table [AS] alias) : alias (ou nom) -> table, dans l'ordre.</summary>
+        private static Dictionary<string, string> _Tables(string Query)
+        {
+            Dictionary<string, string> T = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            string[] Motscles = { "on", "using", "where", "left", "right", "inner", "full", "join", "cross", "natural", "group", "order", "limit", "having", "union" };
+            foreach (Match M in Regex.Matches(Query, @"(?i)\b(?:FROM|JOIN)\s+(\w+)(?:\s+(?:AS\s+)?(\w+))?"))
+            {
+                string Alias = M.Groups[2].Success && Array.IndexOf(Motscles, M.Groups[2].Value.ToLowerInvariant()) < 0 ? M.Groups[2].Value : M.Groups[1].Value;
+                if (!T.ContainsKey(Alias)) T[Alias] = M.Groups[1].Value;
+            }
+            return T;
+        }
+
+        /// <summary>
+        /// Colonne filtrée dans la requête : celle de l'alias enregistré s'il y est, sinon celle de la table du filtre (MappageTable),
+        /// sinon celle de la première table de la requête qui a la colonne (schéma de la base) ; null si aucune.
+        /// </summary>
+        private string _Champ(Extractor.ExtractInfos Infos, Dictionary<string, string> Tables)
+        {
+            string[] P = Infos.SqlField.Split('.');
+            string Colonne = P[P.Length - 1];
+            if (P.Length > 1 && Tables.ContainsKey(P[0])) return Infos.SqlField;
+            foreach (KeyValuePair<string, string> T in Tables)
+                if (string.Equals(T.Value, Infos.MappageTable, StringComparison.OrdinalIgnoreCase)) return T.Key + "." + Colonne;
+            InfoTables Schema = Pool == null ? null : Pool.BaseSchema;
+            if (Schema != null)
+                foreach (KeyValuePair<string, string> T in Tables)
+                {
+                    InfoTable It = Schema.ReturnObject(T.Value);
+                    if (It != null && It.Champs.ReturnPos(Colonne) >= 0) return T.Key + "." + Colonne;
+                }
+            return null;
         }
     }
 
@@ -212,6 +258,17 @@ namespace Filters
         {
             this.UserParams = UserParams;
             this.Session = Session;
+        }
+
+        /// <summary>Filtres imposés à l'utilisateur (XML &lt;filters&gt;, vide : aucun) : leur condition s'ajoute à celle du composant.</summary>
+        public void ForceFilters(string Xml)
+        {
+            _Forced = null;
+            if (string.IsNullOrEmpty(Xml)) return;
+            FilterComponent F = new FilterComponent(Pool);
+            F.RegisterAllFilters();
+            F.XMLFilter = Xml;
+            _Forced = F;
         }
     }
 }

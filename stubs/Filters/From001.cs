@@ -7,6 +7,8 @@ namespace Filters
     public partial class Filter
     {
         private bool _ExcluTout;
+        /// <summary>Toutes les valeurs sont exclues sauf celles incluses (ExcludeAll).</summary>
+        public bool ExcluTout { get { return _ExcluTout; } }
 
         /// <summary>Forme sous laquelle le filtre est enregistré.</summary>
         public FilterMode SaveMode = FilterMode.Include;

@@ -27,7 +27,7 @@ namespace GestionBase
             public static SModele CreateModeleOnCritmod(string No_Critmod, object Reader)
             {
                 SModele m = new SModele();
-                foreach (object[] r in Lire(Reader, "SELECT m.no_modele, m.no_grille_taille, c2.no_critmod, c2.pm FROM critmod AS c JOIN modele AS m ON m.no_modele = c.no_modele JOIN critmod AS c2 ON c2.no_modele = m.no_modele WHERE c.no_critmod = {0} ORDER BY c2.no_critmod", No_Critmod))
+                foreach (object[] r in Lire(Reader, "SELECT m.no_modele, m.no_grille_taille, c2.no_critmod, c2.pm FROM critmod AS c JOIN modele AS m ON m.no_modele = c.no_modele JOIN critmod AS c2 ON c2.no_modele = m.no_modele WHERE c.no_critmod = @p0 ORDER BY c2.no_critmod", No_Critmod))
                 {
                     m.No_Modele = Convert.ToString(r[0]);
                     m.No_Grille_Taille = Convert.ToString(r[1]);
@@ -53,23 +53,28 @@ namespace GestionBase
             public static TGrille_Taille CreateGrille_Taille(string No_Grille_Taille, object Reader)
             {
                 TGrille_Taille g = new TGrille_Taille { No_Grille_Taille = No_Grille_Taille };
-                foreach (object[] r in Lire(Reader, "SELECT no_libtaille, libelle, ordre FROM libtaille WHERE no_grille_taille = {0} AND quarantaine = 0 ORDER BY ordre", No_Grille_Taille))
+                foreach (object[] r in Lire(Reader, "SELECT no_libtaille, libelle, ordre FROM libtaille WHERE no_grille_taille = @p0 AND quarantaine = 0 ORDER BY ordre", No_Grille_Taille))
                     g.LibTailles.Add(new TLibTaille { No_LibTaille = Convert.ToString(r[0]), Libelle = Convert.ToString(r[1]), Ordre = Convert.ToInt32(r[2]) });
                 return g;
             }
         }
 
-        /// <summary>Les lignes de Sql, ses numéros {0}, {1}... donnés en Numeros (lus comme entiers : la liaison au service ne prend pas de paramètres).</summary>
+        /// <summary>Les lignes de Sql, ses numéros @p0, @p1... donnés en Numeros (passés en paramètres, comme entiers).</summary>
         private static List<object[]> Lire(object Reader, string Sql, params string[] Numeros)
         {
-            object[] nombres = new object[Numeros.Length];
-            for (int i = 0; i < Numeros.Length; i++) nombres[i] = string.IsNullOrEmpty(Numeros[i]) ? "NULL" : (object)long.Parse(Numeros[i]);
             List<object[]> lignes = new List<object[]>();
             // Reader est le SQLDirectReader en cours : sa connexion (SQLConnection) est encore prise.
             IDbConnection cnx = (IDbConnection)Reader.GetType().GetProperty("SQLConnection").GetValue(Reader, null);
             using (IDbCommand cmd = cnx.CreateCommand())
             {
-                cmd.CommandText = string.Format(Sql, nombres);
+                cmd.CommandText = Sql;
+                for (int i = 0; i < Numeros.Length; i++)
+                {
+                    IDbDataParameter p = cmd.CreateParameter();
+                    p.ParameterName = "p" + i;
+                    p.Value = string.IsNullOrEmpty(Numeros[i]) ? (object)System.DBNull.Value : long.Parse(Numeros[i]);
+                    cmd.Parameters.Add(p);
+                }
                 using (IDataReader dr = cmd.ExecuteReader())
                     while (dr.Read())
                     {

@@ -15,18 +15,18 @@ namespace InfosReaders
         /// <summary>Le profil connecté peut émettre (transférer) depuis ce magasin, y recevoir.</summary>
         public bool Emetteur = true, Recepteur = true;
 
-        /// <summary>Les magasins hors quarantaine que le filtre laisse passer (alias "m" de la table magasin).</summary>
+        /// <summary>Les magasins hors quarantaine que le filtre (et les filtres imposés au profil) laisse passer, avec leur monnaie.</summary>
         public static InfosMagasins CreateFromBase(ProgressTraitment Traitment, ISqlConnectionsPool Pool, FilterComponent Filtre)
         {
             string sql = "FROM magasin AS m";
             Filtre.FilterQuery(sql);
             string condition = Filtre.SQLFilter;
             InfosMagasins liste = new InfosMagasins();
-            SQLDirectReader dr = new SQLDirectReader(Pool, "SELECT m.no_magasin, m.nom " + sql + " WHERE m.quarantaine = 0" + (condition == "" ? "" : " AND " + condition) + " ORDER BY m.no_magasin");
+            SQLDirectReader dr = new SQLDirectReader(Pool, "SELECT m.no_magasin, m.nom, m.no_monnaies " + sql + " WHERE m.quarantaine = 0" + (condition == "" ? "" : " AND " + condition) + " ORDER BY m.no_magasin");
             dr.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
             {
                 while (Result.DataReader.Read())
-                    liste.Add(new InfosMagasin { No = Convert.ToString(Result.DataReader.GetValue(0)), Libelle = Convert.ToString(Result.DataReader.GetValue(1)) });
+                    liste.Add(new InfosMagasin { No = Convert.ToString(Result.DataReader.GetValue(0)), Libelle = Convert.ToString(Result.DataReader.GetValue(1)), Monnaie = new InfosMonnaie { NoMonnaie = Convert.ToString(Result.DataReader.GetValue(2)) } });
             };
             dr.Execute(Traitment);
             return liste;

@@ -14,19 +14,22 @@ namespace LienSGBDM
 
         public readonly TypeQuery Type;
         public readonly string Query;
+        /// <summary>Valeurs des paramètres @p0, @p1... de la requête.</summary>
+        public readonly object[] Valeurs;
 
         public SQLReader(string Query) : this(TypeQuery.Reader, Query) { }
 
-        public SQLReader(TypeQuery Type, string Query)
+        public SQLReader(TypeQuery Type, string Query, params object[] Valeurs)
         {
             this.Type = Type;
             this.Query = Query;
+            this.Valeurs = Valeurs;
         }
 
         protected override void OnTraitment()
         {
             base.OnTraitment();
-            SQLDirectReader r = new SQLDirectReader(SGBDM.ListeConnexions, Type, Query);
+            SQLDirectReader r = new SQLDirectReader(SGBDM.ListeConnexions, Type, Query, Valeurs);
             r.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
             {
                 if (DatasReady != null) DatasReady(this, Result);

@@ -93,41 +93,53 @@ namespace LienSGBDM
 
         protected override DbCommand CreateDbCommand() { return new RepDbCommand { Connection = this }; }
 
-        /// <summary>Lignes de la requête, lues par le service.</summary>
-        public DataTable Select(string Query)
+        /// <summary>Lignes de la requête, lues par le service (ses paramètres passent avec elle).</summary>
+        public DataTable Select(string Query, params object[] Valeurs)
         {
             if (_State != ConnectionState.Open) throw new InvalidOperationException(LoadResources.LoadPack.Translate("Connexion fermée"));
-            DataTable table = new DataTable();
-            table.ReadXml(new StringReader(Replicateur.Query(Traitment, "sql", Query)));
-            return table;
+            return Replicateur.Select(Traitment, Query, Valeurs);
+        }
+
+        public DataTable Select(RepClient.RepMessaging.RepSqlQuery Query)
+        {
+            if (_State != ConnectionState.Open) throw new InvalidOperationException(LoadResources.LoadPack.Translate("Connexion fermée"));
+            return Replicateur.Select(Traitment, Query);
         }
     }
 
-    /// <summary>Requête texte passée au service (sans paramètres ni transaction : le service n'en reçoit pas).</summary>
+    /// <summary>Requête passée au service avec ses paramètres (sans transaction : le service n'en reçoit pas).</summary>
     public partial class RepDbCommand : DbCommand
     {
+        // Les paramètres sont tenus par une commande Npgsql (collection et types), jamais exécutée ici.
+        private readonly Npgsql.NpgsqlCommand _Parametres = new Npgsql.NpgsqlCommand();
+
         public override string CommandText { get; set; } = "";
         public override int CommandTimeout { get; set; }
         public override CommandType CommandType { get; set; } = CommandType.Text;
         public override bool DesignTimeVisible { get; set; }
         public override UpdateRowSource UpdatedRowSource { get; set; }
         protected override DbConnection DbConnection { get; set; }
-        protected override DbParameterCollection DbParameterCollection { get { throw new NotSupportedException(); } }
+        protected override DbParameterCollection DbParameterCollection { get { return _Parametres.Parameters; } }
         protected override DbTransaction DbTransaction { get; set; }
 
         public override void Cancel() { }
         public override void Prepare() { }
-        protected override DbParameter CreateDbParameter() { throw new NotSupportedException(); }
+        protected override DbParameter CreateDbParameter() { return new Npgsql.NpgsqlParameter(); }
 
-        private DataTable _Run() { return ((RepDbConnection)DbConnection).Select(CommandText); }
+        private DataTable _Run()
+        {
+            RepClient.RepMessaging.RepSqlQuery Q = new RepClient.RepMessaging.RepSqlQuery { Sql = CommandText };
+            foreach (DbParameter P in _Parametres.Parameters) Q.Add(P.ParameterName, P.Value);
+            return ((RepDbConnection)DbConnection).Select(Q);
+        }
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) { return _Run().CreateDataReader(); }
 
-        /// <summary>Le service ne rend pas le nombre de lignes modifiées : -1.</summary>
+        /// <summary>Nombre de lignes modifiées, rendu par le service (-1 s'il ne l'a pas dit).</summary>
         public override int ExecuteNonQuery()
         {
-            _Run();
-            return -1;
+            object N = _Run().ExtendedProperties["RecordsAffected"];
+            return N == null ? -1 : Convert.ToInt32(N);
         }
 
         public override object ExecuteScalar()

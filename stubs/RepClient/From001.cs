@@ -23,8 +23,7 @@ namespace RepClient
                 if (u == null) return new Rights(false);
                 if (u != _RightsUser)
                 {
-                    DataTable t = new DataTable();
-                    t.ReadXml(new StringReader(Query(new TemplateObjet.ProgressTraitment(), "sql", "SELECT rights FROM profil WHERE no_profil = " + long.Parse(u.No_Profil))));
+                    DataTable t = Select(new TemplateObjet.ProgressTraitment(), "SELECT rights FROM profil WHERE no_profil = @p0", long.Parse(u.No_Profil));
                     _CurrentRights = Rights.FromString(t.Rows.Count > 0 ? t.Rows[0][0].ToString() : "", false);
                     _RightsUser = u;
                 }

@@ -68,8 +68,7 @@ namespace RepClient
             }
             CurrentUser = LastAuthentificatedUser = new RepConnectedUser { Name = User, No_Profil = noProfil };
             // un seul site : le magasin du service est celui du profil identifié
-            System.Data.DataTable t = new System.Data.DataTable();
-            t.ReadXml(new StringReader(Query(Traitment, "sql", "SELECT no_magasin FROM profil WHERE no_profil = " + long.Parse(noProfil))));
+            System.Data.DataTable t = Select(Traitment, "SELECT no_magasin FROM profil WHERE no_profil = @p0", long.Parse(noProfil));
             CurrentService = new RepServerInfos { HostName = Host, NoMagasin = t.Rows.Count > 0 ? Convert.ToString(t.Rows[0][0]) : "" };
             LastPassword = Password;
             _ChangeState(LinkState | RepLinkStatus.LinkAuthentificated);

@@ -1,7 +1,11 @@
 // Replaces the product's RepClient library (not in this repository): the client side of the replication service (link, messages, HTTP API access).
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using System.Net;
 using System.Text;
+using System.Xml.Serialization;
 
 namespace RepClient
 {
@@ -17,6 +21,22 @@ namespace RepClient
         {
             NetworkLayer.Comm.VNWPacket R = Client.Query(Traitment, Query);
             return new RepMessage { AnswerCode = R.iResponse, StrErr = R.Data ?? "" };
+        }
+
+        /// <summary>Lignes d'une requête lue par le service ("sql") ; ses valeurs vont en paramètres @p0, @p1...</summary>
+        public DataTable Select(TemplateObjet.ProgressTraitment Traitment, string Sql, params object[] Valeurs)
+        {
+            RepMessaging.RepSqlQuery Q = new RepMessaging.RepSqlQuery { Sql = Sql };
+            for (int i = 0; i < Valeurs.Length; i++) Q.Add("p" + i, Valeurs[i]);
+            return Select(Traitment, Q);
+        }
+
+        /// <summary>Lignes de la requête (texte et paramètres nommés) ; ExtendedProperties["RecordsAffected"] : lignes modifiées.</summary>
+        public DataTable Select(TemplateObjet.ProgressTraitment Traitment, RepMessaging.RepSqlQuery Query)
+        {
+            DataTable t = new DataTable();
+            t.ReadXml(new StringReader(this.Query(Traitment, "sql", Query.ToData())));
+            return t;
         }
     }
 
@@ -67,6 +87,48 @@ namespace RepClient.RepMessaging
                 B.Append(StartOfEachLine).Append(L).Append('\n');
             return B.ToString();
         }
+    }
+}
+
+namespace RepClient.RepMessaging
+{
+    /// <summary>Requête de la commande "sql" : son texte et les valeurs de ses paramètres, passées à côté du texte (XML).</summary>
+    public partial class RepSqlQuery
+    {
+        public string Sql = "";
+        public List<RepSqlValue> Valeurs = new List<RepSqlValue>();
+
+        /// <summary>Ajoute la valeur du paramètre Nom (@Nom dans le texte) ; une énumération passe par son nombre.</summary>
+        public void Add(string Nom, object Valeur)
+        {
+            if (Valeur is DBNull) Valeur = null;
+            else if (Valeur is Enum) Valeur = Convert.ChangeType(Valeur, Enum.GetUnderlyingType(Valeur.GetType()));
+            Valeurs.Add(new RepSqlValue { Nom = Nom.TrimStart('@', ':'), Valeur = Valeur });
+        }
+
+        private static readonly XmlSerializer _Xml = new XmlSerializer(typeof(RepSqlQuery));
+
+        public string ToData()
+        {
+            StringWriter W = new StringWriter();
+            _Xml.Serialize(W, this);
+            return W.ToString();
+        }
+
+        /// <summary>Requête reçue : le XML de ToData, ou un texte SQL seul (sans paramètre).</summary>
+        public static RepSqlQuery FromData(string Data)
+        {
+            Data = Data ?? "";
+            if (!Data.StartsWith("<?xml") && !Data.StartsWith("<RepSqlQuery")) return new RepSqlQuery { Sql = Data };
+            return (RepSqlQuery)_Xml.Deserialize(new StringReader(Data));
+        }
+    }
+
+    /// <summary>Valeur d'un paramètre (son type est gardé par le XML).</summary>
+    public partial class RepSqlValue
+    {
+        [XmlAttribute] public string Nom = "";
+        [XmlElement(IsNullable = true)] public object Valeur;
     }
 }
 

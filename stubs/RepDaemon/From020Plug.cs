@@ -1,4 +1,4 @@
-// Additions for 020_norteRo (the plug-ins' cron tasks) to the replacement of the replication service this repository does not hold: a context's settings are those the plug-ins beside the service declare, applied by each plug-in.
+// Additions for 020_norteRo (the plug-ins' cron tasks) to the replacement of the replication service this repository does not hold: a context's settings are those the plug-ins beside the service declare, with the values the database keeps for the profile and its shop, applied by each plug-in.
 using System.Data;
 using PlugIns;
 using RepGestionBase;
@@ -11,8 +11,11 @@ namespace RepDaemon
     {
         private ParamsSet _ParamsSet;
 
-        /// <summary>Valeurs par défaut des paramètres déclarés par les plug-ins (SetParamsList, une fois), puis appliquées par chacun (ApplyParams).</summary>
-        private IParamsValues _ParamsPlugins(string No_Profil)
+        /// <summary>
+        /// Paramètres déclarés par les plug-ins (SetParamsList, une fois) : leurs valeurs par défaut, remplacées par celles que la base garde
+        /// (params_global, puis celles du magasin et du profil No_Profil), puis appliquées par chaque plug-in (ApplyParams).
+        /// </summary>
+        private IParamsValues _ParamsPlugins(IDbConnection SqlConnection, string No_Profil)
         {
             ParamsSet Set = _ParamsSet;
             if (Set == null)
@@ -22,9 +25,10 @@ namespace RepDaemon
                 // Gardé une fois les plug-ins chargés (le service écoute avant de les charger).
                 if (Set.Params.Count > 0) _ParamsSet = Set;
             }
-            ParamsValues Valeurs = new ParamsValues { No_Profil = No_Profil };
-            foreach (Param P in Set.Params)
-                if (P.Defaut != null) Valeurs.Valeurs[P.Name] = P.Defaut;
+            string No_Magasin = "";
+            if (No_Profil != "")
+                No_Magasin = System.Convert.ToString(RepGestionBase.Replication.Instruction._Command(SqlConnection, "SELECT no_magasin FROM profil WHERE no_profil = @p0", System.Convert.ToInt64(No_Profil)).ExecuteScalar());
+            ParamsValues Valeurs = piu_Systeme.Parametre.MetierParametre.LoadFromAllMagasinProfil(new RepGestionSQL.SqlDirectConnection(SqlPool, SqlConnection), Licence, Set, No_Magasin, No_Profil);
             // Un plug-in dont un paramètre manque n'empêche pas les autres de lire les leurs.
             foreach (Plugin Plug in PluginManager.DefaultManager)
             {
@@ -37,13 +41,15 @@ namespace RepDaemon
         public override RepEnvironment CreateEnvironment()
         {
             RepEnvironment E = base.CreateEnvironment();
-            return new RepEnvironment(this, E.IdSlot, E.NbReplicateurs, E.NoMagasin, E.UserRights, _ParamsPlugins(""), E.macHash);
+            IDbConnection Cnx = SqlPool.GetConnection(MainTraitment);
+            try { return new RepEnvironment(this, E.IdSlot, E.NbReplicateurs, E.NoMagasin, E.UserRights, _ParamsPlugins(Cnx, ""), E.macHash); }
+            finally { SqlPool.Delock(Cnx); }
         }
 
         public override RepEnvironment CreateEnvironment(ProgressTraitment Traitment, IDbConnection SqlConnection, string no_profil)
         {
             RepEnvironment E = base.CreateEnvironment(Traitment, SqlConnection, no_profil);
-            return new RepEnvironment(this, E.IdSlot, E.NbReplicateurs, E.NoMagasin, E.UserRights, _ParamsPlugins(no_profil), E.macHash);
+            return new RepEnvironment(this, E.IdSlot, E.NbReplicateurs, E.NoMagasin, E.UserRights, _ParamsPlugins(SqlConnection, no_profil), E.macHash);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace RepDaemon
 
     /// <summary>
     /// Commandes du service (réponse "=code - données") :
-    /// login "utilisateur\nmot de passe" → no_profil ; sql "requête" → DataTable XML (avec schéma) ;
+    /// login "utilisateur\nmot de passe" → no_profil ; sql "requête" ou RepSqlQuery (texte et paramètres) → DataTable XML (avec schéma) ;
     /// sendops "RepJob XML" → l'opération est enregistrée dans operations et appliquée, ses retours (NoReturns) en XML.
     /// </summary>
     public abstract partial class RepQuery : IVNWQuery
@@ -97,12 +97,23 @@ namespace RepDaemon
             IDbConnection cnx = Daemon.SqlPool.GetConnection(tt);
             try
             {
+                RepClient.RepMessaging.RepSqlQuery q = RepClient.RepMessaging.RepSqlQuery.FromData(data);
                 using (IDbCommand cmd = cnx.CreateCommand())
                 {
-                    cmd.CommandText = data;
+                    cmd.CommandText = q.Sql;
+                    foreach (RepClient.RepMessaging.RepSqlValue v in q.Valeurs)
+                    {
+                        IDbDataParameter p = cmd.CreateParameter();
+                        p.ParameterName = v.Nom;
+                        p.Value = v.Valeur ?? DBNull.Value;
+                        cmd.Parameters.Add(p);
+                    }
                     DataTable table = new DataTable("rows");
                     using (IDataReader reader = cmd.ExecuteReader())
+                    {
                         table.Load(reader);
+                        table.ExtendedProperties["RecordsAffected"] = reader.RecordsAffected.ToString();
+                    }
                     StringWriter sw = new StringWriter();
                     table.WriteXml(sw, XmlWriteMode.WriteSchema);
                     return sw.ToString();

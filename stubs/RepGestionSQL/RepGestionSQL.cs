@@ -172,14 +172,17 @@ namespace RepGestionSQL
         public readonly int UID;
         public readonly TypeQuery Type;
         public readonly string Query;
+        /// <summary>Valeurs des paramètres @p0, @p1... de la requête.</summary>
+        public readonly object[] Valeurs;
 
         public SQLQuery(int UID, string Query) : this(UID, TypeQuery.Reader, Query) { }
 
-        public SQLQuery(int UID, TypeQuery Type, string Query)
+        public SQLQuery(int UID, TypeQuery Type, string Query, params object[] Valeurs)
         {
             this.UID = UID;
             this.Type = Type;
             this.Query = Query;
+            this.Valeurs = Valeurs ?? new object[0];
         }
     }
 
@@ -233,7 +236,7 @@ namespace RepGestionSQL
 
         public SQLDirectReader(ISqlConnectionsPoolPrimaire Pool, string Query) : this(Pool, "", new SQLQuery(0, Query)) { }
 
-        public SQLDirectReader(ISqlConnectionsPoolPrimaire Pool, TypeQuery Type, string Query) : this(Pool, "", new SQLQuery(0, Type, Query)) { }
+        public SQLDirectReader(ISqlConnectionsPoolPrimaire Pool, TypeQuery Type, string Query, params object[] Valeurs) : this(Pool, "", new SQLQuery(0, Type, Query, Valeurs)) { }
 
         public SQLDirectReader(ISqlConnectionsPoolPrimaire Pool, params SQLQuery[] Queries) : this(Pool, "", Queries) { }
 
@@ -261,6 +264,13 @@ namespace RepGestionSQL
                 {
                     IDbCommand Cmd = SQLConnection.CreateCommand();
                     Cmd.CommandText = Q.Query;
+                    for (int i = 0; i < Q.Valeurs.Length; i++)
+                    {
+                        IDbDataParameter P = Cmd.CreateParameter();
+                        P.ParameterName = "p" + i;
+                        P.Value = Q.Valeurs[i] ?? DBNull.Value;
+                        Cmd.Parameters.Add(P);
+                    }
                     if (QueryTimeOut > 0) Cmd.CommandTimeout = QueryTimeOut / 1000;
                     SQLReaderResult Result = new SQLReaderResult(Q);
                     try

@@ -15,7 +15,10 @@ namespace RepMetier
     {
         public readonly string Alias;
         public readonly string Where;
+        /// <summary>Valeurs des {0}, {1}... de Where, passées en paramètres.</summary>
+        public readonly object[] Valeurs = new object[0];
         public ChampWhere(string Alias, string Where) { this.Alias = Alias; this.Where = Where; }
+        public ChampWhere(string Alias, string Where, object[] Valeurs) : this(Alias, Where) { this.Valeurs = Valeurs ?? new object[0]; }
         /// <summary>Condition Where et condition complémentaire (toutes deux requises).</summary>
         public ChampWhere(string Alias, string Where, string Jointure, string Condition)
             : this(Alias, string.IsNullOrEmpty(Condition) ? Where : string.IsNullOrEmpty(Where) ? Condition : "(" + Where + ") AND " + Condition) { }
@@ -295,15 +298,15 @@ namespace RepMetier
         /// <summary>Charge la ligne (première ligne rendue) et ses tables liées.</summary>
         public virtual void Read(ContexteMetier Contexte, params ChampWhere[] ChampWheres)
         {
-            List<string> Where = new List<string>();
-            foreach (ChampWhere W in ChampWheres) if (W.Alias == RefTable.Alias && !string.IsNullOrEmpty(W.Where)) Where.Add("(" + W.Where + ")");
+            Conditions Where = new Conditions();
+            foreach (ChampWhere W in ChampWheres) if (W.Alias == RefTable.Alias && !string.IsNullOrEmpty(W.Where)) Where.Add(W);
             if (Parent != null)
             {
                 string Cle = "no_" + RefTable.Table;
                 // Sans colonne no_<table> chez le parent, c'est la ligne liée qui porte le numéro du parent.
                 if (!Parent._Values.ContainsKey(Cle)) Cle = Parent.Comportement.NomNo_Interne;
                 // Parent sans numéro : la ligne liée n'est lue que sur les conditions données pour elle.
-                if (Parent[Cle] != null) Where.Add(RefTable.Alias + "." + Cle + " = " + SQL(Parent[Cle]));
+                if (Parent[Cle] != null) Where.Add(RefTable.Alias + "." + Cle + " = {0}", Parent[Cle]);
                 else if (Where.Count == 0) { _ReadLiens(Contexte, ChampWheres); return; }
             }
             List<Dictionary<string, object>> Lignes = Select(Contexte, RefTable, Where);
@@ -324,23 +327,30 @@ namespace RepMetier
             foreach (TClassTables L in _Listes) L.Read(Contexte, ChampWheres);
         }
 
-        /// <summary>Texte SQL d'une valeur.</summary>
-        internal static string SQL(object V)
+        /// <summary>Conditions d'un chargement : leurs valeurs vont en paramètres @p0, @p1...</summary>
+        internal partial class Conditions : List<string>
         {
-            if (V == null) return "NULL";
-            if (V is string) return "'" + ((string)V).Replace("'", "''") + "'";
-            return Field.ToValue(V);
+            public readonly List<object> Valeurs = new List<object>();
+
+            /// <summary>Ajoute la condition, ses {0}, {1}... remplacés par les paramètres de ses valeurs.</summary>
+            public void Add(string Condition, params object[] V)
+            {
+                string[] Noms = new string[V.Length];
+                for (int i = 0; i < V.Length; i++) { Noms[i] = "@p" + Valeurs.Count; Valeurs.Add(V[i]); }
+                base.Add("(" + (V.Length == 0 ? Condition : string.Format(Condition, Noms)) + ")");
+            }
+
+            public void Add(ChampWhere W) { Add(W.Where, W.Valeurs); }
         }
 
-        internal static List<Dictionary<string, object>> Select(ContexteMetier Contexte, TRefTable Ref, List<string> Where)
+        internal static List<Dictionary<string, object>> Select(ContexteMetier Contexte, TRefTable Ref, Conditions Where)
         {
             string Q = "SELECT " + Ref.Alias + ".* FROM " + Ref.Table + " " + Ref.Alias + (Where.Count > 0 ? " WHERE " + string.Join(" AND ", Where) : "");
             List<Dictionary<string, object>> Res = new List<Dictionary<string, object>>();
             IDbConnection Cnx = Contexte.Pool.GetConnection(Contexte.ProgressTraitment);
             try
             {
-                IDbCommand Cmd = Cnx.CreateCommand();
-                Cmd.CommandText = Q;
+                IDbCommand Cmd = Instruction._Command(Cnx, Q, Where.Valeurs.ToArray());
                 using (IDataReader R = Cmd.ExecuteReader())
                     while (R.Read())
                     {
@@ -409,7 +419,7 @@ namespace RepMetier
                 if (!_Colonnes.TryGetValue(RefTable.Table, out C))
                 {
                     C = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-                    Contexte.SQLReader("SELECT column_name FROM information_schema.columns WHERE table_name = " + SQL(RefTable.Table), (SQLReaderResult D) => C.Add(D.DataReader.GetString(0)));
+                    Contexte.SQLReaderParam("SELECT column_name FROM information_schema.columns WHERE table_name = @p0", new object[] { RefTable.Table }, (SQLReaderResult D) => C.Add(D.DataReader.GetString(0)));
                     _Colonnes[RefTable.Table] = C;
                 }
             _ColonnesTable = C;
@@ -560,14 +570,14 @@ namespace RepMetier
         public override void Read(ContexteMetier Contexte, params ChampWhere[] ChampWheres)
         {
             _Lignes.Clear();
-            List<string> Where = new List<string>();
+            Conditions Where = new Conditions();
             if (_Parent != null)
             {
                 string Cle = "no_" + _Parent.RefTable.Table;
                 if (_Parent[Cle] == null) return;
-                Where.Add(_RefTable.Alias + "." + Cle + " = " + SQL(_Parent[Cle]));
+                Where.Add(_RefTable.Alias + "." + Cle + " = {0}", _Parent[Cle]);
             }
-            foreach (ChampWhere W in ChampWheres) if (W.Alias == _RefTable.Alias && !string.IsNullOrEmpty(W.Where)) Where.Add("(" + W.Where + ")");
+            foreach (ChampWhere W in ChampWheres) if (W.Alias == _RefTable.Alias && !string.IsNullOrEmpty(W.Where)) Where.Add(W);
             foreach (Dictionary<string, object> Ligne in Select(Contexte, _RefTable, Where))
             {
                 TClassTable L = NewClassTable();
@@ -760,7 +770,7 @@ namespace RepMetier
             string Cle = T.Comportement.NomNo_Interne;
             object No = T[Cle];
             if (No == null && Retours != null) No = Retours.ReturnMagic(T.MagicNumber);
-            if (No != null) Load(Contexte, new ChampWhere(T.RefTable.Alias, T.RefTable.Alias + "." + Cle + " = " + TClassTable.SQL(No)));
+            if (No != null) Load(Contexte, new ChampWhere(T.RefTable.Alias, T.RefTable.Alias + "." + Cle + " = {0}", new[] { No }));
         }
 
         /// <summary>Instructions qui suppriment le métier de ce numéro.</summary>

@@ -6,11 +6,14 @@ namespace RepGestionBase
 {
     public static partial class ContexteMetierFiltre
     {
-        /// <summary>Filtre imposé à l'utilisateur du contexte (ses paramètres), à appliquer aux requêtes d'articles.</summary>
+        /// <summary>Composant de filtres de l'utilisateur du contexte : les filtres de son profil (profil.datafilters) lui sont imposés, sauf à l'administrateur.</summary>
         public static UserFilterComponent CreateFilter(this ContexteMetier Contexte)
         {
             UserFilterComponent F = new UserFilterComponent(Contexte.Pool, Contexte.UserParams, Contexte.NoMagasin);
             F.RegisterAllFilters();
+            long No;
+            if (!Contexte.IsAdmin && Contexte.UserParams != null && long.TryParse(Contexte.UserParams.No_Profil, out No))
+                F.ForceFilters(System.Convert.ToString(Contexte.SQLReaderParam("SELECT datafilters FROM profil WHERE no_profil = @p0", No)));
             return F;
         }
 

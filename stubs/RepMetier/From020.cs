@@ -127,7 +127,7 @@ namespace RepMetier
         /// <summary>Vrai si la ligne de ce numéro existe encore (elle peut être effacée en masse).</summary>
         public static bool IsDeleteMasseSQL(ContexteMetier ContexteMetier, string Table, long No)
         {
-            return Convert.ToInt64(ContexteMetier.SQLReader(string.Format("SELECT count(*) FROM {0} WHERE no_{0} = {1}", Table, No))) > 0;
+            return Convert.ToInt64(ContexteMetier.SQLReaderParam(string.Format("SELECT count(*) FROM {0} WHERE no_{0} = @p0", Table), No)) > 0;
         }
 
         /// <summary>Efface les lignes de Table dont la requête rend les numéros internes.</summary>

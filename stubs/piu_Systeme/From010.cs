@@ -17,7 +17,7 @@ namespace piu_Systeme.Parametre
 {
     using TemplateObjet.ParamsControl;
 
-    /// <summary>Paramètres d'un magasin et d'un profil : les valeurs par défaut des paramètres que les plug-ins déclarent (Set), pour les lieux demandés.</summary>
+    /// <summary>Paramètres d'un magasin et d'un profil : les valeurs par défaut des paramètres que les plug-ins déclarent (Set), puis celles que la base garde.</summary>
     public partial class MetierParametre
     {
         /// <summary>Lieux de paramètres pris en compte.</summary>
@@ -27,7 +27,7 @@ namespace piu_Systeme.Parametre
             public ParamLocationParam(params ParamLocation[] Locations) { this.Locations = Locations ?? new ParamLocation[0]; }
         }
 
-        /// <summary>Paramètres du magasin No_Magasin et du profil No_Profil (valeurs par défaut du jeu Set).</summary>
+        /// <summary>Paramètres par défaut du jeu Set (Defaut : avant toute connexion, aucune ligne n'est lue).</summary>
         public static global::Parametre.ParamsUser CreateFromMagasinProfil(bool Defaut, IOLicence.IOLicence Licence, ParamsSet Set, ParamLocationParam Locations, string No_Magasin, string No_Profil)
         {
             global::Parametre.ParamsUser P = new global::Parametre.ParamsUser { No_Profil = No_Profil ?? "" };
@@ -36,10 +36,10 @@ namespace piu_Systeme.Parametre
             return P;
         }
 
-        /// <summary>Paramètres de tous les lieux pour le magasin et le profil identifiés (nom de l'utilisateur du contexte).</summary>
+        /// <summary>Paramètres de tous les lieux pour le magasin et le profil identifiés, lus dans la base du contexte (nom de l'utilisateur du contexte).</summary>
         public static global::Parametre.ParamsUser LoadFromAllMagasinProfil(RepGestionBase.ContexteMetier Contexte, IOLicence.IOLicence Licence, ParamsSet Set, string No_Magasin, string No_Profil)
         {
-            global::Parametre.ParamsUser P = CreateFromMagasinProfil(false, Licence, Set, new ParamLocationParam((ParamLocation[])System.Enum.GetValues(typeof(ParamLocation))), No_Magasin, No_Profil);
+            MetierParametre P = LoadFromAllMagasinProfil(Contexte.Pool, Licence, Set, No_Magasin, No_Profil);
             P.Username = Contexte.UserParams == null ? "" : Contexte.UserParams.Username;
             return P;
         }

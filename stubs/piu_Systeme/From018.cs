@@ -29,16 +29,47 @@ namespace piu_Systeme.Parametre
         {
             MetierParametre M = new MetierParametre(Licence, Set, Locations, No_Magasin, No_Profil, false);
             ((global::Parametre.ParamsUser)M).Licence = Licence;
+            M._Lire(Contexte.Pool, No_Magasin, No_Profil);
+            return M;
+        }
+
+        /// <summary>Remplace les valeurs par les lignes de params_&lt;table&gt; du magasin et du profil donnés (valeurs converties au type de leur défaut).</summary>
+        private void _Lire(RepGestionSQL.ISqlConnectionsPool Pool, string No_Magasin, string No_Profil)
+        {
+            MetierParametre M = this;
             KeyValuePair<string, Field[]> T = _Table(No_Magasin, No_Profil);
             string Where = "quarantaine = 0";
-            foreach (Field F in T.Value) Where += " AND " + F.Champ + " = " + Convert.ToInt64(F.Value);
-            foreach (KeyValuePair<string, string> L in Contexte.SqlQueryMap<string, string>("SELECT params_key, params_value FROM " + T.Key + " WHERE " + Where))
+            object[] Valeurs = new object[T.Value.Length];
+            for (int i = 0; i < T.Value.Length; i++)
+            {
+                Where += " AND " + T.Value[i].Champ + " = @p" + i;
+                Valeurs[i] = Convert.ToInt64(T.Value[i].Value);
+            }
+            Dictionary<string, string> Lignes = new Dictionary<string, string>();
+            RepGestionSQL.SQLDirectReader R = new RepGestionSQL.SQLDirectReader(Pool, "", new RepGestionSQL.SQLQuery(0, RepGestionSQL.TypeQuery.Reader, "SELECT params_key, params_value FROM " + T.Key + " WHERE " + Where, Valeurs));
+            R.DatasTraitment += (r, D) => { while (D.DataReader.Read()) Lignes[D.DataReader.GetString(0)] = D.DataReader.IsDBNull(1) ? null : D.DataReader.GetString(1); };
+            R.Execute();
+            foreach (KeyValuePair<string, string> L in Lignes)
             {
                 Param P = Set.Params.Find(p => p.Name == L.Key);
                 try { M._Valeurs[L.Key] = P == null || P.Defaut == null || P.Defaut is string ? L.Value : TypeDescriptor.GetConverter(P.Defaut.GetType()).ConvertFromInvariantString(L.Value); }
                 catch (Exception) { M._Valeurs[L.Key] = L.Value; }
             }
             foreach (KeyValuePair<string, object> V in M._Valeurs) M.Valeurs[V.Key] = V.Value;
+        }
+
+        /// <summary>
+        /// Paramètres du jeu Set pour un magasin et un profil : valeurs par défaut, puis les lignes de params_global, params_magasin,
+        /// params_profil et params_magasin_profil, chacune remplaçant les précédentes (lues sur Pool).
+        /// </summary>
+        public static MetierParametre LoadFromAllMagasinProfil(RepGestionSQL.ISqlConnectionsPool Pool, IOLicence.IOLicence Licence, ParamsSet Set, string No_Magasin, string No_Profil)
+        {
+            MetierParametre M = new MetierParametre(Licence, Set, new ParamLocationParam((ParamLocation[])Enum.GetValues(typeof(ParamLocation))), No_Magasin, No_Profil, false);
+            ((global::Parametre.ParamsUser)M).Licence = Licence;
+            M._Lire(Pool, "", "");
+            if (!string.IsNullOrEmpty(No_Magasin)) M._Lire(Pool, No_Magasin, "");
+            if (!string.IsNullOrEmpty(No_Profil)) M._Lire(Pool, "", No_Profil);
+            if (!string.IsNullOrEmpty(No_Magasin) && !string.IsNullOrEmpty(No_Profil)) M._Lire(Pool, No_Magasin, No_Profil);
             return M;
         }
 

@@ -22,6 +22,7 @@ namespace piu_Systeme.Parametre
         {
             this.Licence = Licence; this.Set = Set; this.Locations = Locations;
             this.No_Magasin = No_Magasin; this.No_Profil = No_Profil; this.Defaut = Defaut;
+            ((ParamsValues)this).No_Profil = No_Profil ?? "";
             foreach (Param p in Set.Params) if (p.Defaut != null) _Valeurs[p.Name] = p.Defaut;
         }
 

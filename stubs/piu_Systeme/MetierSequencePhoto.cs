@@ -133,13 +133,13 @@ namespace piu_Systeme.Utilitaire
             ReadStatus = CMetier.SqlPCState.CMP_READING;
             PercentageLoad = 0;
             long No = Convert.ToInt64(NoSequencePhoto);
-            object Nom = Contexte.SQLReader("SELECT nom FROM sequencephoto WHERE quarantaine = 0 AND no_sequencephoto = " + No);
+            object Nom = Contexte.SQLReaderParam("SELECT nom FROM sequencephoto WHERE quarantaine = 0 AND no_sequencephoto = @p0", No);
             if (Nom == null)
                 throw new LoadResources.LException("La séquence de photos {0} n'existe pas", No);
-            int Nb = Convert.ToInt32(Contexte.SQLReader("SELECT count(*) FROM listesequencephoto WHERE no_sequencephoto = " + No));
+            int Nb = Convert.ToInt32(Contexte.SQLReaderParam("SELECT count(*) FROM listesequencephoto WHERE no_sequencephoto = @p0", No));
             List<Photo> Photos = new List<Photo>();
-            Contexte.SQLReader("SELECT p.no_photo, encode(p.data, 'base64') FROM listesequencephoto AS lsp JOIN photo AS p ON (p.no_photo = lsp.no_photo) " +
-                "WHERE p.quarantaine = 0 AND lsp.no_sequencephoto = " + No + " ORDER BY lsp.index", delegate (RepGestionSQL.SQLReaderResult R)
+            Contexte.SQLReaderParam("SELECT p.no_photo, encode(p.data, 'base64') FROM listesequencephoto AS lsp JOIN photo AS p ON (p.no_photo = lsp.no_photo) " +
+                "WHERE p.quarantaine = 0 AND lsp.no_sequencephoto = @p0 ORDER BY lsp.index", new object[] { No }, delegate (RepGestionSQL.SQLReaderResult R)
                 {
                     {
                         Contexte.ProgressTraitment.CancelCheck();

@@ -102,7 +102,7 @@ namespace ralrifen_Systeme.Utilitaire
         public List<string> GetListCacheMailing(ContexteMetier Contexte, long No_Mailing)
         {
             List<string> L = new List<string>();
-            Contexte.SQLReader("SELECT DISTINCT ca.cle FROM mailingmembre AS cm JOIN cachemembre AS ca ON (ca.no_membre = cm.no_membre) WHERE cm.no_mailing = " + No_Mailing, D => L.Add(D.DataReader.GetString(0)));
+            Contexte.SQLReaderParam("SELECT DISTINCT ca.cle FROM mailingmembre AS cm JOIN cachemembre AS ca ON (ca.no_membre = cm.no_membre) WHERE cm.no_mailing = @p0", new object[] { No_Mailing }, D => L.Add(D.DataReader.GetString(0)));
             return L;
         }
 
