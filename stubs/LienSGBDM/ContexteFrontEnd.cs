@@ -21,9 +21,12 @@ namespace LienSGBDM
         private Instructions _EnAttente;
 
         public ContexteFrontEnd(ProgressTraitment Traitment)
-            : base(Traitment ?? new ProgressTraitment(), SGBDM.ListeConnexions, SGBDM.UserParams(), SGBDM.Replicateur.CurrentRights, false, "", 0, global::IOLicence.IOLicence.Aucune, 0, false, true, 0, false, "", false)
+            : base(Traitment ?? new ProgressTraitment(), SGBDM.ListeConnexions, SGBDM.UserParams(), SGBDM.Replicateur.CurrentRights, false, _Service().NoMagasin, 0, global::IOLicence.IOLicence.Aucune, _Service().NUR, false, true, _Service().NUR, _Service().IsolatedMode, "", _Service().ModeEcoleCaisse)
         {
         }
+
+        /// <summary>Le service de la liaison (magasin, numéro de réplicateur), vide hors connexion.</summary>
+        private static RepClient.RepMessaging.RepServerInfos _Service() { return SGBDM.Replicateur.CurrentService ?? new RepClient.RepMessaging.RepServerInfos(); }
 
         public override ContexteMetier GetNewConnexion() { return new ContexteFrontEnd(ProgressTraitment); }
 
@@ -46,10 +49,12 @@ namespace LienSGBDM
                     _EnAttente.Add(Instructions);
                     return new NoReturns();
                 }
-            return SendToReplicateur(new RepJob(Instructions));
+            RepJob Job = new RepJob(Instructions) { Priority = RepPriorities, JobType = JobTypes, No_Magasins = No_Magasins ?? new string[0] };
+            if (Differee) Job.SetDifferee();
+            return SendToReplicateur(Job);
         }
 
-        /// <summary>L'opération passe au service ("sendops") ; ses retours reviennent en XML.</summary>
+        /// <summary>L'opération passe au service ("sendops") ; ses retours reviennent en XML (aucun pour une opération différée, gardée pour plus tard).</summary>
         public override NoReturns SendToReplicateur(RepJob Job)
         {
             string rep = SGBDM.Replicateur.Query(ProgressTraitment, "sendops", Job.ToXml());

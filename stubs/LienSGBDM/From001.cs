@@ -44,10 +44,12 @@ namespace LienSGBDM
 {
     public static partial class SGBDM
     {
-        /// <summary>Paramètres du profil identifié sur le service (vides hors connexion).</summary>
+        /// <summary>Paramètres du profil identifié sur le service : ceux que le programme a lus pour lui (Parametre.CurrentUser.Params), sinon son numéro et son nom seuls (vides hors connexion).</summary>
         public static TemplateObjet.ParamsControl.ParamsValues UserParams()
         {
             RepClient.RepMessaging.RepConnectedUser u = Replicateur.CurrentUser;
+            global::Parametre.ParamsUser p = global::Parametre.CurrentUser.Params;
+            if (u != null && p != null && p.No_Profil == u.No_Profil) return p;
             return new TemplateObjet.ParamsControl.ParamsValues { No_Profil = u == null ? "" : u.No_Profil, Username = u == null ? "" : u.Name };
         }
     }

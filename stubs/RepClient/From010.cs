@@ -69,7 +69,9 @@ namespace RepClient
             CurrentUser = LastAuthentificatedUser = new RepConnectedUser { Name = User, No_Profil = noProfil };
             // un seul site : le magasin du service est celui du profil identifié
             System.Data.DataTable t = Select(Traitment, "SELECT no_magasin FROM profil WHERE no_profil = @p0", long.Parse(noProfil));
-            CurrentService = new RepServerInfos { HostName = Host, NoMagasin = t.Rows.Count > 0 ? Convert.ToString(t.Rows[0][0]) : "" };
+            // numéro de réplicateur (NUR) et port de l'API HTTP du service
+            string[] infos = Query(Traitment, "infos", "").Split(' ');
+            CurrentService = new RepServerInfos { HostName = Host, NoMagasin = t.Rows.Count > 0 ? Convert.ToString(t.Rows[0][0]) : "", NUR = int.Parse(infos[0]), HttpPort = int.Parse(infos[1]) };
             LastPassword = Password;
             _ChangeState(LinkState | RepLinkStatus.LinkAuthentificated);
             if (AfterLogin != null) AfterLogin(Traitment, this, CurrentUser);

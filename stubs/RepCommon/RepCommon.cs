@@ -332,11 +332,10 @@ namespace RepCommon
     {
         private static long _Long(object[] Reader) { return Convert.ToInt64(Reader[0], CultureInfo.InvariantCulture); }
 
-        /// <summary>Numéro interne affiché « n-r » (n : compteur, r : réplicateur).</summary>
+        /// <summary>Numéro interne affiché « r-n » (r : réplicateur, n : compteur), comme 001 ControlCode le relit.</summary>
         public static string PCode(TemplateObjet.ParamsControl.IParamsValues UserParams, IDonneeTransform Donnee, params object[] Reader)
         {
-            long No = _Long(Reader);
-            return (No >> 14) + "-" + (No & 16383);
+            return Convert.ToString(Reader[0], CultureInfo.InvariantCulture).FormatNoInterne();
         }
 
         /// <summary>Magasin affiché : « code nom ville société » (valeurs vides omises).</summary>

@@ -37,7 +37,7 @@ namespace RepDaemon
             foreach (object[] d in dues)
             {
                 DateTime now = DateTime.Now;
-                try { _RunCronTask(tt, Convert.ToString(d[1]), d[2] is DBNull ? null : Convert.ToString(d[2]), Convert.ToString(d[9]), Convert.ToString(d[10])); }
+                try { RunCronTask(tt, Convert.ToString(d[1]), d[2] is DBNull ? null : Convert.ToString(d[2]), Convert.ToString(d[9]), Convert.ToString(d[10])); }
                 catch (Exception e) { Logs.Error(e, "Tâche planifiée {0}", d[1]); }
                 DateTime? next = NextCronExecution(now, Convert.ToString(d[3]), Convert.ToString(d[4]), Convert.ToString(d[5]), Convert.ToString(d[6]), Convert.ToString(d[7]), Convert.ToString(d[8]));
                 cnx = SqlPool.GetConnection(tt);
@@ -56,11 +56,18 @@ namespace RepDaemon
             }
         }
 
-        private void _RunCronTask(ProgressTraitment tt, string libelle, string noProfil, string operation, string args)
+        /// <summary>La tâche planifiée qu'un plug-in enregistre pour l'opération ("Type, Assembly" ou "Type") ; lève si aucun ne l'enregistre.</summary>
+        public PluginEntry FindCronTask(string operation)
         {
             string typeName = operation.Split(',')[0].Trim();
             PluginEntry entry = PluginManager.DefaultManager.GetEntriesByType(typeof(PluginCronTache), Licence).Find(e => e.PlugType != null && e.PlugType.FullName == typeName);
             if (entry == null) throw new LException("Aucun plug-in n'enregistre la tâche {0}", operation);
+            return entry;
+        }
+
+        public void RunCronTask(ProgressTraitment tt, string libelle, string noProfil, string operation, string args)
+        {
+            PluginEntry entry = FindCronTask(operation);
             using (Logs.Do("Tâche planifiée {0}", libelle))
             using (DisposableContexteReplicateur ctx = DisposableContexteReplicateur.Init(tt, this, noProfil))
             {

@@ -52,7 +52,7 @@ namespace RepDaemon
         {
             try
             {
-                return VNWPacket.BuildResponse(packet, 0, Run(slot, (RepSlotContext)slot.ContextData, tt, packet.Data));
+                return VNWPacket.BuildResponse(packet, CodeOk, Run(slot, (RepSlotContext)slot.ContextData, tt, packet.Data));
             }
             catch (Exception e)
             {
@@ -62,6 +62,9 @@ namespace RepDaemon
         }
 
         protected abstract string Run(VNWSlot slot, RepSlotContext context, ProgressTraitment tt, string data);
+
+        /// <summary>Code de la réponse d'une requête faite.</summary>
+        protected virtual int CodeOk { get { return 0; } }
     }
 
     /// <summary>Identification contre la table profil</summary>
@@ -134,6 +137,12 @@ namespace RepDaemon
             IDbConnection cnx = Daemon.SqlPool.GetConnection(tt);
             try
             {
+                // opération différée : gardée dans operations pour plus tard, sans retour
+                if ((job.F & RepJob.FlagTypes.StoreForLater) == RepJob.FlagTypes.StoreForLater)
+                {
+                    job.StoreForLater(tt, Daemon.CreateEnvironment(tt, cnx, context.NoProfil), cnx);
+                    return "";
+                }
                 NoReturns r = new Operation(job).TraitementOperation(tt, Daemon.CreateEnvironment(tt, cnx, context.NoProfil), cnx, RepJob.OperationWay.Inner);
                 StringWriter sw = new StringWriter();
                 new XmlSerializer(typeof(NoReturns)).Serialize(sw, r);
@@ -149,5 +158,63 @@ namespace RepDaemon
         public RepQueryPing(RepDaemon daemon) : base(daemon, "ping", false) { }
 
         protected override string Run(VNWSlot slot, RepSlotContext context, ProgressTraitment tt, string data) { return ""; }
+    }
+
+    /// <summary>Lignes de journal d'un client ("logs" : une par ligne, "date\tniveau\tjournal\tmessage") : écrites au journal du service, sous le nom du client.</summary>
+    public partial class RepQueryLogs : RepQuery
+    {
+        public RepQueryLogs(RepDaemon daemon) : base(daemon, "logs", true) { }
+
+        protected override string Run(VNWSlot slot, RepSlotContext context, ProgressTraitment tt, string data)
+        {
+            int n = 0;
+            foreach (string ligne in (data ?? "").Split('\n'))
+            {
+                string[] c = ligne.Split(new[] { '\t' }, 4);
+                if (c.Length < 4) continue;
+                logger.LogLevel niveau;
+                if (!Enum.TryParse(c[1], out niveau)) niveau = logger.LogLevel.Info;
+                Daemon.Logs.CreateLogOperation(context.Utilisateur + "/" + c[2]).Log(niveau, "{0} {1}", c[0], c[3]);
+                n++;
+            }
+            return n.ToString();
+        }
+    }
+
+    /// <summary>
+    /// Lancement d'une tâche planifiée ("cronlaunch &lt;launch libelle plugin operation options user&gt;arguments&lt;/launch&gt;") : la tâche
+    /// d'un plug-in du service part sur un autre fil, pour le profil du client ; réponse 250 (lancée).
+    /// </summary>
+    public partial class RepQueryCronLaunch : RepQuery
+    {
+        public RepQueryCronLaunch(RepDaemon daemon) : base(daemon, "cronlaunch", true) { }
+
+        protected override int CodeOk { get { return 250; } }
+
+        protected override string Run(VNWSlot slot, RepSlotContext context, ProgressTraitment tt, string data)
+        {
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument { XmlResolver = null };
+            doc.LoadXml(data);
+            System.Xml.XmlElement e = doc.DocumentElement;
+            string libelle = e.GetAttribute("libelle"), operation = e.GetAttribute("operation"), args = e.InnerText, noProfil = context.NoProfil;
+            Daemon.FindCronTask(operation);
+            new System.Threading.Thread(() =>
+            {
+                try { Daemon.RunCronTask(Daemon.MainTraitment, libelle, noProfil, operation, args); }
+                catch (Exception ex) { Daemon.Logs.Error(ex, "Tâche {0}", libelle); }
+            }) { IsBackground = true, Name = "cronlaunch" }.Start();
+            return LoadPack.StringFormat("Tâche {0} lancée", libelle);
+        }
+    }
+
+    /// <summary>Identité du service ("infos") : son numéro de réplicateur (NUR) et le port de son API HTTP, séparés par un espace.</summary>
+    public partial class RepQueryInfos : RepQuery
+    {
+        public RepQueryInfos(RepDaemon daemon) : base(daemon, "infos", true) { }
+
+        protected override string Run(VNWSlot slot, RepSlotContext context, ProgressTraitment tt, string data)
+        {
+            return Daemon.Environment.NUR + " " + Daemon.RepConfig.HttpPort;
+        }
     }
 }

@@ -363,10 +363,13 @@ namespace RepMetier
             return Res;
         }
 
-        /// <summary>Instruction de suppression de la ligne.</summary>
+        /// <summary>Instruction de suppression de la ligne : mise en quarantaine (valeur Quarantaine) si sa table en a une, sinon (ou pour "0") effacement.</summary>
         protected virtual Instruction InstructionDelete(string reference, string Quarantaine)
         {
-            return new RepGestionBase.Replication.InstructionDelete(RefTable.Table, reference);
+            TypeQuarantaine Q = (TypeQuarantaine)Convert.ToInt32(string.IsNullOrEmpty(Quarantaine) ? "0" : Quarantaine);
+            if (Q == TypeQuarantaine.NonEnQuarantaine || (_ColonnesTable != null && !_ColonnesTable.Contains("quarantaine")))
+                return new RepGestionBase.Replication.InstructionDelete(RefTable.Table, reference);
+            return new InstructionQuarantaine(RefTable.Table, reference, Q);
         }
 
         /// <summary>Instructions qui écrivent la ligne : une insertion (ligne créée) ou une mise à jour des colonnes changées.</summary>
@@ -777,7 +780,9 @@ namespace RepMetier
         public virtual Instructions InstructionDelete(string No_Metier, TypeQuarantaine Quarantaine)
         {
             Instructions L = new Instructions();
-            if (ClassTables.Length > 0) L.Add(new RepGestionBase.Replication.InstructionDelete(ClassTables[0].RefTable.Table, No_Metier));
+            // avec quarantaine : la ligne est mise en quarantaine ; sans : elle est effacée
+            if (ClassTables.Length > 0)
+                L.Add(Quarantaine == TypeQuarantaine.NonEnQuarantaine ? new RepGestionBase.Replication.InstructionDelete(ClassTables[0].RefTable.Table, No_Metier) : new InstructionQuarantaine(ClassTables[0].RefTable.Table, No_Metier, Quarantaine));
             return L;
         }
     }

@@ -37,8 +37,27 @@ namespace TemplateObjet.ParamsControl.TypeParametre
 
     public partial class Arrondi
     {
-        /// <summary>Montant arrondi à TailleDecimal décimales.</summary>
-        public decimal Round(decimal Montant, int TailleDecimal) { return Math.Round(Montant, TailleDecimal, MidpointRounding.AwayFromZero); }
+        /// <summary>
+        /// Montant arrondi selon la dernière borne dont BorneInferieur ne dépasse pas sa valeur absolue : au pas du premier niveau
+        /// (PositionVirgule), vers le bas, le haut ou le plus proche (TArrondi), en finissant par FinirPar si Terminer ; le second niveau
+        /// s'applique ensuite quand les deux finissent (Terminer). Enfin à TailleDecimal décimales.
+        /// </summary>
+        public decimal Round(decimal Montant, int TailleDecimal)
+        {
+            BorneArrondi B = null;
+            foreach (BorneArrondi b in BorneArrondis)
+                if (b.BorneInferieur <= Math.Abs(Montant) && (B == null || b.BorneInferieur >= B.BorneInferieur)) B = b;
+            decimal R = Montant;
+            for (int i = 0; B != null && i < B.ArrondireAs.Count && (i == 0 || (B.ArrondireAs[i - 1].Terminer && B.ArrondireAs[i].Terminer)); i++)
+            {
+                ArrondireA A = B.ArrondireAs[i];
+                if (A.PositionVirgule <= 0) continue;
+                decimal Fin = A.Terminer ? A.FinirPar : 0M, Pas = (R - Fin) / A.PositionVirgule;
+                Pas = B.TArrondi == BorneArrondi.TypeArrondi.Inferieur ? Math.Floor(Pas) : B.TArrondi == BorneArrondi.TypeArrondi.Superieur ? Math.Ceiling(Pas) : Math.Round(Pas, MidpointRounding.AwayFromZero);
+                R = Fin + Pas * A.PositionVirgule;
+            }
+            return Math.Round(R, TailleDecimal, MidpointRounding.AwayFromZero);
+        }
     }
 }
 

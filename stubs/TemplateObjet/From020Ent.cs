@@ -4,8 +4,15 @@ namespace TemplateObjet.API
     public partial class ULogInfo
     {
         public ULogInfo() { }
-        /// <summary>Compte rendu du journal Log (son nom et son étape en cours).</summary>
-        public ULogInfo(logger.ULog Log) { Messages.Add(Log.ToString()); }
+        /// <summary>Compte rendu du journal Log : les lignes que son système garde de ce journal et de ses sous-journaux, dans leur ordre.</summary>
+        public ULogInfo(logger.ULog Log)
+        {
+            Log.LogSystem.OnLogFilesDo(null, System.DateTime.MinValue, System.DateTime.MaxValue, L =>
+            {
+                for (logger.ULog J = L.Entry.Log; J != null; J = J.Parent)
+                    if (J == Log) { Messages.Add(L.Entry.Message); break; }
+            }, null, null, null, false);
+        }
     }
 
     /// <summary>Comptes rendus des journaux des traitements.</summary>
