@@ -212,6 +212,8 @@ namespace Filters
         {
             this.UserParams = UserParams;
             this.Session = Session;
+            // Les appelants (020 ScanStockIdealAlerts, ManageReappro, 022 InstMajInvCode) donnent leur XML sitôt le composant créé.
+            RegisterAllFilters();
         }
     }
 }

@@ -103,14 +103,10 @@ namespace RepDaemon
             Logs.Info(LoadPack.Translate("Service fermé"));
         }
 
-        /// <summary>Fil du service : lance les tâches planifiées échues jusqu'à la fermeture</summary>
+        /// <summary>Fil du service : un tick (Tick) toutes les CronInterval secondes jusqu'à la fermeture</summary>
         private void _ServiceProc()
         {
-            while (!_Closed.WaitOne(RepConfig.CronInterval * 1000))
-            {
-                try { RunDueCronTasks(MainTraitment); }
-                catch (Exception e) { Logs.Error(e); }
-            }
+            while (!_Closed.WaitOne(RepConfig.CronInterval * 1000)) Tick(MainTraitment);
         }
 
         /// <summary>Profil dont l'utilisateur et le mot de passe ("_" + MD5 hexadécimal) correspondent, sinon null</summary>

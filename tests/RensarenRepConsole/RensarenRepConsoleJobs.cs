@@ -19,10 +19,10 @@ namespace Tests.RensarenRepConsole
     public class RensarenRepConsoleJobs
     {
         static readonly string Bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../bin/"));
-        static readonly string Sample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../004_RensarenRepConsole/repdconf.xml"));
+        internal static readonly string Sample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../004_RensarenRepConsole/repdconf.xml"));
         const string Db = "Host=127.0.0.1;Port=5432;Database=rensaren;Username=rensaren;Password=rensaren";
 
-        static int FreePort()
+        internal static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -31,14 +31,14 @@ namespace Tests.RensarenRepConsole
             return p;
         }
 
-        static string Conf(string xml)
+        internal static string Conf(string xml)
         {
             string f = Path.GetTempFileName();
             File.WriteAllText(f, xml);
             return f;
         }
 
-        static Process Console(StringBuilder output, params string[] args)
+        internal static Process Console(StringBuilder output, params string[] args)
         {
             var p = new Process { StartInfo = new ProcessStartInfo("env", "--default-signal=INT mono \"" + Bin + "RensarenRepConsole.exe\" " + string.Join(" ", args)) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true } };
             p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
