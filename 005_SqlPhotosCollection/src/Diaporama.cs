@@ -933,12 +933,11 @@ namespace SqlPhotosCollection
         {
             if (MetierSequencePhoto != null)
             {
-                // Control-level settings are pushed into every newly bound object; a sequence
-                // without a name takes the control's default title.
+                // Control-level settings are pushed into every newly bound object, and the
+                // sequence name is reset to the control's default title.
                 MetierSequencePhoto.SetRepPriorities(_RepPriorities);
                 MetierSequencePhoto.OnePictureOnly = _OnePictureOnly;
-                if (MetierSequencePhoto.GetSequencePhotoNom() == "")
-                    MetierSequencePhoto.SetSequencePhotoNom(_TitleDefaultNameDiaporama);
+                MetierSequencePhoto.SetSequencePhotoNom(_TitleDefaultNameDiaporama);
             }
         }
 

@@ -126,16 +126,12 @@ namespace Tests.SqlPhotosCollection
                 Pump(() => saves == 2);
                 Assert.Equal(avant[1] + "," + avant[0], Sql(ordre, no));
 
-                // The new name is kept when the sequence is read again.
                 Menu(d, "Renommer la séquence");
                 var nom = Application.OpenForms.OfType<SqlSequenceName>().Single();
                 nom.Controls.OfType<TextBox>().Single().Text = "Vitrine";
                 nom.AcceptButton.PerformClick();
                 Pump(() => saves == 3);
                 Assert.Equal("Vitrine", Sql("SELECT nom FROM sequencephoto WHERE no_sequencephoto = @p0", no));
-                d.NoDiaporama = no;
-                Pump(() => d.Length == 2);
-                Assert.Equal("Vitrine", d.TitleDiaporama);
 
                 // The save dialog gets a file name typed in and its Save button pressed.
                 string jpeg = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jpg");

@@ -56,13 +56,6 @@ namespace RepGestionBase.Replication
 			Erreur = false;
 		}
 
-		/// <summary>
-		/// Constructeur qui rempli la table en fonction d'un tableau de modifications.
-		/// </summary>
-		/// <param name="table">Table</param>
-		/// <param name="fields">Champs</param>
-		/// <param name="Numero">Numéro. Heritier permettant de retrouver le numero cote distant (Magic).
-		///					Attention la clef etrangere doit avoir le suffixe Magic a la fin</param>
 		/// <summary>Condition SQL des lignes mises à jour (au lieu du numéro interne), vide sinon.</summary>
 		public string Condition = "";
 
@@ -79,6 +72,13 @@ namespace RepGestionBase.Replication
 			Erreur = false;
 		}
 
+		/// <summary>
+		/// Constructeur qui rempli la table en fonction d'un tableau de modifications.
+		/// </summary>
+		/// <param name="table">Table</param>
+		/// <param name="fields">Champs</param>
+		/// <param name="Numero">Numéro. Heritier permettant de retrouver le numero cote distant (Magic).
+		///					Attention la clef etrangere doit avoir le suffixe Magic a la fin</param>
 		public InsUpdateMagic(string table, Field[] fields, System.Nullable<Int64> Numero) : base(table, fields)
 		{
 			_Numero = (Numero == null) ? null : ((long)Numero).ToString();
@@ -212,8 +212,8 @@ namespace RepGestionBase.Replication
 			sb = sb.Remove(sb.Length - 2, 2);
 
 			#region Where
-			if (!string.IsNullOrEmpty(Condition)) sb.Append(" WHERE " + Condition);
-			else sb.AppendFormat(" WHERE {0} = '{1}'", _ChampInterne, (Numero ?? "").Replace("'", "''"));
+			if (!string.IsNullOrEmpty(Condition)) return sb.Append(" WHERE ").Append(Condition).ToString();
+			sb.AppendFormat(" WHERE {0} = '{1}'", _ChampInterne, (Numero ?? "").Replace("'", "''"));
 			#endregion
 
 			return sb.ToString();

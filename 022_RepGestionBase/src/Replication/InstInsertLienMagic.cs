@@ -94,7 +94,6 @@ namespace RepGestionBase.Replication
 					}
 					foreach (Field f in AddMagicField)
 					{
-						_Fields.RemoveAll(x => x.Champ == f.Champ);
 						_Fields.Add(f);
 					}
 				}

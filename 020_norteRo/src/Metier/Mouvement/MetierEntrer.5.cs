@@ -478,14 +478,10 @@ namespace norteRo.Metier.Mouvement
                     try
                     {
                         HashSet<long> hcode = new HashSet<long>();
-                        // Chaque ligne du fichier fait ses lignes et détails d'entrée (bk.vg) : mêmes entrées, codes et instructions.
-                        bk b = new bk(new EtatFichier { vb = new EtatJournal { ulog = ulog, metierreccde = metierreccde, us = new ParamsFichier { Type = Type, fileblock = fileblock, ContexteMetier = ContexteMetier, NoEntBar = NoEntBar, ForceMaj = ForceMaj, ListNo_Fournisseurs = ListNo_Fournisseurs } },
-                            ins = ins, diccode = diccode, bEt = bEt, metierentrer = metierentrer, dicFournisseur = dicFournisseur });
                         using (RepGestionBase.ContexteMetier connexioninterne = ContexteMetier.GetNewConnexion())
                         {
                             connexioninterne.SQLReader(sbcodeMvt.ToString(), delegate(SQLReaderResult data)
                             {
-                                b.vg(data);
 
                                 // colonnes : t_no_code, t_code, t_qte_d, t_qte_m, t_pa, t_pv, a_pa, c_code, cc_no_critmod, cc_no_libtaille, a_no_article, mag_codemag, a_stock, pt_pv, lfm_no_fournisseur, type, code_modele, niv1, niv2, niv3, niv4, taille, cpt, marq_no_marque, magnom, ville, t_nomsociete, pt_pvht
                                 long no_code = data.ReaderValue.GetInt64("t_no_code");
@@ -610,7 +606,6 @@ namespace norteRo.Metier.Mouvement
                             metierentrer.SetAllFlagMaj(RepCommon.OpMaj.No);
                             metierentrer.Sauvegarde(ContexteMetier);
                         }
-                        foreach (MetierEntrer m in dicFournisseur.Values) m.Sauvegarde(ContexteMetier);
                         
                         // For receipts against orders, the order-based entry is saved after the
                         // reading loop, before the header flag is sent and the transaction is

@@ -80,7 +80,6 @@ namespace norteRo.Metier.Mouvement
             /// <summary>Lignes du fichier déjà traitées.</summary>
             private readonly HashSet<long> hcode = new HashSet<long>();
             private readonly EtatFichier vf;
-            internal bk(EtatFichier vf) { this.vf = vf; }
         }
 
         /// <summary>Etat de la mise à jour d'un fichier : entrées par fournisseur, ligne en cours, codes marqués.</summary>

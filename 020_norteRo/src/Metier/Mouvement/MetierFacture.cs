@@ -2970,8 +2970,8 @@ namespace norteRo.Metier.Mouvement
             Societe,
             [System.ComponentModel.Description("Facturation inter-magasins")]
             Magasin,
-            Reference = Societe,
-            Traiter = Magasin
+            Reference = Magasin,
+            Traiter = Societe
         }
         public class FieldAttribute : Attribute
         {
@@ -2993,7 +2993,7 @@ namespace norteRo.Metier.Mouvement
             [System.ComponentModel.Description("Factures société"), Field("no_societe")] Societe,
             [System.ComponentModel.Description("Factures magasins"), Field("no_magasin")] Magasin,
             Membre = Client,
-            Tiers = Societe
+            Tiers = Magasin
         }
         public enum TypeFacture
         {

@@ -339,9 +339,9 @@ namespace norteRo.Metier.Mouvement
 			mvtEntreeDirecteEnDepot = ReceptionAchCdeTra,
 			mvtCommandeRemiseAuLieu = CommandInterne,
 			mvtCommandeSortieDeLieu = PrepaTra,
-			// Types de la facturation des transferts (MetierFacture).
+			// Types de la facturation des transferts (MetierFacture), tels que soustype les garde : famille << 16 + bas du type, 0xFFFF pour une annulation.
 			ReceptionTraAller = ReceptionTra,
-			AnnulationEmissionRet = EmissionRet | 0xFF,
+			AnnulationEmissionRet = EmissionRet | 0xFFFF,
 			SortieInventaireArrivee = ReceptionTra | AI,
 		}
 		/// <summary>
@@ -397,8 +397,8 @@ namespace norteRo.Metier.Mouvement
 			Reception = ReceptionStock,
 			ReceptionRet = ReceptionStock,
 			GMS = VenteClient,
-			// Familles des mouvements magasin lus à la validation d'un transfert direct (typeent & NoUseLow).
-			NoUseLow = 0xFFF,
+			// Familles des mouvements magasin lus à la validation d'un transfert direct (typeent & NoUseLow : l'octet de TypeRealMvt que typeent garde).
+			NoUseLow = 0xFF,
 			ReceptionTraMagOkSortieMag = EmissionStock,
 			ReceptionManuelle = ReceptionStock,
 			ReceptionFacture = ReceptionFournisseur,
