@@ -258,6 +258,8 @@ namespace Filters
         {
             this.UserParams = UserParams;
             this.Session = Session;
+            // Les appelants (020 ScanStockIdealAlerts, ManageReappro, 022 InstMajInvCode) donnent leur XML sitôt le composant créé.
+            RegisterAllFilters();
         }
 
         /// <summary>Filtres imposés à l'utilisateur (XML &lt;filters&gt;, vide : aucun) : leur condition s'ajoute à celle du composant.</summary>
