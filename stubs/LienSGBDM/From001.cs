@@ -14,19 +14,22 @@ namespace LienSGBDM
 
         public readonly TypeQuery Type;
         public readonly string Query;
+        /// <summary>Valeurs des paramètres @p0, @p1... de la requête.</summary>
+        public readonly object[] Valeurs;
 
         public SQLReader(string Query) : this(TypeQuery.Reader, Query) { }
 
-        public SQLReader(TypeQuery Type, string Query)
+        public SQLReader(TypeQuery Type, string Query, params object[] Valeurs)
         {
             this.Type = Type;
             this.Query = Query;
+            this.Valeurs = Valeurs;
         }
 
         protected override void OnTraitment()
         {
             base.OnTraitment();
-            SQLDirectReader r = new SQLDirectReader(SGBDM.ListeConnexions, Type, Query);
+            SQLDirectReader r = new SQLDirectReader(SGBDM.ListeConnexions, Type, Query, Valeurs);
             r.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
             {
                 if (DatasReady != null) DatasReady(this, Result);
@@ -41,10 +44,12 @@ namespace LienSGBDM
 {
     public static partial class SGBDM
     {
-        /// <summary>Paramètres du profil identifié sur le service (vides hors connexion).</summary>
+        /// <summary>Paramètres du profil identifié sur le service : ceux que le programme a lus pour lui (Parametre.CurrentUser.Params), sinon son numéro et son nom seuls (vides hors connexion).</summary>
         public static TemplateObjet.ParamsControl.ParamsValues UserParams()
         {
             RepClient.RepMessaging.RepConnectedUser u = Replicateur.CurrentUser;
+            global::Parametre.ParamsUser p = global::Parametre.CurrentUser.Params;
+            if (u != null && p != null && p.No_Profil == u.No_Profil) return p;
             return new TemplateObjet.ParamsControl.ParamsValues { No_Profil = u == null ? "" : u.No_Profil, Username = u == null ? "" : u.Name };
         }
     }

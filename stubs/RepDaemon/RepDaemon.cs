@@ -57,7 +57,7 @@ namespace RepDaemon
             MainTraitment = new ProgressTraitment(Logs);
             _Listener = new VNWDaemon(Logs.CreateLogOperation("vnwd"));
             _Listener.CreateContext += (VNWDaemon d, out object ctx) => ctx = new RepSlotContext();
-            _Listener.Queries.Add(new IVNWQuery[] { new RepQueryLogin(this), new RepQuerySql(this), new RepQuerySendOps(this), new RepQueryUserOk(this), new RepQueryPing(this) }, false);
+            _Listener.Queries.Add(new IVNWQuery[] { new RepQueryLogin(this), new RepQuerySql(this), new RepQuerySendOps(this), new RepQueryUserOk(this), new RepQueryPing(this), new RepQueryLogs(this), new RepQueryCronLaunch(this), new RepQueryInfos(this) }, false);
         }
 
         public void DebugMode() { LogSystem.MinLevel = LogLevel.Debug; }
@@ -103,14 +103,10 @@ namespace RepDaemon
             Logs.Info(LoadPack.Translate("Service fermé"));
         }
 
-        /// <summary>Fil du service : lance les tâches planifiées échues jusqu'à la fermeture</summary>
+        /// <summary>Fil du service : un tick (Tick) toutes les CronInterval secondes jusqu'à la fermeture</summary>
         private void _ServiceProc()
         {
-            while (!_Closed.WaitOne(RepConfig.CronInterval * 1000))
-            {
-                try { RunDueCronTasks(MainTraitment); }
-                catch (Exception e) { Logs.Error(e); }
-            }
+            while (!_Closed.WaitOne(RepConfig.CronInterval * 1000)) Tick(MainTraitment);
         }
 
         /// <summary>Profil dont l'utilisateur et le mot de passe ("_" + MD5 hexadécimal) correspondent, sinon null</summary>
