@@ -56,7 +56,8 @@ namespace Tests.ImpressionDirect
             long a = Article("4006381333931", 59.9m), mag = a + 1, prep = a + 2;
             Jobs.Sql("INSERT INTO magasin (no_magasin, code_magasin, nom, ville) VALUES (@p0, 77, 'Annecy 014', 'Annecy')", mag);
             Jobs.Sql("UPDATE magasin SET ville = COALESCE(ville, '') WHERE no_magasin = 16385");
-            Jobs.Sql("INSERT INTO mvtmagasin (no_mvtmagasin, no_magasin, no_magasinlien, code_ent, typeent, datevaleur) VALUES (@p0, 16385, @p1, @p0, @p2, now())", prep, mag, (int)global::norteRo.Metier.Mouvement.MetierMvt.TypeRealMvt.Preparation);
+            Jobs.Sql("INSERT INTO mvtent (no_mvtent, no_magasin, libelle) VALUES (@p0, 16385, 'Réassort 014')", prep);
+            Jobs.Sql("INSERT INTO mvtmagasin (no_mvtmagasin, no_mvtent, no_magasin, no_magasinlien, code_ent, typeent, datevaleur) VALUES (@p0, @p0, 16385, @p1, @p0, @p2, now())", prep, mag, (int)global::norteRo.Metier.Mouvement.MetierMvt.TypeRealMvt.Preparation);
             Jobs.Sql("INSERT INTO mvtlig (no_mvtlig, no_mvtmagasin, no_critmod) VALUES (@p0, @p0, @p1)", prep, a);
             Jobs.Sql("INSERT INTO mvtdet (no_mvtdet, no_mvtlig, no_article, qt_cde) VALUES (@p0, @p0, @p1, 5)", prep, a);
 
@@ -67,6 +68,7 @@ namespace Tests.ImpressionDirect
             Assert.StartsWith("\x1B@\x1Bt\x02", imprime);
             Assert.Contains("PRÉPARATIONS DE TRANSFERTS\n", imprime);
             Assert.Contains("vers 77 Annecy 014", imprime);
+            Assert.Contains("Réassort 014", imprime);
             Assert.Contains("\x1D" + "k\x02" + prep.ToString().PadLeft(13, '0') + "\0", imprime);
             Assert.Contains("4006381333931         T1         5\n", imprime);
             Assert.Contains("Quantité totale", imprime);
