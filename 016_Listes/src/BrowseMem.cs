@@ -119,6 +119,8 @@ namespace Listes
         {
             if (_Liste == null)
                 return;
+            if (Action != null)
+                Action(_Liste);
             foreach (T d in _Liste)
             {
                 bool afficher = true;

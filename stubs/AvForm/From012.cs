@@ -19,3 +19,36 @@ namespace AvForm
         public bool IsUsed { get { return _Used.Checked; } set { _Used.Checked = value; } }
     }
 }
+
+namespace AvForm
+{
+    public partial class AvDateNull
+    {
+        /// <summary>La date si elle est donnée, sinon null.</summary>
+        public DateTime? DateNext
+        {
+            get { return IsUsed ? (DateTime?)Date : null; }
+            set { IsUsed = value.HasValue; if (value.HasValue) Date = value.Value; }
+        }
+    }
+
+    public partial class AvDate
+    {
+        /// <summary>Une date saisie sert de date minimale (DateMin) à une autre.</summary>
+        public static implicit operator DateTime?(AvDate Date) { return Date == null ? (DateTime?)null : Date.Date.Date; }
+    }
+
+    public partial class VCtrlHotSpot
+    {
+        /// <summary>Genre de message montré sous un champ.</summary>
+        public enum Symbol { Erreur, Attention, Information }
+
+        public VCtrlHotSpot(Control Control, Symbol Genre) : this(Control, LoadResources.LoadPack.Translate(Genre == Symbol.Erreur ? "Saisie incorrecte" : Genre == Symbol.Attention ? "Attention" : "Information")) { }
+    }
+
+    public partial class VForm
+    {
+        /// <summary>La fenêtre se montre d'elle-même à son ouverture (sinon son hôte la montre).</summary>
+        public bool AutoVisible { get; set; } = true;
+    }
+}

@@ -11,7 +11,8 @@ namespace AvTextBox
     public partial class AvRechFile : VegaControl.VUserControl
     {
         /// <summary>Tables où chercher.</summary>
-        public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie }
+        public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie,
+            Membre, Modele, Marque, Taxes, EtiquetteArticle, SousFamille, Saison, Niveau1, Niveau2, Niveau3, Niveau4, Categorie1, Categorie2, Categorie3, Categorie4, L_banque, L_membre, grilletaille, soldeentete, parambanque }
 
         public readonly VegaControl.VTextBox vSaisieText = new VegaControl.VTextBox();
         public table TableToUse { get; set; }
@@ -98,6 +99,14 @@ namespace AvTextBox
                 case table.Clavie: t = "claviers"; break;
                 // 009 AvAlertes : le choix est un no_alerte
                 case table.tArticles_cpl1: t = "alerte"; break;
+                // 012
+                case table.Taxes: t = "groupe_taxe"; break;
+                case table.EtiquetteArticle: t = "etiquette"; break;
+                case table.SousFamille: t = "sous_famille"; break;
+                case table.L_banque: t = "banque"; break;
+                case table.L_membre: t = "membre"; break;
+                case table.grilletaille: t = "grille_taille"; break;
+                case table.parambanque: t = "comptebanque"; break;
                 default: t = TableToUse.ToString().ToLowerInvariant(); break;
             }
             InfoTable it = SGBDM.ListeConnexions.BaseSchema.ReturnObject(t);
@@ -113,7 +122,7 @@ namespace AvTextBox
             Definition d = _Table();
             string[] r = null;
             if (SGBDM.ListeConnexions.BaseSchema.ReturnObject(d.Table) == null) return null;
-            SQLDirectReader lecteur = new SQLDirectReader(SGBDM.ListeConnexions, "", new SQLQuery(0, TypeQuery.Reader, "SELECT " + d.Cle + ", " + d.Libelle + " FROM " + d.Table + " WHERE quarantaine = 0 AND (" + Where + ") ORDER BY " + d.Cle + " LIMIT 1", Valeurs));
+            SQLDirectReader lecteur = new SQLDirectReader(SGBDM.ListeConnexions, "", new SQLQuery(0, TypeQuery.Reader, "SELECT " + d.Cle + ", " + d.Libelle + " FROM " + d.Table + " WHERE quarantaine = 0 AND (" + Where + ")" + (SqlAddWhere == "" ? "" : " AND (" + SqlAddWhere + ")") + " ORDER BY " + d.Cle + " LIMIT 1", Valeurs));
             lecteur.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
             {
                 if (Result.DataReader.Read()) r = new[] { Convert.ToString(Result.DataReader.GetValue(0)), Convert.ToString(Result.DataReader.GetValue(1)) };
@@ -126,7 +135,7 @@ namespace AvTextBox
 
 namespace AvTextBox
 {
-    /// <summary>Saisie d'une case de liste par un AvRechFile : la valeur est { référence, nom }.</summary>
+    /// <summary>Saisie d'une case de liste par un AvRechFile : la valeur est { nom, référence }.</summary>
     public partial class AvRControlSaisie : Listes.ControlSaisie
     {
         public readonly AvRechFile AvRechFile;
@@ -140,14 +149,16 @@ namespace AvTextBox
 
         public override object Donnee
         {
-            get { return new object[] { AvRechFile.Choix, AvRechFile.vSaisieText.Text }; }
+            get { return new object[] { AvRechFile.vSaisieText.Text, AvRechFile.Choix }; }
             set
             {
                 object[] v = value as object[];
-                AvRechFile.Choix = v != null && v.Length > 0 ? Convert.ToString(v[0]) : Convert.ToString(value);
+                if (v == null) AvRechFile.Choix = Convert.ToString(value);
+                else if (v.Length > 1 && Convert.ToString(v[1]) != "") AvRechFile.Choix = Convert.ToString(v[1]);
+                else { AvRechFile.Choix = ""; AvRechFile.vSaisieText.Text = v.Length > 0 ? Convert.ToString(v[0]) : ""; }
             }
         }
 
-        public override bool OnValidating() { return AvRechFile.CheckMustExist(true); }
+        public override bool OnValidating() { return AvRechFile.ModeCreation || AvRechFile.CheckMustExist(true); }
     }
 }

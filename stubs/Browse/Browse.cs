@@ -1,6 +1,7 @@
 // Replaces the product's Browse library (not in this repository): a list filled from a query read through the service (columns = SQL fields), real WinForms.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using LienSGBDM;
@@ -16,7 +17,10 @@ namespace Listes
 namespace Browse
 {
     /// <summary>Colonnes types d'une liste.</summary>
-    public enum FormatHeaderType { SocieteMagasinDepot, Title, Backoffice, fhDblPave }
+    public enum FormatHeaderType { SocieteMagasinDepot, Title, Backoffice, fhDblPave,
+        // 012
+        PuntoVendita, MAG_VA, OrderText, VALEUR, CommandeCli, QtePrix, PrixTarifInclus, COD_MODELE, ModeleEtOther, MODELE, LibelleModele, CodeRefLibelleModele, COD_LAB,
+        CRITMOD, LibelleCr, MARQUE, MarqueDuModele, RFS, FamSsFam, SAISON, Saison, COLLECTION, Collection, CAT1, CAT2, CAT3, CAT4, Categorie1, Categorie2, Categorie3, Categorie4 }
 
     public static partial class AutoFormat
     {
@@ -30,6 +34,9 @@ namespace Browse
                     Colonne.ChampSQL = a + "nom";
                     Colonne.Text = LoadResources.LoadPack.Translate("Magasins");
                     break;
+                default:
+                    _Format(Colonne, Type, a);
+                    break;
             }
         }
     }
@@ -42,7 +49,7 @@ namespace Browse
 
         internal string[] Champs
         {
-            get { return ChampSQL.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries); }
+            get { return Browse._Champs(ChampSQL); }
         }
     }
 
@@ -83,6 +90,7 @@ namespace Browse
         public Browse()
         {
             ThreadStart = _Remplir;
+            SelectedIndexChanged += delegate { EvGestionBouton?.Invoke(this, EventArgs.Empty); };
         }
 
         private bool _LueAuAffichage;
@@ -136,11 +144,13 @@ namespace Browse
                 foreach (BrowseColumnHeader c in _Colonnes())
                     champs.AddRange(c.Champs.Length == 0 ? new[] { "NULL" } : c.Champs);
                 champs.Add(SqlChampDeReference == "" ? "NULL" : SqlChampDeReference);
-                if (SqlAddColSelect != "") champs.Add(SqlAddColSelect);
+                if (SqlAddColSelect != "") champs.AddRange(_Champs(SqlAddColSelect));
                 StringBuilder q = new StringBuilder("SELECT ");
                 if (SqlUseDistinct) q.Append("DISTINCT ");
                 q.Append(string.Join(", ", champs)).Append(" FROM ").Append(SqlAddTable);
-                if (SqlAddWhere != "") q.Append(" WHERE ").Append(SqlAddWhere);
+                string filtre = _ConditionFiltre();
+                if (SqlAddWhere != "" || filtre != "") q.Append(" WHERE ").Append(string.Join(" AND ", new[] { SqlAddWhere, filtre }.Where(c => c != "").Select(c => "(" + c + ")")));
+                if (ActiveGroupeBy) q.Append(_GroupBy(champs));
                 if (SqlAddOrder != "") q.Append(" ORDER BY ").Append(SqlAddOrder);
                 return q.ToString();
             }
@@ -174,7 +184,9 @@ namespace Browse
                     data[colonnes.Count] = new BListViewModule(Convert.ToString(_Valeur(Result.DataReader.GetValue(f++))));
                     for (int i = colonnes.Count + 1; i < n; i++)
                         data[i] = new BListViewModule(_Valeur(Result.DataReader.GetValue(f++)));
-                    Items.AddTree(new BListViewItem(data), parent);
+                    BListViewItem item = new BListViewItem(data);
+                    Items.AddTree(item, parent);
+                    _ApresLigne(Result.DataReader, Items.Count - 1, Items, item);
                 }
             };
             r.Execute(new TemplateObjet.ProgressTraitment());

@@ -27,11 +27,8 @@ namespace EditionsSpec.Etiquettes
     /// <summary>Choix de tri proposés.</summary>
     public static partial class SortEtiquettesAttribute
     {
-        /// <summary>Les tris des étiquettes de solde : chaque clé et son libellé.</summary>
-        public static List<KeyValuePair<object, string>> TriSolde()
-        {
-            return Enum.GetValues(typeof(SortEtiquettesStock)).Cast<SortEtiquettesStock>().Select(S => new KeyValuePair<object, string>(S, S.ReturnDescription())).ToList();
-        }
+        /// <summary>Les clés de tri des étiquettes de solde.</summary>
+        public static Array TriSolde() { return Enum.GetValues(typeof(SortEtiquettesStock)); }
     }
 
     /// <summary>Options de calcul d'une planche.</summary>

@@ -8,12 +8,15 @@ using System.Xml;
 using RepCommon;
 using RepGestionSQL;
 using TemplateObjet.ParamsControl;
+using Filters.Extractor;
 
 namespace Filters.Extractor
 {
     /// <summary>Où un filtre lit ses valeurs : colonne SQL et table de leurs numéros internes.</summary>
     public partial class ExtractInfos
     {
+        /// <summary>Nom de la catégorie (RFS, Modele...).</summary>
+        public string Id = "";
         public string SqlField = "";
         public string MappageTable = "";
     }
@@ -33,7 +36,7 @@ namespace Filters.Data
 namespace Filters
 {
     /// <summary>Catégorie de filtre (Magasin, Modele...).</summary>
-    public partial class FilterCategory
+    public partial class ExtractCategory
     {
         public string Name = "";
         public Extractor.ExtractInfos ExtractInfos = new Extractor.ExtractInfos();
@@ -42,9 +45,13 @@ namespace Filters
     /// <summary>Filtre enregistré dans un composant.</summary>
     public partial class FilterDefinition
     {
-        public FilterCategory Category = new FilterCategory();
+        public ExtractCategory Category = new ExtractCategory();
     }
 
+}
+
+namespace Filters.Extractor
+{
     /// <summary>Valeurs choisies d'un filtre, incluses ou exclues.</summary>
     public partial class Filter
     {
@@ -53,6 +60,10 @@ namespace Filters
         public string Name = "";
         public readonly ConcurrentDictionary<string, FilterMode> Datas = new ConcurrentDictionary<string, FilterMode>();
     }
+}
+
+namespace Filters
+{
 
     /// <summary>
     /// Composant de filtres : lit et écrit le XML &lt;filters&gt;&lt;filter name=".." excludeall="1"&gt;&lt;data mode="Include"&gt;valeur&lt;/data&gt;...,
@@ -63,7 +74,7 @@ namespace Filters
         public readonly ISqlConnectionsPool Pool;
         public bool ControlInterphace = true;
         public bool ActiveHaving;
-        public readonly Dictionary<string, Filter> RAWFilter = new Dictionary<string, Filter>();
+        public readonly RawFilters RAWFilter = new RawFilters();
 
         private readonly Dictionary<string, FilterDefinition> _Definitions = new Dictionary<string, FilterDefinition>(StringComparer.OrdinalIgnoreCase);
         private readonly List<FilterComponent> _SubComponents = new List<FilterComponent>();
@@ -79,6 +90,7 @@ namespace Filters
         {
             FilterDefinition D = new FilterDefinition();
             D.Category.Name = Name;
+            D.Category.ExtractInfos.Id = Name;
             D.Category.ExtractInfos.SqlField = SqlField;
             D.Category.ExtractInfos.MappageTable = MappageTable;
             _Definitions[Name] = D;
@@ -92,6 +104,7 @@ namespace Filters
             Register("Critmod", "cm.no_critmod", "critmod");
             Register("Taille", "a.no_libtaille", "libtaille");
             for (int i = 1; i <= 4; i++) Register("Niveau" + i, "cm.no_niveau" + i, "niveau" + i);
+            Register("RFS", "no_sous_famille", "sous_famille");
         }
 
         public bool Contains(string Name) { return _Definitions.ContainsKey(Name); }
@@ -107,7 +120,7 @@ namespace Filters
         public List<FilterComponent> GetFilterComponentsList() { return _SubComponents; }
 
         /// <summary>Oublie les filtres lus.</summary>
-        public void Invalidate()
+        private void _Vider()
         {
             RAWFilter.Clear();
             _SubComponents.Clear();
@@ -124,7 +137,7 @@ namespace Filters
             }
             set
             {
-                Invalidate();
+                _Vider();
                 if (string.IsNullOrEmpty(value)) return;
                 XmlDocument Doc = new XmlDocument { XmlResolver = null };
                 Doc.LoadXml(value);

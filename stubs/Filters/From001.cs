@@ -1,8 +1,9 @@
 // Additions for 001 to the replacement of the product's Filters library: a filter's values chosen one by one (all excluded, then some included) and the component's selection-changed notice.
 using System;
 using System.Collections.Generic;
+using Filters.Extractor;
 
-namespace Filters
+namespace Filters.Extractor
 {
     public partial class Filter
     {
@@ -31,7 +32,10 @@ namespace Filters
             _ExcluTout = true;
         }
     }
+}
 
+namespace Filters
+{
     public static partial class FilterExtensions
     {
         /// <summary>Le filtre nommé, créé vide s'il n'existe pas.</summary>
@@ -64,6 +68,9 @@ namespace Filters
             RAWFilter.GetOrCreateFilter(Nom).ExcludeAll();
             _Changement();
         }
+
+        /// <summary>Les valeurs des filtres ont été changées directement (Datas) : ceux qui suivent la sélection en sont avertis.</summary>
+        public void Invalidate() { _Changement(); }
 
         public void BeginSelectionChanged() { _Modifications++; }
 

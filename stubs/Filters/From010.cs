@@ -6,7 +6,7 @@ namespace Filters
     public partial class FilterComponent
     {
         /// <summary>Catégories de filtres de base (celles que RegisterAllFilters enregistre).</summary>
-        public static readonly List<FilterCategory> BuildinCategories = new List<FilterCategory>();
+        public static readonly List<ExtractCategory> BuildinCategories = new List<ExtractCategory>();
 
         public static void ReconstructBuildinCategories()
         {

@@ -1,4 +1,4 @@
-// Additions for 014 to the replacement of the product's Filters library (not in this repository): the filters of the documents' label sheets.
+// Additions for 014 and 012 to the replacement of the product's Filters library (not in this repository): the filters of the documents' label sheets, and a filter emptied.
 namespace Filters
 {
     public partial class UserFilterComponent
@@ -11,5 +11,14 @@ namespace Filters
             Register("Modele", "modele.no_modele", "modele");
             Register("Etiquettes", "modele.no_etiquette", "etiquette");
         }
+    }
+}
+
+namespace Filters
+{
+    public partial class FilterComponent
+    {
+        /// <summary>Oublie les valeurs choisies de tous les filtres.</summary>
+        public void ResetFilter() { RAWFilter.Clear(); }
     }
 }

@@ -1,4 +1,5 @@
 // Additions for 020_norteRo (mailing filters, stock alerts) to the replacement of the product's Filters library (not in this repository).
+using Filters.Extractor;
 using System.Collections.Generic;
 using RepGestionSQL;
 using TemplateObjet.ParamsControl;

@@ -22,11 +22,11 @@ namespace InfosReaders
             Filtre.FilterQuery(sql);
             string condition = Filtre.SQLFilter;
             InfosMagasins liste = new InfosMagasins();
-            SQLDirectReader dr = new SQLDirectReader(Pool, "SELECT m.no_magasin, m.nom, m.no_monnaies " + sql + " WHERE m.quarantaine = 0" + (condition == "" ? "" : " AND " + condition) + " ORDER BY m.no_magasin");
+            SQLDirectReader dr = new SQLDirectReader(Pool, "SELECT m.no_magasin, m.nom, m.no_monnaies, (SELECT mo.symbole FROM monnaies AS mo WHERE mo.no_monnaies = m.no_monnaies) " + sql + " WHERE m.quarantaine = 0" + (condition == "" ? "" : " AND " + condition) + " ORDER BY m.no_magasin");
             dr.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
             {
                 while (Result.DataReader.Read())
-                    liste.Add(new InfosMagasin { No = Convert.ToString(Result.DataReader.GetValue(0)), Libelle = Convert.ToString(Result.DataReader.GetValue(1)), Monnaie = new InfosMonnaie { NoMonnaie = Convert.ToString(Result.DataReader.GetValue(2)) } });
+                    liste.Add(new InfosMagasin { No = Convert.ToString(Result.DataReader.GetValue(0)), Libelle = Convert.ToString(Result.DataReader.GetValue(1)), Monnaie = new InfosMonnaie { NoMonnaie = Convert.ToString(Result.DataReader.GetValue(2)), Symbole = Convert.ToString(Result.DataReader.GetValue(3)) } });
             };
             dr.Execute(Traitment);
             return liste;

@@ -20,3 +20,102 @@ namespace LienSGBDM.UIs
         public string TextInterieur { get; set; } = "";
     }
 }
+
+// Namespaces of the product's libraries (not in this repository) that 012's UserPrixS imports without using anything from them.
+namespace LienSGBDM.Requete { internal static partial class Marqueur { } }
+namespace Donnees { internal static partial class Marqueur { } }
+
+namespace LienSGBDM.UIs
+{
+    using System;
+
+    public partial class FileSchema
+    {
+        public FileSchema() : this(null) { }
+    }
+
+    public partial class SchemaNumericUpDown
+    {
+        public int ValueInt { get { return (int)Value; } set { Value = value; } }
+    }
+
+    public partial class SchemaTextBox
+    {
+        /// <summary>Mise en forme de la saisie.</summary>
+        [Flags]
+        public enum TAffichage { Capitalize = 1, Minuscule = 2 }
+
+        private TAffichage _Affichage;
+        private string _Charge = "";
+
+        /// <summary>Le texte a changé (saisie ou valeur rechargée).</summary>
+        public event EventHandler DataChanged;
+
+        public TAffichage Affichage
+        {
+            get { return _Affichage; }
+            set
+            {
+                _Affichage = value;
+                CharacterCasing = (value & TAffichage.Capitalize) != 0 ? CharacterCasing.Upper : (value & TAffichage.Minuscule) != 0 ? CharacterCasing.Lower : CharacterCasing.Normal;
+            }
+        }
+
+        /// <summary>Valeur donnée par le programme (la saisie de l'utilisateur ne la change pas).</summary>
+        public override string Text { get { return base.Text; } set { _Charge = value ?? ""; base.Text = value; } }
+
+        /// <summary>Remet la dernière valeur donnée par le programme (la saisie en cours est abandonnée).</summary>
+        public void OnDataChanged() { base.Text = _Charge; }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            DataChanged?.Invoke(this, e);
+        }
+    }
+}
+
+namespace LienSGBDM.Impressions
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.Windows.Forms;
+
+    public static partial class VReporter
+    {
+        /// <summary>Derniers états construits par BuildAndPreview (leur aperçu n'est pas rendu par ce remplaçant).</summary>
+        public static List<VReport.VReport> LastReports { get; private set; } = new List<VReport.VReport>();
+
+        /// <summary>Construit les états sur un fil à part avec les connexions du poste, puis les passe à l'aperçu.</summary>
+        public static void BuildAndPreview(Form Owner, IEnumerable<VReport.VReport> Reports, CultureInfo Culture)
+        {
+            List<VReport.VReport> etats = new List<VReport.VReport>(Reports);
+            _Construit(Owner, c => etats, Culture);
+        }
+
+        /// <summary>Crée l'état dans un contexte du poste, le construit, puis le passe à l'aperçu.</summary>
+        public static void BuildAndPreview(Form Owner, Func<ContexteFrontEnd, VReport.VReport> Creation, CultureInfo Culture)
+        {
+            _Construit(Owner, c => new List<VReport.VReport> { Creation(c) }, Culture);
+        }
+
+        private static void _Construit(Form Owner, Func<ContexteFrontEnd, List<VReport.VReport>> Etats, CultureInfo Culture)
+        {
+            DesignProgress.Traitment T = new DesignProgress.Traitment();
+            List<VReport.VReport> construits = null;
+            T.TraitmentProc += delegate
+            {
+                construits = Etats(new ContexteFrontEnd(T));
+                foreach (VReport.VReport E in construits) E.Build(SGBDM.ListeConnexions, T, Culture);
+            };
+            T.TraitmentComplete += delegate (DesignProgress.Traitment S, Exception E, ref bool H)
+            {
+                if (E != null) return;
+                LastReports = construits;
+                Launched?.Invoke(Owner, EventArgs.Empty);
+            };
+            T.BeginExecute(Owner);
+        }
+    }
+}

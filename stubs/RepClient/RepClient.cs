@@ -50,7 +50,8 @@ namespace RepClient
     /// <summary>Code de la réponse d'une requête acceptée par le service.</summary>
     public static partial class stdAnswerCode
     {
-        public const int OK = GlobalEnum.Answer.Ok;
+        /// <summary>Réponse d'un envoi d'instructions exécuté (les appelants la comparent à 250).</summary>
+        public const int OK = 250;
     }
 
     /// <summary>Accès à l'API HTTP (023) d'un service.</summary>

@@ -23,7 +23,9 @@ namespace RepCommon
     }
 
     public enum TypeQuarantaine { NonEnQuarantaine = 0, Valide = NonEnQuarantaine, None = NonEnQuarantaine, Quarantaine = 1, Bloquée = Quarantaine, desactivation = 2,
-        Normal = NonEnQuarantaine, S_N = NonEnQuarantaine, S_Y = Quarantaine, Oui = Quarantaine, Non = NonEnQuarantaine, NORMAL = NonEnQuarantaine, eSansQuarantaine = NonEnQuarantaine, eAvecQuarantaine = Quarantaine, Stock = NonEnQuarantaine, Suppression = Quarantaine, Aucune = NonEnQuarantaine, Read = NonEnQuarantaine, Delete = Quarantaine, UnDelete = NonEnQuarantaine, Aucun = NonEnQuarantaine }
+        Normal = NonEnQuarantaine, S_N = NonEnQuarantaine, S_Y = Quarantaine, Oui = Quarantaine, Non = NonEnQuarantaine, NORMAL = NonEnQuarantaine, eSansQuarantaine = NonEnQuarantaine, eAvecQuarantaine = Quarantaine, Stock = NonEnQuarantaine, Suppression = Quarantaine, Aucune = NonEnQuarantaine, Read = NonEnQuarantaine, Delete = Quarantaine, UnDelete = NonEnQuarantaine, Aucun = NonEnQuarantaine,
+        /// <summary>012 : état d'une ligne active (0) ; mise en quarantaine d'une ligne de la base active, retour d'une ligne de la base en quarantaine.</summary>
+        Undefined = NonEnQuarantaine, BaseActive = Quarantaine, BaseQuarantaine = NonEnQuarantaine }
 
     /// <summary>Type d'un code (table code) : codes d'articles (0 à 5), de bons, de cartes client, de vendeurs.</summary>
     public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = 3, EAN13 = EAN, UPC = 4, Texte = 5, Bon = 6, Client = 7, Vendeur = 8,
@@ -67,7 +69,9 @@ namespace RepCommon
     public enum OpMaj { Valide = 0, NonImporte = 1, Aucun = 0, No = Aucun, Create = 1, Creation = Create, En_Cours = Create, Modif = 2, Delete = 4, All = Create | Modif | Delete, ISACTIF = Valide, Termine = Valide,
         /// <summary>Etats d'un mouvement magasin (mvtmagasin.maj) : moins de 1 brouillon ou erreur ; 1 enregistré, 2 modifié, 3 modifié en priorité, 4 à effacer ; 5 en attente de validation, 6 préparation ajoutée, 8 validé.</summary>
         Brouillon = 0, Default = Brouillon, Nothing = Brouillon, Aucune = Brouillon, RAS = Brouillon, Validate = Create, Modification = Modif, Update = Modif, UpdatePriorized = 3,
-        Effacer = Delete, ALiquider = 5, Oa = ALiquider, Ajout = 6, OV = 8, Stock = OV, DejaTraite = Modif }
+        Effacer = Delete, ALiquider = 5, Oa = ALiquider, Ajout = 6, OV = 8, Stock = OV, DejaTraite = Modif,
+        /// <summary>Etats d'un plan de lots (lotplan.maj) : -1 désactivé (indisponible), 2 clôturé.</summary>
+        NonMaj = -1, SelectMaj = 2 }
 
     /// <summary>Etat « maj » d'une ligne de vente.</summary>
     public enum Maj { Aucune = 0, Maj = 1 }

@@ -58,7 +58,7 @@ namespace VegaControl
 
     /// <summary>Liste déroulante des valeurs d'une énumération nommée par Enumeration ("Type" ou "Type, Assembly").</summary>
     /// <summary>Ordre des valeurs d'un AvComboBoxEnum.</summary>
-    public enum TypeTriEnum { Aucun, Libelle }
+    public enum TypeTriEnum { Aucun, Libelle, UpDown = Libelle }
 
     public partial class AvComboBoxEnum : ComboBox
     {

@@ -35,3 +35,73 @@ namespace VegaControl
         }
     }
 }
+
+namespace VegaControl
+{
+    using System.Drawing;
+
+    /// <summary>Bordure d'un panneau.</summary>
+    public enum PanelExStyle { Aucun, Simple, Double }
+
+    public partial class VPanel
+    {
+        private PanelExStyle _ExStyle;
+        /// <summary>Bordure : simple (un trait) ou double (deux traits).</summary>
+        public PanelExStyle ExStyle { get { return _ExStyle; } set { _ExStyle = value; Invalidate(); } }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (_ExStyle == PanelExStyle.Aucun) return;
+            e.Graphics.DrawRectangle(SystemPens.ControlDark, 0, 0, Width - 1, Height - 1);
+            if (_ExStyle == PanelExStyle.Double) e.Graphics.DrawRectangle(SystemPens.ControlDark, 2, 2, Width - 5, Height - 5);
+        }
+    }
+
+    public partial class VComboBox
+    {
+        /// <summary>Couleurs des lignes de la liste déroulante (une ligne sur deux).</summary>
+        public Color BackColor_ligne1 { get; set; } = SystemColors.Window;
+        public Color BackColor_ligne2 { get; set; } = SystemColors.Window;
+        public Color ForeColor_ligne1 { get; set; } = SystemColors.WindowText;
+        public Color ForeColor_ligne2 { get; set; } = SystemColors.WindowText;
+
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            if (e.Index < 0) { base.OnDrawItem(e); return; }
+            bool pair = e.Index % 2 == 0, choisi = (e.State & DrawItemState.Selected) != 0;
+            using (Brush fond = new SolidBrush(choisi ? SystemColors.Highlight : pair ? BackColor_ligne1 : BackColor_ligne2))
+            using (Brush texte = new SolidBrush(choisi ? SystemColors.HighlightText : pair ? ForeColor_ligne1 : ForeColor_ligne2))
+            {
+                e.Graphics.FillRectangle(fond, e.Bounds);
+                e.Graphics.DrawString(GetItemText(Items[e.Index]), e.Font ?? Font, texte, e.Bounds.Location);
+            }
+        }
+    }
+
+    public partial class VNumericUpDown
+    {
+        /// <summary>Sélectionne le texte du nombre.</summary>
+        public void SelectAll() { Select(0, Text.Length); }
+    }
+}
+
+namespace VegaControl.Block
+{
+    using System.Drawing;
+
+    public partial class MetroColor
+    {
+        /// <summary>Fond du look « Metro ».</summary>
+        public static Color Fond() { return SystemColors.Highlight; }
+        /// <summary>Une teinte plus foncée du fond : un quart du chemin vers le noir.</summary>
+        public static Color FondFoncer() { Color f = Fond(); return Color.FromArgb(f.A, f.R * 3 / 4, f.G * 3 / 4, f.B * 3 / 4); }
+        public static Color FondClair() { return FondClair(Fond()); }
+    }
+
+    public partial class VChoixBouton
+    {
+        /// <summary>Explication affichée en bulle sur le bouton.</summary>
+        public string InfoFormation { get; set; }
+    }
+}

@@ -1,3 +1,5 @@
+using Browse;
+using IOLicence;
 namespace GestionVte.Lot
 {
 	#region Using Directives
@@ -11,12 +13,10 @@ namespace GestionVte.Lot
 	using RepCommon;
 	using Templates;
 	using Listes;
-	using Browse;
 	using Filters;
 	using LanveTo;
 	using RepGestionBase;
 	using GestionBase;
-	using IOLicence;
 	using LoadResources;
 
 	using PlugIns;

@@ -1008,7 +1008,7 @@ namespace GestionVte.Solde
 		private VRadioButton vRadioCritMod;
 		private VRadioButton vRadioModele;
 		protected VChoixBouton vChoixSolde;
-		private ControlCode vTextBoxCB;
+		private LectureCodeBarres.ControlCode vTextBoxCB;
 		private BStyle bStyle1;
 		private BStyle bStyle2;
 		private System.Windows.Forms.ImageList imageList;
@@ -1070,7 +1070,7 @@ namespace GestionVte.Solde
 			this.vChoixSolde = new VChoixBouton();
 			this.vRadioCritMod = new VRadioButton();
 			this.vRadioModele = new VRadioButton();
-			this.vTextBoxCB = new ControlCode();
+			this.vTextBoxCB = new LectureCodeBarres.ControlCode();
 			this.bStyle1 = new BStyle();
 			this.bStyle2 = new BStyle();
 			this.imageList = new System.Windows.Forms.ImageList(this.components);

@@ -8,7 +8,7 @@ using System;
 using AvTextBox;
 
 using RepCommon;
-using norteRo.Metier.Mouvement.MetierSolde;
+using static norteRo.Metier.Mouvement.MetierSolde;
 using Browse;
 using Timer = System.Timers.Timer;
 

@@ -7,7 +7,7 @@ using RepCommon;
 using AvTextBox;
 using System.Drawing;
 using System.Drawing.Design;
-using norteRo.Metier.Mouvement.MetierSolde;
+using static norteRo.Metier.Mouvement.MetierSolde;
 
 namespace GestionVte.Solde
 {

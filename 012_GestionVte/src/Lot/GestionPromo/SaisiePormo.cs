@@ -3,7 +3,7 @@ using System;
 using Filters;
 using Filters.Extractor;
 using Listes;
-using norteRo.Metier.Mouvement.MetierLotPlan;
+using static norteRo.Metier.Mouvement.MetierLotPlan;
 using AvForm;
 using System.Drawing;
 using System.ComponentModel;
