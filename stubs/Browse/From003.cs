@@ -94,7 +94,7 @@ namespace Browse
         /// <summary>Montre les modèles-critères donnés (Filtre : condition SQL de plus, facultative).</summary>
         public void FiltrePrincipal(long[] No_CritMods, string Filtre)
         {
-            SqlAddWhere = "cm.no_critmod IN(" + (No_CritMods.Length == 0 ? "NULL" : RepCommon.StringSQL.GenerationIN(No_CritMods)) + ")"
+            SqlAddWhere = "cm.no_critmod IN(" + (No_CritMods.Length == 0 ? "NULL" : string.Join(", ", No_CritMods)) + ")"
                 + (string.IsNullOrEmpty(Filtre) ? "" : " AND (" + Filtre + ")");
             GeneListe();
         }

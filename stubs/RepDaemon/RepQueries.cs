@@ -104,13 +104,7 @@ namespace RepDaemon
                 using (IDbCommand cmd = cnx.CreateCommand())
                 {
                     cmd.CommandText = q.Sql;
-                    foreach (RepClient.RepMessaging.RepSqlValue v in q.Valeurs)
-                    {
-                        IDbDataParameter p = cmd.CreateParameter();
-                        p.ParameterName = v.Nom;
-                        p.Value = v.Valeur ?? DBNull.Value;
-                        cmd.Parameters.Add(p);
-                    }
+                    foreach (RepClient.RepMessaging.RepSqlValue v in q.Valeurs) RepGestionSQL.SqlConnectionsPool.AddParameter(cmd, v.Nom, v.Valeur);
                     DataTable table = new DataTable("rows");
                     using (IDataReader reader = cmd.ExecuteReader())
                     {

@@ -93,6 +93,19 @@ namespace RepGestionSQL
             }
         }
 
+        /// <summary>
+        /// Ajoute à la commande le paramètre Nom (sans @) de la valeur ; un texte part sans type, comme un littéral SQL :
+        /// PostgreSQL le lit au type de la colonne comparée (un numéro gardé en texte face à un bigint).
+        /// </summary>
+        public static void AddParameter(IDbCommand Cmd, string Nom, object Valeur)
+        {
+            IDbDataParameter P = Cmd.CreateParameter();
+            P.ParameterName = Nom;
+            P.Value = Valeur ?? DBNull.Value;
+            if (Valeur is string && P is NpgsqlParameter) ((NpgsqlParameter)P).NpgsqlDbType = NpgsqlTypes.NpgsqlDbType.Unknown;
+            Cmd.Parameters.Add(P);
+        }
+
         /// <summary>Oublie le schéma lu (après une modification de structure).</summary>
         public void InvalidateSchema() { _Schema = null; }
 
@@ -115,7 +128,7 @@ namespace RepGestionSQL
                     }
                     T.Champs.Add(new DescriptionChamp { Nom = R.GetString(2), Type = R.GetString(3), Nullable = !R.GetBoolean(4), Taille = Convert.ToInt32(R.GetValue(5)) });
                 }
-            Cmd.CommandText = "SELECT c.conrelid::regclass::text, c.contype, ARRAY(SELECT a.attname::text FROM unnest(c.conkey) k JOIN pg_attribute a ON a.attrelid = c.conrelid AND a.attnum = k), " +
+            Cmd.CommandText = "SELECT c.conrelid::regclass::text, c.contype, array_to_string(ARRAY(SELECT a.attname::text FROM unnest(c.conkey) k JOIN pg_attribute a ON a.attrelid = c.conrelid AND a.attnum = k), ','), " +
                 "COALESCE(c.confrelid::regclass::text, '') FROM pg_constraint c JOIN pg_namespace n ON n.oid = c.connamespace " +
                 "WHERE n.nspname = 'public' AND c.contype IN ('p', 'u', 'f')";
             using (IDataReader R = Cmd.ExecuteReader())
@@ -123,7 +136,7 @@ namespace RepGestionSQL
                 {
                     InfoTable T = Schema.ReturnObject(R.GetString(0));
                     if (T == null) continue;
-                    string[] Cols = (string[])R.GetValue(2);
+                    string[] Cols = R.GetString(2).Split(',');
                     switch (Convert.ToString(R.GetValue(1)))
                     {
                         case "p": T.ClePrimaire = new Cle(Cols); break;
@@ -264,13 +277,7 @@ namespace RepGestionSQL
                 {
                     IDbCommand Cmd = SQLConnection.CreateCommand();
                     Cmd.CommandText = Q.Query;
-                    for (int i = 0; i < Q.Valeurs.Length; i++)
-                    {
-                        IDbDataParameter P = Cmd.CreateParameter();
-                        P.ParameterName = "p" + i;
-                        P.Value = Q.Valeurs[i] ?? DBNull.Value;
-                        Cmd.Parameters.Add(P);
-                    }
+                    for (int i = 0; i < Q.Valeurs.Length; i++) SqlConnectionsPool.AddParameter(Cmd, "p" + i, Q.Valeurs[i]);
                     if (QueryTimeOut > 0) Cmd.CommandTimeout = QueryTimeOut / 1000;
                     SQLReaderResult Result = new SQLReaderResult(Q);
                     try

@@ -350,7 +350,9 @@ namespace RepMetier
             IDbConnection Cnx = Contexte.Pool.GetConnection(Contexte.ProgressTraitment);
             try
             {
-                IDbCommand Cmd = Instruction._Command(Cnx, Q, Where.Valeurs.ToArray());
+                IDbCommand Cmd = Cnx.CreateCommand();
+                Cmd.CommandText = Q;
+                for (int i = 0; i < Where.Valeurs.Count; i++) SqlConnectionsPool.AddParameter(Cmd, "p" + i, Where.Valeurs[i]);
                 using (IDataReader R = Cmd.ExecuteReader())
                     while (R.Read())
                     {
