@@ -66,13 +66,13 @@ namespace RepGestionSQL
         public ValField(string Table, string Champ, object Valeur) { this.Table = Table; this.Champ = Champ; this.Valeur = Valeur; }
         public virtual string GetSql() { return Champ + " = " + Texte(Valeur); }
 
-        /// <summary>Texte SQL d'une valeur (texte entre apostrophes).</summary>
+        /// <summary>Texte SQL d'une valeur : un nombre ou un booléen seulement (GetSql rend un texte, sans paramètres ; un texte ou une date n'y entre pas).</summary>
         internal static string Texte(object V)
         {
             if (V == null || V is DBNull) return "NULL";
-            if (V is string) return "'" + ((string)V).Replace("'", "''") + "'";
             if (V is bool) return (bool)V ? "true" : "false";
-            if (V is DateTime) return "'" + ((DateTime)V).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'";
+            if (!(V is int || V is long || V is short || V is decimal || V is double || V is float))
+                throw new NotSupportedException("Seul un nombre entre dans le texte d'une requête construite");
             return Convert.ToString(V, CultureInfo.InvariantCulture);
         }
     }

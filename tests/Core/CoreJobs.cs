@@ -7,7 +7,6 @@ using Filters;
 using InfosReaders;
 using LienSGBDM;
 using piu_Systeme.Parametre;
-using PlugIns;
 using RepGestionBase.Replication;
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
@@ -22,14 +21,6 @@ namespace Tests.Core
     // rounding, codes, the service's logs/cronlaunch answers and the log reports.
     public class CoreJobs : IClassFixture<ServiceFixture>
     {
-        static ParamsSet ChargePlugins()
-        {
-            PluginManager.DefaultManager.LookForPlugins(AppDomain.CurrentDomain.BaseDirectory, "*.dll", true, null, true);
-            Parametre.Params.Set = new ParamsSet();
-            PluginManager.DefaultManager.SetParamsList(Parametre.Params.Set);
-            return Parametre.Params.Set;
-        }
-
         [Fact]
         public void QuotedValuesGoAsParametersThroughTheLinkAndThePickersFindThem()
         {
@@ -61,7 +52,7 @@ namespace Tests.Core
         [Fact]
         public void SettingsSavedForTheProfileAreReadBackAtLoginAndInTheServiceContext()
         {
-            ParamsSet Set = ChargePlugins();
+            ParamsSet Set = Tests.Parametrage.ParametrageJobs.ChargePlugins();
             Param P = Set.Params.First(p => p.Defaut is string);
             Jobs.Sql("DELETE FROM params_profil WHERE params_key = @p0 AND no_profil = 16385", P.Name);
             Jobs.Sql("DELETE FROM params_global WHERE params_key = @p0", P.Name);

@@ -17,7 +17,7 @@ namespace Tests.Parametrage
     // which shows the settings the loaded plug-ins register and saves one; the theme written to a file and read back.
     public class ParametrageJobs : IClassFixture<ServiceFixture>
     {
-        static ParamsSet ChargePlugins()
+        internal static ParamsSet ChargePlugins()
         {
             PluginManager.DefaultManager.LookForPlugins(AppDomain.CurrentDomain.BaseDirectory, "*.dll", true, null, true);
             Parametre.Params.Set = new ParamsSet();
