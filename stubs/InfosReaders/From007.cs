@@ -78,4 +78,95 @@ namespace InfosReaders
 
         public override string ToString() { return Username; }
     }
+
+    /// <summary>Un pays (pays).</summary>
+    public partial class InfosPays
+    {
+        public string NoPays = "", Nom = "", CodeIso = "";
+    }
+
+    /// <summary>Une adresse (adresses) : celle d'un membre, ou de sa famille.</summary>
+    public partial class InfosAdresse
+    {
+        public string NoAdresse = "", NoMembre = "", Libelle = "", Adresse1 = "", Adresse2 = "", Adresse3 = "", CodePostal = "", Ville = "", Tel = "";
+        public RepCommon.TypeAdresses Type;
+        public InfosPays Pays;
+
+        private const string _Select = "SELECT a.no_adresses, COALESCE(a.no_membre, m.no_membre), a.typeadresse, a.libelle, a.adresse1, a.adresse2, a.adresse3, a.code_postal, a.ville, a.tel1, " +
+            "p.no_pays, p.pays, p.codeiso FROM adresses AS a LEFT JOIN pays AS p ON (p.no_pays = a.no_pays) " +
+            "LEFT JOIN familleclient AS f ON (f.no_adresses = a.no_adresses) LEFT JOIN membre AS m ON (m.no_familleclient = f.no_familleclient AND m.chef) ";
+
+        private static InfosAdresse _Lit(System.Data.IDataReader R)
+        {
+            return new InfosAdresse
+            {
+                NoAdresse = SqlParametres.Texte(R, 0), NoMembre = SqlParametres.Texte(R, 1), Type = (RepCommon.TypeAdresses)Convert.ToInt32(R.GetValue(2)),
+                Libelle = SqlParametres.Texte(R, 3), Adresse1 = SqlParametres.Texte(R, 4), Adresse2 = SqlParametres.Texte(R, 5), Adresse3 = SqlParametres.Texte(R, 6),
+                CodePostal = SqlParametres.Texte(R, 7), Ville = SqlParametres.Texte(R, 8), Tel = SqlParametres.Texte(R, 9),
+                Pays = R.IsDBNull(10) ? null : new InfosPays { NoPays = SqlParametres.Texte(R, 10), Nom = SqlParametres.Texte(R, 11), CodeIso = SqlParametres.Texte(R, 12) }
+            };
+        }
+
+        public static InfosAdresse CreateFromNo(ProgressTraitment Traitment, ISqlConnectionsPool Pool, string NoAdresse)
+        {
+            InfosAdresse A = new InfosAdresse();
+            SqlParametres.Lire(Pool, Traitment, _Select + "WHERE a.no_adresses = @p0", R => A = _Lit(R), SqlParametres.No(NoAdresse));
+            return A;
+        }
+
+        /// <summary>Les adresses du membre : les siennes, puis celle de sa famille.</summary>
+        public static InfosAdresse[] CreateFromNoMembre(ProgressTraitment Traitment, ISqlConnectionsPool Pool, string NoMembre)
+        {
+            System.Collections.Generic.List<InfosAdresse> L = new System.Collections.Generic.List<InfosAdresse>();
+            SqlParametres.Lire(Pool, Traitment, _Select + "WHERE a.quarantaine = 0 AND (a.no_membre = @p0 OR a.no_adresses = " +
+                "(SELECT f2.no_adresses FROM membre AS m2 JOIN familleclient AS f2 ON (f2.no_familleclient = m2.no_familleclient) WHERE m2.no_membre = @p0)) " +
+                "ORDER BY a.no_membre NULLS LAST, a.no_adresses", R => L.Add(_Lit(R)), SqlParametres.No(NoMembre));
+            return L.ToArray();
+        }
+
+        public override string ToString()
+        {
+            return string.Join(" ", new[] { Adresse1, Adresse2, Adresse3, CodePostal, Ville }).Replace("  ", " ").Trim();
+        }
+    }
+
+    /// <summary>Un client (membre).</summary>
+    public partial class InfosClient
+    {
+        public string NoMembre = "", Nom = "", Prenom = "", Mail = "", Tel = "";
+
+        public static InfosClient CreateFromNo(ProgressTraitment Traitment, ISqlConnectionsPool Pool, string NoMembre)
+        {
+            InfosClient C = new InfosClient();
+            SqlParametres.Lire(Pool, Traitment, "SELECT no_membre, nom, prenom, mail, tel1 FROM membre WHERE no_membre = @p0",
+                R => C = new InfosClient { NoMembre = SqlParametres.Texte(R, 0), Nom = SqlParametres.Texte(R, 1), Prenom = SqlParametres.Texte(R, 2), Mail = SqlParametres.Texte(R, 3), Tel = SqlParametres.Texte(R, 4) },
+                SqlParametres.No(NoMembre));
+            return C;
+        }
+
+        public override string ToString() { return (Prenom + " " + Nom).Trim(); }
+    }
+
+    public partial class InfosMagasin
+    {
+        public static InfosMagasin Empty { get { return new InfosMagasin(); } }
+
+        /// <summary>Le magasin (son nom et le symbole de sa monnaie).</summary>
+        public static InfosMagasin CreateFromNo(ProgressTraitment Traitment, ISqlConnectionsPool Pool, string NoMagasin)
+        {
+            InfosMagasin M = new InfosMagasin();
+            SqlParametres.Lire(Pool, Traitment, "SELECT no_magasin, nom, no_monnaies, t_symbole FROM magasin WHERE no_magasin = @p0",
+                R =>
+                {
+                    M.No = SqlParametres.Texte(R, 0); M.Libelle = SqlParametres.Texte(R, 1);
+                    M.Monnaie = new InfosMonnaie { NoMonnaie = SqlParametres.Texte(R, 2), Symbole = SqlParametres.Texte(R, 3) };
+                }, SqlParametres.No(NoMagasin));
+            return M;
+        }
+    }
+
+    public partial class InfosMonnaie
+    {
+        public string Symbole = "";
+    }
 }

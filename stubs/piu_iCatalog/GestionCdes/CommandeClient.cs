@@ -306,6 +306,8 @@ namespace piu_iCatalog.GestionCdes
 
         /// <summary>Instructions qui écrivent ce que la commande tient d'autres tables (colis, règlements...).</summary>
         partial void OnInstructionsAnnexes(Instructions Instructions);
+        /// <summary>Après l'enregistrement : numéros donnés à ce que la commande tient d'autres tables.</summary>
+        partial void OnSauvegardee(ContexteMetier Contexte, NoReturns Retours);
 
         /// <summary>
         /// Enregistre la commande (entête, lignes, détails et leurs articles) en une opération du service, puis reprend les
@@ -344,6 +346,7 @@ namespace piu_iCatalog.GestionCdes
                 foreach (DetailLigneCommandeClient D in L) D.Reprise(Retours);
             }
             _MagicNoCde = null;
+            OnSauvegardee(Contexte, Retours);
             return Retours;
         }
         #endregion

@@ -1,0 +1,21 @@
+// Additions for 007_iCatalog to the replacement of the product's LienSGBDM library (not in this repository): a report built in a
+// business context of the client on a worker thread, then passed to the printing stand-in.
+using System;
+using System.Windows.Forms;
+using RepGestionBase;
+using VReport.Formaters;
+
+namespace LienSGBDM.Impressions
+{
+    public static partial class VReporter
+    {
+        /// <summary>Construit l'état dans un contexte du poste (sur un fil à part), puis le passe à l'impression.</summary>
+        public static void LoadPrintEnvAndLaunch(Form Owner, Func<ContexteMetier, IPrintableFormater> Build, object Options = null, object Callback = null)
+        {
+            LoadPrintEnvAndLaunch(Owner, (PrintEnvironment Env) => Build(new ContexteFrontEnd(Env.ProgressTraitment)), Options, Callback);
+        }
+    }
+}
+
+// A namespace that 007's Colissimo settings panel imports without using anything from it.
+namespace LienSGBDM.Tables { internal static partial class Marqueur { } }
