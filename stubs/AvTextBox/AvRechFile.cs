@@ -12,7 +12,7 @@ namespace AvTextBox
     {
         /// <summary>Tables où chercher.</summary>
         public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie,
-            si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, Transporteur = 47 }
+            si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, ListeSitesInternets, si_site, Transporteur = 47 }
 
         public readonly VegaControl.VTextBox vSaisieText = new VegaControl.VTextBox();
         public table TableToUse { get; set; }
@@ -92,7 +92,9 @@ namespace AvTextBox
                 case table.membre: return new Definition("membre", "no_membre", "nom");
                 case table.CompteClient: return new Definition("membre", "no_membre", "nom");
                 case table.si_modreg: return new Definition("reglement", "no_reglement", "type_reg");
-                case table.SiteInternet: return new Definition("si_site", "no_si_site", "libelle");
+                case table.SiteInternet:
+                case table.ListeSitesInternets:
+                case table.si_site: return new Definition("si_site", "no_si_site", "libelle");
                 case table.LibTaille: return new Definition("libtaille", "no_libtaille", "libelle");
                 case table.Critmod: return new Definition("critmod", "no_critmod", "(SELECT m.code_modele FROM modele AS m WHERE m.no_modele = critmod.no_modele)");
                 case table.PAYS: return new Definition("pays", "no_pays", "pays");

@@ -19,3 +19,20 @@ namespace LienSGBDM.Impressions
 
 // A namespace that 007's Colissimo settings panel imports without using anything from it.
 namespace LienSGBDM.Tables { internal static partial class Marqueur { } }
+
+namespace LienSGBDM
+{
+    public static partial class SGBDM
+    {
+        /// <summary>Envoie les instructions au service, à cette priorité, dans un traitement de la fenêtre Owner (titre Message) ; Fin reçoit la réponse.</summary>
+        public static void SendToReplicateur(System.Windows.Forms.Control Owner, string Message, RepCommon.Constantes.RepPriorities Priorite, SendToReplicateurEndOperationHandler Fin,
+            RepCommon.Constantes.JobTypes JobTypes, RepGestionBase.Replication.Instructions Instructions)
+        {
+            RepClient.RepMessage reponse = null;
+            DesignProgress.Traitment t = new DesignProgress.Traitment(Message);
+            t.TraitmentProc += delegate (DesignProgress.Traitment Source, TemplateObjet.ProgressStats Stats) { reponse = SendToReplicateur(Source, Priorite, Instructions); };
+            t.OnNoError(delegate { if (Fin != null) Fin(reponse); });
+            t.BeginExecute(Owner == null ? null : Owner.FindForm());
+        }
+    }
+}

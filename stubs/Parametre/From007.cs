@@ -1,0 +1,9 @@
+// Additions for 007_iCatalog to the replacement of the product's Parametre library (not in this repository): the user's default web site.
+namespace Parametre
+{
+    public partial class ParamsComportement
+    {
+        /// <summary>Site internet par défaut de l'utilisateur (réglage ParamsWebsiteDefaut de 007), "" sans site.</summary>
+        public string NoWebsiteDefaut = "";
+    }
+}
