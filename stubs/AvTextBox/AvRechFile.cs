@@ -11,7 +11,8 @@ namespace AvTextBox
     public partial class AvRechFile : VegaControl.VUserControl
     {
         /// <summary>Tables où chercher.</summary>
-        public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie }
+        public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie,
+            si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, ListeSitesInternets, si_site, Transporteur = 47 }
 
         public readonly VegaControl.VTextBox vSaisieText = new VegaControl.VTextBox();
         public table TableToUse { get; set; }
@@ -98,6 +99,12 @@ namespace AvTextBox
                 case table.Clavie: t = "claviers"; break;
                 // 009 AvAlertes : le choix est un no_alerte
                 case table.tArticles_cpl1: t = "alerte"; break;
+                case table.CompteClient: t = "membre"; break;
+                case table.si_modreg: t = "reglement"; break;
+                case table.SiteInternet:
+                case table.ListeSitesInternets: t = "si_site"; break;
+                case table.Transporteur: t = "si_transporteur"; break;
+                case table.TTPROFIL: t = "profil"; break;
                 default: t = TableToUse.ToString().ToLowerInvariant(); break;
             }
             InfoTable it = SGBDM.ListeConnexions.BaseSchema.ReturnObject(t);
