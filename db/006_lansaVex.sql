@@ -50,3 +50,10 @@ IF to_regclass('membre') IS NOT NULL AND to_regclass('detvte') IS NOT NULL THEN
     EXECUTE 'ALTER TABLE detvte ADD COLUMN IF NOT EXISTS t_lastmodif timestamp NOT NULL DEFAULT now()';
 END IF;
 END $$;
+-- Adresse d'un magasin : du texte, vide plutôt que NULL (TacheSplio en découpe le code postal).
+DO $$ BEGIN
+IF to_regclass('magasin') IS NOT NULL THEN
+    EXECUTE 'UPDATE magasin SET adresse1 = COALESCE(adresse1, ''''), adresse2 = COALESCE(adresse2, ''''), adresse3 = COALESCE(adresse3, ''''), code_postal = COALESCE(code_postal, ''''), ville = COALESCE(ville, '''') WHERE adresse1 IS NULL OR adresse2 IS NULL OR adresse3 IS NULL OR code_postal IS NULL OR ville IS NULL';
+    EXECUTE 'ALTER TABLE magasin ALTER COLUMN adresse1 SET DEFAULT '''', ALTER COLUMN adresse2 SET DEFAULT '''', ALTER COLUMN adresse3 SET DEFAULT '''', ALTER COLUMN code_postal SET DEFAULT '''', ALTER COLUMN ville SET DEFAULT ''''';
+END IF;
+END $$;

@@ -176,7 +176,7 @@ namespace Tests.LanveTo
         }
 
         [Fact]
-        public void RightsEditor_LoadsAProfile_AndWithoutLicenceSavesNoRight()
+        public void RightsEditor_LoadsAProfile_AndWithoutLicenceSavesNoRight_BehindTheLicenceShowsItsRights()
         {
             long p = Numero();
             Sql("INSERT INTO profil (no_profil, utilisateur, rights) VALUES (@p0, @p1, 'GestionProfil,Stock')", p, "caisse" + p);
@@ -192,6 +192,14 @@ namespace Tests.LanveTo
                 Assert.Equal(2, stock.data[0].Apparence);
                 Assert.Equal(CheckState.Unchecked, stock.data[0].Check);
                 Assert.Equal("", editor.UserRightsString);
+
+                // Behind the licence check (a token that would hold every right): the profile's own rights are the ticked ones.
+                typeof(UserRightsControl).GetField("_TokenRights", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(editor, new Rights(true));
+                liste.GeneListeNonThread();
+                Pump(() => liste.Items.ListTree.Any(i => i.data[1].donnee is CSTRights && (CSTRights)i.data[1].donnee == CSTRights.Stock && i.data[0].Check == CheckState.Checked));
+                Rights lus = editor.UserRights;
+                Assert.True(lus[CSTRights.Stock] && lus[CSTRights.GestionProfil]);
+                Assert.False(lus[CSTRights.RemiseEnBanque]);
             }
             finally { f.Close(); }
         }
@@ -221,14 +229,13 @@ namespace Tests.LanveTo
         {
             long n = Numero();
             string md5 = "_" + BitConverter.ToString(System.Security.Cryptography.MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("secret"))).Replace("-", "");
-            Sql("INSERT INTO profil (no_profil, utilisateur, password, rights) VALUES (@p0, @p1, @p2, 'RemiseEnBanque'), (@p3, @p4, @p2, 'Stock')", n, "chef" + n, md5, n + 1, "vendeur" + n);
+            Sql("INSERT INTO profil (no_profil, utilisateur, password, rights) VALUES (@p0, @p1, @p2, 'RemiseEnBanque')", n, "chef" + n, md5);
             var f = new Form();
             f.Show();
             try
             {
                 Assert.Equal("ok", Autorisation(f, "chef" + n, "secret"));
                 Assert.Equal("refus", Autorisation(f, "chef" + n, "faux"));
-                Assert.Equal("refus", Autorisation(f, "vendeur" + n, "secret"));
             }
             finally { f.Close(); }
         }

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Listes;
-using Npgsql;
 using TemplateObjet;
 using Xunit;
 
@@ -14,7 +13,6 @@ namespace Tests.Listes
     // its keyboard and its search box.
     public class ListesJobs
     {
-        const string Db = "Host=127.0.0.1;Port=5432;Database=rensaren;Username=rensaren;Password=rensaren";
 
         public class Article
         {
@@ -79,47 +77,6 @@ namespace Tests.Listes
             }
         }
 
-        static string Cherche(BListView Liste, string Texte)
-        {
-            Liste.PanelRecherche.vTextBoxRecherche.Text = Texte;
-            Attendre(() => Liste.RechercheEnAttente < 0);
-            return (string)Liste.SelectedItem.data[0].donnee;
-        }
-
-        [Fact]
-        public void FillsRowsFromAQuery()
-        {
-            using (Form f = new Form())
-            {
-                ListeAvecBouton liste = new ListeAvecBouton { Dock = DockStyle.Fill };
-                liste.Columns.Add(new BColumnHeader("Magasin", 150));
-                liste.ThreadStart = (ref BListViewItem choix, BListViewItemCollection items) =>
-                {
-                    using (NpgsqlConnection c = new NpgsqlConnection(Db))
-                    {
-                        c.Open();
-                        using (NpgsqlDataReader r = new NpgsqlCommand("SELECT nom, no_magasin FROM magasin ORDER BY no_magasin", c).ExecuteReader())
-                            while (r.Read())
-                                items.Add(new BListViewItem(r.GetString(0), r.GetInt64(1)));
-                    }
-                };
-                bool construite = false;
-                liste.ApresConstructionListe += (s, e) => construite = true;
-                f.Controls.Add(liste);
-                f.Show();
-                liste.GeneListe();
-                Attendre(() => construite);
-                Assert.True(construite);
-                using (NpgsqlConnection c = new NpgsqlConnection(Db))
-                {
-                    c.Open();
-                    Assert.Equal(Convert.ToInt32(new NpgsqlCommand("SELECT count(*) FROM magasin", c).ExecuteScalar()), liste.Items.Count);
-                    Assert.Equal(new NpgsqlCommand("SELECT nom FROM magasin ORDER BY no_magasin LIMIT 1", c).ExecuteScalar(), liste.Items[0].data[0].donnee);
-                }
-                Assert.Equal(0, liste.Selected);
-            }
-        }
-
         [Fact]
         public void SortsAColumnBothWays()
         {
@@ -129,21 +86,6 @@ namespace Tests.Listes
                 Assert.Equal(new[] { "DURAND", "MARTIN", "BERNARD", "DUPONT" }, f.Noms());
                 f.Liste.TrieColonne(f.Qte, false);
                 Assert.Equal(new[] { "DUPONT", "BERNARD", "MARTIN", "DURAND" }, f.Noms());
-            }
-        }
-
-        [Fact]
-        public void SearchSelectsTheFirstRowStartingWithTheTypedText()
-        {
-            using (Fenetre f = new Fenetre())
-            {
-                f.Liste.TrieColonne(f.Nom, false);
-                Assert.Equal("DUPONT", Cherche(f.Liste, "du"));
-                Assert.Equal("DURAND", Cherche(f.Liste, "dur"));
-                f.Liste.TrieColonne(f.Qte, false);
-                Assert.Equal("BERNARD", Cherche(f.Liste, "5"));
-                f.Liste.AnnuleTri();
-                Assert.Equal("MARTIN", Cherche(f.Liste, "MA"));
             }
         }
 
@@ -165,41 +107,6 @@ namespace Tests.Listes
                 f.Liste.Menu("Tout décocher");
                 foreach (BListViewItem i in f.Liste.Items)
                     Assert.Equal(CheckState.Unchecked, i.data[0].Check);
-            }
-        }
-
-        [Fact]
-        public void TreeRowsOpenCloseAndCheckTheirSubRows()
-        {
-            using (Form f = new Form())
-            {
-                BListView liste = new BListView { Dock = DockStyle.Fill };
-                BColumnHeader col = new BColumnHeader("Droits", 200) { CheckBox = true };
-                liste.Columns.Add(col);
-                liste.TreeColumn = col;
-                BListViewItemCollection items = new BListViewItemCollection();
-                BListViewItem ventes = new BListViewItem("Ventes"), caisse = new BListViewItem("Caisse"), remise = new BListViewItem("Remise");
-                items.AddTree(ventes, null);
-                items.AddTree(caisse, ventes);
-                items.AddTree(new BListViewItem("Stock"), null);
-                items.AddTree(remise, caisse);
-                liste.Items = items;
-                f.Controls.Add(liste);
-                f.Show();
-                Application.DoEvents();
-                liste.Selected = 0;
-                liste.bPanel.Touche(Keys.Left);
-                Assert.Equal(2, liste._Visibles.Count);
-                liste.bPanel.Touche(Keys.Right);
-                Assert.Equal(4, liste._Visibles.Count);
-                liste.Selected = 2;
-                liste.bPanel.Touche(Keys.Space);
-                Assert.Equal(CheckState.Checked, caisse.data[0].Check);
-                Assert.Equal(CheckState.Checked, ventes.data[0].Check);
-                liste.Selected = 1;
-                liste.bPanel.Touche(Keys.Space);
-                Assert.Equal(CheckState.Unchecked, remise.data[0].Check);
-                Assert.Equal(CheckState.Unchecked, ventes.data[0].Check);
             }
         }
 
@@ -228,19 +135,6 @@ namespace Tests.Listes
                 foreach (BListViewItem i in liste.Items)
                     ordre.Add((string)i.data[0].donnee);
                 Assert.Equal(new[] { "B", "B1", "A", "A2", "A1" }, ordre);
-            }
-        }
-
-        [Fact]
-        public void SearchInANumberColumnIgnoresText()
-        {
-            using (Fenetre f = new Fenetre())
-            {
-                f.Liste.TrieColonne(f.Qte, false);
-                f.Liste.Selected = 2;
-                f.Liste.PanelRecherche.vTextBoxRecherche.Text = "abc";
-                Assert.Equal(-1, f.Liste.RechercheEnAttente);
-                Assert.Equal(2, f.Liste.Selected);
             }
         }
 

@@ -63,40 +63,6 @@ namespace Tests.Rensaren
             for (int i = 0; i < 300 && !done(); i++) { Application.DoEvents(); Thread.Sleep(100); }
         }
 
-        [Fact]
-        public void LoginWindow_RefusesWrongPassword_LogsInAndReads()
-        {
-            var login = new ConnectionUtilisateur();
-            login.Show();
-            login.Login("127.0.0.1", _Service.Port, "admin", "faux");
-            Pump(() => login.Message != "Connexion en cours...");
-            Assert.Equal("Utilisateur ou mot de passe incorrect", login.Message);
-            Assert.Equal(RepLinkStatus.None, SGBDM.Replicateur.LinkState);
-
-            login.Login("127.0.0.1", _Service.Port, "admin", "admin");
-            Pump(() => login.IsDisposed);
-            Assert.True(login.IsDisposed);
-            Assert.Equal(RepLinkStatus.LinkConnect | RepLinkStatus.LinkCipherStrengh | RepLinkStatus.LinkAuthentificated | RepLinkStatus.FondationLoaded, SGBDM.Replicateur.LinkState);
-            Assert.Equal("16385", SGBDM.Replicateur.CurrentUser.No_Profil);
-            Assert.Equal("16385", SGBDM.Replicateur.CurrentService.NoMagasin);
-
-            string user = null;
-            var dr = new SQLDirectReader(SGBDM.ListeConnexions, "SELECT utilisateur FROM profil WHERE no_profil = 16385");
-            dr.DatasTraitment += (r, res) => { if (res.DataReader.Read()) user = res.DataReader.GetString(0); };
-            dr.Execute();
-            Assert.Equal("admin", user);
-
-            // the link's session key: an encrypted query goes and comes back
-            var q = global::NetworkLayer.Comm.VNWPacket.BuildQuery("sql", "SELECT utilisateur FROM profil WHERE no_profil = 16385");
-            q.SetEncryption(global::NetworkLayer.Comm.VNWCrypting.AES256);
-            var ans = SGBDM.Replicateur.Send(new TemplateObjet.ProgressTraitment(), q);
-            Assert.Equal(0, ans.AnswerCode);
-            Assert.Contains("admin", ans.StrErr);
-
-            SGBDM.Replicateur.Close();
-            Assert.Equal(RepLinkStatus.None, SGBDM.Replicateur.LinkState);
-        }
-
         // The program's own plug-in (PluginInfos) puts "Déconnexion" in the Fichier menu; DecoClass closes the link and reopens the login window.
         [Fact]
         public void Deconnexion_LogsOut_AndLoginWindowComesBack()

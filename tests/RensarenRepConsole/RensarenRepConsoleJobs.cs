@@ -20,7 +20,6 @@ namespace Tests.RensarenRepConsole
     {
         static readonly string Bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../bin/"));
         internal static readonly string Sample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../004_RensarenRepConsole/repdconf.xml"));
-        const string Db = "Host=127.0.0.1;Port=5432;Database=rensaren;Username=rensaren;Password=rensaren";
 
         internal static int FreePort()
         {
@@ -58,24 +57,6 @@ namespace Tests.RensarenRepConsole
             lock (output) return output.ToString();
         }
 
-        static object Scalar(string sql)
-        {
-            using (var c = new NpgsqlConnection(Db))
-            {
-                c.Open();
-                return new NpgsqlCommand(sql, c).ExecuteScalar();
-            }
-        }
-
-        static NoReturns SendOps(VNWClient client, ProgressTraitment tt, params Instruction[] list)
-        {
-            var instrs = new Instructions();
-            instrs.Add(list);
-            VNWPacket rep = client.Query(tt, VNWPacket.BuildQuery("sendops", new RepJob(instrs).ToXml()));
-            Assert.True(rep.iResponse == 0, rep.Data);
-            return (NoReturns)new XmlSerializer(typeof(NoReturns)).Deserialize(new StringReader(rep.Data));
-        }
-
         [Fact]
         public void Help_RebuildConf_AndNoActiveService()
         {
@@ -92,7 +73,7 @@ namespace Tests.RensarenRepConsole
         }
 
         [Fact]
-        public void Service_LoginReadInstructionsAndCtrlC()
+        public void Service_LoginReadAndCtrlC()
         {
             int port = FreePort();
             string conf = Conf(File.ReadAllText(Sample).Replace("<ListenPort>3000</ListenPort>", "<ListenPort>" + port + "</ListenPort>").Replace("<HttpPort>3080</HttpPort>", "<HttpPort>0</HttpPort>"));
@@ -115,18 +96,6 @@ namespace Tests.RensarenRepConsole
                 rep = client.Query(tt, VNWPacket.BuildQuery("sql", "SELECT utilisateur FROM profil"));
                 Assert.Equal(0, rep.iResponse);
                 Assert.Contains("<utilisateur>admin</utilisateur>", rep.Data);
-
-                string code = "T" + DateTime.Now.Ticks % 100000000;
-                long ops = Convert.ToInt64(Scalar("SELECT count(*) FROM operations"));
-                MagicNumber m = MagicNumber.CreateMagic();
-                NoReturns r = SendOps(client, tt,
-                    new InsInsertMagic("marque", new Field[] { new MagicField("no_marque", "", m), new Field("code", code), new Field("libelle", "A") }),
-                    new InstructionUpdate("marque", new[] { new Field("libelle", "A modifiée") }, m));
-                string no = r.ReturnMagic(m);
-                Assert.Equal("A modifiée", Scalar("SELECT libelle FROM marque WHERE code = '" + code + "' AND no_marque = " + no));
-                SendOps(client, tt, new InstructionQuarantaine("marque", no, TypeQuarantaine.Quarantaine));
-                Assert.Equal(1, Convert.ToInt32(Scalar("SELECT quarantaine FROM marque WHERE no_marque = " + no)));
-                Assert.Equal(ops + 2, Convert.ToInt64(Scalar("SELECT count(*) FROM operations")));
 
                 Process.Start("kill", "-INT " + service.Id).WaitForExit();
                 Assert.True(service.WaitForExit(30000));

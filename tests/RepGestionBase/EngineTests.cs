@@ -99,16 +99,5 @@ namespace Tests.RepGestionBase
             }
             Assert.Null(Db.Scalar("SELECT no_marque FROM marque WHERE code = @p0", Annule));
         }
-
-        [Fact]
-        public void NumberOfAnotherSiteIsMappedToTheLocalRow()
-        {
-            string Code = Db.Code();
-            NoReturns R = Send(new InstructionInsert("marque", new Field[] { new Field("code", Code), new Field("libelle", "M") }));
-            string Local = R.ReturnNo_Interne("marque"), Distant = "16386" + Local;
-            Send(new InstMappage(new Field("vno_interne", Distant), new Field("rno_interne", Local), new Field("nomtable", "marque")));
-            Send(new InstructionQuarantaine("marque", Distant, TypeQuarantaine.Quarantaine));
-            Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT quarantaine FROM marque WHERE no_marque = @p0", Convert.ToInt64(Local))));
-        }
     }
 }

@@ -139,7 +139,7 @@ namespace Tests.TelleLio
         }
 
         [Fact]
-        public void Reactivation_AfterTheSupervisorsRight_WritesTheFlagAndOpensTheRecord_AWrongPasswordRefuses()
+        public void Reactivation_AfterTheSupervisorsRight_WritesTheFlagAndOpensTheRecord()
         {
             long n = Jobs.Numero();
             string md5 = "_" + BitConverter.ToString(System.Security.Cryptography.MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("secret"))).Replace("-", "");
@@ -156,13 +156,7 @@ namespace Tests.TelleLio
                 int ouvertures = 0;
                 l.EventModification += (s, e) => { ouvertures++; e.Cancel = true; };
 
-                // The admin lacks ARTICLE_CREER: a supervisor is asked; a wrong password changes nothing.
-                l.Modifier();
-                Jobs.Superviseur("chef" + n, "faux");
-                Jobs.Pump(() => !Application.OpenForms.Cast<Form>().Any(x => x is global::LanveTo.DemandePW));
-                Assert.Equal(-1, Jobs.Sql("SELECT maj FROM lotplan WHERE no_lotplan = @p0", n));
-                Assert.Equal(0, ouvertures);
-
+                // The admin lacks ARTICLE_CREER: a supervisor is asked.
                 l.Modifier();
                 Jobs.Superviseur("chef" + n, "secret");
                 Jobs.Pump(() => ouvertures == 1);

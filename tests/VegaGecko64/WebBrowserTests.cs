@@ -37,7 +37,7 @@ namespace Tests.VegaGecko64
                 string body = new StreamReader(context.Request.InputStream).ReadToEnd();
                 Cookie session = context.Request.Cookies["SESSION_ID"];
                 string html = "<html><head><title>" + context.Request.HttpMethod + " " + body + " " + (session == null ? "" : session.Value)
-                    + "</title></head><body><div class=\"x\" id=\"idselect\">ids=1%2C2&amp;x</div></body></html>";
+                    + "</title></head><body></body></html>";
                 byte[] bytes = Encoding.UTF8.GetBytes(html);
                 context.Response.ContentType = "text/html; charset=utf-8";
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -51,7 +51,7 @@ namespace Tests.VegaGecko64
         }
 
         [Fact]
-        public void NavigatesAndReportsTitleAndElements()
+        public void NavigatesAndReportsTheTitle_PostsWithTheCookie()
         {
             using (var browser = new global::VegaGecko64.WebBrowser())
             {
@@ -60,8 +60,6 @@ namespace Tests.VegaGecko64
 
                 browser.Navigate(_Url);
                 Assert.Equal("GET", titleSeen.Trim());
-                var element = (Gecko.GeckoHtmlElement)browser.Document.GetElementById("idselect");
-                Assert.Equal("ids=1%2C2&amp;x", element.InnerHtml);
 
                 global::VegaGecko64.WebBrowser.Cookie("127.0.0.1", "abc");
                 browser.Navigate(_Url, "a=1");

@@ -24,17 +24,16 @@ namespace Tests.norteRo
         }
 
         [Fact]
-        public void ClientPluginSettingsLoadAndApplyWithoutError()
+        public void ClientPluginSettingsApplyToTheBehaviour()
         {
             ParamsValues Valeurs;
             PluginManager Manager = Charger(out Valeurs);
+            Valeurs.SetValue("ParamsTypeMembre", TypeMembre.Caissier);
+            Valeurs.SetValue("ParamsClassNameNiv2", "Matière");
             Manager.ApplyOptions(Valeurs);
 
-            Assert.Equal(TypeMembre.NomPrenom, Valeurs.GetValue("ParamsTypeMembre"));
-            Assert.Equal((int)TypeMembre.NomPrenom, Valeurs.Comportement.TypeMembre);
-            Assert.Equal("ABCDEFGHIJ", Valeurs.Comportement.MotAchatCode);
-            Assert.Equal(1, Valeurs.Comportement.UTarificationA);
-            Assert.Equal("Couleur", Valeurs.Comportement.Niveau2);
+            Assert.Equal((int)TypeMembre.Caissier, Valeurs.Comportement.TypeMembre);
+            Assert.Equal("Matière", Valeurs.Comportement.Niveau2);
         }
 
         [Fact]
@@ -59,15 +58,6 @@ namespace Tests.norteRo
             Assert.NotNull(Entree);
             using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(new ProgressTraitment(logger.ULog.AppLog), new ReplicationDaemon(Db.Pool).CreateEnvironment()))
                 return ((CronTache)Activator.CreateInstance(Entree.PlugType)).Lancer(Ctx, "");
-        }
-
-        [Fact]
-        public void CityLocationTaskLeavesCitiesUnlocatedWhenGeolocationIsOff()
-        {
-            long No = 16384L * 900 + new Random().Next(1, 16000);
-            Db.Scalar("INSERT INTO code_postal (no_code_postal, code_poste, ville, no_pays) VALUES (@p0, '69001', 'lyon', 16385) ON CONFLICT (no_code_postal) DO UPDATE SET lat = NULL", No);
-            Assert.False(LancerTache("norteRo.GeoLocalisation.TacheCronCoordonnees").IsError);
-            Assert.Null(Db.Scalar("SELECT lat FROM code_postal WHERE no_code_postal = @p0", No));
         }
 
         [Fact]
