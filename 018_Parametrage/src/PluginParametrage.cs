@@ -78,10 +78,12 @@ namespace Parametrage
 
         protected override PluginEntry[] GetEntries()
         {
-            // The settings editor and the theme export/import, opened from the menu; the plugin also contributes the toolbar options.
+            // The settings editor, the theme export/import, the replication schema and the app pairings, opened from the menu; the plugin also contributes the toolbar options.
             return new PlugIns.PluginEntry[] { new PluginMenuEntry("", LoadPack.Translate("&Utilitaires") + "|" + LoadPack.Translate("&Paramètres..."), "", typeof(WinParams)),
                 new PluginMenuEntry("", LoadPack.Translate("&Utilitaires") + "|" + LoadPack.Translate("&Exporter le thème..."), "", typeof(ExportTheme)),
-                new PluginMenuEntry("", LoadPack.Translate("&Utilitaires") + "|" + LoadPack.Translate("&Importer un thème..."), "", typeof(ImportTheme)) };
+                new PluginMenuEntry("", LoadPack.Translate("&Utilitaires") + "|" + LoadPack.Translate("&Importer un thème..."), "", typeof(ImportTheme)),
+                new PluginMenuEntry("", LoadPack.Translate("&Utilitaires") + "|" + LoadPack.Translate("&Schéma de la réplication..."), "", typeof(Rensaren.Configuration.VisualRepConf)),
+                new PluginMenuEntry("", LoadPack.Translate("&Utilitaires") + "|" + LoadPack.Translate("&Gestion des jumelages..."), "", typeof(Jumelage.AppAssociations)) };
         }
     }
 }

@@ -146,3 +146,27 @@ namespace AvTextBox
         public enum EMode { SITEINTERNET }
     }
 }
+
+namespace AvTextBox
+{
+    /// <summary>Saisie d'une case de liste par une liste déroulante : la valeur est { choix }.</summary>
+    public partial class AvRControlComboBox : Listes.ControlSaisie
+    {
+        private readonly System.Windows.Forms.ComboBox _Combo = new System.Windows.Forms.ComboBox { Dock = System.Windows.Forms.DockStyle.Fill, DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList };
+
+        public AvRControlComboBox() { Controls.Add(_Combo); }
+
+        public void Clear() { _Combo.Items.Clear(); }
+        public void Add(object Choix) { _Combo.Items.Add(Choix); }
+
+        public override object Donnee
+        {
+            get { return new object[] { _Combo.SelectedItem }; }
+            set
+            {
+                object[] v = value as object[];
+                _Combo.SelectedItem = v != null && v.Length > 0 ? v[0] : value;
+            }
+        }
+    }
+}

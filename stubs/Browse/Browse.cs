@@ -16,7 +16,7 @@ namespace Listes
 namespace Browse
 {
     /// <summary>Colonnes types d'une liste.</summary>
-    public enum FormatHeaderType { SocieteMagasinDepot, Title, Backoffice, fhDblPave }
+    public enum FormatHeaderType { SocieteMagasinDepot, Title, Backoffice, fhDblPave, BrowseFormatMagMult }
 
     public static partial class AutoFormat
     {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace IOLicence
 {
     /// <summary>Sorte de jeton d'une licence, à laquelle un profil est restreint.</summary>
-    public enum TokenKind { Standard = 0, Caisse = 1, Web = 2, TOKEN_COPIE_BASE_CENTRALISEE = 3, TOKEN_SUPERVISEUR_MAGASIN = 4 }
+    public enum TokenKind { Standard = 0, Caisse = 1, Web = 2, TOKEN_COPIE_BASE_CENTRALISEE = 3, TOKEN_SUPERVISEUR_MAGASIN = 4, Client = 5 }
 
     public partial class Rights
     {
@@ -29,7 +29,7 @@ namespace IOLicence
     }
 
     /// <summary>Jetons de la licence.</summary>
-    public static partial class OriginalToken
+    public partial class OriginalToken
     {
         /// <summary>Droits que le jeton Kind de la licence permet d'accorder : aucun, il n'y a pas de licence.</summary>
         public static Rights GetMasterRights(IOLicence Licence, TokenKind Kind) { return new Rights(false); }

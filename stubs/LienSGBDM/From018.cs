@@ -93,3 +93,21 @@ namespace Port
         public TOptionPort OptionPort = new OptionAucun();
     }
 }
+
+// Namespace that the pairing windows import; they use none of its types.
+namespace LienSGBDM.SGBDERP { internal static partial class Marqueur { } }
+
+namespace LienSGBDM
+{
+    public static partial class SGBDM
+    {
+        /// <summary>Droits du profil connecté.</summary>
+        public static IOLicence.Rights CurrentRights() { return Replicateur.CurrentRights; }
+
+        /// <summary>Envoie les instructions au service dans une fenêtre de progression au-dessus d'Owner ; Fin reçoit la réponse.</summary>
+        public static void SendToReplicateur(System.Windows.Forms.Control Owner, string Message, RepCommon.Constantes.RepPriorities Priorite, SendToReplicateurEndOperationHandler Fin, RepCommon.Constantes.JobTypes JobTypes, RepGestionBase.Replication.Instructions Instructions)
+        {
+            SendToReplicateur(Owner, Message, Fin, JobTypes, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<RepGestionBase.Replication.Instruction>(Instructions)));
+        }
+    }
+}

@@ -70,7 +70,7 @@ namespace RepClient
             // un seul site : le magasin du service est celui du profil identifié
             System.Data.DataTable t = new System.Data.DataTable();
             t.ReadXml(new StringReader(Query(Traitment, "sql", "SELECT no_magasin FROM profil WHERE no_profil = " + long.Parse(noProfil))));
-            CurrentService = new RepServerInfos { HostName = Host, NoMagasin = t.Rows.Count > 0 ? Convert.ToString(t.Rows[0][0]) : "" };
+            CurrentService = new RepServerInfos { HostName = Host, NoMagasin = t.Rows.Count > 0 ? Convert.ToString(t.Rows[0][0]) : "", IsMasterRep = true };
             LastPassword = Password;
             _ChangeState(LinkState | RepLinkStatus.LinkAuthentificated);
             if (AfterLogin != null) AfterLogin(Traitment, this, CurrentUser);

@@ -304,12 +304,13 @@ namespace RepCommon
         public byte GetByte(int i) { return Convert.ToByte(GetValue(i), Inv); }
         public char GetChar(int i) { return Convert.ToChar(GetValue(i), Inv); }
         public short GetInt16(int i) { return Convert.ToInt16(GetValue(i), Inv); }
-        public int GetInt32(int i) { return Convert.ToInt32(GetValue(i), Inv); }
+        public int GetInt32(int i) { object V = GetValue(i); return V is DBNull ? 0 : Convert.ToInt32(V, Inv); }
         public long GetInt64(int i) { return Convert.ToInt64(GetValue(i), Inv); }
         public float GetFloat(int i) { return Convert.ToSingle(GetValue(i), Inv); }
         public double GetDouble(int i) { return Convert.ToDouble(GetValue(i), Inv); }
         public decimal GetDecimal(int i) { return Convert.ToDecimal(GetValue(i), Inv); }
-        public DateTime GetDateTime(int i) { return Convert.ToDateTime(GetValue(i), Inv); }
+        /// <summary>Date de la valeur (NULL : DateTime.MinValue ; une heure seule : ce jour-là).</summary>
+        public DateTime GetDateTime(int i) { object V = GetValue(i); return V is DBNull ? DateTime.MinValue : V is TimeSpan ? DateTime.MinValue + (TimeSpan)V : Convert.ToDateTime(V, Inv); }
 
         /// <summary>Texte de la valeur (date au format SQL, nombre en culture invariante).</summary>
         public string GetString(int i)
@@ -390,9 +391,9 @@ namespace RepCommon
 namespace RepCommon.Constantes
 {
     public enum RepPriorities { Normal = 0, mid = Normal, ReadLocalWriteAll = Normal, Membre = Normal, Metier = Normal, Basse = 1, BackgroundNormal = Basse, Haute = 2, Urgent = 3,
-        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal, Priority2 = Haute, Moyen = Normal }
+        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal, Priority2 = Haute, Moyen = Normal, PRIORITY_INIT = Haute, ASAP = Urgent }
 
     [Flags]
     public enum JobTypes { Standard = 0, immediat = Standard, Insert = Standard, JobUse = Standard, NoStore = 1, NoStoreOnTLR = 2,
-        CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard }
+        CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard, JOB_CLIENT_PROCESS = Standard, Normal = Standard }
 }

@@ -57,7 +57,7 @@ namespace RepDaemon
             MainTraitment = new ProgressTraitment(Logs);
             _Listener = new VNWDaemon(Logs.CreateLogOperation("vnwd"));
             _Listener.CreateContext += (VNWDaemon d, out object ctx) => ctx = new RepSlotContext();
-            _Listener.Queries.Add(new IVNWQuery[] { new RepQueryLogin(this), new RepQuerySql(this), new RepQuerySendOps(this), new RepQueryUserOk(this), new RepQueryPing(this) }, false);
+            _Listener.Queries.Add(new IVNWQuery[] { new RepQueryLogin(this), new RepQuerySql(this), new RepQuerySendOps(this), new RepQueryUserOk(this), new RepQueryPing(this), new RepQueryHttpPort(this), new RepQueryImportSchema(this) }, false);
         }
 
         public void DebugMode() { LogSystem.MinLevel = LogLevel.Debug; }

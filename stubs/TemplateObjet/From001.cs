@@ -28,13 +28,13 @@ namespace TemplateObjet.ParamsControl
 
     public partial class ParamsSet
     {
-        /// <summary>Les paramètres de l'emplacement Location (rubriques comprises) : All les prend tous, Bdd ceux que la base garde (tous sauf LocalUser et Xml).</summary>
+        /// <summary>Les paramètres de l'emplacement Location (rubriques comprises) : All les prend tous, Bdd ceux que la base garde (tous sauf LocalUser).</summary>
         public ParamsSet FiltreSet(ParamLocation Location)
         {
             ParamsSet s = new ParamsSet();
             s.Categories.AddRange(Categories);
             s.Params.AddRange(Params.FindAll(p => Location == ParamLocation.All || p.Location == Location
-                || (Location == ParamLocation.Bdd && p.Location != ParamLocation.LocalUser && p.Location != ParamLocation.Xml)));
+                || (Location == ParamLocation.Bdd && p.Location != ParamLocation.LocalUser)));
             return s;
         }
     }

@@ -183,3 +183,19 @@ namespace TemplateObjet.ParamsControl
         public enum TypeDefaultChoice { Toujours = 16384 }
     }
 }
+
+// Namespace that the service configuration window imports; it uses none of its types.
+namespace TemplateObjet.Data.Enums { internal static partial class Marqueur { } }
+
+namespace TemplateObjet.API
+{
+    public static partial class StringStyle
+    {
+        /// <summary>Le libellé mis en forme pour l'affichage : sans espaces autour, première lettre en majuscule.</summary>
+        public static string Style(this string Texte)
+        {
+            string T = (Texte ?? "").Trim();
+            return T.Length == 0 ? T : char.ToUpper(T[0]) + T.Substring(1);
+        }
+    }
+}

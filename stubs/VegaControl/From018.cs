@@ -60,3 +60,21 @@ namespace VegaControl
         }
     }
 }
+
+namespace VegaControl
+{
+    /// <summary>Barre de progression.</summary>
+    public partial class VProgressBar : ProgressBar { }
+
+    public partial class AvComboBoxEnum
+    {
+        /// <summary>Un choix d'une liste : son libellé affiché et sa valeur.</summary>
+        public partial class ComboBoxFormatter
+        {
+            public readonly string Label;
+            public readonly object Value;
+            public ComboBoxFormatter(string Label, object Value) { this.Label = Label; this.Value = Value; }
+            public override string ToString() { return Label; }
+        }
+    }
+}

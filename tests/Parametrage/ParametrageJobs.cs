@@ -40,13 +40,12 @@ namespace Tests.Parametrage
             using (var F = (WinParams)Entree.Launch())
             {
                 AvForm.WindowsManager.Manager.SetMainWindow(F);
-                Jobs.Pump(() => F.Visible);
+                // The window loads the settings the database keeps when it is shown (WinParams_Shown), the toolbar's among them.
                 var Editeur = Jobs.Champ<ParamsUsers>(F, "ParamsUsers");
-                Editeur.Chargement(Lit(Set));
-
                 var Liste = Jobs.Champ<ListView>(Editeur, "listViewMainCategory");
-                var Rubrique = Liste.Items.Cast<ListViewItem>().Select(i => (CategoryTreeItem)i.Tag).Single(r => r.AllParams.Any(p => p.Name == "ToolBarSize"));
-                Editeur.GetControls(Rubrique);
+                Func<CategoryTreeItem> Rubrique = () => Liste.Items.Cast<ListViewItem>().Select(i => (CategoryTreeItem)i.Tag).FirstOrDefault(r => r.AllParams.Any(p => p.Name == "ToolBarSize"));
+                Jobs.Pump(() => Rubrique() != null);
+                Editeur.GetControls(Rubrique());
                 var Champs = Jobs.Champ<System.Collections.Generic.Dictionary<string, CParam>>(Editeur, "ObjetsGraphiques");
                 Assert.Contains("ToolBarCompo", Champs.Keys);
                 Champs["ToolBarSize"].ParamValue = AvForm.PluginMenuEntry.IconSize.TresGrande;

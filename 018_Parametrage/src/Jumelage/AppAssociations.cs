@@ -16,6 +16,7 @@ using Parametrage.SaisieEtendues;
 using Parametrage.SaisieEtendues.ReplacementCreation.ProcessusExecution;
 using RepClient;
 using RepCommon;
+using Constantes = RepCommon.Constantes;
 
 using RepGestionBase;
 using RepGestionBase.Replication;

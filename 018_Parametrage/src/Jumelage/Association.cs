@@ -1,7 +1,7 @@
 using AvForm;
 using LienSGBDM;
 using LienSGBDM.SGBDERP;
-using LienSGBDM.SGBDM;
+using static LienSGBDM.SGBDM;
 using logger;
 using LoadResources;
 using piu_Systeme.Core;

@@ -6,6 +6,7 @@ using logger;
 using RepClient;
 using RepClient.Utilitaires;
 using RepCommon;
+using Constantes = RepCommon.Constantes;
 using RepGestionBase;
 using RepGestionBase.API;
 using RepGestionBase.Replication;

@@ -102,6 +102,10 @@ namespace RepGestionBase.Replication
         [XmlAttribute("Op")]
         public string Operateur = "+";
 
+        /// <summary>Opérateur de la mise à jour (Operateur).</summary>
+        [XmlIgnore]
+        public string Action { get { return Operateur; } set { Operateur = value; } }
+
         [XmlAttribute("D")]
         public string Defaut = "";
 

@@ -22,7 +22,7 @@ using IOLicence;
 using System.Xml.Serialization;
 using RepClient.Utilitaires;
 using static RepClient.Utilitaires.ExpSchema;
-using static RepCommon.Constantes;
+using RepCommon.Constantes;
 using RepGestionBase;
 using DesignProgress;
 using System.IO;

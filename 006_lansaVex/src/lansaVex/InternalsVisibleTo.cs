@@ -1,0 +1,2 @@
+// 006's own test project (src/TestsUnitaire) calls the CRM client classes.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("TestsUnitaire")]
