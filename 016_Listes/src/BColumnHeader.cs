@@ -48,8 +48,8 @@ namespace Listes
         /// <summary>Leaves the cell empty when it repeats the cell above.</summary>
         public bool VideSiDouble;
         public string TitreSuperieur = "";
-        /// <summary>A control shown in the header (a button, a check box...).</summary>
-        public Control Control;
+        /// <summary>The header's own panel, its title label first; callers add controls to it (a button, a check box...).</summary>
+        public Control Control = new Panel { Controls = { new Label { Dock = DockStyle.Fill } } };
         public object Tag;
         /// <summary>The caller's data about the column (a month, a size...).</summary>
         public object ContextData;

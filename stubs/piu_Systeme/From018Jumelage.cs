@@ -35,7 +35,7 @@ namespace piu_Systeme.Core
         {
             List<string> L = new List<string>();
             Contexte.SQLReader("SELECT no_app_externe FROM app_externe WHERE quarantaine = 0 AND status = " + (int)Status.StatusPending + " AND code_pin = " + PinCode + " ORDER BY no_app_externe",
-                R => { while (R.DataReader.Read()) L.Add(R.DataReader.GetString(0)); });
+                R => L.Add(R.DataReader.GetString(0)));
             return L;
         }
 
@@ -45,7 +45,6 @@ namespace piu_Systeme.Core
             MetierAppExterne A = null;
             Contexte.SQLReader("SELECT " + Colonnes + " FROM app_externe WHERE no_app_externe = " + long.Parse(No), R =>
             {
-                if (!R.DataReader.Read()) return;
                 A = new MetierAppExterne
                 {
                     _No = R.DataReader.GetString(0), _Nom = R.DataReader.GetString(1), _Type = (TypeApplication)R.DataReader.GetInt32(2),

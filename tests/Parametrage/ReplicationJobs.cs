@@ -56,6 +56,10 @@ namespace Tests.Parametrage
             Jobs.Sql("UPDATE profil SET password = '_' || upper(md5('superviseur')), rights = 'Right_Admin_System Right_Login CONFIGREPLICATION MANAGEREPLICATION', quarantaine = 0 WHERE no_profil = 16384");
             SGBDM.Replicateur.Connect(new ProgressTraitment(), "127.0.0.1", Port, "superviseur", "superviseur");
             PluginManager.DefaultManager.LookForPlugins(AppDomain.CurrentDomain.BaseDirectory, "*.dll", true, null, true);
+            // The settings of the shop and the profile, loaded as the client's main window does after the login.
+            global::Parametre.Params.Set = new TemplateObjet.ParamsControl.ParamsSet();
+            PluginManager.DefaultManager.SetParamsList(global::Parametre.Params.Set);
+            global::Parametre.CurrentUser.Params = piu_Systeme.Parametre.MetierParametre.LoadFromAllMagasinProfil(new ContexteFrontEnd(new DesignProgress.Traitment()), null, global::Parametre.Params.Set, SGBDM.Replicateur.CurrentService.NoMagasin, SGBDM.Replicateur.CurrentUser.No_Profil);
         }
 
         public void Dispose()
@@ -83,7 +87,7 @@ namespace Tests.Parametrage
             Magasin = ste + 1;
             Jobs.Sql("INSERT INTO societe (no_societe, nom) VALUES (@p0, 'Société réplication')", ste);
             Jobs.Sql("INSERT INTO magasin (no_magasin, code_magasin, nom, no_societe) VALUES (@p0, @p1, 'Magasin réplication', @p2)", Magasin, (int)(Magasin % 100000), ste);
-            Jobs.Sql("INSERT INTO rep_replicateur (no_rep_replicateur, no_magasin, url, port, complete_name) VALUES (@p0, @p1, 'rep' || @p0 || '.local', 3000, 'Service ' || @p0)", Magasin, Magasin);
+            Jobs.Sql("INSERT INTO rep_replicateur (no_rep_replicateur, no_magasin, url, port, complete_name, repconf) VALUES (@p0, @p1, 'rep' || @p0 || '.local', 3000, 'Service ' || @p0, @p2)", Magasin, Magasin, new RepRemoteConfig { RepAlias = "Service " + Magasin }.ToXml());
             return Magasin;
         }
 
@@ -100,7 +104,7 @@ namespace Tests.Parametrage
 
                 // A service without a parent keeps its network commands: blocking it changes nothing; a child service is blocked.
                 long fils = Jobs.Numero();
-                Jobs.Sql("INSERT INTO rep_replicateur (no_rep_replicateur, no_magasin, no_replicateur_maitre, url, complete_name) VALUES (@p0, @p1, @p2, 'fils.local', 'Fils')", fils, mag, no);
+                Jobs.Sql("INSERT INTO rep_replicateur (no_rep_replicateur, no_magasin, no_replicateur_maitre, url, complete_name, repconf) VALUES (@p0, @p1, @p2, 'fils.local', 'Fils', @p3)", fils, mag, no, new RepRemoteConfig { RepAlias = "Fils" }.ToXml());
                 Liste.GeneListe();
                 Jobs.Pump(() => Liste.Items.Cast<BListViewItem>().Any(i => ((RepBrowseMemData)i.Tag).Id == fils.ToString()));
                 Liste.Selected = Liste.Items.Cast<BListViewItem>().ToList().FindIndex(i => ((RepBrowseMemData)i.Tag).Id == fils.ToString());
@@ -113,6 +117,7 @@ namespace Tests.Parametrage
                 Jobs.Champ<VegaControl.VButton>(F, "vButtonTokenPlanner").PerformClick();
                 Jobs.Pump(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "TokenPlanner"));
                 var Jetons = Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "TokenPlanner");
+                Jobs.Champ<TabControl>(Jetons, "vTabControl1").SelectedTab = Jobs.Champ<TabPage>(Jetons, "tabPageParService");
                 var ParService = Jobs.Champ<ListeAvecBouton>(Jetons, "listeParServices");
                 Jobs.Pump(() => ParService.Items.Cast<BListViewItem>().Any(i => (string)((object[])i.data[0].donnee)[0] == no.ToString()));
                 Assert.Empty(Jobs.Champ<ListeAvecBouton>(Jetons, "listeParJetons").Items.Cast<BListViewItem>());
@@ -125,7 +130,8 @@ namespace Tests.Parametrage
         public void ReplicationSchemaIsExportedToAFileAndImportedBack()
         {
             long mag, no = Service(out mag);
-            Jobs.Sql("INSERT INTO crontab (no_rep_replicateur, libelle, no_profil, operation) VALUES (@p0, 'tâche exportée', 16385, 'x')", no);
+            Jobs.Sql("INSERT INTO profil (no_profil, utilisateur, no_magasin) VALUES (@p0, 'cron' || @p0, @p0)", mag);
+            Jobs.Sql("INSERT INTO crontab (no_rep_replicateur, libelle, no_profil, operation) VALUES (@p0, 'tâche exportée', @p0, 'x')", no);
             string Fichier = Path.GetTempFileName();
             using (var F = Ouvre<VisualRepConf>("&Utilitaires|&Schéma de la réplication..."))
                 F.CalculExport(new ProgressTraitment()).SaveToXmlFile(Fichier);
