@@ -17,16 +17,8 @@ namespace RepClient
 
     public partial class RepStream
     {
-        /// <summary>L'API HTTP du service, identifiée par l'utilisateur du lien (le port HTTP est demandé au service).</summary>
-        public WebAPI WebAPI
-        {
-            get
-            {
-                if (CurrentService.HttpPort <= 0)
-                    CurrentService.HttpPort = int.Parse(Query(new ProgressTraitment(), "httpport", ""));
-                return new WebAPI(Host, CurrentService.HttpPort, new NetworkCredential(CurrentUser.Name, LastPassword));
-            }
-        }
+        /// <summary>L'API HTTP du service (son port donné à l'identification), identifiée par l'utilisateur du lien.</summary>
+        public WebAPI WebAPI { get { return new WebAPI(Host, CurrentService.HttpPort, new NetworkCredential(CurrentUser.Name, LastPassword)); } }
     }
 
     public partial class WebAPI

@@ -1,4 +1,4 @@
-// Additions for 018 to the stand-in of the replication service: its HTTP API port, the import of a replication schema (importschrep), the confirmation of an external application's pairing.
+// Additions for 018 to the stand-in of the replication service: the import of a replication schema (importschrep), the confirmation of an external application's pairing.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -13,14 +13,6 @@ using Cmd = RepGestionBase.Replication.Instruction;
 
 namespace RepDaemon
 {
-    /// <summary>httpport : port de l'API HTTP du service (0 : pas d'API)</summary>
-    public partial class RepQueryHttpPort : RepQuery
-    {
-        public RepQueryHttpPort(RepDaemon daemon) : base(daemon, "httpport", true) { }
-
-        protected override string Run(VNWSlot slot, RepSlotContext context, ProgressTraitment tt, string data) { return Daemon.RepConfig.HttpPort.ToString(CultureInfo.InvariantCulture); }
-    }
-
     /// <summary>
     /// importschrep "ExportSchema XML" : le schéma de la réplication d'un fichier d'export écrit dans la base, en une transaction, selon ses choix :
     /// sociétés, monnaies, magasins et groupes de magasins ; profils, groupes de profils et paramètres ; services et leurs tâches planifiées.
