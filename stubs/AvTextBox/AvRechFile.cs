@@ -12,7 +12,7 @@ namespace AvTextBox
     {
         /// <summary>Tables où chercher.</summary>
         public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie,
-            si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, ListeSitesInternets, si_site, Transporteur = 47 }
+            si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, ListeSitesInternets, si_site, Transporteur = 47, profil }
 
         public readonly VegaControl.VTextBox vSaisieText = new VegaControl.VTextBox();
         public table TableToUse { get; set; }

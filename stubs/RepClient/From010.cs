@@ -71,7 +71,7 @@ namespace RepClient
             System.Data.DataTable t = Select(Traitment, "SELECT no_magasin FROM profil WHERE no_profil = @p0", long.Parse(noProfil));
             // numéro de réplicateur (NUR) et port de l'API HTTP du service
             string[] infos = Query(Traitment, "infos", "").Split(' ');
-            CurrentService = new RepServerInfos { HostName = Host, NoMagasin = t.Rows.Count > 0 ? Convert.ToString(t.Rows[0][0]) : "", NUR = int.Parse(infos[0]), HttpPort = int.Parse(infos[1]) };
+            CurrentService = new RepServerInfos { HostName = Host, NoMagasin = t.Rows.Count > 0 ? Convert.ToString(t.Rows[0][0]) : "", NUR = int.Parse(infos[0]), HttpPort = int.Parse(infos[1]), IsMasterRep = true };
             LastPassword = Password;
             _ChangeState(LinkState | RepLinkStatus.LinkAuthentificated);
             if (AfterLogin != null) AfterLogin(Traitment, this, CurrentUser);
