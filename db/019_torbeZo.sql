@@ -51,8 +51,8 @@ CREATE TABLE IF NOT EXISTS adresses (
     quarantaine integer NOT NULL DEFAULT 0
 );
 
--- Familles de clients (foyers) : adresse, magasin, type de compte (bit 0) et de client (bits 1 à 4) ; code_barre et
--- n_point donnent la première carte d'un client créé.
+-- Familles de clients (foyers) : adresse, magasin, type de compte (bit 0) et de client (bits 1 à 4) ; code_barre donne la
+-- première carte d'un client créé (ses points restent en mémoire : une colonne n_point ici rendrait ambiguë celle de carte).
 CREATE TABLE IF NOT EXISTS familleclient (
     no_familleclient bigint PRIMARY KEY,
     no_adresses bigint,
@@ -60,7 +60,6 @@ CREATE TABLE IF NOT EXISTS familleclient (
     date_create timestamp NOT NULL DEFAULT now(),
     flag integer NOT NULL DEFAULT 0,
     code_barre varchar(40),
-    n_point integer,
     quarantaine integer NOT NULL DEFAULT 0
 );
 

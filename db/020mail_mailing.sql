@@ -36,3 +36,29 @@ CREATE TABLE IF NOT EXISTS alerte_article (
 );
 -- Agrégat en tableau des requêtes de fusion des clients (TacheFidelisa).
 CREATE OR REPLACE AGGREGATE array_accum (anycompatible) (sfunc = array_append, stype = anycompatiblearray, initcond = '{}');
+
+-- Envoi de SMS (MetierMailing.GetPublicPostage) : indicatif des pays, et le numéro d'un client s'il reçoit des SMS
+-- (chiffres et "+" gardés ; le format des portables du pays, regextel1, vide : tout numéro).
+ALTER TABLE pays ADD COLUMN IF NOT EXISTS phone_prefix varchar(8) NOT NULL DEFAULT '';
+CREATE OR REPLACE FUNCTION getValidTelForSms(tel text, regex text) RETURNS text AS $$
+    SELECT CASE WHEN t = '' THEN NULL WHEN COALESCE(regex, '') = '' OR t ~ regex THEN t END
+    FROM (SELECT regexp_replace(COALESCE(tel, ''), '[^0-9+]', '', 'g') AS t) AS n
+$$ LANGUAGE sql IMMUTABLE;
+-- Une adresse e-mail bien formée (statistiques d'un publipostage).
+CREATE OR REPLACE FUNCTION isEMail(mail text) RETURNS boolean AS $$
+    SELECT COALESCE(mail, '') ~ '^[^@[:space:]]+@[^@[:space:]]+\.[^@[:space:]]+$'
+$$ LANGUAGE sql IMMUTABLE;
+
+-- Tâche Fidelisa : date de la dernière mise à jour d'une carte venue du service.
+ALTER TABLE carte ADD COLUMN IF NOT EXISTS t_lastmaj timestamp;
+
+-- Les membres d'un publipostage sont des liens (InstInsertLienMagic) : le moteur lit leurs relations.
+DO $$
+BEGIN
+    IF NOT EXISTS (SELECT 1 FROM pg_constraint WHERE conname = 'mailingmembre_no_mailing_fkey') THEN
+        ALTER TABLE mailingmembre ADD CONSTRAINT mailingmembre_no_mailing_fkey FOREIGN KEY (no_mailing) REFERENCES mailing (no_mailing);
+    END IF;
+    IF NOT EXISTS (SELECT 1 FROM pg_constraint WHERE conname = 'mailingmembre_no_membre_fkey') THEN
+        ALTER TABLE mailingmembre ADD CONSTRAINT mailingmembre_no_membre_fkey FOREIGN KEY (no_membre) REFERENCES membre (no_membre);
+    END IF;
+END $$;

@@ -21,6 +21,10 @@ namespace RepGestionBase
         {
             public string NoMagasin = "0";
             public bool RepFiltreMagasin;
+            /// <summary>Serveur SMTP des messages envoyés par ce réplicateur (vide : aucun), son port et l'adresse de l'expéditeur.</summary>
+            public string SmtpHost = "";
+            public int SmtpPort = 25;
+            public string SmtpUser = "";
         }
 
         public uint ListenPort = 3000;

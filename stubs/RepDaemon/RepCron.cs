@@ -67,6 +67,7 @@ namespace RepDaemon
                 CronTache.CronTacheRunOutArgs r = ((CronTache)Activator.CreateInstance(entry.PlugType)).Lancer(ctx, args);
                 if (r.IsError) Logs.Error(LoadPack.StringFormat("Tâche planifiée {0} en erreur : {1}", libelle, r.Message));
                 else Logs.Info(LoadPack.StringFormat("Tâche planifiée {0} exécutée {1}", libelle, r.Message));
+                _EnvoyerCompteRendu(ctx, libelle, noProfil, r);
             }
         }
 

@@ -52,6 +52,7 @@ namespace RepDaemon
             ConfPath = confPath;
             RepConfig = conf;
             Config.ListenPort = conf.ListenPort;
+            Config.RemoteConfiguration = conf.RemoteConfiguration;
             if (!string.IsNullOrEmpty(conf.LogFile)) LogSystem.Init(conf.LogFile, LogLevel.Info);
             Logs = new ULog(LogSystem, "repd", null);
             MainTraitment = new ProgressTraitment(Logs);

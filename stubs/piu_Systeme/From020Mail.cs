@@ -1,11 +1,9 @@
-// Additions for 020_norteRo (mailing, SMS, Fidelisa, stock alerts) to the replacement of the product's piu_Systeme library (not in this repository). SendSMS and FidelisaApi are plain stand-ins for other companies' web services: nothing is sent unless a setting (SMSHost, FidelisaHost) names a host.
+// Additions for 020_norteRo (cron tasks, stock alerts) to the replacement of the product's piu_Systeme library (not in this repository).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
-using System.Text;
 using RepGestionBase;
-using ralrifen_Systeme.Utilitaire;
 
 namespace piu_Systeme.Utilitaire
 {
@@ -35,67 +33,6 @@ namespace piu_Systeme.Utilitaire
                 object L = Cmd.ExecuteScalar();
                 if (L is DateTime) LastExecution = (DateTime)L;
             }
-        }
-    }
-
-    /// <summary>Fidelisa pour les tâches de GestionStock : le même client que celui de ralrifen_Systeme.</summary>
-    public partial class FidelisaApi : ralrifen_Systeme.Utilitaire.FidelisaApi
-    {
-        /// <summary>reset : le client repart de zéro (aucun état gardé ici).</summary>
-        public FidelisaApi(ContexteMetier Contexte, bool reset) : base(Contexte, reset) { }
-    }
-
-    /// <summary>Envoi de SMS par un service web : travaux d'envoi (destinataires en CSV), planification, historique, retours.</summary>
-    public partial class SendSMS
-    {
-        public enum StatutTravail { EnAttente, Planifie, EnCours, Termine, Annule, Erreur }
-        public enum CodeDeRetour { Aucun, TelInvalide, CreationNegative }
-
-        /// <summary>Travail d'envoi chez le service.</summary>
-        public partial class Travail
-        {
-            public int id_travail;
-            public StatutTravail statut;
-            public string libelle = "";
-            public int Nb_Membre;
-        }
-
-        /// <summary>Numéro refusé par le service, avec la raison.</summary>
-        public partial class AdresseInvalide
-        {
-            public string Tel = "";
-            public CodeDeRetour CodeDeRetour;
-        }
-
-        private readonly string _Host;
-
-        public SendSMS(ContexteMetier Contexte) { _Host = Contexte.UserParams.GetString("SMSHost"); }
-
-        private T _Call<T>(string Methode, string Chemin, object Corps = null) { return ServiceJson.Call<T>(_Host, Methode, Chemin, Corps); }
-
-        /// <summary>Crédit de SMS restant (0 sans service).</summary>
-        public int GetSoldeSMS(ContexteMetier Contexte) { return string.IsNullOrEmpty(_Host) ? 0 : _Call<int>("GET", "solde"); }
-
-        /// <summary>Crée le travail d'envoi : Destinataires est le CSV (ligne d'en-tête "Portable;...", puis un numéro et ses champs par ligne).</summary>
-        public Travail SetEnvoiPublicPostage(ContexteMetier Contexte, string Libelle, string Corps, StringBuilder Destinataires, bool EnvoiAuto)
-        {
-            return _Call<Travail>("POST", "travaux", new { libelle = Libelle, corps = Corps, destinataires = Destinataires.ToString(), envoi_auto = EnvoiAuto });
-        }
-
-        public Travail SetPlanifierEnvoi(ContexteMetier Contexte, int id_travail) { return _Call<Travail>("POST", "travaux/" + id_travail + "/planifier"); }
-
-        public Travail SetAnnulerEnvoi(ContexteMetier Contexte, int id_travail) { return _Call<Travail>("POST", "travaux/" + id_travail + "/annuler"); }
-
-        /// <summary>Travaux créés entre ces dates (aucun sans service).</summary>
-        public List<Travail> GetObtenirHistorique(ContexteMetier Contexte, DateTime Debut, DateTime Fin)
-        {
-            return string.IsNullOrEmpty(_Host) ? new List<Travail>() : _Call<List<Travail>>("GET", "travaux?debut=" + Uri.EscapeDataString(Debut.ToString("s")) + "&fin=" + Uri.EscapeDataString(Fin.ToString("s")));
-        }
-
-        /// <summary>Ajoute à Adresses les numéros refusés du travail.</summary>
-        public void GetAdressesInvalidesSMS(ContexteMetier Contexte, int id_travail, List<AdresseInvalide> Adresses)
-        {
-            if (!string.IsNullOrEmpty(_Host)) Adresses.AddRange(_Call<List<AdresseInvalide>>("GET", "travaux/" + id_travail + "/invalides"));
         }
     }
 }

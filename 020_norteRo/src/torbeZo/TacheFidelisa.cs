@@ -6,17 +6,18 @@ using RepCommon.Constantes;
 using RepGestionBase;
 using RepMetier;
 using RepGestionSQL;
+using PlugIns;
 using RepGestionBase.Metier;
 using RepGestionBase.Replication;
 using System.Text;
-using piu_Systeme.Utilitaire;
+using ralrifen_Systeme.Utilitaire;
 using logger;
 using System.Data;
 using TemplateObjet;
+using RepGestionSQL.Reader;
 using NpgsqlTypes;
 using System.IO;
 using LoadResources;
-using PlugIns;
 
 namespace torbeZo
 {
@@ -161,21 +162,21 @@ namespace torbeZo
 
                 for (int ivar = 1; ivar <= nbpc; ivar++)
                 {
-                    piu_Systeme.Utilitaire.FidelisaApi.Customers customers = fa.GetClientsPage(debut);
+                    ralrifen_Systeme.Utilitaire.FidelisaApi.Customers customers = fa.GetClientsPage(debut);
                     int nfirst = 0;
                     // 1.1 Creer et modifier les nouveux comptes clients
-                    foreach (piu_Systeme.Utilitaire.FidelisaApi.customer customer in customers.customers)
+                    foreach (ralrifen_Systeme.Utilitaire.FidelisaApi.customer customer in customers.customers)
                     {
                         if (nfirst != 0)
                             ctx.ProgressTraitment.Stats.CurrentNbMade = ctx.ProgressTraitment.Stats.CurrentNbMade + 2;
                         nfirst = 1;
                         VerifNull(customer);
-                        piu_Systeme.Utilitaire.FidelisaApi.Cards cardslist = new piu_Systeme.Utilitaire.FidelisaApi.Cards();
+                        ralrifen_Systeme.Utilitaire.FidelisaApi.Cards cardslist = new ralrifen_Systeme.Utilitaire.FidelisaApi.Cards();
                         cardslist.cards = customer.cards;
                         try
                         {
                             List<string> lcode = new List<string>();
-                            foreach (piu_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
+                            foreach (ralrifen_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
                             {
                                 VerifNull(code);
                                 code.card_number = code.card_number.Trim().TrimStart('0');
@@ -282,7 +283,7 @@ namespace torbeZo
                                     continue;
                                 }
                             }
-                            foreach (piu_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
+                            foreach (ralrifen_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
                             {
                                 VerifNull(code);
                                 code.card_number = code.card_number.Trim().TrimStart('0');
@@ -332,7 +333,7 @@ namespace torbeZo
                             {
                                 tMembre.SetFamilleClientNoMagasin(no_magasin);
                                 tMembre.SetMembreMotDePasse(IOLicence.Md5Hash.HexaHash(System.Text.Encoding.UTF8.GetBytes(string.Concat(customer.email.Trim(), customer.phone).Trim())));
-                                foreach (piu_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
+                                foreach (ralrifen_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
                                 {
                                     long no_typecarte = RetourTypeCarte(code.title);
                                     if (listecartedejautilise.ContainsKey(no_typecarte))
@@ -354,7 +355,7 @@ namespace torbeZo
                             }
                             else
                             {
-                                foreach (piu_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
+                                foreach (ralrifen_Systeme.Utilitaire.FidelisaApi.card code in cardslist.cards)
                                 {
                                     long no_typecarte = RetourTypeCarte(code.title);
                                     if (listecartedejautilise.ContainsKey(no_typecarte))
@@ -429,13 +430,13 @@ namespace torbeZo
                 ctx.ProgressTraitment.Stats[0].Quantifiable = false;
                 ctx.ProgressTraitment.Stats.ChangeToStep(0);
 
-                List<piu_Systeme.Utilitaire.FidelisaApi.customer> listcustomer = new List<piu_Systeme.Utilitaire.FidelisaApi.customer>();
+                List<ralrifen_Systeme.Utilitaire.FidelisaApi.customer> listcustomer = new List<ralrifen_Systeme.Utilitaire.FidelisaApi.customer>();
                 ctx.SQLReader(string.Format("SELECT nom, prenom , adresse1, adresse2, code_postal, ville, no_pays, sexe, m.tel1, m.mail, jj1, mm1, aa1, (m.flag & 1) = 0, m.memo, n_point, m.no_membre, COALESCE((SELECT MAX(cle) FROM cachemembre as cm WHERE cm.no_membre = m.no_membre), '')\r\nFROM membre as m\r\nLEFT JOIN carte ON(carte.no_membre = m.no_membre)\r\nLEFT JOIN familleclient USING(no_familleclient) \r\nLEFT JOIN adresses USING(no_adresses)\r\n\r\nWHERE m.quarantaine = 0 and (m.mail <> '' or m.tel1 <> '') AND m.no_membre IN(\r\nSELECT distinct no_membre \r\nFROM carte \r\nLEFT JOIN codecarte USING(no_carte)\r\nLEFT JOIN code as c1 USING(no_code)\r\nWHERE (c1.type = '3' OR c1.type = '4' OR c1.type = '8')\r\nEXCEPT ALL\r\nSELECT distinct no_membre \r\nFROM carte \r\nLEFT JOIN codecarte USING(no_carte)\r\nLEFT JOIN code as c1 USING(no_code)\r\nWHERE {0} and c1.code IN({1}))\r\nGROUP BY nom, prenom , adresse1, adresse2, code_postal, ville, no_pays, sexe, m.tel1, m.mail, jj1, mm1, aa1, m.flag , m.memo, n_point, m.no_membre",
                     ConditionCode.RetourWhereClient("c1"), StringSQL.GenerationINCote(lbidents)), delegate(SQLReaderResult data)
                 {
                     if (listemembreupdate.Contains(data.DataReader.GetString(16)))
                         return;
-                    piu_Systeme.Utilitaire.FidelisaApi.customer customer_dmt = new piu_Systeme.Utilitaire.FidelisaApi.customer();// Lorsque tu dis disallow_message = true ca arrete de recevoir les mails
+                    ralrifen_Systeme.Utilitaire.FidelisaApi.customer customer_dmt = new ralrifen_Systeme.Utilitaire.FidelisaApi.customer();// Lorsque tu dis disallow_message = true ca arrete de recevoir les mails
                     customer_dmt.last_name = data.DataReader.GetString(0);
                     customer_dmt.first_name = data.DataReader.GetString(1);
                     customer_dmt.address1 = data.DataReader.GetString(2);
@@ -460,10 +461,10 @@ namespace torbeZo
                 ctx.ProgressTraitment.Stats[0].Quantifiable = true;
                 ctx.ProgressTraitment.Stats.ChangeToStep(0, listcustomer.Count);
                 // Test du client sur la base fidelisa.
-                foreach (piu_Systeme.Utilitaire.FidelisaApi.customer customer in listcustomer)
+                foreach (ralrifen_Systeme.Utilitaire.FidelisaApi.customer customer in listcustomer)
                 {
                     VerifNull(customer);
-                    piu_Systeme.Utilitaire.FidelisaApi.customer customerrecu = null;
+                    ralrifen_Systeme.Utilitaire.FidelisaApi.customer customerrecu = null;
                     ctx.ProgressTraitment.Stats.CurrentNbMade++;
                     try
                     {
@@ -472,7 +473,7 @@ namespace torbeZo
                         customer.third_id = null;
                         if (customer.uuid == null || customer.uuid == "")
                         {
-                            piu_Systeme.Utilitaire.FidelisaApi.customer retourFa = fa.PostClient(customer);
+                            ralrifen_Systeme.Utilitaire.FidelisaApi.customer retourFa = fa.PostClient(customer);
                             if (retourFa.uuid == null)
                                 retourFa = customer;
                             if (retourFa.uuid != null)
@@ -504,7 +505,7 @@ namespace torbeZo
                             && customerrecu.note.ToLower() == customer.note.ToLower()
                                 )
                                 continue;
-                            piu_Systeme.Utilitaire.FidelisaApi.customer retourFa = fa.PostClient(customer);
+                            ralrifen_Systeme.Utilitaire.FidelisaApi.customer retourFa = fa.PostClient(customer);
                             if (retourFa.uuid == null)
                                 retourFa = customer;
                             if (retourFa.uuid != null)

@@ -4,7 +4,7 @@ using Filters;
 using TemplateObjet.ParamsControl;
 using RepMetier;
 using RepGestionBase;
-using piu_Systeme.Utilitaire;
+using ralrifen_Systeme.Utilitaire;
 using static norteRo.Metier.Client.MetierMailing;
 
 namespace norteRo.Metier.Client

@@ -12,13 +12,14 @@ using logger;
 using TemplateObjet;
 using System.ComponentModel;
 using norteRo.Metier.Vente;
+using IAttributeEnum = TemplateObjet.IAttributeEnum;
 using LoadResources;
 using RepGestionBase.Replication;
 using TemplateObjet.ParamsControl;
 using TypeParametre = TemplateObjet.ParamsControl.TypeParametre;
 using Filters;
 using RepCommon.Constantes;
-using piu_Systeme.Utilitaire;
+using ralrifen_Systeme.Utilitaire;
 using CustomReports;
 
 
@@ -32,7 +33,7 @@ namespace norteRo.Metier.Client
     {
         #region SMS
 
-        private piu_Systeme.Utilitaire.SendSMS _SendSMS;
+        private ralrifen_Systeme.Utilitaire.SendSMS _SendSMS;
 
         public const string FilterQuery = "FROM membre AS m LEFT JOIN familleclient AS fc ON(fc.no_familleclient = m.no_familleclient) \r\nLEFT JOIN adresses AS ad ON(ad.no_adresses = fc.no_adresses) \r\nLEFT JOIN carte AS c ON (c.no_membre = m.no_membre) ";
 
