@@ -1,7 +1,6 @@
 // Replaces the product's ralrifen_Systeme library (not in this repository), for 019_torbeZo: countries, messages to a customer (e-mail over SMTP, SMS), and the client of the Fidelisa loyalty web service.
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Net.Mail;
 using System.Text;
@@ -156,26 +155,13 @@ namespace ralrifen_Systeme.Utilitaire
 
         public static bool IsFidelisa(IParamsValues Params) { return !string.IsNullOrEmpty(Params.GetString("FidelisaHost")); }
 
-        /// <summary>Lignes de la requête, ses valeurs (@p0, @p1...) passées en paramètres.</summary>
-        private static void _Lire(ContexteMetier Contexte, string Sql, Action<IDataReader> Ligne, params object[] Valeurs)
-        {
-            IDbConnection Cnx = Contexte.Pool.GetConnection(Contexte.ProgressTraitment);
-            try
-            {
-                using (IDbCommand Cmd = Instruction._Command(Cnx, Sql, Valeurs))
-                using (IDataReader R = Cmd.ExecuteReader())
-                    while (R.Read()) Ligne(R);
-            }
-            finally { Contexte.Pool.Delock(Cnx); }
-        }
-
-        private static string _Texte(IDataReader R, int i) { return R.IsDBNull(i) ? "" : Convert.ToString(R.GetValue(i)).Trim(); }
+        private static string _Texte(RepGestionSQL.SQLReaderResult D, int i) { return D.DataReader.IsDBNull(i) ? "" : Convert.ToString(D.DataReader.GetValue(i)).Trim(); }
 
         /// <summary>Code-barres (numéro chez Fidelisa) de la carte, null si elle n'en a pas.</summary>
         private static string _NumeroCarte(ContexteMetier Contexte, long No_Carte)
         {
             string Numero = null;
-            _Lire(Contexte, "SELECT co.code FROM codecarte AS cc JOIN code AS co ON (co.no_code = cc.no_code) WHERE cc.no_carte = @p0 AND co.quarantaine = 0 ORDER BY co.no_code", R => Numero = Numero ?? _Texte(R, 0).TrimStart('0'), No_Carte);
+            Contexte.SQLReaderParam("SELECT co.code FROM codecarte AS cc JOIN code AS co ON (co.no_code = cc.no_code) WHERE cc.no_carte = @p0 AND co.quarantaine = 0 ORDER BY co.no_code", new object[] { No_Carte }, R => Numero = Numero ?? _Texte(R, 0).TrimStart('0'));
             return Numero;
         }
 
@@ -183,7 +169,7 @@ namespace ralrifen_Systeme.Utilitaire
         private static string _Cle(ContexteMetier Contexte, long No_Membre)
         {
             string Cle = "";
-            _Lire(Contexte, "SELECT COALESCE(max(cle), '') FROM cachemembre WHERE no_membre = @p0", R => Cle = _Texte(R, 0), No_Membre);
+            Contexte.SQLReaderParam("SELECT COALESCE(max(cle), '') FROM cachemembre WHERE no_membre = @p0", new object[] { No_Membre }, R => Cle = _Texte(R, 0));
             return Cle;
         }
 
@@ -191,12 +177,12 @@ namespace ralrifen_Systeme.Utilitaire
         private static Cards _Cartes(ContexteMetier Contexte, long No_Membre)
         {
             Cards Cartes = new Cards();
-            _Lire(Contexte, "SELECT co.code, COALESCE(tc.libelle, ''), c.date_validite, c.n_point FROM carte AS c JOIN codecarte AS cc ON (cc.no_carte = c.no_carte) JOIN code AS co ON (co.no_code = cc.no_code) " +
-                "LEFT JOIN typecarte AS tc ON (tc.no_typecarte = c.no_typecarte) WHERE c.no_membre = @p0 AND c.quarantaine = 0 AND co.quarantaine = 0", R => Cartes.cards.Add(new card
+            Contexte.SQLReaderParam("SELECT co.code, COALESCE(tc.libelle, ''), c.date_validite, c.n_point FROM carte AS c JOIN codecarte AS cc ON (cc.no_carte = c.no_carte) JOIN code AS co ON (co.no_code = cc.no_code) " +
+                "LEFT JOIN typecarte AS tc ON (tc.no_typecarte = c.no_typecarte) WHERE c.no_membre = @p0 AND c.quarantaine = 0 AND co.quarantaine = 0", new object[] { No_Membre }, R => Cartes.cards.Add(new card
                 {
-                    card_number = _Texte(R, 0).TrimStart('0'), title = _Texte(R, 1).Split(';')[0].Trim(), points = Convert.ToInt32(R.GetValue(3)),
-                    expired_at = R.IsDBNull(2) ? "" : Convert.ToDateTime(R.GetValue(2)).ToString("yyyy-MM-dd HH:mm:ss")
-                }), No_Membre);
+                    card_number = _Texte(R, 0).TrimStart('0'), title = _Texte(R, 1).Split(';')[0].Trim(), points = Convert.ToInt32(R.DataReader.GetValue(3)),
+                    expired_at = R.DataReader.IsDBNull(2) ? "" : Convert.ToDateTime(R.DataReader.GetValue(2)).ToString("yyyy-MM-dd HH:mm:ss")
+                }));
             return Cartes;
         }
 
@@ -209,14 +195,14 @@ namespace ralrifen_Systeme.Utilitaire
             InfoPays(Contexte);
             string Cle = _Cle(Contexte, No_Membre);
             customer Client = null;
-            _Lire(Contexte, "SELECT m.nom, m.prenom, a.adresse1, a.adresse2, a.code_postal, a.ville, COALESCE(a.no_pays, 0), m.sexe, m.tel1, m.mail, m.jj1, m.mm1, m.aa1, (m.flag & 1) = 0, m.memo " +
-                "FROM membre AS m LEFT JOIN familleclient AS fc ON (fc.no_familleclient = m.no_familleclient) LEFT JOIN adresses AS a ON (a.no_adresses = fc.no_adresses) WHERE m.no_membre = @p0", R => Client = new customer
+            Contexte.SQLReaderParam("SELECT m.nom, m.prenom, a.adresse1, a.adresse2, a.code_postal, a.ville, COALESCE(a.no_pays, 0), m.sexe, m.tel1, m.mail, m.jj1, m.mm1, m.aa1, (m.flag & 1) = 0, m.memo " +
+                "FROM membre AS m LEFT JOIN familleclient AS fc ON (fc.no_familleclient = m.no_familleclient) LEFT JOIN adresses AS a ON (a.no_adresses = fc.no_adresses) WHERE m.no_membre = @p0", new object[] { No_Membre }, D => Client = new customer
                 {
-                    last_name = _Texte(R, 0), first_name = _Texte(R, 1), address1 = _Texte(R, 2), address2 = _Texte(R, 3), zipcode = _Texte(R, 4), city = _Texte(R, 5),
-                    country = GetCountry(Convert.ToInt64(R.GetValue(6))), country_id = GetCountry_Id(Convert.ToInt64(R.GetValue(6))), gender = GetGenre(Convert.ToInt32(R.GetValue(7))),
-                    phone = _Texte(R, 8), email = _Texte(R, 9), birth_day = Convert.ToInt32(R.GetValue(10)), birth_month = Convert.ToInt32(R.GetValue(11)), birth_year = Convert.ToInt32(R.GetValue(12)),
-                    disallow_message = !Convert.ToBoolean(R.GetValue(13)), note = _Texte(R, 14), replace_points = false, third_id = No_Membre.ToString(), uuid = Cle
-                }, No_Membre);
+                    last_name = _Texte(D, 0), first_name = _Texte(D, 1), address1 = _Texte(D, 2), address2 = _Texte(D, 3), zipcode = _Texte(D, 4), city = _Texte(D, 5),
+                    country = GetCountry(Convert.ToInt64(D.DataReader.GetValue(6))), country_id = GetCountry_Id(Convert.ToInt64(D.DataReader.GetValue(6))), gender = GetGenre(Convert.ToInt32(D.DataReader.GetValue(7))),
+                    phone = _Texte(D, 8), email = _Texte(D, 9), birth_day = Convert.ToInt32(D.DataReader.GetValue(10)), birth_month = Convert.ToInt32(D.DataReader.GetValue(11)), birth_year = Convert.ToInt32(D.DataReader.GetValue(12)),
+                    disallow_message = !Convert.ToBoolean(D.DataReader.GetValue(13)), note = _Texte(D, 14), replace_points = false, third_id = No_Membre.ToString(), uuid = Cle
+                });
             if (Client == null) throw new LException("Le membre {0} n'existe pas", No_Membre);
             customer Recu = PostClient(Client);
             if (Client.uuid == "")
@@ -230,7 +216,7 @@ namespace ralrifen_Systeme.Utilitaire
             string Numero = _NumeroCarte(Contexte, No_Carte);
             if (Numero == null) return;
             int Solde = NPoint ?? 0;
-            if (NPoint == null) _Lire(Contexte, "SELECT n_point FROM carte WHERE no_carte = @p0", R => Solde = Convert.ToInt32(R.GetValue(0)), No_Carte);
+            if (NPoint == null) Solde = Convert.ToInt32(Contexte.SQLReaderParam("SELECT n_point FROM carte WHERE no_carte = @p0", No_Carte));
             ServiceJson.Call<card>(_Host, "POST", "cards/" + Uri.EscapeDataString(Numero) + "/points", new { points = Solde, replace = NPoint == null, reason = Raison });
         }
 
