@@ -175,7 +175,7 @@ namespace Tests.norteRo
             File.WriteAllText(Conf, File.ReadAllText(Path.Combine(ServicesFixture.Bin, "../004_RensarenRepConsole/repdconf.xml"))
                 .Replace("<ListenPort>3000</ListenPort>", "<ListenPort>" + ServicesFixture.PortLibre() + "</ListenPort>").Replace("<HttpPort>3080</HttpPort>", "<HttpPort>0</HttpPort>")
                 .Replace("<CronInterval>60</CronInterval>", "<CronInterval>1</CronInterval>"));
-            Db.Scalar("INSERT INTO crontab (libelle, no_profil, operation) VALUES (@p0, @p1, 'norteRo.Utilitaire.TacheCronGDefectueux, piu-GestionStock')", "Défectueux " + Code, Profil);
+            long Ligne = Convert.ToInt64(Db.Scalar("INSERT INTO crontab (libelle, no_profil, operation) VALUES (@p0, @p1, 'norteRo.Utilitaire.TacheCronGDefectueux, piu-GestionStock') RETURNING no_crontab", "Défectueux " + Code, Profil));
             using (Process Service = Process.Start(new ProcessStartInfo("mono", "\"" + ServicesFixture.Bin + "RensarenRepConsole.exe\" conf=" + Conf) { UseShellExecute = false, RedirectStandardOutput = true }))
             {
                 try
@@ -185,7 +185,11 @@ namespace Tests.norteRo
                     Assert.Contains(Code + "@exemple.fr", M.GetHeaderValue("To", ""));
                     Assert.Contains("Le robot de t", M.MessageBody);
                 }
-                finally { Service.Kill(); }
+                finally
+                {
+                    Service.Kill();
+                    Db.Scalar("DELETE FROM crontab WHERE no_crontab = @p0", Ligne);
+                }
             }
         }
 
