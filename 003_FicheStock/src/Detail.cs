@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using VegaControl;
-using AvForm = AvForm.FormFlottante;
 using Stocks = GestionStock;
 using Browse;
 using Listes;
 using System.Data;
 using System.Windows.Forms;
-using Parametre = Parametre.Parametre;
 using utilitaires;
 using RepCommon;
 using LienSGBDM;
@@ -20,6 +18,8 @@ using TemplateObjet;
 
 namespace FicheStock
 {
+using AvForm = AvForm.FormFlottante;
+using Parametre = Parametre.Parametre;
 	internal class Detail : AvForm.TabForm
 	{
 		private bool _PreLec;

@@ -262,7 +262,7 @@ namespace FicheStock
                 }
                 Diaporama1.SetCritmodReference((string)browse1.ChampDeReference);
 
-                if (!SGBDM.Replicateur.CurrentRights.ContainsAll(CSTRights.Stock.Modification.MODIFICATION_DIAPORAMA_DU_MODELE))
+                if (!SGBDM.Replicateur.CurrentRights.ContainsAll(CSTRights.Stock_Modification_MODIFICATION_DIAPORAMA_DU_MODELE))
                     this.Diaporama1.Modifiable = SqlPhotosCollection.DiaporamaModifiableState.False;
                 else
                     this.Diaporama1.Modifiable = SqlPhotosCollection.DiaporamaModifiableState.True;
@@ -323,7 +323,7 @@ namespace FicheStock
                     }
 
                     Diaporama1.SetCritmodReference((string)browse1.ChampDeReference);
-                    if (!SGBDM.Replicateur.CurrentRights.ContainsAll(CSTRights.Stock.Modification.MODIFICATION_DIAPORAMA_DU_MODELE))
+                    if (!SGBDM.Replicateur.CurrentRights.ContainsAll(CSTRights.Stock_Modification_MODIFICATION_DIAPORAMA_DU_MODELE))
                         this.Diaporama1.Modifiable = SqlPhotosCollection.DiaporamaModifiableState.False;
                     else
                         this.Diaporama1.Modifiable = SqlPhotosCollection.DiaporamaModifiableState.True;

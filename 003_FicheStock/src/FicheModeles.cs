@@ -7,6 +7,7 @@ using AvForm.FormFlottante;
 
 using Listes;
 using static LienSGBDM.SGBDM;
+using LienSGBDM;
 using TemplateRecord;
 
 namespace FicheStock

@@ -93,7 +93,7 @@ namespace FicheStock {
             AutoFormat.ForceFormat(bTypeEnt, FormatHeaderType.BonTypeEnt, "mm");
             
             AutoFormat.ForceFormat(this.bFacture, FormatHeaderType.FactureEntete, "f");
-            new Lieur.LieurFacture(browse2, bFacture.Index, 9, 10, MetierFacture.TypeFacture.Transfert);
+            new TelleLio.Lieur.LieurFacture(browse2, bFacture.Index, 9, 10, MetierFacture.TypeFacture.Transfert);
             
             AutoFormat.ForceFormat(this.bLigTraPaCde, FormatHeaderType.PA, "ma");
             AutoFormat.ForceFormat(this.bLigTraPaMvt, FormatHeaderType.PA, "ma");

@@ -11,6 +11,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using TemplateObjet;
+using ParamsControl = TemplateObjet.ParamsControl;
 using VegaControl;
 
 namespace FicheStock

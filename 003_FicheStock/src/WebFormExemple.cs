@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using AvForm;
 
 using static LienSGBDM.SGBDM;
+using LienSGBDM;
 using VegaGecko64;
 
 namespace FicheStock

@@ -59,6 +59,21 @@ namespace Listes
         public Int64 Int64
         {
             get { return Convert.ToInt64(donnee is object[] ? ((object[])donnee)[0] : donnee); }
+            set { donnee = value; }
+        }
+
+        /// <summary>The value as a decimal (the first value of a multi-value cell); setting it replaces the value.</summary>
+        public decimal Decimal
+        {
+            get { object v = donnee is object[] ? ((object[])donnee)[0] : donnee; return v == null || v is DBNull ? 0m : Convert.ToDecimal(v); }
+            set { donnee = value; }
+        }
+
+        /// <summary>The value as a double (the first value of a multi-value cell).</summary>
+        public double Double
+        {
+            get { object v = donnee is object[] ? ((object[])donnee)[0] : donnee; return v == null || v is DBNull ? 0d : Convert.ToDouble(v); }
+            set { donnee = value; }
         }
 
         /// <summary>The value as a date; DateTime.MinValue when it is none.</summary>

@@ -1,4 +1,4 @@
-// Additions for 003 to the replacement of the product's AvForm library: tabs (TabForm) that a container (ConteneurTabForm) shows and keeps told of its context control.
+// Additions for 003 to the replacement of the product's AvForm library: tabs (TabForm) that a container (ConteneurTabForm) shows and keeps told of its context control, their floating events, the coded input errors, a window's integrated toolbox.
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -66,5 +66,101 @@ namespace AvForm
         /// <summary>Noms (en minuscules) sous lesquels les plug-ins ajoutent à cette fenêtre, en plus de son type.</summary>
         public IList<string> NamesForAddPlugin { get { return _NamesForAddPlugin.AsReadOnly(); } }
         public void AddNameForAddPlugin(string Name) { _NamesForAddPlugin.Add((Name ?? "").ToLowerInvariant()); }
+    }
+}
+
+namespace AvForm.FormFlottante
+{
+    public partial class TabForm
+    {
+        public delegate void EventMoveEncrage(object sender, System.EventArgs e);
+        /// <summary>L'onglet revient dans son conteneur (EventEncrage) ou en sort dans une fenêtre flottante (EventFlottant).</summary>
+        public event EventMoveEncrage EventEncrage;
+        public event EventMoveEncrage EventFlottant;
+        /// <summary>Le conteneur a montré l'onglet pour la première fois.</summary>
+        public event System.EventHandler EvLoadConteneur;
+        protected readonly VegaControl.VTooltip vToolTip = new VegaControl.VTooltip();
+        private bool _Charge;
+
+        /// <summary>Vrai quand l'onglet est la page montrée de son conteneur (ou qu'il est seul dans sa fenêtre).</summary>
+        public bool IsVisible
+        {
+            get
+            {
+                TabPage page = Parent as TabPage;
+                TabControl conteneur = page == null ? null : page.Parent as TabControl;
+                return conteneur == null ? Visible : conteneur.SelectedTab == page;
+            }
+        }
+
+        /// <summary>Sort l'onglet de son conteneur dans une fenêtre flottante (Flottant) ou l'y remet.</summary>
+        public void SetFlottant(bool Flottant)
+        {
+            EventMoveEncrage e = Flottant ? EventFlottant : EventEncrage;
+            if (e != null) e(this, System.EventArgs.Empty);
+        }
+
+        protected override void OnVisibleChanged(System.EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible && !_Charge && Parent != null)
+            {
+                _Charge = true;
+                if (EvLoadConteneur != null) EvLoadConteneur(this, System.EventArgs.Empty);
+            }
+        }
+
+        /// <summary>L'onglet se ferme (son contrôle est détruit avec sa fenêtre).</summary>
+        public event System.EventHandler Close;
+
+        protected override void OnHandleDestroyed(System.EventArgs e)
+        {
+            if (!RecreatingHandle && Close != null) Close(this, System.EventArgs.Empty);
+            base.OnHandleDestroyed(e);
+        }
+    }
+}
+
+namespace AvForm
+{
+    public partial class VCtrlHotSpot
+    {
+        /// <summary>Messages d'erreur des saisies.</summary>
+        public enum EMessageInfra { AvTAJahError = 150994945 }
+        public VCtrlHotSpot(Control Control, EMessageInfra Message) : this(Control, (int)Message) { }
+    }
+
+    public partial class VForm
+    {
+        private Panel _Boite;
+        private Control _BoiteControle;
+
+        /// <summary>Ouvre dans la fenêtre une boîte à outils titrée : Creation (re)fait son contrôle, Affichage le met à jour.</summary>
+        public void OpenIntegratedToolbox(string Titre, System.Func<Control, Control> Creation, System.Action<Control> Affichage)
+        {
+            if (_Boite == null)
+            {
+                _Boite = new Panel { Dock = DockStyle.Right, Width = 320, BorderStyle = BorderStyle.FixedSingle };
+                Controls.Add(_Boite);
+            }
+            Control c = Creation(_BoiteControle);
+            if (c != _BoiteControle)
+            {
+                _Boite.Controls.Clear();
+                Label titre = new Label { Text = Titre, Dock = DockStyle.Top, Height = 20 };
+                c.Dock = DockStyle.Fill;
+                _Boite.Controls.Add(c);
+                _Boite.Controls.Add(titre);
+                _BoiteControle = c;
+            }
+            _Boite.Visible = true;
+            if (Affichage != null) Affichage(c);
+        }
+
+        /// <summary>Ferme la boîte à outils (son contrôle est gardé pour la prochaine ouverture).</summary>
+        public void CloseIntegratedToolbox()
+        {
+            if (_Boite != null) _Boite.Visible = false;
+        }
     }
 }

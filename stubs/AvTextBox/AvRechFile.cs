@@ -11,7 +11,10 @@ namespace AvTextBox
     public partial class AvRechFile : VegaControl.VUserControl
     {
         /// <summary>Tables où chercher.</summary>
-        public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie }
+        public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie,
+            // 003 : tables des modèles (le nom de la table, sinon celui que _Table donne).
+            marque, saison, collection, etiquette, groupe_taxe, grille_taille, sous_famille, theme, categorie1, categorie2, categorie3, categorie4, niveau1, niveau2, niveau3, niveau4,
+            Marque, Saison, Etiquette, GroupeTaxe, GrilleTaille, Grille_Taille, Sous_Famille, Theme, Categ_1, Categ_2, Categ_3, Categ_4, VNiveau1, VNiveau2, VNiveau3, VNiveau4, Devise, Soldes }
 
         public readonly VegaControl.VTextBox vSaisieText = new VegaControl.VTextBox();
         public table TableToUse { get; set; }
@@ -50,7 +53,7 @@ namespace AvTextBox
 
         public long ChoixNo
         {
-            get { return Convert.ToInt64(Choix); }
+            get { string c = Choix; return c == "" ? 0 : Convert.ToInt64(c); }
         }
 
         /// <summary>Vrai si la saisie désigne un enregistrement ; sinon (et si AfficherErreur) le signale sous le champ.</summary>
@@ -133,6 +136,6 @@ namespace AvTextBox
             }
         }
 
-        public override bool OnValidating() { return AvRechFile.CheckMustExist(true); }
+        public override bool OnValidating() { return AvRechFile.CheckMustExist(); }
     }
 }

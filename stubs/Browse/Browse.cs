@@ -16,7 +16,14 @@ namespace Listes
 namespace Browse
 {
     /// <summary>Colonnes types d'une liste.</summary>
-    public enum FormatHeaderType { SocieteMagasinDepot, Title, Backoffice, fhDblPave }
+    public enum FormatHeaderType { SocieteMagasinDepot, Title, Backoffice, fhDblPave,
+        // 003 : colonnes de la fiche stock (From003Formats.cs).
+        Magasin, Mag, LibelleMagasin, CodeMagasin, ColonneMainFixe, TypeMagasin, Critmod4, Rfs, SousFamille, Saison, Collection, Marque,
+        Lib1, Lib2, Lib3, Lib4, Categorie1, Categorie2, Categorie3, Categorie4, Cat1, Cat2, Cat3, Cat4, VNiveau1, VNiveau2, VNiveau3, VNiveau4,
+        ModLib, ModLibelle, LibelleMod, MotClefCritere, CrititereLibelle, LibelleCritere, VLibelleCritMod, CodeModele, CodeModeleSeul, ModeleAvecNomenclature,
+        CodeModeleEtColoris, Code, CodeStyle, ListeTaille, tailleenvteDD, PA, PrixAchat, PurchasePrice, pv, pvAchat, pvB, pvC, pvD, pvE, pvF, SalePriceTable,
+        PVPlusTaxe, DynamiqueP, IconeNumerique, EnteteCde, LigneCde, BonEntete, BonLigne, BonTypeEnt, FactureEntete, NumFacture, ReferenceDebit,
+        StatutEntete, StatutLigne, EnteteCommuneBleu, EnteteCommuneMauve, Vendeur }
 
     public static partial class AutoFormat
     {
@@ -29,6 +36,9 @@ namespace Browse
                 case FormatHeaderType.SocieteMagasinDepot:
                     Colonne.ChampSQL = a + "nom";
                     Colonne.Text = LoadResources.LoadPack.Translate("Magasins");
+                    break;
+                default:
+                    _Format003(Colonne, Type, Alias ?? new string[0]);
                     break;
             }
         }

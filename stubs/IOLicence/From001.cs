@@ -5,7 +5,8 @@ using System.Collections.Generic;
 namespace IOLicence
 {
     /// <summary>Sorte de jeton d'une licence, à laquelle un profil est restreint.</summary>
-    public enum TokenKind { Standard = 0, Caisse = 1, Web = 2, TOKEN_COPIE_BASE_CENTRALISEE = 3, TOKEN_SUPERVISEUR_MAGASIN = 4 }
+    public enum TokenKind { Standard = 0, Caisse = 1, Web = 2, TOKEN_COPIE_BASE_CENTRALISEE = 3, TOKEN_SUPERVISEUR_MAGASIN = 4,
+        LicProCaisse = 5, LicProCommerce = 6, Manager = 7, tbClient = 8, tbDecisionnaireComptable = 9, CommerceToken = 10, DegustationToken = 11 }
 
     public partial class Rights
     {

@@ -81,6 +81,11 @@ namespace IOLicence
         tarifsConditionnels = 61 << 16,
         tarifsConditionnelsSupp = 62 << 16,
         volcheminforme = 63 << 16,
+        /// <summary>Droits précis d'un droit (CSTRights.Article.COMC, CSTRights.Mouvement.Gms.GereDroitMagasin : voir From003).</summary>
+        Article_COMC = 64 << 16,
+        Mouvement_Gms = 65 << 16,
+        Mouvement_Gms_GereDroitMagasin = 66 << 16,
+        Stock_Modification_MODIFICATION_DIAPORAMA_DU_MODELE = 67 << 16,
     }
 
     /// <summary>Licence du serveur : aucune (pas d'identifiant, aucun magasin autorisé).</summary>

@@ -26,7 +26,7 @@ namespace LienSGBDM
         protected override void OnTraitment()
         {
             base.OnTraitment();
-            SQLDirectReader r = new SQLDirectReader(SGBDM.ListeConnexions, Type, Query);
+            SQLDirectReader r = _Queries != null ? new SQLDirectReader(SGBDM.ListeConnexions, _Queries) : new SQLDirectReader(SGBDM.ListeConnexions, Type, Query);
             r.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
             {
                 if (DatasReady != null) DatasReady(this, Result);

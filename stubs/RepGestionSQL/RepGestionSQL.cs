@@ -245,7 +245,7 @@ namespace RepGestionSQL
         }
 
         /// <summary>Ajoute un traitement des résultats (comme DatasTraitment).</summary>
-        public void OnData(DataTraitmentEventHandler Traitement) { DatasTraitment += Traitement; }
+        public SQLDirectReader OnData(DataTraitmentEventHandler Traitement) { DatasTraitment += Traitement; return this; }
 
         /// <summary>Exécute le lot hors de tout traitement parent.</summary>
         public void Execute() { Execute(null); }

@@ -53,6 +53,17 @@ namespace TemplateRecord
 
         /// <summary>La fenêtre qui porte le contrôle peut être agrandie.</summary>
         public bool ParentResizable { get; set; }
+        /// <summary>La fenêtre montre ses boutons Valider et Annuler (faux : le contrôle est intégré à une autre fenêtre).</summary>
+        public bool PanelOnOff { get; set; } = true;
+        /// <summary>La fenêtre se montre à l'ouverture de l'enregistrement.</summary>
+        public bool OpenAfterLoad { get; set; } = true;
+        /// <summary>La fenêtre se ferme une fois l'enregistrement écrit.</summary>
+        public bool CloseWindowAfterSave { get; set; } = true;
+        /// <summary>L'enregistrement lu est montré (après DataLoaded et OnOpeningUpdate).</summary>
+        public event EventHandler EvApresLoad;
+
+        /// <summary>Contrôle, prépare et écrit l'enregistrement (comme le bouton Valider).</summary>
+        public void SaveData() { Valider(); }
 
         /// <summary>Vrai en création (aucun enregistrement chargé).</summary>
         public bool IsCreation { get { return _Reference == null; } }
@@ -156,6 +167,7 @@ namespace TemplateRecord
                 if (Clone) _Reference = null;
                 _Titre(Clone ? GetTitleOnCreate() : GetTitleOnUpdate());
                 if (Clone) OnOpeningCreation(); else OnOpeningUpdate();
+                if (EvApresLoad != null) EvApresLoad(this, EventArgs.Empty);
             };
             _Montre();
             t.BeginExecute(GetWindow());
@@ -210,7 +222,7 @@ namespace TemplateRecord
                 _Validated = true;
                 if (DataWrited != null) DataWrited(this, new DataWritedEventArgs(_Reference, creation));
                 if (AfterEnregistrement != null) AfterEnregistrement(this, EventArgs.Empty);
-                if (_Window != null) { _Window.DialogResult = DialogResult.OK; _Window.Close(); }
+                if (_Window != null && CloseWindowAfterSave) { _Window.DialogResult = DialogResult.OK; _Window.Close(); }
             };
             t.BeginExecute(GetWindow());
         }
@@ -225,7 +237,7 @@ namespace TemplateRecord
 
         private void _Montre()
         {
-            if (_Window != null && !_Window.Visible)
+            if (_Window != null && !_Window.Visible && OpenAfterLoad)
             {
                 if (_Window.Owner != null || _Window.MdiParent != null) _Window.Show();
                 else _Window.Show(Form.ActiveForm);
@@ -245,7 +257,7 @@ namespace TemplateRecord
             this.Record = Record;
             StartPosition = FormStartPosition.CenterParent;
             ShowInTaskbar = false;
-            Panel bas = new Panel { Dock = DockStyle.Bottom, Height = 36 };
+            Panel bas = new Panel { Dock = DockStyle.Bottom, Height = 36, Visible = Record.PanelOnOff };
             vOk.Location = new Point(bas.Width - 170, 6);
             vAnnuler.Location = new Point(bas.Width - 85, 6);
             bas.Controls.Add(vOk);

@@ -105,7 +105,7 @@ namespace VegaControl
 
 namespace VegaControl.Templates
 {
-    public enum VButtonTemplateType { None, OK, Ok = OK, Cancel, Validez, Exit, Annuler = Cancel, Fermer = Exit, FormOk = OK, Stop = Cancel, Creer, ButtonValider = Validez, _Close = Exit, _Ok = OK, Normal = None, VCancel = Cancel, Valider = Validez, Ajouter, Modifier, Supprimer, TerminateRight, ActionRight, Apply, Editer, Selectionner, Quitter = Exit, cancel = Cancel, valider = Validez, Blue, Gray, ExcelLike }
+    public enum VButtonTemplateType { None, OK, Ok = OK, Cancel, Validez, Exit, Annuler = Cancel, Fermer = Exit, FormOk = OK, Stop = Cancel, Creer, ButtonValider = Validez, _Close = Exit, _Ok = OK, Normal = None, VCancel = Cancel, Valider = Validez, Ajouter, Modifier, Supprimer, TerminateRight, ActionRight, Apply, Editer, Selectionner, Quitter = Exit, cancel = Cancel, valider = Validez, Blue, Gray, ExcelLike, Restaurer, SupprimerBloque }
 
     /// <summary>Bouton type : texte et image selon ButtonTemplate.</summary>
     public partial class VButtonTemplate : VButton

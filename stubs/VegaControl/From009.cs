@@ -121,8 +121,8 @@ namespace ExtractionWindow
 {
     public partial class FiltreBouton : VegaControl.VButton
     {
-        public enum FilterButtonType { FilterOne }
+        public enum FilterButtonType { FilterOne, Normal }
         public FilterButtonType ButtonType { get; set; }
-        public object FilterComponent { get; set; }
+        public Filters.FilterComponent FilterComponent { get; set; }
     }
 }

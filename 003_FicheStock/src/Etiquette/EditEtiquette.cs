@@ -151,7 +151,7 @@ namespace FicheStock.Etiquette
 						if (Error == null)
 						{
 							((AvForm.VForm)_ParentFrom).CloseIntegratedToolbox();
-							Impressions.VReporter.BuildAndPreview(_ParentFrom as AvForm.VForm, pe);
+							LienSGBDM.Impressions.VReporter.BuildAndPreview(_ParentFrom as AvForm.VForm, pe);
 						}
 					})
 					.BeginExecute(_ParentFrom);

@@ -57,7 +57,7 @@ namespace FicheStock.Modele {
             this.diaporama1.OnePictureOnly = false;
             this.diaporama1.PhotosSizeMax = 0;
             this.diaporama1.Size = new System.Drawing.Size(706, 365);
-            this.diaporama1.SlideTime = ((uint)(0U));
+            this.diaporama1.SlideTime = ((int)(0U));
             this.diaporama1.TabIndex = 0;
             this.diaporama1.TabStop = false;
             this.diaporama1.TitleDiaporamaByDefault = "Diaporama";
