@@ -88,3 +88,18 @@ namespace LienSGBDM.UIs
         }
     }
 }
+
+namespace LienSGBDM
+{
+    public static partial class SGBDM
+    {
+        /// <summary>Le magasin du poste (Parametre.ParamsUser.No_Magasin) est celui du service auquel la liaison est identifiée.</summary>
+        private static readonly bool _MagasinDuPoste = _PoseMagasinDuPoste();
+
+        private static bool _PoseMagasinDuPoste()
+        {
+            global::Parametre.ParamsUser.MagasinDuPoste = delegate { RepClient.RepMessaging.RepServerInfos s = Replicateur.CurrentService; return s == null ? "" : s.NoMagasin; };
+            return true;
+        }
+    }
+}

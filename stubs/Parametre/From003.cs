@@ -52,11 +52,11 @@ namespace Parametre
 
     public partial class ParamsUser
     {
+        /// <summary>Donne le magasin du poste (le lien avec le service le pose).</summary>
+        public static Func<string> MagasinDuPoste;
+
         /// <summary>Magasin du poste (no_magasin) : celui du profil identifié sur le service ("" hors connexion).</summary>
-        public string No_Magasin
-        {
-            get { var s = LienSGBDM.SGBDM.Replicateur.CurrentService; return s == null ? "" : s.NoMagasin; }
-        }
+        public string No_Magasin { get { return MagasinDuPoste == null ? "" : MagasinDuPoste() ?? ""; } }
     }
 
     public partial class ParamsTheme
