@@ -12,7 +12,7 @@ namespace AvTextBox
     {
         /// <summary>Tables où chercher.</summary>
         public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie,
-            si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, ListeSitesInternets, si_site, Transporteur = 47, profil }
+            si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, ListeSitesInternets, si_site, Transporteur = 47, profil, marque, saison, collection, etiquette, groupe_taxe, grille_taille, sous_famille, theme, categorie1, categorie2, categorie3, categorie4, niveau1, niveau2, niveau3, niveau4, Marque, Saison, Etiquette, GroupeTaxe, GrilleTaille, Grille_Taille, Sous_Famille, Theme, Categ_1, Categ_2, Categ_3, Categ_4, VNiveau1, VNiveau2, VNiveau3, VNiveau4, Devise, Soldes }
 
         public readonly VegaControl.VTextBox vSaisieText = new VegaControl.VTextBox();
         public table TableToUse { get; set; }
@@ -51,7 +51,7 @@ namespace AvTextBox
 
         public long ChoixNo
         {
-            get { return Convert.ToInt64(Choix); }
+            get { string c = Choix; return c == "" ? 0 : Convert.ToInt64(c); }
         }
 
         /// <summary>Vrai si la saisie désigne un enregistrement ; sinon (et si AfficherErreur) le signale sous le champ.</summary>
@@ -105,6 +105,12 @@ namespace AvTextBox
                 case table.ListeSitesInternets: t = "si_site"; break;
                 case table.Transporteur: t = "si_transporteur"; break;
                 case table.TTPROFIL: t = "profil"; break;
+                case table.GroupeTaxe: t = "groupe_taxe"; break;
+                case table.GrilleTaille: t = "grille_taille"; break;
+                case table.Devise: t = "monnaies"; break;
+                case table.Soldes: t = "soldeentete"; break;
+                case table.Categ_1: case table.Categ_2: case table.Categ_3: case table.Categ_4: t = "categorie" + (TableToUse - table.Categ_1 + 1); break;
+                case table.VNiveau1: case table.VNiveau2: case table.VNiveau3: case table.VNiveau4: t = "niveau" + (TableToUse - table.VNiveau1 + 1); break;
                 default: t = TableToUse.ToString().ToLowerInvariant(); break;
             }
             InfoTable it = SGBDM.ListeConnexions.BaseSchema.ReturnObject(t);
@@ -155,6 +161,6 @@ namespace AvTextBox
             }
         }
 
-        public override bool OnValidating() { return AvRechFile.CheckMustExist(true); }
+        public override bool OnValidating() { return AvRechFile.CheckMustExist(); }
     }
 }
