@@ -46,11 +46,8 @@ namespace AvTextBox
 
     public partial class AvRechFile
     {
-        /// <summary>Une saisie qui ne désigne aucun enregistrement est gardée comme texte libre (cellule de liste).</summary>
-        public bool ModeCreation { get; set; }
         /// <summary>Condition ajoutée à la recherche (SQL sur la table cherchée).</summary>
         public string SqlAddWhere { get; private set; } = "";
-        public int MaxLength { get { return vSaisieText.MaxLength; } set { vSaisieText.MaxLength = value > 0 ? value : 32767; } }
 
         public void SetSqlAddWhere(string Where) { SqlAddWhere = Where ?? ""; }
 
@@ -61,8 +58,6 @@ namespace AvTextBox
             if (c.StartsWith("AND ", StringComparison.OrdinalIgnoreCase)) c = c.Substring(4);
             SqlAddWhere = c;
         }
-
-        public bool CheckMustExist() { return CheckMustExist(true); }
 
         /// <summary>Réaffiche l'enregistrement choisi (la saisie en cours est abandonnée).</summary>
         public void OnDataChanged() { Choix = _Choix; }
@@ -88,9 +83,6 @@ namespace AvTextBox
 
     public partial class AvRControlSaisie
     {
-        /// <summary>Texte saisi.</summary>
-        public override string Text { get { return AvRechFile.vSaisieText.Text; } set { AvRechFile.vSaisieText.Text = value; } }
-
         /// <summary>Nom et prénom de l'enregistrement choisi.</summary>
         public object[] Donnees { get { return AvRechFile.Donnees; } }
 
@@ -105,14 +97,6 @@ namespace AvTextBox
     public partial class AvRControlNumerique
     {
         public NumericUpDown AvNumerique { get { return Saisie; } }
-    }
-
-    /// <summary>Saisie d'une date dans une cellule de liste.</summary>
-    public partial class AvRControlDate : Listes.ControlSaisie
-    {
-        public readonly DateTimePicker Saisie = new DateTimePicker { Format = DateTimePickerFormat.Short, Dock = DockStyle.Fill };
-        public AvRControlDate() { Controls.Add(Saisie); }
-        public override object Donnee { get { return Saisie.Value.Date; } set { Saisie.Value = value is DateTime ? (DateTime)value : DateTime.Today; } }
     }
 }
 

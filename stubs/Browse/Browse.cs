@@ -1,7 +1,6 @@
 // Replaces the product's Browse library (not in this repository): a list filled from a query read through the service (columns = SQL fields), real WinForms.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using LienSGBDM;
@@ -17,10 +16,10 @@ namespace Listes
 namespace Browse
 {
     /// <summary>Colonnes types d'une liste.</summary>
-    public enum FormatHeaderType { SocieteMagasinDepot, Title, Backoffice, fhDblPave,
+    public enum FormatHeaderType { SocieteMagasinDepot, Title, Backoffice, fhDblPave, BrowseFormatMagMult, Magasin, Mag, LibelleMagasin, CodeMagasin, ColonneMainFixe, TypeMagasin, Critmod4, Rfs, SousFamille, Saison, Collection, Marque, Lib1, Lib2, Lib3, Lib4, Categorie1, Categorie2, Categorie3, Categorie4, Cat1, Cat2, Cat3, Cat4, VNiveau1, VNiveau2, VNiveau3, VNiveau4, ModLib, ModLibelle, LibelleMod, MotClefCritere, CrititereLibelle, LibelleCritere, VLibelleCritMod, CodeModele, CodeModeleSeul, ModeleAvecNomenclature, CodeModeleEtColoris, Code, CodeStyle, ListeTaille, tailleenvteDD, PA, PrixAchat, PurchasePrice, pv, pvAchat, pvB, pvC, pvD, pvE, pvF, SalePriceTable, PVPlusTaxe, DynamiqueP, IconeNumerique, EnteteCde, LigneCde, BonEntete, BonLigne, BonTypeEnt, FactureEntete, NumFacture, ReferenceDebit, StatutEntete, StatutLigne, EnteteCommuneBleu, EnteteCommuneMauve, Vendeur,
         // 012
         PuntoVendita, MAG_VA, OrderText, VALEUR, CommandeCli, QtePrix, PrixTarifInclus, COD_MODELE, ModeleEtOther, MODELE, LibelleModele, CodeRefLibelleModele, COD_LAB,
-        CRITMOD, LibelleCr, MARQUE, MarqueDuModele, RFS, FamSsFam, SAISON, Saison, COLLECTION, Collection, CAT1, CAT2, CAT3, CAT4, Categorie1, Categorie2, Categorie3, Categorie4 }
+        CRITMOD, LibelleCr, MARQUE, MarqueDuModele, RFS, FamSsFam, SAISON, COLLECTION, CAT1, CAT2, CAT3, CAT4 }
 
     public static partial class AutoFormat
     {
@@ -35,6 +34,7 @@ namespace Browse
                     Colonne.Text = LoadResources.LoadPack.Translate("Magasins");
                     break;
                 default:
+                    _Format003(Colonne, Type, Alias ?? new string[0]);
                     _Format(Colonne, Type, a);
                     break;
             }
@@ -49,7 +49,7 @@ namespace Browse
 
         internal string[] Champs
         {
-            get { return Browse._Champs(ChampSQL); }
+            get { return _Decoupe(ChampSQL); }
         }
     }
 
@@ -144,13 +144,11 @@ namespace Browse
                 foreach (BrowseColumnHeader c in _Colonnes())
                     champs.AddRange(c.Champs.Length == 0 ? new[] { "NULL" } : c.Champs);
                 champs.Add(SqlChampDeReference == "" ? "NULL" : SqlChampDeReference);
-                if (SqlAddColSelect != "") champs.AddRange(_Champs(SqlAddColSelect));
+                if (SqlAddColSelect != "") champs.Add(SqlAddColSelect);
                 StringBuilder q = new StringBuilder("SELECT ");
                 if (SqlUseDistinct) q.Append("DISTINCT ");
                 q.Append(string.Join(", ", champs)).Append(" FROM ").Append(SqlAddTable);
-                string filtre = _ConditionFiltre();
-                if (SqlAddWhere != "" || filtre != "") q.Append(" WHERE ").Append(string.Join(" AND ", new[] { SqlAddWhere, filtre }.Where(c => c != "").Select(c => "(" + c + ")")));
-                if (ActiveGroupeBy) q.Append(_GroupBy(champs));
+                if (SqlAddWhere != "") q.Append(" WHERE ").Append(SqlAddWhere);
                 if (SqlAddOrder != "") q.Append(" ORDER BY ").Append(SqlAddOrder);
                 return q.ToString();
             }
@@ -186,7 +184,7 @@ namespace Browse
                         data[i] = new BListViewModule(_Valeur(Result.DataReader.GetValue(f++)));
                     BListViewItem item = new BListViewItem(data);
                     Items.AddTree(item, parent);
-                    _ApresLigne(Result.DataReader, Items.Count - 1, Items, item);
+                    if (procGT != null) procGT(Result.DataReader, Items.Count - 1, _TableColAdd, Items, item);
                 }
             };
             r.Execute(new TemplateObjet.ProgressTraitment());

@@ -105,6 +105,7 @@ namespace Filters
             Register("Taille", "a.no_libtaille", "libtaille");
             for (int i = 1; i <= 4; i++) Register("Niveau" + i, "cm.no_niveau" + i, "niveau" + i);
             Register("RFS", "no_sous_famille", "sous_famille");
+            Register("Bons", "no_bon", "bon");
         }
 
         public bool Contains(string Name) { return _Definitions.ContainsKey(Name); }

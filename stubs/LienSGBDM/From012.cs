@@ -34,32 +34,12 @@ namespace LienSGBDM.UIs
         public FileSchema() : this(null) { }
     }
 
-    public partial class SchemaNumericUpDown
-    {
-        public int ValueInt { get { return (int)Value; } set { Value = value; } }
-    }
-
     public partial class SchemaTextBox
     {
-        /// <summary>Mise en forme de la saisie.</summary>
-        [Flags]
-        public enum TAffichage { Capitalize = 1, Minuscule = 2 }
-
-        private TAffichage _Affichage;
         private string _Charge = "";
 
         /// <summary>Le texte a changé (saisie ou valeur rechargée).</summary>
         public event EventHandler DataChanged;
-
-        public TAffichage Affichage
-        {
-            get { return _Affichage; }
-            set
-            {
-                _Affichage = value;
-                CharacterCasing = (value & TAffichage.Capitalize) != 0 ? CharacterCasing.Upper : (value & TAffichage.Minuscule) != 0 ? CharacterCasing.Lower : CharacterCasing.Normal;
-            }
-        }
 
         /// <summary>Valeur donnée par le programme (la saisie de l'utilisateur ne la change pas).</summary>
         public override string Text { get { return base.Text; } set { _Charge = value ?? ""; base.Text = value; } }

@@ -25,7 +25,9 @@ namespace RepCommon
     public enum TypeQuarantaine { NonEnQuarantaine = 0, Valide = NonEnQuarantaine, None = NonEnQuarantaine, Quarantaine = 1, Bloquée = Quarantaine, desactivation = 2,
         Normal = NonEnQuarantaine, S_N = NonEnQuarantaine, S_Y = Quarantaine, Oui = Quarantaine, Non = NonEnQuarantaine, NORMAL = NonEnQuarantaine, eSansQuarantaine = NonEnQuarantaine, eAvecQuarantaine = Quarantaine, Stock = NonEnQuarantaine, Suppression = Quarantaine, Aucune = NonEnQuarantaine, Read = NonEnQuarantaine, Delete = Quarantaine, UnDelete = NonEnQuarantaine, Aucun = NonEnQuarantaine,
         /// <summary>012 : état d'une ligne active (0) ; mise en quarantaine d'une ligne de la base active, retour d'une ligne de la base en quarantaine.</summary>
-        Undefined = NonEnQuarantaine, BaseActive = Quarantaine, BaseQuarantaine = NonEnQuarantaine }
+        Undefined = NonEnQuarantaine, BaseActive = Quarantaine, BaseQuarantaine = NonEnQuarantaine,
+        /// <summary>Critère exclu (désactivé) ; critère d'étape (créé, pas encore validé).</summary>
+        Exclue = desactivation, Etape = 3 }
 
     /// <summary>Type d'un code (table code) : codes d'articles (0 à 5), de bons, de cartes client, de vendeurs.</summary>
     public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = 3, EAN13 = EAN, UPC = 4, Texte = 5, Bon = 6, Client = 7, Vendeur = 8,
@@ -71,7 +73,9 @@ namespace RepCommon
         Brouillon = 0, Default = Brouillon, Nothing = Brouillon, Aucune = Brouillon, RAS = Brouillon, Validate = Create, Modification = Modif, Update = Modif, UpdatePriorized = 3,
         Effacer = Delete, ALiquider = 5, Oa = ALiquider, Ajout = 6, OV = 8, Stock = OV, DejaTraite = Modif,
         /// <summary>Etats d'un plan de lots (lotplan.maj) : -1 désactivé (indisponible), 2 clôturé.</summary>
-        NonMaj = -1, SelectMaj = 2 }
+        NonMaj = -1, SelectMaj = 2,
+        /// <summary>Mouvement validé, stock mis à jour (MajStkInd : par le magasin lui-même) ; états d'une commande (entcde.maj).</summary>
+        MajStk = OV, MajStkInd = 7, brouillon = Brouillon, manque_bon = 5, termine_a_la_date = 6, commande_pas_entiere = 7 }
 
     /// <summary>Etat « maj » d'une ligne de vente.</summary>
     public enum Maj { Aucune = 0, Maj = 1 }
@@ -118,7 +122,8 @@ namespace RepCommon
 
     /// <summary>Unité de mesure d'un modèle vendu à la mesure (taille en millièmes de l'unité).</summary>
     public enum SystemeMetrique { None = 0, Undefined = None, Aucun = None, Poids = 1, Longueur = 2, Volume = 3, Surface = 4, Cubage = 5, Smu = None,
-        SM_METRE = Longueur, Metrique = None }
+        SM_METRE = Longueur, Metrique = None,
+        Mass = Poids, Length = Longueur, Area = Surface, Liquide = 6, CLiter = 7 }
 
     /// <summary>Unités de longueur ; la valeur est le nombre de millimètres (unité de stockage) de l'unité.</summary>
     public enum UniteMettre { Undefined = 0, Millimetre = 1 }
@@ -321,12 +326,13 @@ namespace RepCommon
         public byte GetByte(int i) { return Convert.ToByte(GetValue(i), Inv); }
         public char GetChar(int i) { return Convert.ToChar(GetValue(i), Inv); }
         public short GetInt16(int i) { return Convert.ToInt16(GetValue(i), Inv); }
-        public int GetInt32(int i) { return Convert.ToInt32(GetValue(i), Inv); }
+        public int GetInt32(int i) { object V = GetValue(i); return V is DBNull ? 0 : Convert.ToInt32(V, Inv); }
         public long GetInt64(int i) { return Convert.ToInt64(GetValue(i), Inv); }
         public float GetFloat(int i) { return Convert.ToSingle(GetValue(i), Inv); }
         public double GetDouble(int i) { return Convert.ToDouble(GetValue(i), Inv); }
         public decimal GetDecimal(int i) { return Convert.ToDecimal(GetValue(i), Inv); }
-        public DateTime GetDateTime(int i) { return Convert.ToDateTime(GetValue(i), Inv); }
+        /// <summary>Date de la valeur (NULL : DateTime.MinValue ; une heure seule : ce jour-là).</summary>
+        public DateTime GetDateTime(int i) { object V = GetValue(i); return V is DBNull ? DateTime.MinValue : V is TimeSpan ? DateTime.MinValue + (TimeSpan)V : Convert.ToDateTime(V, Inv); }
 
         /// <summary>Texte de la valeur (date au format SQL, nombre en culture invariante).</summary>
         public string GetString(int i)
@@ -408,9 +414,9 @@ namespace RepCommon
 namespace RepCommon.Constantes
 {
     public enum RepPriorities { Normal = 0, mid = Normal, ReadLocalWriteAll = Normal, Membre = Normal, Metier = Normal, Basse = 1, BackgroundNormal = Basse, Haute = 2, Urgent = 3,
-        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal, Priority2 = Haute, Moyen = Normal }
+        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal, Priority2 = Haute, Moyen = Normal, Interactif = Haute, PRIORITY_INIT = Haute, ASAP = Urgent, Bat = Basse }
 
     [Flags]
     public enum JobTypes { Standard = 0, immediat = Standard, Insert = Standard, JobUse = Standard, NoStore = 1, NoStoreOnTLR = 2,
-        CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard, Http_Json = Standard }
+        CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard, Sender = Standard, JOB_CLIENT_PROCESS = Standard, Normal = Standard, Http_Json = Standard }
 }

@@ -19,9 +19,6 @@ namespace TemplateObjet.API
 
     public static partial class FormatStringExtensions
     {
-        /// <summary>Texte mis en forme pour l'affichage (comme FormatString.Style).</summary>
-        public static string Style(this string Texte) { return FormatString.Style(Texte); }
-
         /// <summary>Texte brut mis en HTML : caractères protégés, retours à la ligne en &lt;br/&gt;.</summary>
         public static string Transform2HTML(this string Texte)
         {

@@ -58,27 +58,6 @@ namespace VegaControl
         }
     }
 
-    public partial class VComboBox
-    {
-        /// <summary>Couleurs des lignes de la liste déroulante (une ligne sur deux).</summary>
-        public Color BackColor_ligne1 { get; set; } = SystemColors.Window;
-        public Color BackColor_ligne2 { get; set; } = SystemColors.Window;
-        public Color ForeColor_ligne1 { get; set; } = SystemColors.WindowText;
-        public Color ForeColor_ligne2 { get; set; } = SystemColors.WindowText;
-
-        protected override void OnDrawItem(DrawItemEventArgs e)
-        {
-            if (e.Index < 0) { base.OnDrawItem(e); return; }
-            bool pair = e.Index % 2 == 0, choisi = (e.State & DrawItemState.Selected) != 0;
-            using (Brush fond = new SolidBrush(choisi ? SystemColors.Highlight : pair ? BackColor_ligne1 : BackColor_ligne2))
-            using (Brush texte = new SolidBrush(choisi ? SystemColors.HighlightText : pair ? ForeColor_ligne1 : ForeColor_ligne2))
-            {
-                e.Graphics.FillRectangle(fond, e.Bounds);
-                e.Graphics.DrawString(GetItemText(Items[e.Index]), e.Font ?? Font, texte, e.Bounds.Location);
-            }
-        }
-    }
-
     public partial class VNumericUpDown
     {
         /// <summary>Sélectionne le texte du nombre.</summary>
