@@ -172,11 +172,12 @@ namespace Browse
                     {
                         int nb = Math.Max(1, colonnes[c].Champs.Length);
                         object[] valeurs = new object[nb];
-                        for (int i = 0; i < nb; i++) valeurs[i] = _Valeur(Result.DataReader.GetValue(f++));
+                        // Une colonne de plusieurs champs passe leurs valeurs (null pour NULL) à son format.
+                        for (int i = 0; i < nb; i++) { object v = Result.DataReader.GetValue(f++); valeurs[i] = nb == 1 || TreeFormat != null ? _Valeur(v) : (v is DBNull ? null : v); }
                         if (TreeFormat != null && colonnes[c] == TreeColumn)
                             data[c] = new BListViewModule(_Arbre(valeurs, colonnes.Count, noeuds, Items, ref parent));
                         else
-                            data[c] = new BListViewModule(valeurs[0]);
+                            data[c] = new BListViewModule(nb == 1 ? valeurs[0] : valeurs);
                     }
                     // La référence de la ligne est gardée en texte (GetChampDeReference), les champs de SqlAddColSelect tels quels.
                     data[colonnes.Count] = new BListViewModule(Convert.ToString(_Valeur(Result.DataReader.GetValue(f++))));
