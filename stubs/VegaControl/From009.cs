@@ -62,7 +62,18 @@ namespace VegaControl
 
     public partial class AvComboBoxEnum : ComboBox
     {
-        public TypeTriEnum SortMode { get { return Sorted ? TypeTriEnum.Libelle : TypeTriEnum.Aucun; } set { Sorted = value == TypeTriEnum.Libelle; } }
+        /// <summary>Trier garde la valeur choisie (la première si aucune).</summary>
+        public TypeTriEnum SortMode
+        {
+            get { return Sorted ? TypeTriEnum.Libelle : TypeTriEnum.Aucun; }
+            set
+            {
+                object choisi = SelectedItem;
+                Sorted = value == TypeTriEnum.Libelle;
+                if (choisi != null) SelectedItem = choisi;
+                else if (Items.Count > 0) SelectedIndex = 0;
+            }
+        }
         private string _Enumeration = "";
         public System.Drawing.Color BackColor_ligne1 { get; set; }
         public System.Drawing.Color BackColor_ligne2 { get; set; }

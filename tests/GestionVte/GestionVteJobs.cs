@@ -98,5 +98,40 @@ namespace Tests.GestionVte
             liste.Close();
             global::Tests.RepGestionBase.Db.RelireNumeros("code", "bon");
         }
+
+        [Fact]
+        public void ClaviersTactiles_AKeyboardsKeysSaved_ThenReadBackInItsWindow()
+        {
+            string nom = "Clavier 012 " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Form liste = (Form)Entree("Claviers &tactiles").Launch();
+            Champ<Button>(liste, "vButtonCreate").PerformClick();
+            Form f = Fenetre("GestionVte.Tactile.ParamsTactile");
+            object record = f.Controls.Cast<Control>().First(c => c.GetType().Name == "ParamsTactile");
+            Champ<TextBox>(record, "vNomclaviers").Text = nom;
+            Appelle(record, "vCreer_Click", null, EventArgs.Empty);
+            Champ<TextBox>(record, "vNom").Text = "Espèces";
+            Champ<TextBox>(record, "vCommandKey").Text = "ES{Tab}";
+            Appelle(record, "modification");
+            Appelle(record, "Valider");
+            Jobs.Pump(() => Jobs.Sql("SELECT count(*) FROM clavierstactile WHERE libelle = @p0", nom) == 1);
+            string xml = Convert.ToString(global::Tests.RepGestionBase.Db.Scalar("SELECT donnees FROM clavierstactile WHERE libelle = @p0", nom));
+            Assert.Contains("Espèces", xml);
+            Assert.Contains("ES{Tab}", xml);
+
+            // Read back: the keyboard opened from the list shows its key.
+            Browse.Browse browse = Champ<Browse.Browse>(liste, "browse");
+            long no = Jobs.Sql("SELECT no_clavierstactile FROM clavierstactile WHERE libelle = @p0", nom);
+            Jobs.Pump(() => Enumerable.Range(0, browse.Items.Count).Any(i => Convert.ToString(browse.GetChampDeReference(i)) == no.ToString()));
+            browse.Selected = Enumerable.Range(0, browse.Items.Count).First(i => Convert.ToString(browse.GetChampDeReference(i)) == no.ToString());
+            Champ<Button>(liste, "vButtonModify").PerformClick();
+            Form g = null;
+            Jobs.Pump(() => (g = Application.OpenForms.Cast<Form>().LastOrDefault(x => x != f && x.Controls.Count > 0 && x.Controls[0].GetType().Name == "ParamsTactile")) != null);
+            object relu = g.Controls.Cast<Control>().First(c => c.GetType().Name == "ParamsTactile");
+            global::Listes.ListeAvecBouton touches = Champ<global::Listes.ListeAvecBouton>(relu, "ListeBouton");
+            Jobs.Pump(() => Champ<TextBox>(relu, "vNomclaviers").Text == nom && touches.Items.Count == 1);
+            Assert.Equal("Espèces", Convert.ToString(touches.Items[0].data[0].donnee));
+            g.Close();
+            liste.Close();
+        }
     }
 }
