@@ -8,6 +8,13 @@ namespace LienSGBDM.UIs
     {
         public string Champs { get; set; } = "";
         public FileSchema FileSchema { get; set; }
+
+        /// <summary>Une valeur hors des bornes prend la borne la plus proche (012's promotion entry clears its quantity to 0 under a minimum of 1).</summary>
+        public new decimal Value
+        {
+            get { return base.Value; }
+            set { base.Value = System.Math.Max(Minimum, System.Math.Min(Maximum, value)); }
+        }
     }
 
     /// <summary>Texte saisi pour la colonne Champs de la table de FileSchema ; TextInterieur s'affiche quand il est vide.</summary>

@@ -32,7 +32,7 @@ namespace RepMetier
         public ErreurAttribut(string Description) { this.Description = Description; }
     }
 
-    /// <summary>Comportement d'écriture d'une ligne : insertion et/ou mise à jour, ou lecture seule.</summary>
+    /// <summary>Comportement d'écriture d'une ligne : insertion et/ou mise à jour.</summary>
     public enum TypeInsWrite
     {
         IU = 0, UI = IU, UpdateElseInsert = IU, AllLinesInsertedOrUpdated = IU, Reelle = IU, Inheritance = IU, AddLecture = IU, Reads = IU, ToClient = IU,
@@ -40,6 +40,7 @@ namespace RepMetier
         Insert = 2, InsertOnly = Insert, OnlyInsert = Insert, Create = Insert, Ins = Insert, insCopy = Insert, InsertNow = Insert,
         AllLinesInserted = Insert, OnlyIfTheirIsSomethingToInsert = Insert,
         MergeInfosSup = 3,
+        /// <summary>Écrite comme IU ; ses lignes liées (lues avec elle) se relisent au rechargement du métier.</summary>
         Lecture = 4,
         /// <summary>Les lignes retirées sont effacées (et non mises en quarantaine).</summary>
         Delete = 5,
@@ -468,7 +469,7 @@ namespace RepMetier
                     if (Cree || _Creation && this[K] == null && L[K] != null) Liens.Add(L.GetMagicField(K));
                 }
             bool Ecrit = (TypeRW & TypeRW.Write) != 0;
-            if (!_Creation && RefTable.TypeInsWrite == TypeInsWrite.Insert || RefTable.TypeInsWrite == TypeInsWrite.Lecture) Ecrit = false;
+            if (!_Creation && RefTable.TypeInsWrite == TypeInsWrite.Insert) Ecrit = false;
             if (Ecrit)
             {
                 Fields F = new Fields();

@@ -133,5 +133,64 @@ namespace Tests.GestionVte
             g.Close();
             liste.Close();
         }
+    
+
+        [Fact]
+        public void Lots_APromotionPlanSavedForAStore_ThenReadBackFromTheList()
+        {
+            string libelle = "plan 012 " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            long magasin = Jobs.Sql("SELECT min(no_magasin) FROM magasin");
+            Form liste = (Form)Entree("|&Lots, ventes quantitatives et promotions par ensembles").Launch();
+
+            // Created from the list's button: header, one store, then a promotion by sets of 3 at 15 %.
+            Champ<Button>(liste, "vButtonCreate").PerformClick();
+            Form f = Fenetre("GestionVte.Lot.SaisieLotPlan");
+            object record = f.GetType().FullName == "GestionVte.Lot.SaisieLotPlan" ? f : (object)f.Controls[0];
+            Jobs.Pump(() => Champ<object>(record, "_MetierLotPlan") != null);
+            Champ<TextBox>(record, "vLibelle").Text = libelle;
+            Champ<global::LanveTo.AvMultiMag>(record, "avMultiMag1").IncludeListMags(new System.Collections.Generic.List<long> { magasin });
+            TabControl saisie = Champ<TabControl>(record, "vTabSaisie");
+            saisie.SelectedTab = Champ<TabPage>(record, "vTabEnsemble");
+            object promo = Champ<object>(record, "saisiePormo1");
+            Champ<TextBox>(promo, "vNom").Text = "Trois pour le prix de deux";
+            Champ<NumericUpDown>(promo, "vPourcentage").Value = 15m;
+            global::Listes.ListeAvecBouton unites = Champ<global::Listes.ListeAvecBouton>(promo, "browsePromoUnite1");
+            Jobs.Pump(() => unites.Items.Count == 1);
+            unites.Selected = 0;
+            Champ<NumericUpDown>(promo, "vQte").Value = 3m;
+            Appelle(record, "vOk_Click", null, EventArgs.Empty);
+            Jobs.Pump(() => (bool)record.GetType().GetMethod("GetIfRecordValidated").Invoke(record, null));
+            Jobs.Pump(() => Jobs.Sql("SELECT count(*) FROM lotplan WHERE libelle = @p0", libelle) == 1);
+            long no = Jobs.Sql("SELECT no_lotplan FROM lotplan WHERE libelle = @p0", libelle);
+            Jobs.Pump(() => Jobs.Sql("SELECT count(*) FROM promogroup WHERE no_lotplan = @p0", no) == 1);
+            Assert.Equal(15, Jobs.Sql("SELECT (pourcentage * 100)::int FROM promogroup WHERE no_lotplan = @p0 AND libelle = 'Trois pour le prix de deux'", no));
+            Assert.Equal(3, Jobs.Sql("SELECT u.qte FROM promounite AS u JOIN promogroup AS g USING (no_promogroup) WHERE g.no_lotplan = @p0", no));
+            Assert.Equal(magasin, Jobs.Sql("SELECT no_magasin FROM lotplanmagasin WHERE no_lotplan = @p0", no));
+            f.Close();
+
+            // Read back: the plan opened from the list shows its header and, in its promotions list, the promotion.
+            Browse.Browse browse = Champ<Browse.Browse>(liste, "browse");
+            browse.GeneListe();
+            Jobs.Pump(() => Enumerable.Range(0, browse.Items.Count).Any(i => Convert.ToString(browse.GetChampDeReference(i)) == no.ToString()));
+            browse.Selected = Enumerable.Range(0, browse.Items.Count).First(i => Convert.ToString(browse.GetChampDeReference(i)) == no.ToString());
+            Champ<Button>(liste, "vButtonModify").PerformClick();
+            Form g = null;
+            Jobs.Pump(() => (g = Application.OpenForms.Cast<Form>().LastOrDefault(x => x != f && x != liste && x.Visible && (x.GetType().Name == "SaisieLotPlan" || (x.Controls.Count > 0 && x.Controls[0].GetType().Name == "SaisieLotPlan")))) != null);
+            object relu = g.GetType().Name == "SaisieLotPlan" ? g : (object)g.Controls[0];
+            Jobs.Pump(() => Champ<TextBox>(relu, "vLibelle").Text == libelle);
+            Champ<TabControl>(relu, "vTabListe").SelectedTab = Champ<TabPage>(relu, "vTabPromo");
+            Browse.Browse elements = Champ<Browse.Browse>(relu, "bElement");
+            Jobs.Pump(() => elements.Items.Count == 1);
+            elements.Selected = 0;
+            elements.Modifier();
+            object promoRelue = Champ<object>(relu, "saisiePormo1");
+            Jobs.Pump(() => Champ<TextBox>(promoRelue, "vNom").Text == "Trois pour le prix de deux");
+            Assert.Equal(15m, Champ<NumericUpDown>(promoRelue, "vPourcentage").Value);
+            Assert.Equal(1, Champ<global::Listes.ListeAvecBouton>(promoRelue, "browsePromoUnite1").Items.Count);
+            // Back on the header tab the window has nothing left to save (an opened promotion asks before closing).
+            Champ<TabControl>(relu, "vTabSaisie").SelectedTab = Champ<TabPage>(relu, "vTabPage1");
+            g.Close();
+            liste.Close();
+        }
     }
 }

@@ -930,8 +930,8 @@ namespace norteRo.Metier.BaseSetup
                 {
                     Magasin magasin = new Magasin(Magasin);
                     _ListMagasins.Add(magasin);
-                    // Duplicate codes or numbers make Dictionary.Add throw and stop the load.
-                    _DicCodeMag.Add(magasin.CodeMagasin, magasin);
+                    // Duplicate numbers make Dictionary.Add throw and stop the load; a duplicate code keeps the last shop.
+                    _DicCodeMag[magasin.CodeMagasin] = magasin;
                     _DicNoMag.Add(magasin.No_Magasin, magasin);
                 }
             }
@@ -969,7 +969,7 @@ namespace norteRo.Metier.BaseSetup
                 {
                     get
                     {
-                        return (short)_Magasin["code_magasin"];
+                        return unchecked((short)Convert.ToInt32(_Magasin["code_magasin"]));
                     }
                 }
 
