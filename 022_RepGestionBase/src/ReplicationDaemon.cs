@@ -100,7 +100,7 @@ namespace RepGestionBase
         /// <summary>Serveur de tête (Top Level Replicator) : un seul site ici, il n'a ni parent ni enfant.</summary>
         public bool IsTLR;
         public bool HaveChild;
-        public bool IsIsolated = true;
+        public bool IsIsolated;
         public bool ModeEcoleCaisse;
 
         /// <summary>Nouvelles opérations écrites (priorité, sens, slot d'origine).</summary>

@@ -7,10 +7,10 @@ using System.Text;
 
 namespace RepCommon
 {
-    /// <summary>Mode de traitement d'une instruction (Normal : envoyée par un client ; Replicateur : déjà appliquée une fois).</summary>
+    /// <summary>Mode de traitement d'une instruction (Normal : envoyée par un client, c'est l'insertion que 022 InsSignerVente, InsRevEntite, InstArticle attendent ; Replicateur : déjà appliquée une fois).</summary>
     public enum TypeInstruction
     {
-        Classic = 0, Normal = Classic, Replicateur = 1, Replication = Replicateur, IU = 2, ForceInsert = 3, Insert = 4, INSERT = Insert, Insertion = Insert,
+        Classic = 0, Normal = Classic, Replicateur = 1, Replication = Replicateur, IU = 2, ForceInsert = 3, Insert = Classic, INSERT = Insert, Insertion = Insert,
         Update = 5, UPDATE = Update, Modification = Update, AUCUN = 7, Assign = 8, Critmod = 9, Dis = 10, Local = 11,
         Poste = 12, Print = 13, Pull = 14, Push = 15, RepricationCalcul = 16, Return = 17, SOURCE = 18,
     }

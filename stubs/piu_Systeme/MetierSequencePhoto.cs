@@ -167,7 +167,7 @@ namespace piu_Systeme.Utilitaire
             if (_DelierSequence)
             {
                 if (_TableLien != "")
-                    L.Add(new InstructionUpdateWithCondition(_TableLien, new Field[] { new Field("no_sequencephoto", null) }, _NomRefLien + " = '{0}'", new Field(_NomRefLien, _NoRefLien)));
+                    L.Add(new InstructionUpdateWithCondition(_TableLien, new Field[] { new Field("no_sequencephoto", null) }, _NomRefLien + " = {0}", new Field(_NomRefLien, _NoRefLien)));
             }
             else
             {
@@ -191,7 +191,7 @@ namespace piu_Systeme.Utilitaire
                     Seq.Instructions.Add(Lsp);
                 }
                 if (_TableLien != "")
-                    Seq.Instructions.Add(new InstructionUpdateWithCondition(_TableLien, new Field[] { new Field("no_sequencephoto", No) }, _NomRefLien + " = '{0}'", new Field(_NomRefLien, _NoRefLien)));
+                    Seq.Instructions.Add(new InstructionUpdateWithCondition(_TableLien, new Field[] { new Field("no_sequencephoto", No) }, _NomRefLien + " = {0}", new Field(_NomRefLien, _NoRefLien)));
                 L.Add(Seq);
             }
             NoReturns R = L.Count > 0 ? Contexte.SendToReplicateur(L, _RepPriorities) : new NoReturns();

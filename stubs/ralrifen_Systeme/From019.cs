@@ -68,7 +68,7 @@ namespace ralrifen_Systeme.IMail
             {
                 if (Destinataire.StartsWith("sms://")) Tels.Add(Destinataire.Substring(6));
                 else if (Destinataire.Contains("@") && !Destinataire.Contains("://")) Mails.Add(Destinataire);
-                else Contexte.Logs.Info("{0}", "Message [" + Subject + "] pour " + Destinataire + " : " + SmallBody);
+                else Contexte.Logs.Info("{0}", "Message [" + Subject + "] pour " + Destinataire + " : " + BigBody);
             }
             if (Mails.Count > 0) _SendMail(Contexte, Mails);
             if (Tels.Count > 0)

@@ -70,12 +70,11 @@ namespace Tests.RensarenRepConsole
             // 6 vendus pour 4 en stock (10 au début) : au-delà de 0,5 ; 1 pour 10 : en deçà ; le troisième, d'un autre magasin, sort du filtre.
             Db.Scalar("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, stock) VALUES (@p0, @p0, @p0, 16385, 4), (@p0 + 1, @p0, @p0, 16385, 10), (@p0 + 2, @p0, @p0, @p0, 3)", n);
             Db.Scalar("INSERT INTO detvte (no_detvte, no_article, qt_vte, maj, date_vte) VALUES (@p0, @p0, 6, 2, current_date), (@p0 + 1, @p0 + 1, 1, 2, current_date)", n);
+            // Une règle sans filtre (les ventes de demain : aucune) lue avant, ne doit pas arrêter le scan des autres.
+            Db.Scalar("INSERT INTO alerte (no_alerte, date, filtre, type_alerte, valeur, libelle) VALUES (@p0, current_date + 1, '', 0, '<ParamsAlerte><Coefficient>0.5</Coefficient></ParamsAlerte>', 'Sans filtre')", n - 1);
             Db.Scalar("INSERT INTO alerte (no_alerte, date, filtre, type_alerte, valeur, libelle) VALUES (@p0, current_date - 1, '<filters><filter name=\"Magasin\"><data mode=\"Include\">16385</data></filter></filters>', 0, "
                 + "'<ParamsAlerte><Coefficient>0.5</Coefficient></ParamsAlerte>', 'Ventes fortes')", n);
             Db.Scalar("INSERT INTO alerte_article (no_alerte_article, no_alerte, no_article, enalerte) VALUES (@p0, @p0, @p0 + 2, true)", n);
-            // Une règle sans filtre arrête le scan de toutes (sa requête de suppression finit par « WHERE ) ») : celles des autres tests sont mises de côté le temps du test.
-            string sansFiltre = Convert.ToString(Db.Scalar("SELECT string_agg(no_alerte::text, ',') FROM alerte WHERE filtre = '' AND quarantaine = 0"));
-            if (sansFiltre != "") Db.Scalar("UPDATE alerte SET quarantaine = 1 WHERE no_alerte IN (" + sansFiltre + ")");
             var output = new StringBuilder();
             Process service = Service(output);
             try
@@ -87,8 +86,46 @@ namespace Tests.RensarenRepConsole
             finally
             {
                 Arreter(service);
-                if (sansFiltre != "") Db.Scalar("UPDATE alerte SET quarantaine = 0 WHERE no_alerte IN (" + sansFiltre + ")");
-                Db.Scalar("UPDATE alerte SET quarantaine = 1 WHERE no_alerte = @p0", n);
+                Db.Scalar("UPDATE alerte SET quarantaine = 1 WHERE no_alerte IN (@p0, @p0 - 1)", n);
+            }
+        }
+
+        [Fact]
+        public void AutomaticInvoicing_InvoicesAMembersDebitOfThePastPeriodOnlyWhenSwitchedOn()
+        {
+            long n = Nouveau();
+            // Un membre et sa carte ; un débit d'avant-hier dans un magasin de sa société, payé en compte (réglement soumis à taxe et en points).
+            Db.Scalar("INSERT INTO rev_entite (no_rev_entite, no_societe, raisonsociale, code_postal, tva_intra) VALUES (@p0, @p0, 'Société F', '75001', 'FR00')", n);
+            Db.Scalar("INSERT INTO societe (no_societe, nom, codefsoc, no_rev_entite, no_pays) VALUES (@p0, 'Société F', 'FS', @p0, 16385)", n);
+            Db.Scalar("INSERT INTO magasin (no_magasin, code_magasin, nom, no_societe, no_pays) VALUES (@p0, 77, 'Mag F', @p0, 16385)", n);
+            Db.Scalar("INSERT INTO adresses (no_adresses, no_membre, no_pays, adresse1, code_postal, ville) VALUES (@p0, @p0, 16385, '1 rue du Débit', '75002', 'Paris')", n);
+            Db.Scalar("INSERT INTO familleclient (no_familleclient, no_adresses, no_magasin, flag) VALUES (@p0, @p0, @p0, 0)", n);
+            Db.Scalar("INSERT INTO membre (no_membre, no_familleclient, chef, nom, prenom) VALUES (@p0, @p0, true, 'Débiteur', 'Jean')", n);
+            Db.Scalar("INSERT INTO carte (no_carte, no_membre) VALUES (@p0, @p0)", n);
+            Db.Scalar("INSERT INTO entvte (no_entvte, no_magasin, date_vte) VALUES (@p0, @p0, current_date - 2)", n);
+            Db.Scalar("INSERT INTO ligvte (no_ligvte, no_entvte, no_carte, pvtttc) VALUES (@p0, @p0, @p0, 12)", n);
+            Db.Scalar("INSERT INTO detvte (no_detvte, no_ligvte, qt_vte, maj, pvtht, pvtttc, taxe1, tva, code_tva) VALUES (@p0, @p0, 1, 2, 10, 12, 20, 2, 1)", n);
+            Db.Scalar("INSERT INTO reglement (no_reglement, type_reg, flag) VALUES (@p0, 'Compte', 24)", n);
+            Db.Scalar("INSERT INTO modreg (no_modreg, no_ligvte, no_reglement, rg) VALUES (@p0, @p0, @p0, 12)", n);
+            // Périodes journalières (les 60 derniers jours), la note ; AutoFactDebit viendra après.
+            Db.Scalar("INSERT INTO params_global (no_params_global, params_key, params_value) VALUES (@p0, 'FactDebitInterval', 'Journaliere'), (@p0 + 1, 'FactDebitNote', 'Débits ' || @p0)", n);
+            Func<long> Factures = () => Convert.ToInt64(Db.Scalar("SELECT count(*) FROM facture WHERE no_membre = @p0 AND note = 'Débits ' || @p0", n));
+            var output = new StringBuilder();
+            Process service = Service(output);
+            try
+            {
+                // AutoFactDebit éteint : une facturation entière passe sans facture
+                Assert.True(Attendre(() => output.ToString().Split(new[] { "Facturation auto" }, StringSplitOptions.None).Length > 2), output.ToString());
+                Assert.Equal(0L, Factures());
+                Db.Scalar("INSERT INTO params_global (no_params_global, params_key, params_value) VALUES (@p0 + 2, 'AutoFactDebit', 'True')", n);
+                Assert.True(Attendre(() => Factures() > 0), output.ToString());
+                Assert.Equal(12m, Convert.ToDecimal(Db.Scalar("SELECT pvtttc FROM facture f JOIN ligvtefacture l USING (no_facture) WHERE l.no_ligvte = @p0", n)));
+            }
+            finally
+            {
+                Arreter(service);
+                // par valeur : un enregistrement des paramètres globaux (018) réécrit les lignes sous d'autres numéros
+                Db.Scalar("DELETE FROM params_global WHERE (params_key, params_value) IN (('AutoFactDebit', 'True'), ('FactDebitInterval', 'Journaliere'), ('FactDebitNote', 'Débits ' || @p0))", n);
             }
         }
     }

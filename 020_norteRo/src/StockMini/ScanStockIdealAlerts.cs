@@ -149,8 +149,8 @@ namespace norteRo.StockMini
                     DelAlerte.Append("LEFT JOIN libtaille AS lt ON (a.no_libtaille = lt.no_libtaille) ");
                     DelAlerte.Append("LEFT JOIN magasin AS mag ON (a.no_magasin = mag.no_magasin) ");
                     // Picks this rule's alert_article rows whose article no longer matches the
-                    // rule's filter.
-                    DelAlerte.AppendFormat("WHERE {0}) AND aa.no_alerte = {1}", fc.SQLFilter, no_alerte);
+                    // rule's filter (a rule without a filter takes every article, as above).
+                    DelAlerte.AppendFormat("WHERE {0}) AND aa.no_alerte = {1}", fc.SQLFilter != "" ? fc.SQLFilter : "true", no_alerte);
 
                     List<string> noAlerteArtADel = new List<string>();
 

@@ -31,9 +31,14 @@ namespace mellaNia.Importateur
         {
         }
 
-        protected static string TexteSQL(string Valeur)
+        /// <summary>Comme IExtracteur.DonneeMoiLeNoDe (première colonne de la première ligne, "%nil%" pour NULL, "" sans ligne), les valeurs en paramètres @p0, @p1...</summary>
+        private string _NoDe(ProgressTraitment Source, string SQL, params object[] Valeurs)
         {
-            return Valeur == null ? "" : Valeur.Replace("'", "''");
+            string No = "";
+            RepGestionSQL.SQLDirectReader Reader = new RepGestionSQL.SQLDirectReader(_IExtracteur.SqlConnection, "", new RepGestionSQL.SQLQuery(0, RepGestionSQL.TypeQuery.Reader, SQL, Valeurs));
+            Reader.DatasTraitment += (R, D) => { if (D.DataReader.Read()) No = D.DataReader.IsDBNull(0) ? "%nil%" : D.DataReader.GetString(0); };
+            Reader.Execute(Source);
+            return No;
         }
 
         protected override void Import(ProgressTraitment Source, int Cpt, string Ligne)
@@ -65,7 +70,7 @@ namespace mellaNia.Importateur
         /// </summary>
         public override void Enregistrement(ProgressTraitment Source)
         {
-            _No_Fournisseur = _IExtracteur.DonneeMoiLeNoDe(Source, $"SELECT no_fournisseur FROM param_referencier WHERE no_param_referencier = '{TexteSQL(_No_Param_Referencier)}'");
+            _No_Fournisseur = _NoDe(Source, "SELECT no_fournisseur FROM param_referencier WHERE no_param_referencier = @p0", _No_Param_Referencier);
             if (_No_Fournisseur == "%nil%")
                 _No_Fournisseur = "";
 
@@ -80,9 +85,9 @@ namespace mellaNia.Importateur
                 ImportBase.Code_Fournisseur = ALaBonneTaille(ImportBase.Code_Fournisseur, ICode);
                 ImportBase.Code_Rensaren = ALaBonneTaille(ImportBase.Code_Rensaren, INom);
 
-                string No = _IExtracteur.DonneeMoiLeNoDe(Source, $"SELECT no_{Table} FROM ref_{Table} WHERE {Code} = '{TexteSQL(ImportBase.Code_Fournisseur)}' AND no_param_referencier = '{TexteSQL(_No_Param_Referencier)}'");
+                string No = _NoDe(Source, $"SELECT no_{Table} FROM ref_{Table} WHERE {Code} = @p0 AND no_param_referencier = @p1", ImportBase.Code_Fournisseur, _No_Param_Referencier);
                 if (No == "")
-                    No = _IExtracteur.DonneeMoiLeNoDe(Source, $"SELECT no_{Table} FROM {Table} WHERE {Nom} = '{TexteSQL(ImportBase.Code_Rensaren)}'");
+                    No = _NoDe(Source, $"SELECT no_{Table} FROM {Table} WHERE {Nom} = @p0", ImportBase.Code_Rensaren);
 
                 Fields Fields = new Fields();
                 GenerationField(ImportBase, Fields);
@@ -107,7 +112,7 @@ namespace mellaNia.Importateur
         /// <summary>Relie le code fournisseur à la ligne No s'il ne l'est pas encore pour ce référencier.</summary>
         protected void MappageAuto(ProgressTraitment Source, _ImportBase ImportBase, string No)
         {
-            string Existe = _IExtracteur.DonneeMoiLeNoDe(Source, $"SELECT no_{Table} FROM ref_{Table} WHERE {Code} = '{TexteSQL(ImportBase.Code_Fournisseur)}' AND no_param_referencier = '{TexteSQL(_No_Param_Referencier)}'");
+            string Existe = _NoDe(Source, $"SELECT no_{Table} FROM ref_{Table} WHERE {Code} = @p0 AND no_param_referencier = @p1", ImportBase.Code_Fournisseur, _No_Param_Referencier);
             if (Existe == "")
                 _IExtracteur.SendToReplicateur(Source, new InstructionInsert("ref_" + Table, new[] { new Field("no_" + Table, No),
                     new Field(Code, ImportBase.Code_Fournisseur), new Field("no_param_referencier", _No_Param_Referencier) }));

@@ -1,4 +1,5 @@
-using System.Collections.Generic;
+using System;
+using System.Data;
 using System.Xml.Serialization;
 
 namespace RepGestionBase.Replication
@@ -25,11 +26,13 @@ namespace RepGestionBase.Replication
             _No_Ref = No_Ref;
         }
 
-        protected internal override void CalCul(InstructionInsert InstructionInsert, NoReturns NoReturns, Dictionary<uint, NoReturns.IDRetour> DicMagic)
+        /// <summary>Suivant du plus grand numéro de la référence, table verrouillée (la valeur de la référence en paramètre).</summary>
+        protected override string CalculChampAuto(InstructionInsert InstructionInsert)
         {
-            SetSQLAutoCalcul(string.Format("SELECT COALESCE(max({0}), 0) + 1 FROM {1} WHERE {2} = '{{0}}'", _ChampAutoCalcul, InstructionInsert.Table, _No_Ref), InstructionInsert.Table);
-            _SQLReference = new string[] { _No_Ref };
-            base.CalCul(InstructionInsert, NoReturns, DicMagic);
+            IDbConnection Connexion = InstructionInsert._Operation._SqlConnection;
+            Instruction._Command(Connexion, string.Format("LOCK TABLE {0} IN EXCLUSIVE MODE", InstructionInsert.Table)).ExecuteNonQuery();
+            return Convert.ToString(Instruction._Command(Connexion, string.Format("SELECT COALESCE(max({0}), 0) + 1 FROM {1} WHERE {2} = @p0", _ChampAutoCalcul, InstructionInsert.Table, _No_Ref),
+                InstructionInsert.Fields.ReturnObject(_No_Ref).Value).ExecuteScalar());
         }
     }
 }

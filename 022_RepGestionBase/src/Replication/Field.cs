@@ -61,6 +61,12 @@ namespace RepGestionBase.Replication
             Sql.Append(SafeValue(Environment, SqlConnection, Affectation));
         }
 
+        /// <summary>Affectation « champ = @pN » d'un UPDATE, la valeur en paramètre de l'instruction (NULL pour "%nil%").</summary>
+        public virtual string Affectation(Instruction Instruction)
+        {
+            return Champ + " = " + Instruction._Parametre(Value == Nil ? null : Value);
+        }
+
         /// <summary>Vrai si le champ n'a pas de valeur propre (valeur à calculer ou à reprendre d'un numéro magique).</summary>
         public bool IsRef() { return Value == null || Value == "" || Value == Nil; }
 
@@ -127,6 +133,11 @@ namespace RepGestionBase.Replication
             Sql.Append(Operateur);
             Sql.Append(' ');
             Sql.Append(SafeValue(Environment, SqlConnection, Affectation));
+        }
+
+        public override string Affectation(Instruction Instruction)
+        {
+            return Champ + " = " + (string.IsNullOrEmpty(Defaut) ? Champ : "COALESCE(" + Champ + ", " + Instruction._Parametre(Defaut) + ")") + " " + Operateur + " " + Instruction._Parametre(Value);
         }
     }
 

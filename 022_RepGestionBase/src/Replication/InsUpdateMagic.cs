@@ -56,8 +56,9 @@ namespace RepGestionBase.Replication
 			Erreur = false;
 		}
 
-		/// <summary>Condition SQL des lignes mises à jour (au lieu du numéro interne), vide sinon.</summary>
+		/// <summary>Condition SQL des lignes mises à jour (au lieu du numéro interne), vide sinon : {0}, {1}... y reçoivent ConditionValeurs en paramètres.</summary>
 		public string Condition = "";
+		public List<string> ConditionValeurs = new List<string>();
 
 		/// <summary>Mise à jour d'un champ de la ligne du numéro.</summary>
 		public InsUpdateMagic(string table, Field field, System.Nullable<Int64> Numero) : this(table, new Field[] { field }, Numero) { }
@@ -68,7 +69,7 @@ namespace RepGestionBase.Replication
 		/// <summary>Mise à jour des lignes de la condition.</summary>
 		public InsUpdateMagic(string table, InstructionCondition Condition, params Field[] fields) : base(table, fields)
 		{
-			this.Condition = Condition.ToString();
+			this.Condition = Condition.Texte(ConditionValeurs);
 			Erreur = false;
 		}
 
@@ -212,7 +213,7 @@ namespace RepGestionBase.Replication
 			sb = sb.Remove(sb.Length - 2, 2);
 
 			#region Where
-			if (!string.IsNullOrEmpty(Condition)) return sb.Append(" WHERE ").Append(Condition).ToString();
+			if (!string.IsNullOrEmpty(Condition)) return sb.Append(" WHERE ").Append(string.Format(Condition, ConditionValeurs.ConvertAll(V => (object)_Parametre(V)).ToArray())).ToString();
 			sb.AppendFormat(" WHERE {0} = '{1}'", _ChampInterne, (Numero ?? "").Replace("'", "''"));
 			#endregion
 

@@ -154,18 +154,32 @@ namespace RepGestionBase.Replication
             return L ?? _Instructions;
         }
 
+        /// <summary>Valeurs des paramètres @p0, @p1... de la requête que l'instruction prépare (_Parametre), liées à sa prochaine exécution (_Execute).</summary>
+        [NonSerialized, XmlIgnore]
+        private List<object> _Valeurs;
+
+        /// <summary>Nom du paramètre qui porte la valeur dans la requête en préparation.</summary>
+        protected internal string _Parametre(object Valeur)
+        {
+            if (_Valeurs == null) _Valeurs = new List<object>();
+            _Valeurs.Add(Valeur);
+            return "@p" + (_Valeurs.Count - 1);
+        }
+
         /// <summary>Exécute la requête de l'instruction.</summary>
         protected internal void _Execute()
         {
+            if (_Valeurs != null) _Valeurs.Clear();
             _Execute(_SqlQuery());
         }
 
-        /// <summary>Exécute une requête sans résultat ; aucune ligne modifiée est une erreur si l'instruction le demande.</summary>
+        /// <summary>Exécute une requête sans résultat (ses valeurs préparées par _Parametre en paramètres) ; aucune ligne modifiée est une erreur si l'instruction le demande.</summary>
         protected internal void _Execute(string Sql)
         {
+            object[] Valeurs = _Valeurs == null ? new object[0] : _Valeurs.ToArray();
+            if (_Valeurs != null) _Valeurs.Clear();
             if (string.IsNullOrEmpty(Sql)) return;
-            IDbCommand Cmd = _Operation._SqlConnection.CreateCommand();
-            Cmd.CommandText = Sql;
+            IDbCommand Cmd = _Command(_Operation._SqlConnection, Sql, Valeurs);
             int N;
             try
             {
@@ -217,18 +231,12 @@ namespace RepGestionBase.Replication
             Dic[Tag][Cle].Add(Job);
         }
 
-        /// <summary>Commande SQL dont les valeurs (@p0, @p1...) sont passées en paramètres.</summary>
+        /// <summary>Commande SQL dont les valeurs (@p0, @p1...) sont passées en paramètres (un texte sans type : PostgreSQL le lit au type de la colonne).</summary>
         public static IDbCommand _Command(IDbConnection SqlConnection, string Sql, params object[] Valeurs)
         {
             IDbCommand Cmd = SqlConnection.CreateCommand();
             Cmd.CommandText = Sql;
-            for (int i = 0; i < Valeurs.Length; i++)
-            {
-                IDbDataParameter P = Cmd.CreateParameter();
-                P.ParameterName = "p" + i;
-                P.Value = Valeurs[i];
-                Cmd.Parameters.Add(P);
-            }
+            for (int i = 0; i < Valeurs.Length; i++) SqlConnectionsPool.AddParameter(Cmd, "p" + i, Valeurs[i]);
             return Cmd;
         }
 

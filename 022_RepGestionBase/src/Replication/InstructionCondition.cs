@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace RepGestionBase.Replication
 {
@@ -10,12 +9,13 @@ namespace RepGestionBase.Replication
     {
         public enum OpType { And, Or }
 
-        /// <summary>Un test SQL sur les colonnes de la table de l'instruction.</summary>
+        /// <summary>Un test SQL sur les colonnes de la table de l'instruction : {0}, {1}... y reçoivent ses valeurs, passées en paramètres.</summary>
         public class Test
         {
             public string Sql = "";
+            public object[] Valeurs = new object[0];
             public Test() { }
-            public Test(string Sql) { this.Sql = Sql; }
+            public Test(string Sql, params object[] Valeurs) { this.Sql = Sql; this.Valeurs = Valeurs ?? new object[0]; }
         }
 
         public readonly List<Test> Tests = new List<Test>();
@@ -24,17 +24,21 @@ namespace RepGestionBase.Replication
         public InstructionCondition(params Test[] Tests) : this((IEnumerable<Test>)Tests) { }
         public InstructionCondition(IEnumerable<Test> Tests) { this.Tests.AddRange(Tests); }
 
-        /// <summary>Texte SQL d'une valeur (texte entre apostrophes).</summary>
-        public static string Valeur(object V)
-        {
-            return V is string ? "'" + ((string)V).Replace("'", "''") + "'" : V == null ? "NULL" : Field.ToValue(V);
-        }
+        public static Test TestEqual(string Champ, object V) { return V == null ? new Test(Champ + " IS NULL") : new Test(Champ + " = {0}", V); }
 
-        public static Test TestEqual(string Champ, object V) { return new Test(Champ + (V == null ? " IS NULL" : " = " + Valeur(V))); }
-
-        public override string ToString()
+        /// <summary>Texte de la condition, les valeurs de ses tests ajoutées à Valeurs (texte invariant) et leurs places numérotées {n} selon leur rang dans Valeurs.</summary>
+        public string Texte(List<string> Valeurs)
         {
-            List<string> L = Tests.ConvertAll(T => "(" + T.Sql + ")");
+            List<string> L = Tests.ConvertAll(T =>
+            {
+                object[] Places = new object[T.Valeurs.Length];
+                for (int i = 0; i < T.Valeurs.Length; i++)
+                {
+                    Places[i] = "{" + Valeurs.Count + "}";
+                    Valeurs.Add(T.Valeurs[i] == null ? null : Field.ToValue(T.Valeurs[i]));
+                }
+                return "(" + (Places.Length == 0 ? T.Sql : string.Format(T.Sql, Places)) + ")";
+            });
             return L.Count == 0 ? "false" : string.Join(LastType == OpType.Or ? " OR " : " AND ", L);
         }
     }

@@ -32,7 +32,7 @@ namespace RepGestionBase.Replication
 
         protected internal override string _SqlQuery()
         {
-            return string.Format("DELETE FROM {0} WHERE {1} = '{2}'", _Table, _ChampInterne, SqlValue.Escape(_Numero));
+            return string.Format("DELETE FROM {0} WHERE {1} = {2}", _Table, _ChampInterne, _Parametre(_Numero));
         }
 
         protected internal override void _WriteSql(Operation Operation, double Version, NoReturns NoReturns)
@@ -52,7 +52,7 @@ namespace RepGestionBase.Replication
 
     /// <summary>
     /// Suppression d'une liste de numéros internes, ou des lignes d'une condition :
-    /// {0} y reçoit la liste des numéros, {1}... les numéros internes des champs INumbers.
+    /// {0} y reçoit la liste des numéros, {1}... les numéros internes des champs INumbers (en paramètres).
     /// </summary>
     [Serializable]
     public class InstructionDeleteMasse : InstructionIU
@@ -78,13 +78,14 @@ namespace RepGestionBase.Replication
 
         protected internal override string _SqlQuery()
         {
-            string Liste = StringSQL.GenerationIN(TraitementMasseMappage(ListNo));
+            // Les numéros internes : un tableau de bigint en un paramètre (une liste vide ne prend aucune ligne, comme IN(NULL))
+            long[] Nos = TraitementMasseMappage(ListNo).ConvertAll(N => long.Parse(N)).ToArray();
             if (Condition == "")
-                return string.Format("DELETE FROM {0} WHERE {1} IN({2})", _Table, _ChampInterne, Liste);
+                return string.Format("DELETE FROM {0} WHERE {1} = ANY({2})", _Table, _ChampInterne, _Parametre(Nos));
             object[] Args = new object[INumbers.Length + 1];
-            Args[0] = Liste;
+            Args[0] = Nos.Length == 0 ? "NULL" : "SELECT unnest(" + _Parametre(Nos) + ")";
             for (int i = 0; i < INumbers.Length; i++)
-                Args[i + 1] = SqlValue.Escape(_ReturnRNoInterne(INumbers[i].Champ, INumbers[i].Value, INumbers[i].Champ.Substring(3), null));
+                Args[i + 1] = _Parametre(_ReturnRNoInterne(INumbers[i].Champ, INumbers[i].Value, INumbers[i].Champ.Substring(3), null));
             return string.Format("DELETE FROM {0} WHERE ", _Table) + string.Format(Condition, Args);
         }
 
@@ -101,7 +102,7 @@ namespace RepGestionBase.Replication
     }
 
     /// <summary>
-    /// Mise à jour des lignes d'une condition : {0}, {1}... y reçoivent les numéros internes des champs de condition.
+    /// Mise à jour des lignes d'une condition : {0}, {1}... y reçoivent les numéros internes des champs de condition (en paramètres).
     /// </summary>
     [Serializable]
     public class InstructionUpdateWithCondition : InstructionIU
@@ -136,13 +137,13 @@ namespace RepGestionBase.Replication
             Sql.Append(_Table).Append(" SET ");
             foreach (Field F in _Fields)
             {
-                F.SafeValue(Sql, _Operation._Environment, _Operation._SqlConnection, false);
+                Sql.Append(F.Affectation(this));
                 Sql.Append(", ");
             }
             Sql.Remove(Sql.Length - 2, 2);
             object[] Args = new object[INumbers.Length];
             for (int i = 0; i < INumbers.Length; i++)
-                Args[i] = SqlValue.Escape(_ReturnRNoInterne(INumbers[i].Champ, INumbers[i].Value, INumbers[i].Champ.Substring(3), null));
+                Args[i] = _Parametre(_ReturnRNoInterne(INumbers[i].Champ, INumbers[i].Value, INumbers[i].Champ.Substring(3), null));
             Sql.Append(" WHERE ").Append(string.Format(Condition, Args));
             return Sql.ToString();
         }

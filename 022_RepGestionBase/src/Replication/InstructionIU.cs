@@ -74,8 +74,6 @@ namespace RepGestionBase.Replication
             _ChampInterne = ChampInterne();
         }
 
-        private string _Escape(string Valeur) { return (Valeur ?? "").Replace("'", "''"); }
-
         private InfoTable _InfoTable()
         {
             return _Operation._Environment.Daemon.SqlPool.BaseSchema.ReturnObject(_Table);
@@ -100,9 +98,7 @@ namespace RepGestionBase.Replication
         protected bool _Exist(string Numero)
         {
             if (string.IsNullOrEmpty(Numero)) return false;
-            IDbCommand Cmd = _Operation._SqlConnection.CreateCommand();
-            Cmd.CommandText = string.Format("SELECT count(*) FROM {0} WHERE {1} = '{2}'", _Table, _ChampInterne, _Escape(Numero));
-            return Convert.ToInt64(Cmd.ExecuteScalar()) > 0;
+            return Convert.ToInt64(_Command(_Operation._SqlConnection, string.Format("SELECT count(*) FROM {0} WHERE {1} = @p0", _Table, _ChampInterne), Numero).ExecuteScalar()) > 0;
         }
 
         /// <summary>
@@ -122,19 +118,23 @@ namespace RepGestionBase.Replication
         {
             _NoChampUnique = "";
             StringBuilder Where = new StringBuilder();
+            List<object> Valeurs = new List<object>();
             foreach (string C in Cles)
             {
                 Field F = _Fields.ReturnObjectIfExists(C);
                 if (F == null || F is UField || F.Value == Field.Nil) return false;
-                Where.AppendFormat("{0} = '{1}' AND ", C, _Escape(F.Value));
+                Where.AppendFormat("{0} = @p{1} AND ", C, Valeurs.Count);
+                Valeurs.Add(F.Value);
             }
             if (Where.Length == 0) return false;
             Where.Remove(Where.Length - 5, 5);
             string NoCourant = _Fields.ValeurChamp(_ChampInterne);
-            if (AutreLigne && NoCourant != "") Where.AppendFormat(" AND {0} <> '{1}'", _ChampInterne, _Escape(NoCourant));
-            IDbCommand Cmd = _Operation._SqlConnection.CreateCommand();
-            Cmd.CommandText = string.Format("SELECT {0} FROM {1} WHERE {2} LIMIT 1", _ChampInterne, _Table, Where);
-            object R = Cmd.ExecuteScalar();
+            if (AutreLigne && NoCourant != "")
+            {
+                Where.AppendFormat(" AND {0} <> @p{1}", _ChampInterne, Valeurs.Count);
+                Valeurs.Add(NoCourant);
+            }
+            object R = _Command(_Operation._SqlConnection, string.Format("SELECT {0} FROM {1} WHERE {2} LIMIT 1", _ChampInterne, _Table, Where), Valeurs.ToArray()).ExecuteScalar();
             if (R == null || R is DBNull) return false;
             _NoChampUnique = Convert.ToString(R);
             return true;
@@ -185,22 +185,23 @@ namespace RepGestionBase.Replication
         protected void _WarpNoInterne(string AncienNo, string NouveauNo)
         {
             if (AncienNo == NouveauNo) return;
-            string Sql = GenerationQuery(_Table, AncienNo, NouveauNo);
-            if (Sql == "") return;
-            IDbCommand Cmd = _Operation._SqlConnection.CreateCommand();
-            Cmd.CommandText = Sql;
-            Cmd.ExecuteNonQuery();
+            bool Erreur = _ErreurSiPasDeModif;
+            _ErreurSiPasDeModif = false;
+            try { _Execute(GenerationQuery(_Table, AncienNo, NouveauNo)); }
+            finally { _ErreurSiPasDeModif = Erreur; }
         }
 
-        /// <summary>Requêtes qui font pointer les lignes filles de la table sur NouveauNo au lieu de AncienNo ("" si aucune table fille).</summary>
+        /// <summary>Requêtes qui font pointer les lignes filles de la table sur NouveauNo au lieu de AncienNo ("" si aucune table fille) ; les deux numéros en paramètres de la prochaine exécution (_Execute).</summary>
         protected string GenerationQuery(string Table, string AncienNo, string NouveauNo)
         {
             StringBuilder Sql = new StringBuilder();
+            string Ancien = null, Nouveau = null;
             foreach (InfoTable T in _Operation._Environment.Daemon.SqlPool.BaseSchema)
                 foreach (DescriptionRelation R in T.RelationMontante)
                 {
                     if (R.ForeignTable != Table || T.TypeTable != TypeTable.REAL_TABLE) continue;
-                    Sql.AppendFormat("UPDATE {0} SET {1} = '{3}' WHERE {1} = '{2}';", T.Nom, T.Champs[R.Index[0]].Nom, _Escape(AncienNo), _Escape(NouveauNo));
+                    if (Ancien == null) { Ancien = _Parametre(AncienNo); Nouveau = _Parametre(NouveauNo); }
+                    Sql.AppendFormat("UPDATE {0} SET {1} = {3} WHERE {1} = {2};", T.Nom, T.Champs[R.Index[0]].Nom, Ancien, Nouveau);
                 }
             return Sql.ToString();
         }
@@ -261,11 +262,11 @@ namespace RepGestionBase.Replication
             return ClePrimaire;
         }
 
-        /// <summary>Ajoute « champ = valeur AND » pour chaque colonne de la clé ; faux si la clé est vide.</summary>
+        /// <summary>Ajoute « champ = @pN AND » pour chaque colonne de la clé (ses valeurs en paramètres de la prochaine exécution, _Execute) ; faux si la clé est vide.</summary>
         protected bool SqlKey(StringBuilder Where, Cle Key)
         {
             foreach (string C in Key)
-                Where.AppendFormat("{0} = '{1}' AND ", C, _Escape(_Fields.ValeurChamp(C)));
+                Where.AppendFormat("{0} = {1} AND ", C, _Parametre(_Fields.ValeurChamp(C)));
             return Key.Count > 0;
         }
 

@@ -41,15 +41,23 @@ namespace norteRo.Metier.Mouvement
             /// <summary>Test des lignes du fichier dont le code est un code de ce modèle (de cette taille si ParTaille), ou d'un des codes Avec.</summary>
             public InstructionCondition.Test GetCond(IEnumerable<LigneCode> Avec, bool ParTaille)
             {
-                List<string> L = new List<string> { _Cond(ParTaille) };
-                if (Avec != null) foreach (LigneCode C in Avec) if (C != this) L.Add(C._Cond(ParTaille));
-                return new InstructionCondition.Test(string.Join(" OR ", L));
+                List<object> Valeurs = new List<object>();
+                List<string> L = new List<string> { _Cond(ParTaille, Valeurs) };
+                if (Avec != null) foreach (LigneCode C in Avec) if (C != this) L.Add(C._Cond(ParTaille, Valeurs));
+                return new InstructionCondition.Test(string.Join(" OR ", L), Valeurs.ToArray());
             }
 
-            private string _Cond(bool ParTaille)
+            /// <summary>Test d'un code : ses valeurs ajoutées à Valeurs, leurs places {n} selon leur rang.</summary>
+            private string _Cond(bool ParTaille, List<object> Valeurs)
             {
-                return "code IN (SELECT c.code FROM code AS c JOIN critcode AS cc ON (cc.no_code = c.no_code) WHERE cc.no_critmod = " + InstructionCondition.Valeur(No_CritMod)
-                    + (ParTaille ? " AND cc.no_libtaille = " + InstructionCondition.Valeur(No_LibTaille) : "") + ")";
+                string Sql = "code IN (SELECT c.code FROM code AS c JOIN critcode AS cc ON (cc.no_code = c.no_code) WHERE cc.no_critmod = {" + Valeurs.Count + "}";
+                Valeurs.Add(No_CritMod);
+                if (ParTaille)
+                {
+                    Sql += " AND cc.no_libtaille = {" + Valeurs.Count + "}";
+                    Valeurs.Add(No_LibTaille);
+                }
+                return Sql + ")";
             }
         }
 
