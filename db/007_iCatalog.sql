@@ -51,3 +51,138 @@ CREATE TABLE IF NOT EXISTS si_colis (no_si_colis bigint PRIMARY KEY, no_si_entcd
     reception integer NOT NULL DEFAULT 0, no_ligvte bigint, etiquette varchar(100) NOT NULL DEFAULT '', quarantaine integer NOT NULL DEFAULT 0);
 CREATE TABLE IF NOT EXISTS si_colisdet (no_si_colisdet bigint PRIMARY KEY, no_si_colis bigint, no_si_detcdecli bigint,
     qte_liv integer NOT NULL DEFAULT 0, quarantaine integer NOT NULL DEFAULT 0);
+
+-- A web site's settings (007 WebsiteModif, WebsitePrestaShop, WebCatalogModif; GestionBase.Add.SiteInternet): references, texts, options
+-- (flags), and its settings kept as XML or JSON (mails, payconfig, params).
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS no_profil_vendeur bigint;
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS no_profil_preparateur bigint;
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS no_si_template bigint;
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS no_typecarte bigint;
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS no_sequence_photo bigint;
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS code_iso varchar(10) NOT NULL DEFAULT 'FR';
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS keywords text NOT NULL DEFAULT '';
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS main_domain_name varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS title varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS contact_email varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS stock_differe integer NOT NULL DEFAULT 0;
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS presentation_stock integer NOT NULL DEFAULT 0;
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS flags integer NOT NULL DEFAULT 0;
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS caisse integer NOT NULL DEFAULT 0;
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS new_products integer NOT NULL DEFAULT 0;
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS mails text NOT NULL DEFAULT '';
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS payconfig text NOT NULL DEFAULT '';
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS params text NOT NULL DEFAULT '';
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS authid text NOT NULL DEFAULT '';
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS ips_sync integer NOT NULL DEFAULT 0;
+
+-- Canvases of the web sites (007 TemplatesList, TemplateModif), customers' reviews of models (ListeUserRating, UserComment).
+CREATE TABLE IF NOT EXISTS si_template (no_si_template bigint PRIMARY KEY, libelle varchar(200) NOT NULL DEFAULT '', domain_name varchar(200) NOT NULL DEFAULT '',
+    path varchar(400) NOT NULL DEFAULT '', quarantaine integer NOT NULL DEFAULT 0);
+-- date_rating keeps the date as SQL text: the review list sorts on UPPER(ur.date_rating).
+CREATE TABLE IF NOT EXISTS si_userrating (no_si_userrating bigint PRIMARY KEY, no_si_site bigint, no_modele bigint, no_membre bigint,
+    date_rating varchar(30) NOT NULL DEFAULT '', rate integer NOT NULL DEFAULT 0, libelle varchar(200) NOT NULL DEFAULT '', avis text NOT NULL DEFAULT '',
+    published integer NOT NULL DEFAULT 0, quarantaine integer NOT NULL DEFAULT 0);
+-- Division that gives NULL instead of failing on a zero divisor (the review list shows sdiv(rate, 100)).
+CREATE OR REPLACE FUNCTION sdiv(a numeric, b numeric) RETURNS numeric LANGUAGE sql IMMUTABLE AS 'SELECT CASE WHEN b IS NULL OR b = 0 THEN NULL ELSE a / b END';
+-- The models' criteria as 007's publication list reads them (critmod with its model's code and label).
+CREATE OR REPLACE VIEW _view_critere AS SELECT c.*, m.code_modele, m.libelle AS libelle_modele, m.no_marque, m.no_sous_famille
+    FROM critmod AS c JOIN modele AS m ON (m.no_modele = c.no_modele) WHERE c.quarantaine = 0;
+
+-- Web sites' own texts for the reference data that they publish (si_<table>, one row a site and a row of <table>): written by the
+-- tabs of 007's PluginsBaseSetup (piu_iCatalog.PluginMetier.PluginTable) and by 022's InstPublishCritmod.
+CREATE TABLE IF NOT EXISTS si_categorie1 (no_si_categorie1 bigint PRIMARY KEY, no_si_site bigint, no_categorie1 bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_categorie1 ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_categorie1 ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_categorie1 ADD COLUMN IF NOT EXISTS summary text NOT NULL DEFAULT '';
+ALTER TABLE si_categorie1 ADD COLUMN IF NOT EXISTS no_sequence_photo bigint;
+ALTER TABLE si_categorie1 ADD COLUMN IF NOT EXISTS smart_url varchar(200) NOT NULL DEFAULT '';
+CREATE TABLE IF NOT EXISTS si_categorie2 (no_si_categorie2 bigint PRIMARY KEY, no_si_site bigint, no_categorie2 bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_categorie2 ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_categorie2 ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_categorie2 ADD COLUMN IF NOT EXISTS summary text NOT NULL DEFAULT '';
+ALTER TABLE si_categorie2 ADD COLUMN IF NOT EXISTS no_sequence_photo bigint;
+ALTER TABLE si_categorie2 ADD COLUMN IF NOT EXISTS smart_url varchar(200) NOT NULL DEFAULT '';
+CREATE TABLE IF NOT EXISTS si_categorie3 (no_si_categorie3 bigint PRIMARY KEY, no_si_site bigint, no_categorie3 bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_categorie3 ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_categorie3 ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_categorie3 ADD COLUMN IF NOT EXISTS summary text NOT NULL DEFAULT '';
+ALTER TABLE si_categorie3 ADD COLUMN IF NOT EXISTS no_sequence_photo bigint;
+ALTER TABLE si_categorie3 ADD COLUMN IF NOT EXISTS smart_url varchar(200) NOT NULL DEFAULT '';
+CREATE TABLE IF NOT EXISTS si_categorie4 (no_si_categorie4 bigint PRIMARY KEY, no_si_site bigint, no_categorie4 bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_categorie4 ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_categorie4 ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_categorie4 ADD COLUMN IF NOT EXISTS summary text NOT NULL DEFAULT '';
+ALTER TABLE si_categorie4 ADD COLUMN IF NOT EXISTS no_sequence_photo bigint;
+ALTER TABLE si_categorie4 ADD COLUMN IF NOT EXISTS smart_url varchar(200) NOT NULL DEFAULT '';
+CREATE TABLE IF NOT EXISTS si_niveau1 (no_si_niveau1 bigint PRIMARY KEY, no_si_site bigint, no_niveau1 bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_niveau1 ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_niveau1 ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_niveau1 ADD COLUMN IF NOT EXISTS generic_name varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_niveau1 ADD COLUMN IF NOT EXISTS code_couleur integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS si_niveau2 (no_si_niveau2 bigint PRIMARY KEY, no_si_site bigint, no_niveau2 bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_niveau2 ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_niveau2 ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_niveau2 ADD COLUMN IF NOT EXISTS generic_name varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_niveau2 ADD COLUMN IF NOT EXISTS code_couleur integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS si_niveau3 (no_si_niveau3 bigint PRIMARY KEY, no_si_site bigint, no_niveau3 bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_niveau3 ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_niveau3 ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_niveau3 ADD COLUMN IF NOT EXISTS generic_name varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_niveau3 ADD COLUMN IF NOT EXISTS code_couleur integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS si_niveau4 (no_si_niveau4 bigint PRIMARY KEY, no_si_site bigint, no_niveau4 bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_niveau4 ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_niveau4 ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_niveau4 ADD COLUMN IF NOT EXISTS generic_name varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_niveau4 ADD COLUMN IF NOT EXISTS code_couleur integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS si_magasin (no_si_magasin bigint PRIMARY KEY, no_si_site bigint, no_magasin bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_magasin ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_magasin ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_magasin ADD COLUMN IF NOT EXISTS no_sequence_photo bigint;
+ALTER TABLE si_magasin ADD COLUMN IF NOT EXISTS published integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS si_marque (no_si_marque bigint PRIMARY KEY, no_si_site bigint, no_marque bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_marque ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_marque ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_marque ADD COLUMN IF NOT EXISTS summary text NOT NULL DEFAULT '';
+ALTER TABLE si_marque ADD COLUMN IF NOT EXISTS no_sequence_photo bigint;
+ALTER TABLE si_marque ADD COLUMN IF NOT EXISTS smart_url varchar(200) NOT NULL DEFAULT '';
+CREATE TABLE IF NOT EXISTS si_rayon (no_si_rayon bigint PRIMARY KEY, no_si_site bigint, no_rayon bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_rayon ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_rayon ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_rayon ADD COLUMN IF NOT EXISTS summary text NOT NULL DEFAULT '';
+ALTER TABLE si_rayon ADD COLUMN IF NOT EXISTS no_sequence_photo bigint;
+ALTER TABLE si_rayon ADD COLUMN IF NOT EXISTS ordre integer NOT NULL DEFAULT 0;
+ALTER TABLE si_rayon ADD COLUMN IF NOT EXISTS smart_url varchar(200) NOT NULL DEFAULT '';
+CREATE TABLE IF NOT EXISTS si_famille (no_si_famille bigint PRIMARY KEY, no_si_site bigint, no_famille bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_famille ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_famille ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_famille ADD COLUMN IF NOT EXISTS summary text NOT NULL DEFAULT '';
+ALTER TABLE si_famille ADD COLUMN IF NOT EXISTS no_sequence_photo bigint;
+ALTER TABLE si_famille ADD COLUMN IF NOT EXISTS ordre integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS si_sous_famille (no_si_sous_famille bigint PRIMARY KEY, no_si_site bigint, no_sous_famille bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_sous_famille ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_sous_famille ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_sous_famille ADD COLUMN IF NOT EXISTS summary text NOT NULL DEFAULT '';
+ALTER TABLE si_sous_famille ADD COLUMN IF NOT EXISTS no_sequence_photo bigint;
+ALTER TABLE si_sous_famille ADD COLUMN IF NOT EXISTS ordre integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS si_theme (no_si_theme bigint PRIMARY KEY, no_si_site bigint, no_theme bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_theme ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_theme ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_theme ADD COLUMN IF NOT EXISTS summary text NOT NULL DEFAULT '';
+ALTER TABLE si_theme ADD COLUMN IF NOT EXISTS no_sequence_photo bigint;
+ALTER TABLE si_theme ADD COLUMN IF NOT EXISTS smart_url varchar(200) NOT NULL DEFAULT '';
+CREATE TABLE IF NOT EXISTS si_modele (no_si_modele bigint PRIMARY KEY, no_si_site bigint, no_modele bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_modele ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_modele ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_modele ADD COLUMN IF NOT EXISTS summary text NOT NULL DEFAULT '';
+ALTER TABLE si_modele ADD COLUMN IF NOT EXISTS home_rating integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS si_critmod (no_si_critmod bigint PRIMARY KEY, no_si_site bigint, no_critmod bigint, quarantaine integer NOT NULL DEFAULT 0);
+ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS libelle varchar(200) NOT NULL DEFAULT '';
+ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
+ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS summary text NOT NULL DEFAULT '';
+ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS published integer NOT NULL DEFAULT 0;
+ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS new_until date;
+ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS date_first_publish date;
+ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS is_always_stock integer NOT NULL DEFAULT 0;
+ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS id_prestashop varchar(40) NOT NULL DEFAULT '';
+ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS ps_sync integer NOT NULL DEFAULT 0;

@@ -21,3 +21,22 @@ namespace AvTextBox
         public override object Donnee { get { return Saisie.Value.Date; } set { Saisie.Value = value is DateTime ? (DateTime)value : DateTime.Today; } }
     }
 }
+
+namespace AvTextBox
+{
+    /// <summary>Saisie d'une case de liste par une liste déroulante d'un dictionnaire : la valeur est { clé choisie }.</summary>
+    public partial class AvRControlComboBoxMap : Listes.ControlSaisie
+    {
+        public readonly VegaControl.AvComboBoxMap Choix = new VegaControl.AvComboBoxMap { Dock = DockStyle.Fill };
+
+        public AvRControlComboBoxMap() { Controls.Add(Choix); }
+
+        public System.Collections.Generic.Dictionary<string, string> Values { get { return Choix.Values; } set { Choix.Values = value; } }
+
+        public override object Donnee
+        {
+            get { return new object[] { Choix.SelectedItem as string }; }
+            set { object[] v = value as object[]; Choix.SelectedItem = v != null && v.Length > 0 ? v[0] : value; }
+        }
+    }
+}

@@ -8,7 +8,7 @@ using CronDesigner;
 using Listes;
 using piu_iCatalog;
 using piu_iCatalog.GestionCdes;
-using piu_iCatalog.GestionCdes.ConfigSiteInternet;
+using static piu_iCatalog.GestionCdes.ConfigSiteInternet;
 using RepGestionBase;
 using VWin9x;
 using TemplateObjet;

@@ -11,7 +11,7 @@ namespace iCatalog.ManageWebsites
 		/// Holds shop settings read once per connection, keyed by the shop URL and KEY, so lookups
 		/// don't re-query the shop.
 		/// </summary>
-		private class CurrentPrestaCache
+		private partial class CurrentPrestaCache
 		{
 			public string URL;
 			public string KEY;

@@ -13,7 +13,7 @@ using Templates;
 using RepGestionBase;
 using static Listes.BColumnHeader;
 using static IOLicence.CSTRights;
-using piu_iCatalog.GestionCdes.ConfigSiteInternet;
+using static piu_iCatalog.GestionCdes.ConfigSiteInternet;
 
 namespace iCatalog.ManageWebsites
 {

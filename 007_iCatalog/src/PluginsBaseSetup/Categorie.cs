@@ -2,7 +2,7 @@ using RepGestionBase.Replication;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Templates.ManagingParent;
+using static Templates.ManagingParent;
 
 namespace iCatalog.PluginsBaseSetup
 {
@@ -11,7 +11,7 @@ namespace iCatalog.PluginsBaseSetup
     using LienSGBDM.UIs;
     using piu_iCatalog.PluginMetier.PluginTable;
     using RepMetier;
-    using RepMetier.CMetier;
+    using static RepMetier.CMetier;
     using System.Collections.Generic;
     using VegaControl;
     using VegaControl.Templates;

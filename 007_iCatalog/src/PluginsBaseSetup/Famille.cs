@@ -17,7 +17,7 @@ using RepGestionBase.Replication;
 using RepMetier;
 using SqlPhotosCollection;
 using Templates;
-using Templates.ManagingParent;
+using static Templates.ManagingParent;
 using VegaControl;
 using VegaControl.Templates;
 

@@ -14,7 +14,7 @@ using RepMetier;
 using SqlPhotosCollection;
 using System;
 using System.Collections.Generic;
-using Templates.ManagingParent;
+using static Templates.ManagingParent;
 using Templates.Record;
 using VegaControl;
 

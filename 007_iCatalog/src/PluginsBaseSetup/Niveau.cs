@@ -6,7 +6,7 @@ using AvTextBox;
 using ralrifen_iCatalog.PluginMetier.PluginTable;
 using RepGestionBase.Replication;
 using RepMetier;
-using RepMetier.CMetier;
+using static RepMetier.CMetier;
 
 namespace iCatalog.PluginsBaseSetup
 {

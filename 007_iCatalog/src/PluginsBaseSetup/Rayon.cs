@@ -8,7 +8,7 @@ using AvTextBox;
 using Listes;
 using RepGestionBase.Replication;
 using RepMetier;
-using RepMetier.CMetier;
+using static RepMetier.CMetier;
 using Parametre;
 
 namespace iCatalog.PluginsBaseSetup

@@ -12,7 +12,7 @@ using Parametre;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using RepMetier;
-using RepMetier.CMetier;
+using static RepMetier.CMetier;
 using SqlPhotosCollection;
 using TemplateRecord;
 using VegaControl;

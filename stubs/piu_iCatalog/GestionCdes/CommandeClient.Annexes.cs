@@ -244,6 +244,20 @@ namespace piu_iCatalog.GestionCdes
             M.AddRecipient(Client.Mail);
             M.Send(Contexte);
         }
+
+        /// <summary>Résumé HTML de la commande pour un mail (%RESUME_CDE%) ; sans commande, un exemple.</summary>
+        public static string GetResumeCde(CommandeClient Commande)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder("<table>");
+            if (Commande == null)
+                sb.Append("<tr><td>MODELE-1 Exemple, T2</td><td>1</td><td>19.90</td></tr>");
+            else
+                foreach (LigneCommandeClient l in Commande)
+                    foreach (DetailLigneCommandeClient d in l)
+                        sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "<tr><td>{0}, {1}</td><td>{2}</td><td>{3:0.00}</td></tr>",
+                            System.Net.WebUtility.HtmlEncode(l.Produit.ToString()), System.Net.WebUtility.HtmlEncode(d.Taille.ToString()), d.Qte_cde - d.Qte_annul, d.Pvuttc);
+            return sb.Append("</table>").ToString();
+        }
         #endregion
 
         #region Editions

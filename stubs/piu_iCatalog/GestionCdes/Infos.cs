@@ -15,7 +15,7 @@ namespace piu_iCatalog.GestionCdes
     public partial class ConfigSiteInternet
     {
         /// <summary>Sorte d'un site (si_site.site_type).</summary>
-        public enum SiteTypes { Web = 1, SiteInternetIDMagasin = Web, PrestaShop = 2, Prestashop = PrestaShop, WebCatalog = 3 }
+        public enum SiteTypes { Web = 1, SiteInternetIDMagasin = Web, PrestaShop = 2, Prestashop = PrestaShop, WebCatalog = 4 }
 
         public string NoSite = "", Libelle = "", Url = "";
         public SiteTypes TypeSite = SiteTypes.Web;
