@@ -5,7 +5,8 @@ using System.Collections.Generic;
 namespace IOLicence
 {
     /// <summary>Sorte de jeton d'une licence, à laquelle un profil est restreint.</summary>
-    public enum TokenKind { Standard = 0, Caisse = 1, Web = 2, TOKEN_COPIE_BASE_CENTRALISEE = 3, TOKEN_SUPERVISEUR_MAGASIN = 4 }
+    public enum TokenKind { Standard = 0, Caisse = 1, Web = 2, TOKEN_COPIE_BASE_CENTRALISEE = 3, TOKEN_SUPERVISEUR_MAGASIN = 4,
+        LicProCaisse = 5, LicProCommerce = 6, Manager = 7, tbClient = 8, tbDecisionnaireComptable = 9, CommerceToken = 10, DegustationToken = 11, Client = 12 }
 
     public partial class Rights
     {
@@ -29,7 +30,7 @@ namespace IOLicence
     }
 
     /// <summary>Jetons de la licence.</summary>
-    public static partial class OriginalToken
+    public partial class OriginalToken
     {
         /// <summary>Droits que le jeton Kind de la licence permet d'accorder : aucun, il n'y a pas de licence.</summary>
         public static Rights GetMasterRights(IOLicence Licence, TokenKind Kind) { return new Rights(false); }
