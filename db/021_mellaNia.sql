@@ -8,3 +8,5 @@ CREATE TABLE IF NOT EXISTS ref_saison (no_ref_saison bigint PRIMARY KEY, no_sais
 CREATE TABLE IF NOT EXISTS ref_collection (no_ref_collection bigint PRIMARY KEY, no_collection bigint NOT NULL, code_collection varchar(50) NOT NULL, no_param_referencier bigint NOT NULL, UNIQUE (code_collection, no_param_referencier));
 CREATE TABLE IF NOT EXISTS ref_magasin (no_ref_magasin bigint PRIMARY KEY, no_magasin bigint NOT NULL, code_magasin varchar(50) NOT NULL, no_param_referencier bigint NOT NULL, UNIQUE (code_magasin, no_param_referencier));
 CREATE TABLE IF NOT EXISTS controle_fichier (no_controle_fichier bigint PRIMARY KEY, no_param_referencier bigint, type_import varchar(50) NOT NULL DEFAULT '', fichier varchar(255) NOT NULL DEFAULT '', date_import timestamp);
+CREATE TABLE IF NOT EXISTS ref_marque (no_ref_marque bigint PRIMARY KEY, no_marque bigint NOT NULL, code_marque varchar(50) NOT NULL, no_param_referencier bigint NOT NULL, UNIQUE (code_marque, no_param_referencier));
+ALTER TABLE marque ADD COLUMN IF NOT EXISTS no_pays bigint;

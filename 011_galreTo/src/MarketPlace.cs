@@ -22,6 +22,7 @@ using norteRo;
 using TemplateObjet;
 using TemplateObjet.IO;
 using mellaNia.Importateur;
+using Common = mellaNia.Common;
 using TemplateObjet.API;
 
 namespace galreTo

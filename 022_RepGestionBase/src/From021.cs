@@ -4,5 +4,7 @@ namespace RepGestionBase
     {
         /// <summary>Dossier des fichiers temporaires (importations, exports), avec son séparateur final.</summary>
         public string TmpPath { get { return ZonePath.TrimEnd('/') + "/"; } }
+        /// <summary>Mandataire web des transferts (FTP, HTTP) ; aucun quand il est vide.</summary>
+        public NetworkLayer.Utilitaires.VNWURL Proxy;
     }
 }

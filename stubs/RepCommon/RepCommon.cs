@@ -61,13 +61,14 @@ namespace RepCommon
         PrixMarchandise = 0x200, FAct_Report, FAct_Acompte, FAct_Remise, FAct_Garde, FAct_OpenRec, FAvo_ArticleDivers, CFAct_Tombole, CFAct_Cadeau,
         /// <summary>Commandes (entcde) et sortes de saisie.</summary>
         Commande = 0x10000, CommandeFournisseur = Commande, CdeFourn = Commande, CdeCli = 0x10001, ECh = 0x20000, Stk, Mod, ModFourn,
-        COMMANDE = Commande, BL_POINTAGE = ReceptionCommande, RepVteSurCde = 0x0E, RepVteSetLig = 0x0F }
+        COMMANDE = Commande, BL_POINTAGE = ReceptionCommande, RepVteSurCde = 0x0E, RepVteSetLig = 0x0F,
+        ChgPxCat = ChangementPrix, LD = ReceptionFournisseur, RP_LD = ReceptionDepot, RF_AV = Retour, SF = Inventaire }
 
     /// <summary>Etat de mise à jour d'un bon (colonne maj) : Aucun brouillon, bits création, modification, suppression.</summary>
     public enum OpMaj { Valide = 0, NonImporte = 1, Aucun = 0, No = Aucun, Create = 1, Creation = Create, En_Cours = Create, Modif = 2, Delete = 4, All = Create | Modif | Delete, ISACTIF = Valide, Termine = Valide,
         /// <summary>Etats d'un mouvement magasin (mvtmagasin.maj) : moins de 1 brouillon ou erreur ; 1 enregistré, 2 modifié, 3 modifié en priorité, 4 à effacer ; 5 en attente de validation, 6 préparation ajoutée, 8 validé.</summary>
         Brouillon = 0, Default = Brouillon, Nothing = Brouillon, Aucune = Brouillon, RAS = Brouillon, Validate = Create, Modification = Modif, Update = Modif, UpdatePriorized = 3,
-        Effacer = Delete, ALiquider = 5, Oa = ALiquider, Ajout = 6, OV = 8, Stock = OV, DejaTraite = Modif }
+        Effacer = Delete, ALiquider = 5, Oa = ALiquider, Ajout = 6, OV = 8, Stock = OV, DejaTraite = Modif, Suppression = Delete }
 
     /// <summary>Etat « maj » d'une ligne de vente.</summary>
     public enum Maj { Aucune = 0, Maj = 1 }
@@ -390,9 +391,9 @@ namespace RepCommon
 namespace RepCommon.Constantes
 {
     public enum RepPriorities { Normal = 0, mid = Normal, ReadLocalWriteAll = Normal, Membre = Normal, Metier = Normal, Basse = 1, BackgroundNormal = Basse, Haute = 2, Urgent = 3,
-        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal, Priority2 = Haute, Moyen = Normal }
+        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal, Priority2 = Haute, Moyen = Normal, Higt = Haute, Synchro = Normal }
 
     [Flags]
     public enum JobTypes { Standard = 0, immediat = Standard, Insert = Standard, JobUse = Standard, NoStore = 1, NoStoreOnTLR = 2,
-        CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard }
+        CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard, User = Standard, Categorie = Standard }
 }

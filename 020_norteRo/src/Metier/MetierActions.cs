@@ -63,6 +63,8 @@ namespace norteRo.Metier
                     ClassTables[0].Comportement.Alias, ClassTables[0].Comportement.NomNo_Interne, RepCommon.StringSQL.GenerationIN(Nos))));
         }
 
+        public void Load(ContexteMetier CM, long No) { Load(CM, new List<string> { No.ToString() }); }
+
         public void LoadTag(ContexteMetier CM, List<string> tags)
         {
             // Both the column and the tag list are lowercased, so the match ignores case.

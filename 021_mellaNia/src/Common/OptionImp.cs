@@ -10,6 +10,18 @@ namespace Ralrifen_Ref_GestionSQL.Metier { }
 namespace Common { }
 namespace RepGestionStock { }
 namespace Ralrifen_Ref_GestionStock.MetierGen { }
+namespace Utilitaire { }
+namespace norteRo.Metier.Article { }
+namespace mellaNia.Common.Utilitaires { }
+namespace mellaNia.Metier { }
+namespace RepGestionBase.API { }
+namespace RepGestionSQL.Debug { }
+namespace RepMetier.Utilitaires { }
+namespace RepCommon.Pieces { }
+namespace RepCommon.Cloture { }
+namespace RepCommon.Modeles { }
+namespace ralrifen_Systeme.Utilitaire.API { }
+namespace ralrifen_iCatalog.Catalog { }
 
 namespace mellaNia.Common
 {

@@ -9,6 +9,7 @@ using TemplateObjet.API;
 using RepGestionBase;
 using RepGestionSQL;
 using RepCommon;
+using RepCommon.Constantes;
 using RepMetier;
 using LoadResources;
 using norteRo.Metier;

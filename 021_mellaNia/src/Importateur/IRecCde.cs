@@ -106,7 +106,7 @@ namespace mellaNia.Importateur
         protected override void Import(ProgressTraitment Source, int Cpt, string Ligne)
         {
             ContexteMetier contexteMetier = _IExtracteur.CreateContexteMetier(Source);
-            ParamsControl.TypeParametre.Arrondi pc = (ParamsControl.TypeParametre.Arrondi)_InfoImportation[OptionImportion.TypeArrondi].Donnee;
+            TemplateObjet.ParamsControl.TypeParametre.Arrondi pc = (TemplateObjet.ParamsControl.TypeParametre.Arrondi)_InfoImportation[OptionImportion.TypeArrondi].Donnee;
             LigneRec _newTrait = new LigneRec();
             string _Cle = "";
             string _NoCollection = null;

@@ -6,6 +6,7 @@ namespace RepGestionBase.Utilitaire
 	public enum Typeligne
 	{
 		[Description("Information")]    	    	Information = 0,
+		Info = Information,
 		[Description("Alerte")]             	 	Warning,
 		[Description("Erreur")]        	        	Erreur,
 	    [Description("Erreur critique")]    	 	Critique,
