@@ -10,3 +10,17 @@ CREATE TABLE IF NOT EXISTS ref_magasin (no_ref_magasin bigint PRIMARY KEY, no_ma
 CREATE TABLE IF NOT EXISTS controle_fichier (no_controle_fichier bigint PRIMARY KEY, no_param_referencier bigint, type_import varchar(50) NOT NULL DEFAULT '', fichier varchar(255) NOT NULL DEFAULT '', date_import timestamp);
 CREATE TABLE IF NOT EXISTS ref_marque (no_ref_marque bigint PRIMARY KEY, no_marque bigint NOT NULL, code_marque varchar(50) NOT NULL, no_param_referencier bigint NOT NULL, UNIQUE (code_marque, no_param_referencier));
 ALTER TABLE marque ADD COLUMN IF NOT EXISTS no_pays bigint;
+CREATE TABLE IF NOT EXISTS colisgrille (no_colisgrille bigint PRIMARY KEY, libelle varchar(100) NOT NULL DEFAULT '', quarantaine integer NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS colistaille (no_colistaille bigint PRIMARY KEY, no_colisgrille bigint, piece integer NOT NULL DEFAULT 0, ordre integer, codetaille varchar(40), libtaille varchar(40), quarantaine integer NOT NULL DEFAULT 0);
+-- IMarque links a new brand to the supplier (InstInsLien): the link table's keys are its foreign keys, and the
+-- link gets its own number from the table.
+CREATE SEQUENCE IF NOT EXISTS lienfourmarque_no_seq;
+DO $$ BEGIN
+IF to_regclass('lienfourmarque') IS NOT NULL THEN
+    ALTER TABLE lienfourmarque ALTER COLUMN no_lienfourmarque SET DEFAULT nextval('lienfourmarque_no_seq');
+END IF;
+IF to_regclass('lienfourmarque') IS NOT NULL AND NOT EXISTS (SELECT 1 FROM pg_constraint WHERE conname = 'lienfourmarque_no_marque_fkey') THEN
+    ALTER TABLE lienfourmarque ADD CONSTRAINT lienfourmarque_no_marque_fkey FOREIGN KEY (no_marque) REFERENCES marque NOT VALID;
+    ALTER TABLE lienfourmarque ADD CONSTRAINT lienfourmarque_no_fournisseur_fkey FOREIGN KEY (no_fournisseur) REFERENCES fournisseur NOT VALID;
+END IF;
+END $$;

@@ -62,7 +62,7 @@ namespace RepCommon
         /// <summary>Commandes (entcde) et sortes de saisie.</summary>
         Commande = 0x10000, CommandeFournisseur = Commande, CdeFourn = Commande, CdeCli = 0x10001, ECh = 0x20000, Stk, Mod, ModFourn,
         COMMANDE = Commande, BL_POINTAGE = ReceptionCommande, RepVteSurCde = 0x0E, RepVteSetLig = 0x0F,
-        ChgPxCat = ChangementPrix, LD = ReceptionFournisseur, RP_LD = ReceptionDepot, RF_AV = Retour, SF = Inventaire }
+        ChgPxCat = PrixMarchandise, LD = ReceptionFournisseur, RP_LD = ReceptionDepot, RF_AV = Retour, SF = Inventaire }
 
     /// <summary>Etat de mise à jour d'un bon (colonne maj) : Aucun brouillon, bits création, modification, suppression.</summary>
     public enum OpMaj { Valide = 0, NonImporte = 1, Aucun = 0, No = Aucun, Create = 1, Creation = Create, En_Cours = Create, Modif = 2, Delete = 4, All = Create | Modif | Delete, ISACTIF = Valide, Termine = Valide,

@@ -201,7 +201,14 @@ namespace RepMetier
 
         public object this[string Colonne]
         {
-            get { object V; return _Values.TryGetValue(Colonne, out V) ? V : null; }
+            get
+            {
+                object V;
+                if (_Values.TryGetValue(Colonne, out V)) return V;
+                // Colonne pointant sur une ligne qui existe (SetPointeurMemoire) : son numéro.
+                Field P = _Donnees.Find(F => F.Champ == Colonne.ToLower());
+                return P != null && !P.IsRef() ? (object)Convert.ToInt64(P.Value) : null;
+            }
             set
             {
                 if (!_Old.ContainsKey(Colonne)) _Old[Colonne] = this[Colonne];
@@ -707,6 +714,8 @@ namespace RepMetier
             foreach (PluginMetier P in _PluginMetiers) P.OnAvantLoad(E);
             ChampWhere[] Wheres = E.ChampWheres.ToArray();
             foreach (TClassTable T in ClassTables) T.Read(Contexte, Wheres);
+            // Rien de lu (aucune ligne ne répond) : le métier reste vide, sans traitement d'après chargement.
+            if (!Array.Exists(ClassTables, T => T is TClassTables ? T.Count > 0 : T.IsPrimaryKey)) return;
             if (EvApresLoad != null) EvApresLoad(this, E);
             foreach (PluginMetier P in _PluginMetiers) P.OnApresLoad(E);
         }

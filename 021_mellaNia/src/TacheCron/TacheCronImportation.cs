@@ -78,9 +78,10 @@ namespace mellaNia.TacheCron
                 }
                 catch (Exception e)
                 {
-                    Log.Error(e, LoadPack.Translate("Importation automatique"));
+                    for (Exception Cause = e; Cause != null; Cause = Cause.InnerException)
+                        Log.Error("{0}", Cause.Message + "\n" + Cause.StackTrace);
                 }
-                OutArgs.IsError = Log.HasErrors || Log.HasWarning;
+                OutArgs.IsError = Log.HasErrors;
                 OutArgs.Message += TemplateObjet.API.SUlogInfo.GetLien(Log);
             }
         }
