@@ -24,3 +24,6 @@ IF to_regclass('lienfourmarque') IS NOT NULL AND NOT EXISTS (SELECT 1 FROM pg_co
     ALTER TABLE lienfourmarque ADD CONSTRAINT lienfourmarque_no_fournisseur_fkey FOREIGN KEY (no_fournisseur) REFERENCES fournisseur NOT VALID;
 END IF;
 END $$;
+-- Taxes of a group in a country (ordre 1: VAT, 10: second tax) and their rates over time (iReservation's prices).
+CREATE TABLE IF NOT EXISTS taxe (no_taxe bigint PRIMARY KEY, no_groupe_taxe bigint, no_pays bigint, ordre integer NOT NULL DEFAULT 1, libelle varchar(100) NOT NULL DEFAULT '', quarantaine integer NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS tauxtaxe (no_tauxtaxe bigint PRIMARY KEY, no_taxe bigint, taux numeric(15,6) NOT NULL DEFAULT 0, date_debut timestamp, date_fin timestamp, quarantaine integer NOT NULL DEFAULT 0);

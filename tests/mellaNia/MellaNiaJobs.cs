@@ -64,7 +64,11 @@ namespace Tests.mellaNia
             Colonnes(O, TImp.Client, ChampDImportation.NomClient, ChampDImportation.PrenomClient, ChampDImportation.email, ChampDImportation.Pays);
             Colonnes(O, TImp.Colis, ChampDImportation.NomGrille, ChampDImportation.Taille, ChampDImportation.PieceColis);
             Colonnes(O, TImp.Marque, ChampDImportation.Code_Fournisseur, ChampDImportation.Code_Rensaren);
+            Colonnes(O, TImp.Reservation, ChampDImportation.NoReservation, ChampDImportation.Magasin, ChampDImportation.Gencod, ChampDImportation.Qte, ChampDImportation.PVU, ChampDImportation.PVT);
+            O[TImp.Reservation].Options.Add(new InfoChamp { Nom = "MagasinRensaren", Valeur = "1" });
             long Ref = Referencier(C, O);
+            int CodeMagasin = new Random().Next(100000, 1000000);
+            Db.Scalar("INSERT INTO magasin (no_magasin, code_magasin, nom) VALUES (@p0, @p1, @p2)", Ref, CodeMagasin, C);
 
             string Dossier = Path.Combine(Path.GetTempPath(), "imp-" + C);
             Directory.CreateDirectory(Dossier);
@@ -75,11 +79,12 @@ namespace Tests.mellaNia
             File.WriteAllLines(Path.Combine(Dossier, "prix.csv"), new[] { "ean;pv", $"S{C};29", $"M{C};29" });
             File.WriteAllLines(Path.Combine(Dossier, "clients.csv"), new[] { "nom;prenom;mail;pays", $"Durand{C};Ana;a{C}@x.fr;france", $"Petit{C};Luc;l{C}@x.fr;france", $";;n{C}@x.fr;france" });
             File.WriteAllLines(Path.Combine(Dossier, "colis.csv"), new[] { "grille;taille;pieces", $"G{C};S;2", $"G{C};M;3" });
+            File.WriteAllLines(Path.Combine(Dossier, "reservations.csv"), new[] { "resa;magasin;ean;qte;pvu;pvt", $"R{C};{CodeMagasin};S{C};1;29;29", $"R{C};{CodeMagasin};M{C};2;29;58" });
             File.WriteAllLines(Path.Combine(Dossier, "marques.csv"), new[] { "code;nom", $"A{C};Marque A {C}", $"B{C};Marque B {C}" });
 
             CronArgsImportation A = new CronArgsImportation
             {
-                TypeImportations = TImp.Modele | TImp.Commande | TImp.Reception | TImp.RecCde | TImp.ChangementPrix | TImp.Client | TImp.Colis | TImp.Marque,
+                TypeImportations = TImp.Modele | TImp.Commande | TImp.Reception | TImp.RecCde | TImp.ChangementPrix | TImp.Reservation | TImp.Client | TImp.Colis | TImp.Marque,
                 URL = new VNWURL { Path = Dossier },
                 No_Param_Referencier = Ref.ToString(),
                 No_Magasin = "16385",
@@ -87,7 +92,7 @@ namespace Tests.mellaNia
                 TypeCde = RepCommon.TypeCde.CdeAchat,
             };
             foreach (var F in new Dictionary<TImp, string> { { TImp.Modele, "modeles*" }, { TImp.Commande, "commandes*" }, { TImp.Reception, "receptions*" }, { TImp.RecCde, "reccde*" },
-                { TImp.ChangementPrix, "prix*" }, { TImp.Client, "clients*" }, { TImp.Colis, "colis*" }, { TImp.Marque, "marques*" } })
+                { TImp.ChangementPrix, "prix*" }, { TImp.Reservation, "reservations*" }, { TImp.Client, "clients*" }, { TImp.Colis, "colis*" }, { TImp.Marque, "marques*" } })
                 A.TypeFileImport.Add(new CronArgsImportation.ImportFile { TImp = F.Key, TypeFile = F.Value });
 
             CronTache.CronTacheRunOutArgs Sortie = Lancer(typeof(TacheCronImportation), A.ToXml());
@@ -103,7 +108,8 @@ namespace Tests.mellaNia
             Assert.Equal(0L, Db.Scalar("SELECT count(*) FROM membre WHERE mail = @p0", "n" + C + "@x.fr"));
             Assert.Equal(5L, Db.Scalar("SELECT sum(piece) FROM colistaille JOIN colisgrille USING(no_colisgrille) WHERE colisgrille.libelle = @p0", "g" + C.ToLower()));
             Assert.Equal(2L, Db.Scalar("SELECT count(*) FROM ref_marque WHERE no_param_referencier = @p0", Ref));
-            Assert.Equal(8L, Db.Scalar("SELECT count(*) FROM controle_fichier WHERE no_param_referencier = @p0", Ref));
+            Assert.Equal(3L, Db.Scalar("SELECT sum(d.qte_cde) FROM si_detcdecli d JOIN si_ligcdecli USING(no_si_ligcdecli) JOIN si_entcdecli e USING(no_si_entcdecli) WHERE e.tag = @p0", "R" + C));
+            Assert.Equal(9L, Db.Scalar("SELECT count(*) FROM controle_fichier WHERE no_param_referencier = @p0", Ref));
         }
 
         /// <summary>A model with one colour (niveau1), one size, its barcode and its article in the shop 16385 ; returns the critmod.</summary>

@@ -21,7 +21,6 @@ namespace RepCommon.Pieces { }
 namespace RepCommon.Cloture { }
 namespace RepCommon.Modeles { }
 namespace ralrifen_Systeme.Utilitaire.API { }
-namespace ralrifen_iCatalog.Catalog { }
 
 namespace mellaNia.Common
 {

@@ -100,6 +100,7 @@ namespace mellaNia.TacheCron
                 case TImp.Reception: return new IReception(IE, ctx.UserParams, O, Ref, Collection, A.No_Marque, A.No_Magasin, DateTime.Now.Date, A.Coef_Pa, 0, A.ForcerMonnaies, A.No_Monnaies);
                 case TImp.RecCde: return new IRecCde(IE, ctx.UserParams, O, Ref, Collection, A.No_Marque, A.No_Magasin, DateTime.Now.Date, A.Coef_Pa, 0, A.ForcerMonnaies, A.No_Monnaies);
                 case TImp.ChangementPrix: return new IPrix(IE, ctx.UserParams, O, Ref, Collection, A.No_Marque, A.ListMagasin, DateTime.Now, A.ForcerMonnaies, A.No_Monnaies);
+                case TImp.Reservation: return new IReservation(IE, ctx.UserParams, O, Ref);
                 case TImp.Client: return new IClient(IE, ctx.UserParams, O, Ref, A.No_Magasin);
                 case TImp.Colis: return new IColis(IE, ctx.UserParams, O, Ref);
                 case TImp.Magasin: return new IMagasin(IE, ctx.UserParams, O, Ref);
