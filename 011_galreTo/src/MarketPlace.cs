@@ -211,6 +211,7 @@ ORDER BY ma.nom, code_modele, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt
 
 
                 IEReplicateur IEReplicateur = new IEReplicateur(ContexteMetier.ProgressTraitment, ContexteMetier.SqlConnection, ContexteMetier.RepEnvironment, _AdherentSync.No_Param_Referencier);
+                IEReplicateur.SetLog(_ULog);
 
                 if (IEReplicateur.OptionImp[Common.TImp.CATEGORIE1][Common.OptionImportion.IMPORT].Donnee == Common.TSeparateur.IMPORT)
                 {
@@ -1084,6 +1085,7 @@ string.Format(@"SELECT code_magasin, code, stock, pva, cri.premiere_date_liv, cr
                 _CookieAwareWebClient.DownloadFile(url, filename);
 
                 IEReplicateur IEReplicateur = new IEReplicateur(ContexteMetier.ProgressTraitment, ContexteMetier.SqlConnection, ContexteMetier.RepEnvironment, _AdherentSync.No_Param_Referencier);
+                IEReplicateur.SetLog(_ULog);
                     
                 new IModele(IEReplicateur, ContexteMetier.UserParams, IEReplicateur.OptionImp, _AdherentSync.No_Param_Referencier, ContexteMetier.UserParams.LocalComportement.CollectionDefaut, "", "32768", _AdherentSync.Magasins, false, "16384").Importer(filename, ContexteMetier.ProgressTraitment);
 

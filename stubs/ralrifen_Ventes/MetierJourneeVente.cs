@@ -103,18 +103,12 @@ namespace ralrifen_Ventes
 
         public void SetLigVteTag(string Tag) { _Tag = Tag ?? ""; }
 
-        /// <summary>Vend (ou reprend, Action Retour) Qte articles du code, au prix unitaire PVU ; l'article est celui du magasin de la journée.</summary>
+        /// <summary>Vend (ou reprend, Action Retour) Qte articles du code à barres, au prix unitaire PVU ; l'article est celui du magasin de la journée.</summary>
         public DetVte AddDetail(ContexteReplicateur Contexte, string Code, QueVeuxTu.TAction Action, int Qte, decimal PVU)
         {
-            QueVeuxTu Recherche = new QueVeuxTu();
-            Recherche.Rechercher(Contexte, Code);
-            QueVeuxTu.RetourArticle Article = (QueVeuxTu.RetourArticle)Recherche.Informations.Find(I => I is QueVeuxTu.RetourArticle && ((QueVeuxTu.RetourArticle)I).No_LibTaille.HasValue);
-            DetVte D = new DetVte { Qte = (Action & QueVeuxTu.TAction.Retour) != 0 ? -Qte : Qte, PVU = PVU, PVT = PVU * Qte };
-            if (Article != null)
-            {
-                object No = MetierJourneeVente.Valeur(Contexte, "SELECT no_article FROM article WHERE quarantaine = 0 AND no_critmod = @p0 AND no_libtaille = @p1 AND no_magasin = @p2", Article.No_CritMod.Value, Article.No_LibTaille.Value, _Journee._No_Magasin);
-                D.No_Article = No == null ? (long?)null : Convert.ToInt64(No);
-            }
+            object No = MetierJourneeVente.Valeur(Contexte, "SELECT a.no_article FROM code AS c JOIN critcode AS cc ON (cc.no_code = c.no_code) JOIN article AS a ON (a.no_critmod = cc.no_critmod AND a.no_libtaille = cc.no_libtaille) " +
+                "WHERE c.quarantaine = 0 AND a.quarantaine = 0 AND c.code = @p0 AND a.no_magasin = @p1", Code, _Journee._No_Magasin);
+            DetVte D = new DetVte { No_Article = No == null ? (long?)null : Convert.ToInt64(No), Qte = (Action & QueVeuxTu.TAction.Retour) != 0 ? -Qte : Qte, PVU = PVU, PVT = PVU * Qte };
             _Details.Add(D);
             return D;
         }

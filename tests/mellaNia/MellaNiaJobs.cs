@@ -34,11 +34,12 @@ namespace Tests.mellaNia
             finally { Service.Close(); }
         }
 
-        /// <summary>Columns of the fields of a kind of file (first line skipped).</summary>
+        /// <summary>Columns of the fields of a kind of file (Aucun : a column it does not read ; first line skipped).</summary>
         public static void Colonnes(OptionImp Options, TImp Sorte, params ChampDImportation[] Champs)
         {
             for (int i = 0; i < Champs.Length; i++)
-                Options[Sorte].Champs.Add(new InfoChamp { Nom = Champs[i].ToString(), Colonne = i });
+                if (Champs[i] != ChampDImportation.Aucun)
+                    Options[Sorte].Champs.Add(new InfoChamp { Nom = Champs[i].ToString(), Colonne = i });
             Options[Sorte].Options.Add(new InfoChamp { Nom = "SautLigne", Valeur = "1" });
         }
 

@@ -203,7 +203,7 @@ namespace mellaNia.Importateur
                 No = Ecrire(Source, Table, _AModifier(No) ? new Field[0] : new[] { new Field("libelle", Critere.Niveaux[i]) }, No);
                 Champs.Add(new Field("no_" + Table, No));
                 Valeurs.Add(Convert.ToInt64(No));
-                Condition += string.Format(" AND no_{0} = @p{1}", Table, i + 1);
+                Condition += string.Format(Critere.Niveaux[i] == "" ? " AND coalesce(no_{0}, @p{1}) = @p{1}" : " AND no_{0} = @p{1}", Table, i + 1);
             }
             if (_AModifier(Critere.No_Saison))
                 Champs.Add(new Field("no_saison", Critere.No_Saison));
