@@ -113,6 +113,26 @@ namespace Tests.mellaNia
             Assert.Equal(9L, Db.Scalar("SELECT count(*) FROM controle_fichier WHERE no_param_referencier = @p0", Ref));
         }
 
+        [Fact]
+        public void FileWithAShopCodeTheSupplierDidNotMapIsNotWrittenAtAll()
+        {
+            string C = Db.Code();
+            Modele(C, "c" + C, 0);
+            OptionImp O = new OptionImp();
+            Colonnes(O, TImp.Commande, ChampDImportation.Magasin, ChampDImportation.Gencod, ChampDImportation.Qte, ChampDImportation.EnteteCde);
+            long Ref = Referencier(C, O);
+            Db.Scalar("INSERT INTO ref_magasin (no_ref_magasin, no_magasin, code_magasin, no_param_referencier) VALUES (@p0, 16385, @p1, @p0)", Ref, "M1" + C);
+            string Dossier = Path.Combine(Path.GetTempPath(), "refus-" + C);
+            Directory.CreateDirectory(Dossier);
+            File.WriteAllLines(Path.Combine(Dossier, "cde.csv"), new[] { "magasin;ean;qte;tag", $"M1{C};E{C};1;T{C}", $"M2{C};E{C};1;T{C}" });
+
+            CronArgsImportation A = new CronArgsImportation { TypeImportations = TImp.Commande, URL = new VNWURL { Path = Dossier }, No_Param_Referencier = Ref.ToString(), TypeCde = RepCommon.TypeCde.CdeAchat };
+            Lancer(typeof(TacheCronImportation), A.ToXml());
+
+            Assert.Equal(0L, Db.Scalar("SELECT count(*) FROM entcde WHERE tag = @p0", "t" + C.ToLower()));
+            Assert.Equal(0L, Db.Scalar("SELECT count(*) FROM controle_fichier WHERE no_param_referencier = @p0", Ref));
+        }
+
         /// <summary>A model with one colour (niveau1), one size, its barcode and its article in the shop 16385 ; returns the critmod.</summary>
         static long Modele(string C, string Code, int Stock)
         {
