@@ -29,7 +29,7 @@ namespace LienSGBDM
         protected override void OnTraitment()
         {
             base.OnTraitment();
-            SQLDirectReader r = new SQLDirectReader(SGBDM.ListeConnexions, Type, Query, Valeurs);
+            SQLDirectReader r = _Queries != null ? new SQLDirectReader(SGBDM.ListeConnexions, _Queries) : new SQLDirectReader(SGBDM.ListeConnexions, Type, Query, Valeurs);
             r.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
             {
                 if (DatasReady != null) DatasReady(this, Result);
