@@ -11,11 +11,11 @@ namespace Tests.RensarenRepConsole
     /// <summary>La console du service démarrée comme le dit README (un tick par seconde) : les tâches de crontab et le travail périodique de 020.</summary>
     public class RensarenRepConsoleCron
     {
-        static Process Service(StringBuilder output)
+        static Process Service(StringBuilder output, string Env = "")
         {
             string conf = RensarenRepConsoleJobs.Conf(File.ReadAllText(RensarenRepConsoleJobs.Sample).Replace("<ListenPort>3000</ListenPort>", "<ListenPort>" + RensarenRepConsoleJobs.FreePort() + "</ListenPort>")
                 .Replace("<HttpPort>3080</HttpPort>", "<HttpPort>0</HttpPort>").Replace("<CronInterval>60</CronInterval>", "<CronInterval>1</CronInterval>"));
-            return RensarenRepConsoleJobs.Console(output, "conf=" + conf, "verbose");
+            return RensarenRepConsoleJobs.ConsoleEnvironnement(output, Env, "conf=" + conf, "verbose");
         }
 
         static bool Attendre(Func<bool> Condition)
@@ -126,6 +126,55 @@ namespace Tests.RensarenRepConsole
                 Arreter(service);
                 // par valeur : un enregistrement des paramètres globaux (018) réécrit les lignes sous d'autres numéros
                 Db.Scalar("DELETE FROM params_global WHERE (params_key, params_value) IN (('AutoFactDebit', 'True'), ('FactDebitInterval', 'Journaliere'), ('FactDebitNote', 'Débits ' || @p0))", n);
+            }
+        }
+
+        [Fact]
+        public void CityLocationTaskOfACrontabRow_LocatesACityThroughTheMapsAddress()
+        {
+            long n = Nouveau();
+            string ville = "Lyon" + n;
+            Db.Scalar("INSERT INTO code_postal (no_code_postal, code_poste, ville, no_pays) VALUES (@p0, '69001', @p1, 16385)", n, ville);
+            // Le service de cartes : l'adresse que 019 GeoLocalisation nomme, atteinte par le mandataire HTTP (http_proxy) de cette machine
+            var Cartes = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            Cartes.Start();
+            var Demandes = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        using (var Client = Cartes.AcceptTcpClient())
+                        using (var Flux = Client.GetStream())
+                        {
+                            var Lecteur = new StreamReader(Flux, Encoding.ASCII);
+                            string Demande = Lecteur.ReadLine();
+                            while (!string.IsNullOrEmpty(Lecteur.ReadLine())) { }
+                            Demandes.Enqueue(Demande);
+                            string Xml = Demande.Contains("," + ville + "+")
+                                ? "<GeocodeResponse><status>OK</status><result><geometry><location><lat>45.7640</lat><lng>4.8357</lng></location></geometry></result></GeocodeResponse>"
+                                : "<GeocodeResponse><status>ZERO_RESULTS</status></GeocodeResponse>";
+                            byte[] Reponse = Encoding.UTF8.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: text/xml\r\nContent-Length: " + Encoding.UTF8.GetByteCount(Xml) + "\r\nConnection: close\r\n\r\n" + Xml);
+                            Flux.Write(Reponse, 0, Reponse.Length);
+                        }
+                }
+                catch (System.Net.Sockets.SocketException) { }
+                catch (ObjectDisposedException) { }
+            }) { IsBackground = true }.Start();
+            long no = Convert.ToInt64(Db.Scalar("INSERT INTO crontab (libelle, no_profil, operation) VALUES ('Villes', 16385, 'norteRo.GeoLocalisation.TacheCronCoordonnees, piu-GestionStock') RETURNING no_crontab"));
+            var output = new StringBuilder();
+            Process service = Service(output, "http_proxy=http://127.0.0.1:" + ((System.Net.IPEndPoint)Cartes.LocalEndpoint).Port + " no_proxy=127.0.0.1,localhost");
+            try
+            {
+                Assert.True(Attendre(() => Db.Scalar("SELECT lat FROM code_postal WHERE no_code_postal = @p0", n) != null), output.ToString());
+                Assert.Equal(4.8357m, Convert.ToDecimal(Db.Scalar("SELECT lng FROM code_postal WHERE no_code_postal = @p0", n)));
+                Assert.Contains(Demandes, D => D.StartsWith("GET http://maps.google.com/maps/api/geocode/xml?address=69001+," + ville + "+"));
+            }
+            finally
+            {
+                Arreter(service);
+                Cartes.Stop();
+                Db.Scalar("DELETE FROM crontab WHERE no_crontab = @p0", no);
             }
         }
     }

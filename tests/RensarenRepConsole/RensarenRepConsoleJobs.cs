@@ -37,9 +37,12 @@ namespace Tests.RensarenRepConsole
             return f;
         }
 
-        internal static Process Console(StringBuilder output, params string[] args)
+        internal static Process Console(StringBuilder output, params string[] args) { return ConsoleEnvironnement(output, "", args); }
+
+        /// <summary>La console, Env (« nom=valeur ... ») dans son environnement.</summary>
+        internal static Process ConsoleEnvironnement(StringBuilder output, string Env, params string[] args)
         {
-            var p = new Process { StartInfo = new ProcessStartInfo("env", "--default-signal=INT mono \"" + Bin + "RensarenRepConsole.exe\" " + string.Join(" ", args)) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true } };
+            var p = new Process { StartInfo = new ProcessStartInfo("env", "--default-signal=INT " + Env + " mono \"" + Bin + "RensarenRepConsole.exe\" " + string.Join(" ", args)) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true } };
             p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
             p.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
             p.Start();

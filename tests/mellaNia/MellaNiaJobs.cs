@@ -71,16 +71,18 @@ namespace Tests.mellaNia
             int CodeMagasin = new Random().Next(100000, 1000000);
             Db.Scalar("INSERT INTO magasin (no_magasin, code_magasin, nom) VALUES (@p0, @p1, @p2)", Ref, CodeMagasin, C);
 
+            // Codes EAN des deux tailles : des chiffres, comme les codes barres que le moteur (AutoCodeBarres) lit en nombres
+            string S = "21" + DateTime.Now.Ticks.ToString().Substring(7, 11), M = "22" + S.Substring(2);
             string Dossier = Path.Combine(Path.GetTempPath(), "imp-" + C);
             Directory.CreateDirectory(Dossier);
-            File.WriteAllLines(Path.Combine(Dossier, "modeles.csv"), new[] { "code;libelle;couleur;taille;ean;pa;pv", $"M{C};Robe {C};rouge;S;S{C};10;25", $"M{C};Robe {C};rouge;M;M{C};10;25" });
-            File.WriteAllLines(Path.Combine(Dossier, "commandes.csv"), new[] { "ean;qte;tag", $"S{C};3;T{C}", $"M{C};2;T{C}" });
-            File.WriteAllLines(Path.Combine(Dossier, "receptions.csv"), new[] { "ean;qte", $"S{C};4", $"M{C};1" });
-            File.WriteAllLines(Path.Combine(Dossier, "reccde.csv"), new[] { "tag;ean;qte", $"T{C};S{C};2", $"T{C};M{C};2" });
-            File.WriteAllLines(Path.Combine(Dossier, "prix.csv"), new[] { "ean;pv", $"S{C};29", $"M{C};29" });
+            File.WriteAllLines(Path.Combine(Dossier, "modeles.csv"), new[] { "code;libelle;couleur;taille;ean;pa;pv", $"M{C};Robe {C};rouge;S;{S};10;25", $"M{C};Robe {C};rouge;M;{M};10;25" });
+            File.WriteAllLines(Path.Combine(Dossier, "commandes.csv"), new[] { "ean;qte;tag", $"{S};3;T{C}", $"{M};2;T{C}" });
+            File.WriteAllLines(Path.Combine(Dossier, "receptions.csv"), new[] { "ean;qte", $"{S};4", $"{M};1" });
+            File.WriteAllLines(Path.Combine(Dossier, "reccde.csv"), new[] { "tag;ean;qte", $"T{C};{S};2", $"T{C};{M};2" });
+            File.WriteAllLines(Path.Combine(Dossier, "prix.csv"), new[] { "ean;pv", $"{S};29", $"{M};29" });
             File.WriteAllLines(Path.Combine(Dossier, "clients.csv"), new[] { "nom;prenom;mail;pays", $"Durand{C};Ana;a{C}@x.fr;france", $"Petit{C};Luc;l{C}@x.fr;france", $";;n{C}@x.fr;france" });
             File.WriteAllLines(Path.Combine(Dossier, "colis.csv"), new[] { "grille;taille;pieces", $"G{C};S;2", $"G{C};M;3" });
-            File.WriteAllLines(Path.Combine(Dossier, "reservations.csv"), new[] { "resa;magasin;ean;qte;pvu;pvt", $"R{C};{CodeMagasin};S{C};1;29;29", $"R{C};{CodeMagasin};M{C};2;29;58" });
+            File.WriteAllLines(Path.Combine(Dossier, "reservations.csv"), new[] { "resa;magasin;ean;qte;pvu;pvt", $"R{C};{CodeMagasin};{S};1;29;29", $"R{C};{CodeMagasin};{M};2;29;58" });
             File.WriteAllLines(Path.Combine(Dossier, "marques.csv"), new[] { "code;nom", $"A{C};Marque A {C}", $"B{C};Marque B {C}" });
 
             CronArgsImportation A = new CronArgsImportation
@@ -124,7 +126,7 @@ namespace Tests.mellaNia
             Db.Scalar("INSERT INTO ref_magasin (no_ref_magasin, no_magasin, code_magasin, no_param_referencier) VALUES (@p0, 16385, @p1, @p0)", Ref, "M1" + C);
             string Dossier = Path.Combine(Path.GetTempPath(), "refus-" + C);
             Directory.CreateDirectory(Dossier);
-            File.WriteAllLines(Path.Combine(Dossier, "cde.csv"), new[] { "magasin;ean;qte;tag", $"M1{C};E{C};1;T{C}", $"M2{C};E{C};1;T{C}" });
+            File.WriteAllLines(Path.Combine(Dossier, "cde.csv"), new[] { "magasin;ean;qte;tag", $"M1{C};{Ean(C)};1;T{C}", $"M2{C};{Ean(C)};1;T{C}" });
 
             CronArgsImportation A = new CronArgsImportation { TypeImportations = TImp.Commande, URL = new VNWURL { Path = Dossier }, No_Param_Referencier = Ref.ToString(), TypeCde = RepCommon.TypeCde.CdeAchat };
             Lancer(typeof(TacheCronImportation), A.ToXml());
@@ -132,6 +134,9 @@ namespace Tests.mellaNia
             Assert.Equal(0L, Db.Scalar("SELECT count(*) FROM entcde WHERE tag = @p0", "t" + C.ToLower()));
             Assert.Equal(0L, Db.Scalar("SELECT count(*) FROM controle_fichier WHERE no_param_referencier = @p0", Ref));
         }
+
+        /// <summary>Code EAN (des chiffres, comme le moteur lit les codes barres) tiré du code C du test.</summary>
+        static string Ean(string C) { return "2" + (Convert.ToUInt64(C.Substring(0, 12), 16) % 1000000000000UL).ToString("D12"); }
 
         /// <summary>A model with one colour (niveau1), one size, its barcode and its article in the shop 16385 ; returns the critmod.</summary>
         static long Modele(string C, string Code, int Stock)
@@ -141,7 +146,7 @@ namespace Tests.mellaNia
             Db.Scalar("INSERT INTO niveau1 (no_niveau1, libelle) VALUES (@p0, @p1)", No, "bleu" + C);
             Db.Scalar("INSERT INTO critmod (no_critmod, no_modele, no_niveau1) VALUES (@p0, @p0, @p0)", No);
             Db.Scalar("INSERT INTO libtaille (no_libtaille, libelle) VALUES (@p0, 'S')", No);
-            Db.Scalar("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, 1)", No, "E" + C);
+            Db.Scalar("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, 1)", No, Ean(C));
             Db.Scalar("INSERT INTO critcode (no_critmod, no_libtaille, no_code) VALUES (@p0, @p0, @p0)", No);
             Db.Scalar("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, stock, pva) VALUES (@p0, @p0, @p0, 16385, @p1, 12.5)", No, Stock);
             return No;
@@ -180,7 +185,7 @@ namespace Tests.mellaNia
             string Edi = File.ReadAllText(Path.Combine(Dossier, "INVRPT-" + C + ".edi"));
             Assert.Contains("UNB+UNOC:3+3000000000001:14+3000000000002:14+", Edi);
             Assert.Contains("LOC+162+3000000000003::9'", Edi);
-            Assert.Matches("LIN\\+\\d+\\+\\+E" + C + ":EN'\\r\\nQTY\\+145:7'", Edi);
+            Assert.Matches("LIN\\+\\d+\\+\\+" + Ean(C) + ":EN'\\r\\nQTY\\+145:7'", Edi);
         }
     }
 }

@@ -67,5 +67,29 @@ namespace Tests.norteRo
             Assert.False(Sortie.IsError);
             Assert.Contains("Aucun défectueux à traiter", Sortie.Message);
         }
+
+        [Fact]
+        public void RestockingTask_OrdersWhatTheAlertStockLacksFromTheBrandsSupplier()
+        {
+            long n = 16384L * 1000 + new Random().Next(1, 1 << 30);
+            Db.Scalar("INSERT INTO fournisseur (no_fournisseur, nom) VALUES (@p0, 'F')", n);
+            Db.Scalar("INSERT INTO marque (no_marque, libelle) VALUES (@p0, 'M')", n);
+            Db.Scalar("INSERT INTO lienfourmarque (no_lienfourmarque, no_marque, no_fournisseur) VALUES (@p0, @p0, @p0)", n);
+            Db.Scalar("INSERT INTO grille_taille (no_grille_taille, libelle) VALUES (@p0, 'G')", n);
+            Db.Scalar("INSERT INTO libtaille (no_libtaille, no_grille_taille, ordre, libelle) VALUES (@p0, @p0, 1, 'U')", n);
+            Db.Scalar("INSERT INTO modele (no_modele, code_modele, no_marque, no_grille_taille) VALUES (@p0, 'R' || @p0, @p0, @p0)", n);
+            Db.Scalar("INSERT INTO critmod (no_critmod, no_modele) VALUES (@p0, @p0)", n);
+            // stock d'alerte 5, 1 en stock : 4 à commander
+            Db.Scalar("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, qsm, stock) VALUES (@p0, @p0, @p0, 16385, 5, 1)", n);
+            // Les choix que 009 (Réapprovisionnement) envoie : commande, ce modèle, le magasin du service récepteur
+            var Choix = new global::norteRo.StockMini.ReapproArgs { MethodeReappro = global::norteRo.StockMini.ManageReappro.MethReappro.Cde,
+                XMLFilter = "<filters><filter name=\"Modele\"><data mode=\"Include\">" + n + "</data></filter></filters>" };
+            Choix.PrioritesMagasin.MagasinsR.Add("0", new global::norteRo.StockMini.Magasin("16385", 0, "0", "", "", "", "", 0, 1, false, true));
+            // la tâche lancée comme le service lance celle d'une ligne de crontab ou de cronlaunch
+            CronTache.CronTacheRunOutArgs Sortie = Tests.mellaNia.MellaNiaJobs.Lancer(typeof(global::norteRo.StockMini.TacheCronReappro), Choix.ToXml());
+            Assert.False(Sortie.IsError, Sortie.Message);
+            Assert.Contains("le bon de commande", Sortie.Message);
+            Assert.Equal(4L, Convert.ToInt64(Db.Scalar("SELECT sum(d.qt_cde) FROM entcde AS e JOIN ligcde AS l USING (no_entcde) JOIN detcde AS d USING (no_ligcde) WHERE e.no_fournisseur = @p0 AND d.no_article = @p0", n)));
+        }
     }
 }

@@ -213,7 +213,7 @@ namespace RepGestionBase.Replication
             _ForceNoInterneLien(NoInterne);
         }
 
-        /// <summary>Les instructions filles qui ont un champ no_&lt;table&gt; vide le reçoivent.</summary>
+        /// <summary>Les instructions filles qui ont un champ no_&lt;table&gt; vide, ou dont la table a cette colonne sans qu'elles la donnent, le reçoivent.</summary>
         protected virtual void _ForceNoInterneEnfant(string NoInterne)
         {
             foreach (Instruction I in Instructions)
@@ -221,7 +221,8 @@ namespace RepGestionBase.Replication
                 InstructionIU IU = I as InstructionIU;
                 if (IU == null) continue;
                 Field F = IU.Fields.ReturnObjectIfExists(_ChampInterne);
-                if (F == null || F.Value == "" || F.Value == Field.Nil) IU.Fields.Add(new Field(_ChampInterne, NoInterne));
+                InfoTable Fille = F == null ? _Operation._Environment.Daemon.SqlPool.BaseSchema.ReturnObject(IU.Table) : null;
+                if (F == null ? Fille == null || Fille.Champs.ReturnPos(_ChampInterne) >= 0 : F.Value == "" || F.Value == Field.Nil) IU.Fields.Add(new Field(_ChampInterne, NoInterne));
             }
         }
 
