@@ -14,7 +14,6 @@ namespace Utilitaire { }
 namespace norteRo.Metier.Article { }
 namespace mellaNia.Common.Utilitaires { }
 namespace mellaNia.Metier { }
-namespace RepGestionBase.API { }
 namespace RepGestionSQL.Debug { }
 namespace RepMetier.Utilitaires { }
 namespace RepCommon.Pieces { }
