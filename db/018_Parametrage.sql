@@ -107,3 +107,5 @@ CREATE TABLE IF NOT EXISTS app_externe (
     options text,
     quarantaine integer NOT NULL DEFAULT 0
 );
+-- Groupe de magasins du fichier client d'un service (VisualRepRecord).
+ALTER TABLE rep_replicateur ADD COLUMN IF NOT EXISTS no_groupe_magasins_cli bigint;

@@ -12,7 +12,9 @@ namespace AvTextBox
     {
         /// <summary>Tables où chercher.</summary>
         public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie,
-            si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, ListeSitesInternets, si_site, Transporteur = 47, profil }
+            si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, ListeSitesInternets, si_site, Transporteur = 47, profil,
+            // 018 : magasins, groupes de magasins, services de réplication.
+            MAGASIN, GROUPE_MAGASINS, REPLICATEURS }
 
         public readonly VegaControl.VTextBox vSaisieText = new VegaControl.VTextBox();
         public table TableToUse { get; set; }
@@ -105,11 +107,12 @@ namespace AvTextBox
                 case table.ListeSitesInternets: t = "si_site"; break;
                 case table.Transporteur: t = "si_transporteur"; break;
                 case table.TTPROFIL: t = "profil"; break;
+                case table.REPLICATEURS: t = "rep_replicateur"; break;
                 default: t = TableToUse.ToString().ToLowerInvariant(); break;
             }
             InfoTable it = SGBDM.ListeConnexions.BaseSchema.ReturnObject(t);
             string lib = Champ;
-            foreach (string c in new[] { "libelle", "nom", "utilisateur", t })
+            foreach (string c in new[] { "libelle", "nom", "utilisateur", "complete_name", t })
                 if (lib == "" && it != null && it.Champs.ReturnPos(c) >= 0) lib = c;
             return new Definition(t, "no_" + t, lib == "" ? "no_" + t : lib);
         }

@@ -5,6 +5,9 @@ namespace LoadResources
 {
     public static partial class LoadPack
     {
+        /// <summary>Nom de l'éditeur montré à l'utilisateur : celui du produit.</summary>
+        public static string PublisherName { get { return ProductName; } }
+
         /// <summary>Durée approchée : "2 j 3 h", "1 h 30", "12 min", "40 s".</summary>
         public static string FormatApproxDuration(TimeSpan Duree)
         {

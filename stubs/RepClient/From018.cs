@@ -17,6 +17,21 @@ namespace RepClient
 
     public partial class RepStream
     {
+        /// <summary>Liaison à ouvrir par Open (autre que celle du poste).</summary>
+        public RepStream() : this(new NetworkLayer.Comm.VNWClient()) { }
+
+        /// <summary>Ouvre une liaison avec le service Host:Port ; sans utilisateur, elle n'est pas identifiée (le service n'y montre que son certificat).</summary>
+        public void Open(ProgressTraitment Traitment, string Host, string User, string Password, OpenConfig Config, int Port)
+        {
+            if (User != "") { Connect(Traitment, Host, Port, User, Password); return; }
+            Close();
+            Client.Connect(Traitment, Host, Port);
+            _Linked = true;
+            this.Host = Host;
+            this.Port = Port;
+            _ChangeState(RepClient.Constantes.RepLinkStatus.LinkConnect);
+        }
+
         /// <summary>L'API HTTP du service (son port donné à l'identification), identifiée par l'utilisateur du lien.</summary>
         public WebAPI WebAPI { get { return new WebAPI(Host, CurrentService.HttpPort, new NetworkCredential(CurrentUser.Name, LastPassword)); } }
     }
@@ -79,5 +94,21 @@ namespace RepClient.Utilitaires
     {
         /// <summary>Nom d'usage du service ("" : son adresse).</summary>
         public string RepAlias = "";
+        /// <summary>Magasin suivi par le service.</summary>
+        public string NoMagasin = "";
+        public bool AutoUpdate, EnableZipping, DoSQLSanitize, CryptOutLAN, CryptInLAN;
+        /// <summary>Part de la charge de réplication, en % (10 à 100).</summary>
+        public int ChargeReplication = 100;
+        public int LogKeepInDays, SyncReconnectWait, PacketZipSize, OperationTimeout, LoginTimeOut, BadPasswordDelay, BadPasswordAccepted, IdleTimeOut, RepSyncPool;
+        public int MaxConcurrentOperationsDispatch = 1, MaxConcurrentTransfert, MaxSqlConnections;
+        /// <summary>Messagerie du service.</summary>
+        public string SmtpHost = "", SmtpUser = "", SmtpPassword = "";
+        public int SmtpPort = 25;
+        public bool SmtpSSL;
+        public bool UseFTPProxy, DisableFTPProxyOnLAN;
+        /// <summary>Réplication filtrée sur les groupes de magasins du service.</summary>
+        public bool RepFiltreMagasin;
+        /// <summary>Opérations prises en charge (TJOB_RIEN : toutes).</summary>
+        public RepCommon.Constantes.JobTypes JobType = RepCommon.Constantes.JobTypes.TJOB_RIEN;
     }
 }

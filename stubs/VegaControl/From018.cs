@@ -78,3 +78,17 @@ namespace VegaControl
         }
     }
 }
+
+namespace VegaControl.Block
+{
+    public partial class VChoixBouton
+    {
+        /// <summary>Explication du choix, en bulle d'aide du bouton.</summary>
+        public string InfoFormation
+        {
+            get { return _InfoBulle.GetToolTip(this); }
+            set { _InfoBulle.SetToolTip(this, value); }
+        }
+        private readonly ToolTip _InfoBulle = new ToolTip();
+    }
+}

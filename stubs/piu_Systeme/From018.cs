@@ -97,3 +97,16 @@ namespace piu_Systeme.Parametre
     }
 }
 
+
+namespace piu_Systeme.Utilitaire
+{
+    public abstract partial class CronTache
+    {
+        /// <summary>
+        /// Tâches planifiées créées avec un nouveau service de réplication (instructions jointes à sa création), null si
+        /// aucune : les tâches des plug-ins de ce dépôt ne sont propres à aucun service (leurs lignes de crontab sont écrites
+        /// à part), et la licence ne permet de créer aucun service.
+        /// </summary>
+        public static RepGestionBase.Replication.Instructions CreateCronTaskForNewRep(string No_Profil, string Utilisateur, bool Actives) { return null; }
+    }
+}

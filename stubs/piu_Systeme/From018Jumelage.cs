@@ -34,8 +34,8 @@ namespace piu_Systeme.Core
         public static List<string> GetValidNoMetierAppExterneWithPINCode(ContexteMetier Contexte, int PinCode)
         {
             List<string> L = new List<string>();
-            Contexte.SQLReader("SELECT no_app_externe FROM app_externe WHERE quarantaine = 0 AND status = " + (int)Status.StatusPending + " AND code_pin = " + PinCode + " ORDER BY no_app_externe",
-                R => L.Add(R.DataReader.GetString(0)));
+            Contexte.SQLReaderParam("SELECT no_app_externe FROM app_externe WHERE quarantaine = 0 AND status = @p0 AND code_pin = @p1 ORDER BY no_app_externe",
+                new object[] { (int)Status.StatusPending, PinCode }, R => L.Add(R.DataReader.GetString(0)));
             return L;
         }
 
@@ -43,7 +43,7 @@ namespace piu_Systeme.Core
         public static MetierAppExterne LoadFromNo(ContexteMetier Contexte, string No)
         {
             MetierAppExterne A = null;
-            Contexte.SQLReader("SELECT " + Colonnes + " FROM app_externe WHERE no_app_externe = " + long.Parse(No), R =>
+            Contexte.SQLReaderParam("SELECT " + Colonnes + " FROM app_externe WHERE no_app_externe = @p0", new object[] { long.Parse(No) }, R =>
             {
                 A = new MetierAppExterne
                 {
