@@ -109,13 +109,14 @@ CREATE TABLE IF NOT EXISTS membrenotdouble (
     quarantaine integer NOT NULL DEFAULT 0
 );
 
--- Codes (barres) et leur lien aux cartes.
+-- Codes (barres) et leur lien aux cartes ; un code écrit sans type est celui d'une carte (RepCommon TTypeDeCode.Client).
 CREATE TABLE IF NOT EXISTS code (
     no_code bigint PRIMARY KEY,
     code varchar(40) NOT NULL DEFAULT '',
-    type integer NOT NULL DEFAULT 7,
+    type integer NOT NULL DEFAULT 4,
     quarantaine integer NOT NULL DEFAULT 0
 );
+ALTER TABLE code ALTER COLUMN type SET DEFAULT 4;
 
 -- Types de cartes : options (XML), magasins, sélecteurs d'articles cadeaux.
 CREATE TABLE IF NOT EXISTS typecarte (

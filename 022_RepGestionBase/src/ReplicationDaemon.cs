@@ -97,8 +97,8 @@ namespace RepGestionBase
 
         public bool TestingMode;
         public int NoReplicateur = 1;
-        /// <summary>Serveur de tête (Top Level Replicator) : un seul site ici, il n'a ni parent ni enfant.</summary>
-        public bool IsTLR;
+        /// <summary>Serveur de tête (Top Level Replicator) : un seul site ici, il l'est ; il n'a ni parent ni enfant.</summary>
+        public bool IsTLR = true;
         public bool HaveChild;
         public bool IsIsolated = true;
         public bool ModeEcoleCaisse;

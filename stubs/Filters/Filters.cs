@@ -84,7 +84,7 @@ namespace Filters
             _Definitions[Name] = D;
         }
 
-        /// <summary>Enregistre les filtres de base sur les articles.</summary>
+        /// <summary>Enregistre les filtres de base sur les articles, et sur les membres (clients) et leurs cartes aux alias de 020 MetierMailing.FilterQuery.</summary>
         public virtual void RegisterAllFilters()
         {
             Register("Magasin", "a.no_magasin", "magasin");
@@ -92,6 +92,8 @@ namespace Filters
             Register("Critmod", "cm.no_critmod", "critmod");
             Register("Taille", "a.no_libtaille", "libtaille");
             for (int i = 1; i <= 4; i++) Register("Niveau" + i, "cm.no_niveau" + i, "niveau" + i);
+            Register("Membre", "m.no_membre", "membre");
+            Register("TypeCarte", "c.no_typecarte", "typecarte");
         }
 
         public bool Contains(string Name) { return _Definitions.ContainsKey(Name); }

@@ -21,7 +21,7 @@ namespace LienSGBDM
         private Instructions _EnAttente;
 
         public ContexteFrontEnd(ProgressTraitment Traitment)
-            : base(Traitment ?? new ProgressTraitment(), SGBDM.ListeConnexions, SGBDM.UserParams(), SGBDM.Replicateur.CurrentRights, false, _Service().NoMagasin, 0, global::IOLicence.IOLicence.Aucune, _Service().NUR, false, true, _Service().NUR, _Service().IsolatedMode, "", _Service().ModeEcoleCaisse)
+            : base(Traitment ?? new ProgressTraitment(), SGBDM.ListeConnexions, SGBDM.UserParams(), SGBDM.Replicateur.CurrentRights, false, _Service().NoMagasin, 0, global::IOLicence.IOLicence.Aucune, _Service().NUR, _Service().IsMasterRep, true, _Service().NUR, _Service().IsolatedMode, "", _Service().ModeEcoleCaisse)
         {
         }
 

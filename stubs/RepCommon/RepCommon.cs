@@ -25,8 +25,8 @@ namespace RepCommon
     public enum TypeQuarantaine { NonEnQuarantaine = 0, Valide = NonEnQuarantaine, None = NonEnQuarantaine, Quarantaine = 1, Bloquée = Quarantaine, desactivation = 2,
         Normal = NonEnQuarantaine, S_N = NonEnQuarantaine, S_Y = Quarantaine, Oui = Quarantaine, Non = NonEnQuarantaine, NORMAL = NonEnQuarantaine, eSansQuarantaine = NonEnQuarantaine, eAvecQuarantaine = Quarantaine, Stock = NonEnQuarantaine, Suppression = Quarantaine, Aucune = NonEnQuarantaine, Read = NonEnQuarantaine, Delete = Quarantaine, UnDelete = NonEnQuarantaine, Aucun = NonEnQuarantaine }
 
-    /// <summary>Type d'un code (table code) : codes d'articles (0 à 5), de bons, de cartes client, de vendeurs.</summary>
-    public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = 3, EAN13 = EAN, UPC = 4, Texte = 5, Bon = 6, Client = 7, Vendeur = 8,
+    /// <summary>Type d'un code (table code) : codes d'articles (0, 1, 2 le code-barres gardé sans sa clé, 5, 10), de cartes client (3, 4, 8), de bons, de vendeurs.</summary>
+    public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = CodeBarre, EAN13 = EAN, UPC = 10, Texte = 5, Bon = 6, Client = 4, Vendeur = 7,
         /// <summary>Code barre d'un article en stock (edStock) ; code barre d'un mouvement (edCdbMvt).</summary>
         edStock = CodeBarre, edCdbMvt = 9,
         em13 = EAN13, un = Taille, ean128 = CodeBarre, COUPON = Bon, EAN_13 = EAN13 }
@@ -39,9 +39,10 @@ namespace RepCommon
             return Alias + ".type IN (" + string.Join(", ", Array.ConvertAll(Types, T => ((int)T).ToString())) + ")";
         }
 
-        public static string RetourWhereArticle(string Alias) { return _Types(Alias, TTypeDeCode.Critmod, TTypeDeCode.Taille, TTypeDeCode.CodeBarre, TTypeDeCode.EAN, TTypeDeCode.UPC, TTypeDeCode.Texte); }
+        public static string RetourWhereArticle(string Alias) { return _Types(Alias, TTypeDeCode.Critmod, TTypeDeCode.Taille, TTypeDeCode.CodeBarre, TTypeDeCode.UPC, TTypeDeCode.Texte); }
         public static string RetourWhereBon(string Alias) { return _Types(Alias, TTypeDeCode.Bon); }
-        public static string RetourWhereClient(string Alias) { return _Types(Alias, TTypeDeCode.Client); }
+        /// <summary>Codes des cartes client : types 3, 4 (Client, celui que 019 AddCodeCarte donne) et 8, ceux que 020 TacheFidelisa exporte.</summary>
+        public static string RetourWhereClient(string Alias) { return _Types(Alias, (TTypeDeCode)3, TTypeDeCode.Client, (TTypeDeCode)8); }
         public static string RetourWhereVendeur(string Alias) { return _Types(Alias, TTypeDeCode.Vendeur); }
     }
 

@@ -505,6 +505,16 @@ namespace RepMetier
             foreach (TClassTables T in _Listes) T.Write(EnCours, ref Pos);
         }
 
+        /// <summary>Les lignes créées prennent le numéro interne que le réplicateur leur a rendu.</summary>
+        internal void Numerote(NoReturns Retours)
+        {
+            string No = _Creation && Retours != null ? Retours.ReturnMagic(MagicNumber) : null;
+            if (No != null) _Values[Comportement.NomNo_Interne] = Convert.ToInt64(No);
+            foreach (TClassTable L in this) L.Numerote(Retours);
+            foreach (TClassTable L in _Liens) L.Numerote(Retours);
+            foreach (TClassTables T in _Listes) T.Numerote(Retours);
+        }
+
         /// <summary>Oublie les changements : la ligne est telle qu'en base (après une sauvegarde).</summary>
         internal void Valide(NoReturns Retours)
         {
@@ -764,6 +774,19 @@ namespace RepMetier
                 if (TransactionClient && ContexteMetier.IsTransaction) ContexteMetier.RollBack();
                 throw;
             }
+            // Dans une transaction englobante, les numéros n'arrivent qu'à son COMMIT : l'après-sauvegarde les attend.
+            if (ContexteMetier.IsTransaction)
+            {
+                ContexteMetier.Transaction().EvCloture += (s, a) => _ApresSauvegarde(ContexteMetier, a.NoReturns, Reload);
+                ContexteMetier.Commit();
+            }
+            else _ApresSauvegarde(ContexteMetier, Retours, Reload);
+        }
+
+        /// <summary>Les lignes créées prennent leurs numéros, puis vient l'événement d'après sauvegarde, puis le rechargement ou la validation.</summary>
+        private void _ApresSauvegarde(ContexteMetier ContexteMetier, NoReturns Retours, bool Reload)
+        {
+            foreach (TClassTable T in ClassTables) T.Numerote(Retours);
             if (EvApresSauvegarde != null) EvApresSauvegarde(this, new ContexteMetierNoReturnsEventArgs(ContexteMetier, Retours));
             if (Reload && ClassTables.Length > 0) _Recharge(ContexteMetier, Retours);
             else foreach (TClassTable T in ClassTables) T.Valide(Retours);

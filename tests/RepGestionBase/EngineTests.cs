@@ -40,8 +40,9 @@ namespace Tests.RepGestionBase
 
             Send(new InstructionQuarantaine("marque", NoB, TypeQuarantaine.Quarantaine));
             Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT quarantaine FROM marque WHERE no_marque = @p0", Convert.ToInt64(NoB))));
-            Assert.Equal(1, NbOperations(CodeA));
-            Assert.Equal(1, NbOperations("Table=\"marque\"", "Numero=\"" + NoB + "\""));
+            // Le service d'un site est le réplicateur de tête, sans enfant : l'opération appliquée est gardée, numérotée, sans ses instructions.
+            ulong Op = OpIdUtils.Make(Daemon.Environment.NUR, Daemon.LocalReplicationMap[RepCommon.Constantes.RepPriorities.mid, Daemon.Environment.NUR]);
+            Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT opsize FROM operations WHERE op_id = @p0 AND oa IS NOT NULL AND instruction = ''", (long)Op)));
         }
 
         [Fact]

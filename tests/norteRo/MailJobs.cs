@@ -93,7 +93,7 @@ namespace Tests.norteRo
     {
         private readonly ServicesFixture F;
         private readonly ProgressTraitment Tt = new ProgressTraitment(logger.ULog.AppLog);
-        private static readonly ReplicationDaemon Daemon = new ReplicationDaemon(Db.Pool) { IsTLR = true };
+        private static readonly ReplicationDaemon Daemon = new ReplicationDaemon(Db.Pool);
 
         public MailJobs(ServicesFixture F)
         {
@@ -165,26 +165,30 @@ namespace Tests.norteRo
             Assert.Equal("Votre article " + Code + " est prêt", (string)Sms["texte"]);
         }
 
-        [Fact]
-        public void DefectiveGoodsReportReachesTheTaskProfileFromTheServicesCrontab()
+        /// <summary>Profil neuf comme 020 MetierProfil l'enregistre (droits d'administrateur, magasin 16385, son e-mail, son utilisateur d'historique) et ses paramètres (params_profil).</summary>
+        private static long Profil(string Code, params string[] Parametres)
         {
-            string Code = Db.Code();
             long Profil = Convert.ToInt64(Db.Scalar("SELECT COALESCE(max(no_profil), 0) + 1 FROM profil"));
             Db.Scalar("INSERT INTO profil (no_profil, utilisateur, rights, no_magasin, email) VALUES (@p0, @p1, 'Right_Admin_System', 16385, @p2)", Profil, "cron" + Code, Code + "@exemple.fr");
+            Db.Scalar("INSERT INTO rev_user (no_rev_user, no_profil) VALUES (@p0, @p0)", Profil);
+            for (int i = 0; i < Parametres.Length; i += 2)
+                Db.Scalar("INSERT INTO params_profil (no_params_profil, no_profil, params_key, params_value) SELECT COALESCE(max(no_params_profil), 0) + 1, @p0, @p1, @p2 FROM params_profil", Profil, Parametres[i], Parametres[i + 1]);
+            return Profil;
+        }
+
+        /// <summary>Le service (console 004, ports libres, tâches vérifiées chaque seconde) avec une ligne de crontab qui lance Operation sous Profil, le temps d'Attendre.</summary>
+        private static void Crontab(long Profil, string Libelle, string Operation, Action Attendre)
+        {
             string Conf = Path.GetTempFileName();
             File.WriteAllText(Conf, File.ReadAllText(Path.Combine(ServicesFixture.Bin, "../004_RensarenRepConsole/repdconf.xml"))
                 .Replace("<ListenPort>3000</ListenPort>", "<ListenPort>" + ServicesFixture.PortLibre() + "</ListenPort>").Replace("<HttpPort>3080</HttpPort>", "<HttpPort>0</HttpPort>")
                 .Replace("<CronInterval>60</CronInterval>", "<CronInterval>1</CronInterval>"));
-            long Ligne = Convert.ToInt64(Db.Scalar("INSERT INTO crontab (libelle, no_profil, operation) VALUES (@p0, @p1, 'norteRo.Utilitaire.TacheCronGDefectueux, piu-GestionStock') RETURNING no_crontab", "Défectueux " + Code, Profil));
+            long Ligne = Convert.ToInt64(Db.Scalar("INSERT INTO crontab (libelle, no_profil, operation) VALUES (@p0, @p1, @p2) RETURNING no_crontab", Libelle, Profil, Operation));
             using (Process Service = Process.Start(new ProcessStartInfo("mono", "\"" + ServicesFixture.Bin + "RensarenRepConsole.exe\" conf=" + Conf) { UseShellExecute = false, RedirectStandardOutput = true }))
             {
-                try
-                {
-                    Mail M = ServicesFixture.Courrier(Code);
-                    Assert.NotNull(M);
-                    Assert.Contains(Code + "@exemple.fr", M.GetHeaderValue("To", ""));
-                    Assert.Contains("Le robot de t", M.MessageBody);
-                }
+                Service.OutputDataReceived += (s, e) => { };
+                Service.BeginOutputReadLine();
+                try { Attendre(); }
                 finally
                 {
                     Service.Kill();
@@ -194,14 +198,30 @@ namespace Tests.norteRo
         }
 
         [Fact]
+        public void DefectiveGoodsReportReachesTheTaskProfileFromTheServicesCrontab()
+        {
+            string Code = Db.Code();
+            Crontab(Profil(Code), "Défectueux " + Code, "norteRo.Utilitaire.TacheCronGDefectueux, piu-GestionStock", () =>
+            {
+                Mail M = ServicesFixture.Courrier(Code);
+                Assert.NotNull(M);
+                Assert.Contains(Code + "@exemple.fr", M.GetHeaderValue("To", ""));
+                Assert.Contains("Le robot de t", M.MessageBody);
+            });
+        }
+
+        [Fact]
         public void SmsTaskSendsTheSmsOfItsSelectionAndReportsIt()
         {
-            string Code = Db.Code(), Tel = Portable();
+            string Code = Db.Code(), Tel = Portable(), Autre = Portable();
             using (DisposableContexteReplicateur Ctx = Contexte(false))
             {
                 long Membre = Client(Ctx, "Sms " + Code, "", Tel);
+                Client(Ctx, "Hors filtre " + Code, "", Autre);
                 SMSAutoOptions Options = new SMSAutoOptions { GenererMailing = true };
-                Options.MailingParams.AllClient = true;
+                global::Filters.UserFilterComponent Filtre = Ctx.CreateFilter();
+                Filtre.Include("Membre", Membre.ToString());
+                Options.AddFilters(true, Filtre, Ctx.UserParams);
                 Options.MailingParams.SmsMessage = "Bonjour #Prenom#, " + Code;
                 Options.MailingParams.Methods = new[] { MetierMailing.TypeEnvoi.SMS };
                 CronTache.CronTacheRunOutArgs R = new TacheCronSMSAuto().Lancer(Ctx, Options.ToXml());
@@ -210,6 +230,7 @@ namespace Tests.norteRo
             }
             JToken Sms = Assert.Single(F.Appel("sms?tel=" + Uri.EscapeDataString("+33" + Tel.Substring(1))));
             Assert.Equal("Bonjour Léa, " + Code, (string)Sms["texte"]);
+            Assert.Empty(F.Appel("sms?tel=" + Uri.EscapeDataString("+33" + Autre.Substring(1))));
         }
 
         [Fact]
@@ -218,10 +239,7 @@ namespace Tests.norteRo
             string Code = Db.Code();
             using (DisposableContexteReplicateur Ctx = Contexte(true))
             {
-                ((ParamsValues)Ctx.UserParams).Valeurs["FidelisaHost"] = "";
                 long Membre = Client(Ctx, "Fidelisa " + Code, Code + "@exemple.fr", Portable());
-                ((ParamsValues)Ctx.UserParams).Valeurs["FidelisaHost"] = F.Hote;
-                MetierClient.LoadFromClient(Ctx, Membre).Sauvegarde(Ctx);
                 string Cle = (string)Db.Scalar("SELECT cle FROM cachemembre WHERE no_membre = @p0", Membre);
                 JToken Fiche = F.Appel("customers/" + Cle);
                 Assert.Equal(Membre.ToString(), (string)Fiche["third_id"]);
@@ -257,33 +275,37 @@ namespace Tests.norteRo
         }
 
         [Fact]
-        public void LoyaltyTaskImportsTheServicesCustomersAndExportsTheLocalOnes()
+        public void LoyaltyTaskFromTheServicesCrontabImportsTheServicesCustomersAndExportsTheLocalOnes()
         {
-            string Code = Db.Code(), Numero = "29" + new Random().Next(100000000, 999999999);
-            using (DisposableContexteReplicateur Ctx = Contexte(true))
+            string Code = Db.Code(), Numero = "29" + new Random().Next(100000000, 999999999), Titre;
+            long Local;
+            using (DisposableContexteReplicateur Ctx = Contexte(false))
             {
-                ((ParamsValues)Ctx.UserParams).Valeurs["FidelisaHost"] = "";
-                long Local = Client(Ctx, "Export " + Code, Code + "@exemple.fr", Portable());
-                Db.Scalar("UPDATE code SET type = 3 WHERE no_code IN (SELECT cc.no_code FROM codecarte AS cc JOIN carte AS c ON (c.no_carte = cc.no_carte) WHERE c.no_membre = @p0)", Local);
-                string Titre = (string)Db.Scalar("SELECT tc.libelle FROM carte AS c JOIN typecarte AS tc ON (tc.no_typecarte = c.no_typecarte) WHERE c.no_membre = @p0", Local);
-                string Cle = (string)F.Appel("customers", new { last_name = "Import " + Code, first_name = "Paul", email = "i" + Code + "@exemple.fr", gender = "boy", country_id = "fr-FR" })["uuid"];
-                F.Appel("customers/" + Cle + "/cards", new { cards = new[] { new { card_number = Numero, title = Titre, points = 7 } } });
-                ((ParamsValues)Ctx.UserParams).Valeurs["FidelisaHost"] = F.Hote;
-
-                new global::torbeZo.TacheFidelisa().Lancer(Ctx, new global::torbeZo.CronArgsFidelisa().ToXml());
-                long Importe = Convert.ToInt64(Db.Scalar("SELECT no_membre FROM cachemembre WHERE cle = @p0", Cle));
-                Assert.Equal("IMPORT " + Code.ToUpper(), ((string)Db.Scalar("SELECT nom FROM membre WHERE no_membre = @p0", Importe)).ToUpper());
-                Assert.Equal(Importe, Convert.ToInt64(Db.Scalar("SELECT c.no_membre FROM carte AS c JOIN codecarte AS cc ON (cc.no_carte = c.no_carte) JOIN code AS co ON (co.no_code = cc.no_code) WHERE co.code = @p0", Numero)));
-                JToken Exporte = F.Appel("customers/" + (string)Db.Scalar("SELECT cle FROM cachemembre WHERE no_membre = @p0", Local));
-                Assert.Equal(Code + "@exemple.fr", (string)Exporte["email"]);
-                Assert.Single(Exporte["cards"]);
+                Local = Client(Ctx, "Export " + Code, Code + "@exemple.fr", Portable());
+                Titre = (string)Db.Scalar("SELECT tc.libelle FROM carte AS c JOIN typecarte AS tc ON (tc.no_typecarte = c.no_typecarte) WHERE c.no_membre = @p0", Local);
             }
+            string Cle = (string)F.Appel("customers", new { last_name = "Import " + Code, first_name = "Paul", email = "i" + Code + "@exemple.fr", gender = "boy", country_id = "fr-FR" })["uuid"];
+            F.Appel("customers/" + Cle + "/cards", new { cards = new[] { new { card_number = Numero, title = Titre, points = 7 } } });
+
+            object Importe = null;
+            Crontab(Profil(Code, "FidelisaHost", F.Hote), "Fidelisa " + Code, "torbeZo.TacheFidelisa, piu-GestionStock", () =>
+            {
+                for (int i = 0; i < 120 && Db.Scalar("SELECT cle FROM cachemembre WHERE no_membre = @p0", Local) == null; i++) Thread.Sleep(500);
+                Importe = Db.Scalar("SELECT no_membre FROM cachemembre WHERE cle = @p0", Cle);
+            });
+            Db.RelireNumeros("membre", "familleclient", "adresses", "carte", "codecarte", "code", "cachemembre", "his_carte");
+            Assert.NotNull(Importe);
+            Assert.Equal("IMPORT " + Code.ToUpper(), ((string)Db.Scalar("SELECT nom FROM membre WHERE no_membre = @p0", Importe)).ToUpper());
+            Assert.Equal(Convert.ToInt64(Importe), Convert.ToInt64(Db.Scalar("SELECT c.no_membre FROM carte AS c JOIN codecarte AS cc ON (cc.no_carte = c.no_carte) JOIN code AS co ON (co.no_code = cc.no_code) WHERE co.code = @p0", Numero)));
+            JToken Exporte = F.Appel("customers/" + (string)Db.Scalar("SELECT cle FROM cachemembre WHERE no_membre = @p0", Local));
+            Assert.Equal(Code + "@exemple.fr", (string)Exporte["email"]);
+            Assert.Single(Exporte["cards"]);
         }
 
         [Fact]
         public void FidelisaTaskIsRefusedByAServiceThatIsNotTheHeadReplicator()
         {
-            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, new ReplicationDaemon(Db.Pool), "16385"))
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, new ReplicationDaemon(Db.Pool) { IsTLR = false }, "16385"))
                 Assert.Equal("Ce réplicateur n'est pas un TLR", Assert.Throws<System.Exception>(() => new global::torbeZo.TacheFidelisa().Lancer(Ctx, "")).Message);
         }
 
