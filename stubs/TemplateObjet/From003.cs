@@ -11,12 +11,3 @@ namespace TemplateObjet
         public override string ToString() { return double.IsNaN(Valeur) || double.IsInfinity(Valeur) ? "" : Valeur.ToString("p1", CultureInfo.CurrentCulture); }
     }
 }
-
-namespace TemplateObjet
-{
-    public static partial class ChaineStyle
-    {
-        /// <summary>Le texte mis en forme de titre (FormatString.Style).</summary>
-        public static string Style(this string Texte) { return API.FormatString.Style(Texte); }
-    }
-}

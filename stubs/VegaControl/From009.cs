@@ -58,11 +58,22 @@ namespace VegaControl
 
     /// <summary>Liste déroulante des valeurs d'une énumération nommée par Enumeration ("Type" ou "Type, Assembly").</summary>
     /// <summary>Ordre des valeurs d'un AvComboBoxEnum.</summary>
-    public enum TypeTriEnum { Aucun, Libelle }
+    public enum TypeTriEnum { Aucun, Libelle, UpDown = Libelle }
 
     public partial class AvComboBoxEnum : ComboBox
     {
-        public TypeTriEnum SortMode { get { return Sorted ? TypeTriEnum.Libelle : TypeTriEnum.Aucun; } set { Sorted = value == TypeTriEnum.Libelle; } }
+        /// <summary>Trier garde la valeur choisie (la première si aucune).</summary>
+        public TypeTriEnum SortMode
+        {
+            get { return Sorted ? TypeTriEnum.Libelle : TypeTriEnum.Aucun; }
+            set
+            {
+                object choisi = SelectedItem;
+                Sorted = value == TypeTriEnum.Libelle;
+                if (choisi != null) SelectedItem = choisi;
+                else if (Items.Count > 0) SelectedIndex = 0;
+            }
+        }
         private string _Enumeration = "";
         public System.Drawing.Color BackColor_ligne1 { get; set; }
         public System.Drawing.Color BackColor_ligne2 { get; set; }
