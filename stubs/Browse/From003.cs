@@ -12,7 +12,6 @@ namespace GbmCommonV3 { internal static partial class Marqueur { } }
 namespace Traitements { internal static partial class Marqueur { } }
 namespace ModuleCodeBarres { internal static partial class Marqueur { } }
 namespace Lib_ToolDaily { internal static partial class Marqueur { } }
-namespace Common { internal static partial class Marqueur { } }
 namespace InitCompo { internal static partial class Marqueur { } }
 namespace AvPortManager { internal static partial class Marqueur { } }
 namespace Avalon.Windows.Filters.Operands { internal static partial class Marqueur { } }

@@ -124,7 +124,8 @@ namespace Browse
         /// <summary>Valeur Position des données de la ligne choisie (null sans ligne choisie).</summary>
         public object GetCustomData(int Position)
         {
-            return SelectValide() ? GetCustomData(Selected, Position) : null;
+            if (!SelectValide()) return null;
+            return Position < 0 ? _Quarantaine() : GetCustomData(Selected, Position);
         }
 
         /// <summary>Change la valeur Position des données de la ligne choisie.</summary>
@@ -134,7 +135,7 @@ namespace Browse
         }
 
         /// <summary>Relit la liste avec le filtre courant.</summary>
-        public void UpdateForFilter() { _Filtree = true; _Lecture003(); GeneListe(); }
+        public void UpdateForFilter() { _Filtree = true; _Lecture003(); FilterChange?.Invoke(this, CurrentFilter); GeneListe(); }
 
         /// <summary>Le filtre de la liste prend ces filtres (XML) et la liste se relit.</summary>
         public void SetFilters(string XMLFilter, string Session)

@@ -4,7 +4,7 @@ namespace Filters
     public partial class FilterComponent
     {
         /// <summary>Oublie tous les filtres (ceux du composant et de ses sous-composants).</summary>
-        public void ResetFilter() { Invalidate(); }
+        public void ResetFilter() { _Vider(); }
 
         /// <summary>Les filtres sur ces tables (leur table de numéros) ne s'appliquent pas à la requête.</summary>
         public void FixExcludeTable(params string[] Tables)

@@ -186,3 +186,17 @@ namespace TemplateObjet.ParamsControl
 
 // Namespace that the service configuration window imports; it uses none of its types.
 namespace TemplateObjet.Data.Enums { internal static partial class Marqueur { } }
+
+// In TemplateObjet (not TemplateObjet.API) so that 003's files, which import TemplateObjet alone, find it too; one copy for every caller.
+namespace TemplateObjet
+{
+    public static partial class StringStyle
+    {
+        /// <summary>Le libellé mis en forme pour l'affichage : sans espaces autour, première lettre en majuscule.</summary>
+        public static string Style(this string Texte)
+        {
+            string T = (Texte ?? "").Trim();
+            return T.Length == 0 ? T : char.ToUpper(T[0]) + T.Substring(1);
+        }
+    }
+}
