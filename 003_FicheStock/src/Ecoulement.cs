@@ -608,7 +608,7 @@ namespace FicheStock
                 QryMvt.Append("SELECT\tdate_part('year', date_ent) AS annee, date_part('month', date_ent) AS mois, SUM(d.qt_liv) ");
                 QryMvt.Append("FROM detmvt AS d LEFT JOIN ligmvt AS l ON (l.no_ligmvt = d.no_ligmvt) LEFT JOIN entmvt AS e ON (e.no_entmvt = l.no_entmvt) ");
                 QryMvt.Append("LEFT JOIN critmod AS c ON (c.no_critmod = l.no_critmod) ");
-                QryMvt.AppendFormat("WHERE e.flag_type < 256 AND maj = 2 AND date_ent >= '{0}' ", StartingDate);
+                QryMvt.AppendFormat("WHERE e.flag_type < 256 AND e.maj = 2 AND date_ent >= '{0}' ", StartingDate);
                 QryMvt.AppendFormat("AND c.no_critmod IN({0}) {1}", TmpWork.Reference, TmpWork.Magasin);
                 QryMvt.Append("GROUP BY annee, mois ORDER BY annee, mois");
 
@@ -619,7 +619,7 @@ namespace FicheStock
                 QryCdes.Append("SELECT\tdate_part('year', date_ent) AS annee, date_part('month', date_ent) AS mois, SUM(d.qt_liv) ");
                 QryCdes.Append("FROM detcde AS d LEFT JOIN ligcde AS l ON (l.no_ligcde = d.no_ligcde) LEFT JOIN entcde AS e ON (e.no_entcde = l.no_entcde) ");
                 QryCdes.Append("LEFT JOIN critmod AS c ON (c.no_critmod = l.no_critmod) ");
-                QryCdes.AppendFormat("WHERE e.flag_type < 256 AND maj = 2 AND date_ent >= '{0}' ", StartingDate);
+                QryCdes.AppendFormat("WHERE e.flag_type < 256 AND e.maj = 2 AND date_ent >= '{0}' ", StartingDate);
                 QryCdes.AppendFormat("AND c.no_critmod IN({0}) {1}", TmpWork.Reference, TmpWork.Magasin);
                 QryCdes.Append("GROUP BY annee, mois ORDER BY annee, mois");
 

@@ -53,7 +53,8 @@ namespace FicheStock
             Type suivi = GetType().Assembly.GetType("FicheStock.ModeleSuivi");
             if (suivi != null) foreach (object m in Enum.GetValues(suivi)) vModeleSuivie.Items.Add(m);
             if (vModeleSuivie.Items.Count > 0) vModeleSuivie.SelectedIndex = 0;
-            CurrentMagasin = new AvTextBox.AvMagasin { Width = 260, Left = 224 };
+            // La fiche s'ouvre sur tous les magasins.
+            CurrentMagasin = new AvTextBox.AvMagasin { Width = 260, Left = 224, Checked = true };
             Panel haut = new Panel { Dock = DockStyle.Top, Height = 24 };
             haut.Controls.Add(vModeleSuivie);
             haut.Controls.Add(CurrentMagasin);

@@ -9,9 +9,10 @@ namespace Listes
 {
     /// <summary>
     /// One cell of a row: the raw value (donnee), its check state and the index of its style in
-    /// StyleCase (Apparence).
+    /// StyleCase (Apparence). A value type: a row's cells are usable as soon as its array is made
+    /// (new BListViewModule[n]), as the callers fill them.
     /// </summary>
-    public partial class BListViewModule
+    public partial struct BListViewModule
     {
         public object donnee;
         public CheckState Check = CheckState.Unchecked;
@@ -35,9 +36,13 @@ namespace Listes
 
         public BListViewModule()
         {
+            donnee = null;
+            Check = CheckState.Unchecked;
+            Apparence = 0;
+            Tag = null;
         }
 
-        public BListViewModule(object Donnee)
+        public BListViewModule(object Donnee) : this()
         {
             donnee = Donnee;
         }
@@ -254,14 +259,14 @@ namespace Listes
         {
             get
             {
-                BListViewModule m = _CelluleArbre();
-                return m == null ? CheckState.Unchecked : m.Check;
+                int i = _CelluleArbre();
+                return i < 0 ? CheckState.Unchecked : data[i].Check;
             }
             set
             {
-                BListViewModule m = _CelluleArbre();
-                if (m != null)
-                    m.Check = value;
+                int i = _CelluleArbre();
+                if (i >= 0)
+                    data[i].Check = value;
                 if (value != CheckState.Indeterminate)
                 {
                     foreach (BListViewItem c in _Childs)
@@ -270,10 +275,11 @@ namespace Listes
             }
         }
 
-        private BListViewModule _CelluleArbre()
+        /// <summary>Index of the tree cell in data (-1 when the row has none).</summary>
+        private int _CelluleArbre()
         {
             int i = _Liste != null && _Liste.TreeColumn != null ? _Liste.TreeColumn.Index : 0;
-            return data != null && i >= 0 && i < data.Length ? data[i] : null;
+            return data != null && i >= 0 && i < data.Length ? i : -1;
         }
 
         public void OpenTree()
@@ -353,7 +359,15 @@ namespace Listes
                 RemoveTree(c);
             if (Item._Node != null)
                 Item._Node._Childs.Remove(Item);
-            base.Remove(Item);
+            _Retire(Item);
+        }
+
+        /// <summary>Takes the row out of the array alone (ArrayList.Remove calls the overridden RemoveAt).</summary>
+        private void _Retire(BListViewItem Item)
+        {
+            int i = base.IndexOf(Item);
+            if (i >= 0)
+                base.RemoveAt(i);
         }
 
         public override void Remove(object obj)
@@ -372,7 +386,7 @@ namespace Listes
         /// <summary>Moves one row to another index (its sub-rows stay where they are).</summary>
         internal void Deplace(BListViewItem Item, int Index)
         {
-            base.Remove(Item);
+            _Retire(Item);
             base.Insert(Index, Item);
         }
 

@@ -171,7 +171,7 @@ namespace Listes
             {
                 BColumnHeader col = c.Value;
                 int i = col.Index;
-                if (i < 0 || Item.data == null || i >= Item.data.Length || Item.data[i] == null)
+                if (i < 0 || Item.data == null || i >= Item.data.Length)
                     continue;
                 BListViewModule m = Item.data[i];
                 Rectangle rc = new Rectangle(c.Key, Y, col.Width, _Liste.Tailleligne);
@@ -242,7 +242,7 @@ namespace Listes
                     xTexte += _Liste.SmallImageList.ImageSize.Width + 2;
                 }
                 string t = m.formatText(col);
-                if (col.VideSiDouble && Precedent != null && i < Precedent.data.Length && Precedent.data[i] != null && Precedent.data[i].formatText(col) == t)
+                if (col.VideSiDouble && Precedent != null && i < Precedent.data.Length && Precedent.data[i].formatText(col) == t)
                     t = "";
                 Rectangle rt = new Rectangle(xTexte + 2, rc.Top, Math.Max(0, rc.Right - xTexte - 4), rc.Height);
                 TextRenderer.DrawText(g, t, police, rt, ft, _Alignement(col.ColAlign));

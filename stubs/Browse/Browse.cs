@@ -52,7 +52,7 @@ namespace Browse
 
         internal string[] Champs
         {
-            get { return ChampSQL.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries); }
+            get { return Browse._Champs(ChampSQL).ToArray(); }
         }
     }
 

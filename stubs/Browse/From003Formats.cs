@@ -62,7 +62,6 @@ namespace Browse
                 case FormatHeaderType.Mag:
                 case FormatHeaderType.LibelleMagasin:
                 case FormatHeaderType.ColonneMainFixe:
-                case FormatHeaderType.TypeMagasin:
                     _Champ(Colonne, Alias, "code_magasin");
                     if (Alias.Length > 0 && !string.IsNullOrEmpty(Alias[0])) Colonne.ChampSQL += ", " + Alias[0] + ".nom";
                     Colonne.procStyle = ProcedureFormatage.PMagasin;

@@ -176,7 +176,7 @@ namespace Browse
         #region Lecture groupée ou à grille de tailles
 
         /// <summary>Champs d'une liste SQL, séparés aux virgules de premier niveau.</summary>
-        private static List<string> _Champs(string Liste)
+        internal static List<string> _Champs(string Liste)
         {
             List<string> l = new List<string>();
             int niveau = 0, debut = 0;
@@ -220,7 +220,8 @@ namespace Browse
                 foreach (string c in champs)
                 {
                     string e = System.Text.RegularExpressions.Regex.Replace(c, @"(?i)\s+as\s+\w+\s*$", "");
-                    if (e != "NULL" && !_Agregat.IsMatch(e) && !groupe.Contains(e)) groupe.Add(e);
+                    // Constantes (texte, nombre) et agrégats hors du groupement.
+                    if (e != "NULL" && !_Agregat.IsMatch(e) && !System.Text.RegularExpressions.Regex.IsMatch(e, @"^('[^']*'|-?[0-9.]+)$") && !groupe.Contains(e)) groupe.Add(e);
                 }
                 if (groupe.Count > 0) q.Append(" GROUP BY ").Append(string.Join(", ", groupe));
             }

@@ -318,16 +318,18 @@ namespace RepCommon
         public Guid GetGuid(int i) { return _R.GetGuid(i); }
 
         private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
-        public bool GetBoolean(int i) { object V = GetValue(i); return V is string ? ((string)V == "1" || ((string)V).ToLower() == "t" || ((string)V).ToLower() == "true") : Convert.ToBoolean(V, Inv); }
-        public byte GetByte(int i) { return Convert.ToByte(GetValue(i), Inv); }
-        public char GetChar(int i) { return Convert.ToChar(GetValue(i), Inv); }
-        public short GetInt16(int i) { return Convert.ToInt16(GetValue(i), Inv); }
-        public int GetInt32(int i) { return Convert.ToInt32(GetValue(i), Inv); }
-        public long GetInt64(int i) { return Convert.ToInt64(GetValue(i), Inv); }
-        public float GetFloat(int i) { return Convert.ToSingle(GetValue(i), Inv); }
-        public double GetDouble(int i) { return Convert.ToDouble(GetValue(i), Inv); }
-        public decimal GetDecimal(int i) { return Convert.ToDecimal(GetValue(i), Inv); }
-        public DateTime GetDateTime(int i) { return Convert.ToDateTime(GetValue(i), Inv); }
+        /// <summary>La valeur, null pour un NULL : les lectures typées d'un NULL rendent la valeur par défaut du type (0, false, DateTime.MinValue).</summary>
+        private object _N(int i) { object V = GetValue(i); return V is DBNull ? null : V; }
+        public bool GetBoolean(int i) { object V = _N(i); return V is string ? ((string)V == "1" || ((string)V).ToLower() == "t" || ((string)V).ToLower() == "true") : Convert.ToBoolean(V, Inv); }
+        public byte GetByte(int i) { return Convert.ToByte(_N(i), Inv); }
+        public char GetChar(int i) { return Convert.ToChar(_N(i), Inv); }
+        public short GetInt16(int i) { return Convert.ToInt16(_N(i), Inv); }
+        public int GetInt32(int i) { return Convert.ToInt32(_N(i), Inv); }
+        public long GetInt64(int i) { return Convert.ToInt64(_N(i), Inv); }
+        public float GetFloat(int i) { return Convert.ToSingle(_N(i), Inv); }
+        public double GetDouble(int i) { return Convert.ToDouble(_N(i), Inv); }
+        public decimal GetDecimal(int i) { return Convert.ToDecimal(_N(i), Inv); }
+        public DateTime GetDateTime(int i) { return Convert.ToDateTime(_N(i), Inv); }
 
         /// <summary>Texte de la valeur (date au format SQL, nombre en culture invariante).</summary>
         public string GetString(int i)

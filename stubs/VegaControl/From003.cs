@@ -95,3 +95,48 @@ namespace VegaControl
         }
     }
 }
+
+namespace VegaControl
+{
+    /// <summary>
+    /// Liste et index d'image des boutons : sous Mono, un index hors de la liste lève une exception et une
+    /// liste sans l'image demandée fait planter le dessin ; ici le bouton ne reçoit la liste que si elle
+    /// contient l'image demandée (sinon il n'affiche pas d'image, comme sous .NET).
+    /// </summary>
+    internal sealed class ImageBouton
+    {
+        internal ImageList Liste;
+        internal int Index = -1;
+
+        internal void Applique(ButtonBase b)
+        {
+            bool ok = Liste != null && Index >= 0 && Index < Liste.Images.Count;
+            if (!ok)
+                b.ImageIndex = -1;
+            b.ImageList = ok ? Liste : null;
+            if (ok)
+                b.ImageIndex = Index;
+        }
+    }
+
+    public partial class VRadioButton
+    {
+        private readonly ImageBouton _Img = new ImageBouton();
+        public new ImageList ImageList { get { return _Img.Liste; } set { _Img.Liste = value; _Img.Applique(this); } }
+        public new int ImageIndex { get { return _Img.Index; } set { _Img.Index = value; _Img.Applique(this); } }
+    }
+
+    public partial class VCheckBox
+    {
+        private readonly ImageBouton _Img = new ImageBouton();
+        public new ImageList ImageList { get { return _Img.Liste; } set { _Img.Liste = value; _Img.Applique(this); } }
+        public new int ImageIndex { get { return _Img.Index; } set { _Img.Index = value; _Img.Applique(this); } }
+    }
+
+    public partial class VButton
+    {
+        private readonly ImageBouton _Img = new ImageBouton();
+        public new ImageList ImageList { get { return _Img.Liste; } set { _Img.Liste = value; _Img.Applique(this); } }
+        public new int ImageIndex { get { return _Img.Index; } set { _Img.Index = value; _Img.Applique(this); } }
+    }
+}
