@@ -38,6 +38,7 @@ namespace FicheStock
         private Browse.Browse _BrowseCritmod;
         private Browse.UFichePhoto _UFichePhoto;
         private List<string> _NoCritmods = new List<string>();
+        private bool _OngletsAbonnes;
 
         public ConteneurTabForm conteneurTabForm1;
         public VegaControl.VComboBox vModeleSuivie;
@@ -137,6 +138,13 @@ namespace FicheStock
             reader.TraitmentComplete += delegate (DesignProgress.Traitment source, Exception error, ref bool handled)
             {
                 if (error != null) return;
+                // La première fois, chaque onglet reçoit la fiche sans être montré (il s'abonne à EvEventInfo), puis les
+                // infos du modèle, puis la fiche (l'onglet montré se lit).
+                if (!_OngletsAbonnes)
+                {
+                    _OngletsAbonnes = true;
+                    foreach (TabForm tab in conteneurTabForm1.TabForms) tab.ContextControlChanged(this, false);
+                }
                 if (EvEventInfo != null) EvEventInfo(this, new EventInfo(info));
                 conteneurTabForm1.ReturnControls(this);
             };

@@ -111,7 +111,7 @@ namespace Listes
             return Formate(donnee, format);
         }
 
-        /// <summary>Text of a value for a column format: numbers grouped, dates short, codes upper-cased.</summary>
+        /// <summary>Text of a value for a column format: numbers grouped, ratios as percentages, dates short, codes upper-cased.</summary>
         public static string Formate(object Valeur, ColumnCasing Format)
         {
             if (Valeur is object[])
@@ -136,6 +136,9 @@ namespace Listes
                     case ColumnCasing.MoneyEspace:
                     case ColumnCasing.Prix:
                         return string.Format(CultureInfo.CurrentCulture, BListView.FormatDecimal, Convert.ToDouble(Valeur));
+                    case ColumnCasing.Pourcentage:
+                        // A ratio (0.4) shown as a percentage (40.0 %).
+                        return (Convert.ToDouble(Valeur) * 100).ToString("0.0", CultureInfo.CurrentCulture) + " %";
                     case ColumnCasing.Date:
                     case ColumnCasing.Date_FR:
                         return Convert.ToDateTime(Valeur).ToShortDateString();

@@ -31,14 +31,17 @@ namespace AvForm.FormFlottante
         private readonly List<TabForm> _TabForms = new List<TabForm>();
         public List<TabForm> TabForms { get { return _TabForms; } }
 
-        /// <summary>Ajoute l'onglet dans une page à son titre, avant la page nommée Position ("-" ou inconnue : à la fin).</summary>
+        /// <summary>Ajoute l'onglet dans une page à son titre, avant la page nommée Position, après elle si Position est « +nom » ("-" ou inconnue : à la fin).</summary>
         public void AddTabForm(TabForm Tab, string Position)
         {
             TabPage page = new TabPage(Tab.Titre) { Name = Tab.Name };
             Tab.Dock = DockStyle.Fill;
             page.Controls.Add(Tab);
-            int index = TabPages.IndexOfKey(Position ?? "");
-            if (index < 0) TabPages.Add(page); else TabPages.Insert(index, page);
+            Position = Position ?? "";
+            bool apres = Position.StartsWith("+");
+            int index = TabPages.IndexOfKey(apres ? Position.Substring(1) : Position);
+            if (index >= 0 && apres) index++;
+            if (index < 0 || index >= TabPages.Count) TabPages.Add(page); else TabPages.Insert(index, page);
             _TabForms.Add(Tab);
         }
 

@@ -178,7 +178,7 @@ namespace Browse
                         if (TreeFormat != null && colonnes[c] == TreeColumn)
                             data[c] = new BListViewModule(_Arbre(valeurs, colonnes.Count, noeuds, Items, ref parent));
                         else
-                            data[c] = new BListViewModule(valeurs[0]);
+                            data[c] = new BListViewModule(nb > 1 ? (object)valeurs : valeurs[0]);
                     }
                     // La référence de la ligne est gardée en texte (GetChampDeReference), les champs de SqlAddColSelect tels quels.
                     data[colonnes.Count] = new BListViewModule(Convert.ToString(_Valeur(Result.DataReader.GetValue(f++))));

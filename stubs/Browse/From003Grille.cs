@@ -30,11 +30,13 @@ namespace Browse
         /// <summary>La requête est groupée (SqlManualGroupBy, sinon ses champs qui ne sont pas des agrégats).</summary>
         public bool ActiveGroupeBy { get { return _ActiveGroupeBy; } set { _ActiveGroupeBy = value; _Lecture003(); } }
         public string SqlManualGroupBy = "";
+        /// <summary>Nombre de champs de SqlChampDonneeGT dans la dernière requête.</summary>
+        private int _NbDonneeGT;
         private int _SqlLimite;
         /// <summary>Nombre de lignes lues au plus (0 : toutes).</summary>
         public int SqlLimite { get { return _SqlLimite; } set { _SqlLimite = value; _Lecture003(); } }
         private bool _Filtree;
-        /// <summary>Requête des titres des tailles : SELECT SqlPosGT, SqlChampGT FROM SqlTableGT WHERE SqlWhereGT.</summary>
+        /// <summary>Requête des titres des tailles : SELECT SqlPosGT (ou SqlOrderGT), SqlChampGT FROM SqlTableGT WHERE SqlWhereGT.</summary>
         public string SqlTableGT = "", SqlChampGT = "", SqlPosGT = "", SqlWhereGT = "", SqlNoGT = "", SqlOrderGT = "";
         /// <summary>Valeur d'une ligne lue, placée dans la colonne de sa taille (position SqlPosGT).</summary>
         public string SqlChampDonneeGT = "";
@@ -203,7 +205,15 @@ namespace Browse
             champs.Add(SqlChampDeReference == "" ? "NULL" : SqlChampDeReference);
             if (SqlAddColSelect != "") champs.AddRange(_Champs(SqlAddColSelect));
             NbChamps = champs.Count;
-            if (_CreeGT && SqlChampDonneeGT != "" && SqlPosGT != "") { champs.Add(SqlChampDonneeGT + " AS gt_donnee"); champs.Add(SqlPosGT + " AS gt_pos"); }
+            _NbDonneeGT = 0;
+            if (_CreeGT && SqlChampDonneeGT != "" && SqlPosGT != "")
+            {
+                // La valeur de taille (un champ, ou la quantité puis son texte), puis sa position.
+                List<string> donnee = _Champs(SqlChampDonneeGT);
+                _NbDonneeGT = donnee.Count;
+                champs.AddRange(donnee);
+                champs.Add(SqlPosGT + " AS gt_pos");
+            }
             StringBuilder q = new StringBuilder("SELECT ");
             if (SqlUseDistinct) q.Append("DISTINCT ");
             q.Append(string.Join(", ", champs)).Append(" FROM ").Append(SqlAddTable);
@@ -233,9 +243,11 @@ namespace Browse
         /// <summary>Titres des colonnes de tailles : les libellés de chaque position des grilles lues (plusieurs grilles : séparés par « / »).</summary>
         private void _TitresGT()
         {
-            if (!_CreeGT || !AutoGT || SqlTableGT == "" || SqlChampGT == "" || SqlPosGT == "") return;
+            // Position d'une taille : SqlPosGT, sinon l'ordre des tailles (SqlOrderGT) quand la liste place elle-même ses valeurs (procGT).
+            string position = SqlPosGT != "" ? SqlPosGT : SqlOrderGT;
+            if (!_CreeGT || !AutoGT || SqlTableGT == "" || SqlChampGT == "" || position == "") return;
             SortedDictionary<int, List<string>> titres = new SortedDictionary<int, List<string>>();
-            string q = "SELECT DISTINCT " + SqlPosGT + ", " + SqlChampGT + (SqlNoGT != "" ? ", " + SqlNoGT : "") + " FROM " + SqlTableGT
+            string q = "SELECT DISTINCT " + position + ", " + SqlChampGT + (SqlNoGT != "" ? ", " + SqlNoGT : "") + " FROM " + SqlTableGT
                 + (SqlWhereGT != "" ? " WHERE " + SqlWhereGT : "") + " ORDER BY 1";
             SQLDirectReader r = new SQLDirectReader(SGBDM.ListeConnexions, q);
             r.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
@@ -300,10 +312,17 @@ namespace Browse
                         Items.Add(item);
                         derniere = reference;
                     }
-                    if (iDonnee >= 0 && !dr.IsDBNull(iDonnee + 1))
+                    if (iDonnee >= 0 && !dr.IsDBNull(iDonnee + _NbDonneeGT))
                     {
-                        int pos = Convert.ToInt32(dr.GetValue(iDonnee + 1));
-                        if (pos >= 1 && pos <= _TableColAdd.Length) item.data[fixes + pos - 1].donnee = _Valeur(dr.GetValue(iDonnee));
+                        int pos = Convert.ToInt32(dr.GetValue(iDonnee + _NbDonneeGT));
+                        object valeur = _Valeur(dr.GetValue(iDonnee));
+                        if (_NbDonneeGT > 1)
+                        {
+                            object[] v = new object[_NbDonneeGT];
+                            for (int i = 0; i < v.Length; i++) v[i] = _Valeur(dr.GetValue(iDonnee + i));
+                            valeur = v;
+                        }
+                        if (pos >= 1 && pos <= _TableColAdd.Length) item.data[fixes + pos - 1].donnee = valeur;
                     }
                     if (procGT != null) procGT(dr, l, _TableColAdd, Items, item);
                     l++;

@@ -32,11 +32,7 @@ namespace AvForm
         public override object Launch(object Param = null)
         {
             if (PlugType != null && typeof(Form).IsAssignableFrom(PlugType))
-            {
-                Form F = (Form)Activator.CreateInstance(PlugType);
-                F.Show();
-                return F;
-            }
+                return PlugIns.PluginSelectList.OuvreFenetre(PlugType, Param);
             return base.Launch(Param);
         }
 

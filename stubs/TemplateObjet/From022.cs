@@ -216,8 +216,12 @@ namespace TemplateObjet.API
             return Numerique && Code.Length > 8 && Code.Length < 13 ? Code.PadLeft(13, '0') : Code;
         }
 
-        /// <summary>Texte protégé pour un message HTML.</summary>
-        public static string Style(string Texte) { return System.Net.WebUtility.HtmlEncode(Texte ?? "").Trim(); }
+        /// <summary>Libellé présenté : sans blancs autour, la première lettre en capitale (les accents restent tels quels : le texte va dans des listes, étiquettes et tickets autant que dans des messages).</summary>
+        public static string Style(string Texte)
+        {
+            string t = (Texte ?? "").Trim();
+            return t.Length == 0 ? t : char.ToUpper(t[0]) + t.Substring(1);
+        }
 
         /// <summary>Textes non vides séparés par un espace.</summary>
         public static string SansChaineVide(params string[] Textes)
