@@ -21,6 +21,10 @@ namespace RepGestionBase
         {
             public string NoMagasin = "0";
             public bool RepFiltreMagasin;
+            /// <summary>Serveur SMTP des messages envoyés par ce réplicateur (vide : aucun), son port et l'adresse de l'expéditeur.</summary>
+            public string SmtpHost = "";
+            public int SmtpPort = 25;
+            public string SmtpUser = "";
         }
 
         public uint ListenPort = 3000;
@@ -93,8 +97,8 @@ namespace RepGestionBase
 
         public bool TestingMode;
         public int NoReplicateur = 1;
-        /// <summary>Serveur de tête (Top Level Replicator) : un seul site ici, il n'a ni parent ni enfant.</summary>
-        public bool IsTLR;
+        /// <summary>Serveur de tête (Top Level Replicator) : un seul site ici, il l'est ; il n'a ni parent ni enfant.</summary>
+        public bool IsTLR = true;
         public bool HaveChild;
         public bool IsIsolated = true;
         public bool ModeEcoleCaisse;

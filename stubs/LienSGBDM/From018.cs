@@ -93,3 +93,15 @@ namespace Port
         public TOptionPort OptionPort = new OptionAucun();
     }
 }
+
+// Namespace that the pairing windows import; they use none of its types.
+namespace LienSGBDM.SGBDERP { internal static partial class Marqueur { } }
+
+namespace LienSGBDM
+{
+    public static partial class SGBDM
+    {
+        /// <summary>Droits du profil connecté.</summary>
+        public static IOLicence.Rights CurrentRights() { return Replicateur.CurrentRights; }
+    }
+}

@@ -25,10 +25,10 @@ namespace RepCommon
     public enum TypeQuarantaine { NonEnQuarantaine = 0, Valide = NonEnQuarantaine, None = NonEnQuarantaine, Quarantaine = 1, Bloquée = Quarantaine, desactivation = 2,
         Normal = NonEnQuarantaine, S_N = NonEnQuarantaine, S_Y = Quarantaine, Oui = Quarantaine, Non = NonEnQuarantaine, NORMAL = NonEnQuarantaine, eSansQuarantaine = NonEnQuarantaine, eAvecQuarantaine = Quarantaine, Stock = NonEnQuarantaine, Suppression = Quarantaine, Aucune = NonEnQuarantaine, Read = NonEnQuarantaine, Delete = Quarantaine, UnDelete = NonEnQuarantaine, Aucun = NonEnQuarantaine,
         /// <summary>Critère exclu (désactivé) ; critère d'étape (créé, pas encore validé).</summary>
-        Exclue = desactivation, Etape = 3 }
+        Exclue = desactivation, Etape = 3, QUARANTAINE_MENSUELLE = Quarantaine }
 
-    /// <summary>Type d'un code (table code) : codes d'articles (0 à 5), de bons, de cartes client, de vendeurs.</summary>
-    public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = 3, EAN13 = EAN, UPC = 4, Texte = 5, Bon = 6, Client = 7, Vendeur = 8,
+    /// <summary>Type d'un code (table code) : codes d'articles (0, 1, 2 le code-barres gardé sans sa clé, 5, 10), de cartes client (3, 4, 8), de bons, de vendeurs.</summary>
+    public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = CodeBarre, EAN13 = EAN, UPC = 10, Texte = 5, Bon = 6, Client = 4, Vendeur = 7,
         /// <summary>Code barre d'un article en stock (edStock) ; code barre d'un mouvement (edCdbMvt).</summary>
         edStock = CodeBarre, edCdbMvt = 9,
         em13 = EAN13, un = Taille, ean128 = CodeBarre, COUPON = Bon, EAN_13 = EAN13 }
@@ -41,9 +41,10 @@ namespace RepCommon
             return Alias + ".type IN (" + string.Join(", ", Array.ConvertAll(Types, T => ((int)T).ToString())) + ")";
         }
 
-        public static string RetourWhereArticle(string Alias) { return _Types(Alias, TTypeDeCode.Critmod, TTypeDeCode.Taille, TTypeDeCode.CodeBarre, TTypeDeCode.EAN, TTypeDeCode.UPC, TTypeDeCode.Texte); }
+        public static string RetourWhereArticle(string Alias) { return _Types(Alias, TTypeDeCode.Critmod, TTypeDeCode.Taille, TTypeDeCode.CodeBarre, TTypeDeCode.UPC, TTypeDeCode.Texte); }
         public static string RetourWhereBon(string Alias) { return _Types(Alias, TTypeDeCode.Bon); }
-        public static string RetourWhereClient(string Alias) { return _Types(Alias, TTypeDeCode.Client); }
+        /// <summary>Codes des cartes client : types 3, 4 (Client, celui que 019 AddCodeCarte donne) et 8, ceux que 020 TacheFidelisa exporte.</summary>
+        public static string RetourWhereClient(string Alias) { return _Types(Alias, (TTypeDeCode)3, TTypeDeCode.Client, (TTypeDeCode)8); }
         public static string RetourWhereVendeur(string Alias) { return _Types(Alias, TTypeDeCode.Vendeur); }
     }
 
@@ -63,7 +64,8 @@ namespace RepCommon
         PrixMarchandise = 0x200, FAct_Report, FAct_Acompte, FAct_Remise, FAct_Garde, FAct_OpenRec, FAvo_ArticleDivers, CFAct_Tombole, CFAct_Cadeau,
         /// <summary>Commandes (entcde) et sortes de saisie.</summary>
         Commande = 0x10000, CommandeFournisseur = Commande, CdeFourn = Commande, CdeCli = 0x10001, ECh = 0x20000, Stk, Mod, ModFourn,
-        COMMANDE = Commande, BL_POINTAGE = ReceptionCommande, RepVteSurCde = 0x0E, RepVteSetLig = 0x0F }
+        COMMANDE = Commande, BL_POINTAGE = ReceptionCommande, RepVteSurCde = 0x0E, RepVteSetLig = 0x0F,
+        ChgPxCat = PrixMarchandise, LD = ReceptionFournisseur, RP_LD = ReceptionDepot, RF_AV = Retour, SF = Inventaire }
 
     /// <summary>Etat de mise à jour d'un bon (colonne maj) : Aucun brouillon, bits création, modification, suppression.</summary>
     public enum OpMaj { Valide = 0, NonImporte = 1, Aucun = 0, No = Aucun, Create = 1, Creation = Create, En_Cours = Create, Modif = 2, Delete = 4, All = Create | Modif | Delete, ISACTIF = Valide, Termine = Valide,
@@ -71,7 +73,7 @@ namespace RepCommon
         Brouillon = 0, Default = Brouillon, Nothing = Brouillon, Aucune = Brouillon, RAS = Brouillon, Validate = Create, Modification = Modif, Update = Modif, UpdatePriorized = 3,
         Effacer = Delete, ALiquider = 5, Oa = ALiquider, Ajout = 6, OV = 8, Stock = OV, DejaTraite = Modif,
         /// <summary>Mouvement validé, stock mis à jour (MajStkInd : par le magasin lui-même) ; états d'une commande (entcde.maj).</summary>
-        MajStk = OV, MajStkInd = 7, brouillon = Brouillon, manque_bon = 5, termine_a_la_date = 6, commande_pas_entiere = 7 }
+        MajStk = OV, MajStkInd = 7, brouillon = Brouillon, manque_bon = 5, termine_a_la_date = 6, commande_pas_entiere = 7, Suppression = Delete }
 
     /// <summary>Etat « maj » d'une ligne de vente.</summary>
     public enum Maj { Aucune = 0, Maj = 1 }
@@ -329,7 +331,8 @@ namespace RepCommon
         public float GetFloat(int i) { return Convert.ToSingle(_N(i), Inv); }
         public double GetDouble(int i) { return Convert.ToDouble(_N(i), Inv); }
         public decimal GetDecimal(int i) { return Convert.ToDecimal(_N(i), Inv); }
-        public DateTime GetDateTime(int i) { return Convert.ToDateTime(_N(i), Inv); }
+        /// <summary>Date de la valeur (NULL : DateTime.MinValue ; une heure seule : ce jour-là).</summary>
+        public DateTime GetDateTime(int i) { object V = _N(i); return V is TimeSpan ? DateTime.MinValue + (TimeSpan)V : Convert.ToDateTime(V, Inv); }
 
         /// <summary>Texte de la valeur (date au format SQL, nombre en culture invariante).</summary>
         public string GetString(int i)
@@ -411,9 +414,11 @@ namespace RepCommon
 namespace RepCommon.Constantes
 {
     public enum RepPriorities { Normal = 0, mid = Normal, ReadLocalWriteAll = Normal, Membre = Normal, Metier = Normal, Basse = 1, BackgroundNormal = Basse, Haute = 2, Urgent = 3,
-        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal, Priority2 = Haute, Moyen = Normal, Interactif = Haute, Bat = Basse }
+        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal, Priority2 = Haute, Moyen = Normal, Interactif = Haute, PRIORITY_INIT = Haute, ASAP = Urgent, Bat = Basse, Higt = Haute, Synchro = Normal, PRIORITY_NORMAL = Normal }
 
     [Flags]
     public enum JobTypes { Standard = 0, immediat = Standard, Insert = Standard, JobUse = Standard, NoStore = 1, NoStoreOnTLR = 2,
-        CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard, Sender = Standard }
+        CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard, Sender = Standard, JOB_CLIENT_PROCESS = Standard, Normal = Standard, User = Standard, Categorie = Standard,
+        /// <summary>018 : opérations qu'un service de réplication prend en charge (aucun filtre : toutes).</summary>
+        TJOB_RIEN = Standard, TJOB_OPERATIONS = 4, TJOB_INVENTAIRES = 8 }
 }

@@ -183,3 +183,6 @@ namespace TemplateObjet.ParamsControl
         public enum TypeDefaultChoice { Toujours = 16384 }
     }
 }
+
+// Namespace that the service configuration window imports; it uses none of its types.
+namespace TemplateObjet.Data.Enums { internal static partial class Marqueur { } }

@@ -60,3 +60,35 @@ namespace VegaControl
         }
     }
 }
+
+namespace VegaControl
+{
+    /// <summary>Barre de progression.</summary>
+    public partial class VProgressBar : ProgressBar { }
+
+    public partial class AvComboBoxEnum
+    {
+        /// <summary>Un choix d'une liste : son libellé affiché et sa valeur.</summary>
+        public partial class ComboBoxFormatter
+        {
+            public readonly string Label;
+            public readonly object Value;
+            public ComboBoxFormatter(string Label, object Value) { this.Label = Label; this.Value = Value; }
+            public override string ToString() { return Label; }
+        }
+    }
+}
+
+namespace VegaControl.Block
+{
+    public partial class VChoixBouton
+    {
+        /// <summary>Explication du choix, en bulle d'aide du bouton.</summary>
+        public string InfoFormation
+        {
+            get { return _InfoBulle.GetToolTip(this); }
+            set { _InfoBulle.SetToolTip(this, value); }
+        }
+        private readonly ToolTip _InfoBulle = new ToolTip();
+    }
+}
