@@ -12,7 +12,9 @@ namespace AvTextBox
     {
         /// <summary>Tables où chercher.</summary>
         public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie,
-            si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, ListeSitesInternets, si_site, Transporteur = 47, profil, marque, saison, collection, etiquette, groupe_taxe, grille_taille, sous_famille, theme, categorie1, categorie2, categorie3, categorie4, niveau1, niveau2, niveau3, niveau4, Marque, Saison, Etiquette, GroupeTaxe, GrilleTaille, Grille_Taille, Sous_Famille, Theme, Categ_1, Categ_2, Categ_3, Categ_4, VNiveau1, VNiveau2, VNiveau3, VNiveau4, Devise, Soldes, MAGASIN, GROUPE_MAGASINS, REPLICATEURS }
+            si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, ListeSitesInternets, si_site, Transporteur = 47, profil, marque, saison, collection, etiquette, groupe_taxe, grille_taille, sous_famille, theme, categorie1, categorie2, categorie3, categorie4, niveau1, niveau2, niveau3, niveau4, Marque, Saison, Etiquette, GroupeTaxe, GrilleTaille, Grille_Taille, Sous_Famille, Theme, Categ_1, Categ_2, Categ_3, Categ_4, VNiveau1, VNiveau2, VNiveau3, VNiveau4, Devise, Soldes, MAGASIN, GROUPE_MAGASINS, REPLICATEURS,
+            // 007 : sites, canevas, profils, sous-familles, pays (les noms que ses fenêtres donnent).
+            WSite, Si_sitecatalogue, webECommerce, Template, Vendeur, VendeurMagasin, Profile, Magasin, TypeCarte, modele, FamilleAlphaSite, fichefrmg, fichiers }
 
         public readonly VegaControl.VTextBox vSaisieText = new VegaControl.VTextBox();
         public table TableToUse { get; set; }
@@ -109,6 +111,11 @@ namespace AvTextBox
                 case table.GrilleTaille: t = "grille_taille"; break;
                 case table.Devise: t = "monnaies"; break;
                 case table.Soldes: t = "soldeentete"; break;
+                case table.WSite: case table.Si_sitecatalogue: case table.webECommerce: t = "si_site"; break;
+                case table.Template: t = "si_template"; break;
+                case table.Vendeur: case table.VendeurMagasin: case table.Profile: t = "profil"; break;
+                case table.FamilleAlphaSite: case table.fichefrmg: t = "sous_famille"; break;
+                case table.fichiers: t = "pays"; break;
                 case table.Categ_1: case table.Categ_2: case table.Categ_3: case table.Categ_4: t = "categorie" + (TableToUse - table.Categ_1 + 1); break;
                 case table.VNiveau1: case table.VNiveau2: case table.VNiveau3: case table.VNiveau4: t = "niveau" + (TableToUse - table.VNiveau1 + 1); break;
                 case table.REPLICATEURS: t = "rep_replicateur"; break;
@@ -127,7 +134,7 @@ namespace AvTextBox
             Definition d = _Table();
             string[] r = null;
             if (SGBDM.ListeConnexions.BaseSchema.ReturnObject(d.Table) == null) return null;
-            SQLDirectReader lecteur = new SQLDirectReader(SGBDM.ListeConnexions, "", new SQLQuery(0, TypeQuery.Reader, "SELECT " + d.Cle + ", " + d.Libelle + " FROM " + d.Table + " WHERE quarantaine = 0 AND (" + Where + ") ORDER BY " + d.Cle + " LIMIT 1", Valeurs));
+            SQLDirectReader lecteur = new SQLDirectReader(SGBDM.ListeConnexions, "", new SQLQuery(0, TypeQuery.Reader, "SELECT " + d.Cle + ", " + d.Libelle + " FROM " + d.Table + " WHERE quarantaine = 0 AND (" + Where + ")" + (SqlAddWhere == "" ? "" : " AND (" + SqlAddWhere + ")") + " ORDER BY " + d.Cle + " LIMIT 1", Valeurs));
             lecteur.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
             {
                 if (Result.DataReader.Read()) r = new[] { Convert.ToString(Result.DataReader.GetValue(0)), Convert.ToString(Result.DataReader.GetValue(1)) };

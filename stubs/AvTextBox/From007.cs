@@ -40,3 +40,40 @@ namespace AvTextBox
         }
     }
 }
+
+namespace AvTextBox
+{
+    public partial class AvRechFile
+    {
+        private EventHandler _AvValidated;
+
+        /// <summary>La saisie est validée (le choix relu).</summary>
+        public event EventHandler AvValidated
+        {
+            add { if (_AvValidated == null) vSaisieText.Validated += _Valide; _AvValidated += value; }
+            remove { _AvValidated -= value; }
+        }
+
+        private void _Valide(object sender, EventArgs e) { if (_AvValidated != null) _AvValidated(this, e); }
+
+        /// <summary>Après un choix dans la liste du bouton de recherche (ce remplacement n'a pas de bouton : jamais levé).</summary>
+        public event Templates.ManagingParent.SelectEventHandler ApresSelectionParBouton;
+
+        /// <summary>Condition SQL de plus sur les lignes que la saisie peut désigner ("" : aucune).</summary>
+        public string SqlAddWhere { get; private set; } = "";
+        /// <summary>Condition ajoutée à la liste du bouton de recherche (" AND ...").</summary>
+        public string SqlAddCondition { get; private set; } = "";
+
+        public void SetSqlAddWhere(string Condition) { SqlAddWhere = Condition ?? ""; }
+        public void SetSQLAddCondition(string Condition) { SqlAddCondition = Condition ?? ""; }
+    }
+}
+
+namespace AvTextBox
+{
+    public partial class AvRechFile
+    {
+        /// <summary>Pose la référence choisie (comme Choix).</summary>
+        public void SetData(string Reference) { Choix = Reference; }
+    }
+}

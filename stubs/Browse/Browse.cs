@@ -16,7 +16,10 @@ namespace Listes
 namespace Browse
 {
     /// <summary>Colonnes types d'une liste.</summary>
-    public enum FormatHeaderType { SocieteMagasinDepot, Title, Backoffice, fhDblPave, BrowseFormatMagMult, Magasin, Mag, LibelleMagasin, CodeMagasin, ColonneMainFixe, TypeMagasin, Critmod4, Rfs, SousFamille, Saison, Collection, Marque, Lib1, Lib2, Lib3, Lib4, Categorie1, Categorie2, Categorie3, Categorie4, Cat1, Cat2, Cat3, Cat4, VNiveau1, VNiveau2, VNiveau3, VNiveau4, ModLib, ModLibelle, LibelleMod, MotClefCritere, CrititereLibelle, LibelleCritere, VLibelleCritMod, CodeModele, CodeModeleSeul, ModeleAvecNomenclature, CodeModeleEtColoris, Code, CodeStyle, ListeTaille, tailleenvteDD, PA, PrixAchat, PurchasePrice, pv, pvAchat, pvB, pvC, pvD, pvE, pvF, SalePriceTable, PVPlusTaxe, DynamiqueP, IconeNumerique, EnteteCde, LigneCde, BonEntete, BonLigne, BonTypeEnt, FactureEntete, NumFacture, ReferenceDebit, StatutEntete, StatutLigne, EnteteCommuneBleu, EnteteCommuneMauve, Vendeur }
+    public enum FormatHeaderType { SocieteMagasinDepot, Title, Backoffice, fhDblPave, BrowseFormatMagMult, Magasin, Mag, LibelleMagasin, CodeMagasin, ColonneMainFixe, TypeMagasin, Critmod4, Rfs, SousFamille, Saison, Collection, Marque, Lib1, Lib2, Lib3, Lib4, Categorie1, Categorie2, Categorie3, Categorie4, Cat1, Cat2, Cat3, Cat4, VNiveau1, VNiveau2, VNiveau3, VNiveau4, ModLib, ModLibelle, LibelleMod, MotClefCritere, CrititereLibelle, LibelleCritere, VLibelleCritMod, CodeModele, CodeModeleSeul, ModeleAvecNomenclature, CodeModeleEtColoris, Code, CodeStyle, ListeTaille, tailleenvteDD, PA, PrixAchat, PurchasePrice, pv, pvAchat, pvB, pvC, pvD, pvE, pvF, SalePriceTable, PVPlusTaxe, DynamiqueP, IconeNumerique, EnteteCde, LigneCde, BonEntete, BonLigne, BonTypeEnt, FactureEntete, NumFacture, ReferenceDebit, StatutEntete, StatutLigne, EnteteCommuneBleu, EnteteCommuneMauve, Vendeur,
+        // 007 : prix, colonne à gauche, niveaux d'un critère ; les trois derniers se combinent à un autre type (|).
+        Money, Left, PicklistCategory, PicklistSubCategory, PicklistSubSubCategory, PicklistSubSubSubCategory,
+        HeaderWithPlural = 0x10000, HeaderWithCurrency = 0x20000, CellWithCurrency = 0x40000 }
 
     public static partial class AutoFormat
     {
@@ -31,7 +34,7 @@ namespace Browse
                     Colonne.Text = LoadResources.LoadPack.Translate("Magasins");
                     break;
                 default:
-                    _Format003(Colonne, Type, Alias ?? new string[0]);
+                    if (!_Format007(Colonne, Type, Alias ?? new string[0])) _Format003(Colonne, Type, Alias ?? new string[0]);
                     break;
             }
         }

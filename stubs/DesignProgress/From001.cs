@@ -54,6 +54,7 @@ namespace DesignProgress
         private void _Complete(Exception Error)
         {
             bool handled = false;
+            Exception = Error;
             if (TraitmentComplete != null) TraitmentComplete(this, Error, ref handled);
             if (Error != null && !handled) logger.ULog.AppLog.Error(Error);
         }

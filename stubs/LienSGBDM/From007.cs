@@ -36,3 +36,41 @@ namespace LienSGBDM
         }
     }
 }
+
+namespace LienSGBDM
+{
+    public static partial class SGBDM
+    {
+        /// <summary>Envoie une instruction seule (même envoi que la liste d'instructions).</summary>
+        public static void SendToReplicateur(System.Windows.Forms.Control Owner, string Message, RepCommon.Constantes.RepPriorities Priorite, SendToReplicateurEndOperationHandler Fin,
+            RepCommon.Constantes.JobTypes JobTypes, RepGestionBase.Replication.Instruction Instruction)
+        {
+            RepGestionBase.Replication.Instructions l = new RepGestionBase.Replication.Instructions();
+            l.Add(Instruction);
+            SendToReplicateur(Owner, Message, Priorite, Fin, JobTypes, l);
+        }
+    }
+}
+
+namespace LienSGBDM.UIs
+{
+    public partial class SchemaNumericUpDown
+    {
+        /// <summary>La saisie accepte les valeurs négatives (sinon le minimum est 0).</summary>
+        public bool Negatif
+        {
+            get { return Minimum < 0; }
+            set { Minimum = value ? -Maximum : 0; }
+        }
+    }
+}
+
+namespace LienSGBDM
+{
+    /// <summary>Le service a répondu par un message d'erreur (RepMessage.StrErr).</summary>
+    public partial class SgbdmMessageException : Exception
+    {
+        public readonly RepClient.RepMessage Reponse;
+        public SgbdmMessageException(RepClient.RepMessage Reponse) : base(Reponse == null ? "" : Reponse.StrErr) { this.Reponse = Reponse; }
+    }
+}

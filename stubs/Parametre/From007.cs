@@ -7,3 +7,12 @@ namespace Parametre
         public string NoWebsiteDefaut = "";
     }
 }
+
+namespace Parametre
+{
+    public partial class ParamsComportement
+    {
+        /// <summary>Pays par défaut (no_pays) des réglages de l'utilisateur.</summary>
+        public string PaysDefaut { get { return _Regles.PaysDefaut; } }
+    }
+}

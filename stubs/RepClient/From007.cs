@@ -30,3 +30,23 @@ namespace RepClient.Utilitaires
         public static string ToPrettyJSON(WebCatalogConfiguration Config) { return JsonConvert.SerializeObject(Config, Formatting.Indented); }
     }
 }
+
+namespace RepClient
+{
+    /// <summary>Codes de réponse du service à une liste d'instructions.</summary>
+    public static partial class RepMessageEnum
+    {
+        /// <summary>Les instructions sont passées (la base est modifiée).</summary>
+        public const int SQLModif = stdAnswerCode.OK;
+    }
+}
+
+namespace RepClient.RepMessaging
+{
+    public partial class RepConnectedUser
+    {
+        /// <summary>Identifiant de maintenance de l'utilisateur ("" : un utilisateur du magasin, pas la maintenance) et son niveau d'accès.</summary>
+        public string MaintenanceId = "";
+        public int MaintenanceLevelAccess;
+    }
+}

@@ -22,3 +22,10 @@ namespace RepCommon
         [Description("Régularisation")] Regularisation = 3
     }
 }
+
+namespace RepCommon
+{
+    /// <summary>Attribut des commandes d'une fenêtre (007 l'importe sous ce nom ; aucune de ses fenêtres ne le pose).</summary>
+    [System.AttributeUsage(System.AttributeTargets.Method | System.AttributeTargets.Class, AllowMultiple = true)]
+    public partial class AvCommandAttribute : System.Attribute { }
+}

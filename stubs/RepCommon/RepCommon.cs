@@ -25,7 +25,9 @@ namespace RepCommon
     public enum TypeQuarantaine { NonEnQuarantaine = 0, Valide = NonEnQuarantaine, None = NonEnQuarantaine, Quarantaine = 1, Bloquée = Quarantaine, desactivation = 2,
         Normal = NonEnQuarantaine, S_N = NonEnQuarantaine, S_Y = Quarantaine, Oui = Quarantaine, Non = NonEnQuarantaine, NORMAL = NonEnQuarantaine, eSansQuarantaine = NonEnQuarantaine, eAvecQuarantaine = Quarantaine, Stock = NonEnQuarantaine, Suppression = Quarantaine, Aucune = NonEnQuarantaine, Read = NonEnQuarantaine, Delete = Quarantaine, UnDelete = NonEnQuarantaine, Aucun = NonEnQuarantaine,
         /// <summary>Critère exclu (désactivé) ; critère d'étape (créé, pas encore validé).</summary>
-        Exclue = desactivation, Etape = 3, QUARANTAINE_MENSUELLE = Quarantaine }
+        Exclue = desactivation, Etape = 3, QUARANTAINE_MENSUELLE = Quarantaine,
+        // 007 : suppression d'un transporteur.
+        ValideSaufSiProduitDansWeb = Quarantaine, TotalementImpossible = desactivation }
 
     /// <summary>Type d'un code (table code) : codes d'articles (0 à 5), de bons, de cartes client, de vendeurs.</summary>
     public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = 3, EAN13 = EAN, UPC = 4, Texte = 5, Bon = 6, Client = 7, Vendeur = 8,
@@ -411,11 +413,15 @@ namespace RepCommon
 namespace RepCommon.Constantes
 {
     public enum RepPriorities { Normal = 0, mid = Normal, ReadLocalWriteAll = Normal, Membre = Normal, Metier = Normal, Basse = 1, BackgroundNormal = Basse, Haute = 2, Urgent = 3,
-        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal, Priority2 = Haute, Moyen = Normal, Interactif = Haute, PRIORITY_INIT = Haute, ASAP = Urgent, Bat = Basse, Higt = Haute, Synchro = Normal, PRIORITY_NORMAL = Normal }
+        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal, Priority2 = Haute, Moyen = Normal, Interactif = Haute, PRIORITY_INIT = Haute, ASAP = Urgent, Bat = Basse, Higt = Haute, Synchro = Normal, PRIORITY_NORMAL = Normal,
+        // 007
+        YProduitsSansPhoto = Normal, RepliPriDatabase = Haute }
 
     [Flags]
     public enum JobTypes { Standard = 0, immediat = Standard, Insert = Standard, JobUse = Standard, NoStore = 1, NoStoreOnTLR = 2,
         CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard, Sender = Standard, JOB_CLIENT_PROCESS = Standard, Normal = Standard, User = Standard, Categorie = Standard,
         /// <summary>018 : opérations qu'un service de réplication prend en charge (aucun filtre : toutes).</summary>
-        TJOB_RIEN = Standard, TJOB_OPERATIONS = 4, TJOB_INVENTAIRES = 8 }
+        TJOB_RIEN = Standard, TJOB_OPERATIONS = 4, TJOB_INVENTAIRES = 8,
+        // 007
+        JB_DIRECT = Standard, ExecuteNonQueryString = Standard }
 }

@@ -59,7 +59,12 @@ namespace TemplateRecord
             return Convert.ToString(V, System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        protected override void DataLoaded(object LoadedData) { ReceiptSQLData((string[])LoadedData); }
+        protected override void DataLoaded(object LoadedData)
+        {
+            Request._Lignes.Clear();
+            Request._Lignes.Add((string[])LoadedData);
+            ReceiptSQLData((string[])LoadedData);
+        }
 
         /// <summary>L'instruction est construite sur le fil de la fenêtre (elle lit les contrôles).</summary>
         protected override object GetWritingData() { return _Reference == null ? InstructionAdd() : InstructionUpdate(Convert.ToString(_Reference)); }

@@ -106,7 +106,9 @@ namespace VegaControl
 namespace VegaControl.Templates
 {
     public enum VButtonTemplateType { None, OK, Ok = OK, Cancel, Validez, Exit, Annuler = Cancel, Fermer = Exit, FormOk = OK, Stop = Cancel, Creer, ButtonValider = Validez, _Close = Exit, _Ok = OK, Normal = None, VCancel = Cancel, Valider = Validez, Ajouter, Modifier, Supprimer, TerminateRight, ActionRight, Apply, Editer, Selectionner, Quitter = Exit, cancel = Cancel, valider = Validez, Blue, Gray, ExcelLike,
-        Validate = Validez, Add = Ajouter, Modify = Modifier, Delete = Supprimer, Close = Exit, TP_ButtonCancel = Cancel, TP_ButtonCreateCopieStandard = Creer, BtnActionStd = ActionRight, BtnRemoveRedSmall = Supprimer, Default = None, Restaurer, SupprimerBloque }
+        Validate = Validez, Add = Ajouter, Modify = Modifier, Delete = Supprimer, Close = Exit, TP_ButtonCancel = Cancel, TP_ButtonCreateCopieStandard = Creer, BtnActionStd = ActionRight, BtnRemoveRedSmall = Supprimer, Default = None, Restaurer, SupprimerBloque,
+        // 007
+        Select = Selectionner }
 
     /// <summary>Bouton type : texte et image selon ButtonTemplate.</summary>
     public partial class VButtonTemplate : VButton

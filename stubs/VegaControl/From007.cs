@@ -21,6 +21,12 @@ namespace VegaControl
 
         public AvComboBoxMap() { DropDownStyle = ComboBoxStyle.DropDownList; DisplayMember = "Value"; }
 
+        /// <summary>Couleurs des lignes de la liste, une sur deux.</summary>
+        public System.Drawing.Color BackColor_ligne1 { get; set; } = System.Drawing.SystemColors.Window;
+        public System.Drawing.Color BackColor_ligne2 { get; set; } = System.Drawing.SystemColors.Window;
+        public System.Drawing.Color ForeColor_ligne1 { get; set; } = System.Drawing.SystemColors.WindowText;
+        public System.Drawing.Color ForeColor_ligne2 { get; set; } = System.Drawing.SystemColors.WindowText;
+
         /// <summary>Les choix ; la clé choisie avant qu'ils soient donnés est reprise.</summary>
         public System.Collections.Generic.Dictionary<string, string> Values
         {

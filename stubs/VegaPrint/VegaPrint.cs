@@ -11,7 +11,6 @@ namespace PortBase { internal static partial class Marqueur { } }
 namespace PortMetier.Commun { internal static partial class Marqueur { } }
 namespace CommonTools { internal static partial class Marqueur { } }
 namespace VegaModel { internal static partial class Marqueur { } }
-namespace Clients.TabForms { internal static partial class Marqueur { } }
 namespace AvForms { internal static partial class Marqueur { } }
 namespace norteRo.GestionStocks { internal static partial class Marqueur { } }
 namespace RepGestionBase.GestionForms { internal static partial class Marqueur { } }

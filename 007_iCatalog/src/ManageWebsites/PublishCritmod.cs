@@ -353,7 +353,7 @@ namespace iCatalog.ManageWebsites
                     DateTime DateChoosen = newUntilAsk.DateChoosen;
 
                     // on modifie tout ce qui est sélectionné
-                    ReadOnlyCollection<BListViewItem> lines = browse1.GetMultiSelect();
+                    ReadOnlyCollection<BListViewItem> lines = browse1.GetMultiSelect().AsReadOnly();
                     foreach (BListViewItem item in lines)
                     {
                         (item.data[5]).donnee = DateChoosen;

@@ -524,7 +524,7 @@ namespace iCatalog.ManageWebsites
                     Form jobForm = FindForm();
                     if (jobForm != null) jobForm.Close();
                     }
-                    ), Constantes.JobTypes.JB_DIRECT,
+                    ), RepCommon.Constantes.JobTypes.JB_DIRECT,
                     new RepGestionBase.Replication.InstructionUpdate("si_site",
                         new RepGestionBase.Replication.Field[] {
                             new RepGestionBase.Replication.Field("ips_sync", (int)SynchroSite.SYNCALL) }, "" + _Reference));
@@ -543,7 +543,7 @@ namespace iCatalog.ManageWebsites
                     Form jobForm = FindForm();
                     if (jobForm != null) jobForm.Close();
                     }
-                    ), Constantes.JobTypes.JB_DIRECT,
+                    ), RepCommon.Constantes.JobTypes.JB_DIRECT,
                     new RepGestionBase.Replication.InstructionUpdate("si_site",
                         new RepGestionBase.Replication.Field[] {
                             new RepGestionBase.Replication.Field("ips_sync", (int)SynchroSite.SYNCART) }, "" + _Reference));

@@ -44,13 +44,13 @@ namespace iCatalog.ManageWebsites
                     // completion handler must only read it once the conversion has finished.
                     string fichierResultat = null;
                     Traitment tr = new Traitment("Conversion en cours");
-                    tr.TraitmentProc += delegate (Traitment t)
+                    tr.TraitmentProc += delegate (Traitment t, TemplateObjet.ProgressStats Stats)
                     {
                         ConvertWebsite converter = new ConvertWebsite(this.International_Information, this.International_Information.Culture);
                         // Only the first record of Request is converted.
                         fichierResultat = converter.ConvertIPSToPrestaShop(this, Request.GetAt(0), noPrestaShop);
                     };
-                    tr.TraitmentComplete += delegate (Traitment t, Exception e_2)
+                    tr.TraitmentComplete += delegate (Traitment t, Exception e_2, ref bool ExceptionHandled)
                     {
                         // A null exception means the conversion succeeded; any error from the
                         // procedure arrives here instead of reaching the outer catch.

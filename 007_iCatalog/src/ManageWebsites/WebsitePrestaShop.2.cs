@@ -162,7 +162,7 @@ namespace iCatalog.ManageWebsites
             {
                 noRFS = RFSMain.GetNo(src, codeRFS);
             };
-            trt.TraitmentComplete += delegate (Form parent, bool cancelled)
+            trt.TraitmentComplete += delegate (Traitment Source, Exception Error, ref bool ExceptionHandled)
             {
                 controlToSet.Choix = noRFS;
                 controlToSet.SetData(noRFS);
@@ -188,7 +188,7 @@ namespace iCatalog.ManageWebsites
             {
                 codeRFS = RFSMain.GetCode(src, noRFS);
             };
-            trt.TraitmentComplete += delegate (Form parent, bool cancelled)
+            trt.TraitmentComplete += delegate (Traitment Source, Exception Error, ref bool ExceptionHandled)
             {
                 // The callback runs even when the lookup was cancelled or failed, and then
                 // receives an empty string.
@@ -402,7 +402,7 @@ namespace iCatalog.ManageWebsites
                     // handler reports.
                     if (st != PrestaShopCacheState.Ok) throw new Exception("Connexion impossible: impossible de charger le cache - code erreur: " + st.ToString());
                 };
-                pgr.TraitmentComplete += delegate (Form parent, bool interrupted)
+                pgr.TraitmentComplete += delegate (Traitment Source, Exception Error, ref bool ExceptionHandled)
                 {
                     if (pgr.Exception != null)
                     {
@@ -581,7 +581,7 @@ namespace iCatalog.ManageWebsites
                         Plan.PlanResyncAll();
                     }
                 };
-                pgr.TraitmentComplete += delegate (Form parent, bool cancelled)
+                pgr.TraitmentComplete += delegate (Traitment Source, Exception Error, ref bool ExceptionHandled)
                 {
                     if (pgr.Exception != null) MessageBox.Show(pgr.Exception.Message);
                 };
