@@ -14,7 +14,8 @@ namespace AvTextBox
         public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie,
             si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, ListeSitesInternets, si_site, Transporteur = 47, profil, marque, saison, collection, etiquette, groupe_taxe, grille_taille, sous_famille, theme, categorie1, categorie2, categorie3, categorie4, niveau1, niveau2, niveau3, niveau4, Marque, Saison, Etiquette, GroupeTaxe, GrilleTaille, Grille_Taille, Sous_Famille, Theme, Categ_1, Categ_2, Categ_3, Categ_4, VNiveau1, VNiveau2, VNiveau3, VNiveau4, Devise, Soldes, MAGASIN, GROUPE_MAGASINS, REPLICATEURS,
             // 007 : sites, canevas, profils, sous-familles, pays (les noms que ses fenêtres donnent).
-            WSite, Si_sitecatalogue, webECommerce, Template, Vendeur, VendeurMagasin, Profile, Magasin, TypeCarte, modele, FamilleAlphaSite, fichefrmg, fichiers }
+            WSite, Si_sitecatalogue, webECommerce, Template, Vendeur, VendeurMagasin, Profile, Magasin, TypeCarte, modele, FamilleAlphaSite, fichefrmg, fichiers,
+            website, SI_Website, siteWeb, si_niveau1, si_label_sous_famille, MotsClesSite }
 
         public readonly VegaControl.VTextBox vSaisieText = new VegaControl.VTextBox();
         public table TableToUse { get; set; }
@@ -111,7 +112,8 @@ namespace AvTextBox
                 case table.GrilleTaille: t = "grille_taille"; break;
                 case table.Devise: t = "monnaies"; break;
                 case table.Soldes: t = "soldeentete"; break;
-                case table.WSite: case table.Si_sitecatalogue: case table.webECommerce: t = "si_site"; break;
+                case table.WSite: case table.Si_sitecatalogue: case table.webECommerce: case table.website: case table.SI_Website: case table.siteWeb: case table.si_niveau1:
+                case table.si_label_sous_famille: case table.MotsClesSite: t = "si_site"; break;
                 case table.Template: t = "si_template"; break;
                 case table.Vendeur: case table.VendeurMagasin: case table.Profile: t = "profil"; break;
                 case table.FamilleAlphaSite: case table.fichefrmg: t = "sous_famille"; break;

@@ -64,7 +64,7 @@ namespace LienSGBDM.UIs
     public partial class SchemaTextBox
     {
         /// <summary>Casse du texte saisi.</summary>
-        public enum TAffichage { Normal, Capitalize, Upper, Lower, Alphanumerique_sur_4, Aucun = Normal }
+        public enum TAffichage { Normal, Capitalize, Upper, Lower, Alphanumerique_sur_4, Aucun = Normal, Non = Normal, Format = Normal, Q = Normal, NomConcatPrenom = Capitalize }
         private TAffichage _Affichage;
 
         public TAffichage Affichage

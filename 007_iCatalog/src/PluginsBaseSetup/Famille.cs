@@ -255,7 +255,7 @@ namespace iCatalog.PluginsBaseSetup
 			this.diaporama.Modifiable = DiaporamaModifiableState.ReadWrite;
 			this.diaporama.Name = "diaporama";
 			this.diaporama.PhotosSizeMax = 0;
-			this.diaporama.RepPriorities = Constantes.RepPriorities.WebSite;
+			this.diaporama.RepPriorities = RepCommon.Constantes.RepPriorities.WebSite;
 			this.diaporama.Size = new Size(135, 231);
 			this.diaporama.SlideTime = 2000;
 			this.diaporama.TabIndex = 0;
