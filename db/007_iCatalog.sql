@@ -59,7 +59,7 @@ ALTER TABLE si_site ADD COLUMN IF NOT EXISTS no_profil_preparateur bigint;
 ALTER TABLE si_site ADD COLUMN IF NOT EXISTS no_si_template bigint;
 ALTER TABLE si_site ADD COLUMN IF NOT EXISTS no_typecarte bigint;
 ALTER TABLE si_site ADD COLUMN IF NOT EXISTS no_sequence_photo bigint;
-ALTER TABLE si_site ADD COLUMN IF NOT EXISTS code_iso varchar(10) NOT NULL DEFAULT 'FR';
+ALTER TABLE si_site ADD COLUMN IF NOT EXISTS code_iso varchar(10) NOT NULL DEFAULT 'fr';
 ALTER TABLE si_site ADD COLUMN IF NOT EXISTS description text NOT NULL DEFAULT '';
 ALTER TABLE si_site ADD COLUMN IF NOT EXISTS keywords text NOT NULL DEFAULT '';
 ALTER TABLE si_site ADD COLUMN IF NOT EXISTS main_domain_name varchar(200) NOT NULL DEFAULT '';
@@ -186,3 +186,5 @@ ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS date_first_publish date;
 ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS is_always_stock integer NOT NULL DEFAULT 0;
 ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS id_prestashop varchar(40) NOT NULL DEFAULT '';
 ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS ps_sync integer NOT NULL DEFAULT 0;
+-- The order and parcel lists sort their dates on UPPER(<date>): the date as sortable text.
+CREATE OR REPLACE FUNCTION upper(timestamp without time zone) RETURNS text LANGUAGE sql IMMUTABLE AS $$ SELECT to_char($1, 'YYYY-MM-DD HH24:MI:SS') $$;

@@ -203,9 +203,12 @@ namespace Listes
                 data[i] = new BListViewModule();
         }
 
+        /// <summary>A row of these cells; a missing cell (new BListViewModule[n]) is an empty one.</summary>
         public BListViewItem(params BListViewModule[] Modules)
         {
             data = Modules;
+            for (int i = 0; i < data.Length; i++)
+                if (data[i] == null) data[i] = new BListViewModule();
         }
 
         /// <summary>A row holding these values, one cell each.</summary>
