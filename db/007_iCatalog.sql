@@ -188,3 +188,17 @@ ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS id_prestashop varchar(40) NOT NU
 ALTER TABLE si_critmod ADD COLUMN IF NOT EXISTS ps_sync integer NOT NULL DEFAULT 0;
 -- The order and parcel lists sort their dates on UPPER(<date>): the date as sortable text.
 CREATE OR REPLACE FUNCTION upper(timestamp without time zone) RETURNS text LANGUAGE sql IMMUTABLE AS $$ SELECT to_char($1, 'YYYY-MM-DD HH24:MI:SS') $$;
+-- Marked-down price of an article at a date (007's order lines, 003's code list): the price of the period of the article's shop's plan
+-- (soldemagasin: period k from datek, prices pvsk) that the date falls in, of markdown plans ($3 true) or promotions ($3 false); 0 if none.
+-- The callers' other options ($4 to $7) select nothing more here. Created only where no part has defined it.
+DO $do$ BEGIN
+IF NOT EXISTS (SELECT 1 FROM pg_proc WHERE proname = 'returnsolde') THEN
+EXECUTE $f$ CREATE FUNCTION returnsolde(bigint, date, boolean, boolean, boolean, boolean, varchar) RETURNS numeric LANGUAGE sql STABLE AS $q$
+    SELECT COALESCE((SELECT CASE WHEN sm.date6 IS NOT NULL AND $2 >= sm.date6 THEN sp.pvs6 WHEN sm.date5 IS NOT NULL AND $2 >= sm.date5 THEN sp.pvs5
+            WHEN sm.date4 IS NOT NULL AND $2 >= sm.date4 THEN sp.pvs4 WHEN sm.date3 IS NOT NULL AND $2 >= sm.date3 THEN sp.pvs3
+            WHEN sm.date2 IS NOT NULL AND $2 >= sm.date2 THEN sp.pvs2 ELSE sp.pvs1 END
+        FROM soldeprix AS sp JOIN soldemagasin AS sm ON (sm.no_soldemagasin = sp.no_soldemagasin) JOIN soldeentete AS se ON (se.no_soldeentete = sm.no_soldeentete)
+        JOIN article AS a ON (a.no_article = sp.no_article AND a.no_magasin = sm.no_magasin)
+        WHERE sp.no_article = $1 AND se.promotion = NOT $3 AND sp.quarantaine = 0 AND sm.quarantaine = 0 AND se.quarantaine = 0
+            AND sm.date1 <= $2 AND (sm.date_fin IS NULL OR $2 < sm.date_fin) ORDER BY sm.date1 DESC LIMIT 1), 0) $q$ $f$;
+END IF; END $do$;
