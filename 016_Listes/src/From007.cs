@@ -11,3 +11,19 @@ namespace Listes
         }
     }
 }
+
+namespace Listes
+{
+    public partial class ListeAvecBouton
+    {
+        /// <summary>Creation as Creer does it, EventCreation raised with this Sender (a window that picked the record's form relaunches it with null).</summary>
+        public void AppelCreation(object Sender)
+        {
+            BrowseEventDataArgs e = new BrowseEventDataArgs(ChampDeReference, _References());
+            if (EventCreation != null)
+                EventCreation(Sender, e);
+            if (!e.Cancel)
+                _Ouvre(null, e.BrowseContext, false, EventApresCreation);
+        }
+    }
+}

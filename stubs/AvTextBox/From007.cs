@@ -59,13 +59,6 @@ namespace AvTextBox
         /// <summary>Après un choix dans la liste du bouton de recherche (ce remplacement n'a pas de bouton : jamais levé).</summary>
         public event Templates.ManagingParent.SelectEventHandler ApresSelectionParBouton;
 
-        /// <summary>Condition SQL de plus sur les lignes que la saisie peut désigner ("" : aucune).</summary>
-        public string SqlAddWhere { get; private set; } = "";
-        /// <summary>Condition ajoutée à la liste du bouton de recherche (" AND ...").</summary>
-        public string SqlAddCondition { get; private set; } = "";
-
-        public void SetSqlAddWhere(string Condition) { SqlAddWhere = Condition ?? ""; }
-        public void SetSQLAddCondition(string Condition) { SqlAddCondition = Condition ?? ""; }
     }
 }
 

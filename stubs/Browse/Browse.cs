@@ -17,9 +17,13 @@ namespace Browse
 {
     /// <summary>Colonnes types d'une liste.</summary>
     public enum FormatHeaderType { SocieteMagasinDepot, Title, Backoffice, fhDblPave, BrowseFormatMagMult, Magasin, Mag, LibelleMagasin, CodeMagasin, ColonneMainFixe, TypeMagasin, Critmod4, Rfs, SousFamille, Saison, Collection, Marque, Lib1, Lib2, Lib3, Lib4, Categorie1, Categorie2, Categorie3, Categorie4, Cat1, Cat2, Cat3, Cat4, VNiveau1, VNiveau2, VNiveau3, VNiveau4, ModLib, ModLibelle, LibelleMod, MotClefCritere, CrititereLibelle, LibelleCritere, VLibelleCritMod, CodeModele, CodeModeleSeul, ModeleAvecNomenclature, CodeModeleEtColoris, Code, CodeStyle, ListeTaille, tailleenvteDD, PA, PrixAchat, PurchasePrice, pv, pvAchat, pvB, pvC, pvD, pvE, pvF, SalePriceTable, PVPlusTaxe, DynamiqueP, IconeNumerique, EnteteCde, LigneCde, BonEntete, BonLigne, BonTypeEnt, FactureEntete, NumFacture, ReferenceDebit, StatutEntete, StatutLigne, EnteteCommuneBleu, EnteteCommuneMauve, Vendeur,
+        // 012
+        PuntoVendita, MAG_VA, OrderText, VALEUR, CommandeCli, QtePrix, PrixTarifInclus, COD_MODELE, ModeleEtOther, MODELE, LibelleModele, CodeRefLibelleModele, COD_LAB,
+        CRITMOD, LibelleCr, MARQUE, MarqueDuModele, RFS, FamSsFam, SAISON, COLLECTION, CAT1, CAT2, CAT3, CAT4,
         // 007 : prix, colonne à gauche, niveaux d'un critère ; les trois derniers se combinent à un autre type (|).
         Money, Left, PicklistCategory, PicklistSubCategory, PicklistSubSubCategory, PicklistSubSubSubCategory,
         HeaderWithPlural = 0x10000, HeaderWithCurrency = 0x20000, CellWithCurrency = 0x40000 }
+
 
     public static partial class AutoFormat
     {
@@ -35,6 +39,7 @@ namespace Browse
                     break;
                 default:
                     if (!_Format007(Colonne, Type, Alias ?? new string[0])) _Format003(Colonne, Type, Alias ?? new string[0]);
+                    _Format(Colonne, Type, a);
                     break;
             }
         }
@@ -48,7 +53,7 @@ namespace Browse
 
         internal string[] Champs
         {
-            get { return ChampSQL.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries); }
+            get { return _Decoupe(ChampSQL); }
         }
     }
 
@@ -89,6 +94,7 @@ namespace Browse
         public Browse()
         {
             ThreadStart = _Remplir;
+            SelectedIndexChanged += delegate { EvGestionBouton?.Invoke(this, EventArgs.Empty); };
         }
 
         private bool _LueAuAffichage;
@@ -170,17 +176,20 @@ namespace Browse
                     {
                         int nb = Math.Max(1, colonnes[c].Champs.Length);
                         object[] valeurs = new object[nb];
-                        for (int i = 0; i < nb; i++) valeurs[i] = _Valeur(Result.DataReader.GetValue(f++));
+                        // Une colonne de plusieurs champs passe leurs valeurs (null pour NULL) à son format.
+                        for (int i = 0; i < nb; i++) { object v = Result.DataReader.GetValue(f++); valeurs[i] = nb == 1 || TreeFormat != null ? _Valeur(v) : (v is DBNull ? null : v); }
                         if (TreeFormat != null && colonnes[c] == TreeColumn)
                             data[c] = new BListViewModule(_Arbre(valeurs, colonnes.Count, noeuds, Items, ref parent));
                         else
-                            data[c] = new BListViewModule(valeurs[0]);
+                            data[c] = new BListViewModule(nb == 1 ? valeurs[0] : valeurs);
                     }
                     // La référence de la ligne est gardée en texte (GetChampDeReference), les champs de SqlAddColSelect tels quels.
                     data[colonnes.Count] = new BListViewModule(Convert.ToString(_Valeur(Result.DataReader.GetValue(f++))));
                     for (int i = colonnes.Count + 1; i < n; i++)
                         data[i] = new BListViewModule(_Valeur(Result.DataReader.GetValue(f++)));
-                    Items.AddTree(new BListViewItem(data), parent);
+                    BListViewItem item = new BListViewItem(data);
+                    Items.AddTree(item, parent);
+                    if (procGT != null) procGT(Result.DataReader, Items.Count - 1, _TableColAdd, Items, item);
                 }
             };
             r.Execute(new TemplateObjet.ProgressTraitment());

@@ -1,5 +1,4 @@
-// Additions for 007 to the replacement of the product's Browse library (not in this repository): the references of the selected rows,
-// a row found by its reference, the column formats of 007's lists (prices, a criterion's levels, amounts in the shop's currency).
+// Additions for 007 to the replacement of the product's Browse library (not in this repository): a row found by its reference, the column formats of 007's lists (prices, a criterion's levels, amounts in the shop's currency).
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Forms;
@@ -10,14 +9,6 @@ namespace Browse
 {
     public partial class Browse
     {
-        /// <summary>Références (numéros internes) des lignes choisies.</summary>
-        public string[] GetSelectedNoInterne()
-        {
-            List<string> l = new List<string>();
-            foreach (Listes.BListViewItem i in GetMultiSelect()) l.Add(System.Convert.ToString(GetChampDeReference(i)));
-            return l.ToArray();
-        }
-
         /// <summary>Rang de la ligne de cette référence, -1 si la liste ne l'a pas.</summary>
         public int IndexReference(string Reference)
         {

@@ -24,13 +24,15 @@ namespace RepCommon
 
     public enum TypeQuarantaine { NonEnQuarantaine = 0, Valide = NonEnQuarantaine, None = NonEnQuarantaine, Quarantaine = 1, Bloquée = Quarantaine, desactivation = 2,
         Normal = NonEnQuarantaine, S_N = NonEnQuarantaine, S_Y = Quarantaine, Oui = Quarantaine, Non = NonEnQuarantaine, NORMAL = NonEnQuarantaine, eSansQuarantaine = NonEnQuarantaine, eAvecQuarantaine = Quarantaine, Stock = NonEnQuarantaine, Suppression = Quarantaine, Aucune = NonEnQuarantaine, Read = NonEnQuarantaine, Delete = Quarantaine, UnDelete = NonEnQuarantaine, Aucun = NonEnQuarantaine,
+        /// <summary>012 : état d'une ligne active (0) ; mise en quarantaine d'une ligne de la base active, retour d'une ligne de la base en quarantaine.</summary>
+        Undefined = NonEnQuarantaine, BaseActive = Quarantaine, BaseQuarantaine = NonEnQuarantaine,
         /// <summary>Critère exclu (désactivé) ; critère d'étape (créé, pas encore validé).</summary>
         Exclue = desactivation, Etape = 3, QUARANTAINE_MENSUELLE = Quarantaine,
         // 007 : suppression d'un transporteur.
         ValideSaufSiProduitDansWeb = Quarantaine, TotalementImpossible = desactivation }
 
-    /// <summary>Type d'un code (table code) : codes d'articles (0 à 5), de bons, de cartes client, de vendeurs.</summary>
-    public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = 3, EAN13 = EAN, UPC = 4, Texte = 5, Bon = 6, Client = 7, Vendeur = 8,
+    /// <summary>Type d'un code (table code) : codes d'articles (0, 1, 2 le code-barres gardé sans sa clé, 5, 10), de cartes client (3, 4, 8), de bons, de vendeurs.</summary>
+    public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = CodeBarre, EAN13 = EAN, UPC = 10, Texte = 5, Bon = 6, Client = 4, Vendeur = 7,
         /// <summary>Code barre d'un article en stock (edStock) ; code barre d'un mouvement (edCdbMvt).</summary>
         edStock = CodeBarre, edCdbMvt = 9,
         em13 = EAN13, un = Taille, ean128 = CodeBarre, COUPON = Bon, EAN_13 = EAN13 }
@@ -43,9 +45,10 @@ namespace RepCommon
             return Alias + ".type IN (" + string.Join(", ", Array.ConvertAll(Types, T => ((int)T).ToString())) + ")";
         }
 
-        public static string RetourWhereArticle(string Alias) { return _Types(Alias, TTypeDeCode.Critmod, TTypeDeCode.Taille, TTypeDeCode.CodeBarre, TTypeDeCode.EAN, TTypeDeCode.UPC, TTypeDeCode.Texte); }
+        public static string RetourWhereArticle(string Alias) { return _Types(Alias, TTypeDeCode.Critmod, TTypeDeCode.Taille, TTypeDeCode.CodeBarre, TTypeDeCode.UPC, TTypeDeCode.Texte); }
         public static string RetourWhereBon(string Alias) { return _Types(Alias, TTypeDeCode.Bon); }
-        public static string RetourWhereClient(string Alias) { return _Types(Alias, TTypeDeCode.Client); }
+        /// <summary>Codes des cartes client : types 3, 4 (Client, celui que 019 AddCodeCarte donne) et 8, ceux que 020 TacheFidelisa exporte.</summary>
+        public static string RetourWhereClient(string Alias) { return _Types(Alias, (TTypeDeCode)3, TTypeDeCode.Client, (TTypeDeCode)8); }
         public static string RetourWhereVendeur(string Alias) { return _Types(Alias, TTypeDeCode.Vendeur); }
     }
 
@@ -73,6 +76,8 @@ namespace RepCommon
         /// <summary>Etats d'un mouvement magasin (mvtmagasin.maj) : moins de 1 brouillon ou erreur ; 1 enregistré, 2 modifié, 3 modifié en priorité, 4 à effacer ; 5 en attente de validation, 6 préparation ajoutée, 8 validé.</summary>
         Brouillon = 0, Default = Brouillon, Nothing = Brouillon, Aucune = Brouillon, RAS = Brouillon, Validate = Create, Modification = Modif, Update = Modif, UpdatePriorized = 3,
         Effacer = Delete, ALiquider = 5, Oa = ALiquider, Ajout = 6, OV = 8, Stock = OV, DejaTraite = Modif,
+        /// <summary>Etats d'un plan de lots (lotplan.maj) : -1 désactivé (indisponible), 2 clôturé.</summary>
+        NonMaj = -1, SelectMaj = 2,
         /// <summary>Mouvement validé, stock mis à jour (MajStkInd : par le magasin lui-même) ; états d'une commande (entcde.maj).</summary>
         MajStk = OV, MajStkInd = 7, brouillon = Brouillon, manque_bon = 5, termine_a_la_date = 6, commande_pas_entiere = 7, Suppression = Delete }
 
@@ -421,7 +426,7 @@ namespace RepCommon.Constantes
     public enum JobTypes { Standard = 0, immediat = Standard, Insert = Standard, JobUse = Standard, NoStore = 1, NoStoreOnTLR = 2,
         CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard, Sender = Standard, JOB_CLIENT_PROCESS = Standard, Normal = Standard, User = Standard, Categorie = Standard,
         /// <summary>018 : opérations qu'un service de réplication prend en charge (aucun filtre : toutes).</summary>
-        TJOB_RIEN = Standard, TJOB_OPERATIONS = 4, TJOB_INVENTAIRES = 8,
+        TJOB_RIEN = Standard, TJOB_OPERATIONS = 4, TJOB_INVENTAIRES = 8, Http_Json = Standard,
         // 007
         JB_DIRECT = Standard, ExecuteNonQueryString = Standard }
 }

@@ -1,5 +1,4 @@
-// Additions for 007 to the replacement of the product's TemplateRecord library: the table whose columns a record's schema text boxes edit,
-// the record's window being shown, the culture of the record's texts and the rows its query read.
+// Additions for 007 to the replacement of the product's TemplateRecord library: the record's window being shown, the culture of the record's texts and the rows its query read.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,9 +8,6 @@ namespace TemplateRecord
 {
     public partial class RecordObjectControl
     {
-        /// <summary>Table des colonnes que les zones de saisie liées (SchemaTextBox) éditent.</summary>
-        public LienSGBDM.UIs.FileSchema TableSchema { get; } = new LienSGBDM.UIs.FileSchema(null);
-
         /// <summary>Culture des textes de l'enregistrement (celle du poste).</summary>
         public partial class InternationalInformation
         {

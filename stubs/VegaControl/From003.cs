@@ -54,11 +54,11 @@ namespace ExtractionWindow
             {
                 TextBox saisie = new TextBox { Multiline = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Vertical };
                 System.Text.StringBuilder texte = new System.Text.StringBuilder();
-                foreach (Filters.Filter filtre in FilterComponent.RAWFilter.Values)
+                foreach (Filters.Extractor.Filter filtre in FilterComponent.RAWFilter.Values)
                 {
                     System.Collections.Generic.List<string> nos = new System.Collections.Generic.List<string>();
-                    foreach (System.Collections.Generic.KeyValuePair<string, Filters.Filter.FilterMode> d in filtre.Datas)
-                        if (d.Value == Filters.Filter.FilterMode.Include) nos.Add(d.Key);
+                    foreach (System.Collections.Generic.KeyValuePair<string, Filters.Extractor.Filter.FilterMode> d in filtre.Datas)
+                        if (d.Value == Filters.Extractor.Filter.FilterMode.Include) nos.Add(d.Key);
                     texte.AppendLine(filtre.Name + "=" + string.Join(",", nos));
                 }
                 saisie.Text = texte.ToString();
