@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Xml;
 using Tests.RensarenRepConsole;
 using Tests.RepGestionBase;
 using Xunit;
@@ -14,6 +15,27 @@ namespace Tests.iCatalog
     public class ICatalogCronJobs
     {
         static long Nouveau() { return 16384L * 1000 + new Random().Next(1, 1 << 30); }
+
+        static Process Console(StringBuilder output)
+        {
+            string conf = RensarenRepConsoleJobs.Conf(File.ReadAllText(RensarenRepConsoleJobs.Sample).Replace("<ListenPort>3000</ListenPort>", "<ListenPort>" + RensarenRepConsoleJobs.FreePort() + "</ListenPort>")
+                .Replace("<HttpPort>3080</HttpPort>", "<HttpPort>0</HttpPort>").Replace("<CronInterval>60</CronInterval>", "<CronInterval>1</CronInterval>"));
+            return RensarenRepConsoleJobs.Console(output, "conf=" + conf, "verbose");
+        }
+
+        // The database is shared: another service without this plug-in may take the row first; the row is made due again until this one runs it.
+        static bool Attendre(long Crontab, Func<bool> Condition)
+        {
+            for (int i = 0; i < 120 && !Condition(); i++) { Thread.Sleep(250); if (i % 8 == 7) Db.Scalar("UPDATE crontab SET nextexecution = NULL WHERE no_crontab = @p0", Crontab); }
+            return Condition();
+        }
+
+        static void Arreter(Process service, long Crontab)
+        {
+            Process.Start("kill", "-INT " + service.Id).WaitForExit();
+            if (!service.WaitForExit(30000)) service.Kill();
+            Db.Scalar("DELETE FROM crontab WHERE no_crontab = @p0", Crontab);
+        }
 
         [Fact]
         public void PrestaShopTaskOfACrontabRow_SendsThePublishedModelAndBringsBackTheShopsOrder()
@@ -32,15 +54,8 @@ namespace Tests.iCatalog
                 long no = Convert.ToInt64(Db.Scalar("INSERT INTO crontab (libelle, no_profil, operation, args) VALUES ('PrestaShop ' || @p0, 16385, 'piu_iCatalog.PrestaShop.Cron.TacheCronPrestaShop, piu_iCatalog', " +
                     "'<PrestaShopCronArgs><No_Site>' || @p0 || '</No_Site></PrestaShopCronArgs>') RETURNING no_crontab", n));
                 StringBuilder output = new StringBuilder();
-                string conf = RensarenRepConsoleJobs.Conf(File.ReadAllText(RensarenRepConsoleJobs.Sample).Replace("<ListenPort>3000</ListenPort>", "<ListenPort>" + RensarenRepConsoleJobs.FreePort() + "</ListenPort>")
-                    .Replace("<HttpPort>3080</HttpPort>", "<HttpPort>0</HttpPort>").Replace("<CronInterval>60</CronInterval>", "<CronInterval>1</CronInterval>"));
-                Process service = RensarenRepConsoleJobs.Console(output, "conf=" + conf, "verbose");
-                // The database is shared: another service without this plug-in may take the row first; the row is made due again until this one runs it.
-                Func<Func<bool>, bool> attendre = c =>
-                {
-                    for (int i = 0; i < 120 && !c(); i++) { Thread.Sleep(250); if (i % 8 == 7) Db.Scalar("UPDATE crontab SET nextexecution = NULL WHERE no_crontab = @p0", no); }
-                    return c();
-                };
+                Process service = Console(output);
+                Func<Func<bool>, bool> attendre = c => Attendre(no, c);
                 try
                 {
                     Assert.True(attendre(() => shop.Liste("products").Any(p => p["reference"].InnerText == "PS" + n)), output.ToString());
@@ -56,12 +71,35 @@ namespace Tests.iCatalog
                     Assert.Equal(2, Convert.ToInt32(Db.Scalar("SELECT d.qte_cde FROM si_entcdecli e JOIN si_ligcdecli l USING (no_si_entcdecli) JOIN si_detcdecli d USING (no_si_ligcdecli) " +
                         "WHERE e.no_si_site = @p0 AND l.no_critmod = @p0 AND d.no_libtaille = @p0 + 1", n)));
                 }
-                finally
+                finally { Arreter(service, no); }
+            }
+        }
+
+        [Fact]
+        public void SoapImportTaskOfACrontabRow_BringsTheSitesOrders()
+        {
+            long n = Nouveau();
+            Db.Scalar("INSERT INTO modele (no_modele, code_modele, libelle) VALUES (@p0, 'SO' || @p0, 'Jupe')", n);
+            Db.Scalar("INSERT INTO critmod (no_critmod, no_modele, libelle) VALUES (@p0, @p0, 'Bleu')", n);
+            Db.Scalar("INSERT INTO libtaille (no_libtaille, libelle, ordre) VALUES (@p0, 'S', 1)", n);
+            using (global::WebShop.Boutique shop = new global::WebShop.Boutique(RensarenRepConsoleJobs.FreePort(), "K" + n))
+            {
+                shop.Start();
+                Db.Scalar("INSERT INTO si_site (no_si_site, libelle, site_type, no_magasin, main_domain_name) VALUES (@p0, 'IPS', 1, 16385, @p1)", n, "127.0.0.1:" + shop.Port);
+                XmlElement o = shop.Ajoute("orders", "reference=IPS" + n, "date_add=2026-12-13 11:00:00");
+                o.InnerXml += "<associations><order_rows><order_row><product_reference>" + n + "-" + n + "</product_reference><product_quantity>3</product_quantity>"
+                    + "<unit_price_tax_incl>25.00</unit_price_tax_incl></order_row></order_rows></associations>";
+                long no = Convert.ToInt64(Db.Scalar("INSERT INTO crontab (libelle, no_profil, operation, args) VALUES ('SOAP ' || @p0, 16385, 'piu_iCatalog.Importation.TacheCronImportSOAP, piu_iCatalog', " +
+                    "'<ImportSOAPInternetSiteCronArgs><ServerURL>http://127.0.0.1:' || @p1 || '/soap</ServerURL></ImportSOAPInternetSiteCronArgs>') RETURNING no_crontab", n, shop.Port));
+                StringBuilder output = new StringBuilder();
+                Process service = Console(output);
+                try
                 {
-                    Process.Start("kill", "-INT " + service.Id).WaitForExit();
-                    if (!service.WaitForExit(30000)) service.Kill();
-                    Db.Scalar("DELETE FROM crontab WHERE no_crontab = @p0", no);
+                    Assert.True(Attendre(no, () => Db.Scalar("SELECT no_external FROM si_entcdecli WHERE no_si_site = @p0", n) != null), output.ToString());
+                    Assert.Equal(3, Convert.ToInt32(Db.Scalar("SELECT d.qte_cde FROM si_entcdecli e JOIN si_ligcdecli l USING (no_si_entcdecli) JOIN si_detcdecli d USING (no_si_ligcdecli) " +
+                        "WHERE e.no_si_site = @p0 AND l.no_critmod = @p0 AND d.no_libtaille = @p0", n)));
                 }
+                finally { Arreter(service, no); }
             }
         }
     }
