@@ -40,3 +40,33 @@ namespace AvTextBox
         }
     }
 }
+
+namespace AvTextBox
+{
+    public partial class AvRechFile
+    {
+        private EventHandler _AvValidated;
+
+        /// <summary>La saisie est validée (le choix relu).</summary>
+        public event EventHandler AvValidated
+        {
+            add { if (_AvValidated == null) vSaisieText.Validated += _Valide; _AvValidated += value; }
+            remove { _AvValidated -= value; }
+        }
+
+        private void _Valide(object sender, EventArgs e) { if (_AvValidated != null) _AvValidated(this, e); }
+
+        /// <summary>Après un choix dans la liste du bouton de recherche (ce remplacement n'a pas de bouton : jamais levé).</summary>
+        public event Templates.ManagingParent.SelectEventHandler ApresSelectionParBouton;
+
+    }
+}
+
+namespace AvTextBox
+{
+    public partial class AvRechFile
+    {
+        /// <summary>Pose la référence choisie (comme Choix).</summary>
+        public void SetData(string Reference) { Choix = Reference; }
+    }
+}
