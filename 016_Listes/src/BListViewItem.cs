@@ -211,12 +211,10 @@ namespace Listes
                 data[i] = new BListViewModule();
         }
 
-        /// <summary>A row of these cells; a missing cell (new BListViewModule[n]) is an empty one.</summary>
+        /// <summary>A row of these cells; a missing cell (new BListViewModule[n]) is an empty one (BListViewModule is a value).</summary>
         public BListViewItem(params BListViewModule[] Modules)
         {
             data = Modules;
-            for (int i = 0; i < data.Length; i++)
-                if (data[i] == null) data[i] = new BListViewModule();
         }
 
         /// <summary>A row holding these values, one cell each.</summary>
