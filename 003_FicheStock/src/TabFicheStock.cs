@@ -38,6 +38,7 @@ namespace FicheStock
         private Browse.Browse _BrowseCritmod;
         private Browse.UFichePhoto _UFichePhoto;
         private List<string> _NoCritmods = new List<string>();
+        private bool _OngletsAbonnes;
 
         public ConteneurTabForm conteneurTabForm1;
         public VegaControl.VComboBox vModeleSuivie;
@@ -53,7 +54,8 @@ namespace FicheStock
             Type suivi = GetType().Assembly.GetType("FicheStock.ModeleSuivi");
             if (suivi != null) foreach (object m in Enum.GetValues(suivi)) vModeleSuivie.Items.Add(m);
             if (vModeleSuivie.Items.Count > 0) vModeleSuivie.SelectedIndex = 0;
-            CurrentMagasin = new AvTextBox.AvMagasin { Width = 260, Left = 224 };
+            // La fiche s'ouvre sur tous les magasins.
+            CurrentMagasin = new AvTextBox.AvMagasin { Width = 260, Left = 224, Checked = true };
             Panel haut = new Panel { Dock = DockStyle.Top, Height = 24 };
             haut.Controls.Add(vModeleSuivie);
             haut.Controls.Add(CurrentMagasin);
@@ -136,6 +138,13 @@ namespace FicheStock
             reader.TraitmentComplete += delegate (DesignProgress.Traitment source, Exception error, ref bool handled)
             {
                 if (error != null) return;
+                // La première fois, chaque onglet reçoit la fiche sans être montré (il s'abonne à EvEventInfo), puis les
+                // infos du modèle, puis la fiche (l'onglet montré se lit).
+                if (!_OngletsAbonnes)
+                {
+                    _OngletsAbonnes = true;
+                    foreach (TabForm tab in conteneurTabForm1.TabForms) tab.ContextControlChanged(this, false);
+                }
                 if (EvEventInfo != null) EvEventInfo(this, new EventInfo(info));
                 conteneurTabForm1.ReturnControls(this);
             };

@@ -9,9 +9,10 @@ namespace Listes
 {
     /// <summary>
     /// One cell of a row: the raw value (donnee), its check state and the index of its style in
-    /// StyleCase (Apparence).
+    /// StyleCase (Apparence). A value type: a row's cells are usable as soon as its array is made
+    /// (new BListViewModule[n]), as the callers fill them.
     /// </summary>
-    public partial class BListViewModule
+    public partial struct BListViewModule
     {
         public object donnee;
         public CheckState Check = CheckState.Unchecked;
@@ -35,9 +36,13 @@ namespace Listes
 
         public BListViewModule()
         {
+            donnee = null;
+            Check = CheckState.Unchecked;
+            Apparence = 0;
+            Tag = null;
         }
 
-        public BListViewModule(object Donnee)
+        public BListViewModule(object Donnee) : this()
         {
             donnee = Donnee;
         }
@@ -106,7 +111,7 @@ namespace Listes
             return Formate(donnee, format);
         }
 
-        /// <summary>Text of a value for a column format: numbers grouped, dates short, codes upper-cased.</summary>
+        /// <summary>Text of a value for a column format: numbers grouped, ratios as percentages, dates short, codes upper-cased.</summary>
         public static string Formate(object Valeur, ColumnCasing Format)
         {
             if (Valeur is object[])
@@ -131,6 +136,9 @@ namespace Listes
                     case ColumnCasing.MoneyEspace:
                     case ColumnCasing.Prix:
                         return string.Format(CultureInfo.CurrentCulture, BListView.FormatDecimal, Convert.ToDouble(Valeur));
+                    case ColumnCasing.Pourcentage:
+                        // A ratio (0.4) shown as a percentage (40.0 %).
+                        return (Convert.ToDouble(Valeur) * 100).ToString("0.0", CultureInfo.CurrentCulture) + " %";
                     case ColumnCasing.Date:
                     case ColumnCasing.Date_FR:
                         return Convert.ToDateTime(Valeur).ToShortDateString();
@@ -203,6 +211,7 @@ namespace Listes
                 data[i] = new BListViewModule();
         }
 
+        /// <summary>A row of these cells; a missing cell (new BListViewModule[n]) is an empty one (BListViewModule is a value).</summary>
         public BListViewItem(params BListViewModule[] Modules)
         {
             data = Modules;
@@ -254,14 +263,14 @@ namespace Listes
         {
             get
             {
-                BListViewModule m = _CelluleArbre();
-                return m == null ? CheckState.Unchecked : m.Check;
+                int i = _CelluleArbre();
+                return i < 0 ? CheckState.Unchecked : data[i].Check;
             }
             set
             {
-                BListViewModule m = _CelluleArbre();
-                if (m != null)
-                    m.Check = value;
+                int i = _CelluleArbre();
+                if (i >= 0)
+                    data[i].Check = value;
                 if (value != CheckState.Indeterminate)
                 {
                     foreach (BListViewItem c in _Childs)
@@ -270,10 +279,11 @@ namespace Listes
             }
         }
 
-        private BListViewModule _CelluleArbre()
+        /// <summary>Index of the tree cell in data (-1 when the row has none).</summary>
+        private int _CelluleArbre()
         {
             int i = _Liste != null && _Liste.TreeColumn != null ? _Liste.TreeColumn.Index : 0;
-            return data != null && i >= 0 && i < data.Length ? data[i] : null;
+            return data != null && i >= 0 && i < data.Length ? i : -1;
         }
 
         public void OpenTree()
@@ -353,7 +363,15 @@ namespace Listes
                 RemoveTree(c);
             if (Item._Node != null)
                 Item._Node._Childs.Remove(Item);
-            base.Remove(Item);
+            _Retire(Item);
+        }
+
+        /// <summary>Takes the row out of the array alone (ArrayList.Remove calls the overridden RemoveAt).</summary>
+        private void _Retire(BListViewItem Item)
+        {
+            int i = base.IndexOf(Item);
+            if (i >= 0)
+                base.RemoveAt(i);
         }
 
         public override void Remove(object obj)
@@ -372,7 +390,7 @@ namespace Listes
         /// <summary>Moves one row to another index (its sub-rows stay where they are).</summary>
         internal void Deplace(BListViewItem Item, int Index)
         {
-            base.Remove(Item);
+            _Retire(Item);
             base.Insert(Index, Item);
         }
 

@@ -12,8 +12,11 @@ namespace AvTextBox
     {
         /// <summary>Tables où chercher.</summary>
         public enum table { User, t_profil, MagasinEmetteur, MagasinRecepteur, FOURNISSEUR, monnaies, membre, tArticles_cpl1, ETIQUETTE, SITE, SAISON, t_gratai, vendeur, claviers, Collection, Depot, etiquette_client, Devises, Pays, Plan_das, Societe, taxe, typecarte, Clavie,
-            si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, ListeSitesInternets, si_site, Transporteur = 47, profil, marque, saison, collection, etiquette, groupe_taxe, grille_taille, sous_famille, theme, categorie1, categorie2, categorie3, categorie4, niveau1, niveau2, niveau3, niveau4, Marque, Saison, Etiquette, GroupeTaxe, GrilleTaille, Grille_Taille, Sous_Famille, Theme, Categ_1, Categ_2, Categ_3, Categ_4, VNiveau1, VNiveau2, VNiveau3, VNiveau4, Devise, Soldes,
-            Membre, Modele, Taxes, EtiquetteArticle, SousFamille, Niveau1, Niveau2, Niveau3, Niveau4, Categorie1, Categorie2, Categorie3, Categorie4, L_banque, L_membre, grilletaille, soldeentete, parambanque }
+            si_modreg, SiteInternet, CompteClient, TTPROFIL, LibTaille, Critmod, PAYS, ListeSitesInternets, si_site, Transporteur = 47, profil, marque, saison, collection, etiquette, groupe_taxe, grille_taille, sous_famille, theme, categorie1, categorie2, categorie3, categorie4, niveau1, niveau2, niveau3, niveau4, Marque, Saison, Etiquette, GroupeTaxe, GrilleTaille, Grille_Taille, Sous_Famille, Theme, Categ_1, Categ_2, Categ_3, Categ_4, VNiveau1, VNiveau2, VNiveau3, VNiveau4, Devise, Soldes, MAGASIN, GROUPE_MAGASINS, REPLICATEURS, Membre, Modele, Taxes, EtiquetteArticle, SousFamille, Niveau1, Niveau2, Niveau3, Niveau4, Categorie1, Categorie2, Categorie3, Categorie4, L_banque, L_membre, grilletaille, soldeentete, parambanque,
+            // 007 : sites, canevas, profils, sous-familles, pays (les noms que ses fenêtres donnent).
+            WSite, Si_sitecatalogue, webECommerce, Template, Vendeur, VendeurMagasin, Profile, Magasin, TypeCarte, modele, FamilleAlphaSite, fichefrmg, fichiers,
+            website, SI_Website, siteWeb, si_niveau1, si_label_sous_famille, MotsClesSite }
+
 
         public readonly VegaControl.VTextBox vSaisieText = new VegaControl.VTextBox();
         public table TableToUse { get; set; }
@@ -110,8 +113,15 @@ namespace AvTextBox
                 case table.GrilleTaille: t = "grille_taille"; break;
                 case table.Devise: t = "monnaies"; break;
                 case table.Soldes: t = "soldeentete"; break;
+                case table.WSite: case table.Si_sitecatalogue: case table.webECommerce: case table.website: case table.SI_Website: case table.siteWeb: case table.si_niveau1:
+                case table.si_label_sous_famille: case table.MotsClesSite: t = "si_site"; break;
+                case table.Template: t = "si_template"; break;
+                case table.Vendeur: case table.VendeurMagasin: case table.Profile: t = "profil"; break;
+                case table.FamilleAlphaSite: case table.fichefrmg: t = "sous_famille"; break;
+                case table.fichiers: t = "pays"; break;
                 case table.Categ_1: case table.Categ_2: case table.Categ_3: case table.Categ_4: t = "categorie" + (TableToUse - table.Categ_1 + 1); break;
                 case table.VNiveau1: case table.VNiveau2: case table.VNiveau3: case table.VNiveau4: t = "niveau" + (TableToUse - table.VNiveau1 + 1); break;
+                case table.REPLICATEURS: t = "rep_replicateur"; break;
                 // 012
                 case table.Taxes: t = "groupe_taxe"; break;
                 case table.EtiquetteArticle: t = "etiquette"; break;
@@ -124,7 +134,7 @@ namespace AvTextBox
             }
             InfoTable it = SGBDM.ListeConnexions.BaseSchema.ReturnObject(t);
             string lib = Champ;
-            foreach (string c in new[] { "libelle", "nom", "utilisateur", t })
+            foreach (string c in new[] { "libelle", "nom", "utilisateur", "complete_name", t })
                 if (lib == "" && it != null && it.Champs.ReturnPos(c) >= 0) lib = c;
             return new Definition(t, "no_" + t, lib == "" ? "no_" + t : lib);
         }

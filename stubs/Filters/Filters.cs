@@ -96,7 +96,7 @@ namespace Filters
             _Definitions[Name] = D;
         }
 
-        /// <summary>Enregistre les filtres de base sur les articles.</summary>
+        /// <summary>Enregistre les filtres de base sur les articles, et sur les membres (clients) et leurs cartes aux alias de 020 MetierMailing.FilterQuery.</summary>
         public virtual void RegisterAllFilters()
         {
             Register("Magasin", "a.no_magasin", "magasin");
@@ -104,6 +104,8 @@ namespace Filters
             Register("Critmod", "cm.no_critmod", "critmod");
             Register("Taille", "a.no_libtaille", "libtaille");
             for (int i = 1; i <= 4; i++) Register("Niveau" + i, "cm.no_niveau" + i, "niveau" + i);
+            Register("Membre", "m.no_membre", "membre");
+            Register("TypeCarte", "c.no_typecarte", "typecarte");
             Register("RFS", "no_sous_famille", "sous_famille");
             Register("Bons", "no_bon", "bon");
         }

@@ -3,7 +3,6 @@
 namespace MReportDesigner { internal static partial class Marqueur { } }
 namespace Reports { internal static partial class Marqueur { } }
 namespace CommonSNMBD { internal static partial class Marqueur { } }
-namespace Common { internal static partial class Marqueur { } }
 namespace LGPLV3_CSharp.MetierBase.Lib { internal static partial class Marqueur { } }
 namespace MetierBase.Lib.Common.Persistante { internal static partial class Marqueur { } }
 namespace MetierBase.Lib.Translation { internal static partial class Marqueur { } }

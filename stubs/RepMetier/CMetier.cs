@@ -205,7 +205,14 @@ namespace RepMetier
 
         public object this[string Colonne]
         {
-            get { object V; return _Values.TryGetValue(Colonne, out V) ? V : null; }
+            get
+            {
+                object V;
+                if (_Values.TryGetValue(Colonne, out V)) return V;
+                // Colonne pointant sur une ligne qui existe (SetPointeurMemoire) : son numéro.
+                Field P = _Donnees.Find(F => F.Champ == Colonne.ToLower());
+                return P != null && !P.IsRef() ? (object)Convert.ToInt64(P.Value) : null;
+            }
             set
             {
                 if (!_Old.ContainsKey(Colonne)) _Old[Colonne] = this[Colonne];
@@ -506,6 +513,16 @@ namespace RepMetier
             foreach (TClassTables T in _Listes) T.Write(EnCours, ref Pos);
         }
 
+        /// <summary>Les lignes créées prennent le numéro interne que le réplicateur leur a rendu.</summary>
+        internal void Numerote(NoReturns Retours)
+        {
+            string No = _Creation && Retours != null ? Retours.ReturnMagic(MagicNumber) : null;
+            if (No != null) _Values[Comportement.NomNo_Interne] = Convert.ToInt64(No);
+            foreach (TClassTable L in this) L.Numerote(Retours);
+            foreach (TClassTable L in _Liens) L.Numerote(Retours);
+            foreach (TClassTables T in _Listes) T.Numerote(Retours);
+        }
+
         /// <summary>Oublie les changements : la ligne est telle qu'en base (après une sauvegarde).</summary>
         internal void Valide(NoReturns Retours)
         {
@@ -723,6 +740,8 @@ namespace RepMetier
             foreach (PluginMetier P in _PluginMetiers) P.OnAvantLoad(E);
             ChampWhere[] Wheres = E.ChampWheres.ToArray();
             foreach (TClassTable T in ClassTables) T.Read(Contexte, Wheres);
+            // Rien de lu (aucune ligne ne répond) : le métier reste vide, sans traitement d'après chargement.
+            if (!Array.Exists(ClassTables, T => T is TClassTables ? T.Count > 0 : T.IsPrimaryKey)) return;
             if (EvApresLoad != null) EvApresLoad(this, E);
             foreach (PluginMetier P in _PluginMetiers) P.OnApresLoad(E);
         }
@@ -765,6 +784,19 @@ namespace RepMetier
                 if (TransactionClient && ContexteMetier.IsTransaction) ContexteMetier.RollBack();
                 throw;
             }
+            // Dans une transaction englobante, les numéros n'arrivent qu'à son COMMIT : l'après-sauvegarde les attend.
+            if (ContexteMetier.IsTransaction)
+            {
+                ContexteMetier.Transaction().EvCloture += (s, a) => _ApresSauvegarde(ContexteMetier, a.NoReturns, Reload);
+                ContexteMetier.Commit();
+            }
+            else _ApresSauvegarde(ContexteMetier, Retours, Reload);
+        }
+
+        /// <summary>Les lignes créées prennent leurs numéros, puis vient l'événement d'après sauvegarde, puis le rechargement ou la validation.</summary>
+        private void _ApresSauvegarde(ContexteMetier ContexteMetier, NoReturns Retours, bool Reload)
+        {
+            foreach (TClassTable T in ClassTables) T.Numerote(Retours);
             if (EvApresSauvegarde != null) EvApresSauvegarde(this, new ContexteMetierNoReturnsEventArgs(ContexteMetier, Retours));
             if (Reload && ClassTables.Length > 0) _Recharge(ContexteMetier, Retours);
             else foreach (TClassTable T in ClassTables) T.Valide(Retours);

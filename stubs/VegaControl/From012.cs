@@ -77,10 +77,4 @@ namespace VegaControl.Block
         public static Color FondFoncer() { Color f = Fond(); return Color.FromArgb(f.A, f.R * 3 / 4, f.G * 3 / 4, f.B * 3 / 4); }
         public static Color FondClair() { return FondClair(Fond()); }
     }
-
-    public partial class VChoixBouton
-    {
-        /// <summary>Explication affichée en bulle sur le bouton.</summary>
-        public string InfoFormation { get; set; }
-    }
 }
