@@ -36,7 +36,7 @@ namespace RepClient
         {
             DataTable t = new DataTable();
             t.ReadXml(new StringReader(this.Query(Traitment, "sql", Query.ToData())));
-            return t;
+            return RepMessaging.TableauxSql.DepuisTexte(t);
         }
     }
 

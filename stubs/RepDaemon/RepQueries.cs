@@ -112,7 +112,7 @@ namespace RepDaemon
                         table.ExtendedProperties["RecordsAffected"] = reader.RecordsAffected.ToString();
                     }
                     StringWriter sw = new StringWriter();
-                    table.WriteXml(sw, XmlWriteMode.WriteSchema);
+                    RepClient.RepMessaging.TableauxSql.VersTexte(table).WriteXml(sw, XmlWriteMode.WriteSchema);
                     return sw.ToString();
                 }
             }

@@ -612,7 +612,7 @@ namespace RepMetier
 
         internal override void Write(List<Instruction> EnCours, ref int Pos)
         {
-            foreach (TClassTable L in _Lignes) L.Write(EnCours, ref Pos);
+            foreach (TClassTable L in _Lignes) if (!L._PlaceeDans(this)) L.Write(EnCours, ref Pos);
             _Lignes.RemoveAll(L => L.IsSupprime);
         }
     }

@@ -268,7 +268,7 @@ namespace TemplateRecord.Block
         /// <summary>Blocs montrés à l'ouverture (à la place de ceux marqués Ouvert).</summary>
         protected void SetDefaultBlock(params Block.BlockParametre.ParametreIBlock[] Blocks) { _Montres = Blocks; }
 
-        /// <summary>Montre ces blocs, leurs options et leur liste.</summary>
+        /// <summary>Montre ces blocs et leur liste.</summary>
         internal void Montre(Block.BlockParametre.ParametreIBlock[] Blocks)
         {
             _Montres = Blocks;
@@ -279,7 +279,6 @@ namespace TemplateRecord.Block
             foreach (Block.BlockParametre.ParametreIBlock p in Blocks)
             {
                 _Ajoute(p, vus);
-                if (p.AvecOptions) foreach (Block.BlockParametre.ParametreIBlock o in p.OptionBlock) _Ajoute(o, vus);
                 if (p.BlockListe != null) liste = p.BlockListe;
             }
             if (liste != null) _Ajoute(liste, vus);

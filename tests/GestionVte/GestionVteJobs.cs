@@ -53,6 +53,42 @@ namespace Tests.GestionVte
             return f;
         }
 
+        internal static Control Bloc(Control Racine, string Type)
+        {
+            foreach (Control c in Racine.Controls)
+            {
+                if (c.GetType().FullName == Type) return c;
+                Control t = Bloc(c, Type);
+                if (t != null) return t;
+            }
+            return null;
+        }
+
+        // Answers the message boxes a window shows while a job runs (OK, or Yes), keeping their texts.
+        internal sealed class Reponses : IDisposable
+        {
+            readonly Timer _T = new Timer { Interval = 100 };
+            public readonly System.Collections.Generic.List<string> Textes = new System.Collections.Generic.List<string>();
+
+            public Reponses()
+            {
+                _T.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        FieldInfo texte = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        FieldInfo boutons = f.GetType().GetField("msgbox_buttons", BindingFlags.NonPublic | BindingFlags.Instance);
+                        Textes.Add(texte == null ? f.Text : Convert.ToString(texte.GetValue(f)));
+                        MessageBoxButtons b = boutons == null ? MessageBoxButtons.OK : (MessageBoxButtons)boutons.GetValue(f);
+                        f.DialogResult = b == MessageBoxButtons.YesNo || b == MessageBoxButtons.YesNoCancel ? DialogResult.Yes : DialogResult.OK;
+                    }
+                };
+                _T.Start();
+            }
+
+            public void Dispose() { _T.Stop(); _T.Dispose(); }
+        }
+
         [Fact]
         public void Bons_CreatedFromTheList_Modified_PrintedOnTheTicketPort()
         {
@@ -190,6 +226,74 @@ namespace Tests.GestionVte
             // Back on the header tab the window has nothing left to save (an opened promotion asks before closing).
             Champ<TabControl>(relu, "vTabSaisie").SelectedTab = Champ<TabPage>(relu, "vTabPage1");
             g.Close();
+            liste.Close();
+        }
+        [Fact]
+        public void Soldes_APlanOfTwoMarkdownsAppliedToAModel_ThenItsLabels()
+        {
+            string libelle = "soldes 012 " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            long n = Tests.ImpressionDirect.ImpressionDirectJobs.Article("2" + DateTime.Now.Ticks.ToString().Substring(6, 12), 40m);
+            Jobs.Sql("UPDATE article SET stock = 2 WHERE no_article = @p0", n);
+            Jobs.Sql("INSERT INTO etiquette (no_etiquette, libelle) VALUES (@p0, 'Etiquettes 012')", n);
+            Jobs.Sql("UPDATE modele SET no_etiquette = @p0 WHERE no_modele = @p0", n);
+            Form liste = (Form)Entree("&Ventes|S&oldes").Launch();
+
+            // Created from the list's button: the header (label, two markdowns a week apart, one shop) and,
+            // in the bulk entry, 30 % then 50 % on the model picked by the filter.
+            Champ<Button>(liste, "vButtonCreate").PerformClick();
+            Form plan = Fenetre("GestionVte.Solde.PlanSolde");
+            Control entete = null;
+            Jobs.Pump(() => (entete = Bloc(plan, "GestionVte.Solde.BEnteteSolde")) != null && entete.Visible);
+            global::norteRo.Metier.Mouvement.MetierSolde metier = (global::norteRo.Metier.Mouvement.MetierSolde)plan.GetType().GetProperty("Metier").GetValue(plan);
+            Champ<TextBox>(entete, "vLibelle").Text = libelle;
+            Champ<VegaControl.VNumericUpDown>(entete, "vNDemarque").Value = 2;
+            metier.GetPeriodes()[0].Valeur = 7;
+            Champ<AvForm.AvDate>(entete, "avDate1").Date = DateTime.Today;
+            Champ<AvForm.AvDate>(entete, "avDate2").Date = DateTime.Today.AddDays(30);
+            foreach (long m in metier.GetMagasinNoMagasins()) metier.SetMagasinCheck(m, m == 16385);
+            Control masse = Bloc(plan, "GestionVte.Solde.BSoldeEnMasse");
+            ExtractionWindow.FrontEndFilterComponent filtre = Champ<ExtractionWindow.FrontEndFilterComponent>(masse, "frontEndFilterComponent1");
+            filtre.ExcludeAll("Modele");
+            filtre.Include("Modele", n.ToString());
+            Champ<NumericUpDown>(Champ<Control>(masse, "userPrixS1"), "vNumericP100").Value = 30;
+            Champ<NumericUpDown>(Champ<Control>(masse, "userPrixS2"), "vNumericP100").Value = 50;
+            using (Reponses r = new Reponses())
+            {
+                plan.GetType().GetMethod("Valider").Invoke(plan, null);
+                Jobs.Pump(() => (bool)plan.GetType().GetMethod("GetIfRecordValidated").Invoke(plan, null));
+                Jobs.Pump(() => r.Textes.Count > 0);
+            }
+            long no = Jobs.Sql("SELECT no_soldeentete FROM soldeentete WHERE libelle = @p0", libelle);
+            Assert.Equal(2, Jobs.Sql("SELECT ndemarque FROM soldeentete WHERE no_soldeentete = @p0", no));
+            Assert.Equal(16385, Jobs.Sql("SELECT no_magasin FROM soldemagasin WHERE no_soldeentete = @p0 AND quarantaine = 0", no));
+            Assert.Equal(28, Jobs.Sql("SELECT sp.pvs1::int FROM soldeprix AS sp JOIN soldemagasin AS sm USING (no_soldemagasin) WHERE sm.no_soldeentete = @p0 AND sp.no_article = @p1", no, n));
+            Assert.Equal(20, Jobs.Sql("SELECT sp.pvs2::int FROM soldeprix AS sp JOIN soldemagasin AS sm USING (no_soldemagasin) WHERE sm.no_soldeentete = @p0 AND sp.no_article = @p1", no, n));
+            plan.Close();
+
+            // Its labels from the list (for a user with the label right), for the second markdown: one per piece in stock,
+            // at the marked-down price.
+            LienSGBDM.SGBDM.Replicateur.CurrentRights.Add(IOLicence.CSTRights.MagasinEtiquettesSolde);
+            Browse.Browse browse = Champ<Browse.Browse>(liste, "browse");
+            browse.GeneListe();
+            Jobs.Pump(() => Enumerable.Range(0, browse.Items.Count).Any(i => Convert.ToString(browse.GetChampDeReference(i)) == no.ToString()));
+            browse.Selected = Enumerable.Range(0, browse.Items.Count).First(i => Convert.ToString(browse.GetChampDeReference(i)) == no.ToString());
+            Button etiquettes = Champ<Button>(liste, "vButtonEtq");
+            Jobs.Pump(() => etiquettes.Enabled);
+            etiquettes.PerformClick();
+            Form edition = Fenetre("GestionVte.Solde.EtiquettesSolde");
+            ComboBox demarques = Champ<ComboBox>(edition, "vComboBoxDemarque");
+            Jobs.Pump(() => demarques.Items.Count == 2);
+            demarques.SelectedIndex = 1;
+            var avant = LienSGBDM.Impressions.VReporter.LastReports;
+            Champ<Button>(edition, "vButtonTemplateOK").PerformClick();
+            Jobs.Pump(() => LienSGBDM.Impressions.VReporter.LastReports != avant);
+            EditionsSpec.Etiquettes.PlancheEtiquettes planche = (EditionsSpec.Etiquettes.PlancheEtiquettes)LienSGBDM.Impressions.VReporter.LastReports.Single();
+            EditionsSpec.Etiquettes.LigneEtiquette ligne = planche.Lignes.Single();
+            Assert.Equal(n.ToString(), ligne.No_Article);
+            Assert.Equal(2, ligne.Qte);
+            Assert.Equal(40m, ligne.Prix);
+            Assert.Equal(20m, ligne.PrixSolde);
+            edition.Close();
             liste.Close();
         }
     }

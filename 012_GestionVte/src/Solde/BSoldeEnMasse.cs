@@ -180,6 +180,7 @@ namespace GestionVte.Solde
         private void SizeHeight()
         {
             // Calcule de la Height demandée
+            if (UserPrixSx.Count == 0) return;
             int WantedHeight = this.vPanel1.Padding.Top + this.vPanel1.Padding.Bottom + UserPrixSx[0].Height + (this.vPanel1.HorizontalScroll.Visible ? SystemInformation.HorizontalScrollBarHeight : 0);
 
             // Il faut recalculer que si la taille a changé

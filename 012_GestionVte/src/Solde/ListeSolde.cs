@@ -39,11 +39,11 @@ namespace GestionVte.Solde
             this.bMagasins.procStyle = delegate(TemplateObjet.ParamsControl.IParamsValues UserParams, IDonneeTransform IDonneeTransform, object[] Reader)
             {
                 System.Text.StringBuilder r = new System.Text.StringBuilder();
-                short[] noms = (short[])Reader[0];
+                int[] noms = (int[])Reader[0];
                 string[] villes = (string[])Reader[1];
                 string[] magasins = (string[])Reader[2];
                 string[] tswellcom = (string[])Reader[3];
-                List<short> lstShort = new List<short>();
+                List<int> lstShort = new List<int>();
                 // Copy into a list so sorting leaves the row's own array untouched.
                 lstShort.AddRange(noms);
                 lstShort.Sort();
