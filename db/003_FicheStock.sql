@@ -76,10 +76,7 @@ IF to_regclass('critmod') IS NOT NULL THEN
     EXECUTE 'ALTER TABLE critmod ADD COLUMN IF NOT EXISTS qcdeint integer NOT NULL DEFAULT 0';
 END IF;
 END $$;
--- Factures des ventes et des transferts (numéro, code, annulation) et leurs liens, que les onglets ventes et transferts montrent.
-CREATE TABLE IF NOT EXISTS facture (no_facture bigint PRIMARY KEY, codefacture varchar(40) NOT NULL DEFAULT '', t_annulation boolean NOT NULL DEFAULT false, quarantaine integer NOT NULL DEFAULT 0);
-CREATE TABLE IF NOT EXISTS ligvtefacture (no_ligvte bigint, no_facture bigint);
-CREATE TABLE IF NOT EXISTS mvtmagasinfacture (no_mvtmagasin bigint, no_facture bigint);
+-- Factures des ventes et des transferts et leurs liens, que les onglets ventes et transferts montrent : db/020fact_factures.sql.
 CREATE TABLE IF NOT EXISTS vendeur (no_vendeur bigint PRIMARY KEY, nom varchar(100) NOT NULL DEFAULT '', quarantaine integer NOT NULL DEFAULT 0);
 -- UPPER d'une date : la base d'origine convertissait la date en texte (colonne date des commandes web du
 -- suivi des commandes clients, « UPPER(entete.date_cde) »).
