@@ -1085,7 +1085,6 @@ string.Format(@"SELECT code_magasin, code, stock, pva, cri.premiere_date_liv, cr
                 _CookieAwareWebClient.DownloadFile(url, filename);
 
                 IEReplicateur IEReplicateur = new IEReplicateur(ContexteMetier.ProgressTraitment, ContexteMetier.SqlConnection, ContexteMetier.RepEnvironment, _AdherentSync.No_Param_Referencier);
-                IEReplicateur.SetLog(_ULog);
                     
                 new IModele(IEReplicateur, ContexteMetier.UserParams, IEReplicateur.OptionImp, _AdherentSync.No_Param_Referencier, ContexteMetier.UserParams.LocalComportement.CollectionDefaut, "", "32768", _AdherentSync.Magasins, false, "16384").Importer(filename, ContexteMetier.ProgressTraitment);
 

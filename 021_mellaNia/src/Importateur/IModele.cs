@@ -181,7 +181,7 @@ namespace mellaNia.Importateur
                 for (int i = 0; i < 4; i++)
                     if (_AModifier(Modele.No_Categories[i]))
                         Champs.Add(new Field("no_categorie" + (i + 1), Modele.No_Categories[i]));
-                if (!_AModifier(No_Modele))
+                if (!_AModifier(No_Modele) && IExtracteur.IsLog())
                     IExtracteur.Message(LoadPack.StringFormat("Création du modèle {0}", Modele.Code));
                 No_Modele = Ecrire(Source, "modele", Champs.ToArray(), No_Modele);
 
