@@ -37,6 +37,7 @@ using Parametre;
 using DesignProgress.Pages;
 using LanveTo;
 using LectureCodeBarres;
+using ControlCode = LectureCodeBarres.ControlCode;
 using ExtractionWindow.PlugIn;
 using SelectionUniversel.Definition;
 using Filters.FilterBlocks;
@@ -1008,7 +1009,7 @@ namespace GestionVte.Solde
 		private VRadioButton vRadioCritMod;
 		private VRadioButton vRadioModele;
 		protected VChoixBouton vChoixSolde;
-		private LectureCodeBarres.ControlCode vTextBoxCB;
+		private ControlCode vTextBoxCB;
 		private BStyle bStyle1;
 		private BStyle bStyle2;
 		private System.Windows.Forms.ImageList imageList;
@@ -1070,7 +1071,7 @@ namespace GestionVte.Solde
 			this.vChoixSolde = new VChoixBouton();
 			this.vRadioCritMod = new VRadioButton();
 			this.vRadioModele = new VRadioButton();
-			this.vTextBoxCB = new LectureCodeBarres.ControlCode();
+			this.vTextBoxCB = new ControlCode();
 			this.bStyle1 = new BStyle();
 			this.bStyle2 = new BStyle();
 			this.imageList = new System.Windows.Forms.ImageList(this.components);
