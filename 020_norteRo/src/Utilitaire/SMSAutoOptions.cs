@@ -188,24 +188,8 @@ namespace norteRo.Utilitaire
         {
             this.Flags |= CronTabOptions.Progress;
             OutArgs.IsError = false;
-            if (!_Configuration.GenererMailing)
-                return;
-            // Le publipostage du jour avec la sélection des options, puis ses envois SMS et mobiles ; le compte rendu les décrit.
-            MetierMailing Mailing = new MetierMailing();
-            Mailing.SetMailingLibelle(LoadResources.LoadPack.StringFormat("SMS automatique du {0:g}", DateTime.Now));
-            Mailing.SetMailingDateExp(DateTime.Now);
-            MailingParams P = Mailing.GetMailingParams(), O = _Configuration.MailingParams;
-            P.Filters = O.Filters; P.AllClient = O.AllClient; P.ExludeClient = O.ExludeClient; P.Bons = O.Bons; P.Methods = O.Methods; P.SmsMessage = O.SmsMessage; P.MobileMessage = O.MobileMessage;
-            Mailing.Sauvegarde(ctx, true);
-            OutArgs.Message = LoadResources.LoadPack.StringFormat("<p>Publipostage {0} ({1})</p>", Mailing.GetMailingLibelle(), Mailing.GetMailingNoMailing());
-            if (Array.IndexOf(P.Methods, TypeEnvoi.SMS) >= 0)
-            {
-                Mailing.InitSMS(ctx);
-                SendSMS.Travail Travail = Mailing.SetEnvoiPublicPostage(ctx, P.SmsMessage, true);
-                OutArgs.Message += LoadResources.LoadPack.StringFormat("<p>Envoi SMS {0} : {1} SMS</p>", Travail.id_travail, Travail.Nb_Membre);
-            }
-            if (Array.IndexOf(P.Methods, TypeEnvoi.Mobile) >= 0)
-                Mailing.SetEnvoiPublicPostageFidelisa(ctx, P.MobileMessage);
+           
+            SMSAutoMailing.Generer(ctx, _Configuration, OutArgs);
         }
     }
 }
