@@ -178,24 +178,6 @@ namespace Browse
 
         #region Lecture groupée ou à grille de tailles
 
-        /// <summary>Champs d'une liste SQL, séparés aux virgules de premier niveau.</summary>
-        internal static List<string> _Champs(string Liste)
-        {
-            List<string> l = new List<string>();
-            int niveau = 0, debut = 0;
-            bool texte = false;
-            for (int i = 0; i < Liste.Length; i++)
-            {
-                char c = Liste[i];
-                if (c == '\'') texte = !texte;
-                else if (!texte && c == '(') niveau++;
-                else if (!texte && c == ')') niveau--;
-                else if (!texte && niveau == 0 && c == ',') { l.Add(Liste.Substring(debut, i - debut).Trim()); debut = i + 1; }
-            }
-            if (Liste.Trim() != "") l.Add(Liste.Substring(debut).Trim());
-            return l;
-        }
-
         private static readonly System.Text.RegularExpressions.Regex _Agregat = new System.Text.RegularExpressions.Regex(@"(?i)\b(sum|count|min|max|avg|array_accum|array_agg|string_agg|bool_or|bool_and|every)\s*\(");
 
         /// <summary>Requête de la liste : colonnes, référence, SqlAddColSelect, valeur et position de taille ; filtre, groupement, ordre, limite.</summary>
@@ -204,13 +186,13 @@ namespace Browse
             List<string> champs = new List<string>();
             foreach (BrowseColumnHeader c in _Colonnes()) champs.AddRange(c.Champs.Length == 0 ? new[] { "NULL" } : c.Champs);
             champs.Add(SqlChampDeReference == "" ? "NULL" : SqlChampDeReference);
-            if (SqlAddColSelect != "") champs.AddRange(_Champs(SqlAddColSelect));
+            if (SqlAddColSelect != "") champs.AddRange(BrowseColumnHeader._Decoupe(SqlAddColSelect));
             NbChamps = champs.Count;
             _NbDonneeGT = 0;
             if (_CreeGT && SqlChampDonneeGT != "" && SqlPosGT != "")
             {
                 // La valeur de taille (un champ, ou la quantité puis son texte), puis sa position.
-                List<string> donnee = _Champs(SqlChampDonneeGT);
+                List<string> donnee = new List<string>(BrowseColumnHeader._Decoupe(SqlChampDonneeGT));
                 _NbDonneeGT = donnee.Count;
                 champs.AddRange(donnee);
                 champs.Add(SqlPosGT + " AS gt_pos");
@@ -227,7 +209,7 @@ namespace Browse
             if (_ActiveGroupeBy)
             {
                 List<string> groupe = new List<string>();
-                if (SqlManualGroupBy != "") groupe.AddRange(_Champs(SqlManualGroupBy));
+                if (SqlManualGroupBy != "") groupe.AddRange(BrowseColumnHeader._Decoupe(SqlManualGroupBy));
                 foreach (string c in champs)
                 {
                     string e = System.Text.RegularExpressions.Regex.Replace(c, @"(?i)\s+as\s+\w+\s*$", "");
