@@ -2,7 +2,6 @@
 using System;
 using System.Globalization;
 using System.Windows.Forms;
-using VReport.Formaters;
 
 namespace LienSGBDM.Impressions
 {
@@ -14,17 +13,7 @@ namespace LienSGBDM.Impressions
         /// <summary>Construit l'état (ses données lues par le service) sur un fil à part, puis le passe à l'aperçu.</summary>
         public static void BuildAndPreview(Form Owner, VReport.VReport Report, CultureInfo Culture = null)
         {
-            DesignProgress.Traitment T = new DesignProgress.Traitment(LoadResources.LoadPack.Translate("Construction de l'état"));
-            IPrintableFormater formater = null;
-            T.TraitmentProc += delegate { formater = Report.Build(SGBDM.ListeConnexions, T, Culture ?? CultureInfo.CurrentCulture) as IPrintableFormater; };
-            T.TraitmentComplete += delegate (DesignProgress.Traitment S, Exception E, ref bool H)
-            {
-                if (E != null) return;
-                LastReport = Report;
-                LastFormater = formater;
-                if (Launched != null) Launched(Owner, EventArgs.Empty);
-            };
-            T.BeginExecute(Owner);
+            _Construit(Owner, c => new System.Collections.Generic.List<VReport.VReport> { Report }, Culture ?? CultureInfo.CurrentCulture);
         }
     }
 }

@@ -82,17 +82,20 @@ namespace LienSGBDM.Impressions
 
         private static void _Construit(Form Owner, Func<ContexteFrontEnd, List<VReport.VReport>> Etats, CultureInfo Culture)
         {
-            DesignProgress.Traitment T = new DesignProgress.Traitment();
+            DesignProgress.Traitment T = new DesignProgress.Traitment(LoadResources.LoadPack.Translate("Construction de l'état"));
             List<VReport.VReport> construits = null;
+            VReport.Formaters.IPrintableFormater formater = null;
             T.TraitmentProc += delegate
             {
                 construits = Etats(new ContexteFrontEnd(T));
-                foreach (VReport.VReport E in construits) E.Build(SGBDM.ListeConnexions, T, Culture);
+                foreach (VReport.VReport E in construits) formater = E.Build(SGBDM.ListeConnexions, T, Culture) as VReport.Formaters.IPrintableFormater;
             };
             T.TraitmentComplete += delegate (DesignProgress.Traitment S, Exception E, ref bool H)
             {
                 if (E != null) return;
                 LastReports = construits;
+                LastReport = construits.Count == 0 ? null : construits[construits.Count - 1];
+                LastFormater = formater;
                 Launched?.Invoke(Owner, EventArgs.Empty);
             };
             T.BeginExecute(Owner);
