@@ -66,6 +66,8 @@ namespace EditionsSpec.Etiquettes
     {
         /// <summary>Requête des étiquettes : no_article, code, code modèle, libellé modèle, critère, taille, marque, prix, prix soldés 1 à 6, quantité.</summary>
         public string Requete = "";
+        /// <summary>Valeurs des paramètres @p0, @p1... de la requête.</summary>
+        public List<string> Valeurs = new List<string>();
         public string No_Etiquette = "";
         /// <summary>Type des bons lus (ConstructPlancheMvt), null sinon.</summary>
         public MetierMvt.TypeRealMvt? TypeBon;
@@ -122,9 +124,16 @@ namespace EditionsSpec.Etiquettes
             }
         }
 
-        private static string _In(string Colonne, IEnumerable<string> Valeurs)
+        /// <summary>Le paramètre de la requête qui reçoit la valeur.</summary>
+        internal string _P(string Valeur)
         {
-            return Valeurs == null ? "" : " AND " + Colonne + " IN (" + (Valeurs.Any() ? StringSQL.GenerationIN(Valeurs) : "NULL") + ")";
+            Valeurs.Add(Valeur);
+            return "@p" + (Valeurs.Count - 1);
+        }
+
+        private string _In(string Colonne, IEnumerable<string> Liste)
+        {
+            return Liste == null ? "" : " AND " + Colonne + " IN (" + (Liste.Any() ? string.Join(", ", Liste.Select(_P)) : "NULL") + ")";
         }
 
         private static string _Filtre(ISqlConnectionsPoolPrimaire Pool, IParamsValues UserParams, string Requete, string XmlFilter)
@@ -143,7 +152,8 @@ namespace EditionsSpec.Etiquettes
             StringBuilder S = new StringBuilder("SELECT article.no_article::varchar, ");
             S.Append(Vitrine ? "''" : _Code).Append(", modele.code_modele, modele.libelle, critmod.libelle, ").Append(Vitrine ? "''" : "libtaille.libelle");
             S.Append(", marque.libelle, article.pva");
-            for (int i = 1; i <= 6; i++) S.Append(Soldes == null ? ", NULL::numeric" : ", (SELECT MIN(sp.pvs" + i + ") FROM soldeprix AS sp JOIN soldemagasin AS sm ON (sm.no_soldemagasin = sp.no_soldemagasin) WHERE sp.no_article = article.no_article AND sp.quarantaine = 0" + _In("sm.no_soldeentete", Soldes) + ")");
+            string InSoldes = _In("sm.no_soldeentete", Soldes);
+            for (int i = 1; i <= 6; i++) S.Append(Soldes == null ? ", NULL::numeric" : ", (SELECT MIN(sp.pvs" + i + ") FROM soldeprix AS sp JOIN soldemagasin AS sm ON (sm.no_soldemagasin = sp.no_soldemagasin) WHERE sp.no_article = article.no_article AND sp.quarantaine = 0" + InSoldes + ")");
             S.Append(Vitrine ? ", 1" : ", q.qte").Append(" FROM (").Append(Quantites).Append(") AS q JOIN article ON (article.no_article = q.no_article)");
             S.Append(" LEFT JOIN critmod ON (critmod.no_critmod = article.no_critmod) LEFT JOIN modele ON (modele.no_modele = critmod.no_modele)");
             S.Append(" LEFT JOIN marque ON (marque.no_marque = modele.no_marque) LEFT JOIN libtaille ON (libtaille.no_libtaille = article.no_libtaille)");
@@ -159,11 +169,12 @@ namespace EditionsSpec.Etiquettes
                                         string Qte, string No_Etiquette, List<string> PromoSolde, bool Vitrine)
         {
             string No_Bon, No_Ligne, Condition;
+            Valeurs.Clear();
             string From = _From(TypeBon, out No_Bon, out No_Ligne, out Condition);
             string Quantites = "SELECT article.no_article, SUM(" + (Qte ?? GetQtyStringFor(TypeBon)) + ")::int AS qte FROM " + From
                 + " LEFT JOIN critmod ON (critmod.no_critmod = article.no_critmod) LEFT JOIN modele ON (modele.no_modele = critmod.no_modele) WHERE " + Condition
                 + _In(No_Bon, Bons) + _In(No_Ligne, Lignes) + _In("article.no_article", Articles)
-                + (No_Etiquette == null ? "" : " AND modele.no_etiquette = " + StringSQL.GenerationIN(new[] { No_Etiquette }));
+                + (No_Etiquette == null ? "" : " AND modele.no_etiquette = " + _P(No_Etiquette));
             Quantites += _Filtre(Pool, UserParams, Quantites, XmlFilter) + " GROUP BY article.no_article";
             this.Etiquette = Etiquette;
             this.No_Etiquette = No_Etiquette ?? "";
@@ -175,7 +186,8 @@ namespace EditionsSpec.Etiquettes
         public void ConstructPlancheArticle(ProgressTraitment Traitment, IParamsValues UserParams, ISqlConnectionsPoolPrimaire Pool, VReport.Etiquette.Etiquette Etiquette,
                                            List<string> Articles, string XmlFilter, string Qte)
         {
-            string Quantites = "SELECT article.no_article, " + Convert.ToInt32(Qte, CultureInfo.InvariantCulture) + " AS qte FROM article WHERE true" + _In("article.no_article", Articles);
+            Valeurs.Clear();
+            string Quantites = "SELECT article.no_article, " + _P(Convert.ToInt32(Qte, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture)) + "::int AS qte FROM article WHERE true" + _In("article.no_article", Articles);
             Quantites += _Filtre(Pool, UserParams, Quantites, XmlFilter);
             this.Etiquette = Etiquette;
             _Requete(Quantites, null, false);
@@ -185,12 +197,13 @@ namespace EditionsSpec.Etiquettes
         public void ConstructPlancheSoldes(ProgressTraitment Traitment, IParamsValues UserParams, ISqlConnectionsPoolPrimaire Pool, VReport.Etiquette.Etiquette Etiquette,
                                            string No_SoldeEntete, int NoDemarque, IEnumerable<string> Magasins, string XmlFilter, string Qte, string No_Etiquette, bool Vitrine)
         {
-            string Soldes = StringSQL.GenerationIN(new[] { No_SoldeEntete });
-            string Quantites = "SELECT DISTINCT article.no_article, " + (Qte == null ? "article.stock" : Convert.ToInt32(Qte, CultureInfo.InvariantCulture).ToString()) + " AS qte"
+            Valeurs.Clear();
+            string Soldes = _P(No_SoldeEntete);
+            string Quantites = "SELECT DISTINCT article.no_article, " + (Qte == null ? "article.stock" : _P(Convert.ToInt32(Qte, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture)) + "::int") + " AS qte"
                 + " FROM soldeprix LEFT JOIN soldemagasin ON (soldemagasin.no_soldemagasin = soldeprix.no_soldemagasin) LEFT JOIN magasin ON (magasin.no_magasin = soldemagasin.no_magasin)"
                 + " LEFT JOIN article ON (article.no_article = soldeprix.no_article) LEFT JOIN critmod ON (critmod.no_critmod = article.no_critmod) LEFT JOIN modele ON (modele.no_modele = critmod.no_modele)"
                 + " WHERE soldeprix.quarantaine = 0 AND soldemagasin.quarantaine = 0 AND soldemagasin.no_soldeentete = " + Soldes
-                + _In("soldemagasin.no_magasin", Magasins) + (No_Etiquette == null ? "" : " AND modele.no_etiquette = " + StringSQL.GenerationIN(new[] { No_Etiquette }));
+                + _In("soldemagasin.no_magasin", Magasins) + (No_Etiquette == null ? "" : " AND modele.no_etiquette = " + _P(No_Etiquette));
             Quantites += _Filtre(Pool, UserParams, Quantites, XmlFilter);
             this.Etiquette = Etiquette;
             this.No_Etiquette = No_Etiquette ?? "";
@@ -206,7 +219,7 @@ namespace EditionsSpec.Etiquettes
         {
             List<LigneEtiquette> L = new List<LigneEtiquette>();
             if (Requete == "") return L;
-            new SQLDirectReader(Pool, Requete).OnData((Reader, Result) =>
+            new SQLDirectReader(Pool, TypeQuery.Reader, Requete, Valeurs.Cast<object>().ToArray()).OnData((Reader, Result) =>
             {
                 while (Result.DataReader.Read())
                 {
@@ -267,7 +280,7 @@ namespace EditionsSpec.Etiquettes
         {
             VReport.Etiquette.Etiquettes Format = null;
             if (!string.IsNullOrEmpty(No_Etiquette))
-                new SQLDirectReader(Pool, "SELECT libelle, xml_def FROM etiquette WHERE no_etiquette = " + StringSQL.GenerationIN(new[] { No_Etiquette ?? "" })).OnData((Reader, Result) =>
+                new SQLDirectReader(Pool, TypeQuery.Reader, "SELECT libelle, xml_def FROM etiquette WHERE no_etiquette = @p0", No_Etiquette).OnData((Reader, Result) =>
             {
                 if (Result.DataReader.Read())
                 {
@@ -365,7 +378,7 @@ namespace EditionsSpec.Etiquettes
                 C.ConstructPlancheMvt(Traitment, UserParams, Pool, C.Etiquette, TypeBon, null, Ligne, null, null, Qte > 0 ? Qte.ToString() : null, Etiquette, null, false);
             else
                 C.ConstructPlancheArticle(Traitment, UserParams, Pool, C.Etiquette, Ligne, null, Qte.ToString());
-            if (NoFiltreMarque != null) C.Requete += " AND modele.no_marque = " + StringSQL.GenerationIN(new[] { NoFiltreMarque });
+            if (NoFiltreMarque != null) C.Requete += " AND modele.no_marque = " + C._P(NoFiltreMarque);
             return C;
         }
     }

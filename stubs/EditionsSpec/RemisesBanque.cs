@@ -39,9 +39,9 @@ namespace EditionsSpec.RemisesBanque
         {
             List<LigneRemise> l = new List<LigneRemise>();
             if (No_Remises.Length > 0)
-                new SQLDirectReader((TemplateObjet.ISqlConnectionsPoolPrimaire)Pool, "SELECT e.no_entremisebanque::varchar, e.code_remise, e.libelle, rb.date_vte, rb.banque, rb.nom, rb.prenom, rb.montant"
+                new SQLDirectReader((TemplateObjet.ISqlConnectionsPoolPrimaire)Pool, TypeQuery.Reader, "SELECT e.no_entremisebanque::varchar, e.code_remise, e.libelle, rb.date_vte, rb.banque, rb.nom, rb.prenom, rb.montant"
                     + " FROM remisebanque AS rb JOIN entremisebanque AS e ON (e.no_entremisebanque = rb.no_entremisebanque)"
-                    + " WHERE rb.quarantaine = 0 AND e.no_entremisebanque IN (" + RepCommon.StringSQL.GenerationIN(No_Remises) + ") ORDER BY e.no_entremisebanque, rb.date_vte").OnData((R, D) =>
+                    + " WHERE rb.quarantaine = 0 AND e.no_entremisebanque IN (" + string.Join(", ", No_Remises.Select((V, i) => "@p" + i)) + ") ORDER BY e.no_entremisebanque, rb.date_vte", No_Remises.Cast<object>().ToArray()).OnData((R, D) =>
                 {
                     while (D.DataReader.Read())
                         l.Add(new LigneRemise

@@ -42,7 +42,10 @@ namespace ManagedReports.DataConnectors
             if (_Lus == null)
             {
                 Dictionary<string, LibWrapperValue> Lus = new Dictionary<string, LibWrapperValue>();
-                Contexte.SQLReader("SELECT * FROM (" + Query.Query + ") AS w (no, code, libelle) WHERE w.no IN (" + RepCommon.StringSQL.GenerationINCote(_Declares) + ")",
+                string[] Nos = new string[_Declares.Count], Params = new string[_Declares.Count];
+                _Declares.CopyTo(Nos);
+                for (int i = 0; i < Nos.Length; i++) Params[i] = "@p" + i;
+                Contexte.SQLReaderParam("SELECT * FROM (" + Query.Query + ") AS w (no, code, libelle) WHERE w.no IN (" + string.Join(", ", Params) + ")", Nos,
                     (SQLReaderResult R) => Lus[R.DataReader.GetString(0)] = new LibWrapperValue { Code = R.DataReader.GetString(1) ?? "", Libelle = R.DataReader.GetString(2) ?? "" });
                 _Lus = Lus;
             }

@@ -26,7 +26,7 @@ namespace ImpressionDirect.Ticket
         {
             if (!IsPort())
                 throw new logger.UEG_Exception(150994989, LoadPack.Translate(": Erreur de paramétrage sur le port ou le port n'est pas disponible"));
-            string Magasin = Convert.ToString(ContexteMetier.SQLReader(string.Format("SELECT code_magasin || ' ' || nom FROM magasin WHERE no_magasin = {0}", Convert.ToInt64(no_magasin))));
+            string Magasin = Convert.ToString(ContexteMetier.SQLReaderParam("SELECT code_magasin || ' ' || nom FROM magasin WHERE no_magasin = @p0", Convert.ToInt64(no_magasin)));
             int Largeur = ParamIDirect.OptionIDirect.InformationEpson.LargeurTicket.PoliceA;
             Open();
             try
