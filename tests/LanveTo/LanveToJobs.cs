@@ -240,6 +240,15 @@ namespace Tests.LanveTo
             finally { f.Close(); }
         }
 
+        // A code shown as "site-number" (2-5) is read back as the number it stands for: number << 14, plus the site.
+        [Fact]
+        public void CodeEntry_ReadsAShownCodeBackAsItsNumber()
+        {
+            var saisie = new ControlCode { Text = "2-5" };
+            Assert.True(saisie.OnValidating());
+            Assert.Equal((5L << 14) | 2, saisie.Value);
+        }
+
         [Fact]
         public void MovementTypePicker_ListsTheTypes_WithoutLicenceTheOneStoreTypesOnly()
         {
