@@ -11,7 +11,7 @@ namespace Tests.RensarenRepConsole
     /// <summary>La console du service démarrée comme le dit README (un tick par seconde) : les tâches de crontab et le travail périodique de 020.</summary>
     public class RensarenRepConsoleCron
     {
-        static Process Service(StringBuilder output, string Env = "")
+        internal static Process Service(StringBuilder output, string Env = "")
         {
             string conf = RensarenRepConsoleJobs.Conf(File.ReadAllText(RensarenRepConsoleJobs.Sample).Replace("<ListenPort>3000</ListenPort>", "<ListenPort>" + RensarenRepConsoleJobs.FreePort() + "</ListenPort>")
                 .Replace("<HttpPort>3080</HttpPort>", "<HttpPort>0</HttpPort>").Replace("<CronInterval>60</CronInterval>", "<CronInterval>1</CronInterval>"));
@@ -24,7 +24,7 @@ namespace Tests.RensarenRepConsole
             return Condition();
         }
 
-        static void Arreter(Process service)
+        internal static void Arreter(Process service)
         {
             Process.Start("kill", "-INT " + service.Id).WaitForExit();
             if (!service.WaitForExit(30000)) service.Kill();
@@ -44,14 +44,20 @@ namespace Tests.RensarenRepConsole
             Db.Scalar("INSERT INTO article (no_article, no_critmod, no_magasin) VALUES (@p0, @p0, 16385)", n);
             Db.Scalar("INSERT INTO ligvte (no_ligvte) VALUES (@p0)", n);
             Db.Scalar("INSERT INTO detvte (no_detvte, no_ligvte, no_article, qt_vte, maj, defectueux) VALUES (@p0, @p0, @p0, -1, 2, true)", n);
-            long no = Convert.ToInt64(Db.Scalar("INSERT INTO crontab (libelle, no_profil, operation) VALUES ('Défectueux', 16385, 'norteRo.Utilitaire.TacheCronGDefectueux, piu-GestionStock') RETURNING no_crontab"));
+            // La ligne sous un profil qui a son e-mail : le compte rendu de la tâche lui est envoyé (serveur de courrier de .ci/setup-mail.sh).
+            string Code = Db.Code();
+            long no = Convert.ToInt64(Db.Scalar("INSERT INTO crontab (libelle, no_profil, operation) VALUES (@p0, @p1, 'norteRo.Utilitaire.TacheCronGDefectueux, piu-GestionStock') RETURNING no_crontab", "Défectueux " + Code, Tests.norteRo.MailJobs.Profil(Code)));
             var output = new StringBuilder();
             Process service = Service(output);
             try
             {
                 Assert.True(Attendre(() => (bool)Db.Scalar("SELECT gdefectueux FROM detvte WHERE no_detvte = @p0", n)), output.ToString());
-                Assert.True(Attendre(() => output.ToString().Contains("Tâche planifiée Défectueux exécutée")), output.ToString());
-                Assert.True((bool)Db.Scalar("SELECT nextexecution > lastexecution FROM crontab WHERE no_crontab = @p0", no));
+                Assert.True(Attendre(() => output.ToString().Contains("Tâche planifiée Défectueux " + Code + " exécutée")), output.ToString());
+                Assert.True(Attendre(() => Equals(Db.Scalar("SELECT nextexecution > lastexecution FROM crontab WHERE no_crontab = @p0", no), true)), output.ToString());
+                global::NetworkLayer.Utilitaires.MailClients.Mail M = Tests.norteRo.ServicesFixture.Courrier(Code);
+                Assert.NotNull(M);
+                Assert.Contains(Code + "@exemple.fr", M.GetHeaderValue("To", ""));
+                Assert.Contains("Le robot de t", M.MessageBody);
             }
             finally
             {

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using global::NetworkLayer.Utilitaires;
@@ -34,18 +33,9 @@ namespace Tests.norteRo
         public readonly string Hote;
         private readonly Process _Services;
 
-        public static int PortLibre()
-        {
-            TcpListener L = new TcpListener(IPAddress.Loopback, 0);
-            L.Start();
-            int Port = ((IPEndPoint)L.LocalEndpoint).Port;
-            L.Stop();
-            return Port;
-        }
-
         public ServicesFixture()
         {
-            Hote = "127.0.0.1:" + PortLibre();
+            Hote = "127.0.0.1:" + Tests.RensarenRepConsole.RensarenRepConsoleJobs.FreePort();
             _Services = Process.Start(new ProcessStartInfo("mono", "\"" + Bin + "FidelisaSms.exe\" port=" + Hote.Split(':')[1]) { UseShellExecute = false, RedirectStandardOutput = true });
             Assert.StartsWith("FidelisaSms", _Services.StandardOutput.ReadLine());
             new Thread(() => _Services.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
@@ -166,7 +156,7 @@ namespace Tests.norteRo
         }
 
         /// <summary>Profil neuf comme 020 MetierProfil l'enregistre (droits d'administrateur, magasin 16385, son e-mail, son utilisateur d'historique) et ses paramètres (params_profil).</summary>
-        private static long Profil(string Code, params string[] Parametres)
+        internal static long Profil(string Code, params string[] Parametres)
         {
             long Profil = Convert.ToInt64(Db.Scalar("SELECT COALESCE(max(no_profil), 0) + 1 FROM profil"));
             Db.Scalar("INSERT INTO profil (no_profil, utilisateur, rights, no_magasin, email) VALUES (@p0, @p1, 'Right_Admin_System', 16385, @p2)", Profil, "cron" + Code, Code + "@exemple.fr");
@@ -179,35 +169,14 @@ namespace Tests.norteRo
         /// <summary>Le service (console 004, ports libres, tâches vérifiées chaque seconde) avec une ligne de crontab qui lance Operation sous Profil, le temps d'Attendre.</summary>
         private static void Crontab(long Profil, string Libelle, string Operation, Action Attendre)
         {
-            string Conf = Path.GetTempFileName();
-            File.WriteAllText(Conf, File.ReadAllText(Path.Combine(ServicesFixture.Bin, "../004_RensarenRepConsole/repdconf.xml"))
-                .Replace("<ListenPort>3000</ListenPort>", "<ListenPort>" + ServicesFixture.PortLibre() + "</ListenPort>").Replace("<HttpPort>3080</HttpPort>", "<HttpPort>0</HttpPort>")
-                .Replace("<CronInterval>60</CronInterval>", "<CronInterval>1</CronInterval>"));
             long Ligne = Convert.ToInt64(Db.Scalar("INSERT INTO crontab (libelle, no_profil, operation) VALUES (@p0, @p1, @p2) RETURNING no_crontab", Libelle, Profil, Operation));
-            using (Process Service = Process.Start(new ProcessStartInfo("mono", "\"" + ServicesFixture.Bin + "RensarenRepConsole.exe\" conf=" + Conf) { UseShellExecute = false, RedirectStandardOutput = true }))
+            Process Service = Tests.RensarenRepConsole.RensarenRepConsoleCron.Service(new StringBuilder());
+            try { Attendre(); }
+            finally
             {
-                Service.OutputDataReceived += (s, e) => { };
-                Service.BeginOutputReadLine();
-                try { Attendre(); }
-                finally
-                {
-                    Service.Kill();
-                    Db.Scalar("DELETE FROM crontab WHERE no_crontab = @p0", Ligne);
-                }
+                Tests.RensarenRepConsole.RensarenRepConsoleCron.Arreter(Service);
+                Db.Scalar("DELETE FROM crontab WHERE no_crontab = @p0", Ligne);
             }
-        }
-
-        [Fact]
-        public void DefectiveGoodsReportReachesTheTaskProfileFromTheServicesCrontab()
-        {
-            string Code = Db.Code();
-            Crontab(Profil(Code), "Défectueux " + Code, "norteRo.Utilitaire.TacheCronGDefectueux, piu-GestionStock", () =>
-            {
-                Mail M = ServicesFixture.Courrier(Code);
-                Assert.NotNull(M);
-                Assert.Contains(Code + "@exemple.fr", M.GetHeaderValue("To", ""));
-                Assert.Contains("Le robot de t", M.MessageBody);
-            });
         }
 
         [Fact]
