@@ -73,26 +73,33 @@ namespace Tests.ImpressionDirect
             Assert.Contains("4006381333931         T1         5\n", imprime);
             Assert.Contains("Quantité totale", imprime);
             Assert.EndsWith("\x1D" + "VB\0", imprime);
+
+            // A ticket printer without a port refuses to print.
+            Assert.Throws<logger.UEG_Exception>(() => new ImpressionTransfert().Print(new ContexteFrontEnd(new ProgressTraitment()), new Port.Params.OptionSaisieBarre { No_Entetes = { prep } }));
         }
 
         [Fact]
-        public void Label_PrintedInEltron_OnTheLabelPortsFile_UnsetPortRefuses()
+        public void LabelSheetOfAMovement_SentAsTheShopsPrintPreparation_WithItsEltronLabels()
         {
-            string[] ports = Ports();
-            long a = Article("4006381333948", 24.5m);
-            var c = new ContexteFrontEnd(new ProgressTraitment());
+            long a = Article("4006381333948", 24.5m), bon = a + 1;
+            Jobs.Sql("INSERT INTO etiquette (no_etiquette, libelle) VALUES (@p0, 'Format 014')", a);
+            Jobs.Sql("UPDATE modele SET no_etiquette = @p0 WHERE no_modele = @p0", a);
+            Jobs.Sql("INSERT INTO entmvt (no_entmvt, no_magasin, code_ent) VALUES (@p0, 16385, @p0)", bon);
+            Jobs.Sql("INSERT INTO ligmvt (no_ligmvt, no_entmvt, no_critmod) VALUES (@p0, @p0, @p1)", bon, a);
+            Jobs.Sql("INSERT INTO detmvt (no_detmvt, no_ligmvt, no_article, qt_liv) VALUES (@p0, @p0, @p1, 3)", bon, a);
 
-            ParamIDirect.OptionIDirect.PortEltron.PrintEtiquetteBon(c, new OptionBons { Ligne = { a.ToString() }, Qte = 3 });
+            // 014's label sheets of a movement, sent as a print preparation to the movement's shop.
+            var planches = global::ImpressionDirect.PlanchesEtiquettes.PlancheGenerator.CreatePlanchesForMvt(new ContexteFrontEnd(new ProgressTraitment()),
+                global::norteRo.Metier.Mouvement.MetierMvt.TypeRealMvt.Mvt, new[] { bon.ToString() }, null, null, new ParamsEtiqEdit(), true);
 
-            string imprime = Cp850.GetString(File.ReadAllBytes(ports[1]));
-            Assert.StartsWith("I8,A,001\nq400\nN\n", imprime);
-            Assert.Contains("A20,40,0,2,1,1,N,\"V" + a + " Veste 014\"\n", imprime);
-            Assert.Contains("B20,90,0,E30,2,4,60,B,\"4006381333948\"\n", imprime);
-            Assert.Contains("\"24" + System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator + "50\"\nP3\n", imprime);
-
-            // No port set for the cheque printer: none; a ticket printer without a port refuses to print.
-            Assert.Null(ParamIDirect.OptionIDirect.PortCheque);
-            Assert.Throws<logger.UEG_Exception>(() => new ImpressionTransfert().Print(c, new Port.Params.OptionSaisieBarre()));
+            Assert.Equal(a.ToString(), Assert.Single(planches).NoEtiq);
+            string xml = Convert.ToString(global::Tests.RepGestionBase.Db.Scalar("SELECT paramsxml FROM prepaimpression WHERE no_etiquette = @p0 AND no_magasin = 16385 AND nbetiquettes = 3", a));
+            var travail = global::EditionsSpec.TravailPrepare.TravailImpressionPreparee.LoadFromXML(xml);
+            Assert.Equal(3, Assert.Single(travail.Lignes).Qte);
+            Assert.StartsWith("I8,A,001\nq400\nN\n", travail.EltronData);
+            Assert.Contains("A20,40,0,2,1,1,N,\"V" + a + " Veste 014\"\n", travail.EltronData);
+            Assert.Contains("B20,90,0,E30,2,4,60,B,\"4006381333948\"\n", travail.EltronData);
+            Assert.Contains("\"24" + System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator + "50\"\nP3\n", travail.EltronData);
         }
     }
 }
