@@ -111,14 +111,7 @@ namespace Tests.norteRo
         /// <summary>Client enregistré avec sa carte à points (10 points), son e-mail et son portable ; rend son numéro de membre.</summary>
         private static long Client(ContexteMetier Ctx, string Nom, string Mail, string Portable)
         {
-            Db.Scalar("INSERT INTO magasin (no_magasin, code_magasin, nom, no_monnaies) VALUES (99019, 99019, 'Test 019', 1) ON CONFLICT DO NOTHING");
-            MetierTypeCarteClient T = new MetierTypeCarteClient();
-            T.SetTypeCarteLibelle("Points " + Db.Code());
-            T.SetMagasin(new List<long> { 99019 });
-            T.SetTypeCarte(global::torbeZo.TypeCarte.CartePoint);
-            T.GetOptionPoint().PointDefaut = 10;
-            T.GetOptionPoint().Declancheur = Declancheur.Aucun;
-            T.Sauvegarde(Ctx, true);
+            long TypeCarte = Tests.torbeZo.TorbeZoTests.TypeCarte(Ctx);
             MetierClient C = MetierClient.CreateClient(Ctx);
             C.SetMembreNom(Nom);
             C.SetMembrePrenom("Léa");
@@ -128,7 +121,7 @@ namespace Tests.norteRo
             C.SetAdressesVille("lyon");
             C.SetAdressesNoPays(16385);
             C.SetFamilleClientNoMagasin(99019);
-            C.SetNoTypeCarte(T.GetTypeCarteNoTypeCarte());
+            C.SetNoTypeCarte(TypeCarte);
             Assert.Empty(C.ListCheckData(Ctx));
             C.Sauvegarde(Ctx);
             return C.GetMembreNoMembre().Value;

@@ -30,7 +30,7 @@ namespace Tests.torbeZo
         }
 
         /// <summary>Type de carte à points (10 points au départ) d'un magasin de test.</summary>
-        private static long TypeCarte(ContexteMetier Ctx)
+        internal static long TypeCarte(ContexteMetier Ctx)
         {
             Db.Scalar("INSERT INTO magasin (no_magasin, code_magasin, nom, no_monnaies) VALUES (99019, 99019, 'Test 019', 1) ON CONFLICT DO NOTHING");
             MetierTypeCarteClient T = new MetierTypeCarteClient();
