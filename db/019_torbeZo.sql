@@ -94,6 +94,15 @@ CREATE TABLE IF NOT EXISTS membre (
     t_lastmaj timestamp NOT NULL DEFAULT now()
 );
 
+-- Cumuls des comptes d'un membre et de sa famille (avoirs, crédits, arrhes, acomptes, bons et chèques cadeaux) : la fusion de deux
+-- clients (020 FusionClient3, appelée par la tâche Fidelisa) les additionne.
+ALTER TABLE membre ADD COLUMN IF NOT EXISTS t_totalavoir numeric(15,4) NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS t_totalcredit numeric(15,4) NOT NULL DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS t_totalarrhes numeric(15,4) NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS t_totalacompte numeric(15,4) NOT NULL DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS t_totalboncad numeric(15,4) NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS t_totalchcad numeric(15,4) NOT NULL DEFAULT 0;
+ALTER TABLE familleclient ADD COLUMN IF NOT EXISTS t_totalavoir numeric(15,4) NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS t_totalcredit numeric(15,4) NOT NULL DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS t_totalarrhes numeric(15,4) NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS t_totalacompte numeric(15,4) NOT NULL DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS t_totalboncad numeric(15,4) NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS t_totalchcad numeric(15,4) NOT NULL DEFAULT 0;
+
 -- Clés d'un membre dans d'autres systèmes, et paires de membres déclarées distinctes (pas des doublons).
 CREATE TABLE IF NOT EXISTS cachemembre (
     no_cachemembre bigint PRIMARY KEY,
