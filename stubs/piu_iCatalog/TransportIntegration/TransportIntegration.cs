@@ -81,8 +81,27 @@ namespace piu_iCatalog.TransportIntegration.WebserviceColissimo
             return new FichierEtiquette(Nom, CN23);
         }
 
+        /// <summary>Polices des étiquettes : celles du système (sous Linux, /usr/share/fonts), une police quelconque à défaut de la demandée.</summary>
+        private partial class Polices : PdfSharp.Fonts.IFontResolver
+        {
+            public PdfSharp.Fonts.FontResolverInfo ResolveTypeface(string familyName, bool isBold, bool isItalic)
+            {
+                return PdfSharp.Fonts.PlatformFontResolver.ResolveTypeface(familyName, isBold, isItalic) ?? new PdfSharp.Fonts.FontResolverInfo("defaut");
+            }
+
+            public byte[] GetFont(string faceName)
+            {
+                string[] Fichiers = Directory.Exists("/usr/share/fonts") ? Directory.GetFiles("/usr/share/fonts", "*.ttf", SearchOption.AllDirectories) : new string[0];
+                string F = Array.Find(Fichiers, f => Path.GetFileNameWithoutExtension(f).Equals(faceName, StringComparison.OrdinalIgnoreCase))
+                    ?? Array.Find(Fichiers, f => Path.GetFileName(f) == "DejaVuSans.ttf") ?? (Fichiers.Length > 0 ? Fichiers[0] : null);
+                return F == null ? null : File.ReadAllBytes(F);
+            }
+        }
+
         private static void _Pdf(string Fichier, string Titre, string Suivi, EnvoiColissimo Envoi)
         {
+            if (PdfSharp.Fonts.GlobalFontSettings.FontResolver == null && Environment.OSVersion.Platform == PlatformID.Unix)
+                PdfSharp.Fonts.GlobalFontSettings.FontResolver = new Polices();
             using (PdfDocument Doc = new PdfDocument())
             {
                 PdfPage Page = Doc.AddPage();
@@ -94,6 +113,15 @@ namespace piu_iCatalog.TransportIntegration.WebserviceColissimo
                     string[] Lignes = { Titre, Suivi, Envoi.Destinataire, Envoi.Adresse, Envoi.CodePostal + " " + Envoi.Ville, Envoi.Pays, Envoi.PoidsGrammes + " g" };
                     for (int i = 0; i < Lignes.Length; i++)
                         G.DrawString(Lignes[i] ?? "", F, XBrushes.Black, new XPoint(10, 20 + 16 * i));
+                    // Le numéro de suivi en QR code, sous l'adresse.
+                    using (System.Drawing.Image Qr = Zen.Barcode.BarcodeDrawFactory.CodeQr.Draw(Suivi, 120))
+                    using (MemoryStream M = new MemoryStream())
+                    {
+                        Qr.Save(M, System.Drawing.Imaging.ImageFormat.Png);
+                        M.Position = 0;
+                        using (XImage I = XImage.FromStream(M))
+                            G.DrawImage(I, 10, 20 + 16 * Lignes.Length, 120, 120);
+                    }
                 }
                 Doc.Save(Fichier);
             }
