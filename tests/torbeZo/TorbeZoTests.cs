@@ -20,6 +20,8 @@ namespace Tests.torbeZo
         /// <summary>Contexte du profil administrateur, avec les options de saisie des clients.</summary>
         private DisposableContexteReplicateur Contexte()
         {
+            // Other tests' services (other processes) write these tables too: the engine of this process reads their numbers again.
+            Db.RelireNumeros("typecarte", "familleclient", "adresses", "membre", "carte", "codecarte", "code", "cachemembre", "his_carte");
             DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon, "16385");
             Dictionary<string, object> V = ((ParamsValues)Ctx.UserParams).Valeurs;
             V["IdentDefaut"] = "M.";
