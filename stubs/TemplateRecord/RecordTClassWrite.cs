@@ -26,6 +26,8 @@ namespace TemplateRecord
 
         public override void LoadData(object Reference, bool Clone = false, string NamePluginsAddons = "")
         {
+            // "" opens a creation too (012's SaisieRemiseBanque, after its list of payments).
+            if ("".Equals(Reference)) Reference = null;
             if (Reference == null) _TClassWrite = CreationTClassWrite();
             base.LoadData(Reference, Clone, NamePluginsAddons);
         }

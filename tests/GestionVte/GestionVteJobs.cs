@@ -296,5 +296,60 @@ namespace Tests.GestionVte
             edition.Close();
             liste.Close();
         }
+
+        [Fact]
+        public void RemisesEnBanques_AChequeDeposited_ThenListedAndRenamed()
+        {
+            string libelle = "Remise 012 " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            long n = Jobs.Sql("SELECT GREATEST((SELECT COALESCE(MAX(no_modreg), 0) FROM modreg), (SELECT COALESCE(MAX(no_entvte), 0) FROM entvte), (SELECT COALESCE(MAX(no_ligvte), 0) FROM ligvte), (SELECT COALESCE(MAX(no_reglement), 0) FROM reglement), (SELECT COALESCE(MAX(no_comptebanque), 0) FROM comptebanque)) + 1000") + new Random().Next(1, 500);
+            Jobs.Sql("INSERT INTO entvte (no_entvte, no_magasin, date_vte) VALUES (@p0, 16385, current_date)", n);
+            Jobs.Sql("INSERT INTO ligvte (no_ligvte, no_entvte, libelle) VALUES (@p0, @p0, 'Chèque 012')", n);
+            Jobs.Sql("INSERT INTO reglement (no_reglement, flag) VALUES (@p0, @p1)", n, (int)global::RepCommon.ModReg.RegleUniversel.Cheque);
+            Jobs.Sql("INSERT INTO modreg (no_modreg, no_ligvte, no_reglement, rg) VALUES (@p0, @p0, @p0, 42.5)", n);
+            Jobs.Sql("INSERT INTO comptebanque (no_comptebanque, nom) VALUES (@p0, 'Compte 012')", n);
+            Jobs.Sql("UPDATE magasin SET ville = COALESCE(ville, ''), t_nomsociete = COALESCE(t_nomsociete, ''), t_symbole = COALESCE(t_symbole, '€') WHERE no_magasin = 16385");
+
+            // The shops the client reads at its login (formRensaren).
+            LienSGBDM.SGBDM.Magasins = InfosReaders.InfosMagasin.CreateFromBase(new ProgressTraitment(), LienSGBDM.SGBDM.ListeConnexions, new ExtractionWindow.FrontEndFilterComponent());
+            // The day's cheques of the shop listed, this one ticked for the deposit, then the deposit's slip (ParamRemiseBanqueModif) created.
+            Form saisie = (Form)Entree("|&Remises en banques").Launch();
+            Champ<AvForm.AvDate>(saisie, "avDatedebut").Date = DateTime.Today;
+            Champ<AvForm.AvDate>(saisie, "avDateFin").Date = DateTime.Today;
+            Champ<global::LanveTo.AvMultiMag>(saisie, "avMultiMag1").IncludeListMags(new System.Collections.Generic.List<long> { 16385 });
+            Champ<Button>(saisie, "vAppliquer").PerformClick();
+            global::Listes.BListView cheques = Champ<global::Listes.BListView>(saisie, "browse1");
+            Jobs.Pump(() => Enumerable.Range(0, cheques.Items.Count).Any(i => Champ<string>(cheques.GetChampDeReference(i), "No_ModReg") == n.ToString()));
+            int l = Enumerable.Range(0, cheques.Items.Count).First(i => Champ<string>(cheques.GetChampDeReference(i), "No_ModReg") == n.ToString());
+            object panel = typeof(global::Listes.BListView).GetField("bPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cheques);
+            Appelle(panel, "Coche", cheques.Items[l], cheques.Columns[0]);
+            Appelle(saisie, "vOk_Click", null, EventArgs.Empty);
+            Form bordereau = Fenetre("GestionVte.RemiseBanque.ParamRemiseBanqueModif");
+            object record = bordereau.Controls.Cast<Control>().First(c => c.GetType().Name == "ParamRemiseBanqueModif");
+            Champ<TextBox>(record, "vLibelle").Text = libelle;
+            Champ<AvTextBox.AvRechFile>(record, "avCompteBanque").Choix = n.ToString();
+            Appelle(record, "Valider");
+            Jobs.Pump(() => Jobs.Sql("SELECT count(*) FROM entremisebanque WHERE libelle = @p0", libelle) == 1);
+            long no = Jobs.Sql("SELECT no_entremisebanque FROM entremisebanque WHERE libelle = @p0", libelle);
+            Assert.Equal(n, Jobs.Sql("SELECT no_comptebanque FROM entremisebanque WHERE no_entremisebanque = @p0", no));
+            Jobs.Pump(() => Jobs.Sql("SELECT count(*) FROM remisebanque WHERE no_modreg = @p0 AND no_entremisebanque = @p1", n, no) == 1);
+            Assert.Equal(425, Jobs.Sql("SELECT (montant * 10)::int FROM remisebanque WHERE no_modreg = @p0", n));
+            saisie.Close();
+
+            // Listed, then renamed in its slip opened from the list.
+            Form liste = (Form)Entree("Liste des remises en ban&ques").Launch();
+            Browse.Browse browse = Champ<Browse.Browse>(liste, "browse");
+            Jobs.Pump(() => Enumerable.Range(0, browse.Items.Count).Any(i => Convert.ToString(browse.GetChampDeReference(i)) == no.ToString()));
+            browse.Selected = Enumerable.Range(0, browse.Items.Count).First(i => Convert.ToString(browse.GetChampDeReference(i)) == no.ToString());
+            Champ<Button>(liste, "vButtonModify").PerformClick();
+            Form g = null;
+            Jobs.Pump(() => (g = Application.OpenForms.Cast<Form>().LastOrDefault(x => x != bordereau && x.Visible && x.Controls.Count > 0 && x.Controls[0].GetType().Name == "ParamRemiseBanqueModif")) != null);
+            object relu = g.Controls[0];
+            TextBox vLibelle = Champ<TextBox>(relu, "vLibelle");
+            Jobs.Pump(() => vLibelle.Text == libelle);
+            vLibelle.Text = libelle + " bis";
+            Appelle(relu, "Valider");
+            Jobs.Pump(() => Jobs.Sql("SELECT count(*) FROM entremisebanque WHERE no_entremisebanque = @p0 AND libelle = @p1", no, libelle + " bis") == 1);
+            liste.Close();
+        }
     }
 }
