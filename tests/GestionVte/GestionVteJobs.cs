@@ -307,7 +307,7 @@ namespace Tests.GestionVte
             Jobs.Sql("INSERT INTO reglement (no_reglement, flag) VALUES (@p0, @p1)", n, (int)global::RepCommon.ModReg.RegleUniversel.Cheque);
             Jobs.Sql("INSERT INTO modreg (no_modreg, no_ligvte, no_reglement, rg) VALUES (@p0, @p0, @p0, 42.5)", n);
             Jobs.Sql("INSERT INTO comptebanque (no_comptebanque, nom) VALUES (@p0, 'Compte 012')", n);
-            Jobs.Sql("UPDATE magasin SET ville = COALESCE(ville, ''), t_nomsociete = COALESCE(t_nomsociete, ''), t_symbole = COALESCE(t_symbole, '€') WHERE no_magasin = 16385");
+            Jobs.Sql("UPDATE magasin SET ville = COALESCE(ville, '') WHERE no_magasin = 16385");
 
             // The shops the client reads at its login (formRensaren).
             LienSGBDM.SGBDM.Magasins = InfosReaders.InfosMagasin.CreateFromBase(new ProgressTraitment(), LienSGBDM.SGBDM.ListeConnexions, new ExtractionWindow.FrontEndFilterComponent());
