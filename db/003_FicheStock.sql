@@ -84,3 +84,23 @@ CREATE TABLE IF NOT EXISTS vendeur (no_vendeur bigint PRIMARY KEY, nom varchar(1
 -- UPPER d'une date : la base d'origine convertissait la date en texte (colonne date des commandes web du
 -- suivi des commandes clients, « UPPER(entete.date_cde) »).
 CREATE OR REPLACE FUNCTION upper(timestamp) RETURNS text AS 'SELECT upper($1::text)' LANGUAGE sql IMMUTABLE;
+-- Les dimensions du modèle (longueur, largeur, hauteur) : un tableau d'entiers, NULL sans dimension, comme
+-- MetierModele (020) les lit et les écrit (int[]) ; db/020ent_models.sql la crée en entier (second passage ici).
+DO $$ BEGIN
+IF (SELECT data_type FROM information_schema.columns WHERE table_schema = current_schema() AND table_name = 'modele' AND column_name = 'volume') = 'integer' THEN
+    EXECUTE 'ALTER TABLE modele ALTER COLUMN volume DROP DEFAULT, ALTER COLUMN volume DROP NOT NULL, ALTER COLUMN volume TYPE integer[] USING NULL';
+END IF;
+END $$;
+-- Disponibilité d'une taille : niveaux (TypeDispo de 020 : -2 jamais, -1 peut-être, 0 indisponible, 1 peu, 2 disponible)
+-- de la taille et du lot, leurs dates, la mise en place, le stock du fournisseur, la taille en vrac ; lus par les
+-- onglets (SqlDispoGT, CodeArticle) et par MetierDisponibilite (020) ; db/020ent_models.sql la crée avec un booléen.
+DO $$ BEGIN
+IF to_regclass('dispotaille') IS NOT NULL THEN
+    IF (SELECT data_type FROM information_schema.columns WHERE table_schema = current_schema() AND table_name = 'dispotaille' AND column_name = 'dispo') = 'boolean' THEN
+        EXECUTE 'ALTER TABLE dispotaille ALTER COLUMN dispo DROP DEFAULT, ALTER COLUMN dispo TYPE integer USING CASE WHEN dispo THEN 2 ELSE 0 END, ALTER COLUMN dispo SET DEFAULT -1';
+    END IF;
+    EXECUTE 'ALTER TABLE dispotaille ADD COLUMN IF NOT EXISTS dispopack integer NOT NULL DEFAULT -1, ADD COLUMN IF NOT EXISTS date_dispo timestamp,
+        ADD COLUMN IF NOT EXISTS date_dispopack timestamp, ADD COLUMN IF NOT EXISTS date_mep timestamp, ADD COLUMN IF NOT EXISTS stockfourn integer NOT NULL DEFAULT 0,
+        ADD COLUMN IF NOT EXISTS vractaille boolean NOT NULL DEFAULT false';
+END IF;
+END $$;

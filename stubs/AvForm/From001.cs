@@ -26,7 +26,9 @@ namespace AvForm
             this.Message = Message;
             _Tip.IsBalloon = true;
             _Tip.ToolTipIcon = ToolTipIcon.Error;
-            if (Control.IsHandleCreated) _Tip.Show(Message, Control, new Point(0, Control.Height));
+            // Mono's ToolTip.Show hooks the control's window: shown while the control stands in a form that is shown.
+            Form fenetre = Control.TopLevelControl as Form;
+            if (Control.IsHandleCreated && fenetre != null && fenetre.Visible) _Tip.Show(Message, Control, new Point(0, Control.Height));
         }
 
         public void Close()

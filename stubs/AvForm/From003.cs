@@ -19,8 +19,8 @@ namespace AvForm.FormFlottante
 
         /// <summary>Le contrôle de contexte (la fiche qui porte le conteneur) a changé ; IsVisible : l'onglet est celui montré.</summary>
         public virtual void ContextControlChanged(Control ContextControl, bool IsVisible) { }
-        /// <summary>Le contrôle de contexte redemande les valeurs saisies dans l'onglet.</summary>
-        public virtual void ReturnControl(Control ContextControl) { }
+        /// <summary>Le conteneur donne le contrôle de contexte à l'onglet (par défaut : ContextControlChanged, l'onglet montré ou non).</summary>
+        public virtual void ReturnControl(Control ContextControl) { ContextControlChanged(ContextControl, IsVisible); }
         public virtual void UpdateIU(UserConfort UserConfort) { }
     }
 
@@ -43,13 +43,15 @@ namespace AvForm.FormFlottante
             if (index >= 0 && apres) index++;
             if (index < 0 || index >= TabPages.Count) TabPages.Add(page); else TabPages.Insert(index, page);
             _TabForms.Add(Tab);
+            // Un onglet ajouté après que le conteneur a reçu son contexte le reçoit aussi.
+            if (_ContextControl != null) Tab.ReturnControl(_ContextControl);
         }
 
-        /// <summary>Donne le contrôle de contexte à chaque onglet (visible : celui de la page montrée).</summary>
+        /// <summary>Donne le contrôle de contexte à chaque onglet (ReturnControl ; visible : celui de la page montrée).</summary>
         public void ReturnControls(Control ContextControl)
         {
             _ContextControl = ContextControl;
-            foreach (TabForm tab in _TabForms) tab.ContextControlChanged(ContextControl, tab.Parent == SelectedTab);
+            foreach (TabForm tab in _TabForms) tab.ReturnControl(ContextControl);
         }
 
         protected override void OnSelectedIndexChanged(System.EventArgs e)

@@ -20,6 +20,8 @@ namespace Browse
         // 012
         PuntoVendita, MAG_VA, OrderText, VALEUR, CommandeCli, QtePrix, PrixTarifInclus, COD_MODELE, ModeleEtOther, MODELE, LibelleModele, CodeRefLibelleModele, COD_LAB,
         CRITMOD, LibelleCr, MARQUE, MarqueDuModele, RFS, FamSsFam, SAISON, COLLECTION, CAT1, CAT2, CAT3, CAT4,
+        // 003 : numéro interne (taille), prix d'une taxe (prix soldés), quantité.
+        ID, TVA, QTE,
         // 007 : prix, colonne à gauche, niveaux d'un critère ; les trois derniers se combinent à un autre type (|).
         Money, Left, PicklistCategory, PicklistSubCategory, PicklistSubSubCategory, PicklistSubSubSubCategory,
         HeaderWithPlural = 0x10000, HeaderWithCurrency = 0x20000, CellWithCurrency = 0x40000 }

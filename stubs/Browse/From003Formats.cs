@@ -135,11 +135,13 @@ namespace Browse
                 case FormatHeaderType.SalePriceTable:
                 case FormatHeaderType.PVPlusTaxe:
                 case FormatHeaderType.DynamiqueP:
+                case FormatHeaderType.TVA:
                     // Prix : le champ de la colonne reste le sien, montré en montant aligné à droite.
                     Colonne.FormatChamp = ColumnCasing.Prix;
                     Colonne.ColAlign = ContentAlignment.MiddleRight;
                     break;
                 case FormatHeaderType.tailleenvteDD:
+                case FormatHeaderType.QTE:
                     Colonne.ColAlign = ContentAlignment.MiddleRight;
                     break;
                 default:

@@ -55,7 +55,8 @@ namespace Filters.Extractor
     /// <summary>Valeurs choisies d'un filtre, incluses ou exclues.</summary>
     public partial class Filter
     {
-        public enum FilterMode { Include, Exclude, Accepted }
+        /// <summary>Included : une valeur qui passe le filtre (ce que rend Filter[valeur]).</summary>
+        public enum FilterMode { Include, Exclude, Accepted, Included = Include }
 
         public string Name = "";
         public readonly ConcurrentDictionary<string, FilterMode> Datas = new ConcurrentDictionary<string, FilterMode>();

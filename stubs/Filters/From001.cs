@@ -14,14 +14,14 @@ namespace Filters.Extractor
         /// <summary>Forme sous laquelle le filtre est enregistré.</summary>
         public FilterMode SaveMode = FilterMode.Include;
 
-        /// <summary>0 si la valeur passe le filtre, 1 si elle en est exclue.</summary>
-        public int this[string Valeur]
+        /// <summary>Included (0) si la valeur passe le filtre, Exclude (1) si elle en est exclue.</summary>
+        public FilterMode this[string Valeur]
         {
             get
             {
                 FilterMode m;
-                if (Datas.TryGetValue(Valeur, out m)) return m == FilterMode.Exclude ? 1 : 0;
-                return _ExcluTout ? 1 : 0;
+                if (Datas.TryGetValue(Valeur, out m)) return m == FilterMode.Exclude ? FilterMode.Exclude : FilterMode.Included;
+                return _ExcluTout ? FilterMode.Exclude : FilterMode.Included;
             }
         }
 

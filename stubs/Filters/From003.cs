@@ -1,8 +1,15 @@
-// Additions for 003 to the replacement of the product's Filters library: a component emptied of its filters, tables that a component leaves out of its conditions.
+// Additions for 003 to the replacement of the product's Filters library: a value excluded from a filter, a component emptied of its filters, tables that a component leaves out of its conditions.
 namespace Filters
 {
     public partial class FilterComponent
     {
+        /// <summary>Exclut la valeur Valeur du filtre Nom.</summary>
+        public void Exclude(string Nom, string Valeur)
+        {
+            RAWFilter.GetOrCreateFilter(Nom).Datas[Valeur] = Extractor.Filter.FilterMode.Exclude;
+            _Changement();
+        }
+
         /// <summary>Oublie tous les filtres (ceux du composant et de ses sous-composants).</summary>
         public void ResetFilter() { _Vider(); }
 

@@ -68,6 +68,32 @@ namespace TemplateRecord
         /// <summary>Vrai en création (aucun enregistrement chargé).</summary>
         public bool IsCreation { get { return _Reference == null; } }
 
+        /// <summary>
+        /// À sa création, chaque conteneur d'onglets du contrôle reçoit les onglets que les plug-ins lui ajoutent
+        /// (PluginWindowsAddonTab de ce type d'enregistrement et du nom du conteneur, permis à l'utilisateur).
+        /// </summary>
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            foreach (AvForm.FormFlottante.ConteneurTabForm conteneur in _Conteneurs(this))
+                foreach (PlugIns.PluginEntry e in PlugIns.PluginManager.DefaultManager.GetAllEntries())
+                {
+                    PlugIns.PluginWindowsAddonTab tab = e as PlugIns.PluginWindowsAddonTab;
+                    if (tab != null && tab.Enabled && tab.FormType == GetType().ToString() && tab.ContainerName == conteneur.Name
+                        && !conteneur.TabForms.Exists(t => t.GetType() == tab.PlugType))
+                        conteneur.AddTabForm((AvForm.FormFlottante.TabForm)Activator.CreateInstance(tab.PlugType), tab.Position);
+                }
+        }
+
+        private static IEnumerable<AvForm.FormFlottante.ConteneurTabForm> _Conteneurs(Control Parent)
+        {
+            foreach (Control c in Parent.Controls)
+            {
+                if (c is AvForm.FormFlottante.ConteneurTabForm) yield return (AvForm.FormFlottante.ConteneurTabForm)c;
+                foreach (AvForm.FormFlottante.ConteneurTabForm s in _Conteneurs(c)) yield return s;
+            }
+        }
+
         #region Ce que les enregistrements redéfinissent
 
         protected virtual string GetSQLTableName() { return ""; }

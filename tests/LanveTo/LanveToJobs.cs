@@ -136,7 +136,7 @@ namespace Tests.LanveTo
                 // The user unticks every store: the filter excludes them all. Then the filter takes one store: only it is ticked.
                 var browse = Champ<global::Browse.Browse>(picker, "browseMag");
                 browse.CocheTout(browse.Columns[0], 0);
-                Assert.Equal(1, filtre.RAWFilter["Magasin"][m1.ToString()]);
+                Assert.Equal(Filters.Extractor.Filter.FilterMode.Exclude, filtre.RAWFilter["Magasin"][m1.ToString()]);
                 filtre.Include("Magasin", m1.ToString());
                 Assert.Equal(new[] { m1.ToString() }, picker.GetListMags());
             }
