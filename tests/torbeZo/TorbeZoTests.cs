@@ -20,6 +20,8 @@ namespace Tests.torbeZo
         /// <summary>Contexte du profil administrateur, avec les options de saisie des clients.</summary>
         private DisposableContexteReplicateur Contexte()
         {
+            // Other tests' services (other processes) write these tables too: the engine of this process reads their numbers again.
+            Db.RelireNumeros("typecarte", "familleclient", "adresses", "membre", "carte", "codecarte", "code", "cachemembre", "his_carte");
             DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon, "16385");
             Dictionary<string, object> V = ((ParamsValues)Ctx.UserParams).Valeurs;
             V["IdentDefaut"] = "M.";
@@ -30,7 +32,7 @@ namespace Tests.torbeZo
         }
 
         /// <summary>Type de carte à points (10 points au départ) d'un magasin de test.</summary>
-        private static long TypeCarte(ContexteMetier Ctx)
+        internal static long TypeCarte(ContexteMetier Ctx)
         {
             Db.Scalar("INSERT INTO magasin (no_magasin, code_magasin, nom, no_monnaies) VALUES (99019, 99019, 'Test 019', 1) ON CONFLICT DO NOTHING");
             MetierTypeCarteClient T = new MetierTypeCarteClient();
