@@ -8,7 +8,7 @@ using TemplateObjet;
 namespace ImpressionDirect.Ticket
 {
     /// <summary>Imprimante de tickets Epson (ESC/POS) sur un port : bons d'achat, fin de ticket.</summary>
-    public class TicketEpson : CodePos
+    public partial class TicketEpson : CodePos
     {
         /// <summary>Lignes d'avance pour que le texte passe le couteau avant la coupe.</summary>
         private const byte AvanceCouteau = 4;
