@@ -6,7 +6,7 @@ namespace RepCommon
     /// <summary>Sorte d'une commande client (si_entcdecli.typecommande) : commande internet, réservation en magasin, commande, devis, vente.</summary>
     public enum TypeCdeClient
     {
-        [Description("Commande internet")] TP_Client = 0, Internet = TP_Client, CdeInternet = TP_Client,
+        [Description("Commande internet")] TP_Client = 0, [Description("Commande internet")] Internet = TP_Client, [Description("Commande internet")] CdeInternet = TP_Client,
         [Description("Réservation")] Reservation = 1,
         [Description("Commande client")] CommandeClient = 2,
         [Description("Devis")] Devis = 3,

@@ -221,9 +221,11 @@ namespace piu_iCatalog.GestionCdes
         public void LoadBarCodes(ProgressTraitment Traitment, ISqlConnectionsPool Pool)
         {
             _Codes.Clear();
-            long[] Critmods = _Lignes.Select(l => SqlParametres.No(l.Produit.NoCritmod)).ToArray();
+            // One parameter per model: the link carries single values, not arrays.
+            object[] Critmods = _Lignes.Select(l => (object)SqlParametres.No(l.Produit.NoCritmod)).ToArray();
+            if (Critmods.Length == 0) return;
             SqlParametres.Lire(Pool, Traitment, "SELECT co.code, cc.no_critmod, cc.no_libtaille FROM critcode AS cc JOIN code AS co ON (co.no_code = cc.no_code) " +
-                "WHERE co.quarantaine = 0 AND cc.no_critmod = ANY(@p0)",
+                "WHERE co.quarantaine = 0 AND cc.no_critmod IN (" + string.Join(", ", Critmods.Select((c, i) => "@p" + i)) + ")",
                 R => _Codes[SqlParametres.Texte(R, 0)] = new[] { SqlParametres.Texte(R, 1), SqlParametres.Texte(R, 2) }, Critmods);
         }
 

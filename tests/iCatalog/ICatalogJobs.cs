@@ -1,0 +1,207 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using AvForm;
+using Listes;
+using PlugIns;
+using Tests.LanveTo;
+using Xunit;
+
+namespace Tests.iCatalog
+{
+    // 007's plug-in loaded by the PluginManager, its windows opened by their menu entries (xvfb-run), reading and saving through the
+    // service of Tests.LanveTo.ServiceFixture. The main window hides these menus with no licence: the tests begin behind that check.
+    public class ICatalogJobs : IClassFixture<ServiceFixture>
+    {
+        static long Nouveau() { return 16384L * 1000 + new Random().Next(1, 1 << 30); }
+
+        static T Champ<T>(object o, string nom)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(nom, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (f != null) return (T)f.GetValue(o);
+            }
+            throw new MissingFieldException(nom);
+        }
+
+        static void Appelle(object o, string methode, params object[] args)
+        {
+            o.GetType().GetMethod(methode, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args.Length == 0 ? null : args);
+        }
+
+        static Form Ouvre(string Fin)
+        {
+            PluginManager m = new PluginManager();
+            m.LookForPlugins(AppDomain.CurrentDomain.BaseDirectory, "*.dll", true, null, true);
+            return (Form)m.GetAllEntries().OfType<PluginMenuEntry>().First(e => e.Title.EndsWith(Fin)).Launch();
+        }
+
+        static void Choisit(Browse.Browse b, long no)
+        {
+            Jobs.Pump(() => b.Items.Cast<BListViewItem>().Any(i => Convert.ToString(b.GetChampDeReference(i)) == no.ToString()));
+            b.Selected = b.Items.Cast<BListViewItem>().ToList().FindIndex(i => Convert.ToString(b.GetChampDeReference(i)) == no.ToString());
+        }
+
+        /// <summary>Answers Yes to the message boxes that open while Action runs.</summary>
+        static void Oui(Action Action)
+        {
+            Timer t = new Timer { Interval = 200 };
+            t.Tick += (s, e) => { foreach (Form d in Application.OpenForms.Cast<Form>().ToList()) if (d.GetType().Name.Contains("MessageBox")) d.DialogResult = DialogResult.Yes; };
+            t.Start();
+            try { Action(); } finally { t.Stop(); }
+        }
+
+        static void Commande(long n)
+        {
+            Jobs.Sql("INSERT INTO si_site (no_si_site, libelle, site_type, no_magasin) VALUES (@p0, 'Site ' || @p0, 1, 16385)", n);
+            Jobs.Sql("INSERT INTO modele (no_modele, code_modele, libelle, poids) VALUES (@p0, 'C' || @p0, 'Robe', 300)", n);
+            Jobs.Sql("INSERT INTO critmod (no_critmod, no_modele, libelle) VALUES (@p0, @p0, 'Rouge')", n);
+            Jobs.Sql("INSERT INTO libtaille (no_libtaille, libelle, ordre) VALUES (@p0, 'S', 1)", n);
+            Jobs.Sql("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin) VALUES (@p0, @p0, @p0, 16385)", n);
+            Jobs.Sql("INSERT INTO si_entcdecli (no_si_entcdecli, no_si_site, code_ent, date_cde, typecommande, etat, no_magasin) VALUES (@p0, @p0, 1, now(), 0, 0, 16385)", n);
+            Jobs.Sql("INSERT INTO si_ligcdecli (no_si_ligcdecli, no_si_entcdecli, no_critmod) VALUES (@p0, @p0, @p0)", n);
+            Jobs.Sql("INSERT INTO si_detcdecli (no_si_detcdecli, no_si_ligcdecli, no_article, no_libtaille, qte_cde, pvuttc) VALUES (@p0, @p0, @p0, @p0, 2, 30)", n);
+        }
+
+        // An order's customer with a delivery address, a payment mode and a Colissimo carrier of the order's site.
+        static void Client(long n)
+        {
+            Jobs.Sql("INSERT INTO membre (no_membre, nom, prenom, mail) VALUES (@p0, 'Durand', 'Anne', 'anne@boutique.test')", n);
+            Jobs.Sql("INSERT INTO pays (no_pays, pays, codeiso) VALUES (@p0, 'France', 'fr-FR')", n);
+            Jobs.Sql("INSERT INTO adresses (no_adresses, no_membre, no_pays, adresse1, code_postal, ville) VALUES (@p0, @p0, @p0, '1 rue du Port', '75001', 'Paris')", n);
+            Jobs.Sql("INSERT INTO reglement (no_reglement, type_reg) VALUES (@p0, 'CB')", n);
+            Jobs.Sql("INSERT INTO si_transporteur (no_si_transporteur, no_si_site, nom, webservicecfg) VALUES (@p0, @p0, 'Colissimo', @p1)", n,
+                "<TransportIntegrationParams><Type>Colissimo</Type><ParamsColissimo><PoidsEmballage>100</PoidsEmballage></ParamsColissimo></TransportIntegrationParams>");
+            Jobs.Sql("UPDATE si_entcdecli SET no_membre = @p0, no_transporteur = @p0 WHERE no_si_entcdecli = @p0", n);
+        }
+
+        // "Gestion des commandes internet" opens an order in PrepareCde, and the window a dialog of its own.
+        static Form Ouvert<T>() where T : Form
+        {
+            Form p = null;
+            Jobs.Pump(() => (p = Application.OpenForms.OfType<T>().FirstOrDefault()) != null && p.Visible);
+            return p;
+        }
+
+        static global::iCatalog.UserInterface.PrepareCde Prepare(long n)
+        {
+            global::iCatalog.UserInterface.PrepareCde p = null;
+            Jobs.Pump(() => (p = Application.OpenForms.OfType<global::iCatalog.UserInterface.PrepareCde>().FirstOrDefault(x => x.CurrentCde != null && x.CurrentCde.NoCde == n.ToString())) != null);
+            return p;
+        }
+
+        /// <summary>Runs Action on PrepareCde's order, then waits for the window to have saved it and read it back.</summary>
+        static void Enregistre(global::iCatalog.UserInterface.PrepareCde p, Action Action)
+        {
+            var avant = p.CurrentCde;
+            Action();
+            Jobs.Pump(() => p.CurrentCde != avant && p.Enabled);
+        }
+
+        // "Gestion des commandes internet": a new order listed, opened in PrepareCde; ModifCde changes its shipping cost,
+        // ChangeAdresse its delivery address, AddReglement adds a payment.
+        [Fact]
+        public void Orders_ListedOpenedModifiedAndPaid()
+        {
+            long n = Nouveau();
+            Commande(n);
+            Client(n);
+            Form f = Ouvre("Gestion des commandes internet");
+            Choisit(Champ<Browse.Browse>(f, "browseCdes"), n);
+            Appelle(f, "ModificationCommande");
+            var p = Prepare(n);
+
+            Appelle(p, "vButtonModifCde_Click", null, EventArgs.Empty);
+            Form m = Ouvert<global::iCatalog.UserInterface.ModifCde>();
+            Champ<NumericUpDown>(m, "vNumericUpDownFdP").Value = 6.5m;
+            Enregistre(p, () => Appelle(m, "vButtonValider_Click", null, EventArgs.Empty));
+            Assert.Equal(65, Jobs.Sql("SELECT CAST(frais_de_port * 10 AS bigint) FROM si_entcdecli WHERE no_si_entcdecli = @p0", n));
+
+            Appelle(p, "vMenuItemChgLivraison_Click", null, EventArgs.Empty);
+            Form a = Ouvert<global::iCatalog.UserInterface.ChangeAdresse>();
+            Choisit(Champ<global::Clients.TabForms.GestionAdresses>(a, "browseAdresses1").BrowseAdresses, n);
+            Enregistre(p, () => Appelle(a, "vButtonSelect_Click", null, EventArgs.Empty));
+            Assert.Equal(n, Jobs.Sql("SELECT COALESCE(no_adresses, 0) FROM si_entcdecli WHERE no_si_entcdecli = @p0", n));
+
+            Appelle(p, "vButtonNewRegl_Click", null, EventArgs.Empty);
+            Form r = Ouvert<global::iCatalog.UserInterface.AddReglement>();
+            Champ<AvTextBox.AvRechFile>(r, "avRechFileRegl").Choix = n.ToString();
+            Champ<NumericUpDown>(r, "vNumericUpDownMontant").Value = 20;
+            Enregistre(p, () => Appelle(r, "vButtonValider_Click", null, EventArgs.Empty));
+            Assert.Equal(1, Jobs.Sql("SELECT COUNT(*) FROM si_cdecli_regl WHERE no_si_entcdecli = @p0 AND no_reglement = @p0 AND montant = 20", n));
+            p.Close();
+            f.Close();
+        }
+        // "Gestion des commandes internet", then PrepareCde's new parcel (PrepareColis): its two items scanned, its weight, sent (SendColis)
+        // with its Colissimo label (stand-in: a PDF with the tracking number as a QR code); the order is then shipped.
+        [Fact]
+        public void Parcels_PreparedAndSentWithTheirLabel()
+        {
+            long n = Nouveau();
+            Commande(n);
+            Client(n);
+            // A customer with no e-mail address: no dispatch mail (this service has no SMTP server).
+            Jobs.Sql("UPDATE membre SET mail = '' WHERE no_membre = @p0", n);
+            Jobs.Sql("UPDATE si_entcdecli SET no_adresses = @p0 WHERE no_si_entcdecli = @p0", n);
+            Jobs.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, 0)", n, "2" + n);
+            Jobs.Sql("INSERT INTO critcode (no_critmod, no_libtaille, no_code) VALUES (@p0, @p0, @p0)", n);
+            Form f = Ouvre("Gestion des commandes internet");
+            Choisit(Champ<Browse.Browse>(f, "browseCdes"), n);
+            Appelle(f, "ModificationCommande");
+            var p = Prepare(n);
+            Appelle(p, "vButtonCreerColis_Click", null, EventArgs.Empty);
+            Form c = Ouvert<global::iCatalog.UserInterface.PrepareColis>();
+            for (int i = 0; i < 2; i++)
+            {
+                Champ<Control>(c, "vTextBoxCB").Text = "2" + n;
+                Appelle(c, "vTextBoxCB_Validated", null, EventArgs.Empty);
+            }
+            Champ<Control>(c, "vTextBoxPoids").Text = "700";
+            Champ<AvTextBox.AvRechFile>(c, "avRechFileTransporteur").Choix = n.ToString();
+            Oui(() =>
+            {
+                Appelle(c, "vButtonEnvoiColis_Click", null, EventArgs.Empty);
+                Jobs.Pump(() => c.IsDisposed);
+            });
+            Assert.Equal(2, Jobs.Sql("SELECT SUM(d.qte_liv) FROM si_colis AS c JOIN si_colisdet AS d ON (d.no_si_colis = c.no_si_colis) WHERE c.no_si_entcdecli = @p0 AND c.poids = 700 AND c.date_envoi IS NOT NULL", n));
+            Assert.Equal(2, Jobs.Sql("SELECT qte_exp FROM si_detcdecli WHERE no_si_detcdecli = @p0", n));
+            long colis = Jobs.Sql("SELECT no_si_colis FROM si_colis WHERE no_si_entcdecli = @p0", n);
+            Assert.Contains("/Subtype/Image", File.ReadAllText(Path.Combine(Path.GetTempPath(), "etiquette-6A" + colis.ToString().PadLeft(11, '0') + ".pdf")));
+            p.Close();
+            f.Close();
+        }
+
+        // PluginInfos' settings applied with the ticket port's (the host applies every plug-in's); "Gestion des commandes internet"'s
+        // order form printed as a reservation ticket through 014's ticket printer, whose port is a file (printer stand-in).
+        [Fact]
+        public void Settings_Applied_ReservationTicketPrinted()
+        {
+            long n = Nouveau();
+            Commande(n);
+            PluginManager m = new PluginManager();
+            m.LookForPlugins(AppDomain.CurrentDomain.BaseDirectory, "*.dll", true, null, true);
+            TemplateObjet.ParamsControl.ParamsSet set = new TemplateObjet.ParamsControl.ParamsSet();
+            m.SetParamsList(set);
+            var valeurs = piu_Systeme.Parametre.MetierParametre.CreateFromMagasinProfil(true, null, set,
+                new piu_Systeme.Parametre.MetierParametre.ParamLocationParam(TemplateObjet.ParamsControl.ParamLocation.FromBase), "", "");
+            string port = Path.GetTempFileName();
+            valeurs.SetValue("PortTicket", new Port.SerialiseurOption { OptionPort = new Port.OptionSerie { NomPort = port } }.ToXml());
+            valeurs.SetValue("ParamsWebsiteDefaut", n.ToString());
+            m.ApplyOptions(valeurs);
+            Assert.Equal(n.ToString(), Parametre.CurrentUser.Params.Comportement.NoWebsiteDefaut);
+
+            Form f = Ouvre("Gestion des commandes internet");
+            Choisit(Champ<Browse.Browse>(f, "browseCdes"), n);
+            Appelle(f, "menuBC_Click", null, EventArgs.Empty);
+            string ticket = "";
+            Jobs.Pump(() => (ticket = System.Text.Encoding.GetEncoding(850).GetString(File.ReadAllBytes(port))).Contains("\x1D\x56"));
+            Assert.Contains("COMMANDE INTERNET", ticket);
+            Assert.Contains("C" + n + " Robe Rouge S", ticket);
+            Assert.Contains("2 x 30.00 = 60.00", ticket);
+            f.Close();
+        }
+    }
+}
