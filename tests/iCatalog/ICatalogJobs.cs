@@ -45,6 +45,16 @@ namespace Tests.iCatalog
             b.Selected = b.Items.Cast<BListViewItem>().ToList().FindIndex(i => Convert.ToString(b.GetChampDeReference(i)) == no.ToString());
         }
 
+        static T Fiche<T>() where T : class
+        {
+            T f = null;
+            Jobs.Pump(() => (f = Application.OpenForms.OfType<global::TemplateRecord.RecordWindow>().Select(w => w.Record).OfType<T>().FirstOrDefault()) != null
+                && ((Control)(object)f).Enabled);
+            return f;
+        }
+
+        static void Ferme<T>() where T : class { Jobs.Pump(() => !Application.OpenForms.OfType<global::TemplateRecord.RecordWindow>().Any(w => w.Record is T)); }
+
         /// <summary>Answers Yes to the message boxes that open while Action runs.</summary>
         static void Oui(Action Action)
         {
@@ -86,8 +96,12 @@ namespace Tests.iCatalog
             return p;
         }
 
-        static global::iCatalog.UserInterface.PrepareCde Prepare(long n)
+        /// <summary>"Gestion des commandes internet" launched (returned in Liste), order n chosen and opened in PrepareCde.</summary>
+        static global::iCatalog.UserInterface.PrepareCde Prepare(long n, out Form Liste)
         {
+            Liste = Ouvre("Gestion des commandes internet");
+            Choisit(Champ<Browse.Browse>(Liste, "browseCdes"), n);
+            Appelle(Liste, "ModificationCommande");
             global::iCatalog.UserInterface.PrepareCde p = null;
             Jobs.Pump(() => (p = Application.OpenForms.OfType<global::iCatalog.UserInterface.PrepareCde>().FirstOrDefault(x => x.CurrentCde != null && x.CurrentCde.NoCde == n.ToString())) != null);
             return p;
@@ -109,10 +123,8 @@ namespace Tests.iCatalog
             long n = Nouveau();
             Commande(n);
             Client(n);
-            Form f = Ouvre("Gestion des commandes internet");
-            Choisit(Champ<Browse.Browse>(f, "browseCdes"), n);
-            Appelle(f, "ModificationCommande");
-            var p = Prepare(n);
+            Form f;
+            var p = Prepare(n, out f);
 
             Appelle(p, "vButtonModifCde_Click", null, EventArgs.Empty);
             Form m = Ouvert<global::iCatalog.UserInterface.ModifCde>();
@@ -148,10 +160,8 @@ namespace Tests.iCatalog
             Jobs.Sql("UPDATE si_entcdecli SET no_adresses = @p0 WHERE no_si_entcdecli = @p0", n);
             Jobs.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, 0)", n, "2" + n);
             Jobs.Sql("INSERT INTO critcode (no_critmod, no_libtaille, no_code) VALUES (@p0, @p0, @p0)", n);
-            Form f = Ouvre("Gestion des commandes internet");
-            Choisit(Champ<Browse.Browse>(f, "browseCdes"), n);
-            Appelle(f, "ModificationCommande");
-            var p = Prepare(n);
+            Form f;
+            var p = Prepare(n, out f);
             Appelle(p, "vButtonCreerColis_Click", null, EventArgs.Empty);
             Form c = Ouvert<global::iCatalog.UserInterface.PrepareColis>();
             for (int i = 0; i < 2; i++)
@@ -201,6 +211,51 @@ namespace Tests.iCatalog
             Assert.Contains("COMMANDE INTERNET", ticket);
             Assert.Contains("C" + n + " Robe Rouge S", ticket);
             Assert.Contains("2 x 30.00 = 60.00", ticket);
+            f.Close();
+        }
+
+        // "Gestion des commentaires internet": an unpublished review is to moderate, a published one only in the list of all.
+        [Fact]
+        public void Reviews_ToModerateAndAll()
+        {
+            long n = Nouveau();
+            Jobs.Sql("INSERT INTO si_site (no_si_site, libelle, site_type, no_magasin) VALUES (@p0, 'Site ' || @p0, 1, 16385)", n);
+            Jobs.Sql("INSERT INTO si_userrating (no_si_userrating, no_si_site, rate, libelle, avis, date_rating, published) VALUES (@p0, @p0, 80, 'Bien', 'Très bien', '2026-12-01 00:00:00', 0), "
+                + "(@p0 + 1, @p0, 60, 'Moyen', 'Assez bien', '2026-12-02 00:00:00', 1)", n);
+            Form f = Ouvre("Gestion des commentaires internet");
+            Browse.Browse b = Champ<Browse.Browse>(f, "browseAvis");
+            Func<long, bool> liste = no => b.Items.Cast<BListViewItem>().Any(i => Convert.ToString(b.GetChampDeReference(i)) == no.ToString());
+            Jobs.Pump(() => liste(n));
+            Assert.False(liste(n + 1));
+            Champ<TabControl>(f, "vTabControlAvis").SelectedIndex = 1;
+            Jobs.Pump(() => liste(n + 1) && liste(n));
+            f.Close();
+        }
+
+        // "Gestion des canevas": a canvas created, read back and changed.
+        [Fact]
+        public void Canvases_CreatedReadBackAndChanged()
+        {
+            string libelle = "Canevas " + Nouveau();
+            Form f = Ouvre("Gestion des &canevas");
+            Browse.Browse b = Champ<Browse.Browse>(f, "browse");
+            b.Creer();
+            var c = Fiche<global::iCatalog.WindowsAdded.TemplateModif>();
+            Champ<Control>(c, "vTextBoxLibelle").Text = libelle;
+            Champ<Control>(c, "vTextBoxDomain").Text = "boutique.test";
+            Champ<Control>(c, "vTextBoxAdress").Text = "/canevas";
+            c.Valider();
+            Ferme<global::iCatalog.WindowsAdded.TemplateModif>();
+            long no = Jobs.Sql("SELECT no_si_template FROM si_template WHERE libelle = @p0 AND domain_name = 'boutique.test'", libelle);
+            Assert.NotEqual(0, no);
+            Choisit(b, no);
+            b.Modifier();
+            c = Fiche<global::iCatalog.WindowsAdded.TemplateModif>();
+            Assert.Equal("/canevas", Champ<Control>(c, "vTextBoxAdress").Text);
+            Champ<Control>(c, "vTextBoxAdress").Text = "/canevas2";
+            c.Valider();
+            Ferme<global::iCatalog.WindowsAdded.TemplateModif>();
+            Assert.Equal(1, Jobs.Sql("SELECT COUNT(*) FROM si_template WHERE no_si_template = @p0 AND path = '/canevas2'", no));
             f.Close();
         }
     }
