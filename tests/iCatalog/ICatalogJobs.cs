@@ -214,6 +214,29 @@ namespace Tests.iCatalog
             f.Close();
         }
 
+        // "Gestion des colis internet": a prepared parcel waits in the list, is sent from it (its label printed), then leaves the list.
+        [Fact]
+        public void Parcels_WaitingListedAndSent()
+        {
+            long n = Nouveau();
+            Commande(n);
+            Client(n);
+            Jobs.Sql("UPDATE membre SET mail = '' WHERE no_membre = @p0", n);
+            Jobs.Sql("UPDATE si_entcdecli SET no_adresses = @p0 WHERE no_si_entcdecli = @p0", n);
+            Jobs.Sql("INSERT INTO si_colis (no_si_colis, no_si_entcdecli, poids, no_si_transporteur, no_adresses) VALUES (@p0, @p0, 700, @p0, @p0)", n);
+            Jobs.Sql("INSERT INTO si_colisdet (no_si_colisdet, no_si_colis, no_si_detcdecli, qte_liv) VALUES (@p0, @p0, @p0, 2)", n);
+            Form f = Ouvre("Gestion des c&olis internet");
+            Browse.Browse b = Champ<Browse.Browse>(f, "browseColis");
+            Choisit(b, n);
+            Oui(() =>
+            {
+                Appelle(f, "vButtonEnvoyer_Click", null, EventArgs.Empty);
+                Jobs.Pump(() => Jobs.Sql("SELECT COUNT(*) FROM si_colis WHERE no_si_colis = @p0 AND date_envoi IS NOT NULL AND etiquette <> ''", n) == 1);
+                Jobs.Pump(() => !b.Items.Cast<BListViewItem>().Any(i => Convert.ToString(b.GetChampDeReference(i)) == n.ToString()));
+            });
+            f.Close();
+        }
+
         // "Gestion des commentaires internet": an unpublished review is to moderate, a published one only in the list of all.
         [Fact]
         public void Reviews_ToModerateAndAll()
