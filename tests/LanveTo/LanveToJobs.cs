@@ -136,7 +136,7 @@ namespace Tests.LanveTo
                 // The user unticks every store: the filter excludes them all. Then the filter takes one store: only it is ticked.
                 var browse = Champ<global::Browse.Browse>(picker, "browseMag");
                 browse.CocheTout(browse.Columns[0], 0);
-                Assert.Equal(1, filtre.RAWFilter["Magasin"][m1.ToString()]);
+                Assert.Equal(Filters.Extractor.Filter.FilterMode.Exclude, filtre.RAWFilter["Magasin"][m1.ToString()]);
                 filtre.Include("Magasin", m1.ToString());
                 Assert.Equal(new[] { m1.ToString() }, picker.GetListMags());
             }
@@ -238,6 +238,15 @@ namespace Tests.LanveTo
                 Assert.Equal("refus", Autorisation(f, "chef" + n, "faux"));
             }
             finally { f.Close(); }
+        }
+
+        // A code shown as "site-number" (2-5) is read back as the number it stands for: number << 14, plus the site.
+        [Fact]
+        public void CodeEntry_ReadsAShownCodeBackAsItsNumber()
+        {
+            var saisie = new ControlCode { Text = "2-5" };
+            Assert.True(saisie.OnValidating());
+            Assert.Equal((5L << 14) | 2, saisie.Value);
         }
 
         [Fact]
