@@ -88,6 +88,17 @@ namespace Tests.iCatalog
             Jobs.Sql("UPDATE si_entcdecli SET no_membre = @p0, no_transporteur = @p0 WHERE no_si_entcdecli = @p0", n);
         }
 
+        /// <summary>A new order to ship to its customer's address; the customer has no e-mail address: no dispatch mail (the test service has no SMTP server).</summary>
+        static long AEnvoyer()
+        {
+            long n = Nouveau();
+            Commande(n);
+            Client(n);
+            Jobs.Sql("UPDATE membre SET mail = '' WHERE no_membre = @p0", n);
+            Jobs.Sql("UPDATE si_entcdecli SET no_adresses = @p0 WHERE no_si_entcdecli = @p0", n);
+            return n;
+        }
+
         // "Gestion des commandes internet" opens an order in PrepareCde, and the window a dialog of its own.
         static Form Ouvert<T>() where T : Form
         {
@@ -152,12 +163,7 @@ namespace Tests.iCatalog
         [Fact]
         public void Parcels_PreparedAndSentWithTheirLabel()
         {
-            long n = Nouveau();
-            Commande(n);
-            Client(n);
-            // A customer with no e-mail address: no dispatch mail (this service has no SMTP server).
-            Jobs.Sql("UPDATE membre SET mail = '' WHERE no_membre = @p0", n);
-            Jobs.Sql("UPDATE si_entcdecli SET no_adresses = @p0 WHERE no_si_entcdecli = @p0", n);
+            long n = AEnvoyer();
             Jobs.Sql("INSERT INTO code (no_code, code, type) VALUES (@p0, @p1, 0)", n, "2" + n);
             Jobs.Sql("INSERT INTO critcode (no_critmod, no_libtaille, no_code) VALUES (@p0, @p0, @p0)", n);
             Form f;
@@ -218,11 +224,7 @@ namespace Tests.iCatalog
         [Fact]
         public void Parcels_WaitingListedAndSent()
         {
-            long n = Nouveau();
-            Commande(n);
-            Client(n);
-            Jobs.Sql("UPDATE membre SET mail = '' WHERE no_membre = @p0", n);
-            Jobs.Sql("UPDATE si_entcdecli SET no_adresses = @p0 WHERE no_si_entcdecli = @p0", n);
+            long n = AEnvoyer();
             Jobs.Sql("INSERT INTO si_colis (no_si_colis, no_si_entcdecli, poids, no_si_transporteur, no_adresses) VALUES (@p0, @p0, 700, @p0, @p0)", n);
             Jobs.Sql("INSERT INTO si_colisdet (no_si_colisdet, no_si_colis, no_si_detcdecli, qte_liv) VALUES (@p0, @p0, @p0, 2)", n);
             Form f = Ouvre("Gestion des c&olis internet");
