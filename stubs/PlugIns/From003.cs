@@ -28,6 +28,9 @@ namespace PlugIns
             AvForm.VForm V = F as AvForm.VForm;
             if (V != null && Param != null)
                 V.OnEvPlugIn(Param);
+            // The program's main window (the first one open: 010's formRensaren) owns the windows of its entries (007's Critmod reaches it).
+            if (System.Windows.Forms.Application.OpenForms.Count > 0 && System.Windows.Forms.Application.OpenForms[0] != F)
+                F.Owner = System.Windows.Forms.Application.OpenForms[0];
             F.Show();
             return F;
         }

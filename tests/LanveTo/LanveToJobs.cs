@@ -46,10 +46,16 @@ namespace Tests.LanveTo
             for (int i = 0; i < 300 && !output.ToString().Contains("démarré"); i++) Thread.Sleep(50);
             Assert.True(output.ToString().Contains("démarré"), output.ToString());
             SGBDM.Replicateur.Connect(new ProgressTraitment(), "127.0.0.1", port, "admin", "admin");
+            // As in the client, whose main window is open first and owns the windows of the menu entries.
+            _Principale = new Form { Text = "Rensaren", ShowInTaskbar = false };
+            _Principale.Show();
         }
+
+        readonly Form _Principale;
 
         public void Dispose()
         {
+            _Principale.Dispose();
             SGBDM.Replicateur.Close();
             if (!_Service.HasExited) _Service.Kill();
         }
