@@ -80,6 +80,22 @@ namespace Tests.Parametrage
             return F;
         }
 
+        // Selects the list's row of the service, until Pret (the window's buttons follow the selection): the list reads the
+        // services after showing its rows, and shows them again (first row selected) every 15 to 60 s.
+        static RepBrowseMemData Choisit(RepBrowseMem Liste, long No, Func<bool> Pret = null)
+        {
+            Liste.GeneListe();
+            Jobs.Pump(() => Liste.Liste != null && Liste.Liste.Any(d => d.Id == No.ToString()));
+            Liste.GeneListe();
+            Jobs.Pump(() =>
+            {
+                if (!Liste.SelectValide() || ((RepBrowseMemData)Liste.SelectedItem.Tag).Id != No.ToString())
+                    Liste.Selected = Liste.Items.Cast<BListViewItem>().ToList().FindIndex(i => ((RepBrowseMemData)i.Tag).Id == No.ToString());
+                return Liste.SelectValide() && ((RepBrowseMemData)Liste.SelectedItem.Tag).Id == No.ToString() && (Pret == null || Pret());
+            });
+            return (RepBrowseMemData)Liste.SelectedItem.Tag;
+        }
+
         // A shop of a fresh company with its replication service (a supervisor, no parent); returns the service's number.
         static long Service(out long Magasin)
         {
@@ -98,18 +114,13 @@ namespace Tests.Parametrage
             using (var F = Ouvre<VisualRepConf>("&Utilitaires|&Schéma de la réplication..."))
             {
                 var Liste = Jobs.Champ<RepBrowseMem>(F, "repBrowseMem1");
-                Jobs.Pump(() => Liste.Items.Cast<BListViewItem>().Any(i => ((RepBrowseMemData)i.Tag).Id == no.ToString()));
-                var Ligne = Liste.Items.Cast<BListViewItem>().First(i => ((RepBrowseMemData)i.Tag).Id == no.ToString());
-                Assert.Equal("Service " + no, ((RepBrowseMemData)Ligne.Tag).CompleteName);
+                Assert.Equal("Service " + no, Choisit(Liste, no).CompleteName);
 
                 // A service without a parent keeps its network commands: blocking it changes nothing; a child service is blocked.
                 long fils = Jobs.Numero();
                 Jobs.Sql("INSERT INTO rep_replicateur (no_rep_replicateur, no_magasin, no_replicateur_maitre, url, complete_name, repconf) VALUES (@p0, @p1, @p2, 'fils.local', 'Fils', @p3)", fils, mag, no, new RepRemoteConfig { RepAlias = "Fils" }.ToXml());
-                Liste.GeneListe();
-                Jobs.Pump(() => Liste.Items.Cast<BListViewItem>().Any(i => ((RepBrowseMemData)i.Tag).Id == fils.ToString()));
-                Liste.Selected = Liste.Items.Cast<BListViewItem>().ToList().FindIndex(i => ((RepBrowseMemData)i.Tag).Id == fils.ToString());
                 var Bloquer = Jobs.Champ<VegaControl.VButton>(F, "vButtonBlock");
-                Jobs.Pump(() => Bloquer.Enabled);
+                Choisit(Liste, fils, () => Bloquer.Enabled);
                 Bloquer.PerformClick();
                 Jobs.Pump(() => Jobs.Sql("SELECT action FROM rep_replicateur WHERE no_rep_replicateur = @p0", fils) == (long)RepCommon.Constantes.RepActions.Stop);
 
@@ -124,6 +135,40 @@ namespace Tests.Parametrage
                 Assert.Equal(0, Jobs.Sql("SELECT COUNT(*) FROM rep_token"));
                 Jetons.Close();
             }
+        }
+
+        [Fact]
+        public void AServiceRecordIsShownFromTheSchemaAndChanged()
+        {
+            long mag, no = Service(out mag);
+            // Its certificate (a record is saved only with one), made by openssl.
+            string Pem = Path.GetTempFileName();
+            var Ssl = Process.Start(new ProcessStartInfo("openssl", "req -x509 -newkey rsa:2048 -nodes -subj /CN=rep.local -days 2 -keyout /dev/null -outform DER -out " + Pem) { UseShellExecute = false, RedirectStandardError = true });
+            Ssl.WaitForExit();
+            // Blocked and deactivated.
+            Jobs.Sql("UPDATE rep_replicateur SET pem_certificate = @p1, action = 5 WHERE no_rep_replicateur = @p0", no, Convert.ToBase64String(File.ReadAllBytes(Pem)));
+            using (var F = Ouvre<VisualRepConf>("&Utilitaires|&Schéma de la réplication..."))
+            {
+                var Liste = Jobs.Champ<RepBrowseMem>(F, "repBrowseMem1");
+                var Modifier = Jobs.Champ<VegaControl.VButton>(F, "vButtonTemplate5");
+                Choisit(Liste, no, () => Modifier.Enabled);
+                Modifier.PerformClick();
+                Jobs.Pump(() => Application.OpenForms.OfType<TemplateRecord.RecordWindow>().Any(w => w.Record is VisualRepRecord && w.Record.Enabled));
+                var Fiche = Application.OpenForms.OfType<TemplateRecord.RecordWindow>().First(w => w.Record is VisualRepRecord);
+                Assert.Equal("rep" + no + ".local", Jobs.Champ<VegaControl.VTextBox>(Fiche.Record, "vTextBox1").Text);
+                Assert.Equal("Service " + no, Jobs.Champ<VegaControl.VTextBox>(Fiche.Record, "vTextBox13").Text);
+                Jobs.Champ<VegaControl.VTextBox>(Fiche.Record, "vTextBox13").Text = "Service changé";
+                Jobs.Champ<VegaControl.VTextBox>(Fiche.Record, "vTextBoxSmtpHost").Text = "smtp.local";
+                Assert.True(Jobs.Champ<VegaControl.VCheckBox>(Fiche.Record, "vCheckBoxDeAct").Checked);
+                Jobs.Champ<VegaControl.VCheckBox>(Fiche.Record, "vCheckBoxDeAct").Checked = false;
+                Fiche.vOk.PerformClick();
+                Jobs.Pump(() => !Fiche.Visible);
+            }
+            Assert.Equal(1, Jobs.Sql("SELECT COUNT(*) FROM rep_replicateur WHERE no_rep_replicateur = @p0 AND complete_name = 'service changé' AND action = 4 AND no_magasin = @p0", no));
+            var Conf = RepRemoteConfig.LoadFromXML((string)SGBDM.Replicateur.Select(new ProgressTraitment(), "SELECT repconf FROM rep_replicateur WHERE no_rep_replicateur = @p0", no).Rows[0][0]);
+            Assert.Equal("Service changé", Conf.RepAlias);
+            Assert.Equal("smtp.local", Conf.SmtpHost);
+            File.Delete(Pem);
         }
 
         [Fact]

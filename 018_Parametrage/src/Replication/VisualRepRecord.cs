@@ -160,7 +160,8 @@ namespace Parametrage.Replication
 			string b64Cert = "";
 			if (_LoadedCertif != null)
 			{
-				_LoadedCertif.PrivateKey = null;
+				// Mono's certificates are immutable (no PrivateKey setter): the key is left out by a copy of the certificate alone.
+				if (_LoadedCertif.HasPrivateKey) _LoadedCertif = new X509Certificate2(_LoadedCertif.Export(X509ContentType.Cert));
 				b64Cert = Convert.ToBase64String(_LoadedCertif.Export(X509ContentType.Cert));
 			}
 
@@ -452,8 +453,8 @@ namespace Parametrage.Replication
 			// récupération du certificat
 			try
 			{
-				_LoadedCertif = new X509Certificate2();
-				_LoadedCertif.Import(Convert.FromBase64String(SqlDatas[6]));
+				// Mono's certificates are immutable (no Import): built from the bytes.
+				_LoadedCertif = new X509Certificate2(Convert.FromBase64String(SqlDatas[6]));
 			}
 			catch
 			{

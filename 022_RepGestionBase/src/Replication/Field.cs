@@ -116,6 +116,8 @@ namespace RepGestionBase.Replication
         {
             Operateur = operateur;
             Defaut = defaut;
+            // opérande d'un calcul (nombre, ou "~1" de VisualRepRecord) : écrit tel quel
+            IsNumeric = true;
         }
 
         public override void SafeValue(StringBuilder Sql, RepEnvironment Environment, IDbConnection SqlConnection, bool Affectation)
