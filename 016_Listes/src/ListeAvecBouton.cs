@@ -241,7 +241,9 @@ namespace Listes
             Form f = fiche.CreateRecordWindow(FindForm());
             if (Apres != null)
                 Apres(this, new EventRecord(fiche, Reference));
-            fiche.SetBrowseContext(Contexte);
+            // the context the list's event gave, if any (FromBornArrondi of 018 takes none)
+            if (Contexte != null)
+                fiche.SetBrowseContext(Contexte);
             if (f != null)
             {
                 f.FormClosed += delegate
@@ -297,7 +299,8 @@ namespace Listes
                 return;
             if (EventApresSuppression != null)
                 EventApresSuppression(this, new EventRecord(fiche, ChampDeReference));
-            fiche.SetBrowseContext(e.BrowseContext);
+            if (e.BrowseContext != null)
+                fiche.SetBrowseContext(e.BrowseContext);
             fiche.DeleteRecord(e.ChampsDeSelection, e.Quarantaines, delegate { GeneListe(); });
         }
 

@@ -93,10 +93,10 @@ namespace TemplateObjet.ParamsControl.TypeParametre
         public int CompareTo(BorneArrondi Autre) { return BorneInferieur.CompareTo(Autre.BorneInferieur); }
     }
 
-    /// <summary>Un niveau d'arrondi : position de la virgule, et les chiffres par lesquels le prix doit finir si Terminer.</summary>
+    /// <summary>Un niveau d'arrondi : position de la virgule (une puissance de 10, l'unité par défaut), et les chiffres par lesquels le prix doit finir si Terminer.</summary>
     public partial class ArrondireA
     {
-        public decimal PositionVirgule;
+        public decimal PositionVirgule = 1;
         public bool Terminer;
         public decimal FinirPar;
     }
