@@ -275,6 +275,7 @@ namespace RepMetier
         public virtual void CloneNew()
         {
             _Creation = true;
+            _Ecrite = false;
             MagicNumber = MagicNumber.CreateMagic();
             _Values.Remove(Comportement.NomNo_Interne);
             _Old.Clear();
@@ -378,8 +379,10 @@ namespace RepMetier
         protected virtual List<Instruction> ConstructionWrite(Fields Fields, ref int Pos)
         {
             List<Instruction> L = new List<Instruction>();
-            // Ligne existante sans changement : rien à écrire.
-            if (!_Creation && Fields.Count == 0) return L;
+            // Ligne existante (ou écrite dans la transaction ouverte) sans changement : rien à écrire.
+            if ((!_Creation || _Ecrite) && Fields.Count == 0) return L;
+            // Ligne insérée par un bloc précédent de la transaction : mise à jour par son numéro magique.
+            if (_Ecrite) { L.Add(new InsUpdateMagic(RefTable.Table, Fields, MagicNumber)); Pos += L.Count; return L; }
             Instruction Propre = RefTable.OnCreateInstructionForManual(this, RefTable.Table, _Creation ? Fields : _ToutesValeurs(Fields));
             if (Propre != null) L.Add(Propre);
             // Table de liens (sans numéro propre) : le lien est créé s'il n'existe pas déjà.
@@ -468,7 +471,7 @@ namespace RepMetier
                     if (Cree || _Creation && this[K] == null && L[K] != null) Liens.Add(L.GetMagicField(K));
                 }
             bool Ecrit = (TypeRW & TypeRW.Write) != 0;
-            if (!_Creation && RefTable.TypeInsWrite == TypeInsWrite.Insert || RefTable.TypeInsWrite == TypeInsWrite.Lecture) Ecrit = false;
+            if ((!_Creation || _Ecrite) && RefTable.TypeInsWrite == TypeInsWrite.Insert || RefTable.TypeInsWrite == TypeInsWrite.Lecture) Ecrit = false;
             if (Ecrit)
             {
                 Fields F = new Fields();
@@ -478,12 +481,12 @@ namespace RepMetier
                     // Valeurs gardées sur la ligne qui ne sont pas des colonnes de sa table (objets liés) : non écrites.
                     if (_ColonnesTable != null && _ColonnesTable.Count > 0 && !_ColonnesTable.Contains(C.Key)) continue;
                     if (!_Ecrit(Comportement.Get(C.Key), _Creation)) continue;
-                    if (_Creation ? C.Value != null : _Old.ContainsKey(C.Key) && !Equals(_Old[C.Key], C.Value)) F.Add(new Field(C.Key, C.Value));
+                    if (_Creation && !_Ecrite ? C.Value != null : _Old.ContainsKey(C.Key) && !Equals(_Old[C.Key], C.Value)) F.Add(new Field(C.Key, C.Value));
                 }
                 // Numéros des lignes liées créées, et du parent créé pour une ligne liée montante.
                 foreach (Field X in Liens) F.Add(X);
                 if (_CleParent != null) F.Add(_CleParent);
-                if (_Creation)
+                if (_Creation && !_Ecrite)
                 {
                     if (!_TableLien) F.Add(new MagicField(Cle, "", MagicNumber));
                     if (ParentList != null && Parent != null) F.Add(Parent.GetMagicField(Parent.Comportement.NomNo_Interne));
@@ -505,15 +508,33 @@ namespace RepMetier
             foreach (TClassTables T in _Listes) T.Write(EnCours, ref Pos);
         }
 
-        /// <summary>Oublie les changements : la ligne est telle qu'en base (après une sauvegarde).</summary>
-        internal void Valide(NoReturns Retours)
+        /// <summary>Ligne créée par un bloc d'une transaction encore ouverte : son numéro ne viendra qu'au COMMIT, elle est connue par son numéro magique.</summary>
+        private bool _Ecrite;
+
+        /// <summary>
+        /// Oublie les changements : la ligne est telle qu'en base (après une sauvegarde). Attente : la sauvegarde est un bloc
+        /// d'une transaction ouverte, une ligne créée sans numéro rendu y est écrite.
+        /// </summary>
+        internal void Valide(NoReturns Retours, bool Attente = false)
         {
             string No = _Creation && Retours != null ? Retours.ReturnMagic(MagicNumber) : null;
-            if (No != null) { _Values[Comportement.NomNo_Interne] = Convert.ToInt64(No); _Creation = false; _Donnees.Clear(); }
+            if (No != null) { _Values[Comportement.NomNo_Interne] = Convert.ToInt64(No); _Creation = false; _Ecrite = false; _Donnees.Clear(); }
+            else if (_Creation && Attente && Instruction != null && !_TableLien) _Ecrite = true;
             _Old.Clear();
-            foreach (TClassTable L in this) L.Valide(Retours);
-            foreach (TClassTable L in _Liens) L.Valide(Retours);
-            foreach (TClassTables T in _Listes) T.Valide(Retours);
+            foreach (TClassTable L in this) L.Valide(Retours, Attente);
+            foreach (TClassTable L in _Liens) L.Valide(Retours, Attente);
+            foreach (TClassTables T in _Listes) T.Valide(Retours, Attente);
+        }
+
+        /// <summary>Fin de la transaction : les lignes écrites prennent le numéro rendu au COMMIT (Annule : elles sont de nouveau à créer).</summary>
+        internal void FinTransaction(NoReturns Retours, bool Annule)
+        {
+            string No = _Ecrite && !Annule && Retours != null ? Retours.ReturnMagic(MagicNumber) : null;
+            if (No != null) { _Values[Comportement.NomNo_Interne] = Convert.ToInt64(No); _Creation = false; _Donnees.Clear(); }
+            if (No != null || Annule) _Ecrite = false;
+            foreach (TClassTable L in this) L.FinTransaction(Retours, Annule);
+            foreach (TClassTable L in _Liens) L.FinTransaction(Retours, Annule);
+            foreach (TClassTables T in _Listes) T.FinTransaction(Retours, Annule);
         }
     }
 
@@ -757,7 +778,8 @@ namespace RepMetier
                 else if (R != null) { Retours.ListReturn.AddRange(R.ListReturn); Retours.ListMagic.AddRange(R.ListMagic); }
             }
             if (EvApresSauvegardeAvantCommit != null) EvApresSauvegardeAvantCommit(this, new ContexteMetierNoReturnsEnTransactionEventArgs(ContexteMetier, Retours));
-            if (TransactionClient) Retours = ContexteMetier.Commit() ?? Retours;
+            // Dans une transaction ouverte avant la sauvegarde, ce COMMIT ne rend rien : les retours du bloc restent.
+            if (TransactionClient) NoReturnsExtensions.Add(Retours = Retours ?? new NoReturns(), ContexteMetier.Commit());
             }
             catch
             {
@@ -766,7 +788,7 @@ namespace RepMetier
             }
             if (EvApresSauvegarde != null) EvApresSauvegarde(this, new ContexteMetierNoReturnsEventArgs(ContexteMetier, Retours));
             if (Reload && ClassTables.Length > 0) _Recharge(ContexteMetier, Retours);
-            else foreach (TClassTable T in ClassTables) T.Valide(Retours);
+            else foreach (TClassTable T in ClassTables) T.Valide(Retours, ContexteMetier.IsTransaction);
         }
 
         private void _Recharge(ContexteMetier Contexte, NoReturns Retours)

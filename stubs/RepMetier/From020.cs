@@ -16,6 +16,7 @@ namespace RepMetier
         public void SetCreation()
         {
             _Creation = true;
+            _Ecrite = false;
             _Values.Remove(Comportement.NomNo_Interne);
         }
 
@@ -82,8 +83,8 @@ namespace RepMetier
 
     public partial class TClassTables
     {
-        /// <summary>Retire toutes les lignes de la liste.</summary>
-        public void RemoveAll() { foreach (TClassTable L in _Lignes) L.Delete(); }
+        /// <summary>Vide la liste avant une nouvelle lecture : les lignes sont retirées de la mémoire, pas effacées en base (MetierMvt._ClearBuffer).</summary>
+        public void RemoveAll() { _Lignes.Clear(); }
 
         /// <summary>Retire la ligne de la liste sans l'effacer en base.</summary>
         public void Remove(TClassTable Ligne) { _Lignes.Remove(Ligne); }
@@ -121,8 +122,17 @@ namespace RepMetier
             return new ContextTransaction(ContexteMetier, ContexteMetier.Transaction(Reload, PurgeOld));
         }
         public void BlockSauvegarde() { Sauvegarde(_ContexteSauvegarde); }
-        public NoReturns Commit() { return _ContexteSauvegarde.Commit(); }
-        public void RollBack() { if (_ContexteSauvegarde.IsTransaction) _ContexteSauvegarde.RollBack(); }
+        public NoReturns Commit()
+        {
+            NoReturns R = _ContexteSauvegarde.Commit();
+            if (!_ContexteSauvegarde.IsTransaction) foreach (TClassTable T in ClassTables) T.FinTransaction(R, false);
+            return R;
+        }
+        public void RollBack()
+        {
+            if (_ContexteSauvegarde.IsTransaction) _ContexteSauvegarde.RollBack();
+            foreach (TClassTable T in ClassTables) T.FinTransaction(null, true);
+        }
 
         /// <summary>Vrai si la ligne de ce numéro existe encore (elle peut être effacée en masse).</summary>
         public static bool IsDeleteMasseSQL(ContexteMetier ContexteMetier, string Table, long No)

@@ -14,7 +14,7 @@ namespace Tests.norteRo
         private readonly ProgressTraitment Tt = new ProgressTraitment(logger.ULog.AppLog);
 
         /// <summary>Modèle d'une couleur et d'une taille, son article dans le magasin ; rend le numéro de la couleur.</summary>
-        private static long CritMod(long NoMagasin)
+        internal static long CritMod(long NoMagasin)
         {
             long Grille = Convert.ToInt64(Db.Scalar("INSERT INTO grille_taille (no_grille_taille, libelle) SELECT COALESCE(MAX(no_grille_taille), 0) + 1, @p0 FROM grille_taille RETURNING no_grille_taille", Db.Code()));
             long Taille = Convert.ToInt64(Db.Scalar("INSERT INTO libtaille (no_libtaille, no_grille_taille, ordre, libelle) SELECT COALESCE(MAX(no_libtaille), 0) + 1, @p0, 1, 'U' FROM libtaille RETURNING no_libtaille", Grille));
@@ -45,6 +45,33 @@ namespace Tests.norteRo
         }
 
         [Fact]
+        public void AnImportedMovementIsSavedInABlockPerModelAndReadBackWhole()
+        {
+            long Crit1 = CritMod(16385), Crit2 = CritMod(16385);
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+            {
+                string Collection = Db.Scalar("INSERT INTO collection (no_collection, libelle) SELECT COALESCE(MAX(no_collection), 0) + 1, 'Hiver' FROM collection RETURNING no_collection").ToString();
+                Ctx.UserParams.SetValue("CollectionDefaut", Collection);
+                var Lignes = new Dictionary<string, MetierMvt.LigneTra>();
+                foreach (long Crit in new[] { Crit1, Crit2 })
+                {
+                    var L = new MetierMvt.LigneTra { DateTra = DateTime.Today, No_CritMod = Crit.ToString(), No_MagasinE = "16385", No_MagasinR = "16385", No_Collection = Collection, TypeUniversalMvt = MetierMvt.TypeUniversalMvt.AE };
+                    L.Tailles.Add("1", new MetierMvt.LigneTra.CTailles(1) { Qte = (int)(Crit % 7) + 1 });
+                    Lignes.Add(Crit.ToString(), L);
+                }
+                var Mvts = new Dictionary<string, MetierMvt>();
+                MetierMvt.ImportationTransfert(Ctx, Lignes, Mvts, "Import " + Crit1, 1, ClotureAuto: false);
+
+                Assert.Single(Mvts);
+                string Det = "FROM mvtdet AS d JOIN mvtlig AS l USING(no_mvtlig) JOIN mvtmagasin AS m USING(no_mvtmagasin) JOIN mvtent AS e USING(no_mvtent) WHERE e.libelle = @p0";
+                Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(DISTINCT e.no_mvtent) " + Det, "Import " + Crit1)));
+                Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM mvtent WHERE libelle = @p0", "Import " + Crit1)));
+                foreach (long Crit in new[] { Crit1, Crit2 })
+                    Assert.Equal((int)(Crit % 7) + 1, Convert.ToInt32(Db.Scalar("SELECT sum(d.qt_cde) " + Det + " AND l.no_critmod = @p1", "Import " + Crit1, Crit)));
+            }
+        }
+
+        [Fact]
         public void WholesaleSaleValidatedBooksItsOrderedQuantityAsMoved()
         {
             long Crit = CritMod(16385);
@@ -68,6 +95,39 @@ namespace Tests.norteRo
                 string Det = "FROM mvtdet AS d JOIN mvtlig AS l USING(no_mvtlig) JOIN mvtmagasin AS m USING(no_mvtmagasin) WHERE l.no_critmod = @p0";
                 Assert.Equal(2, Convert.ToInt32(Db.Scalar("SELECT d.qt_mvt " + Det, Crit)));
                 Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT m.maj " + Det, Crit)));
+            }
+        }
+    }
+
+    // A movement copied from the client, with the service console running and the link logged in.
+    public class MvtCopieJobs : IClassFixture<global::Tests.LanveTo.ServiceFixture>
+    {
+        [Fact]
+        public void AMovementIsCopiedAsADraftWithItsLinesAndItsLink()
+        {
+            long Crit = MvtJobs.CritMod(16385);
+            // A context of the client: the copy's blocks are kept until the transaction's COMMIT sends them in one operation.
+            var Ctx = new LienSGBDM.ContexteFrontEnd(new DesignProgress.Traitment());
+            {
+                Ctx.UserParams.SetValue("CollectionDefaut", Db.Scalar("INSERT INTO collection (no_collection, libelle) SELECT COALESCE(MAX(no_collection), 0) + 1, 'Hiver' FROM collection RETURNING no_collection").ToString());
+                MetierMvt Mvt = MetierMvt.CreateMvt(Ctx, MetierMvt.TypeUniversalMvt.AE);
+                Mvt.SetMvtEntLibelle("Copie " + Crit);
+                Mvt.SetMagasins(16385, true);
+                Mvt.LoadCritMod(Ctx, Crit);
+                Mvt.GetTransfert(16385, 16385, Crit).SetQuantite(Ctx, 1, 3);
+                Mvt.Sauvegarde(Ctx);
+                string Source = Mvt.GetMvtEntNoMvtEnt().ToString();
+
+                MetierMvt Lu = MetierMvt.LoadFromMetierMvtEnt(Ctx, Source);
+                Lu.SetCloneMvt(Ctx, MetierMvt.CloneType.Brouillon);
+
+                string Det = "FROM mvtdet AS d JOIN mvtlig AS l USING(no_mvtlig) JOIN mvtmagasin AS m USING(no_mvtmagasin) WHERE l.no_critmod = @p0";
+                Assert.Equal(2L, Convert.ToInt64(Db.Scalar("SELECT COUNT(DISTINCT m.no_mvtent) " + Det, Crit)));
+                Assert.Equal(2L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM mvtent WHERE libelle = @p0", "Copie " + Crit)));
+                long Copie = Convert.ToInt64(Db.Scalar("SELECT m.no_mvtmagasin " + Det + " AND m.no_mvtent <> @p1", Crit, long.Parse(Source)));
+                Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM mvtmagasinlien AS k JOIN mvtmagasin AS m ON (m.no_mvtmagasin = k.no_mvtmagasinref) WHERE k.no_mvtmagasinvers = @p0 AND m.no_mvtent = @p1", Copie, long.Parse(Source))));
+                Assert.Equal(3, Convert.ToInt32(Db.Scalar("SELECT d.qt_cde " + Det + " AND m.no_mvtmagasin = @p1", Crit, Copie)));
+                Assert.Equal(0, Convert.ToInt32(Db.Scalar("SELECT d.qt_mvt " + Det + " AND m.no_mvtmagasin = @p1", Crit, Copie)));
             }
         }
     }
