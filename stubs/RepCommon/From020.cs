@@ -13,11 +13,13 @@ namespace RepCommon
         Aucun = 0, Off = Aucun, N = Aucun, No = Aucun, T_AUCUN = Aucun, Notype = Aucun, NoAccess = Aucun,
         Read = 1, Lecture = Read, READ = Read, eLecture = Read, ReadOnly = Read, READONLY = Read, eLectureSeule = Read, R = Read,
         T_LECTURE = Read, LECTURE = Read, SELECT = Read,
-        Write = 2 | Read, RW = Write, ReadWrite = Write, Yes = Write, W = Write, Ecriture = Write, Ecrit = Write, LectureEcriture = Write,
-        T_MODIF_IF_NOTNULL = Write, ReadModif = Write, Update = Write, ReadPreWrite = Write, All = Write, WriteAll = Write, RWI = Write,
-        ReadAdd = Write, WRTable = Write, Autorise = Write,
+        // écriture seule : une liste ainsi déclarée n'est pas lue avec son parent (MetierMvt, MetierLotPlan lisent la leur à part)
+        Write = 2, W = Write, Ecriture = Write, Ecrit = Write, WriteAll = Write,
+        RW = Read | Write, ReadWrite = RW, Yes = RW, LectureEcriture = RW,
+        T_MODIF_IF_NOTNULL = RW, ReadModif = RW, Update = RW, ReadPreWrite = RW, All = RW, RWI = RW,
+        ReadAdd = RW, WRTable = RW, Autorise = RW,
         PremierCree = 4 | Read,
-        T_CREATION_BLOQUE = 8 | Write, T_MODIF_BLOQUE = 16 | Write,
+        T_CREATION_BLOQUE = 8 | RW, T_MODIF_BLOQUE = 16 | RW,
     }
 }
 

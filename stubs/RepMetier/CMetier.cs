@@ -157,8 +157,8 @@ namespace RepMetier
         /// <summary>Calculs faits par le réplicateur à l'insertion de la ligne (codes, numéros...).</summary>
         public readonly AutoCalCuls AutoCalCuls = new AutoCalCuls();
         protected internal CMetier.ContexteCMetier _ContexteCMetier;
-        private readonly Dictionary<string, object> _Values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-        private readonly Dictionary<string, object> _Old = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private Dictionary<string, object> _Values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private Dictionary<string, object> _Old = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         internal readonly List<TClassTables> _Listes = new List<TClassTables>();
         internal readonly List<TClassTable> _Liens = new List<TClassTable>();
         private bool _Creation = true;
@@ -409,7 +409,7 @@ namespace RepMetier
 
         private static bool _Ecrit(TypeRW T, bool Creation)
         {
-            return (T & TypeRW.Write) != 0 || (Creation && (T & TypeRW.PremierCree) == TypeRW.PremierCree);
+            return (T & TypeRW.RW) != 0 || (Creation && (T & TypeRW.PremierCree) == TypeRW.PremierCree);
         }
 
         /// <summary>Colonnes des tables de la base, lues une fois.</summary>
@@ -470,7 +470,7 @@ namespace RepMetier
                     string K = L.Comportement.NomNo_Interne;
                     if (Cree || _Creation && this[K] == null && L[K] != null) Liens.Add(L.GetMagicField(K));
                 }
-            bool Ecrit = (TypeRW & TypeRW.Write) != 0;
+            bool Ecrit = (TypeRW & TypeRW.RW) != 0;
             if ((!_Creation || _Ecrite) && RefTable.TypeInsWrite == TypeInsWrite.Insert || RefTable.TypeInsWrite == TypeInsWrite.Lecture) Ecrit = false;
             if (Ecrit)
             {
@@ -595,6 +595,8 @@ namespace RepMetier
 
         public override void Read(ContexteMetier Contexte, params ChampWhere[] ChampWheres)
         {
+            // Liste en écriture seule (les lignes d'un mouvement, lues modèle par modèle) : non lue avec son parent.
+            if ((TypeRW & TypeRW.Read) == 0) return;
             _Lignes.Clear();
             Conditions Where = new Conditions();
             if (_Parent != null)

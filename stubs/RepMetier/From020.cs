@@ -39,11 +39,19 @@ namespace RepMetier
         /// <summary>Nombre de lignes d'une liste (0 pour une ligne seule).</summary>
         public virtual int Count { get { int N = 0; foreach (TClassTable T in this) N++; return N; } }
 
-        /// <summary>Cette place (ligne liée ou ligne de liste) reçoit la ligne Table, déjà construite ailleurs.</summary>
+        /// <summary>
+        /// Cette place reçoit la ligne Table, déjà construite ailleurs : une ligne liée est remplacée par elle ; une ligne de
+        /// liste (ou seule) devient elle (mêmes valeurs, partagées, même numéro magique, même état) et garde ses listes, où
+        /// MetierMvt._LoadPartiel range les détails qu'il relie.
+        /// </summary>
         public void LienTClassTable(TClassTable Table)
         {
-            if (ParentList != null) ParentList._Remplace(this, Table);
-            else Parent.SetTable(RefTable.Alias, Table);
+            if (ParentList == null && Parent != null) { Parent.SetTable(RefTable.Alias, Table); return; }
+            _Values = Table._Values;
+            _Old = Table._Old;
+            _Creation = Table._Creation;
+            _Supprime = Table._Supprime;
+            MagicNumber = Table.MagicNumber;
         }
 
         /// <summary>Reprend les valeurs de Source, de ses lignes liées et de ses listes (sauf le numéro du parent).</summary>
@@ -88,7 +96,6 @@ namespace RepMetier
 
         /// <summary>Retire la ligne de la liste sans l'effacer en base.</summary>
         public void Remove(TClassTable Ligne) { _Lignes.Remove(Ligne); }
-        internal void _Remplace(TClassTable Ancienne, TClassTable Nouvelle) { _Lignes[_Lignes.IndexOf(Ancienne)] = Nouvelle; }
         public void Sort(Comparison<TClassTable> Comparaison) { _Lignes.Sort(Comparaison); }
         /// <summary>Numéros internes des lignes créées en base.</summary>
         public List<long> PrimaryKeys { get { List<long> L = new List<long>(); foreach (TClassTable T in _Lignes) if (T.PrimaryKey != null) L.Add(T.PrimaryKey.Value); return L; } }

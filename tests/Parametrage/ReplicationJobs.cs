@@ -153,7 +153,7 @@ namespace Tests.Parametrage
                 var Modifier = Jobs.Champ<VegaControl.VButton>(F, "vButtonTemplate5");
                 Choisit(Liste, no, () => Modifier.Enabled);
                 Modifier.PerformClick();
-                Jobs.Pump(() => Application.OpenForms.OfType<TemplateRecord.RecordWindow>().Any(w => w.Record is VisualRepRecord && w.Record.Enabled));
+                Jobs.Pump(() => Application.OpenForms.OfType<TemplateRecord.RecordWindow>().Any(w => w.Record is VisualRepRecord && w.Text != ""));
                 var Fiche = Application.OpenForms.OfType<TemplateRecord.RecordWindow>().First(w => w.Record is VisualRepRecord);
                 Assert.Equal("rep" + no + ".local", Jobs.Champ<VegaControl.VTextBox>(Fiche.Record, "vTextBox1").Text);
                 Assert.Equal("Service " + no, Jobs.Champ<VegaControl.VTextBox>(Fiche.Record, "vTextBox13").Text);

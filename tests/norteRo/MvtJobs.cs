@@ -105,29 +105,34 @@ namespace Tests.norteRo
         [Fact]
         public void AMovementIsCopiedAsADraftWithItsLinesAndItsLink()
         {
-            long Crit = MvtJobs.CritMod(16385);
+            long Crit1 = MvtJobs.CritMod(16385), Crit2 = MvtJobs.CritMod(16385);
             // A context of the client: the copy's blocks are kept until the transaction's COMMIT sends them in one operation.
             var Ctx = new LienSGBDM.ContexteFrontEnd(new DesignProgress.Traitment());
+            Ctx.UserParams.SetValue("CollectionDefaut", Db.Scalar("INSERT INTO collection (no_collection, libelle) SELECT COALESCE(MAX(no_collection), 0) + 1, 'Hiver' FROM collection RETURNING no_collection").ToString());
+            // A wholesale sale of two models, saved model by model.
+            MetierMvt Mvt = MetierMvt.CreateMvt(Ctx, MetierMvt.TypeUniversalMvt.VteEnGros);
+            Mvt.SetMvtEntLibelle("Copie " + Crit1);
+            Mvt.SetMagasins(16385, true);
+            Mvt.SetMvtEntNoMembre(16385);
+            foreach (long Crit in new[] { Crit1, Crit2 })
             {
-                Ctx.UserParams.SetValue("CollectionDefaut", Db.Scalar("INSERT INTO collection (no_collection, libelle) SELECT COALESCE(MAX(no_collection), 0) + 1, 'Hiver' FROM collection RETURNING no_collection").ToString());
-                MetierMvt Mvt = MetierMvt.CreateMvt(Ctx, MetierMvt.TypeUniversalMvt.AE);
-                Mvt.SetMvtEntLibelle("Copie " + Crit);
-                Mvt.SetMagasins(16385, true);
                 Mvt.LoadCritMod(Ctx, Crit);
-                Mvt.GetTransfert(16385, 16385, Crit).SetQuantite(Ctx, 1, 3);
+                Mvt.GetTransfert(16385, 16385, Crit).SetQuantite(Ctx, 1, Crit == Crit1 ? 3 : 5);
                 Mvt.Sauvegarde(Ctx);
-                string Source = Mvt.GetMvtEntNoMvtEnt().ToString();
+            }
+            long Source = Mvt.GetMvtEntNoMvtEnt();
 
-                MetierMvt Lu = MetierMvt.LoadFromMetierMvtEnt(Ctx, Source);
-                Lu.SetCloneMvt(Ctx, MetierMvt.CloneType.Brouillon);
+            MetierMvt.LoadFromMetierMvtEnt(Ctx, Source.ToString()).SetCloneMvt(Ctx, MetierMvt.CloneType.Brouillon);
 
-                string Det = "FROM mvtdet AS d JOIN mvtlig AS l USING(no_mvtlig) JOIN mvtmagasin AS m USING(no_mvtmagasin) WHERE l.no_critmod = @p0";
-                Assert.Equal(2L, Convert.ToInt64(Db.Scalar("SELECT COUNT(DISTINCT m.no_mvtent) " + Det, Crit)));
-                Assert.Equal(2L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM mvtent WHERE libelle = @p0", "Copie " + Crit)));
-                long Copie = Convert.ToInt64(Db.Scalar("SELECT m.no_mvtmagasin " + Det + " AND m.no_mvtent <> @p1", Crit, long.Parse(Source)));
-                Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM mvtmagasinlien AS k JOIN mvtmagasin AS m ON (m.no_mvtmagasin = k.no_mvtmagasinref) WHERE k.no_mvtmagasinvers = @p0 AND m.no_mvtent = @p1", Copie, long.Parse(Source))));
-                Assert.Equal(3, Convert.ToInt32(Db.Scalar("SELECT d.qt_cde " + Det + " AND m.no_mvtmagasin = @p1", Crit, Copie)));
-                Assert.Equal(0, Convert.ToInt32(Db.Scalar("SELECT d.qt_mvt " + Det + " AND m.no_mvtmagasin = @p1", Crit, Copie)));
+            // The copy: one more document, its store movement linked to the source's, each model ordered as in the source, nothing moved yet.
+            Assert.Equal(2L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM mvtent WHERE libelle = @p0", "Copie " + Crit1)));
+            long Copie = Convert.ToInt64(Db.Scalar("SELECT m.no_mvtmagasin FROM mvtmagasin AS m JOIN mvtent AS e USING(no_mvtent) WHERE e.libelle = @p0 AND e.no_mvtent <> @p1", "Copie " + Crit1, Source));
+            Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM mvtmagasinlien AS k JOIN mvtmagasin AS m ON (m.no_mvtmagasin = k.no_mvtmagasinref) WHERE k.no_mvtmagasinvers = @p0 AND m.no_mvtent = @p1", Copie, Source)));
+            string Det = "FROM mvtdet AS d JOIN mvtlig AS l USING(no_mvtlig) WHERE l.no_mvtmagasin = @p0 AND l.no_critmod = @p1";
+            foreach (long Crit in new[] { Crit1, Crit2 })
+            {
+                Assert.Equal(Crit == Crit1 ? 3 : 5, Convert.ToInt32(Db.Scalar("SELECT sum(d.qt_cde) " + Det, Copie, Crit)));
+                Assert.Equal(0, Convert.ToInt32(Db.Scalar("SELECT sum(d.qt_mvt) " + Det, Copie, Crit)));
             }
         }
     }
