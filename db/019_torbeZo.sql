@@ -51,8 +51,8 @@ CREATE TABLE IF NOT EXISTS adresses (
     quarantaine integer NOT NULL DEFAULT 0
 );
 
--- Familles de clients (foyers) : adresse, magasin, type de compte (bit 0) et de client (bits 1 à 4) ; code_barre et
--- n_point donnent la première carte d'un client créé.
+-- Familles de clients (foyers) : adresse, magasin, type de compte (bit 0) et de client (bits 1 à 4) ; code_barre donne la
+-- première carte d'un client créé (ses points restent en mémoire : une colonne n_point ici rendrait ambiguë celle de carte).
 CREATE TABLE IF NOT EXISTS familleclient (
     no_familleclient bigint PRIMARY KEY,
     no_adresses bigint,
@@ -60,7 +60,6 @@ CREATE TABLE IF NOT EXISTS familleclient (
     date_create timestamp NOT NULL DEFAULT now(),
     flag integer NOT NULL DEFAULT 0,
     code_barre varchar(40),
-    n_point integer,
     quarantaine integer NOT NULL DEFAULT 0
 );
 
@@ -110,13 +109,14 @@ CREATE TABLE IF NOT EXISTS membrenotdouble (
     quarantaine integer NOT NULL DEFAULT 0
 );
 
--- Codes (barres) et leur lien aux cartes.
+-- Codes (barres) et leur lien aux cartes ; un code écrit sans type est celui d'une carte (RepCommon TTypeDeCode.Client).
 CREATE TABLE IF NOT EXISTS code (
     no_code bigint PRIMARY KEY,
     code varchar(40) NOT NULL DEFAULT '',
-    type integer NOT NULL DEFAULT 7,
+    type integer NOT NULL DEFAULT 4,
     quarantaine integer NOT NULL DEFAULT 0
 );
+ALTER TABLE code ALTER COLUMN type SET DEFAULT 4;
 
 -- Types de cartes : options (XML), magasins, sélecteurs d'articles cadeaux.
 CREATE TABLE IF NOT EXISTS typecarte (

@@ -7,10 +7,10 @@ using System.Text;
 
 namespace RepCommon
 {
-    /// <summary>Mode de traitement d'une instruction (Normal : envoyée par un client ; Replicateur : déjà appliquée une fois).</summary>
+    /// <summary>Mode de traitement d'une instruction (Normal : envoyée par un client, c'est l'insertion que 022 InsSignerVente, InsRevEntite, InstArticle attendent ; Replicateur : déjà appliquée une fois).</summary>
     public enum TypeInstruction
     {
-        Classic = 0, Normal = Classic, Replicateur = 1, Replication = Replicateur, IU = 2, ForceInsert = 3, Insert = 4, INSERT = Insert, Insertion = Insert,
+        Classic = 0, Normal = Classic, Replicateur = 1, Replication = Replicateur, IU = 2, ForceInsert = 3, Insert = Classic, INSERT = Insert, Insertion = Insert,
         Update = 5, UPDATE = Update, Modification = Update, AUCUN = 7, Assign = 8, Critmod = 9, Dis = 10, Local = 11,
         Poste = 12, Print = 13, Pull = 14, Push = 15, RepricationCalcul = 16, Return = 17, SOURCE = 18,
     }
@@ -24,11 +24,15 @@ namespace RepCommon
 
     public enum TypeQuarantaine { NonEnQuarantaine = 0, Valide = NonEnQuarantaine, None = NonEnQuarantaine, Quarantaine = 1, Bloquée = Quarantaine, desactivation = 2,
         Normal = NonEnQuarantaine, S_N = NonEnQuarantaine, S_Y = Quarantaine, Oui = Quarantaine, Non = NonEnQuarantaine, NORMAL = NonEnQuarantaine, eSansQuarantaine = NonEnQuarantaine, eAvecQuarantaine = Quarantaine, Stock = NonEnQuarantaine, Suppression = Quarantaine, Aucune = NonEnQuarantaine, Read = NonEnQuarantaine, Delete = Quarantaine, UnDelete = NonEnQuarantaine, Aucun = NonEnQuarantaine,
-        /// <summary>018 : service de réplication retiré (mis en quarantaine).</summary>
-        QUARANTAINE_MENSUELLE = Quarantaine }
+        /// <summary>012 : état d'une ligne active (0) ; mise en quarantaine d'une ligne de la base active, retour d'une ligne de la base en quarantaine.</summary>
+        Undefined = NonEnQuarantaine, BaseActive = Quarantaine, BaseQuarantaine = NonEnQuarantaine,
+        /// <summary>Critère exclu (désactivé) ; critère d'étape (créé, pas encore validé).</summary>
+        Exclue = desactivation, Etape = 3, QUARANTAINE_MENSUELLE = Quarantaine,
+        // 007 : suppression d'un transporteur.
+        ValideSaufSiProduitDansWeb = Quarantaine, TotalementImpossible = desactivation }
 
-    /// <summary>Type d'un code (table code) : codes d'articles (0 à 5), de bons, de cartes client, de vendeurs.</summary>
-    public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = 3, EAN13 = EAN, UPC = 4, Texte = 5, Bon = 6, Client = 7, Vendeur = 8,
+    /// <summary>Type d'un code (table code) : codes d'articles (0, 1, 2 le code-barres gardé sans sa clé, 5, 10), de cartes client (3, 4, 8), de bons, de vendeurs.</summary>
+    public enum TTypeDeCode { Critmod = 0, Taille = 1, CodeBarre = 2, EAN = CodeBarre, EAN13 = EAN, UPC = 10, Texte = 5, Bon = 6, Client = 4, Vendeur = 7,
         /// <summary>Code barre d'un article en stock (edStock) ; code barre d'un mouvement (edCdbMvt).</summary>
         edStock = CodeBarre, edCdbMvt = 9,
         em13 = EAN13, un = Taille, ean128 = CodeBarre, COUPON = Bon, EAN_13 = EAN13 }
@@ -41,9 +45,10 @@ namespace RepCommon
             return Alias + ".type IN (" + string.Join(", ", Array.ConvertAll(Types, T => ((int)T).ToString())) + ")";
         }
 
-        public static string RetourWhereArticle(string Alias) { return _Types(Alias, TTypeDeCode.Critmod, TTypeDeCode.Taille, TTypeDeCode.CodeBarre, TTypeDeCode.EAN, TTypeDeCode.UPC, TTypeDeCode.Texte); }
+        public static string RetourWhereArticle(string Alias) { return _Types(Alias, TTypeDeCode.Critmod, TTypeDeCode.Taille, TTypeDeCode.CodeBarre, TTypeDeCode.UPC, TTypeDeCode.Texte); }
         public static string RetourWhereBon(string Alias) { return _Types(Alias, TTypeDeCode.Bon); }
-        public static string RetourWhereClient(string Alias) { return _Types(Alias, TTypeDeCode.Client); }
+        /// <summary>Codes des cartes client : types 3, 4 (Client, celui que 019 AddCodeCarte donne) et 8, ceux que 020 TacheFidelisa exporte.</summary>
+        public static string RetourWhereClient(string Alias) { return _Types(Alias, (TTypeDeCode)3, TTypeDeCode.Client, (TTypeDeCode)8); }
         public static string RetourWhereVendeur(string Alias) { return _Types(Alias, TTypeDeCode.Vendeur); }
     }
 
@@ -63,13 +68,18 @@ namespace RepCommon
         PrixMarchandise = 0x200, FAct_Report, FAct_Acompte, FAct_Remise, FAct_Garde, FAct_OpenRec, FAvo_ArticleDivers, CFAct_Tombole, CFAct_Cadeau,
         /// <summary>Commandes (entcde) et sortes de saisie.</summary>
         Commande = 0x10000, CommandeFournisseur = Commande, CdeFourn = Commande, CdeCli = 0x10001, ECh = 0x20000, Stk, Mod, ModFourn,
-        COMMANDE = Commande, BL_POINTAGE = ReceptionCommande, RepVteSurCde = 0x0E, RepVteSetLig = 0x0F }
+        COMMANDE = Commande, BL_POINTAGE = ReceptionCommande, RepVteSurCde = 0x0E, RepVteSetLig = 0x0F,
+        ChgPxCat = PrixMarchandise, LD = ReceptionFournisseur, RP_LD = ReceptionDepot, RF_AV = Retour, SF = Inventaire }
 
     /// <summary>Etat de mise à jour d'un bon (colonne maj) : Aucun brouillon, bits création, modification, suppression.</summary>
     public enum OpMaj { Valide = 0, NonImporte = 1, Aucun = 0, No = Aucun, Create = 1, Creation = Create, En_Cours = Create, Modif = 2, Delete = 4, All = Create | Modif | Delete, ISACTIF = Valide, Termine = Valide,
         /// <summary>Etats d'un mouvement magasin (mvtmagasin.maj) : moins de 1 brouillon ou erreur ; 1 enregistré, 2 modifié, 3 modifié en priorité, 4 à effacer ; 5 en attente de validation, 6 préparation ajoutée, 8 validé.</summary>
         Brouillon = 0, Default = Brouillon, Nothing = Brouillon, Aucune = Brouillon, RAS = Brouillon, Validate = Create, Modification = Modif, Update = Modif, UpdatePriorized = 3,
-        Effacer = Delete, ALiquider = 5, Oa = ALiquider, Ajout = 6, OV = 8, Stock = OV, DejaTraite = Modif }
+        Effacer = Delete, ALiquider = 5, Oa = ALiquider, Ajout = 6, OV = 8, Stock = OV, DejaTraite = Modif,
+        /// <summary>Etats d'un plan de lots (lotplan.maj) : -1 désactivé (indisponible), 2 clôturé.</summary>
+        NonMaj = -1, SelectMaj = 2,
+        /// <summary>Mouvement validé, stock mis à jour (MajStkInd : par le magasin lui-même) ; états d'une commande (entcde.maj).</summary>
+        MajStk = OV, MajStkInd = 7, brouillon = Brouillon, manque_bon = 5, termine_a_la_date = 6, commande_pas_entiere = 7, Suppression = Delete }
 
     /// <summary>Etat « maj » d'une ligne de vente.</summary>
     public enum Maj { Aucune = 0, Maj = 1 }
@@ -116,7 +126,8 @@ namespace RepCommon
 
     /// <summary>Unité de mesure d'un modèle vendu à la mesure (taille en millièmes de l'unité).</summary>
     public enum SystemeMetrique { None = 0, Undefined = None, Aucun = None, Poids = 1, Longueur = 2, Volume = 3, Surface = 4, Cubage = 5, Smu = None,
-        SM_METRE = Longueur, Metrique = None }
+        SM_METRE = Longueur, Metrique = None,
+        Mass = Poids, Length = Longueur, Area = Surface, Liquide = 6, CLiter = 7 }
 
     /// <summary>Unités de longueur ; la valeur est le nombre de millimètres (unité de stockage) de l'unité.</summary>
     public enum UniteMettre { Undefined = 0, Millimetre = 1 }
@@ -315,17 +326,19 @@ namespace RepCommon
         public Guid GetGuid(int i) { return _R.GetGuid(i); }
 
         private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
-        public bool GetBoolean(int i) { object V = GetValue(i); return V is string ? ((string)V == "1" || ((string)V).ToLower() == "t" || ((string)V).ToLower() == "true") : Convert.ToBoolean(V, Inv); }
-        public byte GetByte(int i) { return Convert.ToByte(GetValue(i), Inv); }
-        public char GetChar(int i) { return Convert.ToChar(GetValue(i), Inv); }
-        public short GetInt16(int i) { return Convert.ToInt16(GetValue(i), Inv); }
-        public int GetInt32(int i) { object V = GetValue(i); return V is DBNull ? 0 : Convert.ToInt32(V, Inv); }
-        public long GetInt64(int i) { return Convert.ToInt64(GetValue(i), Inv); }
-        public float GetFloat(int i) { return Convert.ToSingle(GetValue(i), Inv); }
-        public double GetDouble(int i) { return Convert.ToDouble(GetValue(i), Inv); }
-        public decimal GetDecimal(int i) { return Convert.ToDecimal(GetValue(i), Inv); }
+        /// <summary>La valeur, null pour un NULL : les lectures typées d'un NULL rendent la valeur par défaut du type (0, false, DateTime.MinValue).</summary>
+        private object _N(int i) { object V = GetValue(i); return V is DBNull ? null : V; }
+        public bool GetBoolean(int i) { object V = _N(i); return V is string ? ((string)V == "1" || ((string)V).ToLower() == "t" || ((string)V).ToLower() == "true") : Convert.ToBoolean(V, Inv); }
+        public byte GetByte(int i) { return Convert.ToByte(_N(i), Inv); }
+        public char GetChar(int i) { return Convert.ToChar(_N(i), Inv); }
+        public short GetInt16(int i) { return Convert.ToInt16(_N(i), Inv); }
+        public int GetInt32(int i) { return Convert.ToInt32(_N(i), Inv); }
+        public long GetInt64(int i) { return Convert.ToInt64(_N(i), Inv); }
+        public float GetFloat(int i) { return Convert.ToSingle(_N(i), Inv); }
+        public double GetDouble(int i) { return Convert.ToDouble(_N(i), Inv); }
+        public decimal GetDecimal(int i) { return Convert.ToDecimal(_N(i), Inv); }
         /// <summary>Date de la valeur (NULL : DateTime.MinValue ; une heure seule : ce jour-là).</summary>
-        public DateTime GetDateTime(int i) { object V = GetValue(i); return V is DBNull ? DateTime.MinValue : V is TimeSpan ? DateTime.MinValue + (TimeSpan)V : Convert.ToDateTime(V, Inv); }
+        public DateTime GetDateTime(int i) { object V = _N(i); return V is TimeSpan ? DateTime.MinValue + (TimeSpan)V : Convert.ToDateTime(V, Inv); }
 
         /// <summary>Texte de la valeur (date au format SQL, nombre en culture invariante).</summary>
         public string GetString(int i)
@@ -407,12 +420,15 @@ namespace RepCommon
 namespace RepCommon.Constantes
 {
     public enum RepPriorities { Normal = 0, mid = Normal, ReadLocalWriteAll = Normal, Membre = Normal, Metier = Normal, Basse = 1, BackgroundNormal = Basse, Haute = 2, Urgent = 3,
-        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal, Priority2 = Haute, Moyen = Normal, Interactif = Haute, PRIORITY_INIT = Haute, ASAP = Urgent,
-        PRIORITY_NORMAL = Normal }
+        InsertOnly = Normal, RepWallpaper = Basse, Admins = Normal, Instant = Haute, eContactMarque = Normal, eFamille = Normal, Normale = Normal, NoRead = Normal, Passif = Basse, AllUsers = Normal, eMotCle = Normal, TempsRéponseRapide = Haute, TLACORE = Normal, IRNetWrite = Normal, Prioritaire = Haute, eRayon = Normal, TempsRéponseMoyen = Normal, Common = Normal, VeryHigh = Haute, Serveur = Normal, ReadMore = Normal, PrioritySql = Haute, Sql = Normal, IDSExportationRefAna = Normal, Medium = Normal, Bon = Normal, HAUTE = Haute, RedoForPlu = Normal, High = Haute, New = Normal, AJ = Normal, Priority2 = Haute, Moyen = Normal, Interactif = Haute, PRIORITY_INIT = Haute, ASAP = Urgent, Bat = Basse, Higt = Haute, Synchro = Normal, PRIORITY_NORMAL = Normal,
+        // 007
+        YProduitsSansPhoto = Normal, RepliPriDatabase = Haute, Low = Basse, Default = Normal, Own_Company = Normal, WebSite = Normal }
 
     [Flags]
     public enum JobTypes { Standard = 0, immediat = Standard, Insert = Standard, JobUse = Standard, NoStore = 1, NoStoreOnTLR = 2,
-        CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard, Sender = Standard, JOB_CLIENT_PROCESS = Standard, Normal = Standard,
+        CustomReplication = Standard, Instructions = Standard, JobForeground = Standard, Direct = Standard, ExecSILENT = Standard, Sync = Standard, Execute = Standard, Replication = Standard, Save = Standard, Filtre = Standard, JobSql = Standard, ReplicateDatabase = Standard, WriteOnly = Standard, GENERATION_AUTO = Standard, User_Action = Standard, Inventaire = Standard, Rejouer_ici = Standard, Action = Standard, Purge = Standard, SQL = Standard, jtUpdateBuffered = Standard, Sender = Standard, JOB_CLIENT_PROCESS = Standard, Normal = Standard, User = Standard, Categorie = Standard,
         /// <summary>018 : opérations qu'un service de réplication prend en charge (aucun filtre : toutes).</summary>
-        TJOB_RIEN = Standard, TJOB_OPERATIONS = 4, TJOB_INVENTAIRES = 8 }
+        TJOB_RIEN = Standard, TJOB_OPERATIONS = 4, TJOB_INVENTAIRES = 8, Http_Json = Standard,
+        // 007
+        JB_DIRECT = Standard, ExecuteNonQueryString = Standard }
 }

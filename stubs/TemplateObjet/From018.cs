@@ -187,7 +187,8 @@ namespace TemplateObjet.ParamsControl
 // Namespace that the service configuration window imports; it uses none of its types.
 namespace TemplateObjet.Data.Enums { internal static partial class Marqueur { } }
 
-namespace TemplateObjet.API
+// In TemplateObjet (not TemplateObjet.API) so that 003's files, which import TemplateObjet alone, find it too; one copy for every caller.
+namespace TemplateObjet
 {
     public static partial class StringStyle
     {
