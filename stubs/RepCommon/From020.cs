@@ -14,7 +14,7 @@ namespace RepCommon
         Read = 1, Lecture = Read, READ = Read, eLecture = Read, ReadOnly = Read, READONLY = Read, eLectureSeule = Read, R = Read,
         T_LECTURE = Read, LECTURE = Read, SELECT = Read,
         // écriture seule : une liste ainsi déclarée n'est pas lue avec son parent (MetierMvt, MetierLotPlan lisent la leur à part)
-        Write = 2, W = Write, Ecriture = Write, Ecrit = Write, WriteAll = Write,
+        Write = 2, W = Write, Ecriture = Read | Write, Ecrit = Write, WriteAll = Write,
         RW = Read | Write, ReadWrite = RW, Yes = RW, LectureEcriture = RW,
         T_MODIF_IF_NOTNULL = RW, ReadModif = RW, Update = RW, ReadPreWrite = RW, All = RW, RWI = RW,
         ReadAdd = RW, WRTable = RW, Autorise = RW,

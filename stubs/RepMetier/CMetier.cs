@@ -453,8 +453,8 @@ namespace RepMetier
         /// <summary>La table n'a pas de numéro propre : ses lignes sont des liens entre lignes d'autres tables.</summary>
         private bool _TableLien;
 
-        /// <summary>Ligne liée à créer sans aucune valeur donnée : elle n'est pas écrite.</summary>
-        private bool _Vide { get { return _Creation && _Old.Count == 0 && _Donnees.Count == 0 && AutoCalCuls.Count == 0; } }
+        /// <summary>Ligne liée à créer sans aucune valeur donnée (ni écrite par un bloc précédent de la transaction) : elle n'est pas écrite.</summary>
+        private bool _Vide { get { return _Creation && !_Ecrite && _Old.Count == 0 && _Donnees.Count == 0 && AutoCalCuls.Count == 0; } }
 
         /// <summary>Ajoute les instructions des lignes liées descendantes, de la ligne, des lignes liées montantes, puis des listes.</summary>
         internal virtual void Write(List<Instruction> EnCours, ref int Pos)
