@@ -80,12 +80,10 @@ namespace Tests.Parametrage
             return F;
         }
 
-        // Selects the list's row of the service, until Pret (the window's buttons follow the selection): the list reads the
-        // services after showing its rows, and shows them again (first row selected) every 15 to 60 s.
+        // Selects the list's row of the service after a refresh, until Pret (the window's buttons follow the selection): the list
+        // shows its rows again (first row selected) every 15 to 60 s.
         static RepBrowseMemData Choisit(RepBrowseMem Liste, long No, Func<bool> Pret = null)
         {
-            Liste.GeneListe();
-            Jobs.Pump(() => Liste.Liste != null && Liste.Liste.Any(d => d.Id == No.ToString()));
             Liste.GeneListe();
             Jobs.Pump(() =>
             {
@@ -114,6 +112,8 @@ namespace Tests.Parametrage
             using (var F = Ouvre<VisualRepConf>("&Utilitaires|&Schéma de la réplication..."))
             {
                 var Liste = Jobs.Champ<RepBrowseMem>(F, "repBrowseMem1");
+                // Listed as the window opens (not one refresh later).
+                Jobs.Pump(() => Liste.Items.Cast<BListViewItem>().Any(i => ((RepBrowseMemData)i.Tag).Id == no.ToString()));
                 Assert.Equal("Service " + no, Choisit(Liste, no).CompleteName);
 
                 // A service without a parent keeps its network commands: blocking it changes nothing; a child service is blocked.
