@@ -40,13 +40,15 @@ namespace RepMetier
         public virtual int Count { get { int N = 0; foreach (TClassTable T in this) N++; return N; } }
 
         /// <summary>
-        /// Cette place reçoit la ligne Table, déjà construite ailleurs : une ligne liée est remplacée par elle ; une ligne de
-        /// liste (ou seule) devient elle (mêmes valeurs, partagées, même numéro magique, même état) et garde ses listes, où
-        /// MetierMvt._LoadPartiel range les détails qu'il relie.
+        /// Cette place reçoit la ligne Table, déjà construite ailleurs : une ligne liée, ou une ligne de liste qui reçoit une ligne
+        /// liée (le prix d'un article de MetierSolde, écrit par sa propre ligne), est remplacée par elle ; une ligne de liste (ou
+        /// seule) qui reçoit une ligne de liste ou une ligne seule devient elle (mêmes valeurs, partagées, même numéro magique,
+        /// même état) et garde ses listes, où MetierMvt._LoadPartiel range les détails qu'il relie.
         /// </summary>
         public void LienTClassTable(TClassTable Table)
         {
             if (ParentList == null && Parent != null) { Parent.SetTable(RefTable.Alias, Table); return; }
+            if (ParentList != null && Table.ParentList == null && Table.Parent != null) { ParentList._Remplace(this, Table); return; }
             _Values = Table._Values;
             _Old = Table._Old;
             _Creation = Table._Creation;
@@ -96,6 +98,7 @@ namespace RepMetier
 
         /// <summary>Retire la ligne de la liste sans l'effacer en base.</summary>
         public void Remove(TClassTable Ligne) { _Lignes.Remove(Ligne); }
+        internal void _Remplace(TClassTable Ancienne, TClassTable Nouvelle) { _Lignes[_Lignes.IndexOf(Ancienne)] = Nouvelle; }
         public void Sort(Comparison<TClassTable> Comparaison) { _Lignes.Sort(Comparaison); }
         /// <summary>Numéros internes des lignes créées en base.</summary>
         public List<long> PrimaryKeys { get { List<long> L = new List<long>(); foreach (TClassTable T in _Lignes) if (T.PrimaryKey != null) L.Add(T.PrimaryKey.Value); return L; } }
