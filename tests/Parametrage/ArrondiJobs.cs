@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using global::Parametrage;
 using global::Parametrage.Controls;
@@ -6,37 +7,32 @@ using norteRo.Metier.Mouvement;
 using TemplateObjet.ParamsControl.TypeParametre;
 using TemplateRecord.Block;
 using TemplateRecord.Block.BlockParametre;
+using PlugIns;
 using Tests.LanveTo;
 using Xunit;
 
 namespace Tests.Parametrage
 {
-    // The default rounding of a markdown plan, edited in 018's OArrondi as 012's PlanSolde opens it (an option block of the
-    // plan's window over a MetierSolde, shown on creation), saved with the plan, read back when the plan is opened again.
+    // The default rounding of a markdown plan, edited in 018's OArrondi, an option block of 012's PlanSolde (a new plan created
+    // from the list of the entry "Ventes|Soldes"), saved with the plan, read back when the plan's window reads it again.
     public class ArrondiJobs : IClassFixture<ServiceFixture>
     {
-        class Plan : FormBlock<MetierSolde>
-        {
-            public readonly OArrondi Arrondi = new OArrondi();
-            public Plan()
-            {
-                BlockParametre parametre = new BlockParametre { TitreEnCreation = "Plan", TytreEnModification = "Plan" };
-                parametre.ListBlock.Add(new ParametreIBlock(Arrondi, "&Arrondi par défaut", "", "MetroArrondis", 32, true, true, false, true));
-                SetBlockParametre(parametre);
-                EvCreationMetierTraitement += (sender, e) => e.Metier = MetierSolde.CreateSolde(e.ContexteMetier);
-                EvLoadMetier += (sender, e) => e.Metier = MetierSolde.LoadFromSoldeEntete(e.ContexteMetier, e.No_Reference);
-            }
-        }
-
         [Fact]
         public void RoundingOptionsAreEditedSavedWithThePlanAndReadBack()
         {
             ParametrageJobs.ChargePlugins();
-            using (var F = new Plan())
+            var Liste = (Form)PluginManager.DefaultManager.GetAllEntries().OfType<AvForm.PluginMenuEntry>().Single(e => e.Title.EndsWith("S&oldes")).Launch();
+            Jobs.Champ<VegaControl.VButton>(Liste, "vButtonCreate").PerformClick();
+            global::GestionVte.Solde.PlanSolde F = null;
+            Jobs.Pump(() => (F = Application.OpenForms.OfType<global::GestionVte.Solde.PlanSolde>().LastOrDefault()) != null && F.Metier != null);
+            using (F)
             {
-                F.LoadData(null);
-                Jobs.Pump(() => F.Metier != null && F.Arrondi.Parent != null);
-                var Controle = Jobs.Champ<ControlArrondi>(F.Arrondi, "controlArrondi1");
+                // The rounding's option block, shown as its button in the plan's header shows it (the replacement draws no option buttons).
+                var Option = Jobs.Champ<ParametreIBlock>(F, "_Mass").OptionBlock.Single(o => o.Block is OArrondi);
+                typeof(FormBlockBase).GetMethod("Montre", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(F, new object[] { new BlockParametre.ParametreIBlock[] { Option } });
+                var Arrondi = (OArrondi)Option.Block;
+                Jobs.Pump(() => Arrondi.Parent != null);
+                var Controle = Jobs.Champ<ControlArrondi>(Arrondi, "controlArrondi1");
                 // A bound added through the control's create button.
                 Jobs.Champ<VegaControl.Templates.VButtonTemplate>(Controle, "vOk").PerformClick();
                 Jobs.Pump(() => Application.OpenForms.OfType<FromBornArrondi>().Any());
@@ -58,6 +54,7 @@ namespace Tests.Parametrage
                 Assert.Equal(20, Controle.Arrondi.BorneArrondis[0].BorneInferieur);
                 Assert.Equal(BorneArrondi.TypeArrondi.Superieur, Controle.Arrondi.BorneArrondis[0].TArrondi);
             }
+            Liste.Close();
         }
     }
 }
