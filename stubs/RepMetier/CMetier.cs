@@ -158,8 +158,8 @@ namespace RepMetier
         /// <summary>Calculs faits par le réplicateur à l'insertion de la ligne (codes, numéros...).</summary>
         public readonly AutoCalCuls AutoCalCuls = new AutoCalCuls();
         protected internal CMetier.ContexteCMetier _ContexteCMetier;
-        private readonly Dictionary<string, object> _Values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-        private readonly Dictionary<string, object> _Old = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private Dictionary<string, object> _Values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private Dictionary<string, object> _Old = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         internal readonly List<TClassTables> _Listes = new List<TClassTables>();
         internal readonly List<TClassTable> _Liens = new List<TClassTable>();
         private bool _Creation = true;
@@ -283,6 +283,7 @@ namespace RepMetier
         public virtual void CloneNew()
         {
             _Creation = true;
+            _Ecrite = false;
             MagicNumber = MagicNumber.CreateMagic();
             _Values.Remove(Comportement.NomNo_Interne);
             _Old.Clear();
@@ -386,8 +387,10 @@ namespace RepMetier
         protected virtual List<Instruction> ConstructionWrite(Fields Fields, ref int Pos)
         {
             List<Instruction> L = new List<Instruction>();
-            // Ligne existante sans changement : rien à écrire.
-            if (!_Creation && Fields.Count == 0) return L;
+            // Ligne existante (ou écrite dans la transaction ouverte) sans changement : rien à écrire.
+            if ((!_Creation || _Ecrite) && Fields.Count == 0) return L;
+            // Ligne insérée par un bloc précédent de la transaction : mise à jour par son numéro magique.
+            if (_Ecrite) { L.Add(new InsUpdateMagic(RefTable.Table, Fields, MagicNumber)); Pos += L.Count; return L; }
             Instruction Propre = RefTable.OnCreateInstructionForManual(this, RefTable.Table, _Creation ? Fields : _ToutesValeurs(Fields));
             if (Propre != null) L.Add(Propre);
             // Table de liens (sans numéro propre) : le lien est créé s'il n'existe pas déjà.
@@ -414,7 +417,7 @@ namespace RepMetier
 
         private static bool _Ecrit(TypeRW T, bool Creation)
         {
-            return (T & TypeRW.Write) != 0 || (Creation && (T & TypeRW.PremierCree) == TypeRW.PremierCree);
+            return (T & TypeRW.RW) != 0 || (Creation && (T & TypeRW.PremierCree) == TypeRW.PremierCree);
         }
 
         /// <summary>Colonnes des tables de la base, lues une fois.</summary>
@@ -451,8 +454,8 @@ namespace RepMetier
         /// <summary>La table n'a pas de numéro propre : ses lignes sont des liens entre lignes d'autres tables.</summary>
         private bool _TableLien;
 
-        /// <summary>Ligne liée à créer sans aucune valeur donnée : elle n'est pas écrite.</summary>
-        private bool _Vide { get { return _Creation && _Old.Count == 0 && _Donnees.Count == 0 && AutoCalCuls.Count == 0; } }
+        /// <summary>Ligne liée à créer sans aucune valeur donnée (ni écrite par un bloc précédent de la transaction) : elle n'est pas écrite.</summary>
+        private bool _Vide { get { return _Creation && !_Ecrite && _Old.Count == 0 && _Donnees.Count == 0 && AutoCalCuls.Count == 0; } }
 
         /// <summary>Ajoute les instructions des lignes liées descendantes, de la ligne, des lignes liées montantes, puis des listes.</summary>
         internal virtual void Write(List<Instruction> EnCours, ref int Pos)
@@ -475,8 +478,8 @@ namespace RepMetier
                     string K = L.Comportement.NomNo_Interne;
                     if (Cree || _Creation && this[K] == null && L[K] != null) Liens.Add(L.GetMagicField(K));
                 }
-            bool Ecrit = (TypeRW & TypeRW.Write) != 0;
-            if (!_Creation && RefTable.TypeInsWrite == TypeInsWrite.Insert) Ecrit = false;
+            bool Ecrit = (TypeRW & TypeRW.RW) != 0;
+            if ((!_Creation || _Ecrite) && RefTable.TypeInsWrite == TypeInsWrite.Insert) Ecrit = false;
             if (Ecrit)
             {
                 Fields F = new Fields();
@@ -486,12 +489,12 @@ namespace RepMetier
                     // Valeurs gardées sur la ligne qui ne sont pas des colonnes de sa table (objets liés) : non écrites.
                     if (_ColonnesTable != null && _ColonnesTable.Count > 0 && !_ColonnesTable.Contains(C.Key)) continue;
                     if (!_Ecrit(Comportement.Get(C.Key), _Creation)) continue;
-                    if (_Creation ? C.Value != null : _Old.ContainsKey(C.Key) && !Equals(_Old[C.Key], C.Value)) F.Add(new Field(C.Key, C.Value));
+                    if (_Creation && !_Ecrite ? C.Value != null : _Old.ContainsKey(C.Key) && !Equals(_Old[C.Key], C.Value)) F.Add(new Field(C.Key, C.Value));
                 }
                 // Numéros des lignes liées créées, et du parent créé pour une ligne liée montante.
                 foreach (Field X in Liens) F.Add(X);
                 if (_CleParent != null) F.Add(_CleParent);
-                if (_Creation)
+                if (_Creation && !_Ecrite)
                 {
                     if (!_TableLien) F.Add(new MagicField(Cle, "", MagicNumber));
                     if (ParentList != null && Parent != null) F.Add(Parent.GetMagicField(Parent.Comportement.NomNo_Interne));
@@ -523,15 +526,33 @@ namespace RepMetier
             foreach (TClassTables T in _Listes) T.Numerote(Retours);
         }
 
-        /// <summary>Oublie les changements : la ligne est telle qu'en base (après une sauvegarde).</summary>
-        internal void Valide(NoReturns Retours)
+        /// <summary>Ligne créée par un bloc d'une transaction encore ouverte : son numéro ne viendra qu'au COMMIT, elle est connue par son numéro magique.</summary>
+        private bool _Ecrite;
+
+        /// <summary>
+        /// Oublie les changements : la ligne est telle qu'en base (après une sauvegarde). Attente : la sauvegarde est un bloc
+        /// d'une transaction ouverte, une ligne créée sans numéro rendu y est écrite.
+        /// </summary>
+        internal void Valide(NoReturns Retours, bool Attente = false)
         {
             string No = _Creation && Retours != null ? Retours.ReturnMagic(MagicNumber) : null;
-            if (No != null) { _Values[Comportement.NomNo_Interne] = Convert.ToInt64(No); _Creation = false; _Donnees.Clear(); }
+            if (No != null) { _Values[Comportement.NomNo_Interne] = Convert.ToInt64(No); _Creation = false; _Ecrite = false; _Donnees.Clear(); }
+            else if (_Creation && Attente && Instruction != null && !_TableLien) _Ecrite = true;
             _Old.Clear();
-            foreach (TClassTable L in this) L.Valide(Retours);
-            foreach (TClassTable L in _Liens) L.Valide(Retours);
-            foreach (TClassTables T in _Listes) T.Valide(Retours);
+            foreach (TClassTable L in this) L.Valide(Retours, Attente);
+            foreach (TClassTable L in _Liens) L.Valide(Retours, Attente);
+            foreach (TClassTables T in _Listes) T.Valide(Retours, Attente);
+        }
+
+        /// <summary>Fin de la transaction : les lignes écrites prennent le numéro rendu au COMMIT (Annule : elles sont de nouveau à créer).</summary>
+        internal void FinTransaction(NoReturns Retours, bool Annule)
+        {
+            string No = _Ecrite && !Annule && Retours != null ? Retours.ReturnMagic(MagicNumber) : null;
+            if (No != null) { _Values[Comportement.NomNo_Interne] = Convert.ToInt64(No); _Creation = false; _Donnees.Clear(); }
+            if (No != null || Annule) _Ecrite = false;
+            foreach (TClassTable L in this) L.FinTransaction(Retours, Annule);
+            foreach (TClassTable L in _Liens) L.FinTransaction(Retours, Annule);
+            foreach (TClassTables T in _Listes) T.FinTransaction(Retours, Annule);
         }
     }
 
@@ -592,6 +613,8 @@ namespace RepMetier
 
         public override void Read(ContexteMetier Contexte, params ChampWhere[] ChampWheres)
         {
+            // Liste en écriture seule (les lignes d'un mouvement, lues modèle par modèle) : non lue avec son parent.
+            if ((TypeRW & TypeRW.Read) == 0) return;
             _Lignes.Clear();
             Conditions Where = new Conditions();
             if (_Parent != null)
@@ -787,6 +810,8 @@ namespace RepMetier
             // Dans une transaction englobante, les numéros n'arrivent qu'à son COMMIT : l'après-sauvegarde les attend.
             if (ContexteMetier.IsTransaction)
             {
+                // D'ici là, les lignes créées par ce bloc sont connues par leur numéro magique : le bloc suivant les met à jour.
+                foreach (TClassTable T in ClassTables) T.Valide(Retours, true);
                 ContexteMetier.Transaction().EvCloture += (s, a) => _ApresSauvegarde(ContexteMetier, a.NoReturns, Reload);
                 ContexteMetier.Commit();
             }

@@ -16,6 +16,7 @@ namespace RepMetier
         public void SetCreation()
         {
             _Creation = true;
+            _Ecrite = false;
             _Values.Remove(Comportement.NomNo_Interne);
         }
 
@@ -38,11 +39,21 @@ namespace RepMetier
         /// <summary>Nombre de lignes d'une liste (0 pour une ligne seule).</summary>
         public virtual int Count { get { int N = 0; foreach (TClassTable T in this) N++; return N; } }
 
-        /// <summary>Cette place (ligne liée ou ligne de liste) reçoit la ligne Table, déjà construite ailleurs.</summary>
+        /// <summary>
+        /// Cette place reçoit la ligne Table, déjà construite ailleurs : une ligne liée, ou une ligne de liste qui reçoit une ligne
+        /// liée (le prix d'un article de MetierSolde, écrit par sa propre ligne), est remplacée par elle ; une ligne de liste (ou
+        /// seule) qui reçoit une ligne de liste ou une ligne seule devient elle (mêmes valeurs, partagées, même numéro magique,
+        /// même état) et garde ses listes, où MetierMvt._LoadPartiel range les détails qu'il relie.
+        /// </summary>
         public void LienTClassTable(TClassTable Table)
         {
-            if (ParentList != null) ParentList._Remplace(this, Table);
-            else Parent.SetTable(RefTable.Alias, Table);
+            if (ParentList == null && Parent != null) { Parent.SetTable(RefTable.Alias, Table); return; }
+            if (ParentList != null && Table.ParentList == null && Table.Parent != null) { ParentList._Remplace(this, Table); return; }
+            _Values = Table._Values;
+            _Old = Table._Old;
+            _Creation = Table._Creation;
+            _Supprime = Table._Supprime;
+            MagicNumber = Table.MagicNumber;
         }
 
         /// <summary>Reprend les valeurs de Source, de ses lignes liées et de ses listes (sauf le numéro du parent).</summary>
@@ -82,8 +93,8 @@ namespace RepMetier
 
     public partial class TClassTables
     {
-        /// <summary>Retire toutes les lignes de la liste.</summary>
-        public void RemoveAll() { foreach (TClassTable L in _Lignes) L.Delete(); }
+        /// <summary>Vide la liste avant une nouvelle lecture : les lignes sont retirées de la mémoire, pas effacées en base (MetierMvt._ClearBuffer).</summary>
+        public void RemoveAll() { _Lignes.Clear(); }
 
         /// <summary>Retire la ligne de la liste sans l'effacer en base.</summary>
         public void Remove(TClassTable Ligne) { _Lignes.Remove(Ligne); }
@@ -121,8 +132,17 @@ namespace RepMetier
             return new ContextTransaction(ContexteMetier, ContexteMetier.Transaction(Reload, PurgeOld));
         }
         public void BlockSauvegarde() { Sauvegarde(_ContexteSauvegarde); }
-        public NoReturns Commit() { return _ContexteSauvegarde.Commit(); }
-        public void RollBack() { if (_ContexteSauvegarde.IsTransaction) _ContexteSauvegarde.RollBack(); }
+        public NoReturns Commit()
+        {
+            NoReturns R = _ContexteSauvegarde.Commit();
+            if (!_ContexteSauvegarde.IsTransaction) foreach (TClassTable T in ClassTables) T.FinTransaction(R, false);
+            return R;
+        }
+        public void RollBack()
+        {
+            if (_ContexteSauvegarde.IsTransaction) _ContexteSauvegarde.RollBack();
+            foreach (TClassTable T in ClassTables) T.FinTransaction(null, true);
+        }
 
         /// <summary>Vrai si la ligne de ce numéro existe encore (elle peut être effacée en masse).</summary>
         public static bool IsDeleteMasseSQL(ContexteMetier ContexteMetier, string Table, long No)
