@@ -22,6 +22,8 @@ namespace Tests.mellaNia
         /// </summary>
         public static CronTache.CronTacheRunOutArgs Lancer(Type Tache, string Args)
         {
+            // Other tests' services (other processes) write to the base too: this process's engine reads its numbers again.
+            global::RepGestionBase.Replication.InstructionInsert.ClearBuffer();
             global::RepDaemon.RepDaemon Service = new global::RepDaemon.RepDaemon("", new global::RepDaemon.RepConfig { ListenPort = 0, HttpPort = 0, SGBDPassword = "rensaren" });
             Service.Start();
             try
