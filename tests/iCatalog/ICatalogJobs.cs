@@ -283,5 +283,61 @@ namespace Tests.iCatalog
             Assert.Equal(1, Jobs.Sql("SELECT COUNT(*) FROM si_template WHERE no_si_template = @p0 AND path = '/canevas2'", no));
             f.Close();
         }
+            // "Gestion des transporteurs": a carrier created, read back from the list and changed.
+        [Fact]
+        public void Carriers_CreatedReadBackAndChanged()
+        {
+            long n = Nouveau();
+            Jobs.Sql("INSERT INTO si_site (no_si_site, libelle, site_type, no_magasin) VALUES (@p0, 'Site ' || @p0, 1, 16385)", n);
+            Jobs.Sql("INSERT INTO sous_famille (no_sous_famille, libelle) VALUES (@p0, 'Port ' || @p0)", n);
+            Form f = Ouvre("Gestion des &transporteurs");
+            Browse.Browse b = Champ<Browse.Browse>(f, "browse");
+            b.Creer();
+            var t = Fiche<global::iCatalog.ManageWebsites.TransporteurModif>();
+            Champ<Control>(t, "schemaTextBoxNom").Text = "Coursier " + n;
+            Champ<AvTextBox.AvRechFile>(t, "avRechFileSite").Choix = n.ToString();
+            Champ<AvTextBox.AvRechFile>(t, "avRechFileRFS").Choix = n.ToString();
+            Champ<Control>(t, "vTextBoxDescription").Text = "Livraison en 24 h";
+            t.Valider();
+            Ferme<global::iCatalog.ManageWebsites.TransporteurModif>();
+            long no = Jobs.Sql("SELECT no_si_transporteur FROM si_transporteur WHERE no_si_site = @p0 AND nom = @p1 AND no_sous_famille = @p0", n, "coursier " + n);
+            Assert.NotEqual(0, no);
+            Choisit(b, no);
+            b.Modifier();
+            t = Fiche<global::iCatalog.ManageWebsites.TransporteurModif>();
+            Assert.Equal("coursier " + n, Champ<Control>(t, "schemaTextBoxNom").Text);
+            Assert.Equal("Livraison en 24 h", Champ<Control>(t, "vTextBoxDescription").Text);
+            Champ<Control>(t, "vTextBoxDescription").Text = "Livraison en 48 h";
+            t.Valider();
+            Ferme<global::iCatalog.ManageWebsites.TransporteurModif>();
+            Assert.Equal(1, Jobs.Sql("SELECT COUNT(*) FROM si_transporteur WHERE no_si_transporteur = @p0 AND description = 'Livraison en 48 h'", no));
+            f.Close();
+        }
+            // "Publication en masse des produits" from a choice of models (PublishCritmodDirect): the chosen model listed for a site,
+        // checked and applied; its criterion is then published on the site (si_critmod, which the shop's sync task sends on).
+        [Fact]
+        public void Models_PublishedOnASite()
+        {
+            long n = Nouveau();
+            Jobs.Sql("INSERT INTO si_site (no_si_site, libelle, site_type, no_magasin) VALUES (@p0, 'Site ' || @p0, 1, 16385)", n);
+            Jobs.Sql("INSERT INTO modele (no_modele, code_modele, libelle) VALUES (@p0, 'P' || @p0, 'Jupe')", n);
+            Jobs.Sql("INSERT INTO critmod (no_critmod, no_modele, libelle) VALUES (@p0, @p0, 'Bleu')", n);
+            var choix = new Filters.FilterComponent(LienSGBDM.SGBDM.ListeConnexions);
+            choix.RegisterAllFilters();
+            choix.ExcludeAll("Modele");
+            choix.Include("Modele", n.ToString());
+            PluginManager m = new PluginManager();
+            m.LookForPlugins(AppDomain.CurrentDomain.BaseDirectory, "*.dll", true, null, true);
+            m.GetAllEntries().OfType<PluginSelectModele>().Single(e => e.Title == "Publication en masse des produits").Launch(new object[] { PluginSelectList.TypeParam.Modele, choix });
+            Form f = Ouvert<global::iCatalog.ManageWebsites.PublishCritmod>();
+            Champ<AvTextBox.AvRechFile>(f, "avRechFileSite").Choix = n.ToString();
+            Appelle(f, "avRechFileSite_AvValidated", null, EventArgs.Empty);
+            Browse.Browse b = Champ<Browse.Browse>(f, "browse1");
+            Jobs.Pump(() => b.Items.Count == 1 && Convert.ToString(b.GetChampDeReference(b.Items[0])) == n.ToString());
+            b.Items[0].data[0].Check = CheckState.Checked;
+            Appelle(f, "vButtonTemplateApply_Click", null, EventArgs.Empty);
+            Jobs.Pump(() => Jobs.Sql("SELECT COUNT(*) FROM si_critmod WHERE no_si_site = @p0 AND no_critmod = @p0 AND published = 1 AND date_first_publish IS NOT NULL", n) == 1);
+            f.Close();
+        }
     }
 }
