@@ -339,5 +339,48 @@ namespace Tests.iCatalog
             Jobs.Pump(() => Jobs.Sql("SELECT COUNT(*) FROM si_critmod WHERE no_si_site = @p0 AND no_critmod = @p0 AND published = 1 AND date_first_publish IS NOT NULL", n) == 1);
             f.Close();
         }
+            // The model record (003's ParamModeleModif, opened from "Fiche Stock") with PluginsBaseSetup.Critmod, its criterion's tab of a
+        // site's texts: a site's label and publication saved with the model and read back when the record opens again.
+        [Fact]
+        public void ModelCriterionTab_SiteTextSavedAndReadBack()
+        {
+            long n = global::Tests.FicheStock.FicheStockJobs.Modele();
+            Jobs.Sql("INSERT INTO si_site (no_si_site, libelle, site_type, no_magasin) VALUES (@p0, 'Site ' || @p0, 1, 16385)", n);
+            Jobs.Sql("INSERT INTO groupe_taxe (no_groupe_taxe, libelle) VALUES (@p0, 'TVA ' || @p0)", n);
+            Jobs.Sql("INSERT INTO etiquette (no_etiquette, libelle) VALUES (@p0, 'Etiquettes ' || @p0)", n);
+            Jobs.Sql("INSERT INTO marque (no_marque, libelle) VALUES (@p0, 'Marque ' || @p0)", n);
+            Jobs.Sql("INSERT INTO sous_famille (no_sous_famille, libelle) VALUES (@p0, 'Jupes ' || @p0)", n);
+            Jobs.Sql("INSERT INTO saison (no_saison, libelle) VALUES (@p0, 'Eté ' || @p0)", n);
+            Jobs.Sql("INSERT INTO collection (no_collection, libelle) VALUES (@p0, 'Plage ' || @p0)", n);
+            Jobs.Sql("UPDATE critmod SET no_saison = @p0, no_collection = @p0 WHERE no_critmod = @p0", n);
+            Jobs.Sql("UPDATE modele SET no_groupe_taxe = @p0, no_etiquette = @p0, no_marque = @p0, no_sous_famille = @p0 WHERE no_modele = @p0", n);
+            var f = (global::FicheStock.FSMere)global::Tests.FicheStock.FicheStockJobs.Entree("&Analyses|&Fiche Stock").Launch();
+            f.SelectModele(n.ToString());
+            Browse.Browse b = Champ<Browse.Browse>(f, "browse1");
+            Func<global::iCatalog.PluginsBaseSetup.Critmod> onglet = () =>
+            {
+                Choisit(b, n);
+                b.Modifier();
+                var r = Fiche<global::FicheStock.ParamModeleModif>();
+                var criteres = Champ<Control>(r, "tabFormCriteres1");
+                var c = Champ<AvForm.FormFlottante.ConteneurTabForm>(criteres, "vContainerInfoComp").TabForms.OfType<global::iCatalog.PluginsBaseSetup.Critmod>().Single();
+                Champ<BListView>(Champ<Control>(criteres, "avListeCriteres1"), "browseCriteres").Selected = 0;
+                Jobs.Pump(() => Champ<piu_iCatalog.PMSiCritMod>(c, "_PMSiCritmod").MagicCritMod != null);
+                Champ<AvTextBox.AvRechFile>(c, "avRechFileSite").Choix = n.ToString();
+                Appelle(c, "avRechFileSite_AvValidated", null, EventArgs.Empty);
+                return c;
+            };
+            var t = onglet();
+            Champ<Control>(t, "schemaTextBoxLibelle").Text = "Jupe bleue en ligne";
+            Champ<CheckBox>(t, "vCheckBox1").Checked = true;
+            ((TemplateRecord.RecordObjectControl)Fiche<global::FicheStock.ParamModeleModif>()).Valider();
+            Ferme<global::FicheStock.ParamModeleModif>();
+            Assert.Equal(1, Jobs.Sql("SELECT COUNT(*) FROM si_critmod WHERE no_si_site = @p0 AND no_critmod = @p0 AND libelle = 'Jupe bleue en ligne' AND published = 1", n));
+            t = onglet();
+            Assert.Equal("Jupe bleue en ligne", Champ<Control>(t, "schemaTextBoxLibelle").Text);
+            Assert.True(Champ<CheckBox>(t, "vCheckBox1").Checked);
+            Application.OpenForms.OfType<global::TemplateRecord.RecordWindow>().Single(w => w.Record is global::FicheStock.ParamModeleModif).Close();
+            f.Close();
+        }
     }
 }
