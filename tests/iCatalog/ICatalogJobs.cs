@@ -313,7 +313,7 @@ namespace Tests.iCatalog
             Assert.Equal(1, Jobs.Sql("SELECT COUNT(*) FROM si_transporteur WHERE no_si_transporteur = @p0 AND description = 'Livraison en 48 h'", no));
             f.Close();
         }
-            // "Publication en masse des produits" from a choice of models (PublishCritmodDirect): the chosen model listed for a site,
+        // "Publication en masse des produits" from a choice of models (PublishCritmodDirect): the chosen model listed for a site,
         // checked and applied; its criterion is then published on the site (si_critmod, which the shop's sync task sends on).
         [Fact]
         public void Models_PublishedOnASite()
