@@ -773,7 +773,7 @@ namespace RepMetier
         public virtual void Sauvegarde(ContexteMetier ContexteMetier, bool Reload = false)
         {
             _ContexteSauvegarde = ContexteMetier;
-            if (EvAvantSauvegarde != null) EvAvantSauvegarde(this, new ContexteMetierEventArgs(ContexteMetier));
+            if (EvAvantSauvegarde != null && !_SansAvantSauvegarde) EvAvantSauvegarde(this, new ContexteMetierEventArgs(ContexteMetier));
             if (EvMiseAjourVariable != null) EvMiseAjourVariable(this, new MetierEventArgs(this));
             // Les métiers liés (EvAvantSauvegardeBlock) se sauvegardent d'abord, dans la même transaction.
             bool Block = EvAvantSauvegardeBlock != null;

@@ -129,17 +129,32 @@ namespace RepMetier
         public ContextTransaction BeginTransation(ContexteMetier ContexteMetier, bool Reload, bool PurgeOld)
         {
             _ContexteSauvegarde = ContexteMetier;
+            _BlocsSuivants = false;
             return new ContextTransaction(ContexteMetier, ContexteMetier.Transaction(Reload, PurgeOld));
         }
-        public void BlockSauvegarde() { Sauvegarde(_ContexteSauvegarde); }
+
+        /// <summary>Un bloc a déjà été sauvegardé dans la transaction : l'avant-sauvegarde (EvAvantSauvegarde) n'est plus levée par les blocs suivants.</summary>
+        private bool _BlocsSuivants;
+        private bool _SansAvantSauvegarde;
+
+        /// <summary>Sauvegarde un bloc ; seul le premier bloc de la transaction lève l'avant-sauvegarde (les appelants la lèvent eux-mêmes, OnAvantSauvegarde, avant les suivants).</summary>
+        public void BlockSauvegarde()
+        {
+            _SansAvantSauvegarde = _BlocsSuivants;
+            try { Sauvegarde(_ContexteSauvegarde); }
+            finally { _SansAvantSauvegarde = false; }
+            _BlocsSuivants = true;
+        }
         public NoReturns Commit()
         {
+            _BlocsSuivants = false;
             NoReturns R = _ContexteSauvegarde.Commit();
             if (!_ContexteSauvegarde.IsTransaction) foreach (TClassTable T in ClassTables) T.FinTransaction(R, false);
             return R;
         }
         public void RollBack()
         {
+            _BlocsSuivants = false;
             if (_ContexteSauvegarde.IsTransaction) _ContexteSauvegarde.RollBack();
             foreach (TClassTable T in ClassTables) T.FinTransaction(null, true);
         }

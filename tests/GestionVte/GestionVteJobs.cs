@@ -229,17 +229,18 @@ namespace Tests.GestionVte
             liste.Close();
         }
         [Fact]
-        public void Soldes_APlanOfTwoMarkdownsAppliedToAModel_ThenItsLabels()
+        public void Soldes_APlanOfTwoMarkdownsAppliedToTwoModels_ThenItsLabels()
         {
             string libelle = "soldes 012 " + Guid.NewGuid().ToString("N").Substring(0, 6);
             long n = Tests.ImpressionDirect.ImpressionDirectJobs.Article("2" + DateTime.Now.Ticks.ToString().Substring(6, 12), 40m);
+            long n2 = Tests.ImpressionDirect.ImpressionDirectJobs.Article("3" + DateTime.Now.Ticks.ToString().Substring(6, 12), 60m);
             Jobs.Sql("UPDATE article SET stock = 2 WHERE no_article = @p0", n);
             Jobs.Sql("INSERT INTO etiquette (no_etiquette, libelle) VALUES (@p0, 'Etiquettes 012')", n);
             Jobs.Sql("UPDATE modele SET no_etiquette = @p0 WHERE no_modele = @p0", n);
             Form liste = (Form)Entree("&Ventes|S&oldes").Launch();
 
             // Created from the list's button: the header (label, two markdowns a week apart, one shop) and,
-            // in the bulk entry, 30 % then 50 % on the model picked by the filter.
+            // in the bulk entry, 30 % then 50 % on the two models picked by the filter (one block each).
             Champ<Button>(liste, "vButtonCreate").PerformClick();
             Form plan = Fenetre("GestionVte.Solde.PlanSolde");
             Control entete = null;
@@ -255,6 +256,7 @@ namespace Tests.GestionVte
             ExtractionWindow.FrontEndFilterComponent filtre = Champ<ExtractionWindow.FrontEndFilterComponent>(masse, "frontEndFilterComponent1");
             filtre.ExcludeAll("Modele");
             filtre.Include("Modele", n.ToString());
+            filtre.Include("Modele", n2.ToString());
             Champ<NumericUpDown>(Champ<Control>(masse, "userPrixS1"), "vNumericP100").Value = 30;
             Champ<NumericUpDown>(Champ<Control>(masse, "userPrixS2"), "vNumericP100").Value = 50;
             using (Reponses r = new Reponses())
@@ -268,6 +270,7 @@ namespace Tests.GestionVte
             Assert.Equal(16385, Jobs.Sql("SELECT no_magasin FROM soldemagasin WHERE no_soldeentete = @p0 AND quarantaine = 0", no));
             Assert.Equal(28, Jobs.Sql("SELECT sp.pvs1::int FROM soldeprix AS sp JOIN soldemagasin AS sm USING (no_soldemagasin) WHERE sm.no_soldeentete = @p0 AND sp.no_article = @p1", no, n));
             Assert.Equal(20, Jobs.Sql("SELECT sp.pvs2::int FROM soldeprix AS sp JOIN soldemagasin AS sm USING (no_soldemagasin) WHERE sm.no_soldeentete = @p0 AND sp.no_article = @p1", no, n));
+            Assert.Equal("42/30/1", Tests.RepGestionBase.Db.Scalar("SELECT string_agg(sp.pvs1::int || '/' || sp.pvs2::int || '/' || (SELECT count(*) FROM soldemagasin WHERE no_soldeentete = @p0), ',') FROM soldeprix AS sp JOIN soldemagasin AS sm USING (no_soldemagasin) WHERE sm.no_soldeentete = @p0 AND sp.no_article = @p1", no, n2));
             plan.Close();
 
             // Its labels from the list (for a user with the label right), for the second markdown: one per piece in stock,

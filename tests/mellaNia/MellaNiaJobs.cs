@@ -105,7 +105,8 @@ namespace Tests.mellaNia
             Assert.Equal(5L, Db.Scalar("SELECT sum(d.qt_cde) FROM detcde d JOIN ligcde USING(no_ligcde) JOIN entcde e USING(no_entcde) WHERE e.tag = @p0", "t" + C.ToLower()));
             const string Mvt = "SELECT {0} FROM detmvt d JOIN ligmvt l USING(no_ligmvt) JOIN entmvt e USING(no_entmvt) JOIN critmod c ON (c.no_critmod = l.no_critmod) JOIN modele m USING(no_modele) WHERE m.code_modele = @p0 AND e.flag_type = @p1";
             Assert.Equal(5L, Db.Scalar(string.Format(Mvt, "sum(d.qt_liv)"), "M" + C, 1));
-            Assert.Equal(2L, Db.Scalar(string.Format(Mvt, "count(DISTINCT d.no_detcde)"), "M" + C, 0));
+            // Reception on orders: one detail row per order line (MetierRecCde saves each reception twice).
+            Assert.Equal("2/2", Db.Scalar(string.Format(Mvt, "count(*) || '/' || count(DISTINCT d.no_detcde)"), "M" + C, 0));
             Assert.Equal(29m, Db.Scalar(string.Format(Mvt, "min(d.pv)"), "M" + C, 512));
             Assert.Equal(2L, Db.Scalar("SELECT count(*) FROM membre WHERE nom IN (@p0, @p1)", "durand" + C.ToLower(), "petit" + C.ToLower()));
             Assert.Equal(0L, Db.Scalar("SELECT count(*) FROM membre WHERE mail = @p0", "n" + C + "@x.fr"));
