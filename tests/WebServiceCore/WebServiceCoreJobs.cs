@@ -67,7 +67,7 @@ namespace Tests.WebServiceCore
             using (var c = new Npgsql.NpgsqlConnection("Host=127.0.0.1;Port=5432;Database=rensaren;Username=rensaren;Password=rensaren"))
             {
                 c.Open();
-                new Npgsql.NpgsqlCommand("INSERT INTO profil (no_profil, utilisateur, password, rights, no_magasin) SELECT MAX(no_profil) + 1, 'vendeur', '_' || upper(md5('vendeur')), '', 16385 FROM profil WHERE NOT EXISTS (SELECT 1 FROM profil WHERE utilisateur = 'vendeur')", c).ExecuteNonQuery();
+                new Npgsql.NpgsqlCommand("INSERT INTO profil (no_profil, utilisateur, password, rights, no_magasin) SELECT MAX(no_profil) + 1, 'vendeur', '_' || upper(md5('vendeur')), '', 16385 FROM profil HAVING NOT EXISTS (SELECT 1 FROM profil WHERE utilisateur = 'vendeur')", c).ExecuteNonQuery();
             }
             int http = FreePort();
             var service = new RepDaemon.RepDaemon("", new RepConfig { ListenPort = (uint)FreePort(), HttpPort = http, SGBDPassword = "rensaren" });
