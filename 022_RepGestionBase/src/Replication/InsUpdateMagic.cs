@@ -64,6 +64,7 @@ namespace RepGestionBase.Replication
 		public InsUpdateMagic(string table, Field field, System.Nullable<Int64> Numero) : this(table, new Field[] { field }, Numero) { }
 		public InsUpdateMagic(string table, Field field, string Numero) : this(table, new Field[] { field }, Numero) { }
 		public InsUpdateMagic(string table, Field field, MagicField Numero) : this(table, new Field[] { field }, Numero) { }
+		public InsUpdateMagic(string table, Field field, MagicNumber Numero) : this(table, new Field[] { field }, Numero) { }
 		public InsUpdateMagic(string table, Field field1, Field field2, MagicField Numero) : this(table, new Field[] { field1, field2 }, Numero) { }
 
 		/// <summary>Mise à jour des lignes de la condition.</summary>

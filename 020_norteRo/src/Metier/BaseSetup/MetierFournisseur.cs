@@ -592,7 +592,7 @@ WHERE (pa <> 0 or pa_hc <> 0 or pamp <> 0) and no_fournisseur = {0} ORDER BY no_
                     _Fournisseur.EvConstructionInstructions += (sender, e) =>
                     {
                         //on associe la marque au fournisseur
-                        e.Instructions.Add(new InsUpdateMagic("fournisseur", new Field[] { ((InstructionIU)_MarqueAuto.Instruction).Fields.ReturnObject("no_marque") }, _Fournisseur.MagicNumber));
+                        e.Instructions.Add(new InsUpdateMagic("fournisseur", ((InstructionIU)_MarqueAuto.Instruction).Fields.ReturnObject("no_marque"), _Fournisseur.MagicNumber));
                     };
                 }
             }
