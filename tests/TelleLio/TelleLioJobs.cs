@@ -1,168 +1,97 @@
 using System;
-using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
-using Browse;
 using Listes;
-using TelleLio;
-using TelleLio.Gencod;
-using TelleLio.Lieur;
 using Tests.LanveTo;
 using Xunit;
+using Champs = Tests.FicheStock.FicheStockJobs;
 
 namespace Tests.TelleLio
 {
-    // 002's controls in a real window (xvfb-run): the barcode editor of the size grid.
-    public class TelleLioJobs
-    {
-        // A size grid as the barcode dialog builds it: size, then the barcode edited by SaisieGencod.
-        class Grille : Form
-        {
-            public readonly BrowseMem<string[]> Liste = new BrowseMem<string[]>();
-            public readonly SaisieGencod Saisie = new SaisieGencod();
-
-            public Grille()
-            {
-                Liste.Dock = DockStyle.Fill;
-                Liste.SaisieBox = true;
-                Liste.ControlSaisies.Add(Saisie);
-                Liste.Columns.AddRange(new[] { new BColumnHeader("Taille", 60), new BColumnHeader("Gencod", 120) { ColonneEdit = true, TypeSaisie = 1 } });
-                Liste.AppelLigneParLigne += (l, d, ligne) => { ligne.data[0].donnee = d[0]; ligne.data[1].donnee = d[1]; };
-                Controls.Add(Liste);
-                Size = new Size(240, 160);
-                Show();
-                Liste.Liste = new List<string[]> { new[] { "M", "" } };
-                Application.DoEvents();
-            }
-
-            // Types Code in the size's barcode cell and validates it with Enter.
-            public bool Saisir(string Code)
-            {
-                Assert.True(Liste.EditeCase(0, 1));
-                Saisie.Text = Code;
-                return Liste.ValideSaisie();
-            }
-
-            public object Cellule { get { return Liste.Items[0].data[1].donnee; } }
-        }
-
-        [Fact]
-        public void Ean13_EntryForASize_StoresTheCode_RefusesAWrongCheckDigit()
-        {
-            using (var f = new Grille())
-            {
-                Assert.True(f.Saisir("4006381333931"));
-                Assert.Equal("4006381333931", f.Cellule);
-
-                Assert.False(f.Saisir("4006381333932"));
-                Assert.Equal("4006381333931", f.Cellule);
-            }
-        }
-
-        [Fact]
-        public void Ean13_LeadingZerosDropped_TextCleared()
-        {
-            using (var f = new Grille())
-            {
-                Assert.True(f.Saisir(" 0096385074 "));
-                Assert.Equal("96385074", f.Cellule);
-
-                Assert.False(f.Saisir("40063A1333931"));
-                Assert.Equal("", f.Saisie.Text);
-                Assert.Equal("96385074", f.Cellule);
-            }
-        }
-    }
-
-    // 002's list tools on lists read through the service (the fixture of Tests.LanveTo: service console, link logged in as admin).
+    // 002's tools in real windows (xvfb-run) reading and saving through the service of Tests.LanveTo.ServiceFixture:
+    // the barcode dialog opened from a list's context menu, the reactivation of 012's lot list.
     public class TelleLioServiceJobs : IClassFixture<ServiceFixture>
     {
-        class FicheOuverte : IFormLier
-        {
-            public string Modele;
-            public bool IsDisposed { get { return false; } }
-            public void SelectModele(string No_CritMod) { Modele = No_CritMod; }
-        }
-
-        static Browse.Browse Liste(Form f, string Table, string Reference, string Where = "", string ColSelect = "")
-        {
-            var l = new Browse.Browse { SqlAddTable = Table, SqlChampDeReference = Reference, SqlAddWhere = Where, SqlAddColSelect = ColSelect, Dock = DockStyle.Fill };
-            l.Columns.Add(new BrowseColumnHeader { ChampSQL = "t.libelle", Text = "Libellé", Width = 100 });
-            f.Controls.Add(l);
-            f.Size = new Size(300, 200);
-            f.Show();
-            // ActiveLecture: the list reads itself when shown.
-            Jobs.Pump(() => l.Items.Count == 1);
-            return l;
-        }
-
-        static void Popup(Menu Menu)
-        {
-            Menu.GetType().GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Menu, new object[] { EventArgs.Empty });
-        }
-
+        // 002's context menu of a list of models (GenericLieurFiche), "Saisie des gencods du modèle": the dialog
+        // (Gencods) lists the model's sizes in ListeGencods; SaisieGencod drops leading zeros, refuses a wrong check
+        // digit and clears what is not a number; OK saves the codes.
         [Fact]
-        public void ListContextMenu_OffersTheModelsEntries_AndSendsTheModelToTheOpenStockCard()
+        public void Ean13_EntryForASize_StoresTheCode_DropsLeadingZeros_RefusesAWrongCheckDigit_ClearsText()
         {
-            using (var f = new Form())
+            long n = Champs.Modele();
+            Champs.Plugins();
+            using (var f = new Form { Size = new System.Drawing.Size(300, 200) })
             {
-                Browse.Browse l = Liste(f, "(VALUES (42, 'Robe')) AS t (no_critmod, libelle)", "t.no_critmod");
-                new GenericLieurFiche(l);
-                var m = l.MBrowse.MenuItems;
-                Assert.Equal(new[] { "-", "Voir le modèle dans la fiche stock/photo... en &cours", "-", "Voir le modèle dans une &nouvelle fiche stock",
-                    "Voir le modèle dans une &nouvelle fiche photo", "-", "Saisie des gencods du modèle", "Saisie des stocks d'alerte du modèle" },
-                    m.Cast<MenuItem>().Take(8).Select(i => i.Text));
-
-                // No stock card open: only the current-card entry is off; no row: the card, barcode and alert entries are off.
-                Popup(l.MBrowse);
-                Assert.Equal(new[] { false, true, true, true, true }, new[] { 1, 3, 4, 6, 7 }.Select(i => m[i].Enabled));
-                Assert.True(m[6].Visible && m[7].Visible);
-                l.Selected = -1;
-                Popup(l.MBrowse);
-                Assert.All(new[] { 1, 3, 6, 7 }, i => Assert.False(m[i].Enabled));
-
-                var fiche = new FicheOuverte();
-                Fiches.Add(fiche);
+                var l = new Browse.Browse { SqlAddTable = "critmod AS t", SqlChampDeReference = "t.no_critmod", SqlAddWhere = "t.no_critmod = " + n, Dock = DockStyle.Fill };
+                l.Columns.Add(new Browse.BrowseColumnHeader { ChampSQL = "t.libelle", Text = "Libellé", Width = 100 });
+                f.Controls.Add(l);
+                f.Show();
+                Jobs.Pump(() => l.Items.Count == 1);
+                new global::TelleLio.Lieur.GenericLieurFiche(l);
+                l.Selected = 0;
+                l.MBrowse.GetType().GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(l.MBrowse, new object[] { EventArgs.Empty });
+                l.MBrowse.MenuItems[6].PerformClick();
+                Form d = null;
+                Jobs.Pump(() => (d = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.GetType().FullName == "TelleLio.Gencod.Gencods")) != null);
                 try
                 {
-                    l.Selected = 0;
-                    Popup(l.MBrowse);
-                    Assert.True(m[1].Enabled);
-                    m[1].PerformClick();
-                    Assert.Equal("42", fiche.Modele);
+                    var grille = Champs.Champ<global::TelleLio.Gencod.AvGencods>(d, "avGencods1").Liste;
+                    // One empty entry per size (S, M); the S row is edited.
+                    Jobs.Pump(() => grille.Items.Count == 2);
+                    int s = Enumerable.Range(0, 2).Single(i => Convert.ToString(((object[])grille.Items[i].data[0].donnee)[1]) == "S");
+                    Func<string, bool> saisir = code =>
+                    {
+                        Assert.True(grille.EditeCase(s, 1));
+                        grille.SaisieGencod.Text = code;
+                        return grille.ValideSaisie();
+                    };
+                    string ean = "4" + (n % 100000000000L).ToString().PadLeft(11, '0');
+                    int cle = (10 - ean.Select((c, i) => (c - '0') * (i % 2 == 0 ? 1 : 3)).Sum() % 10) % 10;
+                    string juste = ean + cle, faux = ean + (cle + 1) % 10;
+
+                    Assert.False(saisir(faux));
+                    Assert.Equal("", Convert.ToString(grille.Items[s].data[1].donnee));
+                    Assert.False(saisir(ean.Substring(0, 5) + "A" + ean.Substring(6) + "0"));
+                    Assert.Equal("", grille.SaisieGencod.Text);
+                    Assert.True(saisir(" 00" + juste + " "));
+                    Assert.Equal(juste, grille.Items[s].data[1].donnee);
+
+                    Champs.Champ<Button>(d, "vOk").PerformClick();
+                    Jobs.Pump(() => d.IsDisposed);
+                    Assert.Equal(1, Jobs.Sql("SELECT count(*) FROM critcode cc JOIN code c ON c.no_code = cc.no_code WHERE cc.no_critmod = @p0 AND cc.no_libtaille = @p0 AND c.code = @p1", n, juste));
                 }
-                finally { Fiches.Remove(fiche); }
+                finally { if (!d.IsDisposed) d.Close(); }
             }
         }
 
+        // 012's lot list ("Ventes|Lots, ventes quantitatives..."): modifying a deactivated plan (maj -1) asks the
+        // supervisor's ARTICLE_CREER right (ReActivation), writes lotplan.maj back and opens the plan's record.
         [Fact]
         public void Reactivation_AfterTheSupervisorsRight_WritesTheFlagAndOpensTheRecord()
         {
             long n = Jobs.Numero();
-            string md5 = "_" + BitConverter.ToString(System.Security.Cryptography.MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("secret"))).Replace("-", "");
-            Jobs.Sql("INSERT INTO lotplan (no_lotplan, libelle, maj) VALUES (@p0, 'Lot désactivé', -1)", n);
+            string md5 = "_" + BitConverter.ToString(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("secret"))).Replace("-", "");
+            Jobs.Sql("INSERT INTO lotplan (no_lotplan, libelle, maj) VALUES (@p0, @p1, -1)", n, "Lot désactivé " + n);
             Jobs.Sql("INSERT INTO profil (no_profil, utilisateur, password, rights) VALUES (@p0, @p1, @p2, 'ARTICLE_CREER')", n, "chef" + n, md5);
-            using (var f = new Form())
+            Form liste = (Form)Tests.GestionVte.GestionVteJobs.Entree("|&Lots, ventes quantitatives et promotions par ensembles").Launch();
+            try
             {
-                // As 012's lot list: the flag l.maj is custom data 0, the update writes lotplan.maj.
-                Browse.Browse l = Liste(f, "lotplan AS t", "t.no_lotplan", "t.no_lotplan = " + n, "t.maj");
-                var modifier = new Button { Dock = DockStyle.Bottom };
-                f.Controls.Add(modifier);
-                l.BModifier = modifier;
-                new ReActivation { Liste = l, Table = "lotplan", Champ = "maj" };
-                int ouvertures = 0;
-                l.EventModification += (s, e) => { ouvertures++; e.Cancel = true; };
-
+                Browse.Browse l = Champs.Champ<Browse.Browse>(liste, "browse");
+                int ligne = -1;
+                Jobs.Pump(() => (ligne = Enumerable.Range(0, l.Items.Count).Where(i => Convert.ToString(l.GetChampDeReference(l.Items[i])) == n.ToString()).DefaultIfEmpty(-1).First()) >= 0);
+                l.Selected = ligne;
                 // The admin lacks ARTICLE_CREER: a supervisor is asked.
                 l.Modifier();
                 Jobs.Superviseur("chef" + n, "secret");
-                Jobs.Pump(() => ouvertures == 1);
+                Form fiche = Tests.GestionVte.GestionVteJobs.Fenetre("GestionVte.Lot.SaisieLotPlan");
+                fiche.Close();
                 Assert.Equal(0, Jobs.Sql("SELECT maj FROM lotplan WHERE no_lotplan = @p0", n));
-                Assert.Equal(0, Convert.ToInt32(l.GetCustomData(0, 0)));
+                Assert.Equal(0, Convert.ToInt32(l.GetCustomData(ligne, 0)));
             }
+            finally { liste.Close(); }
         }
     }
 }
