@@ -1,5 +1,8 @@
 // The client tests share one link to the service (SGBDM.Replicateur): test classes run one after another.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+// Several services write to the one base of the tests (the consoles the tests start are other processes): before each
+// test, the engine of this process reads its internal numbers and codes again from the base.
+[assembly: Tests.NumerosRelus]
 
 namespace System.Runtime.CompilerServices { [AttributeUsage(AttributeTargets.Method)] internal sealed class ModuleInitializerAttribute : Attribute { } }
 
@@ -14,6 +17,18 @@ namespace Tests
         {
             if (string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("MONO_VISUAL_STYLES")))
                 System.Environment.SetEnvironmentVariable("MONO_VISUAL_STYLES", "gtkplus");
+        }
+    }
+}
+
+namespace Tests
+{
+    internal sealed class NumerosRelusAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+    {
+        public override void Before(System.Reflection.MethodInfo methodUnderTest)
+        {
+            global::RepGestionBase.Replication.InstructionInsert.ClearBuffer();
+            global::RepGestionBase.Replication.AutoCodeBarres.ClearBuffer();
         }
     }
 }
