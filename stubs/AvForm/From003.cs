@@ -98,13 +98,6 @@ namespace AvForm.FormFlottante
             }
         }
 
-        /// <summary>Sort l'onglet de son conteneur dans une fenêtre flottante (Flottant) ou l'y remet.</summary>
-        public void SetFlottant(bool Flottant)
-        {
-            EventMoveEncrage e = Flottant ? EventFlottant : EventEncrage;
-            if (e != null) e(this, System.EventArgs.Empty);
-        }
-
         protected override void OnVisibleChanged(System.EventArgs e)
         {
             base.OnVisibleChanged(e);

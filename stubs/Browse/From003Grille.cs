@@ -174,8 +174,6 @@ namespace Browse
             GeneListe();
         }
 
-        internal void OnEvGestionBouton() { if (EvGestionBouton != null) EvGestionBouton(this, EventArgs.Empty); }
-
         #region Lecture groupée ou à grille de tailles
 
         private static readonly System.Text.RegularExpressions.Regex _Agregat = new System.Text.RegularExpressions.Regex(@"(?i)\b(sum|count|min|max|avg|array_accum|array_agg|string_agg|bool_or|bool_and|every)\s*\(");

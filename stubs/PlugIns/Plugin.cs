@@ -118,11 +118,6 @@ namespace PlugIns
 
         public virtual void RefreshTitle() { }
 
-        public void SetCustomInfos(CustomInfosEventArgs Infos)
-        {
-            if (CustomInfos != null) CustomInfos(this, Infos);
-        }
-
         /// <summary>Vrai si l'entrée, active, se lance seule (classe IPluggable).</summary>
         public virtual bool IsDirectLaunchable()
         {

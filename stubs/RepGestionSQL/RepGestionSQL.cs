@@ -106,9 +106,6 @@ namespace RepGestionSQL
             Cmd.Parameters.Add(P);
         }
 
-        /// <summary>Oublie le schéma lu (après une modification de structure).</summary>
-        public void InvalidateSchema() { _Schema = null; }
-
         public static InfoTables LoadSchema(IDbConnection Connection)
         {
             InfoTables Schema = new InfoTables();

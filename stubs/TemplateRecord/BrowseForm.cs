@@ -30,9 +30,6 @@ namespace TemplateRecord
             throw new NotSupportedException(LoadPack.Translate("Cet enregistrement ne se supprime pas"));
         }
 
-        /// <summary>L'enregistrement est écrit : la liste qui a ouvert la fenêtre se relira à sa fermeture.</summary>
-        protected void SetValidated() { _Validated = true; }
-
         #region IBrowseRecordFormTemplate
         public virtual VForm CreateRecordWindow(Form Parent)
         {

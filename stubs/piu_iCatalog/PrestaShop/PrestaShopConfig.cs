@@ -114,13 +114,6 @@ namespace piu_iCatalog.PrestaShop
             if (AvecDefaut) foreach (string v in d.Values) if (v != "") return v;
             return null;
         }
-
-        /// <summary>Règlement (reglement) d'un paiement du site, "" si aucun n'est réglé.</summary>
-        public string GetReglement(string PaiementSite)
-        {
-            string r;
-            return _Paires(PaymentsEquv).TryGetValue(PaiementSite ?? "", out r) ? r : "";
-        }
     }
 
     /// <summary>Un site PrestaShop lu dans si_site : son nom, son magasin, ses réglages.</summary>
