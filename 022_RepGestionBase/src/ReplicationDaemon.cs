@@ -139,9 +139,7 @@ namespace RepGestionBase
 
         private ulong _NextVal(IDbConnection SqlConnection, string Sequence)
         {
-            IDbCommand Cmd = SqlConnection.CreateCommand();
-            Cmd.CommandText = "SELECT nextval('" + Sequence + "')";
-            return Convert.ToUInt64(Cmd.ExecuteScalar());
+            return Convert.ToUInt64(Instruction._Command(SqlConnection, "SELECT nextval(@p0)", Sequence).ExecuteScalar());
         }
 
         public ulong GetNewPKID(ProgressTraitment Traitment, IDbConnection SqlConnection) { return _NextVal(SqlConnection, "operations_pk_id_seq"); }

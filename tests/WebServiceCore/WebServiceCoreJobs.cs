@@ -23,8 +23,7 @@ namespace Tests.WebServiceCore
             IDbConnection c = api.Service.SqlPool.GetConnection(new TemplateObjet.ProgressTraitment());
             try
             {
-                IDbCommand cmd = c.CreateCommand();
-                cmd.CommandText = "SELECT utilisateur, no_profil FROM profil WHERE utilisateur = '" + utilisateur.Replace("'", "''") + "'";
+                IDbCommand cmd = global::RepGestionBase.Replication.Instruction._Command(c, "SELECT utilisateur, no_profil FROM profil WHERE utilisateur = @p0", utilisateur);
                 var l = new List<Profil>();
                 using (IDataReader r = cmd.ExecuteReader())
                     while (r.Read()) l.Add(new Profil { Utilisateur = r.GetString(0), Numero = r.GetInt64(1) });
