@@ -154,11 +154,22 @@ namespace MarketPlaceJalrelix
                 case "api_QueFaire":
                     return ((int?)E["quefaire"] ?? 0).ToString();
                 case "api_PubStock":
+                {
+                    // Une publication met à jour les articles qu'elle nomme (magasin;code;...) et garde les autres.
+                    if (!(E["stock"] is JArray)) E["stock"] = new JArray();
+                    JArray Stock = (JArray)E["stock"];
                     using (StreamReader Corps = new StreamReader(C.Request.InputStream))
-                        E["stock"] = new JArray(Corps.ReadToEnd().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries));
+                        foreach (string Ligne in Corps.ReadToEnd().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries))
+                        {
+                            string Article = string.Join(";", Ligne.Split(';').Take(2)) + ";";
+                            foreach (JToken Ancienne in Stock.Where(L => ((string)L).StartsWith(Article)).ToList())
+                                Ancienne.Remove();
+                            Stock.Add(Ligne);
+                        }
                     E["stock_adherent"] = Q["code_adherent"];
                     Etat = E;
                     return "ok";
+                }
             }
             C.Response.StatusCode = 404;
             return "inconnu : " + Methode;

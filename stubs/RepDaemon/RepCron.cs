@@ -37,7 +37,7 @@ namespace RepDaemon
             foreach (object[] d in dues)
             {
                 DateTime now = DateTime.Now;
-                try { RunCronTask(tt, Convert.ToString(d[1]), d[2] is DBNull ? null : Convert.ToString(d[2]), Convert.ToString(d[9]), Convert.ToString(d[10])); }
+                try { RunCronTask(tt, Convert.ToString(d[1]), d[2] is DBNull ? null : Convert.ToString(d[2]), Convert.ToString(d[9]), Convert.ToString(d[10]), Convert.ToInt64(d[0])); }
                 catch (Exception e) { Logs.Error(e, "Tâche planifiée {0}", d[1]); }
                 DateTime? next = NextCronExecution(now, Convert.ToString(d[3]), Convert.ToString(d[4]), Convert.ToString(d[5]), Convert.ToString(d[6]), Convert.ToString(d[7]), Convert.ToString(d[8]));
                 cnx = SqlPool.GetConnection(tt);
@@ -65,13 +65,16 @@ namespace RepDaemon
             return entry;
         }
 
-        public void RunCronTask(ProgressTraitment tt, string libelle, string noProfil, string operation, string args)
+        /// <summary>Lance la tâche de la ligne noCronTab de crontab (0 : sans ligne, par cronlaunch).</summary>
+        public void RunCronTask(ProgressTraitment tt, string libelle, string noProfil, string operation, string args, long noCronTab = 0)
         {
             PluginEntry entry = FindCronTask(operation);
             using (Logs.Do("Tâche planifiée {0}", libelle))
             using (DisposableContexteReplicateur ctx = DisposableContexteReplicateur.Init(tt, this, noProfil))
             {
-                CronTache.CronTacheRunOutArgs r = ((CronTache)Activator.CreateInstance(entry.PlugType)).Lancer(ctx, args);
+                CronTache tache = (CronTache)Activator.CreateInstance(entry.PlugType);
+                tache.NoCronTab = noCronTab;
+                CronTache.CronTacheRunOutArgs r = tache.Lancer(ctx, args);
                 if (r.IsError) Logs.Error(LoadPack.StringFormat("Tâche planifiée {0} en erreur : {1}", libelle, r.Message));
                 else Logs.Info(LoadPack.StringFormat("Tâche planifiée {0} exécutée {1}", libelle, r.Message));
                 _EnvoyerCompteRendu(ctx, libelle, noProfil, r);

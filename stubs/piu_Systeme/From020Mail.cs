@@ -19,16 +19,20 @@ namespace piu_Systeme.Utilitaire
         /// <summary>Profil sous lequel la tâche tourne.</summary>
         public string NoProfil = "";
 
-        /// <summary>Profil et précédente exécution (ligne crontab de cette tâche) lus dans le contexte du service.</summary>
+        /// <summary>Ligne de crontab que le service exécute (0 : tâche lancée sans ligne, par cronlaunch).</summary>
+        public long NoCronTab;
+
+        /// <summary>Profil et précédente exécution (celle de la ligne exécutée ; sans ligne, la dernière des lignes de cette tâche) lus dans le contexte du service.</summary>
         private void _LireExecution(ContexteReplicateur ctx)
         {
             NoProfil = ctx.UserParams.No_Profil;
             using (IDbCommand Cmd = ctx.SqlConnection.CreateCommand())
             {
-                Cmd.CommandText = "SELECT max(lastexecution) FROM crontab WHERE quarantaine = 0 AND split_part(operation, ',', 1) = @t";
+                Cmd.CommandText = NoCronTab != 0 ? "SELECT lastexecution FROM crontab WHERE no_crontab = @t"
+                    : "SELECT max(lastexecution) FROM crontab WHERE quarantaine = 0 AND split_part(operation, ',', 1) = @t";
                 IDbDataParameter P = Cmd.CreateParameter();
                 P.ParameterName = "t";
-                P.Value = GetType().FullName;
+                P.Value = NoCronTab != 0 ? (object)NoCronTab : GetType().FullName;
                 Cmd.Parameters.Add(P);
                 object L = Cmd.ExecuteScalar();
                 if (L is DateTime) LastExecution = (DateTime)L;

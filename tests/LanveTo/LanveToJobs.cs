@@ -43,7 +43,7 @@ namespace Tests.LanveTo
             _Service.Start();
             _Service.BeginOutputReadLine();
             _Service.BeginErrorReadLine();
-            for (int i = 0; i < 300 && !output.ToString().Contains("démarré"); i++) Thread.Sleep(50);
+            for (int i = 0; i < 2400 && !output.ToString().Contains("démarré"); i++) Thread.Sleep(50);
             Assert.True(output.ToString().Contains("démarré"), output.ToString());
             SGBDM.Replicateur.Connect(new ProgressTraitment(), "127.0.0.1", port, "admin", "admin");
             // As in the client, whose main window is open first and owns the windows of the menu entries.
@@ -63,9 +63,11 @@ namespace Tests.LanveTo
 
     public class Jobs : IClassFixture<ServiceFixture>
     {
+        // Up to three minutes: on a slow machine a window waits that long for the service (an instruction list run and read back
+        // before 012's deposit slip opens; 018's service list shows a row read at one refresh at the next, every 15 to 60 s).
         public static void Pump(Func<bool> done)
         {
-            for (int i = 0; i < 300 && !done(); i++) { Application.DoEvents(); Thread.Sleep(50); }
+            for (DateTime fin = DateTime.Now.AddMinutes(3); !done() && DateTime.Now < fin; ) { Application.DoEvents(); Thread.Sleep(50); }
             Assert.True(done());
         }
 

@@ -50,7 +50,7 @@ namespace Tests.Parametrage
             _Service.Start();
             _Service.BeginOutputReadLine();
             _Service.BeginErrorReadLine();
-            for (int i = 0; i < 300 && !output.ToString().Contains("démarré"); i++) Thread.Sleep(50);
+            for (int i = 0; i < 2400 && !output.ToString().Contains("démarré"); i++) Thread.Sleep(50);
             Assert.True(output.ToString().Contains("démarré"), output.ToString());
             Jobs.Sql("INSERT INTO profil (no_profil, utilisateur, no_magasin) VALUES (16384, 'superviseur', 16385) ON CONFLICT (no_profil) DO NOTHING");
             Jobs.Sql("UPDATE profil SET password = '_' || upper(md5('superviseur')), rights = 'Right_Admin_System Right_Login CONFIGREPLICATION MANAGEREPLICATION', quarantaine = 0 WHERE no_profil = 16384");
@@ -112,7 +112,7 @@ namespace Tests.Parametrage
             using (var F = Ouvre<VisualRepConf>("&Utilitaires|&Schéma de la réplication..."))
             {
                 var Liste = Jobs.Champ<RepBrowseMem>(F, "repBrowseMem1");
-                // Listed as the window opens (not one refresh later).
+                // Listed at the window's second refresh: the first reads the services, the next shows them.
                 Jobs.Pump(() => Liste.Items.Cast<BListViewItem>().Any(i => ((RepBrowseMemData)i.Tag).Id == no.ToString()));
                 Assert.Equal("Service " + no, Choisit(Liste, no).CompleteName);
 

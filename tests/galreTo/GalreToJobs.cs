@@ -76,6 +76,15 @@ namespace Tests.galreTo
                 Assert.Equal("S" + C, (string)Etat["societes"][0]["siret"]);
                 Assert.Equal("1", (string)Etat["commandes"][0]["exportee"]);
                 Assert.Contains(Etat["stock"], L => ((string)L).StartsWith(CodeMagasin + ";" + S + ";4;"));
+
+                // A second push names only its own articles (here those of another shop of the member): the first run's stay.
+                Db.Scalar("INSERT INTO magasin (no_magasin, code_magasin, nom, no_societe) VALUES (@p0, @p1, @p2, @p3)", No + 4, CodeMagasin + 1, "Mag2 " + C, No);
+                Db.Scalar("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, stock, pva) VALUES (@p0, @p1, @p2, @p0, 3, 25)", No + 4, No, No + 1);
+                A.AdherentSync.Magasins = new List<string> { (No + 4).ToString() };
+                A.AdherentSync.ImportationCde = false;
+                MellaNiaJobs.Lancer(typeof(TacheJalrelix), A.ToXml());
+                Assert.Contains(Marche.Etat["stock"], L => ((string)L).StartsWith((CodeMagasin + 1) + ";" + S + ";3;"));
+                Assert.Contains(Marche.Etat["stock"], L => ((string)L).StartsWith(CodeMagasin + ";" + S + ";4;"));
             }
             finally { Marche.Stop(); }
 

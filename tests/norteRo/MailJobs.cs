@@ -250,11 +250,17 @@ namespace Tests.norteRo
             F.Appel("customers/" + Cle + "/cards", new { cards = new[] { new { card_number = Numero, title = Titre, points = 7 } } });
 
             object Importe = null;
-            Crontab(Profil(Code, "FidelisaHost", F.Hote), "Fidelisa " + Code, "torbeZo.TacheFidelisa, piu-GestionStock", () =>
+            // Another row of the task, not due, whose last run is later than the service's change: the row that runs (never run) keeps its own.
+            object Autre = Db.Scalar("INSERT INTO crontab (libelle, no_profil, operation, lastexecution, nextexecution) VALUES (@p0, 16385, 'torbeZo.TacheFidelisa, piu-GestionStock', now() + interval '2 days', now() + interval '1 year') RETURNING no_crontab", "Autre " + Code);
+            try
             {
-                for (int i = 0; i < 120 && Db.Scalar("SELECT cle FROM cachemembre WHERE no_membre = @p0", Local) == null; i++) Thread.Sleep(500);
-                Importe = Db.Scalar("SELECT no_membre FROM cachemembre WHERE cle = @p0", Cle);
-            });
+                Crontab(Profil(Code, "FidelisaHost", F.Hote), "Fidelisa " + Code, "torbeZo.TacheFidelisa, piu-GestionStock", () =>
+                {
+                    for (int i = 0; i < 120 && Db.Scalar("SELECT cle FROM cachemembre WHERE no_membre = @p0", Local) == null; i++) Thread.Sleep(500);
+                    Importe = Db.Scalar("SELECT no_membre FROM cachemembre WHERE cle = @p0", Cle);
+                });
+            }
+            finally { Db.Scalar("DELETE FROM crontab WHERE no_crontab = @p0", Autre); }
             Db.RelireNumeros("membre", "familleclient", "adresses", "carte", "codecarte", "code", "cachemembre", "his_carte");
             Assert.NotNull(Importe);
             Assert.Equal("IMPORT " + Code.ToUpper(), ((string)Db.Scalar("SELECT nom FROM membre WHERE no_membre = @p0", Importe)).ToUpper());

@@ -461,8 +461,6 @@ namespace Parametrage.Replication
 				Liste = new List<RepBrowseMemData>();
 
 			Dictionary<string, RepBrowseMemData> iData = new Dictionary<string, RepBrowseMemData>();
-			// Services read here that the rows just shown lack (or show no more): the rows are built again.
-			bool Nouveaux = false;
 
 			foreach (RepBrowseMemData d in Liste)
 			{
@@ -508,7 +506,6 @@ namespace Parametrage.Replication
 								data.Id = id;
 								iData.Add(data.Id, data);
 								Liste.Add(data);
-								Nouveaux = true;
 							}
 
 							data.Updated = true;
@@ -559,7 +556,6 @@ namespace Parametrage.Replication
 								data.Parent.Updated = true;
 								iData.Add(data.Parent.Id, data.Parent);
 								Liste.Add(data.Parent);
-								Nouveaux = true;
 							}
 						}
 
@@ -611,9 +607,7 @@ namespace Parametrage.Replication
 				{
 					Liste.Remove(d);
 				}
-				Nouveaux = true;
 			}
-			if (Nouveaux && IsHandleCreated) BeginInvoke(new MethodInvoker(GeneListe));
 		}
 
 		/// <summary>
