@@ -101,7 +101,7 @@ namespace EditionsSpec.Etiquettes
         }
 
         /// <summary>Tables des détails d'un bon du type donné, colonnes de son numéro et de sa ligne, condition sur son type.</summary>
-        private static string _From(MetierMvt.TypeRealMvt TypeBon, out string No_Bon, out string No_Ligne, out string Condition)
+        private string _From(MetierMvt.TypeRealMvt TypeBon, out string No_Bon, out string No_Ligne, out string Condition)
         {
             Condition = "true";
             switch (TypeBon)
@@ -119,7 +119,7 @@ namespace EditionsSpec.Etiquettes
                     No_Bon = "mvtlig.no_mvtmagasin"; No_Ligne = "mvtdet.no_mvtlig";
                     Condition = TypeBon == MetierMvt.TypeRealMvt.ControleInventaire
                         ? string.Format("mvtmagasin.typeent IN ({0}, {1})", (int)MetierMvt.TypeRealMvt.ControleInventaire, (int)MetierMvt.TypeRealMvt.AControler)
-                        : string.Format("mvtmagasin.typeent = {0}", (int)TypeBon);
+                        : "mvtmagasin.typeent = " + _P(((int)TypeBon).ToString(CultureInfo.InvariantCulture));
                     return "mvtdet LEFT JOIN mvtlig ON (mvtlig.no_mvtlig = mvtdet.no_mvtlig) LEFT JOIN mvtmagasin ON (mvtmagasin.no_mvtmagasin = mvtlig.no_mvtmagasin) LEFT JOIN article ON (article.no_article = mvtdet.no_article)";
             }
         }
@@ -163,13 +163,12 @@ namespace EditionsSpec.Etiquettes
             Requete = S.ToString();
         }
 
-        /// <summary>Etiquettes des articles des bons (ou lignes) d'un type ; Qte : expression SQL remplaçant la quantité du bon.</summary>
+        /// <summary>Etiquettes des articles des bons (ou lignes) d'un type ; Qte : expression SQL remplaçant la quantité du bon (les Valeurs déjà posées pour elle sont gardées).</summary>
         public void ConstructPlancheMvt(ProgressTraitment Traitment, IParamsValues UserParams, ISqlConnectionsPoolPrimaire Pool, VReport.Etiquette.Etiquette Etiquette,
                                         MetierMvt.TypeRealMvt TypeBon, IEnumerable<string> Bons, IEnumerable<string> Lignes, IEnumerable<string> Articles, string XmlFilter,
                                         string Qte, string No_Etiquette, List<string> PromoSolde, bool Vitrine)
         {
             string No_Bon, No_Ligne, Condition;
-            Valeurs.Clear();
             string From = _From(TypeBon, out No_Bon, out No_Ligne, out Condition);
             string Quantites = "SELECT article.no_article, SUM(" + (Qte ?? GetQtyStringFor(TypeBon)) + ")::int AS qte FROM " + From
                 + " LEFT JOIN critmod ON (critmod.no_critmod = article.no_critmod) LEFT JOIN modele ON (modele.no_modele = critmod.no_modele) WHERE " + Condition
@@ -375,7 +374,7 @@ namespace EditionsSpec.Etiquettes
             ConfigurationPlanche C = new ConfigurationPlanche { NoDemarque = NoDemarque };
             string Etiquette = string.IsNullOrEmpty(No_Etiquette) ? null : No_Etiquette;
             if (Mode == Modes.ParLigne)
-                C.ConstructPlancheMvt(Traitment, UserParams, Pool, C.Etiquette, TypeBon, null, Ligne, null, null, Qte > 0 ? Qte.ToString() : null, Etiquette, null, false);
+                C.ConstructPlancheMvt(Traitment, UserParams, Pool, C.Etiquette, TypeBon, null, Ligne, null, null, Qte > 0 ? C._P(Qte.ToString(CultureInfo.InvariantCulture)) + "::int" : null, Etiquette, null, false);
             else
                 C.ConstructPlancheArticle(Traitment, UserParams, Pool, C.Etiquette, Ligne, null, Qte.ToString());
             if (NoFiltreMarque != null) C.Requete += " AND modele.no_marque = " + C._P(NoFiltreMarque);

@@ -47,17 +47,21 @@ namespace EditionsSpec.EditionsPhotos
             Lignes.Clear();
             string pv = "a.pv" + (char)('a' + Math.Max(0, (int)Tarification));
             string solde = "NULL";
+            object[] valeurs = new object[0];
             long plan;
             if (OptionPVSolde && long.TryParse(SpecificPromoNo, out plan))
+            {
+                valeurs = new object[] { plan };
                 solde = "(SELECT MIN(sp.pvs" + Math.Min(6, Math.Max(1, SpecificPromoDemarque)) + ") FROM soldeprix sp JOIN soldemagasin sm ON sm.no_soldemagasin = sp.no_soldemagasin"
-                    + " WHERE sm.no_soldeentete = " + plan + " AND sp.no_article = ANY(array_agg(a.no_article)))";
+                    + " WHERE sm.no_soldeentete = @p0 AND sp.no_article = ANY(array_agg(a.no_article)))";
+            }
             bool criteres = OptionRegroupement != EditionsPhotosRegroupement.Modeles;
             string where = Filter == null ? "" : Filter.SQLFilter;
             string q = "SELECT mod.code_modele, mod.libelle, " + (criteres ? "cm.libelle" : "MIN(cm.libelle)") + ", MIN(cm.no_sequencephoto), MIN(a.pa), MIN(" + pv + "), " + solde
                 + " FROM critmod cm JOIN modele mod ON mod.no_modele = cm.no_modele JOIN article a ON a.no_critmod = cm.no_critmod"
                 + " WHERE cm.quarantaine = 0" + (where == "" ? "" : " AND " + where)
                 + " GROUP BY mod.no_modele, mod.code_modele, mod.libelle" + (criteres ? ", cm.no_critmod, cm.libelle" : "") + " ORDER BY mod.code_modele";
-            Contexte.SQLReader(q, delegate (SQLReaderResult R)
+            Contexte.SQLReaderParam(q, valeurs, delegate (SQLReaderResult R)
             {
                 object[] l = new object[7];
                 R.DataReader.GetValues(l);

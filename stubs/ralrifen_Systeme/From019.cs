@@ -28,7 +28,7 @@ namespace ralrifen_Systeme
         public static MetierPays LoadFromPays(ContexteMetier Contexte, string No_Pays)
         {
             MetierPays P = new MetierPays();
-            P.Load(Contexte, new ChampWhere("pays", "pays.no_pays = " + System.Convert.ToInt64(No_Pays)));
+            P.Load(Contexte, new ChampWhere("pays", "pays.no_pays = {0}", new object[] { System.Convert.ToInt64(No_Pays) }));
             return P;
         }
 

@@ -355,12 +355,15 @@ namespace Tests.FicheStock
         }
 
         // "Analyses|Editions photos" (EditionsPhotoMenu): the contact sheet of the models the filter keeps is built
-        // (VReport stand-in: built, not rendered), with their purchase and sale prices when asked.
+        // (VReport stand-in: built, not rendered), with their purchase and sale prices and a markdown plan's price when asked.
         [Fact]
         public void EditionsPhotos_BuildsTheContactSheetOfTheFilteredModels()
         {
             long n = Modele(), autre = Modele();
             Jobs.Sql("UPDATE article SET pa = 12.5, pva = 29.9 WHERE no_critmod = @p0", n);
+            Jobs.Sql("INSERT INTO soldeentete (no_soldeentete, libelle) VALUES (@p0, 'Soldes 003')", n);
+            Jobs.Sql("INSERT INTO soldemagasin (no_soldemagasin, no_soldeentete, no_magasin) VALUES (@p0, @p0, 16385)", n);
+            Jobs.Sql("INSERT INTO soldeprix (no_soldeprix, no_soldemagasin, no_article, pvs1) SELECT no_article, @p0, no_article, 19.9 FROM article WHERE no_critmod = @p0", n);
             using (Erreurs erreurs = new Erreurs())
             {
                 var f = (Form)Entree("&Analyses|Editions &photos").Launch();
@@ -373,8 +376,8 @@ namespace Tests.FicheStock
                     composant.Include("Modele", n.ToString());
                     Champ<CheckBox>(f, "vCheckBoxPA").Checked = true;
                     Champ<CheckBox>(f, "vCheckBoxPV").Checked = true;
-                    // No sale price (it asks for a markdown plan).
-                    Champ<CheckBox>(f, "vCheckBoxPS").Checked = false;
+                    Champ<CheckBox>(f, "vCheckBoxPS").Checked = true;
+                    Champ<AvTextBox.AvRechFile>(f, "avRechFileSolde").Choix = n.ToString();
                     object avant = LienSGBDM.Impressions.VReporter.LastReport;
                     Champ<Button>(f, "vButtonTemplateEdit").PerformClick();
                     Jobs.Pump(() => LienSGBDM.Impressions.VReporter.LastReport != avant);
@@ -383,6 +386,7 @@ namespace Tests.FicheStock
                     Assert.Equal("M" + n, ligne[0]);
                     Assert.Equal(12.5m, Convert.ToDecimal(ligne[4]));
                     Assert.Equal(29.9m, Convert.ToDecimal(ligne[5]));
+                    Assert.Equal(19.9m, Convert.ToDecimal(ligne[6]));
                     Assert.Empty(erreurs.Liste);
                 }
                 finally { f.Close(); }

@@ -29,7 +29,7 @@ namespace piu_iCatalog.PrestaShop
         public void PlanResyncAll()
         {
             _Contexte.SendToReplicateur(new RepGestionBase.Replication.InstructionUpdateWithCondition("si_critmod",
-                new[] { new RepGestionBase.Replication.Field("ps_sync", 0) }, "no_si_site = " + _Site.NoSite));
+                new[] { new RepGestionBase.Replication.Field("ps_sync", 0) }, "no_si_site = {0}", new RepGestionBase.Replication.Field("no_si_site", _Site.NoSite)));
         }
 
         #region Echanges avec le site
