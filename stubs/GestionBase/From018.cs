@@ -17,7 +17,7 @@ namespace GestionBase
         public static Instruction TokenTransfert(string Origine, string Destination, TokenKind Kind)
         {
             return new InstructionUpdateWithCondition("rep_token", new Field[] { new Field("no_rep_replicateur", long.Parse(Destination)) },
-                "uid = (SELECT uid FROM rep_token WHERE no_rep_replicateur = {0} AND type = {1} LIMIT 1)", new Field[] { new Field("no_rep_replicateur", long.Parse(Origine)), new Field("type", (int)Kind) }, true);
+                "uid = (SELECT uid FROM rep_token WHERE no_rep_replicateur = {0} AND type = " + (int)Kind + " LIMIT 1)", new Field[] { new Field("no_rep_replicateur", long.Parse(Origine)) }, true);
         }
     }
 }
