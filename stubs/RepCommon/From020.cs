@@ -52,12 +52,12 @@ namespace RepCommon
             return R.ToString();
         }
 
-        /// <summary>Liste de textes entre apostrophes pour un IN (...) : 'a', 'b'.</summary>
+        /// <summary>Liste de textes entre apostrophes pour un IN (...) : 'a', 'b' ; NULL pour une liste vide, comme GenerationIN.</summary>
         public static string GenerationINCote(System.Collections.Generic.IEnumerable<string> Valeurs)
         {
             System.Collections.Generic.List<string> L = new System.Collections.Generic.List<string>();
             foreach (string V in Valeurs) L.Add("'" + (V ?? "").Replace("'", "''") + "'");
-            return string.Join(", ", L);
+            return L.Count == 0 ? "NULL" : string.Join(", ", L);
         }
     }
 }
