@@ -15,16 +15,16 @@ namespace FicheStock
     /// </summary>
     public class Analyses : AvForm.FormFlottante.TabForm
     {
-        /// <summary>Quantités et valeur par magasin des articles des modèles-critères {0}.</summary>
+        /// <summary>Quantités et valeur par magasin des articles des modèles-critères {0} (paramètres de leurs numéros), puis la ligne des totaux (libellé : le paramètre {1}).</summary>
         const string _Table = "(SELECT mg.no_magasin, mg.code_magasin, mg.nom, SUM(a.stock) AS stock, SUM(a.qvt) AS qvt, SUM(a.qlv) AS qlv,"
             + " SUM(a.stock * COALESCE(a.pamp, 0)) AS valeur FROM article AS a JOIN magasin AS mg ON (mg.no_magasin = a.no_magasin)"
             + " WHERE a.no_critmod IN({0}) GROUP BY mg.no_magasin, mg.code_magasin, mg.nom"
-            + " UNION ALL SELECT NULL, NULL, '{1}', SUM(a.stock), SUM(a.qvt), SUM(a.qlv), SUM(a.stock * COALESCE(a.pamp, 0)) FROM article AS a WHERE a.no_critmod IN({0})) AS t";
+            + " UNION ALL SELECT NULL, NULL, {1}, SUM(a.stock), SUM(a.qvt), SUM(a.qlv), SUM(a.stock * COALESCE(a.pamp, 0)) FROM article AS a WHERE a.no_critmod IN({0})) AS t";
 
         private readonly Browse.Browse _Liste = new Browse.Browse();
         private readonly IModele _InfoModele = new IModele();
         private TabFicheStock _Fiche;
-        private string _Lu = "";
+        private string _Lu;
 
         public Analyses()
         {
@@ -78,10 +78,12 @@ namespace FicheStock
         /// <summary>Relit la liste si les modèles choisis ont changé.</summary>
         private void _Lire()
         {
-            string nos = StringSQL.GenerationIN(_Fiche.GetNoCritmods());
-            if (nos == "" || nos == _Lu) return;
-            _Lu = nos;
-            _Liste.SqlAddTable = string.Format(_Table, nos, LoadPack.Translate("Total").Replace("'", "''"));
+            string[] nos = _Fiche.GetNoCritmods().ToArray();
+            string lu = string.Join(", ", nos);
+            if (lu == _Lu) return;
+            _Lu = lu;
+            _Liste.SqlValeurs.Clear();
+            _Liste.SqlAddTable = string.Format(_Table, _Liste.SqlAddValeurs(nos), _Liste.SqlAddValeur(LoadPack.Translate("Total")));
             _Liste.GeneListe();
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using Browse;
 using LoadResources;
-using RepCommon;
 
 namespace FicheStock
 {
@@ -25,21 +24,23 @@ namespace FicheStock
         /// <summary>Relit la vie des modèles-critères NoCritmods (liste SQL de numéros), d'un magasin (0 : tous).</summary>
         public void Load(string NoCritmods, long No_Magasin)
         {
+            // La liste SQL vient telle quelle de VieDuProduit (GenerationIN) : elle reste dans le texte.
             string critmods = string.IsNullOrEmpty(NoCritmods) ? "NULL" : NoCritmods;
+            SqlValeurs.Clear();
             string genre = "CASE mm.typeent";
             foreach (norteRo.Metier.Mouvement.MetierMvt.TypeRealMvt t in new[] { norteRo.Metier.Mouvement.MetierMvt.TypeRealMvt.ReceptionFournisseur,
                 norteRo.Metier.Mouvement.MetierMvt.TypeRealMvt.AjustementStock, norteRo.Metier.Mouvement.MetierMvt.TypeRealMvt.CommandeInterne,
                 norteRo.Metier.Mouvement.MetierMvt.TypeRealMvt.EmissionStock, norteRo.Metier.Mouvement.MetierMvt.TypeRealMvt.ReceptionStock,
                 norteRo.Metier.Mouvement.MetierMvt.TypeRealMvt.VenteClient })
-                genre += " WHEN " + (int)t + " THEN '" + StringSQL.AddSlash(LoadPack.Translate(EnumDescription(t))) + "'";
-            genre += " ELSE '" + StringSQL.AddSlash(LoadPack.Translate("Mouvement")) + "' END";
+                genre += " WHEN " + SqlAddValeur((int)t) + " THEN " + SqlAddValeur(LoadPack.Translate(EnumDescription(t)));
+            genre += " ELSE " + SqlAddValeur(LoadPack.Translate("Mouvement")) + " END";
             SqlAddTable = "(SELECT l.no_mvtlig AS no, COALESCE(mm.datevaleur, mm.t_dateoriginale) AS date, " + genre + " AS genre, mm.no_magasin, SUM(d.qt_mvt) AS qte"
                 + " FROM mvtmagasin mm JOIN mvtlig l ON l.no_mvtmagasin = mm.no_mvtmagasin JOIN mvtdet d ON d.no_mvtlig = l.no_mvtlig"
                 + " WHERE mm.quarantaine = 0 AND l.no_critmod IN (" + critmods + ") GROUP BY l.no_mvtlig, mm.datevaleur, mm.t_dateoriginale, mm.typeent, mm.no_magasin"
-                + " UNION ALL SELECT dv.no_detvte, ev.date_vte, '" + StringSQL.AddSlash(LoadPack.Translate("Vente")) + "', ev.no_magasin, dv.qt_vte"
+                + " UNION ALL SELECT dv.no_detvte, ev.date_vte, " + SqlAddValeur(LoadPack.Translate("Vente")) + ", ev.no_magasin, dv.qt_vte"
                 + " FROM detvte dv JOIN ligvte lv ON lv.no_ligvte = dv.no_ligvte JOIN entvte ev ON ev.no_entvte = lv.no_entvte JOIN article a ON a.no_article = dv.no_article"
                 + " WHERE dv.quarantaine = 0 AND lv.annulation = false AND a.no_critmod IN (" + critmods + ")) v LEFT JOIN magasin ma ON ma.no_magasin = v.no_magasin";
-            SqlAddWhere = No_Magasin == 0 ? "" : "v.no_magasin = " + No_Magasin;
+            SqlAddWhere = No_Magasin == 0 ? "" : "v.no_magasin = " + SqlAddValeur(No_Magasin);
             GeneListe();
         }
 

@@ -62,6 +62,7 @@ namespace Browse
     /// <summary>
     /// Liste lue par "SELECT champs des colonnes, SqlChampDeReference, SqlAddColSelect FROM SqlAddTable WHERE SqlAddWhere ORDER BY SqlAddOrder" :
     /// une ligne a ses colonnes, puis la référence (en texte), puis les champs de SqlAddColSelect (GetCustomData).
+    /// Les valeurs de la requête vont en paramètres (SqlAddValeur), passées au lecteur avec elle.
     /// </summary>
     public partial class Browse : ListeAvecBouton
     {
@@ -76,6 +77,8 @@ namespace Browse
         public string SqlChampDeReference = "";
         public string SqlAddWhere = "";
         public string SqlAddOrder = "";
+        /// <summary>Valeurs des paramètres @p0, @p1... de la requête de la liste (à vider par qui la refait en entier).</summary>
+        public readonly List<object> SqlValeurs = new List<object>();
         public string SQLLien = "";
         public string GuidBrowse = "";
         public bool SqlUseDistinct;
@@ -160,11 +163,26 @@ namespace Browse
             }
         }
 
+        /// <summary>Ajoute Valeur aux valeurs de la requête et rend son paramètre (@p suivi de son rang), à écrire dans le texte.</summary>
+        public string SqlAddValeur(object Valeur)
+        {
+            SqlValeurs.Add(Valeur);
+            return "@p" + (SqlValeurs.Count - 1);
+        }
+
+        /// <summary>Ajoute chaque valeur (un tableau ne passe pas la liaison du service) : leurs paramètres séparés par des virgules, pour IN (...) ; NULL sans valeur.</summary>
+        public string SqlAddValeurs(System.Collections.IEnumerable Valeurs)
+        {
+            List<string> p = new List<string>();
+            foreach (object v in Valeurs) p.Add(SqlAddValeur(v));
+            return p.Count == 0 ? "NULL" : string.Join(", ", p);
+        }
+
         private void _Remplir(ref BListViewItem Selection, BListViewItemCollection Items)
         {
             List<BrowseColumnHeader> colonnes = _Colonnes();
             Dictionary<string, BListViewItem> noeuds = new Dictionary<string, BListViewItem>();
-            SQLDirectReader r = new SQLDirectReader(SGBDM.ListeConnexions, Query);
+            SQLDirectReader r = new SQLDirectReader(SGBDM.ListeConnexions, TypeQuery.Reader, Query, SqlValeurs.ToArray());
             r.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
             {
                 while (Result.DataReader.Read())

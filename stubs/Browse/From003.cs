@@ -93,7 +93,8 @@ namespace Browse
         /// <summary>Montre les modèles-critères donnés (Filtre : condition SQL de plus, facultative).</summary>
         public void FiltrePrincipal(long[] No_CritMods, string Filtre)
         {
-            SqlAddWhere = "cm.no_critmod IN(" + (No_CritMods.Length == 0 ? "NULL" : string.Join(", ", No_CritMods)) + ")"
+            SqlValeurs.Clear();
+            SqlAddWhere = "cm.no_critmod IN(" + SqlAddValeurs(No_CritMods) + ")"
                 + (string.IsNullOrEmpty(Filtre) ? "" : " AND (" + Filtre + ")");
             GeneListe();
         }
@@ -105,6 +106,7 @@ namespace Browse
             f.RegisterAllFilters();
             f.XMLFilter = XMLFilter;
             SqlAddWhere = "";
+            SqlValeurs.Clear();
             f.FilterQuery(Query);
             SqlAddWhere = f.SQLFilter;
             GeneListe();

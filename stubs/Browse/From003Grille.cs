@@ -178,8 +178,8 @@ namespace Browse
 
         private static readonly System.Text.RegularExpressions.Regex _Agregat = new System.Text.RegularExpressions.Regex(@"(?i)\b(sum|count|min|max|avg|array_accum|array_agg|string_agg|bool_or|bool_and|every)\s*\(");
 
-        /// <summary>Requête de la liste : colonnes, référence, SqlAddColSelect, valeur et position de taille ; filtre, groupement, ordre, limite.</summary>
-        private string _QueryGT(out int NbChamps)
+        /// <summary>Requête de la liste : colonnes, référence, SqlAddColSelect, valeur et position de taille ; filtre, groupement, ordre, limite (Valeurs : SqlValeurs, puis la limite).</summary>
+        private string _QueryGT(out int NbChamps, out object[] Valeurs)
         {
             List<string> champs = new List<string>();
             foreach (BrowseColumnHeader c in _Colonnes()) champs.AddRange(c.Champs.Length == 0 ? new[] { "NULL" } : c.Champs);
@@ -217,7 +217,9 @@ namespace Browse
                 if (groupe.Count > 0) q.Append(" GROUP BY ").Append(string.Join(", ", groupe));
             }
             if (SqlAddOrder != "") q.Append(" ORDER BY ").Append(SqlAddOrder);
-            if (_SqlLimite > 0 && ActiveLimite) q.Append(" LIMIT ").Append(_SqlLimite);
+            List<object> valeurs = new List<object>(SqlValeurs);
+            if (_SqlLimite > 0 && ActiveLimite) { q.Append(" LIMIT @p").Append(valeurs.Count); valeurs.Add(_SqlLimite); }
+            Valeurs = valeurs.ToArray();
             return q.ToString();
         }
 
@@ -261,8 +263,9 @@ namespace Browse
             List<BrowseColumnHeader> colonnes = _Colonnes();
             int fixes = colonnes.Count - _TableColAdd.Length;
             int nbChamps;
-            string q = _QueryGT(out nbChamps);
-            SQLDirectReader r = new SQLDirectReader(SGBDM.ListeConnexions, q);
+            object[] valeurs;
+            string q = _QueryGT(out nbChamps, out valeurs);
+            SQLDirectReader r = new SQLDirectReader(SGBDM.ListeConnexions, TypeQuery.Reader, q, valeurs);
             r.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
             {
                 IDataReader dr = Result.DataReader;

@@ -27,7 +27,8 @@ namespace Clients.TabForms
         public void LoadFromTabForm(string NoMembre)
         {
             long no;
-            BrowseAdresses.SqlAddWhere = "quarantaine = 0 AND no_membre = " + (long.TryParse(NoMembre, out no) ? no : 0);
+            BrowseAdresses.SqlValeurs.Clear();
+            BrowseAdresses.SqlAddWhere = "quarantaine = 0 AND no_membre = " + BrowseAdresses.SqlAddValeur(long.TryParse(NoMembre, out no) ? no : 0);
             BrowseAdresses.GeneListe();
         }
     }

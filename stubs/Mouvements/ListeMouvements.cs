@@ -2,7 +2,6 @@
 using System.Windows.Forms;
 using Browse;
 using LoadResources;
-using RepCommon;
 
 namespace Mouvements
 {
@@ -37,18 +36,20 @@ namespace Mouvements
         /// <summary>Les mouvements des modèles-critères NoCritmods.</summary>
         public void SetCritmod(params string[] NoCritmods)
         {
-            _Filtre("l.no_critmod IN (" + (NoCritmods.Length == 0 ? "NULL" : StringSQL.GenerationIN(NoCritmods)) + ")");
+            browse.SqlValeurs.Clear();
+            _Filtre("l.no_critmod IN (" + browse.SqlAddValeurs(NoCritmods) + ")");
         }
 
         /// <summary>Le mouvement No_MvtMagasin, pour le modèle-critère No_CritMod.</summary>
         public void SetCritmod(string No_MvtMagasin, string No_CritMod)
         {
-            _Filtre("mm.no_mvtmagasin IN (" + StringSQL.GenerationIN(new[] { No_MvtMagasin }) + ") AND l.no_critmod IN (" + StringSQL.GenerationIN(new[] { No_CritMod }) + ")");
+            browse.SqlValeurs.Clear();
+            _Filtre("mm.no_mvtmagasin = " + browse.SqlAddValeur(No_MvtMagasin) + " AND l.no_critmod = " + browse.SqlAddValeur(No_CritMod));
         }
 
         private void _Filtre(string Where)
         {
-            browse.SqlAddWhere = "mm.quarantaine = 0 AND mm.typeent = " + TypeEnt + " AND " + Where
+            browse.SqlAddWhere = "mm.quarantaine = 0 AND mm.typeent = " + browse.SqlAddValeur(TypeEnt) + " AND " + Where
                 + " GROUP BY mm.no_mvtmagasin, mm.t_dateoriginale, ma.nom, ml.nom, e.libelle";
             browse.GeneListe();
         }

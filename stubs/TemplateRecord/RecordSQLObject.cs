@@ -26,18 +26,18 @@ namespace TemplateRecord
 
         private static string LoadPack(string Action) { return LoadResources.LoadPack.StringFormat("{0} impossible pour cet enregistrement", Action); }
 
-        /// <summary>Requête de l'enregistrement Reference (un numéro).</summary>
-        protected string QueryRecord(object Reference)
+        /// <summary>Requête de l'enregistrement dont le numéro est le paramètre @p0.</summary>
+        protected string QueryRecord()
         {
             string q = SqlSelect.Trim();
             bool where = q.IndexOf(" WHERE ", StringComparison.OrdinalIgnoreCase) >= 0;
-            return "SELECT " + q + (where ? " AND " : " WHERE ") + IdTable + " = " + Convert.ToInt64(Reference);
+            return "SELECT " + q + (where ? " AND " : " WHERE ") + IdTable + " = @p0";
         }
 
         protected override object LoadingData(Traitment ReadingTraitment)
         {
             string[] ligne = null;
-            SQLDirectReader r = new SQLDirectReader(SGBDM.ListeConnexions, QueryRecord(_Reference));
+            SQLDirectReader r = new SQLDirectReader(SGBDM.ListeConnexions, TypeQuery.Reader, QueryRecord(), Convert.ToInt64(_Reference));
             r.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult Result)
             {
                 if (!Result.DataReader.Read()) return;

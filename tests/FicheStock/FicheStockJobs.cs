@@ -83,7 +83,8 @@ namespace Tests.FicheStock
             Jobs.Sql("INSERT INTO entvte (no_entvte, no_magasin, date_vte, caisse) VALUES (@p0, 16385, now(), 1)", n);
             Jobs.Sql("INSERT INTO ligvte (no_ligvte, no_entvte, pvtttc) VALUES (@p0, @p0, 40)", n);
             Jobs.Sql("INSERT INTO detvte (no_detvte, no_ligvte, no_article, no_critmod, qt_vte, pv, pvt, pvtttc, date_vte) VALUES (@p0, @p0, @p0, @p0, 2, 20, 40, 40, now())", n);
-            Jobs.Sql("INSERT INTO mvtmagasin (no_mvtmagasin, no_magasin, no_magasinlien, code_ent, typeent, datevaleur) VALUES (@p0, 16385, 16385, @p0, 128, now())", n);
+            Jobs.Sql("INSERT INTO mvtent (no_mvtent, no_magasin, libelle) VALUES (@p0, 16385, 'Transfert 003')", n);
+            Jobs.Sql("INSERT INTO mvtmagasin (no_mvtmagasin, no_mvtent, no_magasin, no_magasinlien, code_ent, typeent, datevaleur) VALUES (@p0, @p0, 16385, 16385, @p0, 128, now())", n);
             Jobs.Sql("INSERT INTO mvtlig (no_mvtlig, no_mvtmagasin, no_critmod, t_qt_mvt) VALUES (@p0, @p0, @p0, 1)", n);
             Jobs.Sql("INSERT INTO mvtdet (no_mvtdet, no_mvtlig, no_article, no_libtaille, qt_cde, qt_mvt, t_typeent, datevaleur) VALUES (@p0, @p0, @p1, @p1, 1, 1, 128, now())", n, n + 1);
             Jobs.Sql("INSERT INTO si_entcdecli (no_si_entcdecli, code_ent, date_cde, etat, no_magasin, totalttc) VALUES (@p0, @p0, now(), 5, 16385, 40)", n);
@@ -153,6 +154,19 @@ namespace Tests.FicheStock
                     Assert.Contains(Lignes(fiche, "Code article"), l => l.Values.Contains("2" + n.ToString().PadLeft(11, '0')));
                     Assert.Contains(Lignes(fiche, "Prix de solde"), l => l.Values.Contains("Soldes " + n));
                     Assert.Contains(Lignes(fiche, "Transferts"), l => l["Transférée"] == "1" && l["M"] == "1");
+                    // Its movement list, receptions chosen (ListeTransfertReception): the model's transfer, then that movement alone.
+                    // The card leaves the tab at once: a transfer without invoice under the pointer fails LieurFacture's hover (its NULL flag reads "").
+                    var transferts = fiche.conteneurTabForm1.TabForms.Single(t => t.GetType().FullName == "FicheStock.Transfert");
+                    Champ<RadioButton>(transferts, "vRecep").PerformClick();
+                    Champ<Button>(transferts, "vMouvement").PerformClick();
+                    fiche.conteneurTabForm1.SelectedTab = fiche.conteneurTabForm1.TabPages.Cast<TabPage>().Single(p => p.Text == "Ventes");
+                    var mvts = (global::Mouvements.ListeMouvements)Application.OpenForms.Cast<Form>().Last(x => x is global::Mouvements.ListeTransfertReception);
+                    Func<bool> mvt = () => mvts.browse.Items.Count == 1 && Convert.ToString(mvts.browse.GetChampDeReference(mvts.browse.Items[0])) == n.ToString();
+                    Jobs.Pump(mvt);
+                    mvts.SetCritmod(n.ToString(), "0");
+                    Jobs.Pump(() => mvts.browse.Items.Count == 0);
+                    mvts.SetCritmod(n.ToString(), n.ToString());
+                    Jobs.Pump(mvt);
                     Assert.Contains(Lignes(fiche, "Ventes"), l => l["PV Total"] == "40.00" && l["Total Qté"] == "2" && l["S"] == "2");
                     Assert.Contains(Lignes(fiche, "Magasins et/ou critères"), l => l["Type infos"] == "Ventes" && l["S"] == "2");
                     Assert.Contains(Lignes(fiche, "Ecoulements"), l => l[""] == "Ecoulement.Ventes" && l.Values.Contains("2"));
@@ -219,7 +233,8 @@ namespace Tests.FicheStock
             var fenetres = new List<Form>();
             using (var f = new Form { Size = new System.Drawing.Size(300, 200) })
             {
-                var l = new Browse.Browse { SqlAddTable = "critmod AS t", SqlChampDeReference = "t.no_critmod", SqlAddWhere = "t.no_critmod IN (" + n + ", " + autre + ")", SqlAddOrder = "t.no_critmod", Dock = DockStyle.Fill };
+                var l = new Browse.Browse { SqlAddTable = "critmod AS t", SqlChampDeReference = "t.no_critmod", SqlAddOrder = "t.no_critmod", Dock = DockStyle.Fill };
+                l.SqlAddWhere = "t.no_critmod IN (" + l.SqlAddValeurs(new[] { n, autre }) + ")";
                 l.Columns.Add(new Browse.BrowseColumnHeader { ChampSQL = "t.libelle", Text = "Libellé", Width = 100 });
                 f.Controls.Add(l);
                 f.Show();

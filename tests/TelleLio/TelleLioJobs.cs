@@ -25,7 +25,8 @@ namespace Tests.TelleLio
             Champs.Plugins();
             using (var f = new Form { Size = new System.Drawing.Size(300, 200) })
             {
-                var l = new Browse.Browse { SqlAddTable = "critmod AS t", SqlChampDeReference = "t.no_critmod", SqlAddWhere = "t.no_critmod = " + n, Dock = DockStyle.Fill };
+                var l = new Browse.Browse { SqlAddTable = "critmod AS t", SqlChampDeReference = "t.no_critmod", Dock = DockStyle.Fill };
+                l.SqlAddWhere = "t.no_critmod = " + l.SqlAddValeur(n);
                 l.Columns.Add(new Browse.BrowseColumnHeader { ChampSQL = "t.libelle", Text = "Libellé", Width = 100 });
                 f.Controls.Add(l);
                 f.Show();
