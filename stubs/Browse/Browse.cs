@@ -206,7 +206,7 @@ namespace Browse
                     // La référence de la ligne est gardée en texte (GetChampDeReference), les champs de SqlAddColSelect tels quels.
                     data[colonnes.Count] = new BListViewModule(Convert.ToString(_Valeur(Result.DataReader.GetValue(f++))));
                     for (int i = colonnes.Count + 1; i < n; i++)
-                        data[i] = new BListViewModule(_Valeur(Result.DataReader.GetValue(f++)));
+                        data[i] = new BListViewModule(Result.DataReader.GetValue(f++));
                     BListViewItem item = new BListViewItem(data);
                     Items.AddTree(item, parent);
                     if (procGT != null) procGT(Result.DataReader, Items.Count - 1, _TableColAdd, Items, item);

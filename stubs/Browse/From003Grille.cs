@@ -291,7 +291,7 @@ namespace Browse
                         BListViewModule[] data = new BListViewModule[n];
                         for (int c = 0; c < colonnes.Count; c++) data[c] = new BListViewModule(c < fixes ? valeurs[c] : null);
                         data[colonnes.Count] = new BListViewModule(reference);
-                        for (int i = colonnes.Count + 1; i < n; i++) data[i] = new BListViewModule(_Valeur(dr.GetValue(f++)));
+                        for (int i = colonnes.Count + 1; i < n; i++) data[i] = new BListViewModule(dr.GetValue(f++));
                         item = new BListViewItem(data);
                         Items.Add(item);
                         derniere = reference;

@@ -155,11 +155,9 @@ namespace Tests.FicheStock
                     Assert.Contains(Lignes(fiche, "Prix de solde"), l => l.Values.Contains("Soldes " + n));
                     Assert.Contains(Lignes(fiche, "Transferts"), l => l["Transférée"] == "1" && l["M"] == "1");
                     // Its movement list, receptions chosen (ListeTransfertReception): the model's transfer, then that movement alone.
-                    // The card leaves the tab at once: a transfer without invoice under the pointer fails LieurFacture's hover (its NULL flag reads "").
                     var transferts = fiche.conteneurTabForm1.TabForms.Single(t => t.GetType().FullName == "FicheStock.Transfert");
                     Champ<RadioButton>(transferts, "vRecep").PerformClick();
                     Champ<Button>(transferts, "vMouvement").PerformClick();
-                    fiche.conteneurTabForm1.SelectedTab = fiche.conteneurTabForm1.TabPages.Cast<TabPage>().Single(p => p.Text == "Ventes");
                     var mvts = (global::Mouvements.ListeMouvements)Application.OpenForms.Cast<Form>().Last(x => x is global::Mouvements.ListeTransfertReception);
                     Func<bool> mvt = () => mvts.browse.Items.Count == 1 && Convert.ToString(mvts.browse.GetChampDeReference(mvts.browse.Items[0])) == n.ToString();
                     Jobs.Pump(mvt);
@@ -276,7 +274,11 @@ namespace Tests.FicheStock
             {
                 Browse.Browse liste = Champ<Browse.Browse>(f, "browse1");
                 Func<long, bool> liste_le = no => liste.Items.Cast<BListViewItem>().Any(i => Convert.ToString(liste.GetChampDeReference(i)) == no.ToString());
+                // The list shows ten models at most: it is narrowed to each model as a linked list selects one (SelectModele, 002's Lieur).
+                ((global::FicheStock.FicheNegatif)f).SelectModele(n.ToString());
                 Jobs.Pump(() => liste_le(n));
+                ((global::FicheStock.FicheNegatif)f).SelectModele(juste.ToString());
+                Jobs.Pump(() => !liste_le(n));
                 Assert.False(liste_le(juste));
             }
             finally { f.Close(); }
