@@ -283,7 +283,7 @@ namespace Tests.iCatalog
             Assert.Equal(1, Jobs.Sql("SELECT COUNT(*) FROM si_template WHERE no_si_template = @p0 AND path = '/canevas2'", no));
             f.Close();
         }
-            // "Gestion des transporteurs": a carrier created, read back from the list and changed.
+        // "Gestion des transporteurs": a carrier created, read back from the list and changed.
         [Fact]
         public void Carriers_CreatedReadBackAndChanged()
         {
