@@ -315,7 +315,9 @@ namespace Tests.GestionVte
             // The shops the client reads at its login (formRensaren).
             LienSGBDM.SGBDM.Magasins = InfosReaders.InfosMagasin.CreateFromBase(new ProgressTraitment(), LienSGBDM.SGBDM.ListeConnexions, new ExtractionWindow.FrontEndFilterComponent());
             // The day's cheques of the shop listed, this one ticked for the deposit, then the deposit's slip (ParamRemiseBanqueModif) created.
+            // "Recherche automatique" off: each filter change would read the list again, and a list read back after the tick clears it.
             Form saisie = (Form)Entree("|&Remises en banques").Launch();
+            Champ<CheckBox>(saisie, "vCheckAuto").Checked = false;
             Champ<AvForm.AvDate>(saisie, "avDatedebut").Date = DateTime.Today;
             Champ<AvForm.AvDate>(saisie, "avDateFin").Date = DateTime.Today;
             Champ<global::LanveTo.AvMultiMag>(saisie, "avMultiMag1").IncludeListMags(new System.Collections.Generic.List<long> { 16385 });
