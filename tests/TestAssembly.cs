@@ -27,8 +27,7 @@ namespace Tests
     {
         public override void Before(System.Reflection.MethodInfo methodUnderTest)
         {
-            global::RepGestionBase.Replication.InstructionInsert.ClearBuffer();
-            global::RepGestionBase.Replication.AutoCodeBarres.ClearBuffer();
+            global::RepGestionBase.Replication.Instructions.AppeleMoiApresRestauration();
         }
     }
 }
