@@ -79,7 +79,7 @@ namespace Tests.iCatalog
         // An order's customer with a delivery address, a payment mode and a Colissimo carrier of the order's site.
         static void Client(long n)
         {
-            Jobs.Sql("INSERT INTO membre (no_membre, nom, prenom, mail) VALUES (@p0, 'Durand', 'Anne', 'anne@boutique.test')", n);
+            Jobs.Sql("INSERT INTO membre (no_membre, nom, prenom, mail) VALUES (@p0, 'Durand', 'Anne', 'anne' || @p0 || '@boutique.test')", n);
             Jobs.Sql("INSERT INTO pays (no_pays, pays, codeiso) VALUES (@p0, 'France', 'fr-FR')", n);
             Jobs.Sql("INSERT INTO adresses (no_adresses, no_membre, no_pays, adresse1, code_postal, ville) VALUES (@p0, @p0, @p0, '1 rue du Port', '75001', 'Paris')", n);
             Jobs.Sql("INSERT INTO reglement (no_reglement, type_reg) VALUES (@p0, 'CB')", n);
