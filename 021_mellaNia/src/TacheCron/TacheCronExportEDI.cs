@@ -72,6 +72,7 @@ namespace mellaNia.TacheCron
                 Edi.AppendFormat("UNZ+{0}+{1}'{2}", Messages, Reference, Saut);
 
                 string Nom = string.Format("{0}-{1}.edi", _Configuration.TypeExportEdit, _Configuration.Date.Replace("<date>", Fin.ToString("yyyyMMddHHmmss")));
+                Directory.CreateDirectory(ctx.Daemon.Config.TmpPath);
                 string Fichier = Path.Combine(ctx.Daemon.Config.TmpPath, Nom);
                 File.WriteAllText(Fichier, Edi.ToString(), Encoding.ASCII);
                 ctx.Logs.Info(LoadPack.StringFormat("Fichier {0} : {1} message(s)", Nom, Messages));
