@@ -101,10 +101,11 @@ namespace LanveTo
             bool flag = true;
             foreach (BListViewItem item in this.listeAvecBouton1.Items)
             {
-                if ((item.data[1].donnee == null) || (Convert.ToString(item.data[1].donnee) == ""))
+                if ((item.data[1].donnee == null) || (Convert.ToString(item.data[1].donnee) == "") || ((item.data[1].donnee is object[]) && ((((object[]) item.data[1].donnee).Length == 0) || (Convert.ToString(((object[]) item.data[1].donnee)[0]) == ""))))
                 {
                     int message = 0x9000001;
                     VCtrlHotSpot spot = new VCtrlHotSpot(this._AvFournisseur, message);
+                    base.DialogResult = DialogResult.None;
                     flag = false;
                     break;
                 }
