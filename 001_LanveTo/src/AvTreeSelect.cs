@@ -146,11 +146,12 @@ public class AvTreeSelect : VUserControl {
   // and applies the current selection.
   _TreeForm.MyBrowse.ApresConstructionListe += browseRef_ApresConstructionListe;
   // When the cache is reused, the list-built event is not raised by this code, so UpdateSelection
-  // is not called on this path.
+  // is called directly on this path.
   if(_CacheCollection != null && _CacheCollection.Count>0) {
    _TreeForm.MyBrowse.Items.Clear();
    _TreeForm.MyBrowse.Items.AddRange(_CacheCollection);
    _TreeForm.ResizeMyself();
+   _TreeForm.UpdateSelection();
   } else {
    _TreeForm.MyBrowse.GeneListe();
   }
