@@ -229,12 +229,14 @@ namespace LanveTo
 					l.Add(button);
 				}
 				// The old buttons are removed only after the whole new row is built.
-				vPanelArbo.Controls.Clear();
+				while (vPanelArbo.Controls.Count > 0)
+					vPanelArbo.Controls[0].Dispose();
 				vPanelArbo.Controls.AddRange((VButton[])l.ToArray());
 			}
 			else
 			{
-				vPanelArbo.Controls.Clear();
+				while (vPanelArbo.Controls.Count > 0)
+					vPanelArbo.Controls[0].Dispose();
 			}
 		}
 
