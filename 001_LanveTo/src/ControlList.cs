@@ -128,9 +128,9 @@ namespace LanveTo
         }
 
         /// <summary>
-        /// Newline-separated form of the ticked values. Rows are matched by casting the stored
-        /// value to string, so rows holding non-string values never match. Reading ends each value
-        /// with a newline, so a non-empty result always has a trailing "\n".
+        /// Newline-separated form of the ticked values. Rows are matched by the string form of the
+        /// stored value, an enum by its name. Reading ends each value with a newline, so a non-empty
+        /// result always has a trailing "\n".
         /// </summary>
         public string Value
         {
@@ -143,7 +143,7 @@ namespace LanveTo
                 {
                     foreach (Listes.BListViewItem row in bListView1.Items)
                     {
-                        if ((string)row.data[1].donnee == entryvalue)
+                        if (Convert.ToString(row.data[1].donnee) == entryvalue)
                         {
                             row.data[0].Check = CheckState.Checked;
                             if(listDragDropper1.ParentListView != null)
@@ -175,7 +175,7 @@ namespace LanveTo
                 foreach (Listes.BListViewItem row in bListView1.Items)
                 {
                     if (row.data[0].Check == CheckState.Checked)
-                        result += (string)row.data[1].donnee + "\n";
+                        result += Convert.ToString(row.data[1].donnee) + "\n";
                 }
                 return result;
             }
