@@ -97,15 +97,15 @@ namespace LanveTo
             // nothing checked gives "".
             get
             {
-                // The cast to string holds because non-enum items store their converted string; a
-                // checked enum item makes this cast throw.
+                // The cast to string holds because non-enum items store their converted string;
+                // enum items are read through their ToString() name.
                 string retour = "";
                 foreach (BListViewItem item in (ArrayList)bListView1.Items)
                 {
                     if (item.data[0].Check == CheckState.Checked)
                     {
                         //Element coché, on le prend
-                        retour += (string)item.data[1].donnee + "\n";
+                        retour += (item.data[1].donnee is Enum ? item.data[1].donnee.ToString() : (string)item.data[1].donnee) + "\n";
                     }
                 }
                 return retour;
@@ -119,7 +119,7 @@ namespace LanveTo
                 {
                     foreach (BListViewItem item in (ArrayList)bListView1.Items)
                     {
-                        if ((string)item.data[1].donnee == param)
+                        if ((item.data[1].donnee is Enum ? item.data[1].donnee.ToString() : (string)item.data[1].donnee) == param)
                         {
                             item.data[0].Check = CheckState.Checked;
                             break;
