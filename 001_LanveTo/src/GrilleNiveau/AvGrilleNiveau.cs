@@ -239,7 +239,7 @@ namespace LanveTo.GrilleNiveau
 			popGrilleNiveau.Liste = Liste;
 			popGrilleNiveau.EvGrilleNiveau += new EventHandler<EventArgsGrilleNiveau>(popGrilleNiveau_EvGrilleNiveau);
 
-			Point screenPoint = PointToScreen(new Point(0, Bottom));
+			Point screenPoint = PointToScreen(new Point(0, Height));
 			popupWindowHelper.ShowPopup(this.FindForm(), popGrilleNiveau, screenPoint);
 		}
 

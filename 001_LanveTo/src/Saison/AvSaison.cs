@@ -123,7 +123,7 @@ namespace LanveTo.Saison
             Pop.EvGrilleSaison += new EventHandler<EventArgsSaison>(popSaison_EvGrilleSaison);
 
             //Calcul d'emplacement du pop-up
-            Point ptAffichage = this.PointToScreen(new Point(0, this.Bottom));
+            Point ptAffichage = this.PointToScreen(new Point(0, this.Height));
 
             //Affichage du pop-up
             
