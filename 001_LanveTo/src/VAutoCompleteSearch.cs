@@ -422,7 +422,12 @@ namespace LanveTo
                 objects.CollectionChanged += delegate (object sender, EventArgs e) {
                     if ((DateTime.Now - this._LastResultsShown).TotalSeconds > 1.0)
                     {
-                        this._Parent.BeginInvoke(new MethodInvoker(() => this._Parent.ShowResults(objects)));
+                        FoundObjects snapshot = new FoundObjects();
+                        foreach (FoundableObject found in objects)
+                        {
+                            snapshot.Add(found);
+                        }
+                        this._Parent.BeginInvoke(new MethodInvoker(() => this._Parent.ShowResults(snapshot)));
                         this._LastResultsShown = DateTime.Now;
                     }
                 };
