@@ -73,7 +73,8 @@ namespace LanveTo
         /// </summary>
         private void _ModeNormal()
         {
-            _WinParent.SuspendLayout();
+            if (_WinParent != null)
+                _WinParent.SuspendLayout();
             try
             {
                 ImageIndex = 1;
@@ -110,7 +111,7 @@ namespace LanveTo
                     }
                     // The maximum height is raised the same way so that the new height is not
                     // clamped down.
-                    if (_WinParent.MaximumSize.Height < _WinParent.Height + c)
+                    if (_WinParent.MaximumSize.Height != 0 && _WinParent.MaximumSize.Height < _WinParent.Height + c)
                         _WinParent.MaximumSize = new Size(_WinParent.MaximumSize.Width, _WinParent.Height + c);
 
                     _WinParent.Height = _WinParent.Height + c;
@@ -152,9 +153,11 @@ namespace LanveTo
             {
                 // ResumeLayout runs in finally so the form layout is not left suspended if a
                 // resize throws.
-                _WinParent.ResumeLayout(true);
+                if (_WinParent != null)
+                    _WinParent.ResumeLayout(true);
             }
-            _WinParent.Refresh();
+            if (_WinParent != null)
+                _WinParent.Refresh();
         }
         /// <summary>
         /// Mirror of _ModeNormal: it removes the normal panel's height and adds the advanced
@@ -162,7 +165,8 @@ namespace LanveTo
         /// </summary>
         private void _ModeAvance()
         {
-            _WinParent.SuspendLayout();
+            if (_WinParent != null)
+                _WinParent.SuspendLayout();
             try
             {
                 ImageIndex = 0;
@@ -187,7 +191,7 @@ namespace LanveTo
                 {
                     if (_WinParent.MinimumSize.Height > _WinParent.Height + c)
                         _WinParent.MinimumSize = new Size(_WinParent.MinimumSize.Width, _WinParent.Height + c);
-                    if (_WinParent.MaximumSize.Height < _WinParent.Height + c)
+                    if (_WinParent.MaximumSize.Height != 0 && _WinParent.MaximumSize.Height < _WinParent.Height + c)
                         _WinParent.MaximumSize = new Size(_WinParent.MaximumSize.Width, _WinParent.Height + c);
 
                     _WinParent.Height = _WinParent.Height + c;
@@ -233,7 +237,8 @@ namespace LanveTo
             }
             finally
             {
-                _WinParent.ResumeLayout(true);
+                if (_WinParent != null)
+                    _WinParent.ResumeLayout(true);
             }
         }
 
