@@ -303,6 +303,7 @@ namespace LanveTo
 		// Lance l'édition du nom de l'objet sélectionné
 		private void Renomage_Click(object sender, EventArgs e)
 		{
+			if (SelectedItems.Count == 0) return;
 			SelectedItems[0].BeginEdit();
 		}
 
