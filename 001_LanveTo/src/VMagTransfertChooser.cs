@@ -25,9 +25,9 @@ namespace LanveTo
         }
         private void vButtonTemplateOk_Click(object sender, EventArgs e)
         {
-            // Stays Cancel unless both stores pass validation, so an error leaves the dialog open
+            // Stays None unless both stores pass validation, so an error leaves the dialog open
             // without accepting.
-            DialogResult = DialogResult.Cancel;
+            DialogResult = DialogResult.None;
 
             bool IsError = false;
 
