@@ -276,7 +276,10 @@ namespace LanveTo
         private void vButtonTemplateOk_Click(object sender, EventArgs e)
         {
             if (!CheckData())
+            {
+                this.DialogResult = DialogResult.None;
                 return;
+            }
 
             this.DialogResult = DialogResult.OK;
 
