@@ -303,7 +303,7 @@ namespace FicheStock
             // bPVF
             // 
             this.bPVF.AutoGt = true;
-            this.bPVF.ChampSQL = "qteachat(mo.unite, AVG(NULLIF(a.pvf,)) OVER(PARTITION BY l.ordre), mo.tailleenvente, unitepv(mo.unite) :: integer)";
+            this.bPVF.ChampSQL = "qteachat(mo.unite, AVG(NULLIF(a.pvf,0)) OVER(PARTITION BY l.ordre), mo.tailleenvente, unitepv(mo.unite) :: integer)";
             this.bPVF.ColAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.bPVF.ColFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.bPVF.ColForeColor = System.Drawing.Color.Black;
