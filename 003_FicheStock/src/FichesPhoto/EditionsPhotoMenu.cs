@@ -277,12 +277,16 @@ namespace FicheStock.FichesPhoto
 
         private void vCheckBoxPS_CheckedChanged(object sender, EventArgs e)
         {
+            VRadioButton front = this.vRadioButtonFront4.Checked ? this.vRadioButtonFront4 : (this.vRadioButtonFront2.Checked ? this.vRadioButtonFront2 : this.vRadioButtonFront1);
             this.CoherenceUI();
+            front.Checked = true;
         }
 
         private void vCheckBoxPV_CheckedChanged(object sender, EventArgs e)
         {
+            VRadioButton front = this.vRadioButtonFront4.Checked ? this.vRadioButtonFront4 : (this.vRadioButtonFront2.Checked ? this.vRadioButtonFront2 : this.vRadioButtonFront1);
             this.CoherenceUI();
+            front.Checked = true;
         }
 
         protected override void Dispose(bool disposing)
