@@ -1045,12 +1045,11 @@ namespace FicheStock
         }
 
         /// <summary>
-        /// Revenue including tax from the collection's first receipt onward. Its first-receipt
-        /// subquery is also limited to the current shop.
+        /// Revenue including tax from the collection's first receipt onward.
         /// </summary>
         string SqlCaseCATTCDL(List<string> nocritmods)
         {
-            return $"COALESCE((SELECT SUM(pvt) FROM detvte AS dv LEFT JOIN ligvte AS lv USING(no_ligvte) LEFT JOIN entvte AS ev USING(no_entvte)  LEFT JOIN article AS aa USING(no_article) WHERE aa.no_critmod IN({StringSQL.GenerationIN(nocritmods)}) and aa.no_magasin = mag.no_magasin AND ev.date_vte >= (SELECT min(date_ent) FROM detmvt AS dd  LEFT JOIN ligmvt AS ld USING(no_ligmvt) LEFT JOIN entmvt AS ed USING(no_entmvt) LEFT JOIN article AS aa USING(no_article) WHERE aa.no_critmod IN({StringSQL.GenerationIN(nocritmods)}) and aa.no_magasin = mag.no_magasin AND dd.t_flag_type <= 63 and ed.no_collection = co.no_collection)), 0)";
+            return $"COALESCE((SELECT SUM(pvt) FROM detvte AS dv LEFT JOIN ligvte AS lv USING(no_ligvte) LEFT JOIN entvte AS ev USING(no_entvte)  LEFT JOIN article AS aa USING(no_article) WHERE aa.no_critmod IN({StringSQL.GenerationIN(nocritmods)}) and aa.no_magasin = mag.no_magasin AND ev.date_vte >= (SELECT min(date_ent) FROM detmvt AS dd  LEFT JOIN ligmvt AS ld USING(no_ligmvt) LEFT JOIN entmvt AS ed USING(no_entmvt) LEFT JOIN article AS aa USING(no_article) WHERE aa.no_critmod IN({StringSQL.GenerationIN(nocritmods)}) AND dd.t_flag_type <= 63 and ed.no_collection = co.no_collection)), 0)";
         }
 
         /// <summary>
