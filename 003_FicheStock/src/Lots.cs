@@ -215,9 +215,8 @@ namespace FicheStock
                     }
                     // Rebuilds only when the filter or the join text differs from the last run, so
                     // showing the tab again or repeating the same selection does not requery. An
-                    // empty filter never triggers a rebuild on its own; the join text can still
-                    // trigger one with that empty filter.
-                    if (((baseQuery != "") && (this._CacheRef != baseQuery)) || ((extrTable != "") && (this._CacheRefTable != extrTable)))
+                    // empty filter never triggers a rebuild, even when the join text differs.
+                    if ((baseQuery != "") && ((this._CacheRef != baseQuery) || ((extrTable != "") && (this._CacheRefTable != extrTable))))
                     {
                         this.browse2.SqlAddWhere = baseQuery;
                         this.browse2.SqlAddTable = extrTable;
