@@ -355,10 +355,11 @@ namespace FicheStock.Masse
                         Instructions.Add(Instruction);
 
                         // _MetierModele is only set after a size-grid change was confirmed in
-                        // vBChangeGT_Click, and then every listed model also gets the grid change
+                        // vBChangeGT_Click, and then, with the size-grid box ticked, every listed
+                        // model also gets the grid change
                         // instructions. It is reset whenever another filter is chosen, so it
                         // always matches the current filter.
-                        if(_MetierModele != null)
+                        if(GrilleTaille && _MetierModele != null)
                             Instructions.Add(_MetierModele.ModificationGrille(ContexteMetier, _MetierModele.GetModeleleNewNo_Grille_Taille().Value, Convert.ToInt64(Modele)));
                     }
                 }
