@@ -340,13 +340,12 @@ namespace FicheStock.Modele
             if (((BListView)this.browseCriteres).SelectValide())
             {
                 MetierModele.CritMod critmod = (MetierModele.CritMod)((BListView)this.browseCriteres).ChampDeReference;
-                // Only criteria with no quarantine can be deleted and become CritmodSelected.
-                // Selecting a quarantined row keeps the previous CritmodSelected, so AllApplique
-                // and BindWithDiaporama still act on that earlier criterion.
+                // Only criteria with no quarantine can be deleted. Any selected row becomes
+                // CritmodSelected, so AllApplique and BindWithDiaporama act on the displayed one.
+                _CritmodSelected = critmod;
                 if (critmod.Quarantaine == TypeQuarantaine.Aucune)
                 {
                     vButtonSupprimer.ButtonTemplate = VButtonTemplateType.Supprimer;
-                    _CritmodSelected = critmod;
                 }
                 else
                 {
@@ -883,7 +882,16 @@ namespace FicheStock.Modele
                     _MetierModele.AffecteUnePhotoATousLesCriteres(contexte, Convert.ToInt64(diaporama), _CritmodSelected.MagicCritMod);
                 };
 
+                DProgress.TraitmentComplete += delegate(Traitment Source, Exception Error, ref bool ExceptionHandled)
+                {
+                    ((ListeAvecBouton)browseCriteres).GeneListeNonThread(((BListView)browseCriteres).Selected);
+
+                    // Evénement du poc
+                    this._ParamModeleModif.OnEvCritModModification(new ParamModeleModif.EventArgsCritModModification(_CritmodSelected.MagicCritMod));
+                };
+
                 DProgress.BeginExecute(this.FindForm());
+                return;
             }
 
             ((ListeAvecBouton)browseCriteres).GeneListeNonThread(((BListView)browseCriteres).Selected);
