@@ -313,7 +313,9 @@ namespace FicheStock.Modele
             {
               if (c is BlockPhoto == false)
                 continue;
-              if (c == dernierClick || c == current)
+              if (c == dernierClick)
+                AncienFocus = !AncienFocus;
+              if (c == current)
                 AncienFocus = !AncienFocus;
               if (((BlockPhoto)c).MultiFocus != AncienFocus)
               {
@@ -339,7 +341,9 @@ namespace FicheStock.Modele
             {
               if (c is BlockPhoto == false)
                 continue;
-              if (c == dernierClick || c == current)
+              if (c == dernierClick)
+                AncienFocus = !AncienFocus;
+              if (c == current)
                 AncienFocus = !AncienFocus;
               if (((BlockPhoto)c).MultiFocus == false && AncienFocus)
               {
@@ -470,7 +474,7 @@ namespace FicheStock.Modele
             {
               long? SequenceKey = graph.CritMod.No_SequencePhoto;
               // Tiles with no sequence never get a representative, so they are skipped.
-              if (dicSequence.ContainsKey(SequenceKey) == false)
+              if (SequenceKey.HasValue == false || dicSequence.ContainsKey(SequenceKey) == false)
                 continue;
               BlockPhoto  Ref = dicSequence[SequenceKey].BlocPhoto;
               if (graph.BlocPhoto == Ref)
