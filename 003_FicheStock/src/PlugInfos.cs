@@ -85,7 +85,7 @@ namespace FicheStock
                                              _sMenuRacine + LoadPack.Translate("Editions &photos"),
                                              typeof(FicheStock.FichesPhoto.EditionsPhotoMenu),
                                              true,
-                                             CSTRights.CAISSE_REGMVTCaisse2
+                                             CSTRights.STOCK_EditionsPhotos
                                              ),
 
 			            new PluginWindowsAddonTab(typeof(TabFicheStock).ToString(),
