@@ -114,6 +114,7 @@ namespace RensarenRepConsole
                 Console.CancelKeyPress += new ConsoleCancelEventHandler(delegate (object sender,
                 ConsoleCancelEventArgs e)
                 {
+                    e.Cancel = true;
                     service.PlanifyClose(new ProgressTraitment((ULog)null), 1);
                 });
 
