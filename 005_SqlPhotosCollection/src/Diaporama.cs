@@ -786,7 +786,8 @@ namespace SqlPhotosCollection
                 //On vide les photos et on enregistre pour repasser dessus après le traitement
                 _MetierSequencePhoto = null;
                 //S'il y des photos on les lis depuis la base
-                _MetierSequencePhotoEncoursDeLecture = new MetierSequencePhoto(Parametre.CurrentUser.Params);
+                MetierSequencePhoto metierLecture = new MetierSequencePhoto(Parametre.CurrentUser.Params);
+                _MetierSequencePhotoEncoursDeLecture = metierLecture;
 
                 _DebLecture = System.DateTime.UtcNow;
 
@@ -797,16 +798,19 @@ namespace SqlPhotosCollection
                 Traitment t = new Traitment();
                 t.QuietTime = -1;
                 t.TraitmentProc +=delegate(Traitment Source, TemplateObjet.ProgressStats Stats) {
-                        _MetierSequencePhotoEncoursDeLecture.Load(new LienSGBDM.ContexteFrontEnd(Source), NoCollection.ToString());
+                        metierLecture.Load(new LienSGBDM.ContexteFrontEnd(Source), NoCollection.ToString());
                 };
 
                 // Appel sur fin de l'initialisation de données
                 t.TraitmentComplete += new Traitment.TraitmentCompleteEventHandler(delegate(Traitment Source, Exception Error, ref bool ExceptionHandled) {
+                    // A read superseded by a newer one is ignored.
+                    if (metierLecture != _MetierSequencePhotoEncoursDeLecture)
+                        return;
                     if (Error == null)
                     {
                         // The reading object becomes the live one only on success. On error an
                         // empty object is used, so _MetierSequencePhoto is not left null.
-                        _MetierSequencePhoto = _MetierSequencePhotoEncoursDeLecture;
+                        _MetierSequencePhoto = metierLecture;
                         _MetierSequencePhoto.PhotosSizeMax = PhotosSizeMax;
                         LienMetierSequencePhoto(_MetierSequencePhoto);
                         if (_MetierSequencePhoto.CountPhoto() == 0)
@@ -1072,7 +1076,7 @@ namespace SqlPhotosCollection
 
             // Clearing and renaming only make sense for a sequence that is stored, with a positive
             // number.
-            if (NoDiaporama > 0)
+            if (NoDiaporama > 0 && _MetierSequencePhoto != null)
             {
                 vMIClearDiapo.Enabled = true;
                 vRename.Enabled = true;
@@ -1115,7 +1119,7 @@ namespace SqlPhotosCollection
                 vZoom.Enabled = false;
             }
 
-            if (NoDiaporama == 0)
+            if (NoDiaporama == 0 || _MetierSequencePhoto == null)
                 vMILienDiapo.Enabled = false;
             else
                 vMILienDiapo.Enabled = true;
