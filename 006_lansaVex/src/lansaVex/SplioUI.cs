@@ -35,7 +35,8 @@ namespace lansaVex
         {
             try
             {
-                return (ErreurWeb)new DataContractJsonSerializer(typeof(ErreurWeb)).ReadObject(e.Response.GetResponseStream());
+                using (System.Net.WebResponse response = e.Response)
+                    return (ErreurWeb)new DataContractJsonSerializer(typeof(ErreurWeb)).ReadObject(response.GetResponseStream());
             }
             catch 
             {
