@@ -292,7 +292,7 @@ namespace lansaVex
                                                 telephone = "";
                                             }
                                         }
-                                        else
+                                        else if (telephone == "")
                                         {
                                             telephone = data.DataReader.GetString(4);
                                             if (!FormatString.IsPhone(telephone, indicatif))
@@ -356,8 +356,8 @@ namespace lansaVex
 
                                         var no_membre = data.DataReader.GetInt64(index2++);
 
-                                        contact.firstname = data.DataReader.GetString(index2++);
                                         contact.lastname = data.DataReader.GetString(index2++);
+                                        contact.firstname = data.DataReader.GetString(index2++);
                                         contact.lang = data.DataReader.GetString(index2++);
 
                                         var dicfds = new Dictionary<string, SplioUI.fields>();
@@ -601,7 +601,6 @@ namespace lansaVex
                                         // stop saves the current position.
                                         execute = data.DataReader.GetDateTime(3);
                                         ligvte = data.DataReader.GetString(0);
-                                        maxexecution();
                                         if (erreurclient.Contains(data.DataReader.GetString(1)))
                                         {
                                             return;
@@ -611,9 +610,9 @@ namespace lansaVex
                                         if (!FormatString.IsMailForce(email))
                                         {
                                             ctx.Logs.Error("Vente Email invadide " + email);
-                                            if (!erreurclient.Contains(order!.customer))
+                                            if (!erreurclient.Contains(email))
                                             {
-                                                erreurclient.Add(order.customer);
+                                                erreurclient.Add(email);
                                             }
                                             return;
                                         }
@@ -673,6 +672,8 @@ namespace lansaVex
 
                                                 order = null;
                                             }
+
+                                            maxexecution();
 
                                             // A ticket already on the platform leaves order null,
                                             // so all its lines are skipped and it is not sent
@@ -776,8 +777,8 @@ namespace lansaVex
                                     {
                                         // If the stop happened on a later second than the stored
                                         // checkpoint, the ticket number is reset to 1, as in the
-                                        // member pass. Lines already gathered for the current
-                                        // ticket are not sent. The ticket is picked up again next
+                                        // member pass. The stop comes on the first row of a ticket,
+                                        // once the previous one is sent. The ticket is picked up again next
                                         // run, and whether it is sent depends on the check against
                                         // tickets already on the platform.
                                         if (StringSQL.FormatSQLDateTime(execute) != datevente)
@@ -812,6 +813,20 @@ namespace lansaVex
                                     if (order != null)
                                     {
                                         order.products = dicProduit.ToArray();
+                                        foreach (var dd in dicProduit)
+                                        {
+                                            if (!codeexiste.Contains(dd.extid))
+                                            {
+                                                var prod = poster.GetProduct(dd.extid);
+                                                if (prod == null)
+                                                {
+                                                    prod = new SplioUI.Product();
+                                                    prod.extid = dd.extid;
+                                                    poster.SetProduct(prod);
+                                                }
+                                                codeexiste.Add(dd.extid);
+                                            }
+                                        }
                                         poster.SetOrder(order, id);
                                     }
                                 }
