@@ -18,7 +18,15 @@ namespace iCatalog.ManageWebsites
 		/// </summary>
 		public void SetContent(string content)
 		{
-			this.vWebBrowser1.DocumentText = content;
+			if (this.vWebBrowser1.Document == null)
+			{
+				this.vWebBrowser1.DocumentText = content;
+			}
+			else
+			{
+				this.vWebBrowser1.Document.OpenNew(true);
+				this.vWebBrowser1.Document.Write(content);
+			}
 		}
 
 		protected override void Dispose(bool disposing)
