@@ -275,7 +275,7 @@ namespace iCatalog.ManageWebsites
         }
 
         /// <summary>
-        /// Only the publish checkbox is compared with its loaded value here.
+        /// The publish checkbox and the new-until date are compared with their loaded values here.
         /// </summary>
         private bool HaveBeenModified()
         {
@@ -285,6 +285,11 @@ namespace iCatalog.ManageWebsites
                 bool newpublished = (item.data[0].Check == CheckState.Checked);
 
                 if (oldpublished != newpublished)
+                {
+                    return true;
+                }
+
+                if ((DateTime)browse1.GetCustomData(item, 2) != (DateTime)(item.data[5]).donnee)
                 {
                     return true;
                 }
@@ -341,6 +346,8 @@ namespace iCatalog.ManageWebsites
 
         private void browse1_ValideChampSaisie(object sender, EventArgsEdit e)
         {
+            _modified = HaveBeenModified();
+            UpdateUI();
         }
 
         private void vButtonModifNewUntil_Click(object sender, EventArgs e)
@@ -358,6 +365,9 @@ namespace iCatalog.ManageWebsites
                     {
                         (item.data[5]).donnee = DateChoosen;
                     }
+
+                    _modified = HaveBeenModified();
+                    UpdateUI();
                 }
             };
 
