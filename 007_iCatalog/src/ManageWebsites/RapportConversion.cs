@@ -92,7 +92,7 @@ namespace iCatalog.ManageWebsites
             // Starts at -1 because the first line of check.list is the site address, not a URL to
             // check; 11 lines give 10.
             this._NombreURLs = -1;
-            // _NombreFait is not reset here, so a second call adds to the previous count.
+            this._NombreFait = 0;
             this._NombreSucces = 0;
             this.vLabel1.Text = LoadResources.LoadPack.StringFormat("Chargement du fichier {0} ...", fichier);
             this.vProgressBar1.Value = 0;
@@ -178,7 +178,7 @@ namespace iCatalog.ManageWebsites
                                             rep.Close();
                                         }
                                     }
-                                    this.RefreshCounters(url, rep.StatusCode);
+                                    this.RefreshCounters(url, rep != null ? rep.StatusCode : (HttpStatusCode)0);
                                 }
                             }
                         }
