@@ -129,11 +129,11 @@ public class WebCatalogModif : TemplateRecord.RecordSQLObject
 
 		try
 		{
-			// The JSON text is the base. The checkbox and title values then overwrite their
-			// matching keys.
-			this._CatalogConfig = WebCatalogConfiguration.LoadFromJSON(this.configurationTxt.Text);
-			if(this._CatalogConfig == null)
-				this._CatalogConfig = new WebCatalogConfiguration();
+			// The JSON text is the base when it parses; otherwise the current configuration is kept.
+			// The checkbox and title values then overwrite their matching keys.
+			WebCatalogConfiguration cfg = WebCatalogConfiguration.LoadFromJSON(this.configurationTxt.Text);
+			if(cfg != null)
+				this._CatalogConfig = cfg;
 			
 			// There is no reference while creating, so noSite is left as it is in the JSON.
 			if(this._Reference != null && (string)this._Reference != "")
