@@ -52,6 +52,8 @@ namespace iCatalog.ManageWebsites
                             // stops this call from opening the picker again.
                             browse.AppelCreation(null);
                         }
+                        // Modify must again follow the type of the selected row.
+                        browse_SelectedIndexChanged(browse, EventArgs.Empty);
                     };
                     chxSite.ShowOwned(this);
                 }
