@@ -44,7 +44,7 @@ namespace iCatalog.PluginsBaseSetup
             {
                 // The load event may fire before the form is attached to its owner, so the default
                 // site is applied later through the owner's message queue rather than inline.
-                this.FindForm().Owner.BeginInvoke(new ThreadStart(SiteDefault));
+                this.FindForm()?.Owner?.BeginInvoke(new ThreadStart(SiteDefault));
             };
             _PMSiCritmod.EvSetData += ((object sender, EventArgs e) =>
             {
@@ -79,12 +79,12 @@ namespace iCatalog.PluginsBaseSetup
             // disabled, so edits cannot be written without a site key.
             if (this.avRechFileSite.Choix == "" || this.avRechFileSite.Choix == null || _PMSiCritmod.MagicCritMod == null)
             {
+                this.vGroupBoxSI.Enabled = false;
                 this.vCheckBox1.Checked = false;
                 this.vCheckBoxAlwaysStock.Checked = false;
                 this.schemaTextBoxLibelle.Text = "";
                 this.vTextBoxDescription.Text = "";
                 this.vTextBox1.Text = "";
-                this.vGroupBoxSI.Enabled = false;
                 // Resets to the default rather than leaving the previous site's date in place.
                 this.avDateNewUntil.Date = PMSiCritMod.DefaultNewUntil();
                 return;
@@ -107,6 +107,7 @@ namespace iCatalog.PluginsBaseSetup
 
         private void vCheckBox1_CheckedChanged(object sender, EventArgs e)
         {
+            if (!this.vGroupBoxSI.Enabled) return;
             // Every handler looks up the row for the current site again, so an edit always lands
             // on the site shown in the selector.
             MagicNumber magicCritMod = _PMSiCritmod.AddSiCritMod(this.avRechFileSite.ChoixNo);
@@ -115,30 +116,35 @@ namespace iCatalog.PluginsBaseSetup
 
         private void schemaTextBoxLibelle_TextChanged(object sender, EventArgs e)
         {
+            if (!this.vGroupBoxSI.Enabled) return;
             MagicNumber magicCritMod = _PMSiCritmod.AddSiCritMod(this.avRechFileSite.ChoixNo);
             _PMSiCritmod.SetSiCritModLibelle(magicCritMod, this.schemaTextBoxLibelle.Text);
         }
 
         private void vTextBoxDescription_TextChanged(object sender, EventArgs e)
         {
+            if (!this.vGroupBoxSI.Enabled) return;
             MagicNumber magicCritMod = _PMSiCritmod.AddSiCritMod(this.avRechFileSite.ChoixNo);
             _PMSiCritmod.SetSiCritModDescription(magicCritMod, this.vTextBoxDescription.Text);
         }
 
         private void vCheckBoxAlwaysStock_CheckedChanged(object sender, EventArgs e)
         {
+            if (!this.vGroupBoxSI.Enabled) return;
             MagicNumber magicCritMod = _PMSiCritmod.AddSiCritMod(this.avRechFileSite.ChoixNo);
             _PMSiCritmod.SetSiCritModIsAlswaysStock(magicCritMod, this.vCheckBoxAlwaysStock.Checked);
         }
 
         private void vTextBox1_TextChanged(object sender, EventArgs e)
         {
+            if (!this.vGroupBoxSI.Enabled) return;
             MagicNumber magicCritMod = _PMSiCritmod.AddSiCritMod(this.avRechFileSite.ChoixNo);
             _PMSiCritmod.SetSiCritModSummary(magicCritMod, this.vTextBox1.Text);
         }
 
         private void avDateNewUntil_DataChanged(object sender, EventArgs e)
         {
+            if (!this.vGroupBoxSI.Enabled) return;
             MagicNumber magicCritMod = _PMSiCritmod.AddSiCritMod(this.avRechFileSite.ChoixNo);
             _PMSiCritmod.SetSiCritModNewUntil(magicCritMod, this.avDateNewUntil.Date);
         }

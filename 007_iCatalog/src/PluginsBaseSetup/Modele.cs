@@ -63,7 +63,7 @@ namespace iCatalog.PluginsBaseSetup
 			// After the plugin loads its data, the default site is applied through the owner
 			// form's BeginInvoke, so it runs after the current message is handled rather than
 			// during the load.
-			this._PMSiModele.EvApresLoad += (sender, e) => { FindForm().Owner.BeginInvoke(new System.Threading.ThreadStart(SiteDefault)); };
+			this._PMSiModele.EvApresLoad += (sender, e) => { FindForm()?.Owner?.BeginInvoke(new System.Threading.ThreadStart(SiteDefault)); };
 			// The form's Load event runs SiteDefault as well, so the default site is applied both
 			// when the tab opens and when the data arrives.
 			Load += (sender, e) => { SiteDefault(); };
@@ -91,10 +91,10 @@ namespace iCatalog.PluginsBaseSetup
 			// boxes are disabled, so no edit can reach a site record.
 			if (this.avRechFileSite.Choix == "" || this.avRechFileSite.Choix == null || this._PMSiModele.Parent == null)
 			{
+				this.vGroupBoxSI.Enabled = false;
 				this.schemaTextBoxLibelle.Text = "";
 				this.vTextBoxDescription.Text = "";
 				this.avNotation1.NoteSelected = 0;
-				this.vGroupBoxSI.Enabled = false;
 				this.vGroupBoxUserRating.Enabled = false;
 				this.browse1.Items.Clear();
 				this.browse1.Invalidate();
@@ -134,6 +134,7 @@ namespace iCatalog.PluginsBaseSetup
 
 		private void avNotation1_NoteHasChanged(object sender, EventArgs e)
 		{
+			if (!this.vGroupBoxSI.Enabled) return;
 			MagicNumber value = this._PMSiModele.AddSiModele(this.avRechFileSite.ChoixNo);
 			this._PMSiModele.SetSiModeleHomeRating(value, this.avNotation1.NoteSelected);
 		}
@@ -185,18 +186,21 @@ namespace iCatalog.PluginsBaseSetup
 		/// </summary>
 		private void vTextBox1_TextChanged(object sender, EventArgs e)
 		{
+			if (!this.vGroupBoxSI.Enabled) return;
 			MagicNumber value = this._PMSiModele.AddSiModele(this.avRechFileSite.ChoixNo);
 			this._PMSiModele.SetSiModeleSummary(value, this.vTextBox1.Text);
 		}
 
 		private void schemaTextBoxLibelle_TextChanged(object sender, EventArgs e)
 		{
+			if (!this.vGroupBoxSI.Enabled) return;
 			MagicNumber value = this._PMSiModele.AddSiModele(this.avRechFileSite.ChoixNo);
 			this._PMSiModele.SetSiModeleLibelle(value, this.schemaTextBoxLibelle.Text);
 		}
 
 		private void vTextBoxDescription_TextChanged(object sender, EventArgs e)
 		{
+			if (!this.vGroupBoxSI.Enabled) return;
 			MagicNumber value = this._PMSiModele.AddSiModele(this.avRechFileSite.ChoixNo);
 			this._PMSiModele.SetSiModeleDescription(value, this.vTextBoxDescription.Text);
 		}
