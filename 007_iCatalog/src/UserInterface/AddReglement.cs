@@ -145,12 +145,14 @@ namespace iCatalog.UserInterface
                     // The amount is copied before the work starts so the background step does not
                     // read the control.
                     decimal amount = vNumericUpDownMontant.Value;
+                    string transacId = vTextBoxTransacId.Text.Trim();
 
                     Traitment T_ = new Traitment();
+                    vButtonValider.Enabled = false;
                     T_.TraitmentProc += delegate(Traitment Source, ProgressStats Stats)
                     {
                         _CurrentCde.AddReglement(new ContexteFrontEnd(Source),
-                            no_reglement, amount, vTextBoxTransacId.Text.Trim());
+                            no_reglement, amount, transacId);
                     };
                     T_.TraitmentComplete += delegate(Traitment Source, Exception Error, ref bool ExceptionHandled)
                     {
@@ -162,6 +164,10 @@ namespace iCatalog.UserInterface
                         if (Error == null)
                         {
                             this.Close();
+                        }
+                        else
+                        {
+                            vButtonValider.Enabled = true;
                         }
                         frmPrepareCde.RecordCommande();
                     };
