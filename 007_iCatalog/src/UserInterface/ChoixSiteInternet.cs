@@ -252,7 +252,7 @@ namespace iCatalog.UserInterface
 			// 
 			this.vButtonValider.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
 			this.vButtonValider.ButtonTemplate = VButtonTemplateType.Validate;
-			this.vButtonValider.DialogResult = DialogResult.OK;
+			this.vButtonValider.DialogResult = DialogResult.None;
 			this.vButtonValider.IconSize = 32;
 			this.vButtonValider.Image = null;
 			this.vButtonValider.ImageAlign = ContentAlignment.MiddleLeft;
@@ -351,7 +351,10 @@ namespace iCatalog.UserInterface
 		private void Traitment_TraitmentComplete(DesignProgress.Traitment Source, Exception Error, ref bool ExceptionHandled)
 		{
 			if (Error == null)
+			{
+				this.DialogResult = DialogResult.OK;
 				this.Close();
+			}
 		}
 
 		#endregion TraitmentComplete
