@@ -87,11 +87,11 @@ namespace iCatalog.UserInterface
 			// InvalidCastException.
 			if(Convert.ToBoolean(Reader.GetValue(Reader.GetOrdinal("published"))))
 			{
-				item.data[0].Apparence = 4;
+				item.data[0].Apparence = 2;
 			}
 			else
 			{
-				item.data[0].Apparence = 3;
+				item.data[0].Apparence = 1;
 			}
 		}
 		/// <summary>
