@@ -550,6 +550,13 @@ namespace iCatalog.UserInterface
 
             //Update du browse
             browseCde.GeneListe();
+            RefreshValideButton();
+
+            //On recalcul les frais de port uniquement si la commande est en création
+            if (_Creation)
+            {
+                this.CalculFP();
+            }
 
             //Remet le focus sur le champ de la lecture du CB
             controlCode1.Focus();
