@@ -133,7 +133,7 @@ namespace iCatalog.UserInterface
                     // A save on close happens only for a partly paid order: something is still
                     // owed and at least one payment exists. Unpaid and fully paid orders close at
                     // once.
-                    if (_CdeClient.ResteAPayer != 0 && _CdeClient.TotalReglement != 0)
+                    if (_CdeClient != null && _CdeClient.ResteAPayer != 0 && _CdeClient.TotalReglement != 0)
                     {
                         // Closing is held back while the save runs in the background. The
                         // completion handler closes the form only if no error was raised.
