@@ -234,6 +234,8 @@ namespace iCatalog.UserInterface
 		
 				browseDetailsColis.GeneListe();
 
+				vButtonEnvoiColis.Enabled = (_Colis.ColisQte > 0 && !_Colis.IsSent);
+
 				SystemSounds.Exclamation.Play();
 
 				vTextBoxCB.Text = "";
@@ -435,16 +437,15 @@ namespace iCatalog.UserInterface
 
 		private void vButtonValider_Click(object sender, EventArgs e)
 		{
-			// An empty parcel cannot be validated. DialogResult is set before the save starts, and
-			// the window closes only if that save succeeds.
+			// An empty parcel cannot be validated. DialogResult is set and the window closes only
+			// if the save succeeds.
 			if (_Colis != null && _Colis.ColisQte <= 0)
 			{
 				new VCtrlHotSpot(vTextBoxCB, 150995084);
 				return;
 			}
 
-			DialogResult = DialogResult.OK;
-			SaveAndDo(new ThreadStart(Close));
+			SaveAndDo(new ThreadStart(delegate { DialogResult = DialogResult.OK; Close(); }));
 		}
 		
 		private void vButtonAnnuler_Click(object sender, EventArgs e)
