@@ -6,6 +6,7 @@ using Parametre;
 using TemplateObjet;
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using DesignProgress;
@@ -79,8 +80,8 @@ namespace iCatalog
 
                     // pour afficher les informations du critère browsé
                     infoModele1.BrowseRef = tabFiche.BrowseCritmod;
-                    // Only the first selected model is previewed; an empty list throws here.
-                    _noCritmod = tabFiche.GetNoCritmods()[0];
+                    // Only the first selected model is previewed; an empty list leaves no preview.
+                    _noCritmod = tabFiche.GetNoCritmods().FirstOrDefault() ?? "";
 
                     UpdateData();
                 }
