@@ -172,6 +172,7 @@ namespace VegaGecko64
             };
             geckoWebBrowser.Navigated += delegate (object sender, GeckoNavigatedEventArgs e)
             {
+                _url = e.Uri.ToString();
                 if (Navigated != null)
                 {
                     Navigated(sender, e);
@@ -227,13 +228,17 @@ namespace VegaGecko64
 
             geckoWebBrowser.NSSError += delegate (object sender, GeckoNSSErrorEventArgs e)
             {
+                if (MessageBox.Show(this.FindForm(), "Le certificat de la machine distante n'est pas valide (" + e.Uri + "). Voulez-vous l'accepter ?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
+                {
+                    return;
+                }
                 var profDir = Xpcom.ProfileDirectory;
                 var os = CertOverrideService.GetService();
                 os.ValidityOverride += Service_ValidityOverride;
                 os.RememberValidityOverride(e.Uri, e.Certificate, CertOverride.Untrusted | CertOverride.Mismatch | CertOverride.Time, false);
 
                 Gecko.Certificates.CertificateDatabase.GetCerts();
-                MessageBox.Show(this.FindForm(), "Le certification de la machine distance vient d'être installée automatiquement. Recommencer l'opération pour continuer !");
+                MessageBox.Show(this.FindForm(), "Le certification de la machine distance vient d'être accepté. Recommencer l'opération pour continuer !");
             };
             geckoWebBrowser.NoDefaultContextMenu = true;
             geckoWebBrowser.ContextMenuStrip = contextMenuStrip1;
@@ -260,7 +265,10 @@ namespace VegaGecko64
 
         private void dansLeNavigateurToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Process.Start(_url);
+            if (!string.IsNullOrEmpty(_url))
+            {
+                Process.Start(_url);
+            }
         }
 
         public static void Cookie(string Host , string SessionID)
