@@ -484,9 +484,7 @@ namespace StockIdeal
 		/// </summary>
 		private void InitialisationDemarrage()
 		{
-			vPrecedent.Enabled = !vCheckBox1.Checked;
-			vSuivant.Enabled = !vCheckBox1.Checked;
-			avSimpleMag1.Enabled = !vCheckBox1.Checked;
+			_UpdateUI();
 			if (!vCheckBox1.Checked)
 				avSimpleMag1.SelectAll();
 			else
@@ -501,15 +499,21 @@ namespace StockIdeal
 		{
 			switch (keyData)
 			{
-				// Home and End change the selection without updating the search field or raising
-				// DataChanged.
+				// Home and End select the first or last alert through the search field, like the
+				// buttons, and do nothing while the field is disabled.
 				case Keys.Home:
-					if (_Alertes.Count > 0)
+					if (avSimpleMag1.Enabled && _Alertes.Count > 0)
+					{
 						_SelectedAlerte = _Alertes[0];
+						avSimpleMag1.Choix = _SelectedAlerte.no_alerte;
+					}
 					return (true);
 				case Keys.End:
-					if (_Alertes.Count > 0)
+					if (avSimpleMag1.Enabled && _Alertes.Count > 0)
+					{
 						_SelectedAlerte = _Alertes[_Alertes.Count - 1];
+						avSimpleMag1.Choix = _SelectedAlerte.no_alerte;
+					}
 					return (true);
 				// PageUp moves to the next alert and PageDown to the previous one, the reverse of
 				// list order.
@@ -565,6 +569,7 @@ namespace StockIdeal
 			// In the designer there is no database, so nothing is loaded and the list stays empty.
 			if (Params.DesignMode) return;
 			Traitment t = new Traitment();
+			List<Alerte> loaded = new List<Alerte>();
 			t.TraitmentProc += new Traitment.TraitmentEventHandler(
 				delegate (Traitment Source, ProgressStats Stats)
 				{
@@ -579,9 +584,9 @@ namespace StockIdeal
 								// GetString fails on a NULL column, so both no_alerte and libelle
 								// are expected to be non-null.
 								Alerte pAlerte = new Alerte(SqlDataResult.DataReader.GetString(0), SqlDataResult.DataReader.GetString(1));
-								// The list is filled from the background task, so navigation
-								// before completion sees a partial or empty list.
-								_Alertes.Add(pAlerte);
+								// The rows are gathered apart and added to the list once loading
+								// completes, so navigation before completion sees an empty list.
+								loaded.Add(pAlerte);
 							}
 						});
 					r.Execute(Source);
@@ -589,6 +594,7 @@ namespace StockIdeal
 			t.TraitmentComplete += new DesignProgress.Traitment.TraitmentCompleteEventHandler(
 				delegate (Traitment Source, Exception Error, ref bool ExceptionHandled)
 				{
+					_Alertes.AddRange(loaded);
 					// The controls are only set up once loading succeeds; after an error they keep
 					// their constructor state.
 					if (Error is null)
