@@ -267,6 +267,8 @@ namespace StockIdeal
         {
             if (avMagasinQTe.Checked)
                 _FilterNoMag = "";
+            else
+                _FilterNoMag = avMagasinQTe.Choix;
 
             browseQte.ActiveFocus = false;
             browseQte.GeneListeNonThread();
@@ -612,6 +614,9 @@ namespace StockIdeal
                     CleArticle cle = new CleArticle(nomode, nomag, GetNoTailleFromOrdre(pair.Key));
                     _StockIdeal.CreateOrUpdateQteIdeale(cle, pair.Value);
                 }
+                _bHasBeenAModification = true;
+                if (_AvListeRecherCriteres != null)
+                    _AvListeRecherCriteres.HasBeenAModification = true;
                 browseQte.GeneListeNonThread();
             }
         }
