@@ -85,7 +85,9 @@ namespace StockIdeal.TransfertsAuto
 			// On n'envoit que s'il y a bien des instructions
 			if (Inst.Count > 0)
 			{
-				LienSGBDM.SGBDM.SendToReplicateur(Source, Inst);
+				RepClient.RepMessage RepMsg = LienSGBDM.SGBDM.SendToReplicateur(Source, Inst);
+				if ((int)RepMsg.AnswerCode != 250)
+					throw new RepGestionBase.RepException(RepMsg);
 			}
 		}
 
@@ -127,7 +129,7 @@ namespace StockIdeal.TransfertsAuto
 						{
 							// Only the first row is read. A model with no stored order leaves code
 							// as "".
-							if (SqlDataResult.DataReader.Read())
+							if (SqlDataResult.DataReader.Read() && !SqlDataResult.DataReader.IsDBNull(0))
 							{
 								code = SqlDataResult.DataReader.GetString(0);
 							}
