@@ -1378,10 +1378,13 @@ namespace Rensaren
             Approved = RepStream.LookValidatedCertificate(Certificate);
         }
 
+        private bool _paramsReloadPending = false;
+
         void Replicateur_UserParamsChanged(RepStream Source, RepStream.UserParamsChangedEventArgs Args)
         {
             BeginInvoke(new System.Threading.ThreadStart(() =>
             {
+                _paramsReloadPending = true;
                 vParamLecture.Stop();
                 vParamLecture.Start();
             }));
@@ -2417,6 +2420,12 @@ namespace Rensaren
 
         private void vParamLecture_Tick(object sender, EventArgs e)
         {
+            if (_paramsReloadPending)
+            {
+                _paramsReloadPending = false;
+                vparamLecture_Tick(sender, e);
+                vParamLecture.Start();
+            }
             if (_resize != null && _resize.Count > 0)
             {
                 _resize.Clear();
