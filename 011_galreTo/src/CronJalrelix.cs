@@ -48,10 +48,11 @@ namespace galreTo
   public class TacheJalrelix : CronTacheWithArgs<CronArgsJalrelix>
   {
     /// <summary>
-    /// Static, so the 24-hour gate is shared by every TacheJalrelix instance in the process and
-    /// resets when the process restarts; MinValue makes the first run always take the daily branch.
+    /// Static, so the 24-hour gates outlive the instance made for each run; one gate per task
+    /// configuration (its XML), so tasks with other adherent settings keep their own. They reset
+    /// when the process restarts; a configuration without a gate yet takes the daily branch.
     /// </summary>
-    static DateTime RefDate = DateTime.MinValue;
+    static Dictionary<string, DateTime> RefDates = new Dictionary<string, DateTime>();
     Dictionary<string, string> _DicLibelle = new Dictionary<string, string>();
     public TacheJalrelix()
       : base()
@@ -74,12 +75,17 @@ namespace galreTo
       List<string> listfileName = new List<string>();
       List<string> listMailFileName = new List<string>();
       //update Magasin
+      string configuration = _Configuration.ToXml();
+      DateTime RefDate;
+      lock (RefDates)
+        RefDates.TryGetValue(configuration, out RefDate);
       if (DateTime.Now - RefDate >= TimeSpan.FromHours(24))
       {
 
         // RefDate is set before the daily work, so if that work throws, it is not retried until 24
         // hours later.
-        RefDate = DateTime.Now;
+        lock (RefDates)
+          RefDates[configuration] = DateTime.Now;
         mp.GestionMagasin(ctx, true, true);
 
         // Importing orders disables the daily catalogue import and supplier-order export; the two
