@@ -82,7 +82,7 @@ LEFT JOIN categorie4 AS c4 USING(no_categorie4)
 LEFT JOIN sous_famille AS sf USING(no_sous_famille)
 LEFT JOIN collection AS cl USING(no_collection)
 
-WHERE(lt.libelle <> '.' or lt.libelle <> '') and (
+WHERE(lt.libelle <> '.' and lt.libelle <> '') and (
 no_article IN(SELECT no_article FROM detcde as dc LEFT JOIN ligcde USING(no_ligcde)
 LEFT JOIN entcde as e USING(no_entcde) WHERE  (dc.qt_cde - dc.qt_ann) <> 0 and e.date_ent >= '{0}' and e.date_ent < '{1}')
 or no_article IN(SELECT no_article FROM detmvt as dm LEFT JOIN ligmvt USING(no_ligmvt)
@@ -119,23 +119,23 @@ ORDER BY ma.nom, code_modele, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt
                     builder.Append("\";\"");
                     builder.Append(data.DataReader.GetString(1).Trim());
                     builder.Append("\";\"");
-                    builder.Append(data.DataReader.GetString(2).Trim());
+                    builder.Append(data.DataReader.IsDBNull(2) ? "" : data.DataReader.GetString(2).Trim());
                     builder.Append("\";\"");
-                    builder.Append(data.DataReader.GetString(3).Trim());
+                    builder.Append(data.DataReader.IsDBNull(3) ? "" : data.DataReader.GetString(3).Trim());
                     builder.Append("\";\"");
-                    builder.Append(data.DataReader.GetString(4).Trim());
+                    builder.Append(data.DataReader.IsDBNull(4) ? "" : data.DataReader.GetString(4).Trim());
                     builder.Append("\";\"");
-                    builder.Append(data.DataReader.GetString(5).Trim());
+                    builder.Append(data.DataReader.IsDBNull(5) ? "" : data.DataReader.GetString(5).Trim());
                     builder.Append("\";\"");
-                    builder.Append(data.DataReader.GetString(6).Trim());
+                    builder.Append(data.DataReader.IsDBNull(6) ? "" : data.DataReader.GetString(6).Trim());
                     builder.Append("\";\"");
-                    builder.Append(data.DataReader.GetString(7).Trim());
+                    builder.Append(data.DataReader.IsDBNull(7) ? "" : data.DataReader.GetString(7).Trim());
                     builder.Append("\";\"");
-                    builder.Append(data.DataReader.GetString(8).Trim());
+                    builder.Append(data.DataReader.IsDBNull(8) ? "" : data.DataReader.GetString(8).Trim());
                     builder.Append("\";\"");
-                    builder.Append(data.DataReader.GetString(9).Trim());
+                    builder.Append(data.DataReader.IsDBNull(9) ? "" : data.DataReader.GetString(9).Trim());
                     builder.Append("\";\"");
-                    builder.Append(data.DataReader.GetString(10).Trim());
+                    builder.Append(data.DataReader.IsDBNull(10) ? "" : data.DataReader.GetString(10).Trim());
                     builder.Append("\";\"");
                     builder.Append(data.DataReader.GetString(11).Trim());
                     builder.Append("\";");
@@ -143,13 +143,14 @@ ORDER BY ma.nom, code_modele, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt
                     builder.Append(";");
                     builder.Append(data.DataReader.GetString(13).Trim());
                     builder.Append(";\"");
-                    builder.Append(data.DataReader.GetString(14).Trim());
+                    builder.Append(data.DataReader.IsDBNull(14) ? "" : data.DataReader.GetString(14).Trim());
                     builder.Append("\";\"");
-                    builder.Append(data.DataReader.GetString(15).Trim());
+                    builder.Append(data.DataReader.IsDBNull(15) ? "" : data.DataReader.GetString(15).Trim());
                     builder.Append("\";\"");
-                    builder.Append(data.DataReader.GetString(16).Trim());
+                    builder.Append(data.DataReader.IsDBNull(16) ? "" : data.DataReader.GetString(16).Trim());
                     builder.Append("\";\"");
-                    builder.Append(data.DataReader.GetString(17).Trim());
+                    builder.Append(data.DataReader.IsDBNull(17) ? "" : data.DataReader.GetString(17).Trim());
+                    builder.Append("\"");
                     file.WriteLine(builder.ToString());
                 });
             }
@@ -562,12 +563,14 @@ ORDER BY ma.nom, code_modele, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt
                 try
                 {
                     long? no_entvte = null;
+                    bool journeeCloturee = false;
                     ContexteMetier.SQLReader(string.Format("SELECT no_entvte, cloture FROM entvte LEFT JOIN magasin as m USING(no_magasin) WHERE m.code_magasin = '{0}' AND caisse = '{1}' AND date_vte = '{2}'", ProtegerSQL(vente.code_magasin), _AdherentSync.Caisse, ProtegerSQL(vente.date)), delegate (SQLReaderResult data)
                     {
                         no_entvte = data.DataReader.GetInt64(0);
 
                         if (data.DataReader.GetBoolean(1))
                         {
+                            journeeCloturee = true;
                             _ULog.Error(LoadPack.StringFormat("Journée de vente du {0:d} du magasin {1} de la caisse {2} est clôturée ", StringSQL.FromSQLDateTime(vente.date), vente.code_magasin, _AdherentSync.Caisse));
                         }
                     });
@@ -609,6 +612,9 @@ ORDER BY ma.nom, code_modele, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt
 
                     if (no_ligvte == null)
                     {
+                        if (journeeCloturee)
+                            continue;
+
                         MetierDebit DC = MJV.CreateDebit(ContexteMetier, _AdherentSync.No_Vendeur);
                         DC.SetLigVteTag(string.Format("MarketPlace : {0}", vente.id));
 
