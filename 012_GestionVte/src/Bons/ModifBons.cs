@@ -23,6 +23,7 @@ namespace GestionVte.Bons
 	internal sealed class ModifBons : RecordMetier
 	{
 		MetierBon _MetierBon;
+		bool _IsCreation;
 		///<summary>
 		///Constructeur
 		///</summary>
@@ -60,12 +61,14 @@ namespace GestionVte.Bons
         protected override CMetier ModificationMetier(SQLDirectReader LoadingTraitment)
         {	
 			// The voucher is looked up by _Reference converted to a string.
+			this._IsCreation = false;
 			this._MetierBon = MetierBon.LoadFromBon(new LienSGBDM.ContexteFrontEnd(LoadingTraitment), Convert.ToString(_Reference));
 			return this._MetierBon;
         }
         
         protected override CMetier CreationMetier()
         {
+			this._IsCreation = true;
 			this._MetierBon = new MetierBon();
 			return this._MetierBon;
         }
@@ -152,8 +155,11 @@ namespace GestionVte.Bons
             this._MetierBon.SetBonDateValidite(vDate.Date);
             ContexteFrontEnd contexte = new LienSGBDM.ContexteFrontEnd(new ProgressTraitment());
             this._MetierBon.SetBonTypeBon(contexte, (TType_Bon)vtypeBon.SelectedItem);
-            // The emission date is reset to now on every save, updates included.
-            this._MetierBon.SetBonDateEmis(contexte, DateTime.Now);
+            // The emission date is set to now only when the voucher is created.
+            if (this._IsCreation)
+            {
+                this._MetierBon.SetBonDateEmis(contexte, DateTime.Now);
+            }
 
             // An unused date control stores null, so the voucher has no expiry.
             if (vDate.IsUsed)
