@@ -148,7 +148,7 @@ namespace GestionVte.Lot.GestionPromo
 			{
 				// With no line selected, the panel is cleared and disabled so no edit is left
 				// without a line to hold it.
-				vQte.Value = 0;
+				vQte.Value = vQte.Minimum;
 				this.frontEndFilterComponent1.XMLFilter = "";
 				this.vSplitContainer1.Panel2.Enabled = false;
 			}
