@@ -926,7 +926,8 @@ namespace GestionVte.Lot
             switch (e.KeyCode)
             {
                 case Keys.Add:
-                    _AddModeleLot(Convert.ToInt64(avCritModSelect1.Choix));
+                    if (avCritModSelect1.Choix != string.Empty)
+                        _AddModeleLot(Convert.ToInt64(avCritModSelect1.Choix));
                     break;
             }
         }
