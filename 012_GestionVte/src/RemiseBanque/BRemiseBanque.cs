@@ -120,7 +120,7 @@ namespace GestionVte.RemiseBanque
                     if (sNum == "" && Dtl.NomBanque != sTexte)
                     {
                         Dtl.No_Banque = "";
-                        Dtl.NomBanque = sNom;
+                        Dtl.NomBanque = sTexte;
                         Dtl.Modif = true;
                         _Modif = true;
                     }
