@@ -365,7 +365,7 @@ namespace GestionVte.RemiseBanque
 		private void browse_ApresConstructionListe(object sender, EventBrowseArgs e)
 		{
 			// Cancelling needs at least one row in the list.
-			this.vButton1.Enabled = (browse.Items.Count==0?false:true);
+			this.vButton1.Enabled = (browse.Items.Count==0?false:true) && this.browse.AutorisationDeModification;
 		}
 		private void vButton1_Click(object sender, EventArgs e)
 		{
