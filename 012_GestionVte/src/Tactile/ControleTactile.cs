@@ -50,9 +50,9 @@ namespace GestionVte.Tactile
                 // The grid is always filled row by row in its own frame; for a horizontal keyboard
                 // the block and the result are transposed so that columns act as rows.
                 Tailleblock = SwapPoint(Tailleblock, !vertical);
-                // A block taller than the grid width can never fit; it is reported at (0, 0)
+                // A block wider than the grid width can never fit; it is reported at (0, 0)
                 // without reserving any cell, so it may overlap other buttons.
-                if (Tailleblock.Y > _Colonne)
+                if (Tailleblock.X > _Colonne)
                     return new Point(0, 0);
                 for (int j = _Full; j < _ListCase.Count; j++)
                 {
@@ -392,11 +392,10 @@ namespace GestionVte.Tactile
                 Et += "%";
             if ((Keys & System.Windows.Forms.Keys.Control) == System.Windows.Forms.Keys.Control)
                 Et += "^";
-            if ((Keys & System.Windows.Forms.Keys.Shift) == System.Windows.Forms.Keys.Shift || (Keys & System.Windows.Forms.Keys.CapsLock) == System.Windows.Forms.Keys.CapsLock)
+            if ((Keys & System.Windows.Forms.Keys.Shift) == System.Windows.Forms.Keys.Shift || (Keys & System.Windows.Forms.Keys.KeyCode) == System.Windows.Forms.Keys.CapsLock)
                 Et += "+";
-            // The combined value with modifier bits is matched, so a key sent with Alt, Control or
-            // Shift matches no named case. It falls to the default cast to char.
-            switch (Keys & (Keys.KeyCode | Keys.Modifiers))
+            // Only the key code is matched; the modifiers were already written as prefixes above.
+            switch (Keys & Keys.KeyCode)
             {
                 case Keys.Decimal:
                     Et += "{.}";
@@ -478,7 +477,7 @@ namespace GestionVte.Tactile
                 case Keys.F15:
                 case Keys.F16:
                     // The enum name, for example F5, is already a valid SendKeys name.
-                    Et += "{" + Keys.ToString() + "}";
+                    Et += "{" + (Keys & Keys.KeyCode).ToString() + "}";
                     break;
                 case Keys.Add:
                     Et += "{ADD}";
