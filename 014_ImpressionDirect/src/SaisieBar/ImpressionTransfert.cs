@@ -73,6 +73,7 @@ namespace ImpressionDirect.SaisieBar
         public void _Print(RepGestionBase.ContexteMetier ContexteMetier, Port.Params.OptionSaisieBarre param)
         {
             _Params = param;
+            _last_noMvtMagasin = 0;
 
             if (!IsPort())
                 throw new logger.UEG_Exception(150994989, LoadPack.Translate(": Erreur de paramétrage sur le port ou le port n'est pas disponible"));
@@ -87,7 +88,7 @@ namespace ImpressionDirect.SaisieBar
                 // Finds the Transfert movements that share the same code_ent and no_collection as
                 // the selected Preparation headers. A selected header with no such match still
                 // yields one row, read from the left-joined side.
-                querie.AppendFormat("SELECT mm2.no_mvtmagasin FROM mvtmagasin AS mm1 LEFT JOIN mvtmagasin AS mm2 ON(mm1.code_ent = mm2.code_ent AND mm1.no_collection = mm2.no_collection and mm2.typeent = {2}) WHERE mm1.no_mvtmagasin IN({0}) AND mm1.typeent = {3}",
+                querie.AppendFormat("SELECT mm2.no_mvtmagasin FROM mvtmagasin AS mm1 LEFT JOIN mvtmagasin AS mm2 ON(mm1.code_ent = mm2.code_ent AND mm1.no_collection = mm2.no_collection and mm2.typeent = {2}) WHERE mm1.no_mvtmagasin IN({0}) AND mm1.typeent = {1}",
                     RepCommon.StringSQL.GenerationIN(param.No_Entetes),
                     (int)MetierMvt.TypeRealMvt.Preparation,
                     (int)MetierMvt.TypeRealMvt.Transfert,
@@ -132,7 +133,7 @@ namespace ImpressionDirect.SaisieBar
                 // Preparation and Transfert rows are always kept. ReliquatTransfert rows are kept
                 // only when none of the selected headers is a Transfert, so printing a transfer
                 // together with its remainder shows the transfer alone.
-                querie.AppendFormat("WHERE (mm.no_mvtmagasin IN({0}) AND (mm.typeent = {1} OR mm.typeent = {2} OR (mm.typeent = {3} and (SELECT COUNT(*) FROM mvtmagasin WHERE no_mvtmagasin IN({0}) AND typeent = {2}) = 0)))",
+                querie.AppendFormat("WHERE ((mm.no_mvtmagasin IN({0}) OR mm.no_mvtmagasin IN({4})) AND (mm.typeent = {1} OR mm.typeent = {2} OR (mm.typeent = {3} and (SELECT COUNT(*) FROM mvtmagasin WHERE no_mvtmagasin IN({0}) AND typeent = {2}) = 0)))",
                     RepCommon.StringSQL.GenerationIN(param.No_Entetes),
                     (int)MetierMvt.TypeRealMvt.Preparation,
                     (int)MetierMvt.TypeRealMvt.Transfert,
@@ -229,9 +230,8 @@ namespace ImpressionDirect.SaisieBar
 
                                 long l_noMvtMagasin = SqlDataResult.DataReader.GetInt64(11 + 4);
                                 #region Entête Mvt
-                                // _last_noMvtMagasin is a field and is not reset in _Print, so it
-                                // keeps its value between calls on the same instance. It starts at
-                                // 0.
+                                // _last_noMvtMagasin is a field reset to 0 at the start of
+                                // _Print, so each call prints every section header.
                                 if (l_noMvtMagasin != _last_noMvtMagasin)
                                 {
                                     // Closes the previous movement's section with its total and a
