@@ -308,9 +308,9 @@ namespace Listes
                                     // On rajoute la premiere colonne
                                     ColTmp.ColonneRecherche = new BListView.myReverserClass.ColonneTri(liste.Columns.OriginalOrder[0]);
                                 }
-                                // Money, code and phone keys are compared through their formatted
+                                // Code and phone keys are compared through their formatted
                                 // text. Other keys use the raw value.
-                                if (ColTmp.ColonneRecherche.FormatChamp == ColumnCasing.Monnaie || ColTmp.ColonneRecherche.FormatChamp == ColumnCasing.Code ||
+                                if (ColTmp.ColonneRecherche.FormatChamp == ColumnCasing.Code ||
                                     ColTmp.ColonneRecherche.FormatChamp == ColumnCasing.Telephone)
                                 {
                                     ListInfo.Add(new OInfoRecherche(item.data[ColTmp.ColonneRecherche.Index].formatText(ColTmp.ColonneRecherche), ColTmp.ColonneRecherche.FormatChamp, ColTmp.OrdreCroissant));
@@ -495,9 +495,10 @@ namespace Listes
                                     int c1 = 0;
                                     try
                                     {
-                                        // This reads the tree column and the first typed value,
-                                        // not key j. Any conversion failure leaves 0.
-                                        c1 = Convert.ToInt32(((Object[])item.data[liste.TreeColumn.Index].donnee)[0]);
+                                        // This reads key j of the row and of the typed values.
+                                        // Any conversion failure leaves 0.
+                                        object valeur = ColTmp.Donnee is Object[] ? ((Object[])ColTmp.Donnee)[0] : ColTmp.Donnee;
+                                        c1 = Convert.ToInt32(valeur);
                                     }
                                     catch
                                     {
@@ -505,7 +506,7 @@ namespace Listes
                                     int c2 = 0;
                                     try
                                     {
-                                        c2 = Convert.ToInt32((ObjRec[0]));
+                                        c2 = Convert.ToInt32((ObjRec[j]));
                                     }
                                     catch
                                     {
