@@ -28,7 +28,7 @@ namespace Listes
             }
             _Form = FindForm();
             Control t = ((Control)sender).Parent;
-            while (t.Parent != null) 
+            while (t != null && t.Parent != null) 
             {
                 t = t.Parent;
             }
@@ -517,7 +517,7 @@ namespace Listes
             if (!Parametre.Params.DesignMode && !_First)
             {
                 _First = true;
-                if (NomDeSauveGarde.Length == 0)
+                if (NomDeSauveGarde.Length == 0 && FindForm() != null)
                 {
                     NomDeSauveGarde = FindForm().GetType().ToString() + Parent.Name + Name;
                 }
