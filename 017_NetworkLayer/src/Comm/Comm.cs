@@ -570,6 +570,10 @@ namespace NetworkLayer.Comm
                                     }
                                 }
                             }
+                            catch (IOException)
+                            {
+                                throw;
+                            }
                             catch (Exception e)
                             {
                                 // Erreur non fatale, message mal construit...
