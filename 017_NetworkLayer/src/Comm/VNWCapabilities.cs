@@ -85,7 +85,7 @@ namespace NetworkLayer.Comm
                         if (!Crypt.ValidKeySize(Key.Length * 8))
                             throw new System.Security.Cryptography.CryptographicException(LoadPack.Translate("La clé AES spécifiée n'a pas une longueur compatible avec le système de cryptage local"));
                         ((System.Security.Cryptography.Rijndael)Crypt).Key = Key;
-                        var tmp = new byte[Key.Length / 2]; // On calcule le IV sur la base de la clé... (ici moitié de la clé en tableau de caractères)
+                        var tmp = new byte[Crypt.BlockSize / 8]; // On calcule le IV sur la taille d'un bloc... (ici début de _AESIV en tableau de caractères)
                         Array.Copy(Encoding.ASCII.GetBytes(_AESIV), tmp, tmp.Length);
                         ((System.Security.Cryptography.Rijndael)Crypt).IV = tmp;
                         break;
