@@ -137,6 +137,8 @@ namespace NetworkLayer.Comm
             // Export d'une paquet sous format texte BRUT
             // ou compressé/chiffré suivant les capacités de destination (EndPointCaps)
 
+            _PacketProperties &= ~(VNWPacketProperties.GZipped | VNWPacketProperties.Crypted);
+
             // Zipping ?
             if (EndPointCaps.SupportZipping > 100)
             {
