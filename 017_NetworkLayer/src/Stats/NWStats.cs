@@ -122,19 +122,24 @@ namespace NetworkLayer.Stats
         public static NWStats operator +(NWStats A, NWStats B)
         {
             /// volontairement le parent est mis à null !! afin de ne pas créer des doublons dans les statistiques. Si l'addition est réalisée, c'est que la donnée a déjà été stockée (l'addition de Stats sert uniquement à des fusionnements après chronométrage
-            NWStats T = new NWStats();
+            NWStats T = new NWStats(A._SampleRate);
 
             lock (A._StatsSyncObj)
-                lock (B._StatsSyncObj)
-                {
-                    T._CurrentRecording = A._CurrentRecording + B._CurrentRecording;
-                    T._TotalValue = A._TotalValue + B._TotalValue;
-                    T._RecordedValue = A._RecordedValue + B._RecordedValue;
-                    if (B._RecordedValueFixed > A._RecordedValueFixed)
-                        T._RecordedValueFixed = B._RecordedValueFixed;
-                    else
-                        T._RecordedValueFixed = A._RecordedValueFixed;
-                }
+            {
+                T._CurrentRecording = A._CurrentRecording;
+                T._TotalValue = A._TotalValue;
+                T._RecordedValue = A._RecordedValue;
+                T._RecordedValueFixed = A._RecordedValueFixed;
+            }
+
+            lock (B._StatsSyncObj)
+            {
+                T._CurrentRecording += B._CurrentRecording;
+                T._TotalValue += B._TotalValue;
+                T._RecordedValue += B._RecordedValue;
+                if (B._RecordedValueFixed > T._RecordedValueFixed)
+                    T._RecordedValueFixed = B._RecordedValueFixed;
+            }
 
             return T;
         }

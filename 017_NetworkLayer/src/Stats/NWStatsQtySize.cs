@@ -127,21 +127,31 @@ namespace NetworkLayer.Stats
             NWStatsQtySize T = new NWStatsQtySize();
 
             lock (A._StatsSyncObj)
-                lock (B._StatsSyncObj)
-                {
-                    if (B._RecordedValueFixed > A._RecordedValueFixed)
-                        T._RecordedValueFixed = B._RecordedValueFixed;
-                    else
-                        T._RecordedValueFixed = A._RecordedValueFixed;
+            {
+                T._RecordedValueFixed = A._RecordedValueFixed;
 
-                    T._CurrentRecordingQty = A._CurrentRecordingQty + B._CurrentRecordingQty;
-                    T._TotalValueQty = A._TotalValueQty + B._TotalValueQty;
-                    T._RecordedValueQty = A._RecordedValueQty + B._RecordedValueQty;
+                T._CurrentRecordingQty = A._CurrentRecordingQty;
+                T._TotalValueQty = A._TotalValueQty;
+                T._RecordedValueQty = A._RecordedValueQty;
 
-                    T._CurrentRecordingSize = A._CurrentRecordingSize + B._CurrentRecordingSize;
-                    T._TotalValueSize = A._TotalValueSize + B._TotalValueSize;
-                    T._RecordedValueSize = A._RecordedValueSize + B._RecordedValueSize;
-                }
+                T._CurrentRecordingSize = A._CurrentRecordingSize;
+                T._TotalValueSize = A._TotalValueSize;
+                T._RecordedValueSize = A._RecordedValueSize;
+            }
+
+            lock (B._StatsSyncObj)
+            {
+                if (B._RecordedValueFixed > T._RecordedValueFixed)
+                    T._RecordedValueFixed = B._RecordedValueFixed;
+
+                T._CurrentRecordingQty += B._CurrentRecordingQty;
+                T._TotalValueQty += B._TotalValueQty;
+                T._RecordedValueQty += B._RecordedValueQty;
+
+                T._CurrentRecordingSize += B._CurrentRecordingSize;
+                T._TotalValueSize += B._TotalValueSize;
+                T._RecordedValueSize += B._RecordedValueSize;
+            }
 
             return T;
         }
