@@ -73,10 +73,18 @@ namespace NetworkLayer.Utilitaires
 			}
 			_Inited = true;
 			_EndOfFile = false;
-			// Reading backward from the end first swallows the text after the last line break, so
+			_BufferValidLen = 0;
+			_PositionInBuffer = 0;
+			_IgnoreNextLF = false;
+			_StringDecoder.Reset();
+			// Reading backward from the end first swallows a line break that ends the file, so
 			// a file ending in a newline does not give an empty first line.
-			if(!_LectureNormale)
-				ReadBackward();
+			if(!_LectureNormale && _BaseStream.Length > 0){
+				_BaseStream.Seek(-1 , SeekOrigin.End);
+				int lastByte = _BaseStream.ReadByte();
+				if(lastByte == 10 || lastByte == 13)
+					ReadBackward();
+			}
 		}
 		
 		public String ReadLine()
@@ -92,7 +100,7 @@ namespace NetworkLayer.Utilitaires
 		private String ReadBackward()
 		{
 			List<byte> BufferTransfert = new List<byte>();
-			while(!_EndOfFile){
+			while(!_EndOfFile || _PositionInBuffer >= 0){
 				int dbg_position = _PositionInBuffer;
 				bool b_lineend=false;
 
@@ -172,6 +180,12 @@ namespace NetworkLayer.Utilitaires
 				}
 
 			}
+			// The collected bytes, if any, are the first line of the file.
+			if (BufferTransfert.Count > 0){
+				char[] buf = new char[BufferTransfert.Count];
+				int charLen = _StringDecoder.GetChars(BufferTransfert.ToArray() , 0 , BufferTransfert.Count , buf , 0 , true);
+				return new String(buf, 0 ,charLen);
+			}
 			return String.Empty;
 			
 		}
@@ -181,7 +195,7 @@ namespace NetworkLayer.Utilitaires
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
 			char[] buf = new Char[_Buffer.Length];
 			//Début d'un readline
-			while(!_EndOfFile){
+			while(!_EndOfFile || _PositionInBuffer < _BufferValidLen){
 				int dbg_position = _PositionInBuffer;
 				bool b_lineend = false;
 				while(!b_lineend && _PositionInBuffer < _BufferValidLen){
