@@ -129,6 +129,7 @@ namespace NetworkLayer.Utilitaires
 				}else if(len > 0){
 					Array.Copy(_ReadBuffer , ptr , OutBuffer , offset , len);
 					ByteWritten += len;
+					ptr += len;
 				}
 			}
 			// Bytes not yet used move to the start of a fresh buffer for the next pass.
