@@ -401,6 +401,7 @@ namespace NetworkLayer.Utilitaires
                     {
                         ConnectSSH();
                         RequestStream = _SftpClient.OpenWrite(GetUri() + DestFile);
+                        RequestStream.Seek(ResumePoint, SeekOrigin.Begin);
                     }
                     else
                     {
@@ -473,14 +474,14 @@ namespace NetworkLayer.Utilitaires
                 FileInfo inf = new FileInfo(file);
                 Total += inf.Length;
             }
-            Dictionary<string, long> files_on_site = GetFilesWithSize(Source);
             long WriteTotal = 0;
             int pc = 0;
             int lastpc = 0;
 
             string DirectoryName = Path.GetFileName(LocalFolderPath);
             MakeDirectory(Source, DirectoryName);
-            this.RemotePath = DirectoryName;
+            this.RemotePath = (RemotePath.Trim('/').Length > 0 ? RemotePath + "/" : "") + DirectoryName;
+            Dictionary<string, long> files_on_site = GetFilesWithSize(Source);
 
             foreach (string file in files)
             {
@@ -506,6 +507,7 @@ namespace NetworkLayer.Utilitaires
                         {
                             ConnectSSH();
                             RequestStream = _SftpClient.OpenWrite(GetUri() + DestFile);
+                            RequestStream.Seek(ResumePoint, SeekOrigin.Begin);
                         }
                         else
                         {
@@ -736,6 +738,7 @@ namespace NetworkLayer.Utilitaires
                             {
                                 ConnectSSH();
                                 ResponseStream = _SftpClient.OpenRead(GetUri() + FTPFileName);
+                                ResponseStream.Seek(ResumeTotal, SeekOrigin.Begin);
                             }
                             else
                             {
@@ -863,7 +866,7 @@ namespace NetworkLayer.Utilitaires
         /// <param name="filter">Masque du fichier (<i>exemple: *.* ou mon_fichier.csv</i>)</param>
         public string[] GetFileList(ProgressTraitment Source, string filter)
         {
-            if (_SSH)
+            if (_SSH && filter == "*")
                 return GetListFilesSSH(GetUri() +filter);
             
             List<string> lst = new List<string>();
@@ -927,8 +930,9 @@ namespace NetworkLayer.Utilitaires
                         file = sr.ReadLine();
                         if (file != null)
                         {
-                            string[] split_file = file.Split(Convert.ToChar(" "));
-                            files.Add(split_file[split_file.Length - 1], long.Parse(split_file[9]));
+                            string[] split_file = file.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                            if (split_file.Length >= 9)
+                                files.Add(split_file[split_file.Length - 1], long.Parse(split_file[4]));
 
                         }
                     }
@@ -945,7 +949,7 @@ namespace NetworkLayer.Utilitaires
 
         public InfoFileFTP[] GetFileListAll(ProgressTraitment Source, string filter)
         {
-            if (_SSH)
+            if (_SSH && filter == "*")
                 return GetFileListAllSSH(GetUri() + filter);
 
             List<InfoFileFTP> lst = new List<InfoFileFTP>();
@@ -1367,16 +1371,13 @@ namespace NetworkLayer.Utilitaires
                 List<string> lstAll = new List<string>();
                 foreach(var item in _SftpClient.ListDirectory("./"+Path.TrimStart('.','/').TrimEnd('*','/')))
                 {
-                    lstAll.Add(item.ToString());
+                    if (item.IsDirectory)
+                        lstAll.Add(item.Name);
                 }
                 foreach (var item in lstAll)
                 {
-                    if (item.StartsWith("d"))
-                    {
-                        string file = item.Substring(item.LastIndexOf(" ") + 1);
-                        if (file != "." && file != "..")
-                            lst.Add(file);
-                    }
+                    if (item != "." && item != "..")
+                        lst.Add(item);
                 }
             }
             return lst.ToArray();
