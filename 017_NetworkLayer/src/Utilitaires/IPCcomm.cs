@@ -74,15 +74,30 @@ namespace NetworkLayer.Utilitaires
                         // Once Dispose has set _Pipe to null, errors from the closed pipe are
                         // expected and are not logged.
                         if (_Pipe!=null)
+                        {
                             _Logs.Warning(ex);
+                            _Relisten(ADDomain);
+                        }
                     }	
                 }, null);
             }
             catch (Exception ex)
             {  
                 if (_Pipe != null)
+                {
                     _Logs.Warning(ex);
+                    _Relisten(ADDomain);
+                }
             }	
+        }
+
+        private void _Relisten(NamedPipeServerStream pipe)
+        {
+            try { pipe.Disconnect(); }
+            catch
+            {
+            }
+            _WaitForConnection();
         }
 
         private void _WaitForConnection()
@@ -103,7 +118,10 @@ namespace NetworkLayer.Utilitaires
                         catch (Exception ex)
                         {
                             if (_Pipe != null)
+                            {
                                 _Logs.Warning(ex);
+                                _Relisten(ADDomain);
+                            }
                         }
                     }, null);
                 }
