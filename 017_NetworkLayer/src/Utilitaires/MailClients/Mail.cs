@@ -118,9 +118,9 @@ namespace NetworkLayer.Utilitaires.MailClients
 			
 			if( headerLower.StartsWith("content-type: ") )
 			{
-				if( headerLower.StartsWith("content-type: text/plain; charset=iso-" ) ) // unicode encoding
+				if( headerLower.StartsWith("content-type: text/plain; charset=iso-" ) ) // latin encoding
 				{
-					_BodyEncoding = Encoding.Unicode;
+					_BodyEncoding = Encoding.GetEncoding("iso-8859-1");
 					return;
 				}
 				
@@ -148,6 +148,11 @@ namespace NetworkLayer.Utilitaires.MailClients
 					return;
 				}
 				
+				if( headerLower == "content-transfer-encoding: 7bit" || headerLower == "content-transfer-encoding: 8bit" )
+				{
+					return;
+				}
+				
 				throw new NotSupportedException( LoadPack.Translate( "Mail illisible : format de transfert (content-transfer-encoding) non géré (utilisez quoted-printable) !" ) );
 			}
 		}
@@ -171,7 +176,8 @@ namespace NetworkLayer.Utilitaires.MailClients
 
 						// on supprime un éventuel '=' de réference dans toute la zone (si présent en fin de ligne ?!)
 
-						if( Body.EndsWith("=") )
+						bool FinDeLigne = !Body.EndsWith("=");
+						if( !FinDeLigne )
 						{
 							Body = Body.Substring(0, Body.Length-1);
 						}
@@ -204,12 +210,16 @@ namespace NetworkLayer.Utilitaires.MailClients
 						}
 					
 						_MessageBody.Append(_BodyEncoding.GetString(unBufferMemoire.ToArray()));
+						if( FinDeLigne )
+						{
+							_MessageBody.AppendLine();
+						}
 					}
 					break;
 					
 				case TransferEncoding.Unknown:
 				default:
-					_MessageBody.Append(_BodyEncoding.GetString(buffer, offset, buffer.Length - offset));
+					_MessageBody.AppendLine(_BodyEncoding.GetString(buffer, offset, buffer.Length - offset));
 					break;
 			}
 		}
