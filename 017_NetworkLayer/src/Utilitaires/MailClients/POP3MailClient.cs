@@ -59,6 +59,10 @@ namespace NetworkLayer.Utilitaires.MailClients
 
 					if( UnInt < 0 )
 					{
+						if( UnBuffer.Length == 0 )
+						{
+							throw new IOException( LoadPack.Translate( "La connexion a été fermée par le serveur !" ) );
+						}
 						break;
 					}
 
@@ -251,6 +255,8 @@ namespace NetworkLayer.Utilitaires.MailClients
 				{
 					throw new Exception( LoadPack.StringFormat( "Le serveur a répondu de manière inapropriée ({0})!", ResponseString ) );
 				}
+				
+				this.NetStream.Close();
 			}
 			catch
 			{
@@ -353,6 +359,7 @@ namespace NetworkLayer.Utilitaires.MailClients
 				
             	// capture response lines
 				var InHeaderZone = true;
+				NotSupportedException Refus = null;
 				while(true)
 				{
 					if( InHeaderZone )
@@ -364,7 +371,15 @@ namespace NetworkLayer.Utilitaires.MailClients
 						}
 						else
 						{
-							MailToRetrieve.AddHeader(ResponseString);
+							// un format refusé n'interrompt pas la lecture : le message est lu jusqu'au bout
+							try
+							{
+								MailToRetrieve.AddHeader(ResponseString);
+							}
+							catch( NotSupportedException ex )
+							{
+								Refus = ex;
+							}
 						}
 					}
 					else
@@ -394,6 +409,11 @@ namespace NetworkLayer.Utilitaires.MailClients
 						
 						MailToRetrieve.AppendBody(Donnéees, 0);
 					}
+				}
+				
+				if( Refus != null )
+				{
+					throw Refus;
 				}
 			}
 			finally
