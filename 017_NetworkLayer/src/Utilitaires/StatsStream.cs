@@ -83,9 +83,8 @@ namespace NetworkLayer.Utilitaires
             }
             finally
             {
-                // Adds the requested count, not the bytes actually read, even when the read
-                // throws. Readed can therefore overstate the bytes transferred at end of stream.
-                _Readed += count;
+                // Adds the bytes actually read; nothing is added when the read throws.
+                _Readed += ret;
             }
             return ret;
         }
