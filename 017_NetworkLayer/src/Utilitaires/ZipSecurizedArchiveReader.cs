@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using System.Collections.Generic;
 using System.Security.Cryptography;
 using ICSharpCode.SharpZipLib.Zip;
 using LoadResources;
@@ -62,6 +63,7 @@ namespace NetworkLayer.Utilitaires
 			byte[] DecodedHash = null;
 			var MyHash = new SHA1CryptoServiceProvider();
 			MyHash.Initialize();
+			var WrittenFiles = new List<string>();
 
 			ZipEntry DirEntry;
 			while ( (DirEntry = GetNextEntry()) != null )
@@ -122,6 +124,7 @@ namespace NetworkLayer.Utilitaires
 					}
 
 					_AssertInside(BaseFullPath, FullFileName);
+					WrittenFiles.Add(FullFileName);
 					
 					using( var streamWriter = File.Create(FullFileName) )
 					{
@@ -150,6 +153,7 @@ namespace NetworkLayer.Utilitaires
 			{
 				if( DecodedHash == null )
 				{
+					_DeleteFiles(WrittenFiles);
 					throw new Exception( LoadPack.Translate( "Aucune signature dans l'archive ?" ) );
 				}
 
@@ -161,6 +165,7 @@ namespace NetworkLayer.Utilitaires
 					}
 				}
 
+				_DeleteFiles(WrittenFiles);
 				throw new Exception( LoadPack.Translate( "La signature fournie avec l'archive n'est pas correcte, rien ne prouve que cette archive a été émise par un prestataire de confiance !" ) );
 			}
 		}
@@ -175,6 +180,20 @@ namespace NetworkLayer.Utilitaires
 			    && !string.Equals(FullCandidate + Path.DirectorySeparatorChar, BaseFullPath, StringComparison.OrdinalIgnoreCase) )
 			{
 				throw new Exception( LoadPack.Translate( "L'archive contient un chemin situé hors du dossier de destination !" ) );
+			}
+		}
+
+		/// <summary>
+		/// Remove the files extracted from an archive that could not be validated
+		/// </summary>
+		private static void _DeleteFiles(List<string> Files)
+		{
+			foreach(string FileToDelete in Files)
+			{
+				if( File.Exists(FileToDelete) )
+				{
+					File.Delete(FileToDelete);
+				}
 			}
 		}
 	}
