@@ -24,9 +24,8 @@ namespace Parametrage.Controls
         {
             set
             {
-                // Splits on the full line break here, while building the control splits on a line
-                // feed only, so a stored "a\r\nb" leaves a trailing carriage return on "a" in that
-                // case.
+                // Splits on the full line break here; building the control splits on either the full
+                // line break or a lone line feed.
                 this.vTextBox1.Lines = ((String)value).Split(new String[] { Environment.NewLine }, StringSplitOptions.None);
             }
         }
@@ -63,7 +62,7 @@ namespace Parametrage.Controls
             // Word wrap is off, so a long line scrolls sideways and is not wrapped.
             vTextBox1.WordWrap = false;
             vTextBox1.TabIndex = 0;
-            vTextBox1.Lines = ((String)ParamValue).Split("\n".ToCharArray());
+            vTextBox1.Lines = ((String)ParamValue).Split(new String[] { "\r\n", "\n" }, StringSplitOptions.None);
             if (toolTip != null)
                 toolTip.SetToolTip(vTextBox1, this.Definition.Description);
             // vLabel1
