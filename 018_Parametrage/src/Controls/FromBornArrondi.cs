@@ -198,12 +198,12 @@ namespace Parametrage.Controls
 
         private void vNRound1_EventDec(object sender, EventArgs e)
         {
-            ((VNumericUpDown)sender).Value /= 10;
+            ((VNumericUpDown)sender).Value = Math.Max(((VNumericUpDown)sender).Minimum, ((VNumericUpDown)sender).Value / 10);
         }
 
         private void vNRound1_EventInc(object sender, EventArgs e)
         {
-            ((VNumericUpDown)sender).Value *= 10;
+            ((VNumericUpDown)sender).Value = Math.Min(((VNumericUpDown)sender).Maximum, ((VNumericUpDown)sender).Value * 10);
         }
 
         private void vCTerminerPar1_CheckedChanged(object sender, EventArgs e)
