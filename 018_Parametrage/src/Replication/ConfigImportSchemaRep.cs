@@ -164,9 +164,9 @@ namespace Parametrage.Replication
         /// <param name="e"></param>
         private void vButtonTemplateOK_Click(object sender, EventArgs e)
         {
-            // Clicking OK only (re)attaches the closing check; InitializeComponent already
-            // attached it once, so the handler may run more than once per close. Harmless, since
-            // CheckData has no side effect besides showing a hot spot.
+            // Clicking OK only (re)attaches the closing check; it is detached first so that a
+            // single copy stays attached, whatever InitializeComponent or earlier clicks did.
+            ControlFermeture -= new FormClosingEventHandler(ConfigImportSchemaRep_ControlFermeture);
             ControlFermeture += new FormClosingEventHandler(ConfigImportSchemaRep_ControlFermeture);
         }
 
