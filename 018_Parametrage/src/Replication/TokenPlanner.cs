@@ -156,6 +156,7 @@ namespace Parametrage.Replication
 		void listeParJeton_AppelTraitement(Traitment Source, ProgressStats Stats, ref BListViewItem IndexDeSelection, BListViewItemCollection Items)
 		{
 			servicesList.Clear();
+			_Services.Clear();
 			List<string> libsServices = new List<string>();
 			SQLDirectReader serviceReader = new SQLDirectReader(LienSGBDM.SGBDM.ListeConnexions, "SELECT r.no_rep_replicateur, r.url, r.port, r.repconf " + "FROM rep_replicateur AS r");
 			serviceReader.DatasTraitment += (SQLDirectReader Reader, SQLReaderResult SqlDataResult) =>
@@ -567,6 +568,7 @@ namespace Parametrage.Replication
 				};
 				traitement.TraitmentComplete += (Traitment Source, Exception Error, ref bool ExceptionHandled) =>
 				{
+					if (Error != null) return;
 					// Set before Close so ContainHasBeenModified does not report the changes that
 					// were just sent.
 					haveBeenSaved = true;
@@ -630,7 +632,7 @@ namespace Parametrage.Replication
 					// zero and the total per kind stays constant.
 					if (rest < diff)
 					{
-						editValue = rest;
+						editValue = colValue + rest;
 						diff = (editValue - colValue);
 					}
 					e.ControlSaisie.Donnee = editValue;
