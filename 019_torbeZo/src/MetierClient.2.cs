@@ -75,11 +75,13 @@ namespace torbeZo
                 string Tel_ = GetMembreTel1();
                 string Tel2_ = GetMembreTel2();
 
-                // A tel1 value that matches only the tel2 pattern is copied to tel2. The next test
-                // does the reverse for tel1.
-                if (Tel_ != "" && TemplateObjet.API.FormatString.IsPhone(Tel_, metierPays.GetPaysRegexTel2()) && !TemplateObjet.API.FormatString.IsPhone(Tel_, metierPays.GetPaysRegexTel1()))
+                // A tel1 value that matches only the tel2 pattern is moved to tel2, unless tel2
+                // already holds a valid tel2 number; tel2's value goes to tel1. The next test does
+                // the reverse for tel1.
+                if (Tel_ != "" && TemplateObjet.API.FormatString.IsPhone(Tel_, metierPays.GetPaysRegexTel2()) && !TemplateObjet.API.FormatString.IsPhone(Tel_, metierPays.GetPaysRegexTel1()) && (Tel2_ == "" || !TemplateObjet.API.FormatString.IsPhone(Tel2_, metierPays.GetPaysRegexTel2())))
                 {
                     SetMembreTel2(Tel_);
+                    SetMembreTel1(Tel2_);
                 }
 
                 if (Tel2_ != "" && TemplateObjet.API.FormatString.IsPhone(Tel2_, metierPays.GetPaysRegexTel1()) && !TemplateObjet.API.FormatString.IsPhone(Tel2_, metierPays.GetPaysRegexTel2()))
