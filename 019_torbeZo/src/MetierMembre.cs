@@ -120,11 +120,13 @@ namespace torbeZo
                 // value as it was entered.
                 string tel1 = GetMembreTel1();
                 string tel2 = GetMembreTel2();
-                // A number in tel1 that only fits the tel2 format is copied to tel2. Tel1 is not
-                // cleared, so the check below can still report it as code 13.
-                if (tel1 != "" && TemplateObjet.API.FormatString.IsPhone(tel1, _Pays.GetPaysRegexTel2()) && !TemplateObjet.API.FormatString.IsPhone(tel1, _Pays.GetPaysRegexTel1()))
+                // A number in tel1 that only fits the tel2 format is moved to tel2, when tel2 is
+                // empty or is itself moved to tel1.
+                if (tel1 != "" && TemplateObjet.API.FormatString.IsPhone(tel1, _Pays.GetPaysRegexTel2()) && !TemplateObjet.API.FormatString.IsPhone(tel1, _Pays.GetPaysRegexTel1())
+                    && (tel2 == "" || (TemplateObjet.API.FormatString.IsPhone(tel2, _Pays.GetPaysRegexTel1()) && !TemplateObjet.API.FormatString.IsPhone(tel2, _Pays.GetPaysRegexTel2()))))
                 {
                     SetMembreTel2(tel1);
+                    SetMembreTel1("");
                 }
                 // The same rule the other way round: a tel2 value that only fits the tel1 format
                 // is copied to tel1.
