@@ -53,9 +53,9 @@ namespace torbeZo
                           4 : selon les articles achetés n'est plus supporté")]
         public override List<int> ListCheckData(ContexteMetier ContexteMetier)
         {
-            // Serialises first so the checked options and the stored XML agree; _OptionChAuto is
-            // dereferenced below without a null check, which relies on the load handler having
-            // filled it.
+            // Serialises first so the checked options and the stored XML agree; the getter is read
+            // beforehand so _OptionChAuto is filled even on a record that was never loaded.
+            TOptionChAuto Inutile = OptionChAuto;
             _SauvOptionChAuto();
             List<int> L = new List<int>();
             if (_ParamCHAuto["libelle"] == null || (string)_ParamCHAuto["libelle"] == "") L.Add(1);
@@ -286,13 +286,13 @@ namespace torbeZo
         }
 
         /// <summary>
-        /// Walks every link row rather than A_Afficher, and casts no_magasin directly, so a row
-        /// with an empty shop throws here.
+        /// Walks only the link rows in A_Afficher, like GetMagasins, and skips a row with an empty
+        /// shop.
         /// </summary>
         public bool IsMagasin(long No_Magasin)
         {
-            foreach (TClassTable Pm in (TClassTable)_ParamCHAuto.GetTables("paramchautomagasin"))
-                if (((long)Pm["no_magasin"]) == No_Magasin) return true;
+            foreach (TClassTable Pm in ((TClassTable)_ParamCHAuto.GetTables("paramchautomagasin")).A_Afficher)
+                if ((object)Pm["no_magasin"] != null && ((long)Pm["no_magasin"]) == No_Magasin) return true;
             return false;
         }
     }

@@ -398,8 +398,8 @@ namespace torbeZo
 
 		public bool IsMagasin(long No_Magasin)
 		{
-			foreach (TClassTable magasin in (TClassTable)_TypeCarteClient.GetTables("cartemagasin"))
-				if ((long)magasin["no_magasin"] == No_Magasin)
+			foreach (TClassTable magasin in ((TClassTable)_TypeCarteClient.GetTables("cartemagasin")).A_Afficher)
+				if (magasin["no_magasin"] != null && (long)magasin["no_magasin"] == No_Magasin)
 					return true;
 			return false;
 		}
