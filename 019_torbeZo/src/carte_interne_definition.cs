@@ -166,7 +166,7 @@ namespace torbeZo
         /// <param name="Ref">Compteur ou montant accumulé</param>
         public int ReturnPalier(decimal Ref)
         {
-            for (int i = NbPalier - 1; i >= 0; i--)
+            for (int i = Math.Min(NbPalier, _Paliers.Count) - 1; i >= 0; i--)
                 if (_Paliers[i] <= Ref) return i;
             return -1;
         }
@@ -418,7 +418,7 @@ namespace torbeZo
         /// <param name="Ref">Compteur ou montant accumulé</param>
         public int ReturnPalier(decimal Ref)
         {
-            for (int i = NbPalier - 1; i >= 0; i--)
+            for (int i = Math.Min(NbPalier, _Paliers.Count) - 1; i >= 0; i--)
                 if (_Paliers[i][0] <= Ref) return i;
             return -1;
         }
