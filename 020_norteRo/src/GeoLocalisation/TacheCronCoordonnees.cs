@@ -40,8 +40,8 @@ namespace norteRo.GeoLocalisation
             ville.no_code_postal = SqlDataResult.DataReader.GetString(0);
             ville.code_postal = SqlDataResult.DataReader.GetString(1);
             ville.ville = SqlDataResult.DataReader.GetString(2);
-            ville.pays = SqlDataResult.DataReader.GetString(3);
-            string b = SqlDataResult.DataReader.GetString(4);
+            ville.pays = SqlDataResult.DataReader.IsDBNull(3) ? "" : SqlDataResult.DataReader.GetString(3);
+            string b = SqlDataResult.DataReader.IsDBNull(4) ? "" : SqlDataResult.DataReader.GetString(4);
             // Only the last two characters of the ISO code are kept. A code shorter than two
             // characters leaves the field empty.
             if (b.Length >= 2)
