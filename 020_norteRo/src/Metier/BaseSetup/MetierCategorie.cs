@@ -104,7 +104,7 @@ namespace norteRo.Metier.BaseSetup
         {
             // Only a long or null is accepted, because ListCheckData casts the value to long.
             if (No_Gramme_Prix == null || No_Gramme_Prix is long)
-                _Categorie["no_gramme_prix"] = No_Gramme_Prix;
+                _Categorie["no_gamme_prix"] = No_Gramme_Prix;
             else throw new UEG_Exception(16777378, LoadPack.Translate("La valeur de No_Gramme_Prix ne peut être qu'un long ou null"));
         }
 
@@ -127,7 +127,7 @@ namespace norteRo.Metier.BaseSetup
         public bool IsEtiquette() => _Categorie["no_etiquette"] != null;
 
         ///<summary>Retourne si le numero de gramme de prix de la Categorie à une valeur</summary>
-        public bool IsGrammePrix() => _Categorie["no_gramme_prix"] != null;
+        public bool IsGrammePrix() => _Categorie["no_gamme_prix"] != null;
 
         ///<summary>Retourne si le numero de grille de taille d'une unité logistique Categorie à une valeur</summary>
         public bool IsGrilleTaille() => _Categorie["no_grille_taille"] != null;
