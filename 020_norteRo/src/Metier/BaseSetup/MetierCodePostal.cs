@@ -136,9 +136,8 @@ namespace norteRo.Metier.BaseSetup
                 LstErreur.Add(1);
             if ( GetCodePostalCodePostal() == "" || GetCodePostalCodePostal() == null)
                 LstErreur.Add(2);
-            // Zero is the only value reported as missing; a null no_pays throws in the getter
-            // instead.
-            if (GetCodePostalNoPays() == 0)
+            // A null or zero no_pays is reported as missing.
+            if (_CodePostal["no_pays"] == null || GetCodePostalNoPays() == 0)
                 LstErreur.Add(3);
             // Only checked when set; bounds are inclusive, so exactly 90 or -90 pass.
             if (IsLatitude() && ((decimal)GetCodePostalLatitude() < -90 || (decimal)GetCodePostalLatitude() > 90))
