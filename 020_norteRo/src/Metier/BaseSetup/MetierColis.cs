@@ -108,7 +108,7 @@ namespace norteRo.Metier.BaseSetup
 
         public int GetColisTaillePiece(MagicNumber MagicDispoTaille)
         {
-            return (int)((TClassTable)_ColisGrille.GetTables("colistaille"))["piece"];
+            return (int)_ColisGrille.GetTables("colistaille")[MagicDispoTaille]["piece"];
         }
 
         public int GetColisTaillePiece(int? Ordre = null, string CodeTaille = null, string Libtaille = null)
