@@ -105,6 +105,8 @@ namespace norteRo.Metier.BaseSetup
         }
         public long GetContactMarqueNoPays()
         {
+            if (_ContactMarque["no_pays"] == null)
+                return 0;
             return (long)_ContactMarque["no_pays"];
         }
         public long GetContactMarqueNoMarque()
