@@ -609,7 +609,7 @@ namespace norteRo.Metier.BaseSetup
                     return false;
             }
 
-            return true;
+            return false;
         }
 
         /// <summary>
