@@ -102,8 +102,8 @@ namespace norteRo.Metier.BaseSetup
 
         public bool IsCaisse()
         {
-            // Throws if caisse is null, which is what SetCptJournalNoSociete leaves behind.
-            return ((int)_CptJournal["caisse"] != -1);
+            // A null caisse, which is what SetCptJournalNoSociete leaves behind, counts as no register.
+            return (_CptJournal["caisse"] != null && (int)_CptJournal["caisse"] != -1);
         }
 
         //Charger un journal comptable à partir de la base.C'est LA méthode à appeler pour charger un journal comptable.
