@@ -117,7 +117,7 @@ namespace norteRo.Metier.BaseSetup
                     e.Parent.SetLecture("franco", decimal.Zero);
                     e.Parent.SetLecture("code_compta", "");
                     e.Parent.SetLecture("code_client", "");
-                    e.Parent.SetLecture("gdefecteux", (int)GDefectueux.Ajutement);
+                    e.Parent.SetLecture("gdefectueux", (int)GDefectueux.Ajutement);
                     e.Parent.SetLecture("affiliation", false);
                 };
             }
