@@ -209,9 +209,13 @@ namespace norteRo.Metier.BaseSetup
 
             Dictionary<int, TClassTable> ListeGrilles = new Dictionary<int, TClassTable>();
             // When lines repeat an ordre, the first one kept wins and later ones are deleted. A
-            // null ordre throws on the cast.
+            // line with a null ordre is skipped.
             foreach (TClassTable ListeGrille in _GrilleQte.GetTables("liste_grille_qte"))
             {
+                if (ListeGrille["ordre"] == null)
+                {
+                    continue;
+                }
                 if (!ListeGrilles.ContainsKey((int)ListeGrille["ordre"]))
                 {
                     ListeGrilles.Add((int)ListeGrille["ordre"], ListeGrille);
