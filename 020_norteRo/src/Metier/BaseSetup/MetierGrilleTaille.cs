@@ -198,6 +198,10 @@ namespace norteRo.Metier.BaseSetup
 
             foreach (TClassTable LibTaille in _GrilleTaille.GetTables("libtaille"))
             {
+                if (LibTaille["ordre"] == null)
+                {
+                    continue;
+                }
                 //Si l'ordre existe déjà, c'est que l'on a trouvé un doublon (pas encore supprimée dans la base)
                 if (!Ordre.ContainsKey((int)LibTaille["ordre"]))
                 {
