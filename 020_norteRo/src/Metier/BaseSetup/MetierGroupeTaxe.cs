@@ -45,29 +45,28 @@ namespace norteRo.Metier.BaseSetup
                     foreach (TClassTable lgn in this._GroupeTaxe.GetTables("taxe"))
                     {
                         AvantMaj.Append("</br>");
-                        // Within each country line, only "no_pays" is read as the old value. The
-                        // other fields and the rate rows show current values, so their before and
-                        // after texts are the same.
-                        AvantMaj.Append(lgn.GetTable("pays").GetValue("pays"));
+                        // Within each country line and each rate row, the fields are read as old
+                        // values.
+                        AvantMaj.Append(lgn.GetTable("pays").GetOldValue("pays"));
                         // The province is appended only when it is non-empty. The cast assumes the
                         // value is a string and not null.
-                        if ((string)lgn.GetTable("pays").GetValue("province") != "") { AvantMaj.Append(", "); AvantMaj.Append(lgn.GetTable("pays").GetValue("province")); }
+                        if ((string)lgn.GetTable("pays").GetOldValue("province") != "") { AvantMaj.Append(", "); AvantMaj.Append(lgn.GetTable("pays").GetOldValue("province")); }
                         AvantMaj.Append("\t");
                         AvantMaj.Append(lgn.GetTable("pays").GetOldValue("no_pays"));
                         AvantMaj.Append("\t");
                         foreach (TClassTable det in lgn.GetTables("tauxtaxe"))
                         {
                             AvantMaj.Append("</br>");
-                            AvantMaj.Append(det.GetValue("date"));
+                            AvantMaj.Append(det.GetOldValue("date"));
                             AvantMaj.Append("\t");
-                            AvantMaj.Append(lgn.GetTable("pays").GetValue("nomtaxe1"));
+                            AvantMaj.Append(lgn.GetTable("pays").GetOldValue("nomtaxe1"));
                             AvantMaj.Append("\t");
-                            AvantMaj.Append(det.GetValue("taux"));
-                            AvantMaj.Append(lgn.GetTable("pays").GetValue("nomtaxe2"));
+                            AvantMaj.Append(det.GetOldValue("taux"));
+                            AvantMaj.Append(lgn.GetTable("pays").GetOldValue("nomtaxe2"));
                             AvantMaj.Append("\t");
-                            AvantMaj.Append(det.GetValue("taux2"));
+                            AvantMaj.Append(det.GetOldValue("taux2"));
                             AvantMaj.Append("\t");
-                            AvantMaj.Append(det.GetValue("ordre"));
+                            AvantMaj.Append(det.GetOldValue("ordre"));
                             AvantMaj.Append("\t");
                         }
                     }
