@@ -448,7 +448,7 @@ namespace norteRo.Metier.BaseSetup
             this.EvApresSauvegardeAvantCommit += new EventHandler<ContexteMetierNoReturnsEnTransactionEventArgs>(delegate (Object sender, ContexteMetierNoReturnsEnTransactionEventArgs e)
             {
                 if (!_Magasin.IsPrimaryKey)
-                    SetOrderMagasin(e.ContexteMetier, e.ContexteMetier.SqlQueryListInt64("SELECT no_magasin FROM magasin ORDER BY ordermagasin"), _Magasin.GetMagicField("no_mgasin"));
+                    SetOrderMagasin(e.ContexteMetier, e.ContexteMetier.SqlQueryListInt64("SELECT no_magasin FROM magasin ORDER BY ordermagasin"), _Magasin.GetMagicField("no_magasin"));
             });
 
         }
