@@ -141,9 +141,9 @@ namespace norteRo.Metier.BaseSetup
             List<int> lstInt = new List<int>();
             if (GetNiveauLibelle() == "" || GetNiveauLibelle() == null)
             {
-                // This cast throws if the key column is null, for example on a row that has not
+                // The key column may be null, for example on a row that has not
                 // been saved yet.
-                if ((long)_Niveau["no_niveau"+_NumeroNiveau.ToString()] != NO_NIVEAU_AUCUN )
+                if ((_Niveau["no_niveau"+_NumeroNiveau.ToString()] as long?) != NO_NIVEAU_AUCUN )
                 {
                     lstInt.Add(1);
                 }
