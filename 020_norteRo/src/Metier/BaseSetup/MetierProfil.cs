@@ -507,14 +507,14 @@ namespace norteRo.Metier.BaseSetup
                 ListErreur.Add(2);
             if (GetProfilTypeProg() < 0)
                 ListErreur.Add(3);
-            if (GetProfilUtilisateur().IndexOf('\\') >= 0 ||
+            if (GetProfilUtilisateur() != null && (GetProfilUtilisateur().IndexOf('\\') >= 0 ||
                 GetProfilUtilisateur().IndexOf('/') >= 0 ||
                 GetProfilUtilisateur().IndexOf(':') >= 0 ||
                 GetProfilUtilisateur().IndexOf('?') >= 0 ||
                 GetProfilUtilisateur().IndexOf('*') >= 0 ||
                 GetProfilUtilisateur().IndexOf('>') >= 0 ||
                 GetProfilUtilisateur().IndexOf('<') >= 0 ||
-                GetProfilUtilisateur().IndexOf('|') >= 0)
+                GetProfilUtilisateur().IndexOf('|') >= 0))
                 ListErreur.Add(4);
 
             if (IsCreation())
