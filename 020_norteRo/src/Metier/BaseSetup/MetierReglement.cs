@@ -845,9 +845,8 @@ namespace norteRo.Metier.BaseSetup
     /// <remarks>Siret</remarks>
     public string GetSocietesSiret()
     {
-      // Trimmed on read; a null siret throws here, so ListCheckData reaches its null test only if
-      // the column is not null.
-      return ((string)_Societe["siret"]).Trim();
+      // Trimmed on read; a null siret is returned as null, so ListCheckData reports it as error 3.
+      return _Societe["siret"] == null ? null : ((string)_Societe["siret"]).Trim();
     }
     /// <summary>
     /// Accès en lecture du champ ordrecheque de la table Societe
