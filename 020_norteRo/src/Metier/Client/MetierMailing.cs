@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using RepGestionBase;
 using RepGestionSQL;
 using RepMetier;
@@ -220,9 +221,13 @@ namespace norteRo.Metier.Client
                 // Every plain field must be grouped once an aggregate is present, along with
                 // codeiso and the phone columns.
                 query.Append(" GROUP BY codeiso, m.tel2, m.tel1 ");
+                if (num != null)
+                {
+                    query.Append(", ca.cle");
+                }
                 foreach (var ch in champs)
                 {
-                    if (ChampSQL.Return(ch).IndexOf("MAX(") != 0)
+                    if (ChampSQL.Return(ch).IndexOf("MAX(") != 0 && ChampSQL.Return(ch) != "coderef")
                     {
                         query.Append(", ");
                         query.Append(ChampSQL.Return(ch));
@@ -243,10 +248,10 @@ namespace norteRo.Metier.Client
 
                         if (value != null)
                         {
-                            // Placeholders are replaced by the exact enum name, for example
-                            // #Prenom#. After the first row has replaced a token, later rows find
+                            // Placeholders are replaced whatever their case and inner spaces,
+                            // for example # prenom #. After the first row has replaced a token, later rows find
                             // nothing to replace, so the first row's values win.
-                            ret = ret.Replace("#" + champs[i - 1].ToString() + "#", value.Trim());
+                            ret = Regex.Replace(ret, "#\\s*" + Regex.Escape(champs[i - 1].ToString()) + "\\s*#", mt => value.Trim(), RegexOptions.IgnoreCase);
                         }
                     }
                 }
@@ -1420,9 +1425,9 @@ namespace norteRo.Metier.Client
             if (NeedGroup)
             {
                 // When a MAX(...) field is present, every other selected expression must appear in
-                // the GROUP BY. That is why the phone columns and codeiso/phone_prefix are listed
-                // explicitly.
-                query.Append(" GROUP BY codeiso, phone_prefix, m.tel2, m.tel1 ");
+                // the GROUP BY. That is why the phone columns, their country pattern regextel1 and
+                // codeiso/phone_prefix are listed explicitly.
+                query.Append(" GROUP BY codeiso, phone_prefix, regextel1, m.tel2, m.tel1 ");
                 // The field list is parsed again from the same body, so the grouped expressions
                 // match those selected above.
                 foreach (var ch in GetChampExportMessage(Corps))
