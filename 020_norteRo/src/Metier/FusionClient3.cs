@@ -59,11 +59,11 @@ namespace norteRo.Metier
             long no_familleclientConserver = ReadSQL(ContexteMetier, string.Format("SELECT no_familleclient FROM membre WHERE no_membre = {0}", no_membreConserver));
             long no_familleclientAFusionner = ReadSQL(ContexteMetier, string.Format("SELECT no_familleclient FROM membre WHERE no_membre = {0}", no_membreAFusionner));
 
-            // The family totals are added onto the kept customer's family even when the absorbed
-            // family is shared and kept.
-            WorkRepInstructions.Add(ReadSQLFamille(ContexteMetier, no_familleclientConserver, no_familleclientAFusionner));
             if (nbfamillemembre == 1)
             {
+                // The family totals are added onto the kept customer's family only when the
+                // absorbed family is merged into it.
+                WorkRepInstructions.Add(ReadSQLFamille(ContexteMetier, no_familleclientConserver, no_familleclientAFusionner));
                 long no_AdressesConserver = ReadSQL(ContexteMetier, string.Format("SELECT no_adresses FROM familleclient WHERE no_familleclient = {0}", no_familleclientConserver));
                 long no_AdressestAFusionner = ReadSQL(ContexteMetier, string.Format("SELECT no_adresses FROM familleclient WHERE no_familleclient = {0}", no_familleclientAFusionner));
 
@@ -269,7 +269,7 @@ namespace norteRo.Metier
                             new Field("crit2", SqlDataResult.DataReader.GetString(22)),
                             new Field("crit3", SqlDataResult.DataReader.GetString(23)),
                             new Field("motdepasse", SqlDataResult.DataReader.GetString(24)),
-                            new UField("comptedepart", SqlDataResult.DataReader.GetDecimal(26), "+", ""),
+                            new Field("comptedepart", SqlDataResult.DataReader.GetDecimal(26)),
                             new Field("tva_intra", SqlDataResult.DataReader.GetString(27)),
                             new Field("code_naf", SqlDataResult.DataReader.GetString(28)),
                             new Field("raisonsociale", SqlDataResult.DataReader.GetString(29)),
