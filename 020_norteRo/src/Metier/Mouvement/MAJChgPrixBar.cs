@@ -20,7 +20,7 @@ namespace norteRo.Metier.Mouvement
             // force flag must be the only text after the number.
             string[] param = Args.Split(new[] { ' ' }, 2);
 
-            if (param[1].ToLower() == "on")
+            if (param.Length > 1 && param[1].ToLower() == "on")
                 _ForceMaj = true;
             else
                 _ForceMaj = false;

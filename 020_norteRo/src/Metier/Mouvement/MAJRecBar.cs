@@ -18,11 +18,10 @@ namespace norteRo.Metier.Mouvement
 
         protected override void SetParams(string Args)
         {
-            // Expected form: "number on|off order,supplier,order,supplier". At least two tokens
-            // are required or arg[1] throws.
+            // Expected form: "number on|off order,supplier,order,supplier".
             string[] arg = Args.Trim().Split(new[] { ' ' });
 
-            if (arg[1].ToLower() == "on")
+            if (arg.Length > 1 && arg[1].ToLower() == "on")
                 _ForceMaj = true;
             else
                 _ForceMaj = false;

@@ -20,7 +20,7 @@ namespace norteRo.Metier.Mouvement
             // reads as off.
             string[] param = Args.Split(new[] { ' ' });
 
-            if (param[1].ToLower() == "on")
+            if (param.Length > 1 && param[1].ToLower() == "on")
                 _ForceMaj = true;
             else
                 _ForceMaj = false;

@@ -22,7 +22,7 @@ namespace norteRo.Metier.Mouvement
             // spaces from shifting tokens.
             string[] arg = Args.Trim().Split(new[] { ' ' });
 
-            if (arg[1].ToLower() == "on")
+            if (arg.Length > 1 && arg[1].ToLower() == "on")
                 _ForceMaj = true;
             else
                 _ForceMaj = false;
