@@ -94,10 +94,11 @@ namespace norteRo.Metier.Mouvement
                             return;
                     }
 
-                    // If the source has no pending update flag, nothing is cloned. The return
-                    // still passes through the closure handler registered above.
-                    if (metierentrerClone.GetAllFlagMaj() <= OpMaj.Aucun)
+                    // If the source still has a pending update flag, nothing is cloned. The
+                    // transaction opened above is rolled back before returning.
+                    if (metierentrerClone.GetAllFlagMaj() > OpMaj.Aucun)
                     {
+                        ContexteMetier.RollBack();
                         return;
                     }
 
@@ -178,10 +179,9 @@ namespace norteRo.Metier.Mouvement
                         }
                         ContexteMetier1.SQLReader(magasins, delegate (SQLReaderResult data)
                         {
-                            if (CloneType == CloneType.Annule)
+                            if (CloneType == CloneType.Annule && no_magasin == null)
                             {
-                                // A cancellation always reloads by ligmulti, even when a target
-                                // store is given.
+                                // Without a target store, a cancellation reloads by ligmulti.
                                 LoadLigMulti(ContexteMetier, data.DataReader.GetInt64(0), true);
                             }
                             else
@@ -406,7 +406,7 @@ namespace norteRo.Metier.Mouvement
                              // the model changes. This keeps the lines in memory down to one model
                              // at a time.
                              if ((oldcritmode != null) && (oldcritmode != no_critmod))
-                             { metierentrer.Sauvegarde(ContexteMetier1); }
+                             { metierentrer.Sauvegarde(ContexteMetier, true); }
                              oldcritmode = no_critmod;
                              metierentrer.GetAddLignes(ContexteMetier, no_critmod, data.DataReader.GetInt64(1))[0].AddDetail(ContexteMetier1, no_article).Qte = -qt;
                          });
