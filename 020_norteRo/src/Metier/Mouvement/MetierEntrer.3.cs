@@ -111,8 +111,8 @@ namespace norteRo.Metier.Mouvement
 		{
 			foreach ( TClassTable Entete in _Entete)
 			{
-				// The cancellation check reads the header collection, not the current header.
-				if( _Entete["annulation"] == null || ((bool)_Entete["annulation"] == false) )
+				// The cancellation check reads the current header.
+				if( Entete["annulation"] == null || ((bool)Entete["annulation"] == false) )
 				{
 					Entete["date_ent"] = DateEnt.Date;
 				}
@@ -252,7 +252,7 @@ namespace norteRo.Metier.Mouvement
 		{
 			foreach (TClassTable Entete in _Entete)
 			{
-				if (_Entete["annulation"] == null || ((bool)_Entete["annulation"] == false))
+				if (Entete["annulation"] == null || ((bool)Entete["annulation"] == false))
 				{
 					return (DateTime)Entete["date_ent"];
 				}
@@ -545,7 +545,7 @@ namespace norteRo.Metier.Mouvement
                 Entete["no_magasin"] = No_Magasin;
 
                 Entete["entmulti"] = entMulti;
-                Entete["no_entch"] = _No_Entech;
+                Entete["no_entech"] = _No_Entech;
                 Entete["no_collection"] = _No_Collection;
                 Entete["libelle"] = _Libelle;
                 Entete["tag"] = _Tag;

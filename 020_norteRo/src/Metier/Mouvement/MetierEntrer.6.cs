@@ -67,11 +67,11 @@ namespace norteRo.Metier.Mouvement
                 bool chargedate = false;
                 foreach (TClassTable ent in this._Entete)
                 {
-                    this._No_Entech = (long?)ent["no_entch"];
+                    this._No_Entech = (long?)ent["no_entech"];
                     this._No_Collection = (long)ent["no_collection"];
                     this._Libelle = (string)ent["libelle"];
                     this._Tag = (string)ent["tag"];
-                    if (this._Entete["annulation"] == null || (((bool)this._Entete["annulation"]) == false))
+                    if (ent["annulation"] == null || (((bool)ent["annulation"]) == false))
                     {
                         chargedate = true;
                         this._DateEnt = (DateTime)ent["date_ent"];
