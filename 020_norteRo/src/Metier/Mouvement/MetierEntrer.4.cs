@@ -528,11 +528,11 @@ namespace norteRo.Metier.Mouvement
         /// </summary>
         private void Complement(ContexteMetier ContexteMetier)
         {
-            // RazModele clears _MetierModele, so the foreach below then reads MetierModele as
-            // null.
+            // RazModele clears _MetierModele, so there is nothing left to complete.
             if (_MetierModele.IsCreation())
             {
                 RazModele();
+                return;
             }
             lock (_DicMetierDisponibilite)
             {
