@@ -454,7 +454,7 @@ namespace norteRo.Metier.Mouvement
                     sbcodeMvt.Append("(");
                     // Each brand gets one supplier. When the brand has a single linked row, that
                     // linked supplier is used; otherwise the brand's own default supplier is used.
-                    sbcodeMvt.Append("CASE WHEN count(*) = 1 THEN MIN(fm.no_fournisseur) ELSE ma.no_fournisseur END");
+                    sbcodeMvt.Append("CASE WHEN count(fm.no_fournisseur) = 1 THEN MIN(fm.no_fournisseur) ELSE ma.no_fournisseur END");
                     sbcodeMvt.Append(") as nofournisseur ");
                     sbcodeMvt.Append("FROM marque As ma ");
                     sbcodeMvt.Append("LEFT JOIN lienfourmarque fm ON(fm.no_marque = ma.no_marque) ");
@@ -500,7 +500,7 @@ namespace norteRo.Metier.Mouvement
                                 if(old_no_critmod == null || old_no_critmod != data.ReaderValue.GetLongNullable("cc_no_critmod"))
                                 {
 
-                                    if(old_no_critmod != null)
+                                    if(old_no_critmod != null && metierentrer != null)
                                     {
                                         metierentrer.SetAllFlagMaj(RepCommon.OpMaj.No);
                                         metierentrer.Sauvegarde(ContexteMetier);
@@ -601,7 +601,7 @@ namespace norteRo.Metier.Mouvement
 
                         // The last model group has no following row to trigger its save, so it is
                         // saved here after the reader ends.
-                        if (old_no_critmod != null)
+                        if (old_no_critmod != null && metierentrer != null)
                         {
                             metierentrer.SetAllFlagMaj(RepCommon.OpMaj.No);
                             metierentrer.Sauvegarde(ContexteMetier);
