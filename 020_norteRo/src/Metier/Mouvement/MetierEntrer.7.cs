@@ -33,9 +33,9 @@ namespace norteRo.Metier.Mouvement
             //prix de vente
             public decimal? PVTTC2
             {
-                // The getter casts to a non-nullable decimal, so a null in pv2 throws here even
-                // though the property type is nullable.
-                get { return (decimal)_Det["pv2"]; }
+                // The getter casts to a nullable decimal, so a null in pv2 is returned as null
+                // rather than throwing.
+                get { return (decimal?)_Det["pv2"]; }
                 set { _Det["pv2"] = value; }
             }
 
