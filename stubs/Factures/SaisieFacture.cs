@@ -101,10 +101,24 @@ namespace Factures.Facturation
             if (_Args == null) return new List<string>();
             List<long> nos = new List<long>();
             foreach (string n in _Args.Nos) nos.Add(Convert.ToInt64(n));
-            Dictionary<Tuple<long, long>, List<long>> lignes = new Dictionary<Tuple<long, long>, List<long>> { { Tuple.Create(_Args.NoRecept, _Args.NoEmet), nos } };
-            MetierFacture.ModeFacturationTra mode = _Args.ModeMembre == MetierFacture.ModeFacturationMembre.Societe || _Args.ModeMembre == MetierFacture.ModeFacturationMembre.MembreTerminal
+            if (_Args.ModeMembre == MetierFacture.ModeFacturationMembre.Point_Vente || _Args.ModeMembre == MetierFacture.ModeFacturationMembre.Societe)
+            {
+                // Les lignes de vente de la fiche (onglet Ventes) ; les autres modes facturent des mouvements (transferts).
+                MetierFacture f = new MetierFacture();
+                f.SetFactureNoMembre(Contexte, _Args.NoRecept);
+                if (_Args.ModeMembre == MetierFacture.ModeFacturationMembre.Point_Vente) f.SetFactureNoMagasinE(_Args.NoEmet);
+                else f.SetFactureNoSocieteE(_Args.NoEmet);
+                bool lignes = false;
+                foreach (long no in nos) if (f.AddLigVte(Contexte, no) != null) lignes = true;
+                if (!lignes) return new List<string>();
+                f.SetFactureDateExigibilite(DateTime.Now.AddDays(Delai));
+                f.Sauvegarde(Contexte, true);
+                return new List<string> { f.GetFactureNumero() };
+            }
+            Dictionary<Tuple<long, long>, List<long>> mvts = new Dictionary<Tuple<long, long>, List<long>> { { Tuple.Create(_Args.NoRecept, _Args.NoEmet), nos } };
+            MetierFacture.ModeFacturationTra mode = _Args.ModeMembre == MetierFacture.ModeFacturationMembre.MembreTerminal
                 ? MetierFacture.ModeFacturationTra.Societe : MetierFacture.ModeFacturationTra.Magasin;
-            return MetierFacture.GenerateFacturesMembre(Contexte, Delai, lignes, mode);
+            return MetierFacture.GenerateFacturesMembre(Contexte, Delai, mvts, mode);
         }
     }
 }

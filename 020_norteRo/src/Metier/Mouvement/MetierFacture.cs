@@ -875,9 +875,9 @@ namespace norteRo.Metier.Mouvement
                 // same period therefore creates nothing new.
                 sql.Append("AND (SELECT COUNT(*) FROM facture LEFT JOIN mvtmagasinfacture USING(no_facture) WHERE facture.t_annulation = false AND mvtmagasinfacture.no_mvtmagasin = m.no_mvtmagasin) = 0 ");
                 sql.Append("AND ((soustype & x'FF'::integer) <> x'FF'::integer OR ((soustype & x'FF'::integer) = x'FF'::integer AND (SELECT count(*) FROM mvtmagasinlien AS maglien LEFT JOIN mvtmagasin AS m1 " +
-                    " ON (m1.no_mvtmagasin = maglien.no_mvtmagasinvers and m.annulation) LEFT JOIN mvtmagasinfacture ON (mvtmagasinfacture.no_mvtmagasin = m.no_mvtmagasin) " +
+                    " ON (m1.no_mvtmagasin = maglien.no_mvtmagasinref and m1.annulation) LEFT JOIN mvtmagasinfacture ON (mvtmagasinfacture.no_mvtmagasin = m1.no_mvtmagasin) " +
                     "LEFT JOIN facture ON(facture.no_facture = mvtmagasinfacture.no_facture) " +
-                    "WHERE m.no_mvtmagasin = maglien.no_mvtmagasinref and facture.t_annulation = false) = 1))");
+                    "WHERE m.no_mvtmagasin = maglien.no_mvtmagasinvers and facture.t_annulation = false) = 1))");
             }
             else
             {
@@ -1064,7 +1064,7 @@ namespace norteRo.Metier.Mouvement
                 bool usegoodmagids = false;
                 foreach (long no_mvtmag in pair.Value)
                 {
-                    if (mfacture.AddLigVte(Contexte, no_mvtmag) != null)
+                    if (mfacture.AddMvtMagasin(Contexte, no_mvtmag) != null)
                         usegoodmagids = true;
                 }
                 if (usegoodmagids)
@@ -1226,12 +1226,12 @@ namespace norteRo.Metier.Mouvement
         {
             List<InfosFacture> noFacts = new List<InfosFacture>();
             StringBuilder sql = new StringBuilder();
-            // FULL JOINs with a COUNT of movements. A count above 0 marks a wholesale or internal
+            // LEFT JOINs with a COUNT of movements. A count above 0 marks a wholesale or internal
             // invoice.
             sql.Append("SELECT f.no_facture, f.no_familleclient, f.no_membre, f.no_societe, f.no_magasin, se.no_pays, me.no_pays, COUNT(mvt.no_mvtmagasin) FROM facture AS f ");
-            sql.Append("FULL JOIN societe AS se ON (f.no_societee = se.no_societe) ");
-            sql.Append("FULL JOIN magasin AS me ON (me.no_magasin = f.no_magasine) ");
-            sql.Append("FULL JOIN mvtmagasinfacture AS mvt ON (mvt.no_facture = f.no_facture) ");
+            sql.Append("LEFT JOIN societe AS se ON (f.no_societee = se.no_societe) ");
+            sql.Append("LEFT JOIN magasin AS me ON (me.no_magasin = f.no_magasine) ");
+            sql.Append("LEFT JOIN mvtmagasinfacture AS mvt ON (mvt.no_facture = f.no_facture) ");
             sql.Append("WHERE f.dateimpression IS NULL ");
             if (NoMagasinE != "")
                 sql.AppendFormat("AND f.no_magasine = {0} ", SqlNo(NoMagasinE));
