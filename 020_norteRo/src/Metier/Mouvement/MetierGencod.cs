@@ -182,7 +182,7 @@ namespace norteRo.Metier.Mouvement
                 // as used.
                 ContexteMetier.SQLReader(string.Format("SELECT no_critmod FROM code LEFT JOIN critcode USING(no_code) WHERE code IN({0}) and type = {1}", StringSQL.GenerationINCote(codes), (int)TypeDeCode), delegate (SQLReaderResult data)
                 {
-                    if (!listcritmod.Contains(data.DataReader.GetInt64(0)) && listcritmod.Count != 0)
+                    if ((data.DataReader.IsDBNull(0) || !listcritmod.Contains(data.DataReader.GetInt64(0))) && listcritmod.Count != 0)
                     {
                         if (!list.Contains(3))
                         {
