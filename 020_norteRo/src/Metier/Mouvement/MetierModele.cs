@@ -199,7 +199,7 @@ namespace norteRo.Metier.Mouvement
                 //Article
                 listcouple = ReadSQLlisteCoupleFusion(ContexteMetier, string.Format("SELECT c.no_article, af.no_article\r\n" +
                     "FROM article as c\r\n" +
-                    "LEFT JOIN article AS af ON(af.no_libtaille = c.no_libtaille)\r\n" +
+                    "LEFT JOIN article AS af ON(af.no_libtaille = c.no_libtaille AND af.no_magasin = c.no_magasin)\r\n" +
                     "WHERE c.no_critmod = {0} and af.no_critmod = {1}",
                 no_critmodConserver, no_critmodAFusionner));
 
@@ -236,10 +236,10 @@ namespace norteRo.Metier.Mouvement
                 requete.Append("premiere_date_vte = least(a.premiere_date_vte, COALESCE(a1.premiere_date_vte, a.premiere_date_vte)), ");
                 requete.Append("derniere_date_vte  = greatest(a.derniere_date_vte, COALESCE(a1.derniere_date_vte, a.derniere_date_vte)) ");
                 requete.Append("FROM article AS a1 ");
-                // Only the rows of the critmod being merged ({1}) are updated. Each one adds the
-                // values of the kept critmod's ({0}) row for the same store and size, so a pair is
+                // Only the rows of the kept critmod ({0}) are updated. Each one adds the
+                // values of the merged critmod's ({1}) row for the same store and size, so a pair is
                 // matched on no_magasin and no_libtaille together.
-                requete.AppendFormat("WHERE a1.no_critmod = {0} AND a1.no_magasin = a.no_magasin AND a1.no_libtaille = a.no_libtaille AND a.no_critmod = {1}", no_critmodConserver, no_critmodAFusionner);
+                requete.AppendFormat("WHERE a1.no_critmod = {1} AND a1.no_magasin = a.no_magasin AND a1.no_libtaille = a.no_libtaille AND a.no_critmod = {0}", no_critmodConserver, no_critmodAFusionner);
 
                 instr.Add(new InstSQL(requete.ToString()));
 
@@ -384,7 +384,7 @@ namespace norteRo.Metier.Mouvement
 
                 // The model row is deleted last, after its critmods and links have been moved.
                 instr.Add(_Delete("modele", no_modeleAFusionner));
-                instr.Add(_InsertMappage("no_modele", no_modeleConserver, no_modeleAFusionner));
+                instr.Add(_InsertMappage("modele", no_modeleConserver, no_modeleAFusionner));
 
                 return instr;
             }
@@ -527,7 +527,7 @@ namespace norteRo.Metier.Mouvement
                     // The start value combines the highest coderef already used by a model and the
                     // value stored in maxtable, then Convert.ToInt32 takes the scalar that
                     // SQLReader returns.
-                    _refmodele = Convert.ToInt32(ContexteMetier.SQLReader(@"SELECT max(COALESCE(coderef, 0)) FROM modele UNION SELECT max_no_interne::integer FROM maxtable WHERE nomtable = 'coderef'"));
+                    _refmodele = Convert.ToInt32(ContexteMetier.SQLReader(@"SELECT max(v) FROM (SELECT max(COALESCE(coderef, 0)) AS v FROM modele UNION SELECT max_no_interne::integer FROM maxtable WHERE nomtable = 'coderef') AS t"));
                 }
 
                 // Models are numbered in the order of their internal number, so the oldest model
