@@ -78,7 +78,10 @@ namespace norteRo.Metier.Mouvement
                                 // Return emissions force the average weighted price, and return
                                 // receptions force the purchase price. Both bypass the policy set
                                 // on the movement store.
-                                GetPCHT(ArticleLien, mvtdet, "pvht", lNo_Magasin, (long)lNo_MagasinLien, PolitiquePrixCession.Pamp);
+                                if (ArticleLien != null)
+                                {
+                                    GetPCHT(ArticleLien, mvtdet, "pvht", lNo_Magasin, (long)lNo_MagasinLien, PolitiquePrixCession.Pamp);
+                                }
                             }
                         }
                         break;
@@ -92,7 +95,10 @@ namespace norteRo.Metier.Mouvement
                                 GetPAHT(Article, mvtdet, "paht");
 
                                 TClassTable ArticleLien = GetArticle((long)lNo_MagasinLien, MagicCritmod, lOrdre);
-                                GetPCHT(ArticleLien, mvtdet, "pvht", lNo_Magasin, (long)lNo_MagasinLien, PolitiquePrixCession.Pa);
+                                if (ArticleLien != null)
+                                {
+                                    GetPCHT(ArticleLien, mvtdet, "pvht", lNo_Magasin, (long)lNo_MagasinLien, PolitiquePrixCession.Pa);
+                                }
                             }
                         }
                         break;
