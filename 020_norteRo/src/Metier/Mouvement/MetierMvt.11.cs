@@ -385,6 +385,7 @@ namespace norteRo.Metier.Mouvement
                                 else
                                 {
                                     lignesTransfert[cleUnicite].Tailles.Add(taille.Ordre.ToString(), taille);
+                                    compteTailles.Add(taille.Ordre, 1);
                                 }
                                 AjoutTailleTranfert(ContexteMetier, bon.Value.No_MvtMagasin.ToString(), lignesTransfert[cleUnicite], DicMetierMvt, taille.Ordre, taille.Qte, instructionsMaj, ContexteMetier.UserParams.GetBool("OptionsModificationEmetteur"));
                             }
@@ -428,6 +429,7 @@ namespace norteRo.Metier.Mouvement
                                 else
                                 {
                                     lignesTransfert[cleUnicite].Tailles.Add(taille.Ordre.ToString(), taille);
+                                    compteTailles.Add(taille.Ordre, 1);
                                 }
                                 AjoutTailleTranfert(ContexteMetier, bon.Value.No_MvtMagasin.ToString(), lignesTransfert[cleUnicite], DicMetierMvt, taille.Ordre, taille.Qte, instructionsMaj, ContexteMetier.UserParams.GetBool("OptionsModificationEmetteur"));
                             }
@@ -471,7 +473,7 @@ namespace norteRo.Metier.Mouvement
                                     // emitter's depot is not the receiver. When it is true, or
                                     // when there is no depot, the transfer goes direct. Otherwise
                                     // it is split through the depot.
-                                    ContexteMetier.SQLReader($"SELECT (no_societe = COALESCE((SELECT no_societe FROM magasin WHERE no_magasin = {magasinR} AND code_depot <> {magasinE}), no_societe)) and code_depot <> {magasinR}, code_depot FROM magasin WHERE no_magasin = {magasinE}", delegate (SQLReaderResult data)
+                                    ContexteMetier.SQLReader($"SELECT (no_societe = COALESCE((SELECT no_societe FROM magasin WHERE no_magasin = {magasinR} AND code_depot <> {magasinE}), no_societe)) and code_depot IS DISTINCT FROM {magasinR}, code_depot FROM magasin WHERE no_magasin = {magasinE}", delegate (SQLReaderResult data)
                                     {
                                         Dictionary<string, long?> societes = dicSociete;
                                         string cleSociete = clemagasin;

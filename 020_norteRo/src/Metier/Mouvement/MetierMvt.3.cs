@@ -299,7 +299,7 @@ namespace norteRo.Metier.Mouvement
                                     // receiver is the sender's own depot. In that case no depot is
                                     // stored (null). Otherwise the sender's depot code is stored,
                                     // or null when that column is null.
-                                    ContexteMetier.SQLReader(String.Format("SELECT (no_societe = COALESCE((SELECT no_societe FROM magasin WHERE no_magasin = {1} AND code_depot <> {0}), no_societe)) and code_depot <> {1}, code_depot FROM magasin WHERE no_magasin = {0}", InfoTra.No_MagasinE, InfoTra.No_MagasinR), data =>
+                                    ContexteMetier.SQLReader(String.Format("SELECT (no_societe = COALESCE((SELECT no_societe FROM magasin WHERE no_magasin = {1} AND code_depot <> {0}), no_societe)) and code_depot IS DISTINCT FROM {1}, code_depot FROM magasin WHERE no_magasin = {0}", InfoTra.No_MagasinE, InfoTra.No_MagasinR), data =>
                                     {
                                         dicSociete.Add(clemagasin, data.DataReader.GetBoolean(0) ? null : data.DataReader.IsDBNull(1) ? (long?)null : data.DataReader.GetInt64(1));
                                     });
