@@ -38,6 +38,7 @@ namespace norteRo.Metier.Mouvement
                 mvt = qtetotal;
                 mvtcde = qtetotal;
                 taillecde.Qte -= qtetotal;
+                qtetotal = 0;
                 if (Reliquat)
                     a = 0;
                 else
