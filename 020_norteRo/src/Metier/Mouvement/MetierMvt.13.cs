@@ -226,7 +226,7 @@ namespace norteRo.Metier.Mouvement
 		{
 			// A string that does not parse gives 0, which matches no model instead of throwing.
 			long.TryParse(No_Modele, out long no_modele);
-			LoadPartiel(Contexte, null, new ChampWhere("modele", string.Format("modele.no_modele = (SELECT no_modele FROM critmod WHERE no_critmod = {0})", no_modele)));
+			LoadPartiel(Contexte, new object[] { 3, no_modele }, new ChampWhere("modele", string.Format("modele.no_modele = {0}", no_modele)));
 		}
 
 		public void LoadMvtLig(ContexteMetier Contexte, string No_MvtLig)
@@ -313,8 +313,8 @@ namespace norteRo.Metier.Mouvement
 			lock (MutexRead)
 			{
 				// Data is an object[] of {mode, id}: mode 1 means id is a no_critmod, mode 2 means
-				// id is a no_mvtlig. Both overloads that pass Data build it this way; a null Data
-				// would throw here.
+				// id is a no_mvtlig, mode 3 means id is a no_modele. Every overload builds it this
+				// way; a null Data would throw here.
 				int sensmagasin = (int)((object[])Data)[0];
 				object typemodele = ((object[])Data)[1];
 
@@ -426,6 +426,9 @@ namespace norteRo.Metier.Mouvement
 							break;
 						case 2:
 							champwheres.Add(new ChampWhere("mvtlig", string.Format("mvtlig.no_critmod IN (SELECT DISTINCT no_critmod FROM mvtlig WHERE no_mvtlig = {0}) AND mvtlig.no_mvtmagasin IN({1})", typemodele, StringSQL.GenerationIN(MvtMagasins))));
+							break;
+						case 3:
+							champwheres.Add(new ChampWhere("mvtlig", string.Format("mvtlig.no_critmod IN (SELECT no_critmod FROM critmod WHERE no_modele = {0}) AND mvtlig.no_mvtmagasin IN({1})", typemodele, StringSQL.GenerationIN(MvtMagasins))));
 							break;
 					}
 
