@@ -453,6 +453,12 @@ namespace norteRo.Metier.Mouvement
                         // or beyond the maximum are dropped. For example, with a maximum of 10,
                         // order 11 gives index 10 and is skipped.
                         int Ordre = (int)GrTailles["ordre"] - 1;
+                        if (Ordre < 0)
+                        {
+                            Ordre = Listaille.FindIndex(t => t._libtaille == null);
+                            if (Ordre < 0)
+                                Ordre = _ParamsValues.LocalComportement.NombreMaxTaille;
+                        }
                         if (Ordre < _ParamsValues.LocalComportement.NombreMaxTaille)
                         {
                             Listaille[Ordre]._libtaille = GrTailles;
