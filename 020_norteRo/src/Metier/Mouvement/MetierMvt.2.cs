@@ -165,10 +165,10 @@ namespace norteRo.Metier.Mouvement
               _LectureMvtMagasinAnnulation(ContexteMetier, (long)mvt["no_mvtmagasin"], (long)mvt["no_magasin"], mvt["no_magasinlien"], dicInst, OpMaj: (OpMaj)mvt["maj"]);
             }              
             break;
-          // Hitting a movement marked for deletion stops the whole pass, so the later movements
-          // are not marked and the saves of lots and serials below do not run.
+          // A movement marked for deletion is skipped and left unmarked; the pass goes on with
+          // the later movements.
           case (int)OpMaj.Effacer:
-            return;
+            continue;
           default:
             if (GetAnnuleBon())
             {
@@ -255,6 +255,8 @@ namespace norteRo.Metier.Mouvement
       //Initialisation des variables
       Dictionary<string, Instructions> DicInst = new Dictionary<string, Instructions>();
       HashSet<long> lstMvtClone = new HashSet<long>();
+      long _No_MagasinDemande = No_Magasin;
+      long _No_MagasinLienDemande = No_MagasinLien;
 
       //on clone tous les mouvements.
       foreach (TClassTable mvt in ListMvtMagasins)
@@ -274,8 +276,9 @@ namespace norteRo.Metier.Mouvement
 
 
         // For a store reception the requested store and linked store are swapped before use. The
-        // swap writes back into the parameters themselves, so it carries over to every following
-        // mvtmagasin in the loop.
+        // parameters are reset to the requested values for each mvtmagasin in the loop.
+        No_Magasin = _No_MagasinDemande;
+        No_MagasinLien = _No_MagasinLienDemande;
         if ((TypeRealMvt)mvt["typeent"] == TypeRealMvt.ReceptionStock)
         {
           long no = No_Magasin;
@@ -383,8 +386,8 @@ namespace norteRo.Metier.Mouvement
               {
 
                 // The outer parameters are filled from the first processed movement when they are
-                // 0, so later movements in the same loop no longer see 0 and reuse the same
-                // stores.
+                // 0, so later movements of the same cloned document no longer see 0 and reuse the
+                // same stores.
                 if (No_MagasinLien == 0 && No_MagasinLien2 != null)
                 {
                   No_MagasinLien =(long)No_MagasinLien2;                 
