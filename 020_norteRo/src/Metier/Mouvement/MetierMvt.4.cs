@@ -254,7 +254,7 @@ namespace norteRo.Metier.Mouvement
                     ContexteMetier.SQLReader(String.Format("SELECT code, no_critmod, no_libtaille FROM critcode LEFT JOIN code ON (code.no_code = critcode.no_code) WHERE code IN ({0})", StringSQL.GenerationINCote(codefinduspecifique)), row =>
                     {
                         String code = row.DataReader.GetString(0);
-                        String critmod = row.DataReader.GetString(1);
+                        String critmod = row.DataReader.GetInt64(1).ToString();
                         long libtaille = row.DataReader.GetInt64(2);
 
                         if (!convert.ContainsKey(critmod))
