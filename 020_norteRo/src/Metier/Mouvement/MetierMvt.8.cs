@@ -581,9 +581,10 @@ namespace norteRo.Metier.Mouvement
                 }
                 // Each line is linked to its model criterion through no_critmod, and that
                 // criterion's MagicNumber is passed on to SetPrix.
-                TClassTables Tables = (TClassTables)_ModeleEnCours.GetTables("critmod");
+                TClassTables Tables = (TClassTables)_ModeleEnCours?.GetTables("critmod");
 
 
+                if (Tables != null)
                 foreach (TClassTable i in (TClassTables)_MvtEnt.GetTables("mvtmagasin"))
                 {
                     foreach (TClassTable j in (TClassTables)i.GetTables("mvtlig"))
@@ -621,7 +622,8 @@ namespace norteRo.Metier.Mouvement
                         return;
                     }
                 }
-                TClassTables Tables = (TClassTables)_ModeleEnCours.GetTables("critmod");
+                TClassTables Tables = (TClassTables)_ModeleEnCours?.GetTables("critmod");
+                if (Tables != null)
                 foreach (TClassTable i in (TClassTables)_MvtEnt.GetTables("mvtmagasin"))
                 {
                     foreach (TClassTable j in (TClassTables)i.GetTables("mvtlig"))
@@ -667,7 +669,8 @@ namespace norteRo.Metier.Mouvement
             }
             lock (MutexRead)
             {
-                TClassTables Tables = (TClassTables)_ModeleEnCours.GetTables("critmod");
+                TClassTables Tables = (TClassTables)_ModeleEnCours?.GetTables("critmod");
+                if (Tables != null)
                 foreach (TClassTable i in (TClassTables)_MvtEnt.GetTables("mvtmagasin"))
                 {
                     foreach (TClassTable j in (TClassTables)i.GetTables("mvtlig"))
