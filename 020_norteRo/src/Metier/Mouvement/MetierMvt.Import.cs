@@ -64,8 +64,8 @@ namespace norteRo.Metier.Mouvement
                     ContexteMetier.ProgressTraitment.CancelCheck();
                     if (ligneTra.Tailles.Count == 0) continue;
 
-                    // Only a document that actually received quantities is closed. LastCle is
-                    // updated only here, so the first line with quantities never triggers a close.
+                    // Only a document that actually received quantities is closed. LastCle holds
+                    // the key of the last line that received quantities, so only a key change closes.
                     if (LignesOk && LastCle != CalculCleUniciteCritereImport(ligneTra))
                     {
                         // The header is forced to save even when only lines changed, then the
@@ -77,8 +77,8 @@ namespace norteRo.Metier.Mouvement
                         LastCle = CalculCleUniciteCritereImport(ligneTra);
                     }
                     // Each order tag is looked up in the database only once; an empty tag never
-                    // links to an order. A tag with no matching order still gets an empty list, so
-                    // the branch below treats it as linked.
+                    // links to an order. A tag with no matching order gets an empty list and no
+                    // shop, so the branch below does not treat it as linked.
                     if (ligneTra.TagCde != "")
                         if (!hTagCde.ContainsKey(ligneTra.TagCde))
                         {
@@ -108,7 +108,7 @@ namespace norteRo.Metier.Mouvement
                         // order-driven variant; emission and reception types map to
                         // EmissionVteCdeTra, and internal order or preparation types map to
                         // PrepaVteCdeTra. The receiving shop is taken from the order.
-                        if (ligneTra.TagCde != "" && hTagCde.ContainsKey(ligneTra.TagCde))
+                        if (ligneTra.TagCde != "" && hTagMAgasin.ContainsKey(ligneTra.TagCde))
                         {
                             // A type passed by the caller overrides the type on each line; Aucun
                             // means use the line's own type.
@@ -179,17 +179,17 @@ namespace norteRo.Metier.Mouvement
 
                         MvtTra.SetAutoCoefficient(AutoCoef);
                         DicMetierMvt.Add(key, MvtTra);
-                        // The close handler sees MvtTra through a captured variable, and the loop
-                        // reuses that variable, so the handler reads whatever document MvtTra
-                        // holds when closing happens. ClotureAuto is read at that time too.
+                        // The close handler works on the document created here, held in its own
+                        // variable. ClotureAuto is read when closing happens.
+                        MetierMvt mvtCloture = MvtTra;
                         MvtTra.BeginTransation(ContexteMetier, true, true).InterContexteTransaction.EvCloture += (sender, e) => {
                             if (ClotureAuto)
                             {
                                 // desactive le log
-                                MvtTra.SetValideMvt(ContexteMetier, false);
+                                mvtCloture.SetValideMvt(ContexteMetier, false);
                                 // force l'écriture journal
                                 Dictionary<string, MetierMvt> dt = new Dictionary<string, MetierMvt>();
-                                dt.Add("", MvtTra);
+                                dt.Add("", mvtCloture);
                                 EcritureJournalNegatif(ContexteMetier, true, dt, Log);
                             }
                         };
@@ -236,6 +236,7 @@ namespace norteRo.Metier.Mouvement
                             mvtTransfert.SetQuantite(ContexteMetier, taille.Ordre, taille.Qte);
                         }
                         LignesOk = true;
+                        LastCle = CalculCleUniciteCritereImport(ligneTra);
                     }
                 }
 
