@@ -221,10 +221,10 @@ namespace norteRo.Metier.Mouvement
 			/// <param name="MagasinRecepteur">Entete du magasin recepteur</param>
 			void _Ligne(MagicNumber MagasinEmetteur, MagicNumber MagasinRecepteur = null)
 			{
-				// Lines are created only when a receiving line already exists; with a receiving
+				// Lines are created only when no receiving line exists yet; with a receiving
 				// header both lines are created together, otherwise only the receiving line is
-				// replaced.
-				if (_MagicLigRecep != null)
+				// created.
+				if (_MagicLigRecep == null)
 				{
 					if (MagasinRecepteur != null)
 						_MetierMvt.AddLigneTransFert(MagasinEmetteur, MagasinRecepteur, _CritMod.MagicNumber, out _MagicLigEmis, out _MagicLigRecep);
