@@ -410,7 +410,7 @@ namespace norteRo.Metier.Mouvement
                                    ", RepCommon.StringSQL.GenerationIN(_ListNoEntCde), critKV.Key, tailKV.Key), (data) =>
                                     {
                                         contexteMetier.Logs.Warning(LoadResources.LoadPack.StringFormat("Le modèle [{0} {1} {2}] ne peut être réceptionné dans l'une des commandes sélectionnées car les fournisseurs ne sont pas compatibles", data.DataReader.GetString(data.DataReader.GetOrdinal("code_modele")).ToUpper(),
-                                            TemplateObjet.API.FormatString.SansChaineVide(data.DataReader.GetString(data.DataReader.GetOrdinal("niv1")), data.DataReader.GetString(data.DataReader.GetOrdinal("niv2")), data.DataReader.GetString(data.DataReader.GetOrdinal("niv3")), data.DataReader.GetString(data.DataReader.GetOrdinal("niv4"))), data.DataReader.GetString(data.DataReader.GetOrdinal("taille")).ToUpper()));
+                                            TemplateObjet.API.FormatString.SansChaineVide(LireTexte(data, "niv1"), LireTexte(data, "niv2"), LireTexte(data, "niv3"), LireTexte(data, "niv4")), LireTexte(data, "taille").ToUpper()));
                                     });
                                 }
                             }
@@ -663,21 +663,23 @@ namespace norteRo.Metier.Mouvement
             else
                 detcde.PA = detcde.PCF;
 
-            // Both PVTTC and PVHT are read through .Value, so only one of them given with the
-            // other null throws. The same goes for the row values: when only one column is
-            // non-null, GetDecimal on the other fails.
+            // Either price may be given alone; SetPV keeps the one the shop uses.
             if (tailKV.Value.PVTTC != null || tailKV.Value.PVHT != null)
-                detcde.SetPV(tailKV.Value.PVTTC.Value, tailKV.Value.PVHT.Value);
+                detcde.SetPV(tailKV.Value.PVTTC, tailKV.Value.PVHT);
             else if (!data.DataReader.IsDBNull(6) || !data.DataReader.IsDBNull(7))
-                detcde.SetPV(data.DataReader.GetDecimal(6), data.DataReader.GetDecimal(7));
+                detcde.SetPV(data.DataReader.IsDBNull(6) ? (decimal?)null : data.DataReader.GetDecimal(6), data.DataReader.IsDBNull(7) ? (decimal?)null : data.DataReader.GetDecimal(7));
 
             #endregion
 
             detcde.No_DetCde = no_detcde;
 
-            // This adds the whole detail quantity, not just ajqte. If the same detail already held
-            // quantity from an earlier row, UseQTE grows by more than ajqte.
-            tailKV.Value.UseQTE += detcde.Qte;
+            // Only the quantity placed by this row is counted.
+            tailKV.Value.UseQTE += ajqte;
+        }
+        private static string LireTexte(SQLReaderResult data, string colonne)
+        {
+            int i = data.DataReader.GetOrdinal(colonne);
+            return data.DataReader.IsDBNull(i) ? "" : data.DataReader.GetString(i);
         }
         Nullable<long> no_fournisseur = null;
         /// <summary>
