@@ -1570,7 +1570,7 @@ namespace norteRo.Metier.Mouvement
 					long no_magasin = Convert.ToInt64(row["no_magasin"]);
                     if (_DicNomMagasins.ContainsKey(no_magasin))
                     {
-                        SoldeMagasins.GetTables("soldeprix").RemoveAll();
+                        row.GetTables("soldeprix").RemoveAll();
                     }
 				}
 				if (_ModeleEnCours != null)
