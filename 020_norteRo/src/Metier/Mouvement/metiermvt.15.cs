@@ -847,8 +847,8 @@ namespace norteRo.Metier.Mouvement
                 MRC.SetMagasinReception(GetMagasinReception());
                 MRC.SetAllNoCollection(GetMvtEntNoCollection());
                 List<long> resultat_final = new List<long>();
-                // The keys include orders marked deleted, unlike GetNoCdes.
-                resultat_final.AddRange(_DicCde.Keys);
+                // Only orders still shown are passed, as listed by GetNoCdes.
+                resultat_final.AddRange(GetNoCdes());
                 MRC.AddEntCde(ContexteMetier, resultat_final);
 
                 MRC.SetAllCoefPa(_no_coefpaception);
