@@ -454,7 +454,7 @@ namespace norteRo.Metier.Vente
 
 			if (this._Bon["type_bon"] == null)
 				VoilaCeQuiNexistePas.Add(4);
-			else if (this.IsPourcentage() && this.GetBonTypeBon() != TType_Bon.BON_DEBIT)
+			else if (this.IsPourcentage() && this.GetBonTypeBon() != TType_Bon.BON_REMISE)
 				VoilaCeQuiNexistePas.Add(6);
 
 			if (this._Bon["libelle"] == null)
