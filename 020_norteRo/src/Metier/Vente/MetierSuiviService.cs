@@ -296,7 +296,7 @@ namespace norteRo.Metier.Vente
 			{
 				list.Add(2);
 			}
-			else if (_SuiviService.GetOldValue("no_no_ts_params") == null || (long)_SuiviService["no_ts_params"] != (long)_SuiviService.GetOldValue("no_no_ts_params"))
+			else if (_SuiviService.GetOldValue("no_ts_params") == null || (long)_SuiviService["no_ts_params"] != (long)_SuiviService.GetOldValue("no_ts_params"))
 			{
 				MetierTicketService metierTicketService = MetierTicketService.LoadFromTicketService(ContexteMetier, GetTSSuivieNoTSParams().ToString());
 				if (!metierTicketService.InfoService.Suivi)
