@@ -490,8 +490,10 @@ namespace norteRo
                                 }
                                 if (FormatString.IsNumeric(Temp))
                                 {
-                                    Action = TAction.Multiplicateur;
-                                    Multiple = Convert.ToInt32(Temp);
+                                    if (int.TryParse(Temp, out Multiple))
+                                    {
+                                        Action = TAction.Multiplicateur;
+                                    }
                                 }
                                 else
                                 {
@@ -1105,6 +1107,11 @@ namespace norteRo
                         Query += string.Format("r{0}.champ LIKE '{1}%'", Compt, wd.Trim());
                         ++Compt;
                     }
+                }
+
+                if (Compt == 0)
+                {
+                    return;
                 }
 
                 if (ChampRecherche.Length == 8 && FormatString.IsEntier(ChampRecherche))
