@@ -28,15 +28,14 @@ namespace norteRo.StockMini
 
         /// <summary>
         /// Lower priority first, except that priority 0 never wins the "smaller" test. Ties go by
-        /// name, ignoring case. When the 0 side is x, it falls through to the name comparison, so
-        /// the ordering is not symmetric.
+        /// name, ignoring case. Priority 0 sorts after every non-zero priority.
         /// </summary>
         public static int SortByPriorite(Fournisseur x, Fournisseur y)
         {
             if (x.Priorite != y.Priorite)
             {
-                if (x.Priorite < y.Priorite && x.Priorite != 0) return -1;
-                if (x.Priorite > y.Priorite) return 1;
+                if (x.Priorite < y.Priorite && x.Priorite != 0 || y.Priorite == 0) return -1;
+                if (x.Priorite > y.Priorite || x.Priorite == 0) return 1;
             }
             if (String.Compare(x.Nom, y.Nom, true) < 0) return -1;
             else if (String.Compare(x.Nom, y.Nom, true) > 0) return 1;
