@@ -80,7 +80,7 @@ namespace norteRo.StockMini
                 if (nosFourn != null)
                 {
                     Fournisseur nouv = new Fournisseur(nosFourn, SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("f_nom")),
-                                         SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("p_no_priofournisseur")),
+                                         SqlDataResult.DataReader.IsDBNull(SqlDataResult.DataReader.GetOrdinal("p_no_priofournisseur")) ? "" : SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("p_no_priofournisseur")),
                                          SqlDataResult.DataReader.GetInt32(SqlDataResult.DataReader.GetOrdinal("p_priorite")),
                                          SqlDataResult.DataReader.GetInt32(SqlDataResult.DataReader.GetOrdinal("p_priorite_flag"))  == 1,
                                          SqlDataResult.DataReader.GetDecimal(SqlDataResult.DataReader.GetOrdinal("franco")));
