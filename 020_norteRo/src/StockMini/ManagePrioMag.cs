@@ -94,12 +94,13 @@ namespace norteRo.StockMini
                     if (!nosMags.Contains(nosMag))
                     {
                         nosMags.Add(nosMag);
+                        int flagPrio = SqlDataResult.DataReader.IsDBNull(SqlDataResult.DataReader.GetOrdinal("p_prio_flag")) ? 0 : SqlDataResult.DataReader.GetInt32(SqlDataResult.DataReader.GetOrdinal("p_prio_flag"));
                         Magasin mag = new Magasin(nosMag, SqlDataResult.DataReader.GetInt32(SqlDataResult.DataReader.GetOrdinal("m_ordermagasin")),
                                             SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("m_code_mag")), SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("m_nom")),
-                                            SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("s_nom")), SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("m_ville")),
-                                            SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("p_no_priomagasin")), SqlDataResult.DataReader.GetInt32(SqlDataResult.DataReader.GetOrdinal("p_prio_emetteur")),
-                                            SqlDataResult.DataReader.GetInt32(SqlDataResult.DataReader.GetOrdinal("p_prio_recepteur")), (SqlDataResult.DataReader.GetInt32(SqlDataResult.DataReader.GetOrdinal("p_prio_flag")) & 0x01) == 0x01,
-                                            (SqlDataResult.DataReader.GetInt32(SqlDataResult.DataReader.GetOrdinal("p_prio_flag")) & 0x02) == 0x02);
+                                            (SqlDataResult.DataReader.IsDBNull(SqlDataResult.DataReader.GetOrdinal("s_nom")) ? string.Empty : SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("s_nom"))), SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("m_ville")),
+                                            (SqlDataResult.DataReader.IsDBNull(SqlDataResult.DataReader.GetOrdinal("p_no_priomagasin")) ? null : SqlDataResult.DataReader.GetString(SqlDataResult.DataReader.GetOrdinal("p_no_priomagasin"))), (SqlDataResult.DataReader.IsDBNull(SqlDataResult.DataReader.GetOrdinal("p_prio_emetteur")) ? 0 : SqlDataResult.DataReader.GetInt32(SqlDataResult.DataReader.GetOrdinal("p_prio_emetteur"))),
+                                            (SqlDataResult.DataReader.IsDBNull(SqlDataResult.DataReader.GetOrdinal("p_prio_recepteur")) ? 0 : SqlDataResult.DataReader.GetInt32(SqlDataResult.DataReader.GetOrdinal("p_prio_recepteur"))), (flagPrio & 0x01) == 0x01,
+                                            (flagPrio & 0x02) == 0x02);
                         // A shop goes into E and/or R only if the emitter or receiver profile
                         // lists it, so it may end up in neither.
                         if (InfosMagasins.CreateFromProfilEmetteurOnly(SGBDM.Magasins).GetByNo(mag.No_Magasin) != null)
@@ -239,9 +240,9 @@ namespace norteRo.StockMini
         {
             Instructions instrucs = new Instructions();
             // One change anywhere triggers rewriting every shop, so the whole order is saved
-            // together. Only shops in the E dictionary are written.
+            // together. Shops in either dictionary are written once.
             bool addInstructions = false;
-            foreach (Magasin m1 in _MagasinsE.Values)
+            foreach (Magasin m1 in _MagasinsE.Values.Union(_MagasinsR.Values))
             {
                 if (m1.PrioriteR_Orig != m1.PrioriteR || m1.PrioriteE_Orig != m1.PrioriteE || m1.ActifE != m1.ActifE_Orig || m1.ActifR != m1.ActifR_Orig)
                 {
@@ -251,7 +252,7 @@ namespace norteRo.StockMini
             }
             if (addInstructions)
             {
-                foreach (Magasin m1 in _MagasinsE.Values)
+                foreach (Magasin m1 in _MagasinsE.Values.Union(_MagasinsR.Values))
                 {
                     // Flag repacks the two active bits: 1 for emitter and 2 for receiver.
                     Field[] fieldsPrioMag = new Field[] { new Field("no_profil", UserParams.No_Profil), new Field("no_magasin", m1.No_Magasin),
