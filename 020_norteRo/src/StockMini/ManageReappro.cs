@@ -852,7 +852,7 @@ namespace norteRo.StockMini
                                         {
                                             StockArticle SArt = _ArtsSupplyingReappro[Dic.Key][noMag];
                                             SArt.OrdrePrio = i;
-                                            if (_Args.AppAutreMagasin && _Args.DepotSpecial && !_Args.PrioritesMagasin.MagasinsR[codeT].ActifE)
+                                            if (_Args.AppAutreMagasin && _Args.DepotSpecial && !_Args.PrioritesMagasin.MagasinsR[codeT].ActifR)
                                             {
                                                 SArt.StockIdeal = 0;
                                                 SArt.StockIdealOrigin = 0;
@@ -1765,6 +1765,7 @@ namespace norteRo.StockMini
                 }
             }
             Stats.ChangeToStep(4, dicCommande.Count);
+            List<MetierEntrer> cdesIgnorees = new List<MetierEntrer>();
             // Closing happens in the transaction's closure event, so orders are closed only as
             // part of the commit.
             ctx.Transaction(true, false).EvCloture += (sender, e) =>
@@ -1773,7 +1774,8 @@ namespace norteRo.StockMini
                 {
                     foreach (MetierEntrer DEntrer in dicCommande.Values)
                     {
-                        DEntrer.Cloture(ctx);
+                        if (!cdesIgnorees.Contains(DEntrer))
+                            DEntrer.Cloture(ctx);
                     }
                 }
             };
@@ -1783,8 +1785,8 @@ namespace norteRo.StockMini
                 {
                     string nomagasin = string.Format("{0}-{1}", DEntrer.GetOneNoMagasin(), DEntrer.GetAllNoFournisseur());
                     // With a minimum order value required, orders under a positive threshold are
-                    // skipped and not saved. They still remain in dicCommande, so the closure
-                    // handler and the CreateCde notifications also reach them.
+                    // skipped and not saved. They are neither closed nor reported to CreateCde
+                    // listeners.
                     if (Franco)
                     {
                         string nofourn = DEntrer.GetAllNoFournisseur().ToString();
@@ -1792,6 +1794,7 @@ namespace norteRo.StockMini
                         {
                             if (DicFournisseur[nofourn].Franco > 0M && dicPht[nomagasin] < DicFournisseur[nofourn].Franco)
                             {
+                                cdesIgnorees.Add(DEntrer);
                                 continue;
                             }
                         }
@@ -1840,7 +1843,8 @@ namespace norteRo.StockMini
                 {
                     foreach (MetierEntrer DEntrer in dicCommande.Values)
                     {
-                        this.CreateCde(this, new CreateCdeEventArgs(DEntrer.GetOneCodeEnt().ToString(), DEntrer.GetAllLibelle()));
+                        if (!cdesIgnorees.Contains(DEntrer))
+                            this.CreateCde(this, new CreateCdeEventArgs(DEntrer.GetOneCodeEnt().ToString(), DEntrer.GetAllLibelle()));
                     }
                 }
             }
