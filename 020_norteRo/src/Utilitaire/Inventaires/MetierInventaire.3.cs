@@ -348,7 +348,7 @@ namespace norteRo.Utilitaire.Inventaires
                             SaisieDirecteInfos infos = new SaisieDirecteInfos(entandmagsai);
                             
                             infos.PositionGrilleTaille = SqlDataResult.DataReader.GetInt32(2);
-                            infos.No_Article = SqlDataResult.DataReader.GetInt64(0);
+                            infos.No_Article = SqlDataResult.DataReader.IsDBNull(0) ? (long?)null : SqlDataResult.DataReader.GetInt64(0);
                             infos.No_Magasin = no_magasin;
                             infos.Code_barres = SqlDataResult.DataReader.GetString(4).Trim();
                             infos.CurrentStock = SqlDataResult.DataReader.GetInt32(6);
