@@ -476,7 +476,7 @@ namespace torbeZo
                             ralrifen_Systeme.Utilitaire.FidelisaApi.customer retourFa = fa.PostClient(customer);
                             if (retourFa.uuid == null)
                                 retourFa = customer;
-                            if (retourFa.uuid != null)
+                            if (!string.IsNullOrEmpty(retourFa.uuid))
                             {
                                 fa.AffectationDuCodeCodeBarres(ctx, Convert.ToInt64(no_membre), retourFa);
                                 ctx.SendToReplicateur(new InsInsertMagic("cachemembre", new Field("cle", retourFa.uuid), new Field("no_membre", no_membre)), RepPriorities.Normale, JobTypes.Rejouer_ici, null, false);
@@ -578,12 +578,13 @@ namespace torbeZo
                             string raison = string.Format("Correction point sur vente {0}-{1:000000} caisse {2} magasin {3} du {4:d}",(donnee.n_debit & 0x3FFF), (donnee.n_debit >> 14),donnee.caisse, donnee.code_magasin, donnee.date_vte);
                             fa.PostPoint(ctx, donnee.no_carte, donnee.n_point, raison);
                             // On enregistre le fait de la remonté de ces points
-                        }
-                        finally
-                        {
                             Instructions Instructs = new Instructions();
                             Instructs.Add(new InsUpdateMagic("ligvte", new Field[] { new UField("fidelite", 1, "+", "0") }, donnee.no_ligvte.ToString()));
                             ctx.SendToReplicateur(Instructs, RepPriorities.Normale, JobTypes.Rejouer_ici, new string[] { donnee.no_magasin.ToString() }, false, false);
+                        }
+                        catch (Exception ex)
+                        {
+                            erreur.AppendLine(ex.ToString());
                         }
                     }
                 }
