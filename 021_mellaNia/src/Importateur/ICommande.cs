@@ -608,6 +608,7 @@ namespace mellaNia.Importateur
 								if (!_AModifier(lignecde.No_Magasin))
 								{
 									MessageErr(LoadResources.LoadPack.StringFormat("Le code magasin ({0}) n'est pas défini, le fichier est ignoré", lignecde.Magasin.ToUpper()));
+									contextemetier.RollBack();
 									return;
 								}
 							}
@@ -618,6 +619,7 @@ namespace mellaNia.Importateur
 								if (!_AModifier(lignecde.No_Collection))
 								{
 									MessageErr(LoadResources.LoadPack.StringFormat("Le code collection ({0}) n'est pas défini, le fichier est ignoré", lignecde.Collection.ToUpper()));
+									contextemetier.RollBack();
 									return;
 								}
 							}
@@ -676,6 +678,7 @@ namespace mellaNia.Importateur
 										if (cpte > 1)
 										{
 											MessageErr(LoadResources.LoadPack.StringFormat("Il y a plus d'une entête de commande pour le  tag {0}", tag.ToUpper()));
+											contextemetier.RollBack();
 											return;
 										}
 										if (cpte == 0 && (TBool)_InfoImportation[OptionImportion.Qte_Ann].Donnee == TBool.True)
@@ -840,7 +843,7 @@ namespace mellaNia.Importateur
 									if (_ForcerMonnaies)
 									{
 										Elem.AddPaMonnaies(this._MetierMonnaiesParites.GetPariteNoMonnaies(), taille.PCFfile, IA_Monnaie.Actif ? taille.Pa_Reelfile : (taille.PCFfile * _Coef_Pa));
-										Elem.SetPV2(taille.Pvfile, taille.Pvfile);
+										Elem.SetPV2(taille.Pvfile, taille.PvHTfile);
 									}
 									if ((TBool)_InfoImportation[OptionImportion.ModifCde].Donnee == TBool.True) // C'est pour recalculer les quantités restant à livrer
 									{
