@@ -276,10 +276,11 @@ namespace mellaNia.Importateur
 		private void AddTaille(TemplateObjet.ProgressTraitment Source, LigneRec ligneRec, string No_Article, string No_LibTaille, decimal PCF, decimal PA, decimal PV, int Qte, decimal PVHT)
 		{
 			ContexteMetier ContexteMetier = this._IExtracteur.CreateContexteMetier(Source);
-			// Sizes are keyed by article number, so a second file line for the same article is
-			// never applied; it is reported as a second entry only when the size-control option is
-			// off.
-			if (!ligneRec.Tailles.ContainsKey(No_Article))
+			// Sizes are keyed by article number, or by size number when there is no article, so a
+			// second file line for the same article is never applied; it is reported as a second
+			// entry only when the size-control option is off.
+			string CleTaille = No_Article != "" ? No_Article : "-" + No_LibTaille;
+			if (!ligneRec.Tailles.ContainsKey(CleTaille))
 			{
 				int Chg = 0;
 				structureTaille Taille = new structureTaille();
@@ -481,7 +482,7 @@ namespace mellaNia.Importateur
 				// if the force option is set; otherwise nothing is written for it.
 				if (Chg > 0 || this._InfoImportation[OptionImportion.ForceLeBonDeChangementDePrix].TBool == TBool.True)
 				{
-					ligneRec.Tailles.Add(No_Article, Taille);
+					ligneRec.Tailles.Add(CleTaille, Taille);
 				}
 			}
 			else
@@ -613,13 +614,14 @@ namespace mellaNia.Importateur
 					if (ligne.Tailles.Count != 0)
 					{
 						// When the store or collection number is missing, it is looked up again by
-						// its code; if it is still missing, saving stops without committing.
+						// its code; if it is still missing, saving stops and is rolled back.
 						if (!this._AModifier(ligne.No_Magasin) && ICMag.Actif)
 						{
 							ligne.No_Magasin = this.NoMagasin(Source, ligne.Magasin.Replace("'", "''"));
 							if (!this._AModifier(ligne.No_Magasin))
 							{
 								this.MessageErr(LoadPack.StringFormat("Le code magasin ({0}) n'est pas défini, le fichier est ignoré", ligne.Magasin.ToUpper()));
+								CtxMetier.RollBack();
 								return;
 							}
 						}
@@ -630,6 +632,7 @@ namespace mellaNia.Importateur
 							if (!this._AModifier(ligne.No_Collection))
 							{
 								this.MessageErr(LoadPack.StringFormat("Le code collection ({0}) n'est pas défini, le fichier est ignoré", ligne.Collection.ToUpper()));
+								CtxMetier.RollBack();
 								return;
 							}
 						}
@@ -678,7 +681,7 @@ namespace mellaNia.Importateur
 
 							foreach (structureTaille Taille in ligne.Tailles.Values)
 							{
-								InfoChamp ICPA = this._InfoImportation[ChampDImportation.PA];
+								InfoChamp ICPA = this._InfoImportation[ChampDImportation.PA_Reel];
 
 								// Ajout des détails car il n'y en a pas
 								MetierEntrer.Detail det = eGDLigne.GetDetail(Convert.ToInt64(Taille.No_LibTaille));
