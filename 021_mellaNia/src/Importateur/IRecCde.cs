@@ -618,6 +618,7 @@ namespace mellaNia.Importateur
                             if (!_AModifier(TraitRec.No_Magasin))
                             {
                                 MessageErr(LoadPack.StringFormat("Le code magasin ({0}) n'est pas défini, le fichier est ignoré", TraitRec.Magasin.ToUpper()));
+                                contexteMetier.RollBack();
                                 return;
                             }
                         }
@@ -629,6 +630,7 @@ namespace mellaNia.Importateur
                             if (!_AModifier(TraitRec.No_Collection))
                             {
                                 MessageErr(LoadPack.StringFormat("Le code collection ({0}) n'est pas défini, le fichier est ignoré", TraitRec.Collection.ToUpper()));
+                                contexteMetier.RollBack();
                                 return;
                             }
                         }
@@ -687,7 +689,7 @@ namespace mellaNia.Importateur
                                     this._MetierMonnaiesParites.GetPariteNoMonnaies(),
                                     Convert.ToInt64(TraitRec.No_Magasin),
                                     Taille.PCFfile, (iCoefPa.Actif ? Taille.PA_Reelfile : (Taille.PCFfile * _Coef_Pa)),
-                                    Taille.Pvfile, Taille.PvHT);
+                                    Taille.Pvfile, Taille.PvHTfile);
 
                             }
 
