@@ -559,6 +559,7 @@ namespace mellaNia.Importateur
                             if (!_AModifier(Ligne.No_Magasin))
                             {
                                 this.MessageErr(LoadPack.StringFormat("Le code magasin ({0}) n'est pas défini, le fichier est ignoré", Ligne.Magasin.ToUpper()));
+                                contextemetier.RollBack();
                                 return;
                             }
                         }
@@ -570,6 +571,7 @@ namespace mellaNia.Importateur
                             if (!_AModifier(Ligne.No_Collection))
                             {
                                 this.MessageErr(LoadPack.StringFormat("Le code collection ({0}) n'est pas défini, le fichier est ignoré", Ligne.Collection.ToUpper()));
+                                contextemetier.RollBack();
                                 return;
                             }
                         }
