@@ -163,7 +163,7 @@ namespace mellaNia.Importateur
 
 
                     InfoChamp = _InfoImportation[ChampDImportation.PVT];
-                    if (InfoChamp.Actif) currentLigneReservation.PVTTTC = InfoChamp.ChampNumeric;
+                    if (InfoChamp.Actif && !currentLigneReservation.Annulation) currentLigneReservation.PVTTTC += InfoChamp.ChampNumeric;
 
                     Reader.ContextReturnData = new object[] { No_Critmod, No_LibTaille };
 
