@@ -145,8 +145,8 @@ namespace mellaNia.TacheCron
                                                 try
                                                 {
                                                     // A failed download is logged and the loop goes on
-                                                    // with the next file. The name is already in Ghost,
-                                                    // so it can still be deleted from the server later.
+                                                    // with the next file. The name is taken out of Ghost,
+                                                    // so it is not deleted from the server later.
                                                     _FtpClient.Download(ctx.ProgressTraitment, infoFTP.Name, DirectoryExtraction.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + infoFTP.Name);
                                                 }
                                                 catch (Exception ex)
@@ -156,6 +156,7 @@ namespace mellaNia.TacheCron
                                                     // the failure.
                                                     InfoWrite();
                                                     _WriteException(ex);
+                                                    Ghost.Remove(infoFTP.Name);
                                                 }
                                             }
                                             else
@@ -545,8 +546,7 @@ namespace mellaNia.TacheCron
                             int index = SqlDataResult.DataReader.GetInt32(2);
 
                             // More stored photos than files counts as a change. Fewer stored
-                            // photos leaves testmodification false, so with a partial match the
-                            // sequence is not rewritten.
+                            // photos is checked once all rows are read.
                             if (cpt >= name_files.Count)
                             {
                                 testmodification = true;
@@ -561,10 +561,14 @@ namespace mellaNia.TacheCron
                         }
                     };
                 Sql.Execute(ctx.ProgressTraitment);
+                if (cpt > 0 && cpt < name_files.Count)
+                {
+                    testmodification = true;
+                }
 
-                // cpt == 0 covers a critmod without photos. It also covers a first photo that
-                // differs, so that case is rewritten even when Modifier is false.
-                if (cpt == 0 || (testmodification && _Configuration.Modifier))
+                // cpt == 0 without a change covers a critmod without photos. A first photo that
+                // differs counts as a change and is rewritten only when Modifier is set.
+                if ((cpt == 0 && !testmodification) || (testmodification && _Configuration.Modifier))
                 {
                     MetierSequencePhoto Photo = new MetierSequencePhoto(ctx.UserParams);
                     // Passing the previous sequence number lets the save replace it rather than
@@ -684,7 +688,7 @@ namespace mellaNia.TacheCron
             {
                 // Each inner exception gets its own error entry. Newlines become <br/> because the
                 // log is shown as HTML.
-                _Ulog.Error(e.Message.Replace("\n", "<br/>") + "<br/><br/><i>" + e.Source.Replace("\n", "<br/>") + e.StackTrace.Replace("\n", "<br/>") + "</i>");
+                _Ulog.Error(e.Message.Replace("\n", "<br/>") + "<br/><br/><i>" + (e.Source ?? "").Replace("\n", "<br/>") + (e.StackTrace ?? "").Replace("\n", "<br/>") + "</i>");
                 e = e.InnerException;
             }
         }
