@@ -142,9 +142,9 @@ namespace mellaNia.Utilitaire
         {
             while (e != null)
             {
-                // Source and StackTrace are dereferenced without a null check.
+                // Source and StackTrace may be null for an exception that was never thrown.
                 _ULog.Warning(e.Message.Replace("\n", "<br/>") + "<br/><br/><i>" +
-                    e.Source.Replace("\n", "<br/>") + e.StackTrace.Replace("\n", "<br/>") + "</i>");
+                    (e.Source ?? "").Replace("\n", "<br/>") + (e.StackTrace ?? "").Replace("\n", "<br/>") + "</i>");
 
                 e = e.InnerException;
             }

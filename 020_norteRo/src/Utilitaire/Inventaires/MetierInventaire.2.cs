@@ -427,7 +427,7 @@ namespace norteRo.Utilitaire.Inventaires
                     }
                     while (toto != null)
                     {
-                        ulog.Error(toto.Message.Replace("\n", "<br/>") + "<br/><br/><i>" + toto.Source.Replace("\n", "<br/>") + toto.StackTrace.Replace("\n", "<br/>") + "</i>");
+                        ulog.Error(toto.Message.Replace("\n", "<br/>") + "<br/><br/><i>" + (toto.Source ?? "").Replace("\n", "<br/>") + (toto.StackTrace ?? "").Replace("\n", "<br/>") + "</i>");
                         toto = toto.InnerException;
                     }
                 }
