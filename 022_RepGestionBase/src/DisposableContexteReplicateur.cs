@@ -36,7 +36,8 @@ namespace RepGestionBase
             }
             catch
             {
-                env.Daemon.SqlPool.Delock(sqlConnection);
+                if (NeedDispose)
+                    env.Daemon.SqlPool.Delock(sqlConnection);
                 throw;
             }
         }
@@ -59,7 +60,8 @@ namespace RepGestionBase
             }
             catch
             {
-                daemon.SqlPool.Delock(sqlConnection);
+                if (NeedDispose)
+                    daemon.SqlPool.Delock(sqlConnection);
                 throw;
             }
         }
