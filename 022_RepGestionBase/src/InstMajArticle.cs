@@ -682,18 +682,20 @@ namespace RepGestionBase
                         else if (_ControlCrit.No_Code == No_CodeInterne)
                         {
                             string SQL_1;
+                            int NbMaj = 0;
                             try
                             {
-                                SQL_1 = string.Format("UPDATE critcode SET no_critcode = '{1}', no_libtaille = '{2}' WHERE no_code = '{0}'",
+                                SQL_1 = string.Format("UPDATE critcode SET no_critmod = '{1}', no_libtaille = '{2}' WHERE no_code = '{0}'",
                                                        No_CodeInterne, _No_CritMod, _No_LibTaille);
                                 _Cmd.CommandText = SQL_1;
-                                _Cmd.ExecuteNonQuery();
+                                NbMaj = _Cmd.ExecuteNonQuery();
                             }
                             catch { }
                             /* --- Tenter aussi un insert */
+                            if (NbMaj < 1)
                             try
                             {
-                                SQL_1 = string.Format("INTERT INTO critcode (no_critcode, no_libtaille, no_code) VALUES ('{1}', '{2}', '{0}')",
+                                SQL_1 = string.Format("INSERT INTO critcode (no_critmod, no_libtaille, no_code) VALUES ('{1}', '{2}', '{0}')",
                                                        No_CodeInterne, _No_CritMod, _No_LibTaille);
                                 _Cmd.CommandText = SQL_1;
                                 _Cmd.ExecuteNonQuery();
