@@ -106,7 +106,7 @@ namespace RepGestionBase.Replication
 						strMax = CodeMaximum(InstructionInsert);
 						if (strMax != null && strMax != "")
 						{
-							if (Ctrl.IsMatch(strMax) && Val.CompareTo(strMax) < 0)
+							if (Ctrl.IsMatch(strMax) && Convert.ToDecimal(Val) < Convert.ToDecimal(strMax))
 							{
 								Val = strMax;
 							}
