@@ -377,6 +377,11 @@ namespace RepGestionBase.Replication
 
                             SauvegardeErreur(zip, sha256stream, ListErreur);
 
+                            string typedateaudit;
+                            DateTime debutaudit;
+                            DateTime finaudit;
+                            CalculDate(typeGeneneration, DateTraitement, false, out typedateaudit, out debutaudit, out finaudit);
+
                             foreach (string repertoire in Directory.GetDirectories(Path.Combine(ContexteMetier.Daemon.Config.ZonePath, "audit-nf525")))
                             {
                                 foreach (string sousrepertoire in Directory.GetDirectories(repertoire))
@@ -391,15 +396,21 @@ namespace RepGestionBase.Replication
                                             filtre = string.Format("audit-nf525-{0:yyyyMM}*-NUR{1}.log", DateTraitement, ContexteMetier.NUR);
                                             break;
                                         case TypeGeneneration.AnneDate:
-                                            filtre = string.Format("audit-nf525-{0:yyyy}*-NUR{1}.log", DateTraitement, ContexteMetier.NUR);
+                                            filtre = string.Format("audit-nf525-*-NUR{1}.log", DateTraitement, ContexteMetier.NUR);
                                             break;
                                     }
 
                                     // The audit logs come from every subfolder under audit-nf525.
                                     // The pattern matches the exact day, every day of the month,
-                                    // or every day of the calendar year of DateTraitement.
+                                    // or every day of the twelve months ending with the month of DateTraitement.
                                     foreach (string file in Directory.GetFiles(sousrepertoire, filtre))
                                     {
+                                        if (typeGeneneration == TypeGeneneration.AnneDate)
+                                        {
+                                            string moisaudit = Path.GetFileName(file).Substring(12, 6);
+                                            if (string.CompareOrdinal(moisaudit, debutaudit.ToString("yyyyMM")) < 0 || string.CompareOrdinal(moisaudit, finaudit.ToString("yyyyMM")) > 0)
+                                                continue;
+                                        }
                                         AddFile(file, "audit-nf525/" + new DirectoryInfo(repertoire).Name, zip, sha256stream);
                                     }
                                 }
