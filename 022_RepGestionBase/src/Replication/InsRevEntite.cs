@@ -121,9 +121,9 @@ namespace RepGestionBase.Replication
                     }
                     // Every key goes through SqlLiteral, so quotes in the value cannot break the
                     // WHERE clause.
-                    queryM += $"s.no_societe = {SqlLiteral(NoM.Value)}";
+                    queryM += $"s.no_societe = {SqlLiteral(NoM.Value)} ORDER BY m.no_magasin";
                     queryS += $"s.no_societe = {SqlLiteral(NoM.Value)}";
-                    queryRM += $"s.no_societe = {SqlLiteral(NoM.Value)}";
+                    queryRM += $"s.no_societe = {SqlLiteral(NoM.Value)} ORDER BY s.no_magasin";
                     queryRS += $"s.no_societe = {SqlLiteral(NoM.Value)}";
                     // Calul des différence avec la dernière version de rev_entite
                     CalculRev(metier, queryRS, last_md5);
