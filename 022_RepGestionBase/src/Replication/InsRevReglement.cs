@@ -103,7 +103,7 @@ namespace RepGestionBase.Replication
 
 				string query = "SELECT v.no_reglement, v.libelle, v.libellecourt, v.type_reg, v.flag, v.no_monnaies, m.nom FROM reglement AS v LEFT JOIN monnaies as m USING(no_monnaies) WHERE ";
 
-				string querycreate = "SELECT v.no_reglement, v.libelle, v.libellecourt, v.type_reg, v.flag, v.no_monnaies, v.libelledevise FROM rev_reglement AS v LEFT JOIN reglement USING(no_rev_reglement) WHERE ";
+				string querycreate = "SELECT v.no_reglement, v.libelle, v.libellecourt, v.type_reg, v.flag, v.no_monnaies, v.libelledevise FROM rev_reglement AS v INNER JOIN reglement USING(no_rev_reglement) WHERE ";
 				
 				Field fieldnoreglement = _Fields.ReturnObjectIfExists("no_reglement");
 				ContexteMetier ContexteMetier = GetContexteMetier(Operation);
