@@ -103,7 +103,7 @@ namespace RepGestionBase.Replication
 	
 					// The "created" query reads the row's current rev_user revision through
 					// no_rev_user.
-					string querycreate = "SELECT v.no_profil, v.code_user, v.nom, v.prenom, 0 FROM vendeur AS v1 LEFT JOIN rev_user as v USING(no_rev_user) WHERE ";
+					string querycreate = "SELECT v.no_vendeur, v.code_user, v.nom, v.prenom, 0 FROM vendeur AS v1 LEFT JOIN rev_user as v USING(no_rev_user) WHERE ";
 					
 					ContexteMetier ContexteMetier = GetContexteMetier(Operation);
 						
