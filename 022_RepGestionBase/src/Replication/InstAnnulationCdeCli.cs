@@ -216,7 +216,7 @@ namespace RepGestionBase.Replication
 
                         foreach (_detvte D in _Detvtes)
                         {
-                            if (D.Qte > 0)
+                            if (D.Qte > 0 && QteCdeCli > 0)
                                 if (D.No_CritMod == NoTransfert && D.No_LibTaille == NoLibTaille)
                                 {
                                     int Qte = QteCdeCli;
@@ -225,6 +225,7 @@ namespace RepGestionBase.Replication
                                     ls.Add(string.Format("UPDATE detvte SET qteres = qteres + {0} WHERE no_detvte = '{1}'", Qte, D.No_Detvte));
                                     ls.Add(string.Format("UPDATE si_detcdecli SET qte_exp = qte_exp + {0} WHERE no_si_detcdecli = '{1}'", Qte, reader.GetString(1)));
                                     D.Qte -= Qte;
+                                    QteCdeCli -= Qte;
                                 }
                         }
                     }
@@ -351,9 +352,9 @@ namespace RepGestionBase.Replication
                 if (!(f.Champ.IndexOf("no_") >= 0))
                 {
                     if (_Fixe)
-                        Set += string.Format(" , {0} = '{1}'", f.Champ , f.Value);
+                        Set += string.Format(" , {0} = '{1}'", f.Champ , Echappe(f.Value));
                     else
-                        Set += string.Format(" , {0} = {0} + '{1}'", f.Champ, f.Value);
+                        Set += string.Format(" , {0} = {0} + '{1}'", f.Champ, Echappe(f.Value));
                 }
             }
 
@@ -363,6 +364,11 @@ namespace RepGestionBase.Replication
                 throw new UEG_Exception(16777305 , new object[] {});
 
             return string.Format(sql, Set, this.Fields.ValeurChamp(ChampInterne()));
+        }
+
+        private static string Echappe(object valeur)
+        {
+            return (valeur == null ? "" : valeur.ToString()).Replace("'", "''");
         }
 
         protected internal override void _WriteSql(Operation Operation , double Version , NoReturns NoReturns)

@@ -86,6 +86,7 @@ namespace RepGestionBase.Replication {
                                             string.Format("UPDATE si_detcdecli SET qte_exp = qte_exp + ({0}) WHERE no_si_detcdecli = '{1}'",
                                             qteTest, _Litteral(query.GetString(1))));
                                 detVte.Qte -= qteTest;
+                                qte -= qteTest;
                             }
                         }
                     }
