@@ -273,6 +273,27 @@ namespace Tests.LanveTo
             finally { f.Close(); }
         }
 
+        // A setting's choices given as enum values: the stored ticks are applied and read back.
+        [Fact]
+        public void ChoiceList_OfEnumValues_TicksTheStoredValue_AndGivesItBack()
+        {
+            var liste = new ControlList("Jours", new object[] { DayOfWeek.Monday, DayOfWeek.Friday });
+            liste.Value = "Friday\n";
+            Assert.Equal("Friday\n", liste.Value);
+            Assert.Equal(new object[] { DayOfWeek.Friday }, liste.RawValue);
+        }
+
+        // The advanced-mode button, shown advanced from its designer code, then placed on a window that has no maximum size.
+        [Fact]
+        public void AdvancedModeButton_OnAWindowWithoutMaximumSize_LeavesItResizable()
+        {
+            var bouton = new VBAvancer { Checked = true };
+            var f = new Form();
+            f.Controls.Add(bouton);
+            Assert.Equal(System.Drawing.Size.Empty, f.MaximumSize);
+            f.Dispose();
+        }
+
         [Fact]
         public void ReportDefinitionPicker_ListsTheSharedReportsOfTheDatabase_AndGivesTheChosenOne()
         {

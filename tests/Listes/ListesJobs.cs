@@ -138,6 +138,27 @@ namespace Tests.Listes
             }
         }
 
+        // A plain list sorted on an amount column (currency): typing an amount finds its row.
+        [Fact]
+        public void SearchOnAnAmountColumnFindsTheTypedAmount()
+        {
+            using (Form f = new Form())
+            {
+                BListView liste = new BListView { Dock = DockStyle.Fill };
+                BColumnHeader montant = new BColumnHeader("Montant", 100) { FormatChamp = RepCommon.ColumnCasing.Monnaie };
+                liste.Columns.Add(montant);
+                BListViewItemCollection items = new BListViewItemCollection();
+                foreach (long m in new long[] { 30, 7, 12 })
+                    items.Add(new BListViewItem((object)m));
+                liste.Items = items;
+                f.Controls.Add(liste);
+                f.Show();
+                liste.TrieColonne(montant, false);
+                liste.Recherche("12");
+                Assert.Equal(12L, liste.Items[liste.RechercheEnAttente].data[0].donnee);
+            }
+        }
+
         [Fact]
         public void LayoutIsSavedAndLoadedBack()
         {
