@@ -189,6 +189,39 @@ namespace Tests.FicheStock
             }
         }
 
+        // The record's "Photos" tab (ListePhoto): two colours share one photo sequence, a third has no photo; its
+        // button that gives each colour a sequence of its own runs to the end, past the colour without a photo.
+        [Fact]
+        public void Photos_GivesEachColourItsOwnSequence_BesideAColourWithoutPhoto()
+        {
+            long n = Modele();
+            long sequence = Jobs.Sql("INSERT INTO sequencephoto (nom) VALUES ('Photos 003') RETURNING no_sequencephoto");
+            Jobs.Sql("UPDATE critmod SET no_sequencephoto = @p1 WHERE no_critmod = @p0", n, sequence);
+            Jobs.Sql("INSERT INTO critmod (no_critmod, no_modele, libelle, no_sequencephoto) VALUES (@p0 + 1, @p0, 'Vert', NULL), (@p0 + 2, @p0, 'Rouge', @p1)", n, sequence);
+            using (Erreurs erreurs = new Erreurs())
+            {
+                var f = (global::FicheStock.FSMere)Entree("&Analyses|&Fiche Stock").Launch();
+                try
+                {
+                    var fiche = Champ<global::FicheStock.TabFicheStock>(f, "tabFicheStock1");
+                    f.SelectModele(n.ToString());
+                    TabPage modele = fiche.conteneurTabForm1.TabPages.Cast<TabPage>().Single(p => p.Text == "Fiche Modèle");
+                    fiche.conteneurTabForm1.SelectedTab = modele;
+                    var record = Champ<global::FicheStock.ParamModeleModif>(modele.Controls[0], "paramModeleModif1");
+                    Jobs.Pump(() => Champ<Control>(record, "vTextBoxCodeModele").Text == "M" + n);
+                    var onglets = Champ<AvForm.FormFlottante.ConteneurTabForm>(record, "vTabControlMain");
+                    onglets.SelectedTab = onglets.TabPages.Cast<TabPage>().Single(p => p.Text == "Photos");
+                    Jobs.Pump(() => Tous<global::FicheStock.Modele.BlockPhoto>(onglets.SelectedTab).Count() == 3);
+                    var separer = Champ<ToolStripButton>(Tous<global::FicheStock.Modele.ListePhoto>(onglets.SelectedTab).Single(), "vToolRep");
+                    Assert.True(separer.Visible);
+                    separer.PerformClick();
+                    Jobs.Pump(() => !separer.Visible || erreurs.Liste.Count > 0);
+                    Assert.Empty(erreurs.Liste);
+                }
+                finally { f.Close(); }
+            }
+        }
+
         // The model choice entry "Fiche Stock" (PluginSelectModele): the card opens on the chosen models (the filter
         // of the list they were chosen in).
         [Fact]
@@ -408,6 +441,25 @@ namespace Tests.FicheStock
                 }
                 finally { f.Close(); }
             }
+        }
+
+        // "Analyses|Editions photos" is open to a profile that holds the photo editions right, not to one that holds
+        // the cash register's movement right alone.
+        [Fact]
+        public void EditionsPhotos_IsOpenToTheProfilesWithThePhotoEditionsRight()
+        {
+            PluginManager m = Plugins();
+            Func<string, bool> ouvert = droits =>
+            {
+                m.Attrib(LienSGBDM.SGBDM.Replicateur.CurrentLicence, IOLicence.Rights.FromString(droits));
+                return m.GetAllEntries().Single(e => e.Title == "&Analyses|Editions &photos").Enabled;
+            };
+            try
+            {
+                Assert.True(ouvert("STOCK_EditionsPhotos"));
+                Assert.False(ouvert("CAISSE_REGMVTCaisse2"));
+            }
+            finally { Plugins(); }
         }
 
         // The stock card's "Code article" tab: its labels button (after a supervisor's right, the admin lacks it) opens
