@@ -82,9 +82,15 @@ namespace Tests.galreTo
                 Db.Scalar("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, stock, pva) VALUES (@p0, @p1, @p2, @p0, 3, 25)", No + 4, No, No + 1);
                 A.AdherentSync.Magasins = new List<string> { (No + 4).ToString() };
                 A.AdherentSync.ImportationCde = false;
+                // Other settings, their own daily pass on the same day: the supplier orders exported (copied to A.URL's folder).
+                A.AdherentSync.ImportationRef = false;
+                A.AdherentSync.ExportationCde = true;
+                A.URL = new global::NetworkLayer.Utilitaires.VNWURL { Path = Donnees };
                 MellaNiaJobs.Lancer(typeof(TacheJalrelix), A.ToXml());
                 Assert.Contains(Marche.Etat["stock"], L => ((string)L).StartsWith((CodeMagasin + 1) + ";" + S + ";3;"));
                 Assert.Contains(Marche.Etat["stock"], L => ((string)L).StartsWith(CodeMagasin + ";" + S + ";4;"));
+                // The model has no level 2 to 4 nor category: empty fields, and each line's last field closed.
+                Assert.Contains(File.ReadAllLines(Directory.GetFiles(Donnees, "CDEFourn-*.csv")[0]), L => L.StartsWith("\"" + S + "\";\"J" + C + "\";\"vert" + C + "\";\"\";\"\";\"\";") && L.EndsWith(";\"\""));
             }
             finally { Marche.Stop(); }
 

@@ -153,7 +153,8 @@ namespace Tests.iCatalog
             Form r = Ouvert<global::iCatalog.UserInterface.AddReglement>();
             Champ<AvTextBox.AvRechFile>(r, "avRechFileRegl").Choix = n.ToString();
             Champ<NumericUpDown>(r, "vNumericUpDownMontant").Value = 20;
-            Enregistre(p, () => Appelle(r, "vButtonValider_Click", null, EventArgs.Empty));
+            // Valider pressed a second time while the payment is being saved: still one payment.
+            Enregistre(p, () => { Appelle(r, "vButtonValider_Click", null, EventArgs.Empty); Champ<Button>(r, "vButtonValider").PerformClick(); });
             Assert.Equal(1, Jobs.Sql("SELECT COUNT(*) FROM si_cdecli_regl WHERE no_si_entcdecli = @p0 AND no_reglement = @p0 AND montant = 20", n));
             p.Close();
             f.Close();
