@@ -108,6 +108,7 @@ namespace Tests.GestionVte
             Jobs.Pump(() => !creation.Visible);
             long no = Jobs.Sql("SELECT no_bon FROM bon WHERE libelle = @p0", libelle);
             Assert.Equal(25, Jobs.Sql("SELECT montant::int FROM bon WHERE no_bon = @p0", no));
+            object emis = global::Tests.RepGestionBase.Db.Scalar("SELECT date_emis::text FROM bon WHERE no_bon = @p0", no);
             Jobs.Pump(() => Enumerable.Range(0, browse.Items.Count).Any(i => Convert.ToString(browse.GetChampDeReference(i)) == no.ToString()));
 
             // Modified in the list's record window (ModifBons).
@@ -120,6 +121,8 @@ namespace Tests.GestionVte
             vlibelle.Text = libelle + " modifié";
             Appelle(record, "Valider");
             Jobs.Pump(() => Jobs.Sql("SELECT count(*) FROM bon WHERE no_bon = @p0 AND libelle = @p1", no, libelle + " modifié") == 1);
+            // The modification keeps the voucher's issue date.
+            Assert.Equal(emis, global::Tests.RepGestionBase.Db.Scalar("SELECT date_emis::text FROM bon WHERE no_bon = @p0", no));
 
             // Printed on the ticket printer: the voucher's code under its barcode, then marked printed.
             string code = Convert.ToString(global::Tests.RepGestionBase.Db.Scalar("SELECT c.code FROM bon AS b JOIN code AS c USING (no_code) WHERE b.no_bon = @p0", no)).Trim();
@@ -133,6 +136,14 @@ namespace Tests.GestionVte
             Assert.EndsWith("\x1D" + "VB\0", ticket);
             liste.Close();
             global::Tests.RepGestionBase.Db.RelireNumeros("code", "bon");
+        }
+
+        [Fact]
+        public void ClaviersTactiles_AKeySequenceBecomesTheKeysTyped()
+        {
+            // A digit whose code shares bits with Caps Lock, and a function key with Control.
+            Assert.Equal("4", global::GestionVte.Tactile.ControleTactile.ConvertKeys(Keys.D4));
+            Assert.Equal("^{F5}", global::GestionVte.Tactile.ControleTactile.ConvertKeys(Keys.Control | Keys.F5));
         }
 
         [Fact]

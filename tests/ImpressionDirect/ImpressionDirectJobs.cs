@@ -74,6 +74,10 @@ namespace Tests.ImpressionDirect
             Assert.Contains("Quantité totale", imprime);
             Assert.EndsWith("\x1D" + "VB\0", imprime);
 
+            // Printed again by the same printer: the second ticket has its header too.
+            ticket.Print(new ContexteFrontEnd(new ProgressTraitment()), new Port.Params.OptionSaisieBarre { No_Entetes = { prep } });
+            Assert.Contains("PRÉPARATIONS DE TRANSFERTS\n", Cp850.GetString(File.ReadAllBytes(ports[0])).Substring(imprime.Length));
+
             // A ticket printer without a port refuses to print.
             Assert.Throws<logger.UEG_Exception>(() => new ImpressionTransfert().Print(new ContexteFrontEnd(new ProgressTraitment()), new Port.Params.OptionSaisieBarre { No_Entetes = { prep } }));
         }

@@ -37,6 +37,11 @@ namespace Tests.Parametrage
                 Jobs.Champ<VegaControl.Templates.VButtonTemplate>(Controle, "vOk").PerformClick();
                 Jobs.Pump(() => Application.OpenForms.OfType<FromBornArrondi>().Any());
                 var Borne = Application.OpenForms.OfType<FromBornArrondi>().First();
+                // The rounding step's down arrow at its minimum keeps the minimum.
+                var Pas = Jobs.Champ<VegaControl.VNumericUpDown>(Borne, "vNRound1");
+                Pas.Value = Pas.Minimum;
+                Pas.DownButton();
+                Assert.Equal(Pas.Minimum, Pas.Value);
                 Jobs.Champ<VegaControl.VNumericUpDown>(Borne, "vNBorne").Value = 20;
                 Jobs.Champ<VegaControl.AvComboBoxEnum>(Borne, "vCType").SelectedIndex = (int)BorneArrondi.TypeArrondi.Superieur;
                 Jobs.Champ<VegaControl.Templates.VButtonTemplate>(Borne, "vOk").PerformClick();
