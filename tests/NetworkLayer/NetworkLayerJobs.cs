@@ -153,6 +153,7 @@ namespace Tests.NetworkLayer
             ftp.Login(tt);
             string local = Path.GetTempFileName(), back = local + ".back", name = "job3-" + protocol + ".txt";
             File.WriteAllText(local, string.Concat(Enumerable.Repeat("données FTP\n", 5000)));
+            ftp.Upload(tt, new MemoryStream(File.ReadAllBytes(local), 0, 10000), name + ".uploading"); // an upload cut short, resumed below
             ftp.Upload(tt, local, name);
             Assert.Contains(name, ftp.GetFileList(tt, "*"));
             ftp.Download(tt, name, back);
@@ -169,7 +170,7 @@ namespace Tests.NetworkLayer
         {
             string marker = Guid.NewGuid().ToString("N");
             string maildir = "/home/" + User + "/Maildir/new/" + marker + ".eml";
-            File.WriteAllText(maildir, "From: a@b.c\r\nSubject: essai " + marker + "\r\n\r\n.ligne pointée\r\ncorps\r\n");
+            File.WriteAllText(maildir, "From: a@b.c\r\nSubject: essai " + marker + "\r\nContent-Transfer-Encoding: 8bit\r\n\r\n.ligne pointée\r\ncorps\r\n");
             var tt = new ProgressTraitment();
             var pop = new Pop3MailClient();
             pop.Connect(tt, VNWURL.FromString("pop3://" + User + ":" + Pass + "@127.0.0.1:1110/"));
@@ -181,7 +182,7 @@ namespace Tests.NetworkLayer
                 if (m.GetHeaderValue("Subject", "") == "essai " + marker) mine = m;
             }
             Assert.NotNull(mine);
-            Assert.Contains("ligne pointée", mine.MessageBody);
+            Assert.Contains("ligne pointée" + Environment.NewLine + "corps", mine.MessageBody);
             pop.Delete(tt, mine);
             pop.Disconnect(tt);
 
