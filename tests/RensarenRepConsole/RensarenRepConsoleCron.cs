@@ -141,6 +141,8 @@ namespace Tests.RensarenRepConsole
             long n = Nouveau();
             string ville = "Lyon" + n;
             Db.Scalar("INSERT INTO code_postal (no_code_postal, code_poste, ville, no_pays) VALUES (@p0, '69001', @p1, 16385)", n, ville);
+            // Un code postal sans pays (pas de ligne dans pays) ne doit pas arrêter le lot
+            Db.Scalar("INSERT INTO code_postal (no_code_postal, code_poste, ville) VALUES (@p0 + 1, '69002', @p1)", n, "Sanspays" + n);
             // Le service de cartes : l'adresse que 019 GeoLocalisation nomme, atteinte par le mandataire HTTP (http_proxy) de cette machine
             var Cartes = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
             Cartes.Start();

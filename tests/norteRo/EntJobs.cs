@@ -120,6 +120,13 @@ namespace Tests.norteRo
                 object NoArticle = Db.Scalar("SELECT no_article FROM article WHERE no_critmod = @p0 AND no_libtaille = @p1 AND no_magasin = 16385", NoCrit, Tailles[1]);
                 Assert.NotNull(NoArticle);
                 Assert.Equal(3, Convert.ToInt32(Db.Scalar("SELECT d.qt_liv FROM detmvt AS d JOIN ligmvt AS l USING(no_ligmvt) WHERE l.no_critmod = @p0 AND d.no_article = @p1", NoCrit, NoArticle)));
+
+                // Bon validé (maj 0) : son annulation le marque annulé et enregistre sa copie négative
+                long No = Convert.ToInt64(Db.Scalar("SELECT no_entmvt FROM ligmvt WHERE no_critmod = @p0", NoCrit));
+                Db.Scalar("UPDATE entmvt SET maj = 0 WHERE no_entmvt = @p0", No);
+                MetierEntrer.Annulation(Ctx, "mvt", No);
+                Assert.True((bool)Db.Scalar("SELECT annulation FROM entmvt WHERE no_entmvt = @p0", No));
+                Assert.Equal(-3, Convert.ToInt32(Db.Scalar("SELECT d.qt_liv FROM detmvt AS d JOIN ligmvt AS l USING(no_ligmvt) WHERE l.no_critmod = @p0 AND d.qt_liv < 0", NoCrit)));
             }
         }
 

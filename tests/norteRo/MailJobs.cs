@@ -196,6 +196,18 @@ namespace Tests.norteRo
         }
 
         [Fact]
+        public void ServiceMessageFillsItsTokensWhateverTheirCaseBesideTheCardCodeAndTheServiceCode()
+        {
+            using (DisposableContexteReplicateur Ctx = Contexte(false))
+            {
+                long Membre = Client(Ctx, "Service " + Db.Code(), "", Portable());
+                string Carte = (string)Db.Scalar("SELECT max(cod.code) FROM carte AS c JOIN codecarte USING(no_carte) JOIN code AS cod USING(no_code) WHERE c.no_membre = @p0", Membre);
+                Assert.Equal("Bonjour Léa, carte " + Carte + ", service S12",
+                    MetierMailing.GetPublicPostageClient(Ctx, "Bonjour # prenom #, carte #CodeBarres#, service #Code#", no_membre: Membre, code: "S12"));
+            }
+        }
+
+        [Fact]
         public void CustomerAndPointChangesArePostedAndTheCardShowsTheServicesPointsAndGains()
         {
             string Code = Db.Code();

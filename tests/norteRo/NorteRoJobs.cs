@@ -75,6 +75,24 @@ namespace Tests.norteRo
         }
 
         [Fact]
+        public void OnlyADiscountVoucherMayBeAPercentage()
+        {
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+            {
+                foreach (TType_Bon Type in new[] { TType_Bon.BON_REMISE, TType_Bon.BON_DEBIT })
+                {
+                    var Bon = new global::norteRo.Metier.Vente.MetierBon();
+                    Bon.SetBonTypeBon(Ctx, Type);
+                    Bon.SetBonDateEmis(Ctx, DateTime.Today);
+                    Bon.SetBonNoMonnaies(1);
+                    Bon.SetBonLibelle("Remise");
+                    Bon.SetBonP100(10);
+                    Assert.Equal(Type == TType_Bon.BON_REMISE ? new List<int>() : new List<int> { 6 }, Bon.ListCheckData(Ctx));
+                }
+            }
+        }
+
+        [Fact]
         public void BrowseDefinitionImportedIsLoadedIntoTheBrowseCache()
         {
             string Guid = "browse-" + Db.Code();

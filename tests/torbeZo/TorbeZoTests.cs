@@ -103,6 +103,25 @@ namespace Tests.torbeZo
         }
 
         [Fact]
+        public void LandlineTypedInTheMobileFieldIsMovedToTheLandlineField()
+        {
+            using (DisposableContexteReplicateur Ctx = Contexte())
+            {
+                long NoPays = 16384L * 900 + new Random().Next(1, 1000000);
+                Db.Scalar("INSERT INTO pays (no_pays, pays, regextel1, regextel2) VALUES (@p0, @p1, '^0[67][0-9]{8}$', '^0[1-5][0-9]{8}$')", NoPays, "p" + Db.Code());
+                MetierClient C = MetierClient.CreateClient(Ctx);
+                C.SetMembreNom("Morel");
+                C.SetAdressesNoPays(NoPays);
+                C.SetFamilleClientNoMagasin(99019);
+                C.SetNoTypeCarte(1);
+                C.SetMembreTel1("0145000000");
+                Assert.Empty(C.ListCheckData(Ctx));
+                Assert.Equal("", C.GetMembreTel1());
+                Assert.Equal("0145000000", C.GetMembreTel2());
+            }
+        }
+
+        [Fact]
         public void MembersMoveBetweenHouseholds()
         {
             using (DisposableContexteReplicateur Ctx = Contexte())
