@@ -128,7 +128,7 @@ namespace RepGestionBase.Replication
 
 		private void _LienCritCode()
 		{
-			if (TypeInstruction == RepCommon.TypeInstruction.Print && _Instructions.Count == 0)
+			if (TypeInstruction == RepCommon.TypeInstruction.Insert && _Instructions.Count == 0)
 			{
 				Fields fi = new Fields();
 
