@@ -65,7 +65,7 @@ namespace RepGestionBase.Replication
                 _ContextMetier.SQLReader(value, delegate (SQLReaderResult data)
                 {
                     int nb = data.DataReader.GetInt32(0);
-                    if (nb > 0)
+                    if (nb > 0 && !data.DataReader.IsDBNull(3))
                     {
                         Commandbon = string.Format("UPDATE bon SET n_retour = '{0}', date_retour = '{2}' WHERE no_bon = '{1}'", nb, _No_Bon, StringSQL.FormatSQLDate(data.DataReader.GetDateTime(3)));
                     }
