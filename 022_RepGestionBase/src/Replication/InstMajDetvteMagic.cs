@@ -202,6 +202,7 @@ namespace RepGestionBase.Replication
                         {
                             // Lines already marked as processed are skipped, so the sales counters
                             // are not incremented twice.
+                            sortir = true;
                             if (read.GetInt32(12) != (int)RepCommon.Maj.Maj)
                             {
 
