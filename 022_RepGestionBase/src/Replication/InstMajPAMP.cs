@@ -76,7 +76,7 @@ namespace RepGestionBase.Replication
                     try
                     {
                         _SQLResult = new DataZalvaren(_Command.ExecuteReader()); //au cas où le nombre de lignes serait trop grand
-                        if (!_SQLResult.Read())
+                        if (!_SQLResult.Read() || (_SQLResult.IsDBNull(0) && _SQLResult.IsDBNull(1)))
                         {
                             return; //si on a aucun article, on fait rien;
                         }
