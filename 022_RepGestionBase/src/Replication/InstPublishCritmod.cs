@@ -116,7 +116,7 @@ namespace RepGestionBase.Replication
                 }
 
                 // Query 0 reads the model's hierarchy. Query 1 reads its themes. A LEFT JOIN with
-                // no match yields a null column, and GetString cannot read that.
+                // no match yields a null column, read as an empty key.
                 SQLDirectReader = new SQLDirectReader(Operation._SqlConnection, new SQLQuery[] {
                             new SQLQuery(
                                     UID: 0,
@@ -191,7 +191,7 @@ namespace RepGestionBase.Replication
                                     UID: 10,
                                     Query: $"SELECT no_theme FROM si_theme WHERE no_si_site = '{SqlText(no_si_site)}' {where_themes}"
                                 )
-                    });
+                    }.Where(q => !q.Query.EndsWith(" = ''")).ToArray()); // an empty key is no number: nothing to look up
                 SQLDirectReader.DatasTraitment += verifyExists_DatasTraitment;
                 SQLDirectReader.ContextReturnData = _data;
                 SQLDirectReader.Execute(Operation._OperationProgressTraitment);
@@ -375,15 +375,26 @@ namespace RepGestionBase.Replication
                 {
                     Reader.CancelCheck();
 
-                    _data.no_marque = SqlDataResult.DataReader.GetString(0);
-                    _data.no_rayon = SqlDataResult.DataReader.GetString(1);
-                    _data.no_famille = SqlDataResult.DataReader.GetString(2);
-                    _data.no_sous_famille = SqlDataResult.DataReader.GetString(3);
-                    _data.no_modele = SqlDataResult.DataReader.GetString(4);
-                    _data.no_categorie1 = SqlDataResult.DataReader.GetString(5);
-                    _data.no_categorie2 = SqlDataResult.DataReader.GetString(6);
-                    _data.no_categorie3 = SqlDataResult.DataReader.GetString(7);
-                    _data.no_categorie4 = SqlDataResult.DataReader.GetString(8);
+                    _data.no_marque = Convert.ToString(SqlDataResult.DataReader.GetValue(0));
+                    _data.no_rayon = Convert.ToString(SqlDataResult.DataReader.GetValue(1));
+                    _data.no_famille = Convert.ToString(SqlDataResult.DataReader.GetValue(2));
+                    _data.no_sous_famille = Convert.ToString(SqlDataResult.DataReader.GetValue(3));
+                    _data.no_modele = Convert.ToString(SqlDataResult.DataReader.GetValue(4));
+                    _data.no_categorie1 = Convert.ToString(SqlDataResult.DataReader.GetValue(5));
+                    _data.no_categorie2 = Convert.ToString(SqlDataResult.DataReader.GetValue(6));
+                    _data.no_categorie3 = Convert.ToString(SqlDataResult.DataReader.GetValue(7));
+                    _data.no_categorie4 = Convert.ToString(SqlDataResult.DataReader.GetValue(8));
+
+                    // A null column reads as "" and has no record to create.
+                    _data.create_marque = _data.no_marque != "";
+                    _data.create_rayon = _data.no_rayon != "";
+                    _data.create_famille = _data.no_famille != "";
+                    _data.create_sous_famille = _data.no_sous_famille != "";
+                    _data.create_modele = _data.no_modele != "";
+                    _data.create_categorie1 = _data.no_categorie1 != "";
+                    _data.create_categorie2 = _data.no_categorie2 != "";
+                    _data.create_categorie3 = _data.no_categorie3 != "";
+                    _data.create_categorie4 = _data.no_categorie4 != "";
                 }
             }
             else
