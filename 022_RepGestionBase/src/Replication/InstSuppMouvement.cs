@@ -252,7 +252,10 @@ namespace RepGestionBase.Replication
                                         Qte = num5,
                                         PA = num5 * ((decimal)objArray3[7])
                                     };
-                                    plan3.NTailles.Add(item);
+                                    if (plan3 != null)
+                                    {
+                                        plan3.NTailles.Add(item);
+                                    }
                                 }
                                 pM = (decimal)objArray3[5];
                                 flag = (bool)objArray3[8];
