@@ -77,7 +77,7 @@ namespace RepGestionBase.Replication
             public void Close()
             {
                 if (_BufferMemoire != null) _BufferMemoire = null;
-                else _Writer.Close();
+                else if (_Writer != null) _Writer.Close();
             }
 
             public void CreateCommitReader(VNWSlot Slot)
@@ -89,8 +89,12 @@ namespace RepGestionBase.Replication
                 if (_BufferMemoire != null) _Cpt = 0;
                 else
                 {
-                    _Writer.Flush();
-                    _Writer.Close();
+                    if (_Writer != null)
+                    {
+                        _Writer.Flush();
+                        _Writer.Close();
+                        _Writer = null;
+                    }
                     _StreamReader = new StreamReader(NameFileComplete, Encoding.UTF8);
                 }
             }
@@ -501,6 +505,15 @@ namespace RepGestionBase.Replication
                             catch
                             {
                                 HaveOpToOut = false;
+                                try
+                                {
+                                    if (SqlTransaction.Connection != null)
+                                    {
+                                        _AnnulBuffer();
+                                        SqlTransaction.Rollback();
+                                    }
+                                }
+                                catch { }
                                 SqlTransaction = null;
                                 throw;
                             }
