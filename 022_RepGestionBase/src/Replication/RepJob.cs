@@ -340,7 +340,7 @@ namespace RepGestionBase.Replication
 			Sql.Append(Convert.ToUInt32(F));
 			Sql.Append("', ");
 			Sql.Append("'");
-			Sql.Append(V);
+			Sql.Append(V.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			Sql.Append("', ");
 			Sql.Append("'");
 			Sql.Append(TO);
@@ -428,9 +428,9 @@ namespace RepGestionBase.Replication
 			}
 
 			if (WithInstructions)
-				Sql.AppendFormat("UPDATE operations SET flag = '{0}', version = '{1}', maj = '{2}', rs = '{3}', instruction = '{4}'", Convert.ToUInt32(F), V, StringSQL.FormatSQLDateTime(UT), Convert.ToInt32(RS), RInsts);
+				Sql.AppendFormat("UPDATE operations SET flag = '{0}', version = '{1}', maj = '{2}', rs = '{3}', instruction = '{4}'", Convert.ToUInt32(F), V.ToString(System.Globalization.CultureInfo.InvariantCulture), StringSQL.FormatSQLDateTime(UT), Convert.ToInt32(RS), RInsts);
 			else
-				Sql.AppendFormat("UPDATE operations SET instruction = '', opsize = 0, flag = '{0}', version = '{1}', maj = '{2}', rs = '{3}'", Convert.ToUInt32(F), V, StringSQL.FormatSQLDateTime(UT), Convert.ToInt32(RS));
+				Sql.AppendFormat("UPDATE operations SET instruction = '', opsize = 0, flag = '{0}', version = '{1}', maj = '{2}', rs = '{3}'", Convert.ToUInt32(F), V.ToString(System.Globalization.CultureInfo.InvariantCulture), StringSQL.FormatSQLDateTime(UT), Convert.ToInt32(RS));
 
 			if ((F & OperationFlag.Erreur) == OperationFlag.Erreur && LastError != null && LastError != "")
 			{
