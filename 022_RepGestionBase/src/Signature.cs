@@ -63,8 +63,11 @@ namespace RepGestionBase
             // back, and zero is used when neither query returned a row.
             contextemetier.SQLReader($@"SELECT sum(rg) FROM modreg WHERE no_ligvte = {No_LigVte} and rg > 0", delegate (SQLReaderResult data)
             {
-                chaine.Append($@"{FormatNF525DocumentDecimal(data.DataReader.GetDecimal(0))},");
-                test = true;
+                if (!data.DataReader.IsDBNull(0))
+                {
+                    chaine.Append($@"{FormatNF525DocumentDecimal(data.DataReader.GetDecimal(0))},");
+                    test = true;
+                }
             });
             if (!test)
             {
@@ -334,7 +337,7 @@ namespace RepGestionBase
                 chaine.Append($@",{FormatNF525DocumentDecimal(data.DataReader.GetDecimal(1))},");
                 chaine.Append($@"{FormatNF525DocumentDecimal(data.DataReader.GetDecimal(2))},");
                 chaine.Append($@"{FormatNF525DocumentGDH(data.DataReader.GetDateTime(3))},");
-                chaine.Append($@"{data.DataReader.GetString(3)},");
+                chaine.Append($@"{data.DataReader.GetValue(4)},");
             });
             String first = "N";
             string oldsigne = "";
@@ -391,7 +394,7 @@ namespace RepGestionBase
                 chaine.Append($@",{FormatNF525DocumentDecimal(data.DataReader.GetDecimal(1))},");
                 chaine.Append($@"{FormatNF525DocumentDecimal(data.DataReader.GetDecimal(2))},");
                 chaine.Append($@"{FormatNF525DocumentGDH(data.DataReader.GetDateTime(3))},");
-                chaine.Append($@"{data.DataReader.GetString(3)},");
+                chaine.Append($@"{data.DataReader.GetValue(4)},");
             });
             String first = "N";
             string oldsigne = "";
