@@ -68,7 +68,13 @@ namespace RepGestionBase.Utilitaire.IMessage
         /// </summary>
         ~MetierMsgAttachement()
         {
-            Finished();
+            try
+            {
+                Finished();
+            }
+            catch (Exception)
+            {
+            }
         }
 
         /// <summary>
