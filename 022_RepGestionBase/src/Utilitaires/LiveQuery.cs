@@ -26,10 +26,9 @@ namespace RepGestionBase.Utilitaires
 		public enum Queries
 		{
 			/// <summary>
-			/// Both placeholders are {0}, so this query uses the first argument for the shop and
-			/// for the article.
+			/// The first argument is the shop and the second argument is the article.
 			/// </summary>
-			[Description("Stock pour la taille {0} et le magasin {0}"), SqlQueryAttribute("SELECT * FROM article WHERE no_magasin = '{0}' AND no_article = '{0}'")]
+			[Description("Stock pour la taille {1} et le magasin {0}"), SqlQueryAttribute("SELECT * FROM article WHERE no_magasin = '{0}' AND no_article = '{1}'")]
 			StockTailleMagasin,
 			[Description("Achats du membre {0}"), SqlQueryAttribute("SELECT " +
 				"e.date_vte," +
