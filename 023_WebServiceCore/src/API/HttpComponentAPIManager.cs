@@ -1098,7 +1098,7 @@ namespace WebServiceCore.API
                                             }
                                             else
                                             {
-                                                if (parameter.DefaultValue == null || parameter.DefaultValue.GetType() == parameter.ParameterType)
+                                                if (parameter.DefaultValue == null || parameter.DefaultValue.GetType() == (Nullable.GetUnderlyingType(parameter.ParameterType) ?? parameter.ParameterType))
                                                     methodArgs[argIndex] = parameter.DefaultValue;
                                                 else
                                                     throw new LException( "paramètre '{0}' manquant", parameter.Name);
