@@ -17,6 +17,7 @@ namespace WebServiceCore
     public class OwnedTraitment : ProgressTraitment, IDisposable
     {
         private ConcurrentDictionary<string, ProgressTraitment> _Threads;
+        private string _Key;
         public OwnedTraitment(HttpRequest request, ProgressTraitment traitmentTOOwn = null)
             : base(request.Logs)
         {
@@ -33,7 +34,8 @@ namespace WebServiceCore
                 if (traitmentTOOwn == null)
                     traitmentTOOwn = this;
                 // Keyed by ToString(), so a second task with the same text is not added.
-                _Threads.TryAdd(traitmentTOOwn.ToString(), traitmentTOOwn);
+                _Key = traitmentTOOwn.ToString();
+                _Threads.TryAdd(_Key, traitmentTOOwn);
             }
         }
 
@@ -42,9 +44,8 @@ namespace WebServiceCore
             if (_Threads != null)
             {
                 ProgressTraitment t;
-                // Removes by this object's own key, so a task registered for another object is
-                // only removed if its ToString() matches.
-                _Threads.TryRemove(this.ToString(), out t);
+                // Removes by the key the owned task was registered under.
+                _Threads.TryRemove(_Key, out t);
             }
         }
     }
