@@ -123,10 +123,10 @@ namespace WebServiceCore.SecurityPolicy.Parser
                 switch (c[0])
                 {
                     case '(':
-                        if (keyword.Length > 0)
+                        if (keyword.Length > 0 || (security != null && lastOperation == 0))
                             throw new Exception("il manque l'opérateur avant le bloc (");
                         // A block right after another operand with no operator in between is
-                        // dropped, since operation 0 keeps the current policy.
+                        // rejected, since operation 0 would keep the current policy.
                         security = AggrSecurity(security, Parse(reader), lastOperation);
                         lastOperation = 0;
                         break;
