@@ -100,5 +100,19 @@ namespace Tests.RepGestionBase
             }
             Assert.Null(Db.Scalar("SELECT no_marque FROM marque WHERE code = @p0", Annule));
         }
+
+        [Fact]
+        public void CriterionPublishedToASite_ItsModelWithoutFamilyNorCategories()
+        {
+            long n = 16384L * 1000 + new Random().Next(1, 1 << 30);
+            Db.Scalar("INSERT INTO si_site (no_si_site, libelle, site_type, no_magasin) VALUES (@p0, 'Site', 1, 16385)", n);
+            Db.Scalar("INSERT INTO modele (no_modele, code_modele, libelle) VALUES (@p0, 'P' || @p0, 'Jupe')", n);
+            Db.Scalar("INSERT INTO critmod (no_critmod, no_modele, libelle) VALUES (@p0, @p0, 'Bleu')", n);
+            InstPublishCritmod I = new InstPublishCritmod("si_critmod", new Field[] { new Field("published", 1), new Field("no_si_site", n), new Field("no_critmod", n) });
+            I.TypeInstruction = TypeInstruction.Dis;
+            Send(I);
+            Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT count(*) FROM si_critmod WHERE no_si_site = @p0 AND no_critmod = @p0 AND published = 1", n)));
+            Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT count(*) FROM si_modele WHERE no_si_site = @p0 AND no_modele = @p0", n)));
+        }
     }
 }
