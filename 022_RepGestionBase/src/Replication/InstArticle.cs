@@ -87,13 +87,13 @@ namespace RepGestionBase.Replication
             {
                 if (!_Operation._EspaceOperation._DicCritmod.ContainsKey(No_CritMod))
                 {
-                    _Execute(string.Format("SELECT pm FROM critmod WHERE no_critmod = '{0}'", EchapperSql(No_CritMod)),
+                    _Execute(string.Format("SELECT pm FROM critmod WHERE no_critmod = '{0}'", StringSQL.AddSlash(No_CritMod)),
                         (Reader, SqlDataResult) =>
                         {
                             SqlDataResult.DataReader.Read();
                             _Operation._EspaceOperation._DicCritmod.Add(No_CritMod, SqlDataResult.DataReader.GetBoolean(0));
                         });
-                    _Execute(string.Format("SELECT DISTINCT cc.no_libtaille FROM critcode AS cc LEFT JOIN code AS c ON(cc.no_code = c.no_code) WHERE cc.no_critmod = '{1}' AND c.type = {0}", 0, EchapperSql(No_CritMod)),
+                    _Execute(string.Format("SELECT DISTINCT cc.no_libtaille FROM critcode AS cc LEFT JOIN code AS c ON(cc.no_code = c.no_code) WHERE cc.no_critmod = '{1}' AND c.type = {0}", 0, StringSQL.AddSlash(No_CritMod)),
                         (Reader, SqlDataResult) =>
                         {
                             while (SqlDataResult.DataReader.Read())
@@ -104,7 +104,7 @@ namespace RepGestionBase.Replication
                         });
                     if (Operation._Environment.UserParams.Comportement.GenerationGencod)
                     {
-                        _Execute(string.Format("SELECT DISTINCT cc.no_libtaille FROM critcode AS cc LEFT JOIN code AS c ON(cc.no_code = c.no_code) WHERE cc.no_critmod = '{1}' AND c.type = {0}", 1, EchapperSql(No_CritMod)),
+                        _Execute(string.Format("SELECT DISTINCT cc.no_libtaille FROM critcode AS cc LEFT JOIN code AS c ON(cc.no_code = c.no_code) WHERE cc.no_critmod = '{1}' AND c.type = {0}", 1, StringSQL.AddSlash(No_CritMod)),
                             (Reader, SqlDataResult) =>
                             {
                                 while (SqlDataResult.DataReader.Read())
@@ -198,7 +198,7 @@ namespace RepGestionBase.Replication
                                 new SQLDirectReader(
                                     _Operation._SqlConnection, TypeQuery.Scalar,
                                     string.Format("SELECT count(*) = 1 FROM code AS c LEFT JOIN critcode AS cc ON(cc.no_code = c.no_code) WHERE cc.no_critmod = '{0}' AND cc.no_libtaille = '{1}' AND c.type = 1 AND trim(both ' ' from code) like '{2}'",
-                                        EchapperSql(No_CritMod), EchapperSql(No_LibTaille), correctgencod));
+                                        StringSQL.AddSlash(No_CritMod), StringSQL.AddSlash(No_LibTaille), correctgencod));
                             sdr2.DatasTraitment += (Reader, SqlDataResult) =>
                             {
                                 existe2 = (bool)SqlDataResult.ScalarResult;
@@ -228,7 +228,7 @@ namespace RepGestionBase.Replication
             if (!Operation._EspaceOperation._DicLectureArt.ContainsKey(sKeyArtDict))
             {
                 Operation._EspaceOperation._DicLectureArt.Add(sKeyArtDict, true);
-                _Execute(string.Format("SELECT DISTINCT a.no_libtaille, a.no_article FROM article AS a WHERE a.no_magasin = '{0}' AND a.no_critmod = '{1}'", EchapperSql(No_Magasin), EchapperSql(No_CritMod)),
+                _Execute(string.Format("SELECT DISTINCT a.no_libtaille, a.no_article FROM article AS a WHERE a.no_magasin = '{0}' AND a.no_critmod = '{1}'", StringSQL.AddSlash(No_Magasin), StringSQL.AddSlash(No_CritMod)),
                     (Reader, SqlDataResult) =>
                     {
                         while (SqlDataResult.DataReader.Read())
@@ -309,7 +309,7 @@ namespace RepGestionBase.Replication
         {
             if (!_Operation._EspaceOperation._DicCritmod.ContainsKey(No_CritMod))
             {
-                _Execute(string.Format("SELECT pm FROM critmod WHERE no_critmod = '{0}'", EchapperSql(No_CritMod)),
+                _Execute(string.Format("SELECT pm FROM critmod WHERE no_critmod = '{0}'", StringSQL.AddSlash(No_CritMod)),
                     (Reader, SqlDataResult) =>
                     {
                         SqlDataResult.DataReader.Read();
@@ -321,7 +321,7 @@ namespace RepGestionBase.Replication
 
             if (!_Operation._EspaceOperation._DicMonnaiesMagasin.ContainsKey(No_Magasin))
             {
-                _Execute(string.Format("SELECT no_monnaies FROM magasin WHERE no_magasin = '{0}'", EchapperSql(No_Magasin)),
+                _Execute(string.Format("SELECT no_monnaies FROM magasin WHERE no_magasin = '{0}'", StringSQL.AddSlash(No_Magasin)),
                     (Reader, SqlDataResult) =>
                     {
                         SqlDataResult.DataReader.Read();
@@ -393,11 +393,6 @@ namespace RepGestionBase.Replication
         }
 
 
-        private static string EchapperSql(string valeur)
-        {
-            return valeur == null ? null : valeur.Replace("'", "''");
-        }
-
         public class GuessPrice
         {
             public decimal PA;
@@ -467,7 +462,7 @@ namespace RepGestionBase.Replication
                     queryGetPrice.Append("SELECT a.pa AS a_pa, a.pa_hc AS a_pa_hc, a.pamp AS a_pamp, a.pva AS p_pva, a.pvb AS p_pvb, a.pvc AS p_pvc, a.pvd AS p_pvd, a.pve AS p_pve, a.pvf AS p_pvf, a.pvaht as p_pvaht ");
                     queryGetPrice.Append("FROM article AS a ");
                     queryGetPrice.Append("LEFT JOIN magasin AS m ON (a.no_magasin = m.no_magasin) ");
-                    queryGetPrice.AppendFormat("WHERE a.no_libtaille = '{0}' AND a.no_critmod = '{1}' AND m.no_monnaies = '{2}' AND a.pva <> 0 ORDER BY CASE WHEN m.no_magasin = (SELECT code_depot FROM magasin WHERE no_magasin = '{3}') THEN 0 ELSE CASE WHEN (SELECT no_double_monnaie FROM magasin WHERE no_magasin = '{3}') = m.no_double_monnaie THEN 1 ELSE 2 END END LIMIT 1 ", EchapperSql(noLibTaille), EchapperSql(noCritmod), EchapperSql(noMonnaieR), EchapperSql(noMagasin));
+                    queryGetPrice.AppendFormat("WHERE a.no_libtaille = '{0}' AND a.no_critmod = '{1}' AND m.no_monnaies = '{2}' AND a.pva <> 0 ORDER BY CASE WHEN m.no_magasin = (SELECT code_depot FROM magasin WHERE no_magasin = '{3}') THEN 0 ELSE CASE WHEN (SELECT no_double_monnaie FROM magasin WHERE no_magasin = '{3}') = m.no_double_monnaie THEN 1 ELSE 2 END END LIMIT 1 ", StringSQL.AddSlash(noLibTaille), StringSQL.AddSlash(noCritmod), StringSQL.AddSlash(noMonnaieR), StringSQL.AddSlash(noMagasin));
                     lecture(ContexteMetier, queryGetPrice);
                     if (_temp_PCF != decimal.Zero)
                     {
@@ -482,7 +477,7 @@ namespace RepGestionBase.Replication
                     queryGetPrice.Append("LEFT JOIN ligmvt AS l ON(l.no_ligmvt = d.no_ligmvt) ");
                     queryGetPrice.Append("LEFT JOIN entmvt AS e ON(l.no_entmvt = e.no_entmvt) ");
                     queryGetPrice.Append("LEFT JOIN magasin AS m ON(m.no_magasin = e.no_magasin) ");
-                    queryGetPrice.AppendFormat("WHERE l.no_critmod = '{0}' AND (e.no_double_monnaie = '{1}' OR m.no_double_monnaie = '{1}') AND a.no_libtaille = '{2}' AND d.pv2 <> 0", EchapperSql(noCritmod), EchapperSql(noMonnaieR), EchapperSql(noLibTaille));
+                    queryGetPrice.AppendFormat("WHERE l.no_critmod = '{0}' AND (e.no_double_monnaie = '{1}' OR m.no_double_monnaie = '{1}') AND a.no_libtaille = '{2}' AND d.pv2 <> 0", StringSQL.AddSlash(noCritmod), StringSQL.AddSlash(noMonnaieR), StringSQL.AddSlash(noLibTaille));
 
                     queryGetPrice.Append(" UNION ");//la facture
                     queryGetPrice.Append("SELECT d.pa2 AS a_pa, d.pa_hc2 AS a_pa_hc, d.pa2 AS a_pamp, COALESCE(d.pv2, 0) AS p_pva, 0 AS p_pvb, 0 AS p_pvc, 0 AS p_pvd, 0 AS p_pve, 0 AS p_pvf, COALESCE(d.pvht2, 0) as p_pvaht, date_ent ");
@@ -491,7 +486,7 @@ namespace RepGestionBase.Replication
                     queryGetPrice.Append("LEFT JOIN ligcde AS l ON(l.no_ligcde = d.no_ligcde) ");
                     queryGetPrice.Append("LEFT JOIN entcde AS e ON(l.no_entcde = e.no_entcde) ");
                     queryGetPrice.Append("LEFT JOIN magasin AS m ON(m.no_magasin = e.no_magasin) ");
-                    queryGetPrice.AppendFormat("WHERE l.no_critmod = '{0}' AND (e.no_double_monnaie = '{1}' OR m.no_double_monnaie = '{1}') AND a.no_libtaille = '{2}' AND d.pv2 <> 0) ORDER BY date_ent desc LIMIT 1", EchapperSql(noCritmod), EchapperSql(noMonnaieR), EchapperSql(noLibTaille));
+                    queryGetPrice.AppendFormat("WHERE l.no_critmod = '{0}' AND (e.no_double_monnaie = '{1}' OR m.no_double_monnaie = '{1}') AND a.no_libtaille = '{2}' AND d.pv2 <> 0) ORDER BY date_ent desc LIMIT 1", StringSQL.AddSlash(noCritmod), StringSQL.AddSlash(noMonnaieR), StringSQL.AddSlash(noLibTaille));
 
                     lecture(ContexteMetier, queryGetPrice);
                     if (_temp_PCF != decimal.Zero)
@@ -507,7 +502,7 @@ namespace RepGestionBase.Replication
                     queryGetPrice = new StringBuilder();
                     queryGetPrice.Append("SELECT a.pa AS a_pa, a.pa_hc AS a_pa_hc, a.pamp AS a_pamp, a.pva AS p_pva, a.pvb AS p_pvb, a.pvc AS p_pvc, a.pvd AS p_pvd, a.pve AS p_pve, a.pvf AS p_pvf, a.pvaht as p_pvaht ");
                     queryGetPrice.Append("FROM article AS a ");
-                    queryGetPrice.AppendFormat("WHERE a.no_magasin = '{0}' AND a.no_critmod = '{1}' AND a.pva <> 0 LIMIT 1", EchapperSql(noMagasin), EchapperSql(noCritmod));
+                    queryGetPrice.AppendFormat("WHERE a.no_magasin = '{0}' AND a.no_critmod = '{1}' AND a.pva <> 0 LIMIT 1", StringSQL.AddSlash(noMagasin), StringSQL.AddSlash(noCritmod));
                     lecture(ContexteMetier, queryGetPrice);
                     if (_temp_PCF != decimal.Zero)
                     {
@@ -519,7 +514,7 @@ namespace RepGestionBase.Replication
                     queryGetPrice.Append("SELECT a.pa AS a_pa, a.pa_hc AS a_pa_hc, a.pamp AS a_pamp, a.pva AS p_pva, a.pvb AS p_pvb, a.pvc AS p_pvc, a.pvd AS p_pvd, a.pve AS p_pve, a.pvf AS p_pvf, a.pvaht as p_pvaht ");
                     queryGetPrice.Append("FROM article AS a ");
                     queryGetPrice.Append("LEFT JOIN magasin AS m ON (a.no_magasin = m.no_magasin) ");
-                    queryGetPrice.AppendFormat("WHERE a.no_critmod = '{0}' AND m.no_monnaies = '{1}' AND a.pva <> 0 ORDER BY CASE WHEN m.no_magasin = (SELECT code_depot FROM magasin WHERE no_magasin = '{2}') THEN 0 ELSE CASE WHEN (SELECT no_double_monnaie FROM magasin WHERE no_magasin = '{2}') = m.no_double_monnaie THEN 1 ELSE 2 END END LIMIT 1", EchapperSql(noCritmod), EchapperSql(noMonnaieR), EchapperSql(noMagasin));
+                    queryGetPrice.AppendFormat("WHERE a.no_critmod = '{0}' AND m.no_monnaies = '{1}' AND a.pva <> 0 ORDER BY CASE WHEN m.no_magasin = (SELECT code_depot FROM magasin WHERE no_magasin = '{2}') THEN 0 ELSE CASE WHEN (SELECT no_double_monnaie FROM magasin WHERE no_magasin = '{2}') = m.no_double_monnaie THEN 1 ELSE 2 END END LIMIT 1", StringSQL.AddSlash(noCritmod), StringSQL.AddSlash(noMonnaieR), StringSQL.AddSlash(noMagasin));
                     lecture(ContexteMetier, queryGetPrice);
                     if (_temp_PCF != decimal.Zero)
                     {
@@ -533,7 +528,7 @@ namespace RepGestionBase.Replication
                     queryGetPrice.Append("LEFT JOIN ligmvt AS l ON(l.no_ligmvt = d.no_ligmvt) ");
                     queryGetPrice.Append("LEFT JOIN entmvt AS e ON(l.no_entmvt = e.no_entmvt) ");
                     queryGetPrice.Append("LEFT JOIN magasin AS m ON(m.no_magasin = e.no_magasin) ");
-                    queryGetPrice.AppendFormat("WHERE l.no_critmod = '{0}' AND (e.no_double_monnaie = '{1}' or m.no_double_monnaie = '{1}') AND d.pv2 <> 0 AND d.pv2 <> d.pv", EchapperSql(noCritmod), EchapperSql(noMonnaieR));
+                    queryGetPrice.AppendFormat("WHERE l.no_critmod = '{0}' AND (e.no_double_monnaie = '{1}' or m.no_double_monnaie = '{1}') AND d.pv2 <> 0 AND d.pv2 <> d.pv", StringSQL.AddSlash(noCritmod), StringSQL.AddSlash(noMonnaieR));
 
                     queryGetPrice.Append(" UNION ");//la facture
                     queryGetPrice.Append("SELECT d.pa2 AS a_pa, d.pa_hc2 AS a_pa_hc, d.pa2 AS a_pamp, COALESCE(d.pv2, 0) AS p_pva, 0 AS p_pvb, 0 AS p_pvc, 0 AS p_pvd, 0 AS p_pve, 0 AS p_pvf, COALESCE(d.pvht2, 0) as p_pvaht, date_ent ");
@@ -541,7 +536,7 @@ namespace RepGestionBase.Replication
                     queryGetPrice.Append("LEFT JOIN ligcde AS l ON(l.no_ligcde = d.no_ligcde) ");
                     queryGetPrice.Append("LEFT JOIN entcde AS e ON(l.no_entcde = e.no_entcde) ");
                     queryGetPrice.Append("LEFT JOIN magasin AS m ON(m.no_magasin = e.no_magasin) ");
-                    queryGetPrice.AppendFormat("WHERE l.no_critmod = '{0}' AND (e.no_double_monnaie = '{1}' or m.no_double_monnaie = '{1}') AND d.pv2 <> 0 AND d.pv2 <> d.pv) ORDER BY date_ent desc LIMIT 1", EchapperSql(noCritmod), EchapperSql(noMonnaieR));
+                    queryGetPrice.AppendFormat("WHERE l.no_critmod = '{0}' AND (e.no_double_monnaie = '{1}' or m.no_double_monnaie = '{1}') AND d.pv2 <> 0 AND d.pv2 <> d.pv) ORDER BY date_ent desc LIMIT 1", StringSQL.AddSlash(noCritmod), StringSQL.AddSlash(noMonnaieR));
 
                     lecture(ContexteMetier, queryGetPrice);
 
