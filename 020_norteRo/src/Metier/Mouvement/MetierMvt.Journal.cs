@@ -29,8 +29,8 @@ namespace norteRo.Metier.Mouvement
 			// One flag is shared by every reader callback below. Each section resets it so that
 			// its heading is logged once, just before the first row, and a section with no rows
 			// logs nothing.
-			bool flag = false;
-			Dictionary<long, string> dictionary;
+			bool titreEcrit = false;
+			Dictionary<long, string> libellesCollection;
 			// With no updated documents, every per-document section and the unmatched-item section
 			// are skipped. The negative-stock and creation journals after this block still run.
 			if (No_MvtMagasins.Count > 0)
@@ -93,12 +93,12 @@ namespace norteRo.Metier.Mouvement
 					stringBuilder2.Append("ORDER BY m.code_modele, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt.ordre");
 					// Reset so that the cancelled-quantity heading is logged again for this
 					// document.
-					flag = false;
+					titreEcrit = false;
 					ContexteMetier.SQLReader(stringBuilder2.ToString(), delegate(SQLReaderResult SqlDataResult)
 					{
-						if (!flag)
+						if (!titreEcrit)
 						{
-							flag = true;
+							titreEcrit = true;
 							ulog.Info(LoadPack.Translate("Modèle(s) annulé(s) dans le bon : "), Array.Empty<object>());
 						}
 						ulog.Warning(LoadPack.StringFormat("{0} quantité annulée : {1}", new object[]
@@ -135,12 +135,12 @@ namespace norteRo.Metier.Mouvement
 					stringBuilder2.Append("ORDER BY m.code_modele, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt.ordre");
 					// Reset so that the remainder heading is logged for this document only if it
 					// has rows.
-					flag = false;
+					titreEcrit = false;
 					ContexteMetier.SQLReader(stringBuilder2.ToString(), delegate(SQLReaderResult SqlDataResult)
 					{
-						if (!flag)
+						if (!titreEcrit)
 						{
-							flag = true;
+							titreEcrit = true;
 							ulog.Info(LoadPack.Translate("Modèle(s) en reliquat de commande : "), Array.Empty<object>());
 						}
 						ulog.Warning(LoadPack.StringFormat("{0} quantité en commande : {1}", new object[]
@@ -203,12 +203,12 @@ namespace norteRo.Metier.Mouvement
 					stringBuilder2.Append("ORDER BY code_modele, niv1, niv2, niv3, niv4, ordre");
 					// Reset so that the surplus heading is logged for this document only if it has
 					// rows.
-					flag = false;
+					titreEcrit = false;
 					ContexteMetier.SQLReader(stringBuilder2.ToString(), delegate(SQLReaderResult SqlDataResult)
 					{
-						if (!flag)
+						if (!titreEcrit)
 						{
-							flag = true;
+							titreEcrit = true;
 							ulog.Info(LoadPack.Translate("Modèle(s) en surplus de réception dans le bon : "), Array.Empty<object>());
 						}
 						ulog.Warning(LoadPack.StringFormat("{0} quantité en plus : {1}", new object[]
@@ -232,7 +232,7 @@ namespace norteRo.Metier.Mouvement
 				{
 					// The flag is reset once, before the loop, so the heading appears a single
 					// time across all entries in DicModeleErreur.
-					flag = false;
+					titreEcrit = false;
 					using (Dictionary<string, MetierMvt.RefErreur>.ValueCollection.Enumerator enumerator2 = DicModeleErreur.Values.GetEnumerator())
 					{
 						while (enumerator2.MoveNext())
@@ -261,9 +261,9 @@ namespace norteRo.Metier.Mouvement
 								stringBuilder3.Append("ORDER BY  m.code_modele, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt.ordre");
 								ContexteMetier.SQLReader(stringBuilder3.ToString(), delegate(SQLReaderResult SqlDataResult)
 								{
-									if (!flag)
+									if (!titreEcrit)
 									{
-										flag = true;
+										titreEcrit = true;
 										ulog.Info(LoadPack.Translate("Modèle(s) existant dans aucun bon  : "), Array.Empty<object>());
 									}
 									// The quantity comes from the RefErreur entry, not from the
@@ -294,45 +294,45 @@ namespace norteRo.Metier.Mouvement
 			MetierMvt.EcritureJournalNegatif(ContexteMetier, Negatif, DicMetierMvt, ulog);
 			// Caches collection labels by collection number, so each collection label is queried
 			// once however many MetierMvt share it.
-			dictionary = new Dictionary<long, string>();
+			libellesCollection = new Dictionary<long, string>();
 			foreach (MetierMvt metierMvt in DicMetierMvt.Values)
 			{
 				// The creation journal and the NoMvtMagasins output are produced only for internal
 				// orders. For transfers this loop does nothing.
 				if (Cde)
 				{
-					if (!dictionary.ContainsKey(metierMvt.GetMvtEntNoCollection()))
+					if (!libellesCollection.ContainsKey(metierMvt.GetMvtEntNoCollection()))
 					{
-						dictionary.Add(metierMvt.GetMvtEntNoCollection(), ((object)ContexteMetier.SQLReader(string.Format("SELECT libelle FROM collection WHERE no_collection = {0}", metierMvt.GetMvtEntNoCollection()))).ToString());
+						libellesCollection.Add(metierMvt.GetMvtEntNoCollection(), ContexteMetier.SQLReader(string.Format("SELECT libelle FROM collection WHERE no_collection = {0}", metierMvt.GetMvtEntNoCollection())).ToString());
 					}
 					// Any other configured type logs no creation line, but its document numbers
 					// are still added below.
 					switch (metierMvt.GetMvtEntTypeEntConfiguration())
 					{
 					case MetierMvt.TypeRealMvt.CommandeInterne:
-						foreach (long num in metierMvt.GetListCodeEnt())
+						foreach (long codeEnt in metierMvt.GetListCodeEnt())
 						{
 							ulog.Info(LoadPack.StringFormat("Création de la commande interne {0} dans la collection {1}", new object[]
 							{
 								ProcedureFormatage.PCode(ContexteMetier.UserParams, null, new object[]
 								{
-									num
+									codeEnt
 								}),
-								dictionary[metierMvt.GetMvtEntNoCollection()]
+								libellesCollection[metierMvt.GetMvtEntNoCollection()]
 							}), Array.Empty<object>());
 						}
 						break;
 					case MetierMvt.TypeRealMvt.EmissionStock:
 					case MetierMvt.TypeRealMvt.ReceptionStock:
-						foreach (long num2 in metierMvt.GetListCodeEnt())
+						foreach (long codeEnt in metierMvt.GetListCodeEnt())
 						{
 							ulog.Info(LoadPack.StringFormat("Création du transfert {0} dans la collection {1}", new object[]
 							{
 								ProcedureFormatage.PCode(ContexteMetier.UserParams, null, new object[]
 								{
-									num2
+									codeEnt
 								}),
-								dictionary[metierMvt.GetMvtEntNoCollection()]
+								libellesCollection[metierMvt.GetMvtEntNoCollection()]
 							}), Array.Empty<object>());
 						}
 						break;
@@ -407,11 +407,11 @@ namespace norteRo.Metier.Mouvement
 							// The list of document codes is rebuilt for every row. Contains keeps
 							// each formatted code once, even if two numbers format the same way.
 							List<string> list = new List<string>();
-							foreach (long num in metierMvt.GetListCodeEnt())
+							foreach (long codeEnt in metierMvt.GetListCodeEnt())
 							{
 								string item = ProcedureFormatage.PCode(null, null, new object[]
 								{
-									num
+									codeEnt
 								});
 								if (!list.Contains(item))
 								{
