@@ -321,9 +321,9 @@ namespace norteRo.Metier.Vente
 		/// </summary>
 		public static void ChangeEtat(RepGestionBase.ContexteMetier ContexteMetier, string[] No_Ts_suivis, DateTime? dateenvoie = null, DateTime? dateretour = null, DateTime? daterecuperation = null)
 		{
-			foreach (string text in No_Ts_suivis)
+			foreach (string noTsSuivi in No_Ts_suivis)
 			{
-				ChangeEtat(ContexteMetier, Convert.ToInt64(text), dateenvoie, dateretour, daterecuperation);
+				ChangeEtat(ContexteMetier, Convert.ToInt64(noTsSuivi), dateenvoie, dateretour, daterecuperation);
 			}
 		}
 
@@ -481,13 +481,13 @@ namespace norteRo.Metier.Vente
 				get
 				{
 					TClassTable table = _ts_critmod.GetTable("critmod");
-					string text = (string)table.GetTable("modele")["code_modele"];
-					string text2 = (string)table.GetTable("niveau1")["libelle"];
-					string text3 = (string)table.GetTable("niveau2")["libelle"];
-					string text4 = (string)table.GetTable("niveau3")["libelle"];
-					string text5 = (string)table.GetTable("niveau4")["libelle"];
+					string codeModele = (string)table.GetTable("modele")["code_modele"];
+					string niveau1 = (string)table.GetTable("niveau1")["libelle"];
+					string niveau2 = (string)table.GetTable("niveau2")["libelle"];
+					string niveau3 = (string)table.GetTable("niveau3")["libelle"];
+					string niveau4 = (string)table.GetTable("niveau4")["libelle"];
 					// Order is model code, then levels 1 to 4.
-					return new string[] { text, text2, text3, text4, text5 };
+					return new string[] { codeModele, niveau1, niveau2, niveau3, niveau4 };
 				}
 			}
 

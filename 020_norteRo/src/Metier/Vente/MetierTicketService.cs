@@ -180,9 +180,9 @@ namespace norteRo.Metier.Vente
 				{
 					listnots.Add(data.DataReader.GetInt64(0));
 				});
-				foreach (long num in listnots)
+				foreach (long noTsParams in listnots)
 				{
-					MetierTicketService metierTicketService = MetierTicketService.LoadFromTicketService(ContextMetier, num.ToString());
+					MetierTicketService metierTicketService = MetierTicketService.LoadFromTicketService(ContextMetier, noTsParams.ToString());
 					// Add throws when two service types share a critmod id, and .Value throws when
 					// one has none.
 					this._DicMetierTicketService.Add(metierTicketService.GetTicketServiceNoCritMod().Value, metierTicketService);
