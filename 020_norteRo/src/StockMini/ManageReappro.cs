@@ -1643,12 +1643,12 @@ namespace norteRo.StockMini
                 // The key is "critmod-sender-receiver". It is unique because QuantiteTransfert
                 // already groups lines by that triple.
                 string Run = string.Format("{0}-{1}-{2}", item.Key.No_Critmod, item.Key.No_MagE, item.Key.No_MagR);
-                foreach (var item2 in item.Value.Tailles.Values)
+                foreach (var taille in item.Value.Tailles.Values)
                 {
-                    MetierMvt.LigneTra.CTailles Tails = new MetierMvt.LigneTra.CTailles(item2.Ordre);
-                    Tails.Qte = item2.Qte_D;
-                    Tails.No_LibTaille = Convert.ToInt64(item2.No_Taille);
-                    tempLigneTra.Tailles.Add(item2.No_Taille, Tails);
+                    MetierMvt.LigneTra.CTailles Tails = new MetierMvt.LigneTra.CTailles(taille.Ordre);
+                    Tails.Qte = taille.Qte_D;
+                    Tails.No_LibTaille = Convert.ToInt64(taille.No_Taille);
+                    tempLigneTra.Tailles.Add(taille.No_Taille, Tails);
                 }
                 DicLineTra.Add(Run, tempLigneTra);
             }
@@ -1663,13 +1663,13 @@ namespace norteRo.StockMini
                 List<long> Collections = new List<long>();
                 foreach (var item in DicTransfert.Values)
                 {
-                    foreach (var item2 in item.GetListCodeEnt())
+                    foreach (var codeEnt in item.GetListCodeEnt())
                     {
                         if (!CodeCollection.ContainsKey(item.GetMvtEntNoCollection()))
                         {
                             CodeCollection.Add(item.GetMvtEntNoCollection(), ctx2.SQLReader(string.Format("SELECT libelle FROM collection WHERE no_collection = {0}", item.GetMvtEntNoCollection())).ToString());
                         }
-                        CreateTransfert(this, new CreateTransfertEventArgs(ProcedureFormatage.PCode(_Environment.UserParams, null, item2), string.Format("{0}", CodeCollection[item.GetMvtEntNoCollection()])));
+                        CreateTransfert(this, new CreateTransfertEventArgs(ProcedureFormatage.PCode(_Environment.UserParams, null, codeEnt), string.Format("{0}", CodeCollection[item.GetMvtEntNoCollection()])));
                     }
                 }
             }

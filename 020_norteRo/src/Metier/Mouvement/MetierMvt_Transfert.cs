@@ -417,17 +417,17 @@ namespace norteRo.Metier.Mouvement
                                             {
                                                 if (item.ContainsKey(Ordre))
                                                 {
-                                                    foreach (TClassTable item2 in item[Ordre].Values)
+                                                    foreach (TClassTable mvtDet in item[Ordre].Values)
                                                     {
                                                         // The sign comes from the sens field two parents up,
                                                         // that is, the movement header. It does not come
                                                         // from _Sens, so issues and receipts are combined
                                                         // together here.
-                                                        int sens = (int)item2.Parent.Parent["sens"];
+                                                        int sens = (int)mvtDet.Parent.Parent["sens"];
 
-                                                        ret2 += (int)item2["qt_cde"] * sens;
+                                                        ret2 += (int)mvtDet["qt_cde"] * sens;
 
-                                                        RefExiste = !item2.IsCreation || RefExiste;
+                                                        RefExiste = !mvtDet.IsCreation || RefExiste;
 
                                                     }
                                                 }
