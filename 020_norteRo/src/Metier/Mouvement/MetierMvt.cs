@@ -53,7 +53,7 @@ namespace norteRo.Metier.Mouvement
                 sb.Append("FROM enttrabar ");
                 // Only slips whose soustype is one of these two values are checked. Any other id
                 // in the input is dropped silently and produces no output line.
-                sb.AppendFormat("WHERE no_enttrabar IN({0}) AND (soustype = {1} OR soustype = {2})", StringSQL.GenerationIN(No_EntTraBars), 15728641, 15728642);
+                sb.AppendFormat("WHERE no_enttrabar IN({0}) AND (soustype = {1} OR soustype = {2})", StringSQL.GenerationIN(No_EntTraBars), (int)TypeUniversalMvt.ControleTraCI, (int)TypeUniversalMvt.ControleTraRE);
                 la = ContexteMetier.SqlQueryListInt64(sb.ToString());
                 if (la.Count > 0)
                 {
@@ -111,11 +111,11 @@ namespace norteRo.Metier.Mouvement
 
                         #region Valeurs  dans le bon
                         List<long> ListNo_EntTraBar = new List<long>();
-                        int CodeErreur = -2;
-                        int flag = -2;
+                        int TypeEnt = -2;
+                        int Maj = -2;
 
                         // Récupère les informations du bon.
-                        ControlEntTraBar(ContexteMetier, fso.ToString(), LoggerProcess, ListNo_EntTraBar, ref CodeErreur, ref flag, l);
+                        ControlEntTraBar(ContexteMetier, fso.ToString(), LoggerProcess, ListNo_EntTraBar, ref TypeEnt, ref Maj, l);
                         #endregion
 
 
