@@ -361,11 +361,11 @@ namespace norteRo.Metier.Mouvement
 				while (enumerator.MoveNext())
 				{
 					MetierMvt metierMvt = enumerator.Current;
-					MetierMvt.TypeRealMvt metierMvt2 = metierMvt.GetMvtEntTypeEntConfiguration();
+					MetierMvt.TypeRealMvt typeEntConfiguration = metierMvt.GetMvtEntTypeEntConfiguration();
 					// Only supplier receipts, stock adjustments, stock issues and receipts, and
 					// customer sales are checked. Other types, internal orders included, are
 					// skipped.
-					if (metierMvt2 == MetierMvt.TypeRealMvt.ReceptionFournisseur || metierMvt2 == MetierMvt.TypeRealMvt.AjustementStock || metierMvt2 == MetierMvt.TypeRealMvt.EmissionStock || metierMvt2 == MetierMvt.TypeRealMvt.ReceptionStock || metierMvt2 == MetierMvt.TypeRealMvt.VenteClient)
+					if (typeEntConfiguration == MetierMvt.TypeRealMvt.ReceptionFournisseur || typeEntConfiguration == MetierMvt.TypeRealMvt.AjustementStock || typeEntConfiguration == MetierMvt.TypeRealMvt.EmissionStock || typeEntConfiguration == MetierMvt.TypeRealMvt.ReceptionStock || typeEntConfiguration == MetierMvt.TypeRealMvt.VenteClient)
 					{
 						MetierMvt.TypeRealMvt typeReal = metierMvt.GetMvtEntTypeEntConfiguration();
 						// A stock receipt is searched under the stock-issue type, so its documents
@@ -401,7 +401,7 @@ namespace norteRo.Metier.Mouvement
 						});
 						stringBuilder.Append("ORDER BY  m.code_modele, n1.libelle, n2.libelle, n3.libelle, n4.libelle, lt.ordre");
 						// A flag local to each MetierMvt, so every group gets its own heading.
-						bool test = false;
+						bool titreEcrit = false;
 						ContexteMetier.SQLReader(stringBuilder.ToString(), delegate(SQLReaderResult SqlDataResult)
 						{
 							// The list of document codes is rebuilt for every row. Contains keeps
@@ -418,9 +418,9 @@ namespace norteRo.Metier.Mouvement
 									list.Add(item);
 								}
 							}
-							if (!test)
+							if (!titreEcrit)
 							{
-								test = true;
+								titreEcrit = true;
 								// The heading takes the collection label from the first row
 								// returned, which is column 12.
 								ulog.Info(LoadPack.StringFormat("Modèles avec un stock négatif après le(s) mouvement(s) : {0} de la collection {1}", new object[]
