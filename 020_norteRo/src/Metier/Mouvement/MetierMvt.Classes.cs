@@ -328,29 +328,29 @@ namespace norteRo.Metier.Mouvement
             {
                 get
                 {
-                    TClassTable tClassTable2;
+                    TClassTable mvtDet;
                     TypeRealMvt mvtEntTypeEntConfiguration = this._MetierMvt.GetMvtEntTypeEntConfiguration();
                     // For internal orders, issues and receptions, the sale price lives on the
                     // issuing shop's row in the opposite direction. Every other type reads the
                     // current shop's own row.
                     if ((mvtEntTypeEntConfiguration == TypeRealMvt.CommandeInterne) || (mvtEntTypeEntConfiguration == TypeRealMvt.EmissionStock))
                     {
-                        tClassTable2 = this._GetMvtDet((long)this._NoMagasinEmetteur, this._No_Magasin, -this._Sens);
+                        mvtDet = this._GetMvtDet((long)this._NoMagasinEmetteur, this._No_Magasin, -this._Sens);
                     }
                     else if (mvtEntTypeEntConfiguration == TypeRealMvt.ReceptionStock)
                     {
-                        tClassTable2 = this._GetMvtDet((long)this._NoMagasinEmetteur, this._No_Magasin, -this._Sens);
+                        mvtDet = this._GetMvtDet((long)this._NoMagasinEmetteur, this._No_Magasin, -this._Sens);
                     }
                     else
                     {
-                        tClassTable2 = this._GetMvtDet(this._No_Magasin, this._NoMagasinEmetteur, this._Sens);
+                        mvtDet = this._GetMvtDet(this._No_Magasin, this._NoMagasinEmetteur, this._Sens);
                     }
 
-                    if ((tClassTable2 == null) || (tClassTable2["pvht"] == null))
+                    if ((mvtDet == null) || (mvtDet["pvht"] == null))
                     {
                         return decimal.Zero;
                     }
-                    return (decimal)tClassTable2["pvht"];
+                    return (decimal)mvtDet["pvht"];
                 }
 
                 // Writing the issuing side's pvht also writes the receiving side's paht, converted
@@ -410,24 +410,24 @@ namespace norteRo.Metier.Mouvement
             {
                 get
                 {
-                    TClassTable tClassTable2;
+                    TClassTable mvtDet;
                     TypeRealMvt mvtEntTypeEntConfiguration = this._MetierMvt.GetMvtEntTypeEntConfiguration();
                     // For an internal order the purchase price is read from the issuing shop's row
                     // in the same direction, not from the current shop.
                     if (mvtEntTypeEntConfiguration == TypeRealMvt.CommandeInterne)
                     {
-                        tClassTable2 = this._GetMvtDet((long)this._NoMagasinEmetteur, this._No_Magasin, this._Sens);
+                        mvtDet = this._GetMvtDet((long)this._NoMagasinEmetteur, this._No_Magasin, this._Sens);
                     }
                     else
                     {
-                        tClassTable2 = this._GetMvtDet(this._No_Magasin, this._NoMagasinEmetteur, this._Sens);
+                        mvtDet = this._GetMvtDet(this._No_Magasin, this._NoMagasinEmetteur, this._Sens);
                     }
 
-                    if ((tClassTable2 == null) || (tClassTable2["paht"] == null))
+                    if ((mvtDet == null) || (mvtDet["paht"] == null))
                     {
                         return decimal.Zero;
                     }
-                    return (decimal)tClassTable2["paht"];
+                    return (decimal)mvtDet["paht"];
                 }
                 set
                 {
