@@ -52,39 +52,39 @@ namespace RepGestionBase.Replication
 
         protected internal override void _WriteSql(Operation Operation, double Version, NoReturns NoReturns)
         {
-            string str = "";
+            string query = "";
             try
             {
                 base._InitEnvironement(Operation);
 
-                NoReturn return2 = new NoReturn(this, this.Table);
+                NoReturn noReturn = new NoReturn(this, this.Table);
                 base._ChangeNumeroKey();
                 IDbCommand command = this._Operation._SqlConnection.CreateCommand();
                 IDataReader reader = null;
-                List<object[]> list = new List<object[]>();
-                int num = 0;
+                List<object[]> details = new List<object[]>();
+                int metriqueQte = 0;
                 switch (this.TypeLigne)
                 {
                     case TTypeLigne.Commande:
                         {
-                            string str2 = "";
-                            string str3 = "";
-                            string str4 = "";
-                            DateTime minValue = DateTime.MinValue;
-                            str = string.Format("SELECT d.qt_cde, d.qt_liv, d.qt_ann, d.no_detcde, l.no_critmod, e.no_magasin, e.no_collection, e.date_ent, a.no_libtaille, d.pa, d.metriqueqte FROM detcde AS d LEFT JOIN ligcde AS l ON(l.no_ligcde = d.no_ligcde) LEFT JOIN entcde AS e ON(e.no_entcde = l.no_entcde) LEFT JOIN article AS a ON(a.no_article = d.no_article) WHERE l.no_ligcde = '{0}'", SqlEscape(base._Fields.ValeurChamp("no_ligcde")));
-                            command.CommandText = str;
+                            string noCritmod = "";
+                            string noMagasin = "";
+                            string noCollection = "";
+                            DateTime dateEnt = DateTime.MinValue;
+                            query = string.Format("SELECT d.qt_cde, d.qt_liv, d.qt_ann, d.no_detcde, l.no_critmod, e.no_magasin, e.no_collection, e.date_ent, a.no_libtaille, d.pa, d.metriqueqte FROM detcde AS d LEFT JOIN ligcde AS l ON(l.no_ligcde = d.no_ligcde) LEFT JOIN entcde AS e ON(e.no_entcde = l.no_entcde) LEFT JOIN article AS a ON(a.no_article = d.no_article) WHERE l.no_ligcde = '{0}'", SqlEscape(base._Fields.ValeurChamp("no_ligcde")));
+                            command.CommandText = query;
                             try
                             {
                                 reader = new RepCommon.DataVega(command.ExecuteReader());
                                 while (reader.Read())
                                 {
                                     object[] item = new object[] { reader.GetInt32(0), reader.GetInt32(1), reader.GetInt32(2), reader.GetString(3), reader.GetString(8), reader.GetDecimal(9) };
-                                    list.Add(item);
-                                    str2 = reader.GetString(4);
-                                    str3 = reader.GetString(5);
-                                    str4 = reader.GetString(6);
-                                    minValue = reader.GetDateTime(7);
-                                    num = reader.GetInt32(10);
+                                    details.Add(item);
+                                    noCritmod = reader.GetString(4);
+                                    noMagasin = reader.GetString(5);
+                                    noCollection = reader.GetString(6);
+                                    dateEnt = reader.GetDateTime(7);
+                                    metriqueQte = reader.GetInt32(10);
                                 }
                             }
                             finally
@@ -96,38 +96,38 @@ namespace RepGestionBase.Replication
                                 reader = null;
                             }
                             GenPlan plan = null;
-                            if (list.Count != 0)
+                            if (details.Count != 0)
                             {
-                                Field[] fields = new Field[] { new Field("no_magasin", str3), new Field("no_critmod", str2), new Field("no_collection", str4), new Field("date", minValue) };
+                                Field[] fields = new Field[] { new Field("no_magasin", noMagasin), new Field("no_critmod", noCritmod), new Field("no_collection", noCollection), new Field("date", dateEnt) };
                                 plan = new GenPlan(fields, new List<InstPlantAchat.NiveauTaille>(), InstPlantAchat.TypeMouvement.Cde);
                                 plan.NewIdReplicateur();
                             }
-                            foreach (object[] objArray2 in list)
+                            foreach (object[] detail in details)
                             {
-                                int num2 = (((int)objArray2[0]) - ((int)objArray2[1])) - ((int)objArray2[2]);
-                                if (num2 != 0)
+                                int qteRestante = (((int)detail[0]) - ((int)detail[1])) - ((int)detail[2]);
+                                if (qteRestante != 0)
                                 {
                                     InstPlantAchat.NiveauTaille item = new InstPlantAchat.NiveauTaille
                                     {
-                                        No_LibTaille = (string)objArray2[4],
-                                        Qte = -num2,
-                                        PA = -num2 * ((decimal)objArray2[5])
+                                        No_LibTaille = (string)detail[4],
+                                        Qte = -qteRestante,
+                                        PA = -qteRestante * ((decimal)detail[5])
                                     };
                                     plan.NTailles.Add(item);
                                 }
-                                if (num2 > 0)
+                                if (qteRestante > 0)
                                 {
-                                    str = string.Format("UPDATE detcde SET qt_ann = qt_ann + '{0}' WHERE no_detcde = '{1}'", num2, SqlEscape((string)objArray2[3]));
+                                    query = string.Format("UPDATE detcde SET qt_ann = qt_ann + '{0}' WHERE no_detcde = '{1}'", qteRestante, SqlEscape((string)detail[3]));
                                 }
                                 else
                                 {
-                                    if (num2 >= 0)
+                                    if (qteRestante >= 0)
                                     {
                                         continue;
                                     }
-                                    str = string.Format("UPDATE detcde SET qt_ann = qt_ann - '{0}' WHERE no_detcde = '{1}'", Math.Abs(num2), SqlEscape((string)objArray2[3]));
+                                    query = string.Format("UPDATE detcde SET qt_ann = qt_ann - '{0}' WHERE no_detcde = '{1}'", Math.Abs(qteRestante), SqlEscape((string)detail[3]));
                                 }
-                                command.CommandText = str;
+                                command.CommandText = query;
                                 command.ExecuteNonQuery();
                             }
                             if ((plan != null) && (base.TypeInstruction == RepCommon.TypeInstruction.AUCUN))
@@ -138,16 +138,16 @@ namespace RepGestionBase.Replication
                         }
                     case TTypeLigne.Reception:
                         {
-                            string str5 = "";
-                            string str6 = "";
-                            string str7 = "";
-                            DateTime time2 = DateTime.MinValue;
-                            string str8 = "";
-                            string str9 = "";
-                            DateTime time3 = DateTime.MinValue;
+                            string noCritmod = "";
+                            string noMagasin = "";
+                            string noCollection = "";
+                            DateTime dateEnt = DateTime.MinValue;
+                            string noMagasinCde = "";
+                            string noCollectionCde = "";
+                            DateTime dateEntCde = DateTime.MinValue;
                             RepCommon.TypeMvt typeMvt = RepCommon.TypeMvt.NonDefini;
-                            str = string.Format("SELECT d.qt_liv, d.qt_lcde, d.no_detmvt, dc.qt_liv, dc.no_detcde, d.pa, a.no_critmod, e.no_magasin, c.pm, l.no_ligcde, a.no_libtaille, e.no_collection, e.date_ent, ec.no_magasin, ec.date_ent, ec.no_collection, dc.pa, e.flag_type, d.metriqueqte  FROM detmvt AS d LEFT JOIN ligmvt AS l ON(l.no_ligmvt = d.no_ligmvt) LEFT JOIN detcde AS dc ON(dc.no_ligcde = l.no_ligcde) LEFT JOIN ligcde AS lc ON(lc.no_ligcde = dc.no_ligcde) LEFT JOIN entcde AS ec ON(ec.no_entcde = lc.no_entcde) LEFT JOIN article AS a ON(a.no_article = d.no_article) LEFT JOIN critmod AS c ON(a.no_critmod = c.no_critmod) LEFT JOIN entmvt AS e ON(e.no_entmvt = l.no_entmvt) LEFT JOIN article AS ad ON(ad.no_article = dc.no_article) WHERE d.no_ligmvt = '{0}' AND (ad.no_article IS null OR ad.no_libtaille = a.no_libtaille)", SqlEscape(base._Fields.ValeurChamp("no_ligmvt")));
-                            command.CommandText = str;
+                            query = string.Format("SELECT d.qt_liv, d.qt_lcde, d.no_detmvt, dc.qt_liv, dc.no_detcde, d.pa, a.no_critmod, e.no_magasin, c.pm, l.no_ligcde, a.no_libtaille, e.no_collection, e.date_ent, ec.no_magasin, ec.date_ent, ec.no_collection, dc.pa, e.flag_type, d.metriqueqte  FROM detmvt AS d LEFT JOIN ligmvt AS l ON(l.no_ligmvt = d.no_ligmvt) LEFT JOIN detcde AS dc ON(dc.no_ligcde = l.no_ligcde) LEFT JOIN ligcde AS lc ON(lc.no_ligcde = dc.no_ligcde) LEFT JOIN entcde AS ec ON(ec.no_entcde = lc.no_entcde) LEFT JOIN article AS a ON(a.no_article = d.no_article) LEFT JOIN critmod AS c ON(a.no_critmod = c.no_critmod) LEFT JOIN entmvt AS e ON(e.no_entmvt = l.no_entmvt) LEFT JOIN article AS ad ON(ad.no_article = dc.no_article) WHERE d.no_ligmvt = '{0}' AND (ad.no_article IS null OR ad.no_libtaille = a.no_libtaille)", SqlEscape(base._Fields.ValeurChamp("no_ligmvt")));
+                            command.CommandText = query;
                             try
                             {
                                 reader = new RepCommon.DataVega(command.ExecuteReader());
@@ -168,21 +168,21 @@ namespace RepGestionBase.Replication
                                     {
                                         item[3] = reader.GetInt32(3);
                                         item[4] = reader.GetString(4);
-                                        str8 = reader.GetString(13);
-                                        time3 = reader.GetDateTime(14);
-                                        str9 = reader.GetString(15);
+                                        noMagasinCde = reader.GetString(13);
+                                        dateEntCde = reader.GetDateTime(14);
+                                        noCollectionCde = reader.GetString(15);
                                         item[7] = reader.GetDecimal(16);
                                     }
                                     item[5] = reader.GetDecimal(5);
                                     item[6] = reader.GetString(10);
                                     item[8] = reader.GetBoolean(8);
                                     item[9] = reader.GetString(9);
-                                    num = reader.GetInt32(18);
-                                    list.Add(item);
-                                    str5 = reader.GetString(6);
-                                    str6 = reader.GetString(7);
-                                    str7 = reader.GetString(11);
-                                    time2 = reader.GetDateTime(12);
+                                    metriqueQte = reader.GetInt32(18);
+                                    details.Add(item);
+                                    noCritmod = reader.GetString(6);
+                                    noMagasin = reader.GetString(7);
+                                    noCollection = reader.GetString(11);
+                                    dateEnt = reader.GetDateTime(12);
                                     typeMvt = (RepCommon.TypeMvt)reader.GetInt32(0x11);
                                 }
                             }
@@ -194,97 +194,97 @@ namespace RepGestionBase.Replication
                                 }
                                 reader = null;
                             }
-                            GenPlan plan2 = null;
-                            GenPlan plan3 = null;
-                            if (list.Count != 0)
+                            GenPlan planMvt = null;
+                            GenPlan planCde = null;
+                            if (details.Count != 0)
                             {
-                                Field[] fieldArray2 = new Field[] {
-							new Field("no_magasin", str6), new Field("no_critmod", str5), new Field("no_collection", str7), new Field("date", time2)
+                                Field[] fieldsMvt = new Field[] {
+							new Field("no_magasin", noMagasin), new Field("no_critmod", noCritmod), new Field("no_collection", noCollection), new Field("date", dateEnt)
 						};
-                                plan2 = new GenPlan(fieldArray2, new List<InstPlantAchat.NiveauTaille>(), InstPlantAchat.TypeMouvement.Mvt);
-                                plan2.NewIdReplicateur();
-                                if (str9 != "")
+                                planMvt = new GenPlan(fieldsMvt, new List<InstPlantAchat.NiveauTaille>(), InstPlantAchat.TypeMouvement.Mvt);
+                                planMvt.NewIdReplicateur();
+                                if (noCollectionCde != "")
                                 {
-                                    Field[] fieldArray3 = new Field[] {
-							new Field("no_magasin", str8), new Field("no_critmod", str5), new Field("no_collection", str9), new Field("date", time3)
+                                    Field[] fieldsCde = new Field[] {
+							new Field("no_magasin", noMagasinCde), new Field("no_critmod", noCritmod), new Field("no_collection", noCollectionCde), new Field("date", dateEntCde)
 						};
-                                    plan3 = new GenPlan(fieldArray3, new List<InstPlantAchat.NiveauTaille>(), InstPlantAchat.TypeMouvement.Cde);
-                                    plan3.NewIdReplicateur();
+                                    planCde = new GenPlan(fieldsCde, new List<InstPlantAchat.NiveauTaille>(), InstPlantAchat.TypeMouvement.Cde);
+                                    planCde.NewIdReplicateur();
                                 }
                             }
-                            int num3 = 0;
-                            decimal pM = 0M;
-                            bool flag = false;
-                            int num4 = 0;
-                            string str10 = "";
-                            foreach (object[] objArray3 in list)
+                            int totalQteLiv = 0;
+                            decimal pa = 0M;
+                            bool pm = false;
+                            int totalQteLivCde = 0;
+                            string noLigCde = "";
+                            foreach (object[] detail in details)
                             {
-                                str10 = (string)objArray3[9];
-                                str = string.Format("UPDATE detmvt SET qt_liv = 0, qt_lcde = 0 WHERE no_detmvt = '{0}'", SqlEscape((string)objArray3[2]));
-                                command.CommandText = str;
+                                noLigCde = (string)detail[9];
+                                query = string.Format("UPDATE detmvt SET qt_liv = 0, qt_lcde = 0 WHERE no_detmvt = '{0}'", SqlEscape((string)detail[2]));
+                                command.CommandText = query;
                                 command.ExecuteNonQuery();
-                                num3 += (int)objArray3[0];
-                                if (((int)objArray3[0]) != 0)
+                                totalQteLiv += (int)detail[0];
+                                if (((int)detail[0]) != 0)
                                 {
                                     InstPlantAchat.NiveauTaille item = new InstPlantAchat.NiveauTaille
                                     {
-                                        No_LibTaille = (string)objArray3[6],
-                                        Qte = -((int)objArray3[0]),
-                                        PA = -((int)objArray3[0]) * ((decimal)objArray3[5])
+                                        No_LibTaille = (string)detail[6],
+                                        Qte = -((int)detail[0]),
+                                        PA = -((int)detail[0]) * ((decimal)detail[5])
                                     };
-                                    plan2.NTailles.Add(item);
+                                    planMvt.NTailles.Add(item);
                                 }
-                                int num5 = ((int)objArray3[1]);
-                                if ((num5 > 0) && (objArray3[4] != null))
+                                int qteLcde = ((int)detail[1]);
+                                if ((qteLcde > 0) && (detail[4] != null))
                                 {
-                                    int num6 = (int)objArray3[3];
-                                    if ((num6 - num5) < 0)
+                                    int qteLivCde = (int)detail[3];
+                                    if ((qteLivCde - qteLcde) < 0)
                                     {
-                                        num5 = num6;
+                                        qteLcde = qteLivCde;
                                     }
-                                    str = string.Format("UPDATE detcde SET qt_liv = qt_liv - '{1}' WHERE no_detcde = '{0}'", SqlEscape((string)objArray3[4]), num5);
-                                    command.CommandText = str;
+                                    query = string.Format("UPDATE detcde SET qt_liv = qt_liv - '{1}' WHERE no_detcde = '{0}'", SqlEscape((string)detail[4]), qteLcde);
+                                    command.CommandText = query;
                                     command.ExecuteNonQuery();
-                                    num4 += num5;
+                                    totalQteLivCde += qteLcde;
                                     InstPlantAchat.NiveauTaille item = new InstPlantAchat.NiveauTaille
                                     {
-                                        No_LibTaille = (string)objArray3[6],
-                                        Qte = num5,
-                                        PA = num5 * ((decimal)objArray3[7])
+                                        No_LibTaille = (string)detail[6],
+                                        Qte = qteLcde,
+                                        PA = qteLcde * ((decimal)detail[7])
                                     };
-                                    if (plan3 != null)
+                                    if (planCde != null)
                                     {
-                                        plan3.NTailles.Add(item);
+                                        planCde.NTailles.Add(item);
                                     }
                                 }
-                                pM = (decimal)objArray3[5];
-                                flag = (bool)objArray3[8];
-                                if (flag && (((int)objArray3[0]) != 0))
+                                pa = (decimal)detail[5];
+                                pm = (bool)detail[8];
+                                if (pm && (((int)detail[0]) != 0))
                                 {
-                                    InstMajPAMP instmajpamp = new InstMajPAMP(str5, str6, (string)objArray3[6], pM, -((int)objArray3[0]));
+                                    InstMajPAMP instmajpamp = new InstMajPAMP(noCritmod, noMagasin, (string)detail[6], pa, -((int)detail[0]));
                                     instmajpamp.NewIdReplicateur();
                                     instmajpamp._WriteSql(Operation, Version, NoReturns);
                                 }
                             }
-                            if ((num4 != 0) && (str10 != ""))
+                            if ((totalQteLivCde != 0) && (noLigCde != ""))
                             {
-                                str = string.Format("UPDATE ligcde SET qtreel_liv = qtreel_liv - '{1}' WHERE no_ligcde = '{0}'", SqlEscape(str10), num4 / num);
-                                command.CommandText = str;
+                                query = string.Format("UPDATE ligcde SET qtreel_liv = qtreel_liv - '{1}' WHERE no_ligcde = '{0}'", SqlEscape(noLigCde), totalQteLivCde / metriqueQte);
+                                command.CommandText = query;
                                 command.ExecuteNonQuery();
                             }
-                            if (!flag && (num3 != 0))
+                            if (!pm && (totalQteLiv != 0))
                             {
-                                InstMajPAMP instmajpamp2 = new InstMajPAMP(str5, str6, pM, -num3);
+                                InstMajPAMP instmajpamp2 = new InstMajPAMP(noCritmod, noMagasin, pa, -totalQteLiv);
                                 instmajpamp2.NewIdReplicateur();
                                 instmajpamp2._WriteSql(Operation, Version, NoReturns);
                             }
-                            if ((plan2 != null) && (InstPlantAchat.GetTypeMvt(typeMvt) && (base.TypeInstruction == RepCommon.TypeInstruction.AUCUN)))
+                            if ((planMvt != null) && (InstPlantAchat.GetTypeMvt(typeMvt) && (base.TypeInstruction == RepCommon.TypeInstruction.AUCUN)))
                             {
-                                plan2._WriteSql(Operation, Version, NoReturns);
+                                planMvt._WriteSql(Operation, Version, NoReturns);
                             }
-                            if ((plan3 != null) && (InstPlantAchat.GetTypeMvt(typeMvt) && (base.TypeInstruction == RepCommon.TypeInstruction.AUCUN)))
+                            if ((planCde != null) && (InstPlantAchat.GetTypeMvt(typeMvt) && (base.TypeInstruction == RepCommon.TypeInstruction.AUCUN)))
                             {
-                                plan3._WriteSql(Operation, Version, NoReturns);
+                                planCde._WriteSql(Operation, Version, NoReturns);
                             }
                             break;
                         }
@@ -296,11 +296,11 @@ namespace RepGestionBase.Replication
                     base.AddUpdate(uv);
                 }
                 base.TypeInstruction = RepCommon.TypeInstruction.SOURCE;
-                NoReturns.Add(return2);
+                NoReturns.Add(noReturn);
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                throw new FENBEZO_Exception(exception2, 0x1000050, new object[] { str });
+                throw new FENBEZO_Exception(exception, 0x1000050, new object[] { query });
             }
         }
 
