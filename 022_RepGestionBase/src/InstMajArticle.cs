@@ -466,30 +466,30 @@ namespace RepGestionBase
 			protected internal override string _SqlQuery()
 			{
 				string SQL = "UPDATE article SET {0} WHERE no_article = '{1}'";
-				string Field = "";
+				string champs = "";
 
-				foreach (Field Field_1 in this.Fields)
+				foreach (Field champ in this.Fields)
 				{
-					if (Field_1.Champ == "no_article") continue;
+					if (champ.Champ == "no_article") continue;
 					if (this._Fixe)
 					{
-						Field += string.Format(" , {0} = '{1}'", Field_1.Champ, Field_1.Value);
+						champs += string.Format(" , {0} = '{1}'", champ.Champ, champ.Value);
 					}
 					else
 					{
-						Field += string.Format(" , {0} = {0} + '{1}'", Field_1.Champ, Field_1.Value);
+						champs += string.Format(" , {0} = {0} + '{1}'", champ.Champ, champ.Value);
 					}
 				}
-				if (Field.Length > 0)
+				if (champs.Length > 0)
 				{
-					Field = Field.Substring(2);
+					champs = champs.Substring(2);
 				}
 				else
 				{
 					throw new UEG_Exception(0x1000059);
 				}
 
-				return string.Format(SQL, Field, this.Fields.ValeurChamp("no_article"));
+				return string.Format(SQL, champs, this.Fields.ValeurChamp("no_article"));
 			}
 			
 			protected internal override void _WriteSql(Operation Operation, double Version, NoReturns NoReturns)
