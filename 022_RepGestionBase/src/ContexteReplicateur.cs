@@ -214,26 +214,24 @@ namespace RepGestionBase
 			// With no name a temporary file is used; otherwise the file goes in ZonePath, adding a
 			// separator only when one is missing, e.g. "zone" + "a.txt" gives "zone\a.txt" on
 			// Windows.
-			string text;
+			string path;
 			if (filename_to == null)
 			{
-				text = RepEnvironment.Daemon.GetNewTmpFilename();
+				path = RepEnvironment.Daemon.GetNewTmpFilename();
 			}
 			else
 			{
-				string text2 = RepEnvironment.Daemon.Config.ZonePath;
 				string zonePath = RepEnvironment.Daemon.Config.ZonePath;
 				char directorySeparatorChar = Path.DirectorySeparatorChar;
-				text = text2 + (zonePath.EndsWith(directorySeparatorChar.ToString()) ? "" : Path.DirectorySeparatorChar.ToString()) + filename_to;
+				path = zonePath + (zonePath.EndsWith(directorySeparatorChar.ToString()) ? "" : Path.DirectorySeparatorChar.ToString()) + filename_to;
 			}
-			string text3 = text;
 			// Any existing file of that name is overwritten; copying starts from the stream's
 			// current position.
-			using (Stream stream = File.Create(text3))
+			using (Stream stream = File.Create(path))
 			{
 				data.CopyTo(stream);
 			}
-			return text3;
+			return path;
 		}
 
 		/// <summary>
