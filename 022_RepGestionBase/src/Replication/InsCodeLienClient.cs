@@ -40,15 +40,15 @@ namespace RepGestionBase.Replication
 				string sqlLigne = string.Format("SELECT no_carte FROM codecarte WHERE no_code = '{0}'", _EchappeSQL(noCode));
 				command.CommandText = sqlLigne;
 				string newNoCarte = "";
-				IDataReader reader1 = new DataVega(command.ExecuteReader());
+				IDataReader reader = new DataVega(command.ExecuteReader());
 				try
 				{
-					while (reader1.Read())
+					while (reader.Read())
 					{
-						if (noCarte != reader1.GetString(0))
+						if (noCarte != reader.GetString(0))
 						{
 							//pour le moment j'ecrase sans faire attention a l'ancien
-							newNoCarte = reader1.GetString(0);
+							newNoCarte = reader.GetString(0);
 						}
 					}
 				}
@@ -56,7 +56,7 @@ namespace RepGestionBase.Replication
 				{
 					throw new UEG_Exception(e, 0, sqlLigne);
 				}
-				finally { reader1.Close(); }
+				finally { reader.Close(); }
 
 				if (newNoCarte != "")
 				{
