@@ -250,8 +250,7 @@ namespace RepGestionBase
 					// Raised when Commit is called with no transaction open.
 					throw new UEG_Exception(16777375);
 				}
-				ContexteMetier.ContexteTransaction contexteTransaction2 = _ContexteTransaction;
-				contexteTransaction2.Cpt--;
+				_ContexteTransaction.Cpt--;
 				if (_ContexteTransaction.Cpt == 0)
 				{
 					IDbConnection connection = ((ISqlConnectionsPoolPrimaire)Pool).GetConnection(ProgressTraitment);
