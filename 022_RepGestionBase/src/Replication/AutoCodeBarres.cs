@@ -120,7 +120,7 @@ namespace RepGestionBase.Replication
 					string nouvVal = "";
 					if (_Key)
 					{
-						decimal temp = (decimal)Math.Truncate(Convert.ToDecimal(Val) / 10) + _Cpt;
+						decimal temp = Math.Truncate(Convert.ToDecimal(Val) / 10) + _Cpt;
 						nouvVal = Ean13.CalculEan(string.Format("{0:d" + (_TailleCode - 1) + "}", Convert.ToInt64(temp))).TrimStart(new char[] { '0' }).Trim();
 					}
 					else

@@ -1427,7 +1427,7 @@ re.raisonsociale, re.adresse1, re.adresse2, re.adresse3, re.code_postal, re.vill
                             else
                                 ligne.Append("null");
                             ligne.Append("\t");
-                            ligne.Append(Signature.FormatNF525DocumentGDH((DateTime)data.DataReader.GetDateTime(++i)));
+                            ligne.Append(Signature.FormatNF525DocumentGDH(data.DataReader.GetDateTime(++i)));
                             ligne.Append("\t");
                             ligne.Append(Signature.FormatNF525DocumentDecimal(data.DataReader.GetDecimal(++i)));
                             ligne.Append("\t");

@@ -61,7 +61,7 @@ namespace RepGestionBase.Replication
                     // so later instructions can resolve it.
                     if (Fi is MagicField)
                     {
-                        uint IDMagic = (uint)(Fi as MagicField).MagicID;
+                        uint IDMagic = (Fi as MagicField).MagicID;
                         if (Fi.Value == "" || Fi.Value == "%nil%")
                         {
                             if (Operation._EspaceOperation._DicMagic.ContainsKey(IDMagic))
