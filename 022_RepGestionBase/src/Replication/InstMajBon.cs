@@ -36,7 +36,7 @@ namespace RepGestionBase.Replication
         protected internal override void _WriteSql(Operation Operation, double Version, NoReturns NoReturns)
         {
             this._InitEnvironement(Operation);
-            NoReturn item = new NoReturn(this, this.Table);
+            NoReturn noReturn = new NoReturn(this, this.Table);
 
             this._ChangeNumeroKey();
             ContexteMetier _ContextMetier = this.GetContexteMetier(Operation);
@@ -110,7 +110,7 @@ namespace RepGestionBase.Replication
                 }
             }
             base.TypeInstruction = TypeInstruction.Modification;
-            NoReturns.Add(item);
+            NoReturns.Add(noReturn);
         }
 
         private static string _Echappe(string valeur)

@@ -182,7 +182,7 @@ namespace RepGestionBase.Replication
             try
             {
                 this._InitEnvironement(Operation);
-                NoReturn item = new NoReturn(this, this.Table);
+                NoReturn noReturn = new NoReturn(this, this.Table);
 
                 this._ChangeNumeroKey();
 
@@ -324,7 +324,7 @@ _npt, SqlDataResult.DataReader.GetInt64(0)));
                 _Command2.ExecuteNonQuery();
 
                 base.TypeInstruction = TypeInstruction.Modification;
-                NoReturns.Add(item);
+                NoReturns.Add(noReturn);
             }
             catch (Exception e)
             {

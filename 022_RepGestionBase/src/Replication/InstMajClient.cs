@@ -27,7 +27,7 @@ namespace RepGestionBase.Replication
             try
             {
                 this._InitEnvironement(Operation);
-                NoReturn item = new NoReturn(this, this.Table);
+                NoReturn noReturn = new NoReturn(this, this.Table);
 
                 this._ChangeNumeroKey();
 
@@ -41,7 +41,7 @@ namespace RepGestionBase.Replication
                 _Command.ExecuteNonQuery();
 
                 base.TypeInstruction = TypeInstruction.Modification;
-                NoReturns.Add(item);
+                NoReturns.Add(noReturn);
             }
             catch (Exception e)
             {
