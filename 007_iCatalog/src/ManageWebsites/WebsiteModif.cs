@@ -347,10 +347,10 @@ protected override void ReceiptSQLData(string[] SqlDatas)
             // The payment config is an XML document. An empty string or a document that fails to
             // load falls back to a default IPSPaymentConfig, so every _PayConfig access below can
             // assume a non-null object.
-            string text = SqlDatas[23];
-            if (text != "")
+            string payConfigXml = SqlDatas[23];
+            if (payConfigXml != "")
             {
-                _PayConfig = SerializableXml<IPSPaymentConfig>.LoadFromXMLWithError(text);
+                _PayConfig = SerializableXml<IPSPaymentConfig>.LoadFromXMLWithError(payConfigXml);
                 if (_PayConfig == null)
                 {
                     _PayConfig = new IPSPaymentConfig();
@@ -362,10 +362,10 @@ protected override void ReceiptSQLData(string[] SqlDatas)
             }
             // The extended site config follows the same rule: an empty or unreadable document
             // gives a default ConfigSite.
-            string text2 = SqlDatas[24];
-            if (text2 != "")
+            string siteConfigXml = SqlDatas[24];
+            if (siteConfigXml != "")
             {
-                _SiteExtendedConfig = SerializableXml<ConfigSite>.LoadFromXMLWithError(text2);
+                _SiteExtendedConfig = SerializableXml<ConfigSite>.LoadFromXMLWithError(siteConfigXml);
                 if (_SiteExtendedConfig == null)
                 {
                     _SiteExtendedConfig = new ConfigSite();
