@@ -82,8 +82,7 @@ namespace iCatalog.PluginsBaseSetup
 		{
 			// A null magic means no website is selected: the fields are blanked and the group
 			// disabled so nothing can be edited.
-			bool flag = this._MagicSiFamille == null;
-			if (flag)
+			if (this._MagicSiFamille == null)
 			{
 				this.diaporama.NoDiaporama = new long?(0L);
 				this.schemaTextBoxLibelle.Text = "";
@@ -125,8 +124,7 @@ namespace iCatalog.PluginsBaseSetup
 		/// </summary>
 		private void schemaTextBoxLibelle_TextChanged(object sender, EventArgs e)
 		{
-			bool flag = this._MagicSiFamille != null;
-			if (flag)
+			if (this._MagicSiFamille != null)
 			{
 				this._PMSiFamille.SetSiFamilleLibelle(this._MagicSiFamille, this.schemaTextBoxLibelle.Text);
 			}
@@ -134,8 +132,7 @@ namespace iCatalog.PluginsBaseSetup
 
 		private void vTextBoxDescription_TextChanged(object sender, EventArgs e)
 		{
-			bool flag = this._MagicSiFamille != null;
-			if (flag)
+			if (this._MagicSiFamille != null)
 			{
 				this._PMSiFamille.SetSiFamilleDescription(this._MagicSiFamille, this.vTextBoxDescription.Text);
 			}
@@ -143,8 +140,7 @@ namespace iCatalog.PluginsBaseSetup
 
 		private void diaporama_DiaporamaBinded(Diaporama Source)
 		{
-			bool flag = this._MagicSiFamille != null;
-			if (flag)
+			if (this._MagicSiFamille != null)
 			{
 				this._PMSiFamille.SetSiFamilleNoSequencePhoto(this._MagicSiFamille, this.diaporama.NoDiaporama);
 			}
@@ -166,8 +162,7 @@ namespace iCatalog.PluginsBaseSetup
 
 		private void vTextBox1_TextChanged(object sender, EventArgs e)
 		{
-			bool flag = this._MagicSiFamille != null;
-			if (flag)
+			if (this._MagicSiFamille != null)
 			{
 				this._PMSiFamille.SetSiFamilleSummary(this._MagicSiFamille, this.vTextBox1.Text);
 			}
@@ -175,8 +170,7 @@ namespace iCatalog.PluginsBaseSetup
 
 		private void vNumOrdre_ValueChanged(object sender, EventArgs e)
 		{
-			bool flag = this._MagicSiFamille != null;
-			if (flag)
+			if (this._MagicSiFamille != null)
 			{
 				this._PMSiFamille.SetSiFamilleOrdre(this._MagicSiFamille, this.vNumOrdre.ValueInt);
 			}
@@ -184,8 +178,7 @@ namespace iCatalog.PluginsBaseSetup
 
 		protected override void Dispose(bool disposing)
 		{
-			bool flag = disposing && this.components != null;
-			if (flag)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}
