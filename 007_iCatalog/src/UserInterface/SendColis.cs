@@ -294,15 +294,15 @@ namespace iCatalog.UserInterface
         /// </summary>
         private void vTextBoxIdColis_Validated(object sender, EventArgs e)
         {
-            string text = vTextBoxIdColis.Text.Trim().ToLower();
-            if (text == "")
+            string idColis = vTextBoxIdColis.Text.Trim().ToLower();
+            if (idColis == "")
             {
                 return;
             }
 
             foreach (BListViewItem item in browseColis.Items)
             {
-                if (Convert.ToString(item.data[1].donnee).ToLower() == text)
+                if (Convert.ToString(item.data[1].donnee).ToLower() == idColis)
                 {
                     List<BListViewItem> items = new List<BListViewItem>();
                     items.Add(item);
