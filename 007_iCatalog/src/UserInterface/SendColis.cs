@@ -322,9 +322,9 @@ namespace iCatalog.UserInterface
             List<string> colis = new List<string>();
             foreach (BListViewItem item in items)
             {
-                if (item.data != null && item.data.Length > 6 && item.data[6].donnee != null && ((object)item.data[6].donnee).ToString() != "")
+                if (item.data != null && item.data.Length > 6 && item.data[6].donnee != null && item.data[6].donnee.ToString() != "")
                 {
-                    colis.Add(((object)item.data[6].donnee).ToString());
+                    colis.Add(item.data[6].donnee.ToString());
                 }
             }
             return colis.ToArray();
