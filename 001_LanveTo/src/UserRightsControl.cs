@@ -85,9 +85,9 @@ namespace LanveTo
                     list.Add(item);
                 }
             }
-            foreach (BListViewItem item3 in list)
+            foreach (BListViewItem nestedItem in list)
             {
-                item3.CloseTree();
+                nestedItem.CloseTree();
             }
             this.bListViewRights.Items = this.bListViewRights.Items;
         }
@@ -151,7 +151,7 @@ namespace LanveTo
             try
             {
                 string key = LoadPack.Translate("Droits divers");
-                List<MiniTreeItem> list2 = new List<MiniTreeItem>();
+                List<MiniTreeItem> miniItems = new List<MiniTreeItem>();
                 foreach (CSTRights rights in Enum.GetValues(typeof(CSTRights)))
                 {
                     Plugin plugin = null;
@@ -162,64 +162,63 @@ namespace LanveTo
                     }
                     if (!flag || ((plugin != null) && plugin.ControlLicence(SGBDM.Replicateur.CurrentLicence)))
                     {
-                        string str2 = EnumDescription.ReturnDescription(rights);
-                        if (str2 != "")
+                        string description = EnumDescription.ReturnDescription(rights);
+                        if (description != "")
                         {
-                            string item = EnumDescription.ReturnCategory(rights);
-                            if (item == "")
+                            string category = EnumDescription.ReturnCategory(rights);
+                            if (category == "")
                             {
-                                item = key;
+                                category = key;
                             }
-                            MiniTreeItem item2 = new MiniTreeItem();
-                            item2.Title = str2;
-                            item2.Right = rights;
-                            item2.Category = item;
-                            list2.Add(item2);
+                            MiniTreeItem miniItem = new MiniTreeItem();
+                            miniItem.Title = description;
+                            miniItem.Right = rights;
+                            miniItem.Category = category;
+                            miniItems.Add(miniItem);
                         }
                     }
                 }
                 // The loop below reuses parent nodes from the previous item, so it needs items
                 // with the same category path to be next to each other. Sorting by category then
                 // title gives that.
-                list2.Sort(new MiniTreeItem());
-                string[] strArray = new string[4];
-                BListViewItem[] itemArray = new BListViewItem[4];
-                foreach (MiniTreeItem item3 in list2)
+                miniItems.Sort(new MiniTreeItem());
+                string[] previousPath = new string[4];
+                BListViewItem[] pathNodes = new BListViewItem[4];
+                foreach (MiniTreeItem miniItem in miniItems)
                 {
-                    BListViewItem item5;
                     // Splits into at most 4 levels, matching the two 4-slot caches. Anything past
                     // the third backslash stays inside the fourth segment. For example, "A\B"
                     // gives node A with child B, and the right is added under B.
-                    string[] strArray2 = item3.Category.Split(new char[] { '\\' }, 4);
-                    for (int j = 0; j < strArray2.Length; j++)
+                    string[] categoryPath = miniItem.Category.Split(new char[] { '\\' }, 4);
+                    for (int j = 0; j < categoryPath.Length; j++)
                     {
                         // When a level differs from the previous path, deeper cached levels are
                         // cleared. This way "A\C" after "A\B" keeps A but makes a new C instead of
                         // reusing B's children.
-                        if (strArray2[j] != strArray[j])
+                        if (categoryPath[j] != previousPath[j])
                         {
                             for (int k = j + 1; k < 4; k++)
                             {
-                                strArray[k] = "";
-                                itemArray[k] = null;
+                                previousPath[k] = "";
+                                pathNodes[k] = null;
                             }
-                            BListViewModule[] modules = new BListViewModule[] { new BListViewModule(strArray2[j]), new BListViewModule(default(CSTRights)) };
-                            itemArray[j] = new BListViewItem(modules);
+                            BListViewModule[] modules = new BListViewModule[] { new BListViewModule(categoryPath[j]), new BListViewModule(default(CSTRights)) };
+                            pathNodes[j] = new BListViewItem(modules);
                             if (j == 0)
                             {
-                                Collect.AddTree(itemArray[j], null);
+                                Collect.AddTree(pathNodes[j], null);
                             }
                             else
                             {
-                                Collect.AddTree(itemArray[j], itemArray[j - 1]);
+                                Collect.AddTree(pathNodes[j], pathNodes[j - 1]);
                             }
-                            strArray[j] = strArray2[j];
+                            previousPath[j] = categoryPath[j];
                         }
                     }
-                    BListViewModule[] modules2 = new BListViewModule[] { new BListViewModule(item3.Title), new BListViewModule(item3.Right) };
+                    BListViewModule[] modules2 = new BListViewModule[] { new BListViewModule(miniItem.Title), new BListViewModule(miniItem.Right) };
                     // Each leaf goes under the deepest node of its own path. That node was set
                     // either in this pass or by an earlier item with the same prefix.
-                    Collect.AddTree(item5 = new BListViewItem(modules2), itemArray[strArray2.Length - 1]);
+                    Collect.AddTree(new BListViewItem(modules2), pathNodes[categoryPath.Length - 1]);
                 }
             }
             finally
@@ -407,8 +406,8 @@ namespace LanveTo
             string safeNoProfil = (NoProfil ?? "").Replace("'", "''");
             Traitment traitment = new Traitment(LoadPack.Translate("Chargement des droits"));
             traitment.TraitmentProc += delegate (Traitment Source, ProgressStats Stats) {
-                SQLDirectReader reader1 = new SQLDirectReader(SGBDM.ListeConnexions, "SELECT type_prog, rights FROM profil WHERE no_profil = '" + safeNoProfil + "'");
-                reader1.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult SqlDataResult) {
+                SQLDirectReader profileReader = new SQLDirectReader(SGBDM.ListeConnexions, "SELECT type_prog, rights FROM profil WHERE no_profil = '" + safeNoProfil + "'");
+                profileReader.DatasTraitment += delegate (SQLDirectReader Reader, SQLReaderResult SqlDataResult) {
                     // If several rows match, the last row's token kind and rights win.
                     while (SqlDataResult.DataReader.Read())
                     {
@@ -417,7 +416,7 @@ namespace LanveTo
                         userRights = Rights.FromString(SqlDataResult.DataReader.GetString(1), false);
                     }
                 };
-                reader1.Execute(Source, new object[0]);
+                profileReader.Execute(Source, new object[0]);
                 // No row means the profile does not exist. Throwing makes Error non-null, so
                 // nothing is applied in TraitmentComplete.
                 if (userRights == null)
@@ -633,12 +632,12 @@ namespace LanveTo
             // Methods
             public int Compare(UserRightsControl.MiniTreeItem x, UserRightsControl.MiniTreeItem y)
             {
-                int num = x.Category.CompareTo(y.Category);
-                if (num == 0)
+                int categoryOrder = x.Category.CompareTo(y.Category);
+                if (categoryOrder == 0)
                 {
                     return x.Title.CompareTo(y.Title);
                 }
-                return num;
+                return categoryOrder;
             }
         }
     }
