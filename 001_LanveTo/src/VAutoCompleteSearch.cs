@@ -147,10 +147,10 @@ namespace LanveTo
                     this.popHelper.ShowPopup(owner, this._WindowResults, location);
                 }
                 this._WindowResults.bListView.Items.Clear();
-                foreach (FoundableObject obj2 in Results)
+                foreach (FoundableObject found in Results)
                 {
-                    BListViewItem item = new BListViewItem(obj2.Nom) {
-                        Tag = obj2
+                    BListViewItem item = new BListViewItem(found.Nom) {
+                        Tag = found
                     };
                     this._WindowResults.bListView.Items.Add(item);
                 }
