@@ -52,7 +52,7 @@ namespace LanveTo
 
         private void SelectFiltre(FilterComponent filtre, bool eventChanged = true)
         {
-            bool flag = false;
+            bool changed = false;
             // Keeps the ticks in step with the linked filter. Pass eventChanged false when the
             // call comes from list construction, so the filter is not rewritten while it is being
             // read.
@@ -65,12 +65,12 @@ namespace LanveTo
                 if (checkState != browseMag.Items[i].data[0].Check)
                 {
                     browseMag.Items[i].data[0].Check = checkState;
-                    flag = true;
+                    changed = true;
                 }
             }
             // The event is raised only when at least one tick actually changed, so re-applying an
             // identical filter stays silent.
-            if (flag && this.EvChangeSelection != null && eventChanged)
+            if (changed && this.EvChangeSelection != null && eventChanged)
             {
                 this.EvChangeSelection(this, EventArgs.Empty);
             }
@@ -157,16 +157,16 @@ namespace LanveTo
                 Thread.Sleep(10);
                 Application.DoEvents();
             }
-            string text = No_Monnaies;
+            string monnaieRef = No_Monnaies;
             for (int j = 0; j < browseMag.Items.Count; j++)
             {
                 if ((dictionary.Count > 0 && !dictionary.ContainsKey(Convert.ToString(browseMag.GetChampDeReference(j)))) || browseMag.Items[j].data[0].Check != CheckState.Checked)
                 {
                     continue;
                 }
-                if (text != "")
+                if (monnaieRef != "")
                 {
-                    if (text != Convert.ToString(browseMag.GetCustomData(j, 2)))
+                    if (monnaieRef != Convert.ToString(browseMag.GetCustomData(j, 2)))
                     {
                         result = true;
                         break;
@@ -174,7 +174,7 @@ namespace LanveTo
                 }
                 else
                 {
-                    text = Convert.ToString(browseMag.GetCustomData(j, 2));
+                    monnaieRef = Convert.ToString(browseMag.GetCustomData(j, 2));
                 }
             }
             return result;
@@ -203,16 +203,16 @@ namespace LanveTo
                 Thread.Sleep(10);
                 Application.DoEvents();
             }
-            string text = "";
+            string societeRef = "";
             for (int j = 0; j < browseMag.Items.Count; j++)
             {
                 if ((dictionary.Count > 0 && !dictionary.ContainsKey(Convert.ToString(browseMag.GetChampDeReference(j)))) || browseMag.Items[j].data[0].Check != CheckState.Checked)
                 {
                     continue;
                 }
-                if (text != "")
+                if (societeRef != "")
                 {
-                    if (text != Convert.ToString(browseMag.GetCustomData(j, 0)))
+                    if (societeRef != Convert.ToString(browseMag.GetCustomData(j, 0)))
                     {
                         result = true;
                         break;
@@ -220,7 +220,7 @@ namespace LanveTo
                 }
                 else
                 {
-                    text = Convert.ToString(browseMag.GetCustomData(j, 0));
+                    societeRef = Convert.ToString(browseMag.GetCustomData(j, 0));
                 }
             }
             return result;
@@ -721,17 +721,17 @@ namespace LanveTo
         /// </summary>
         private void _CalculMax()
         {
-            int num = 0;
+            int checkedCount = 0;
             foreach (BListViewItem item in (ArrayList)browseMag.Items)
             {
                 if (item.data[0].Check == CheckState.Checked)
                 {
-                    num++;
+                    checkedCount++;
                 }
             }
-            if (num > 0)
+            if (checkedCount > 0)
             {
-                browseColumnHeader1.Text = LoadPack.StringFormat("Magasins ({0})", num);
+                browseColumnHeader1.Text = LoadPack.StringFormat("Magasins ({0})", checkedCount);
             }
             else
             {
