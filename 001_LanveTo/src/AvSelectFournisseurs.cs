@@ -98,7 +98,7 @@ namespace LanveTo
         /// </summary>
         private void vButtonValider_Click(object sender, EventArgs e)
         {
-            bool flag = true;
+            bool valid = true;
             foreach (BListViewItem item in this.listeAvecBouton1.Items)
             {
                 if ((item.data[1].donnee == null) || (Convert.ToString(item.data[1].donnee) == "") || ((item.data[1].donnee is object[]) && ((((object[]) item.data[1].donnee).Length == 0) || (Convert.ToString(((object[]) item.data[1].donnee)[0]) == ""))))
@@ -106,11 +106,11 @@ namespace LanveTo
                     int message = 0x9000001;
                     VCtrlHotSpot spot = new VCtrlHotSpot(this._AvFournisseur, message);
                     base.DialogResult = DialogResult.None;
-                    flag = false;
+                    valid = false;
                     break;
                 }
             }
-            if (flag)
+            if (valid)
             {
                 base.Close();
             }
