@@ -747,9 +747,9 @@ namespace LanveTo
 				while (Form.Parent != null) Form = Form.Parent;
 				if ( Form is Form )
 				{
-					VForm list = (VForm)Form;
-					((ThemeForm)list).AvantSauvegardXml += new EventHandler(VListViewIcones_AvantSauvegardXml);
-					((ThemeForm)list).ApresLectureXml += new EventHandler(VListViewIcones_ApresLectureXml);
+					VForm vForm = (VForm)Form;
+					((ThemeForm)vForm).AvantSauvegardXml += new EventHandler(VListViewIcones_AvantSauvegardXml);
+					((ThemeForm)vForm).ApresLectureXml += new EventHandler(VListViewIcones_ApresLectureXml);
 				}
 				else
 				{
@@ -761,11 +761,11 @@ namespace LanveTo
 
 		private void VListViewIcones_ApresLectureXml(object sender, EventArgs e)
 		{
-			VForm list = (VForm)this.FindForm();
+			VForm vForm = (VForm)this.FindForm();
 
-			if (list != null)
+			if (vForm != null)
 			{
-				string key = list.GetType().ToString();
+				string key = vForm.GetType().ToString();
 				// Per-form settings are keyed by the form's type name. Stored View values other
 				// than List or Tile fall back to LargeIcon.
 				switch ((View)(int)Parametre.CurrentUser.ConfortParams.GetParam(key, "ModeListe", 0))
@@ -820,11 +820,11 @@ namespace LanveTo
 
 		private void VListViewIcones_AvantSauvegardXml(object sender, EventArgs e)
 		{
-			VForm list = (VForm)this.FindForm();
+			VForm vForm = (VForm)this.FindForm();
 
-			if (list != null)
+			if (vForm != null)
 			{
-				string key = list.GetType().ToString();
+				string key = vForm.GetType().ToString();
 				Parametre.CurrentUser.ConfortParams.SetParam(key, "ModeListe", (int)View);
 				Parametre.CurrentUser.ConfortParams.SetParam(key, "TailleIcones", _IconSize);
 				Parametre.CurrentUser.ConfortParams.SetParam(key, "TailleTexte", _TextSize);
