@@ -160,57 +160,57 @@ namespace FicheStock
                         // The article mode starts from article and reaches lots through
                         // lotcomposant. Critmod is joined from the article.
                         case TypeModeles.Article:
-                            StringBuilder str = new StringBuilder();
-                            str.Append("article AS a ");
-                            str.Append("LEFT JOIN lotcomposant AS lc ON(lc.no_critmod = a.no_critmod) ");
-                            str.Append("LEFT JOIN lot AS l ON(l.no_lot = lc.no_lot) ");
+                            StringBuilder articleJoins = new StringBuilder();
+                            articleJoins.Append("article AS a ");
+                            articleJoins.Append("LEFT JOIN lotcomposant AS lc ON(lc.no_critmod = a.no_critmod) ");
+                            articleJoins.Append("LEFT JOIN lot AS l ON(l.no_lot = lc.no_lot) ");
 
-                            str.Append("LEFT JOIN critmod AS c ON(a.no_critmod = c.no_critmod) ");
-                            str.Append("LEFT JOIN magasin AS mag ON(mag.no_magasin = a.no_magasin) ");
-                            str.Append("LEFT JOIN monnaies AS mon ON(mon.no_monnaies = mag.no_monnaies) ");
-                            str.Append("LEFT JOIN modele AS m ON(m.no_modele = c.no_modele) ");
-                            str.Append("LEFT JOIN niveau1 AS n1 ON(c.no_niveau1 = n1.no_niveau1) ");
-                            str.Append("LEFT JOIN niveau2 AS n2 ON(c.no_niveau2 = n2.no_niveau2) ");
-                            str.Append("LEFT JOIN niveau3 AS n3 ON(c.no_niveau3 = n3.no_niveau3) ");
-                            str.Append("LEFT JOIN niveau4 AS n4 ON(c.no_niveau4 = n4.no_niveau4) ");
-                            str.Append("LEFT JOIN categorie1 AS c1 ON(m.no_categorie1 = c1.no_categorie1) ");
-                            str.Append("LEFT JOIN categorie2 AS c2 ON(m.no_categorie2 = c2.no_categorie2) ");
-                            str.Append("LEFT JOIN categorie3 AS c3 ON(m.no_categorie3 = c3.no_categorie3) ");
-                            str.Append("LEFT JOIN categorie4 AS c4 ON(m.no_categorie4 = c4.no_categorie4) ");
-                            str.Append("LEFT JOIN marque AS ma ON(m.no_marque= ma.no_marque) ");
-                            str.Append("LEFT JOIN sous_famille AS sf ON(m.no_sous_famille = sf.no_sous_famille) ");
-                            str.Append("LEFT JOIN saison AS sa ON(c.no_saison = sa.no_saison) ");
-                            str.Append("LEFT JOIN collection AS col ON(c.no_collection = col.no_collection) ");
-                            extrTable = str.ToString();
+                            articleJoins.Append("LEFT JOIN critmod AS c ON(a.no_critmod = c.no_critmod) ");
+                            articleJoins.Append("LEFT JOIN magasin AS mag ON(mag.no_magasin = a.no_magasin) ");
+                            articleJoins.Append("LEFT JOIN monnaies AS mon ON(mon.no_monnaies = mag.no_monnaies) ");
+                            articleJoins.Append("LEFT JOIN modele AS m ON(m.no_modele = c.no_modele) ");
+                            articleJoins.Append("LEFT JOIN niveau1 AS n1 ON(c.no_niveau1 = n1.no_niveau1) ");
+                            articleJoins.Append("LEFT JOIN niveau2 AS n2 ON(c.no_niveau2 = n2.no_niveau2) ");
+                            articleJoins.Append("LEFT JOIN niveau3 AS n3 ON(c.no_niveau3 = n3.no_niveau3) ");
+                            articleJoins.Append("LEFT JOIN niveau4 AS n4 ON(c.no_niveau4 = n4.no_niveau4) ");
+                            articleJoins.Append("LEFT JOIN categorie1 AS c1 ON(m.no_categorie1 = c1.no_categorie1) ");
+                            articleJoins.Append("LEFT JOIN categorie2 AS c2 ON(m.no_categorie2 = c2.no_categorie2) ");
+                            articleJoins.Append("LEFT JOIN categorie3 AS c3 ON(m.no_categorie3 = c3.no_categorie3) ");
+                            articleJoins.Append("LEFT JOIN categorie4 AS c4 ON(m.no_categorie4 = c4.no_categorie4) ");
+                            articleJoins.Append("LEFT JOIN marque AS ma ON(m.no_marque= ma.no_marque) ");
+                            articleJoins.Append("LEFT JOIN sous_famille AS sf ON(m.no_sous_famille = sf.no_sous_famille) ");
+                            articleJoins.Append("LEFT JOIN saison AS sa ON(c.no_saison = sa.no_saison) ");
+                            articleJoins.Append("LEFT JOIN collection AS col ON(c.no_collection = col.no_collection) ");
+                            extrTable = articleJoins.ToString();
                             break;
 
                         // In the other modes the query starts from lotcomposant and reaches
                         // articles through lottaille and lotprix. Critmod is joined from the lot.
                         default:
-                            StringBuilder str2 = new StringBuilder();
-                            str2.Append("lotcomposant AS lc ");
-                            str2.Append("LEFT JOIN lottaille ltt USING(no_lot) ");
-                            str2.Append("LEFT JOIN lot AS l ON(l.no_lot = lc.no_lot) ");
-                            str2.Append("LEFT JOIN lotprix AS lp USING(no_lottaille) ");
-                            str2.Append("LEFT JOIN article AS a ON(lp.no_article = a.no_article) ");
+                            StringBuilder lotJoins = new StringBuilder();
+                            lotJoins.Append("lotcomposant AS lc ");
+                            lotJoins.Append("LEFT JOIN lottaille ltt USING(no_lot) ");
+                            lotJoins.Append("LEFT JOIN lot AS l ON(l.no_lot = lc.no_lot) ");
+                            lotJoins.Append("LEFT JOIN lotprix AS lp USING(no_lottaille) ");
+                            lotJoins.Append("LEFT JOIN article AS a ON(lp.no_article = a.no_article) ");
                             
-                            str2.Append("LEFT JOIN critmod AS c ON(l.no_critmod = c.no_critmod) ");
-                            str2.Append("LEFT JOIN magasin AS mag ON(mag.no_magasin = a.no_magasin) ");
-                            str2.Append("LEFT JOIN monnaies AS mon ON(mon.no_monnaies = mag.no_monnaies) ");
-                            str2.Append("LEFT JOIN modele AS m ON(m.no_modele = c.no_modele) ");
-                            str2.Append("LEFT JOIN niveau1 AS n1 ON(c.no_niveau1 = n1.no_niveau1) ");
-                            str2.Append("LEFT JOIN niveau2 AS n2 ON(c.no_niveau2 = n2.no_niveau2) ");
-                            str2.Append("LEFT JOIN niveau3 AS n3 ON(c.no_niveau3 = n3.no_niveau3) ");
-                            str2.Append("LEFT JOIN niveau4 AS n4 ON(c.no_niveau4 = n4.no_niveau4) ");
-                            str2.Append("LEFT JOIN categorie1 AS c1 ON(m.no_categorie1 = c1.no_categorie1) ");
-                            str2.Append("LEFT JOIN categorie2 AS c2 ON(m.no_categorie2 = c2.no_categorie2) ");
-                            str2.Append("LEFT JOIN categorie3 AS c3 ON(m.no_categorie3 = c3.no_categorie3) ");
-                            str2.Append("LEFT JOIN categorie4 AS c4 ON(m.no_categorie4 = c4.no_categorie4) ");
-                            str2.Append("LEFT JOIN marque AS ma ON(m.no_marque= ma.no_marque) ");
-                            str2.Append("LEFT JOIN sous_famille AS sf ON(m.no_sous_famille = sf.no_sous_famille) ");
-                            str2.Append("LEFT JOIN saison AS sa ON(c.no_saison = sa.no_saison) ");
-                            str2.Append("LEFT JOIN collection AS col ON(c.no_collection = col.no_collection) ");
-                            extrTable = str2.ToString();
+                            lotJoins.Append("LEFT JOIN critmod AS c ON(l.no_critmod = c.no_critmod) ");
+                            lotJoins.Append("LEFT JOIN magasin AS mag ON(mag.no_magasin = a.no_magasin) ");
+                            lotJoins.Append("LEFT JOIN monnaies AS mon ON(mon.no_monnaies = mag.no_monnaies) ");
+                            lotJoins.Append("LEFT JOIN modele AS m ON(m.no_modele = c.no_modele) ");
+                            lotJoins.Append("LEFT JOIN niveau1 AS n1 ON(c.no_niveau1 = n1.no_niveau1) ");
+                            lotJoins.Append("LEFT JOIN niveau2 AS n2 ON(c.no_niveau2 = n2.no_niveau2) ");
+                            lotJoins.Append("LEFT JOIN niveau3 AS n3 ON(c.no_niveau3 = n3.no_niveau3) ");
+                            lotJoins.Append("LEFT JOIN niveau4 AS n4 ON(c.no_niveau4 = n4.no_niveau4) ");
+                            lotJoins.Append("LEFT JOIN categorie1 AS c1 ON(m.no_categorie1 = c1.no_categorie1) ");
+                            lotJoins.Append("LEFT JOIN categorie2 AS c2 ON(m.no_categorie2 = c2.no_categorie2) ");
+                            lotJoins.Append("LEFT JOIN categorie3 AS c3 ON(m.no_categorie3 = c3.no_categorie3) ");
+                            lotJoins.Append("LEFT JOIN categorie4 AS c4 ON(m.no_categorie4 = c4.no_categorie4) ");
+                            lotJoins.Append("LEFT JOIN marque AS ma ON(m.no_marque= ma.no_marque) ");
+                            lotJoins.Append("LEFT JOIN sous_famille AS sf ON(m.no_sous_famille = sf.no_sous_famille) ");
+                            lotJoins.Append("LEFT JOIN saison AS sa ON(c.no_saison = sa.no_saison) ");
+                            lotJoins.Append("LEFT JOIN collection AS col ON(c.no_collection = col.no_collection) ");
+                            extrTable = lotJoins.ToString();
                             break;
                     }
                     // Rebuilds only when the filter or the join text differs from the last run, so
