@@ -92,9 +92,9 @@ namespace FicheStock
 				if (IsVisible)
 				{
 					infoModele1.BrowseRef = tabFicheStock.BrowseCritmod;
-					string text = StringSQL.GenerationIN(tabFicheStock.GetNoCritmods());
-					_baseQuery = $"d.no_critmod IN({text})";
-					_No_CritMod = text;
+					string noCritmods = StringSQL.GenerationIN(tabFicheStock.GetNoCritmods());
+					_baseQuery = $"d.no_critmod IN({noCritmods})";
+					_No_CritMod = noCritmods;
 					UpdateData();
 				}
 			}
@@ -103,13 +103,13 @@ namespace FicheStock
 
 		private void UpdateData()
 		{
-			string text = _baseQuery;
+			string filter = _baseQuery;
 			if (!_AllMag)
 			{
-				text += $" AND e.no_magasin = '{_No_Magasin}'";
+				filter += $" AND e.no_magasin = '{_No_Magasin}'";
 			}
 			// Nothing loads until a visible context change has built the model filter.
-			if (_baseQuery != "" && _cacheRef != text)
+			if (_baseQuery != "" && _cacheRef != filter)
 			{
 				// Store 0 is passed when all stores are shown, since _No_Magasin is not converted
 				// then.
