@@ -109,18 +109,18 @@ namespace StockIdeal
                 _Magasins.Clear();
 
                 //Initialisation de la requete des magasins
-                StringBuilder sb = new StringBuilder();
-                sb.Append("SELECT m.no_magasin AS m_no_mag, m.nom AS m_nom,  m.ordermagasin AS m_ordermagasin, m.code_magasin AS m_code_mag, m.ville AS m_ville, m.t_nomsociete AS s_nom ");
-                sb.Append("FROM magasin AS m ");
+                StringBuilder sbMagasins = new StringBuilder();
+                sbMagasins.Append("SELECT m.no_magasin AS m_no_mag, m.nom AS m_nom,  m.ordermagasin AS m_ordermagasin, m.code_magasin AS m_code_mag, m.ville AS m_ville, m.t_nomsociete AS s_nom ");
+                sbMagasins.Append("FROM magasin AS m ");
 
                 FrontEndFilterComponent filter = new FrontEndFilterComponent();
                 // The front-end filter sees the query text so far and may narrow it; the WHERE
                 // clause is added only when it returns a condition.
-                filter.FilterQuery(sb.ToString());
+                filter.FilterQuery(sbMagasins.ToString());
                 if (filter.SQLFilter != "")
                 {
-                    sb.Append(" WHERE ");
-                    sb.Append(filter.SQLFilter);
+                    sbMagasins.Append(" WHERE ");
+                    sbMagasins.Append(filter.SQLFilter);
                 }
 
 
@@ -138,16 +138,16 @@ namespace StockIdeal
                 SqlMagasinReader.Execute(ContexteMetier.ProgressTraitment);
 
                 //Initialisation de la requete des articles
-                StringBuilder sb2 = new StringBuilder();
-                sb2.Append("SELECT a.no_article AS a_no_article, a.no_libtaille AS a_no_libtaille, a.no_critmod AS a_no_critmod, ");
-                sb2.Append("a.no_magasin AS a_no_magasin, a.stock AS a_stock, a.qsm AS a_mini, ");
-                sb2.Append("a.pa AS a_pa, a.pa_hc AS a_pa_hc, a.qvt AS a_qvt, a.pva AS p_pv, ");
-                sb2.Append("l.libelle AS l_libelle, l.ordre AS l_ordre, l.no_grille_taille AS l_no_grilletaille ");
-                sb2.Append("FROM article AS a ");
-                sb2.Append("LEFT JOIN libtaille AS l ON (a.no_libtaille = l.no_libtaille) ");
+                StringBuilder sbArticles = new StringBuilder();
+                sbArticles.Append("SELECT a.no_article AS a_no_article, a.no_libtaille AS a_no_libtaille, a.no_critmod AS a_no_critmod, ");
+                sbArticles.Append("a.no_magasin AS a_no_magasin, a.stock AS a_stock, a.qsm AS a_mini, ");
+                sbArticles.Append("a.pa AS a_pa, a.pa_hc AS a_pa_hc, a.qvt AS a_qvt, a.pva AS p_pv, ");
+                sbArticles.Append("l.libelle AS l_libelle, l.ordre AS l_ordre, l.no_grille_taille AS l_no_grilletaille ");
+                sbArticles.Append("FROM article AS a ");
+                sbArticles.Append("LEFT JOIN libtaille AS l ON (a.no_libtaille = l.no_libtaille) ");
                 // Single quotes are doubled so that a quote inside the number cannot end the SQL
                 // literal. Null becomes an empty string, which matches no article.
-                sb2.AppendFormat("WHERE a.no_critmod = '{0}' ", (No_CritMod ?? "").Replace("'", "''"));
+                sbArticles.AppendFormat("WHERE a.no_critmod = '{0}' ", (No_CritMod ?? "").Replace("'", "''"));
 
 
 
@@ -158,8 +158,8 @@ namespace StockIdeal
                 // given here.
                 SQLQuery[] Querys = new SQLQuery[]
                 {
-                    new SQLQuery(SELECT_MAGASINS, sb.ToString()),
-                    new SQLQuery(SELECT_ARTICLES, sb2.ToString())
+                    new SQLQuery(SELECT_MAGASINS, sbMagasins.ToString()),
+                    new SQLQuery(SELECT_ARTICLES, sbArticles.ToString())
                 };
 				SQLDirectReader SqlReader = new SQLDirectReader(ContexteMetier.Pool, Querys);
                 
