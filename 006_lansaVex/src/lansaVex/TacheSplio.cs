@@ -868,21 +868,21 @@ namespace lansaVex
                         // is walked so that case is logged as the ten-minute stop rather than as
                         // an error. Only an exception with no finexec in its chain gets the error
                         // log.
-                        Exception ex2 = ex;
-                        while (ex2.InnerException != null)
+                        Exception current = ex;
+                        while (current.InnerException != null)
                         {
-                            if (ex2.InnerException is finexec)
+                            if (current.InnerException is finexec)
                             {
                                 ctx.Logs.Info("Spilo time 10mm");
                                 break;
                             }
 
-                            ex2 = ex2.InnerException;
+                            current = current.InnerException;
                         }
 
                         // This is true only when the loop ran to the end of the chain without
-                        // finding finexec, since the break leaves ex2 pointing at the wrapper.
-                        if (ex2.InnerException == null)
+                        // finding finexec, since the break leaves current pointing at the wrapper.
+                        if (current.InnerException == null)
                         {
                             ctx.Logs.Error(ex);
                         }
