@@ -182,13 +182,13 @@ namespace SqlPhotosCollection
 
             set
             {
-                int value2 = value;
+                int interval = value;
 
                 // 0 means "use the user's default slide time", converted from seconds to ms.
-                if (value2 == 0)
-                    value2 = Parametre.CurrentUser.Params.Comportement.DiaporamaDefaultSlideTime * 1000;
+                if (interval == 0)
+                    interval = Parametre.CurrentUser.Params.Comportement.DiaporamaDefaultSlideTime * 1000;
 
-                timer.Interval = value2;
+                timer.Interval = interval;
             }
         }
         [Category("Comportement"), Browsable(true), Description("Indique que le diaporama ne doit accepter qu'une seule photo"), DefaultValue(false)]
