@@ -699,7 +699,7 @@ namespace StockIdeal
         {
             lock (_Mutex)
             {
-                return ((Dictionary<String, List<StockArticle>>)_ArtsByMag).GetEnumerator();
+                return _ArtsByMag.GetEnumerator();
             }
         }
 
@@ -707,7 +707,7 @@ namespace StockIdeal
         {
             lock (_Mutex)
             {
-                return ((Dictionary<String, List<StockArticle>>)_ArtsByMag).GetEnumerator();
+                return _ArtsByMag.GetEnumerator();
             }
         }
         #endregion
