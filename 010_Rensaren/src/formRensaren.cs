@@ -2224,7 +2224,7 @@ namespace Rensaren
             // Si redist pas installe on ne peut pas savoir si la vc texte a bien ete installee.
             object installed = null;
             if (subKeyFind != null)
-                installed = subKeyFind.GetValue("Installed") as object;
+                installed = subKeyFind.GetValue("Installed");
             
             regKey = @"SOFTWARE\Microsoft\DevDiv\vc\Servicing\14.0\RuntimeAdditional\";
             RegistryKey subKeyFindText = Registry.LocalMachine.OpenSubKey(regKey);
@@ -2233,7 +2233,7 @@ namespace Rensaren
             object isInstalledText = null;
             if(subKeyFindText != null)
             {
-                isInstalledText = subKeyFindText.GetValue("UpdateVersion") as object;
+                isInstalledText = subKeyFindText.GetValue("UpdateVersion");
                 if (isInstalledText != null)
                 {
                     ShowInfo = (Convert.ToString(isInstalledText).Split('.')[0]!="14");
