@@ -197,7 +197,7 @@ namespace ImpressionDirect.SaisieBar
                             // The printed quantity depends on the header type. Whatever the
                             // branch, a negative result is clamped to zero, and a zero line is
                             // skipped.
-                            switch ((MetierMvt.TypeRealMvt)TypeEntMvt)
+                            switch (TypeEntMvt)
                             {
                                 case MetierMvt.TypeRealMvt.Transfert:
                                     // Transfert: ordered minus qt_a, floored by the moved
