@@ -487,7 +487,7 @@ namespace mellaNia.Importateur
 			Transaction.EvCloture += (sender, e) =>
 			{
 
-				if ((TBool)_InfoImportation[OptionImportion.NoCloture].TBool == TBool.False)
+				if (_InfoImportation[OptionImportion.NoCloture].TBool == TBool.False)
 				{
 					foreach (var ent in dicEnt.Values)
 					{

@@ -542,7 +542,7 @@ namespace mellaNia.Importateur
             ContexteMetier contexteMetier = _IExtracteur.CreateContexteMetier(Source);
             contexteMetier.Transaction(true, true).EvCloture += delegate(object sender, ContexteMetier.ContextEventCommitArgs e)
             {
-                if((TBool)_InfoImportation[OptionImportion.NoCloture].TBool == TBool.False)
+                if(_InfoImportation[OptionImportion.NoCloture].TBool == TBool.False)
                 { 
                 foreach (MetierRecCde TraitRec in dicEnt.Values)
                 {
@@ -563,8 +563,8 @@ namespace mellaNia.Importateur
                             {
                                 _IExtracteur.Message(
                                     LoadPack.StringFormat("Création ou modification du bon de réception sur commande N° {0} de la collection {1}",
-                                    ProcedureFormatage.PCode(_UserParams, null, (long)data.DataReader.GetInt64(0)),
-                                    (string)data.DataReader.GetString(1)));
+                                    ProcedureFormatage.PCode(_UserParams, null, data.DataReader.GetInt64(0)),
+                                    data.DataReader.GetString(1)));
                             });
 
             };
@@ -590,7 +590,7 @@ namespace mellaNia.Importateur
                 {
                     int i = x.No_CritMod.CompareTo(y.No_CritMod);
                     if (i != 0) { return i; }
-                    i = x.DateLiv.CompareTo((DateTime)y.DateLiv);
+                    i = x.DateLiv.CompareTo(y.DateLiv);
                     if (i != 0) { return i; }
                     i = x.No_Collection.CompareTo(y.No_Collection);
                     if (i != 0) { return i; }

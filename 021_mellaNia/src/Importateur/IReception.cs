@@ -93,7 +93,7 @@ namespace mellaNia.Importateur
 
             if (Magasin.Actif)
             {
-                if ((TBool)_InfoImportation[OptionImportion.MagasinRensaren].TBool == TBool.False)
+                if (_InfoImportation[OptionImportion.MagasinRensaren].TBool == TBool.False)
                 {
                     Ligne_Rec.No_Magasin = _CalculNo(Source, this.ALaBonneTaille(Magasin.Champ, LC_Mag), _ErrMagasin, _RMagasin, ref _OpenMagasin, ref Ligne_Rec.Magasin, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref err);
                     if (Ligne_Rec.No_Magasin == "")
@@ -487,7 +487,7 @@ namespace mellaNia.Importateur
 
             TranS.EvCloture += (sender, e) =>
                 {
-                    if ((TBool)_InfoImportation[OptionImportion.NoCloture].TBool == TBool.False)
+                    if (_InfoImportation[OptionImportion.NoCloture].TBool == TBool.False)
                     {
                         foreach (MetierEntrer Ent in dicEnt.Values) Ent.Cloture(contextemetier);
                     }

@@ -364,7 +364,7 @@ namespace mellaNia.Importateur
             }
 
             // Sent once after all rows, not per row.
-            _IExtracteur.SendToReplicateur(Source, (Instruction)AddControlFile());
+            _IExtracteur.SendToReplicateur(Source, AddControlFile());
         }
 
     }
