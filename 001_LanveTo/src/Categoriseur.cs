@@ -231,7 +231,7 @@ namespace LanveTo
 				// The old buttons are removed only after the whole new row is built.
 				while (vPanelArbo.Controls.Count > 0)
 					vPanelArbo.Controls[0].Dispose();
-				vPanelArbo.Controls.AddRange((VButton[])l.ToArray());
+				vPanelArbo.Controls.AddRange(l.ToArray());
 			}
 			else
 			{
