@@ -915,7 +915,7 @@ namespace Rensaren.Configuration
                     else
                     {
                         // The date is converted back to universal time before it is stored. The
-                        // prefill at 1177 shows the stored value in local time, so the two
+                        // prefill above shows the stored value in local time, so the two
                         // conversions must stay paired.
                         ChangeActions ( RepActions.Resynchro, true, false, selected, resyncPlan.DateChoosed.ToUniversalTime () );
                     }
@@ -936,7 +936,7 @@ namespace Rensaren.Configuration
         #endregion
 
         /// <summary>
-        /// Acquisition is started only once the window is shown, which pairs with OnClose at 478.
+        /// Acquisition is started only once the window is shown, which pairs with OnClose in OnClosed.
         /// </summary>
         private void VisualRepConf_Shown(object sender, EventArgs e)
         {
