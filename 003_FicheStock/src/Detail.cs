@@ -879,7 +879,7 @@ using Parametre = Parametre.Parametre;
 			MSTOCK = 0, CliCom = 0;
 			
 			// Each table is sized from Comportement.NombreMaxTaille, but it is indexed by column
-			// minus 2. The loop at line 918 stops at the column count for this reason.
+			// minus 2. The loop below stops at the column count for this reason.
 			Int64[] TabVenteTaille = new Int64[Parametre.CurrentUser.Params.Comportement.NombreMaxTaille];
 			Int64[] TabStockTaille = new Int64[Parametre.CurrentUser.Params.Comportement.NombreMaxTaille];
 			Int64[] TabCliComTaille = new Int64[Parametre.CurrentUser.Params.Comportement.NombreMaxTaille];
