@@ -59,9 +59,9 @@ namespace LanveTo
         private void bListViewRights_ApresConstructionListe(object sender, EventBrowseArgs e)
         {
             Rights rights = new Rights(false);
-            foreach (Rights rights2 in this._GroupsRights.Values)
+            foreach (Rights groupRights in this._GroupsRights.Values)
             {
-                rights.LogicalOr(rights2);
+                rights.LogicalOr(groupRights);
             }
             // Profile number 16384 skips the per-right check. Any other user needs GestionProfil
             // and must already hold the right to grant it.
@@ -215,10 +215,10 @@ namespace LanveTo
                             previousPath[j] = categoryPath[j];
                         }
                     }
-                    BListViewModule[] modules2 = new BListViewModule[] { new BListViewModule(miniItem.Title), new BListViewModule(miniItem.Right) };
+                    BListViewModule[] leafModules = new BListViewModule[] { new BListViewModule(miniItem.Title), new BListViewModule(miniItem.Right) };
                     // Each leaf goes under the deepest node of its own path. That node was set
                     // either in this pass or by an earlier item with the same prefix.
-                    Collect.AddTree(new BListViewItem(modules2), pathNodes[categoryPath.Length - 1]);
+                    Collect.AddTree(new BListViewItem(leafModules), pathNodes[categoryPath.Length - 1]);
                 }
             }
             finally
