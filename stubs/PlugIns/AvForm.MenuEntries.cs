@@ -1,5 +1,5 @@
 // Replaces the product's AvForm menu entries (library not in this repository): plug-in entries shown as menu items, opening a window or running their class.
-// Kept in the PlugIns project while stubs/AvForm does not reference PlugIns; it moves there when VForm needs PluginEntry.
+// In the PlugIns project, beside PluginEntry: PlugIns references stubs/AvForm, which so cannot reference PlugIns.
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
