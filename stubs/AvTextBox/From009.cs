@@ -65,7 +65,7 @@ namespace AvTextBox
     }
 }
 
-// SelectionUniversel's criterion chooser (no stub library holds that namespace yet).
+// SelectionUniversel's criterion chooser.
 namespace SelectionUniversel
 {
     /// <summary>
