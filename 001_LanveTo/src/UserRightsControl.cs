@@ -59,9 +59,9 @@ namespace LanveTo
         private void bListViewRights_ApresConstructionListe(object sender, EventBrowseArgs e)
         {
             Rights rights = new Rights(false);
-            foreach (Rights groupRights in this._GroupsRights.Values)
+            foreach (Rights rights2 in this._GroupsRights.Values)
             {
-                rights.LogicalOr(groupRights);
+                rights.LogicalOr(rights2);
             }
             // Profile number 16384 skips the per-right check. Any other user needs GestionProfil
             // and must already hold the right to grant it.

@@ -535,7 +535,7 @@ namespace Parametrage.Replication
 							}
 							data.MagasinDetails = ms;
 
-							data.NbTokens = SqlDataResult.DataReader.GetInt32(nc++);
+							data.NbTokens = (Int32)SqlDataResult.DataReader.GetInt32(nc++);
 
 							// A supervisor not yet read gets a placeholder marked updated, so it
 							// survives the removal pass. If its own row comes later, the same
