@@ -344,7 +344,7 @@ namespace RepCommon
         public string GetString(int i)
         {
             object V = GetValue(i);
-            // NULL donne null : 020 ScanStockIdealAlerts et MetierEntrer (bk.vg) le testent.
+            // NULL donne null : 020 ScanStockIdealAlerts et MetierEntrer (TraitementLigne.TraiterLigne) le testent.
             if (V is DBNull) return null;
             if (V is DateTime) return StringSQL.FormatSQLDateTime((DateTime)V);
             if (V is bool) return (bool)V ? "1" : "0";

@@ -153,7 +153,7 @@ namespace Tests.norteRo
                 long NoCode = Convert.ToInt64(Db.Scalar("INSERT INTO reccode (no_reccode, no_entrecbar, code, qte_d, pa, pv) SELECT COALESCE(MAX(no_reccode), 0) + 1, @p0, @p1, 2, 5, 20 FROM reccode RETURNING no_reccode", NoBar, Ean));
                 MetierEntrer.MAJBar("rec", Ctx, NoBar, false, new System.Collections.Generic.Dictionary<string, string> { { NoMarque.ToString(), NoFourn.ToString() } });
 
-                // MAJBar never calls bk.vg, which books the lines: the file is read and closed.
+                // MAJBar never calls TraitementLigne.TraiterLigne, which books the lines: the file is read and closed.
                 Assert.Equal("2 1", Db.Scalar("SELECT maj || ' ' || quarantaine FROM entrecbar WHERE no_entrecbar = @p0", NoBar));
             }
         }

@@ -62,7 +62,7 @@ namespace GestionVte.Solde
                                 BeginInvoke(new ThreadStart(() =>
                                    {
                                        // Changes arriving before the first reassignment are
-                                       // ignored; av does the first calculation.
+                                       // ignored; BSoldePrix_EvReAffectation does the first calculation.
                                        if (_Init)
                                            _CalculSaisie(vCheckRegoupement.Checked);
                                    }));
@@ -71,7 +71,7 @@ namespace GestionVte.Solde
                 };
 
 
-            EvReAffectation += av;
+            EvReAffectation += BSoldePrix_EvReAffectation;
 
             EvBoutonAction += (sender, e) =>
                                   {
@@ -80,7 +80,7 @@ namespace GestionVte.Solde
                                   };
         }
 
-        private void av(object sender, EventArgs e)
+        private void BSoldePrix_EvReAffectation(object sender, EventArgs e)
         {
             browseSaisiePrix1.ActiveFocus = true;
 

@@ -82,18 +82,18 @@ namespace norteRo.Metier.Mouvement
             }
         }
 
-        /// <summary>Traitement des lignes d'un fichier de terminal (bk.vg) : son état.</summary>
-        private sealed partial class bk
+        /// <summary>Traitement des lignes d'un fichier de terminal (TraitementLigne.TraiterLigne) : son état.</summary>
+        private sealed partial class TraitementLigne
         {
             /// <summary>Lignes du fichier déjà traitées.</summary>
             private readonly HashSet<long> hcode = new HashSet<long>();
-            private readonly EtatFichier vf;
+            private readonly EtatFichier etat;
         }
 
         /// <summary>Etat de la mise à jour d'un fichier : entrées par fournisseur, ligne en cours, codes marqués.</summary>
         private sealed class EtatFichier
         {
-            internal EtatJournal vb;
+            internal EtatJournal journal;
             internal HashSet<long> diccode = new HashSet<long>();
             internal Instructions ins = new Instructions();
             internal long? old_no_critmod;
@@ -106,7 +106,7 @@ namespace norteRo.Metier.Mouvement
         private sealed class EtatJournal
         {
             internal ULog ulog;
-            internal ParamsFichier us;
+            internal ParamsFichier parametres;
             internal MetierRecCde metierreccde;
         }
 

@@ -28,7 +28,7 @@ namespace norteRo.Metier.Mouvement
             Brouillon
         };
 
-        private sealed partial class bk
+        private sealed partial class TraitementLigne
         {
             /// <summary>
             /// Builds the four values for the {0} to {3} placeholders of the warnings: the code,
@@ -52,7 +52,7 @@ namespace norteRo.Metier.Mouvement
                 };
             }
 
-            internal void vg(SQLReaderResult data)
+            internal void TraiterLigne(SQLReaderResult data)
             {
                 var reader = data.DataReader;
 
@@ -67,7 +67,7 @@ namespace norteRo.Metier.Mouvement
                 // Without a barcode the row cannot be identified in any message, so it is skipped.
                 if (codeBarre == null)
                 {
-                    vf.vb.ulog.Warning(LoadPack.StringFormat("Impossible de définir le code barres"));
+                    etat.journal.ulog.Warning(LoadPack.StringFormat("Impossible de définir le code barres"));
                     return;
                 }
 
@@ -77,7 +77,7 @@ namespace norteRo.Metier.Mouvement
 
                 if (!noCritmod.HasValue)
                 {
-                    vf.vb.ulog.Warning(LoadPack.StringFormat("Le code barre : {0} est inconnu", codeBarre.Trim()));
+                    etat.journal.ulog.Warning(LoadPack.StringFormat("Le code barre : {0} est inconnu", codeBarre.Trim()));
                     return;
                 }
 
@@ -85,72 +85,72 @@ namespace norteRo.Metier.Mouvement
                 // not handle, so the row is skipped.
                 if (reader.GetInt32(reader.GetOrdinal("cpt")) > 1)
                 {
-                    vf.vb.ulog.Warning(LoadPack.StringFormat("Code {0} de type doublon du modèle {1} {2} {3} n'est pas supporté par le programme de mise à jour", DescriptionCode(data, "taille")));
+                    etat.journal.ulog.Warning(LoadPack.StringFormat("Code {0} de type doublon du modèle {1} {2} {3} n'est pas supporté par le programme de mise à jour", DescriptionCode(data, "taille")));
                     return;
                 }
 
                 int qteD = reader.GetInt32(reader.GetOrdinal("t_qte_d"));
                 // With ForceMaj, qteM is treated as 0 and the whole qteD applies instead of the
                 // change since the last update.
-                int qteM = vf.vb.us.ForceMaj ? 0 : reader.GetInt32(reader.GetOrdinal("t_qte_m"));
+                int qteM = etat.journal.parametres.ForceMaj ? 0 : reader.GetInt32(reader.GetOrdinal("t_qte_m"));
                 long noCode = reader.GetInt64(reader.GetOrdinal("t_no_code"));
 
                 // Each code row is flagged with maj = 2 only once, even when several rows share
                 // it. For receipts and movements qte_m takes qteD. This is the value read as
                 // t_qte_m, so a later run applies only the change since this one.
-                if (!vf.diccode.Contains(noCode))
+                if (!etat.diccode.Contains(noCode))
                 {
-                    switch (vf.vb.us.Type)
+                    switch (etat.journal.parametres.Type)
                     {
                         case "reccde":
                         case "rec":
                         case "mvt":
-                            vf.ins.Add(new InsUpdateMagic(vf.vb.us.fileblock + "code", new Field[] { new Field("maj", 2), new Field("qte_m", qteD) }, noCode));
+                            etat.ins.Add(new InsUpdateMagic(etat.journal.parametres.fileblock + "code", new Field[] { new Field("maj", 2), new Field("qte_m", qteD) }, noCode));
                             break;
                         case "prix":
-                            vf.ins.Add(new InsUpdateMagic(vf.vb.us.fileblock + "code", new Field[] { new Field("maj", 2) }, noCode));
+                            etat.ins.Add(new InsUpdateMagic(etat.journal.parametres.fileblock + "code", new Field[] { new Field("maj", 2) }, noCode));
                             break;
                     }
-                    vf.diccode.Add(noCode);
+                    etat.diccode.Add(noCode);
                 }
 
                 // When a receipt-on-order handler is present, the change in quantity goes to it
                 // and no entry lines are built here.
-                if (vf.vb.metierreccde != null)
+                if (etat.journal.metierreccde != null)
                 {
                     long noLibTaille = reader.GetInt64(reader.GetOrdinal("cc_no_libtaille"));
-                    vf.vb.metierreccde.Add(noCritmod.Value, noLibTaille, qteD - qteM, null, null, null, null, null);
+                    etat.journal.metierreccde.Add(noCritmod.Value, noLibTaille, qteD - qteM, null, null, null, null, null);
                     return;
                 }
 
                 // A new critmod closes the current entry. It must be saved before the supplier
                 // lookup below replaces metierentrer, or the pending lines would be saved under
                 // another supplier.
-                if (noCritmod != vf.old_no_critmod && vf.old_no_critmod.HasValue)
-                    vf.metierentrer.Sauvegarde((ContexteMetier)vf.vb.us.ContexteMetier, true);
+                if (noCritmod != etat.old_no_critmod && etat.old_no_critmod.HasValue)
+                    etat.metierentrer.Sauvegarde((ContexteMetier)etat.journal.parametres.ContexteMetier, true);
 
-                if (!vf.bEt)
+                if (!etat.bEt)
                 {
                     long noFournisseur;
                     string marque = reader.GetString(reader.GetOrdinal("marq_no_marque"));
                     if (marque == null)
                     {
-                        vf.vb.ulog.Warning(LoadPack.StringFormat("Impossible de définir la marque du code {0} du modèle {1} {2} {3}", DescriptionCode(data, "taille")));
+                        etat.journal.ulog.Warning(LoadPack.StringFormat("Impossible de définir la marque du code {0} du modèle {1} {2} {3}", DescriptionCode(data, "taille")));
                         return;
                     }
 
                     // A supplier set for the brand takes precedence over the one found on the row.
                     // Without either, the code is skipped.
-                    if (vf.vb.us.ListNo_Fournisseurs.ContainsKey(marque))
+                    if (etat.journal.parametres.ListNo_Fournisseurs.ContainsKey(marque))
                     {
-                        noFournisseur = Convert.ToInt64(vf.vb.us.ListNo_Fournisseurs[marque]);
+                        noFournisseur = Convert.ToInt64(etat.journal.parametres.ListNo_Fournisseurs[marque]);
                     }
                     else
                     {
                         int ordFournisseur = reader.GetOrdinal("lfm_no_fournisseur");
                         if (reader.IsDBNull(ordFournisseur))
                         {
-                            vf.vb.ulog.Warning(LoadPack.StringFormat("Code {0} du modèle {1} {2} {3} impossible de déterminer un fournisseur", DescriptionCode(data, "taille")));
+                            etat.journal.ulog.Warning(LoadPack.StringFormat("Code {0} du modèle {1} {2} {3} impossible de déterminer un fournisseur", DescriptionCode(data, "taille")));
                             return;
                         }
                         noFournisseur = reader.GetInt64(ordFournisseur);
@@ -158,20 +158,20 @@ namespace norteRo.Metier.Mouvement
 
                     // One entry header is kept per supplier and reused for every later code of
                     // that supplier.
-                    if (!vf.dicFournisseur.ContainsKey(noFournisseur))
-                        vf.dicFournisseur.Add(noFournisseur, MetierEntrer.addenteteMAJBar(vf.vb.us.Type, vf.vb.us.ContexteMetier, vf.vb.us.NoEntBar, noFournisseur));
-                    vf.metierentrer = vf.dicFournisseur[noFournisseur];
+                    if (!etat.dicFournisseur.ContainsKey(noFournisseur))
+                        etat.dicFournisseur.Add(noFournisseur, MetierEntrer.addenteteMAJBar(etat.journal.parametres.Type, etat.journal.parametres.ContexteMetier, etat.journal.parametres.NoEntBar, noFournisseur));
+                    etat.metierentrer = etat.dicFournisseur[noFournisseur];
                 }
 
                 // Lines are created only when critmod changes. Consecutive rows with the same
                 // critmod add their details to the same lines.
-                if (noCritmod != vf.old_no_critmod)
+                if (noCritmod != etat.old_no_critmod)
                 {
-                    vf.old_no_critmod = noCritmod;
-                    vf.lines = vf.metierentrer.AddLigne((ContexteMetier)vf.vb.us.ContexteMetier, null, noCritmod, null);
+                    etat.old_no_critmod = noCritmod;
+                    etat.lines = etat.metierentrer.AddLigne((ContexteMetier)etat.journal.parametres.ContexteMetier, null, noCritmod, null);
                 }
 
-                foreach (MetierEntrer.Ligne ligne in vf.lines)
+                foreach (MetierEntrer.Ligne ligne in etat.lines)
                 {
                     long? noArticle = null;
                     if (!reader.IsDBNull(reader.GetOrdinal("a_no_article")))
@@ -180,31 +180,31 @@ namespace norteRo.Metier.Mouvement
                     MetierEntrer.Detail detail = null;
                     if (noArticle.HasValue)
                     {
-                        detail = ligne.AddDetail(vf.vb.us.ContexteMetier, noArticle, null, null, null, null, null);
+                        detail = ligne.AddDetail(etat.journal.parametres.ContexteMetier, noArticle, null, null, null, null, null);
                     }
                     else
                     {
                         // A code with no article in the store is skipped for price updates. For
                         // receipts a detail is created from the size instead. Movements also
                         // create it but then skip prices and quantities.
-                        switch (vf.vb.us.Type)
+                        switch (etat.journal.parametres.Type)
                         {
                             case "prix":
                                 continue;
                             case "reccde":
                             case "rec":
                             case "mvt":
-                                string magasin = ProcedureFormatage.PMagasin(((ContexteMetier)vf.vb.us.ContexteMetier).UserParams, (IDonneeTransform)null, new object[]
+                                string magasin = ProcedureFormatage.PMagasin(((ContexteMetier)etat.journal.parametres.ContexteMetier).UserParams, (IDonneeTransform)null, new object[]
                                 {
                                     reader.GetInt32(reader.GetOrdinal("mag_codemag")),
                                     reader.GetString(reader.GetOrdinal("magnom")),
                                     reader.GetString(reader.GetOrdinal("ville")),
                                     reader.GetString(reader.GetOrdinal("t_nomsociete"))
                                 });
-                                vf.vb.ulog.Warning(LoadPack.StringFormat("Aucun article existant dans le magasin {0} pour le code barres «{1}»", magasin, codeBarre));
+                                etat.journal.ulog.Warning(LoadPack.StringFormat("Aucun article existant dans le magasin {0} pour le code barres «{1}»", magasin, codeBarre));
                                 long noLibTaille = reader.GetInt64(reader.GetOrdinal("cc_no_libtaille"));
-                                detail = ligne.AddDetail(vf.vb.us.ContexteMetier, null, noLibTaille, null, null, null, null);
-                                if (vf.vb.us.Type == "mvt")
+                                detail = ligne.AddDetail(etat.journal.parametres.ContexteMetier, null, noLibTaille, null, null, null, null);
+                                if (etat.journal.parametres.Type == "mvt")
                                     continue;
                                 break;
                         }
@@ -226,14 +226,14 @@ namespace norteRo.Metier.Mouvement
                     detail.PCF = prixAchat;
                     // PCF keeps the catalogue price, and PA applies all purchase coefficients. For
                     // example, 10 with a coefficient of 1.2 gives a PA of 12.
-                    detail.PA = prixAchat * vf.metierentrer.GetAllCoefPa();
+                    detail.PA = prixAchat * etat.metierentrer.GetAllCoefPa();
 
                     if (detail.PA == decimal.Zero)
-                        vf.vb.ulog.Warning(LoadPack.StringFormat("Code {0} du modèle {1} {2} {3} le prix d'achat catalogue est à zéro", DescriptionCode(data, "taille")));
+                        etat.journal.ulog.Warning(LoadPack.StringFormat("Code {0} du modèle {1} {2} {3} le prix d'achat catalogue est à zéro", DescriptionCode(data, "taille")));
                     if (detail.PV == decimal.Zero)
-                        vf.vb.ulog.Warning(LoadPack.StringFormat("Code {0} du modèle {1} {2} {3} le prix de vente est à zéro", DescriptionCode(data, "taille")));
+                        etat.journal.ulog.Warning(LoadPack.StringFormat("Code {0} du modèle {1} {2} {3} le prix de vente est à zéro", DescriptionCode(data, "taille")));
 
-                    switch (vf.vb.us.Type)
+                    switch (etat.journal.parametres.Type)
                     {
                         case "reccde":
                         case "rec":
@@ -253,7 +253,7 @@ namespace norteRo.Metier.Mouvement
                     // Only a warning: the detail is kept even when current stock plus its quantity
                     // drops below zero, as with stock 2 and a movement of -3.
                     if (reader.GetInt32(reader.GetOrdinal("a_stock")) + detail.Qte < 0)
-                        vf.vb.ulog.Warning(LoadPack.StringFormat("Code {0} du modèle {1} {2} {3} le stock est négatif", DescriptionCode(data, "taille")));
+                        etat.journal.ulog.Warning(LoadPack.StringFormat("Code {0} du modèle {1} {2} {3} le stock est négatif", DescriptionCode(data, "taille")));
                 }
             }
         }
