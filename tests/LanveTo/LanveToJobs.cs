@@ -17,6 +17,7 @@ using Listes;
 using Npgsql;
 using TemplateObjet;
 using Xunit;
+using Tests.RensarenRepConsole;
 
 namespace Tests.LanveTo
 {
@@ -43,8 +44,8 @@ namespace Tests.LanveTo
             _Service.Start();
             _Service.BeginOutputReadLine();
             _Service.BeginErrorReadLine();
-            for (int i = 0; i < 2400 && !output.ToString().Contains("démarré"); i++) Thread.Sleep(50);
-            Assert.True(output.ToString().Contains("démarré"), output.ToString());
+            for (int i = 0; i < 2400 && !RensarenRepConsoleJobs.Lu(output).Contains("démarré"); i++) Thread.Sleep(50);
+            Assert.True(RensarenRepConsoleJobs.Lu(output).Contains("démarré"), RensarenRepConsoleJobs.Lu(output));
             SGBDM.Replicateur.Connect(new ProgressTraitment(), "127.0.0.1", port, "admin", "admin");
             // As in the client, whose main window is open first and owns the windows of the menu entries.
             _Principale = new Form { Text = "Rensaren", ShowInTaskbar = false };

@@ -18,6 +18,7 @@ using TemplateObjet;
 using Tests.LanveTo;
 using Xunit;
 using static RepClient.Utilitaires.ExpSchema;
+using Tests.RensarenRepConsole;
 
 namespace Tests.Parametrage
 {
@@ -50,8 +51,8 @@ namespace Tests.Parametrage
             _Service.Start();
             _Service.BeginOutputReadLine();
             _Service.BeginErrorReadLine();
-            for (int i = 0; i < 2400 && !output.ToString().Contains("démarré"); i++) Thread.Sleep(50);
-            Assert.True(output.ToString().Contains("démarré"), output.ToString());
+            for (int i = 0; i < 2400 && !RensarenRepConsoleJobs.Lu(output).Contains("démarré"); i++) Thread.Sleep(50);
+            Assert.True(RensarenRepConsoleJobs.Lu(output).Contains("démarré"), RensarenRepConsoleJobs.Lu(output));
             Jobs.Sql("INSERT INTO profil (no_profil, utilisateur, no_magasin) VALUES (16384, 'superviseur', 16385) ON CONFLICT (no_profil) DO NOTHING");
             Jobs.Sql("UPDATE profil SET password = '_' || upper(md5('superviseur')), rights = 'Right_Admin_System Right_Login CONFIGREPLICATION MANAGEREPLICATION', quarantaine = 0 WHERE no_profil = 16384");
             SGBDM.Replicateur.Connect(new ProgressTraitment(), "127.0.0.1", Port, "superviseur", "superviseur");

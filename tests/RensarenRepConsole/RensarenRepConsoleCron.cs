@@ -51,9 +51,9 @@ namespace Tests.RensarenRepConsole
             Process service = Service(output);
             try
             {
-                Assert.True(Attendre(() => (bool)Db.Scalar("SELECT gdefectueux FROM detvte WHERE no_detvte = @p0", n)), output.ToString());
-                Assert.True(Attendre(() => output.ToString().Contains("Tâche planifiée Défectueux " + Code + " exécutée")), output.ToString());
-                Assert.True(Attendre(() => Equals(Db.Scalar("SELECT nextexecution > lastexecution FROM crontab WHERE no_crontab = @p0", no), true)), output.ToString());
+                Assert.True(Attendre(() => (bool)Db.Scalar("SELECT gdefectueux FROM detvte WHERE no_detvte = @p0", n)), RensarenRepConsoleJobs.Lu(output));
+                Assert.True(Attendre(() => RensarenRepConsoleJobs.Lu(output).Contains("Tâche planifiée Défectueux " + Code + " exécutée")), RensarenRepConsoleJobs.Lu(output));
+                Assert.True(Attendre(() => Equals(Db.Scalar("SELECT nextexecution > lastexecution FROM crontab WHERE no_crontab = @p0", no), true)), RensarenRepConsoleJobs.Lu(output));
                 global::NetworkLayer.Utilitaires.MailClients.Mail M = Tests.norteRo.ServicesFixture.Courrier(Code);
                 Assert.NotNull(M);
                 Assert.Contains(Code + "@exemple.fr", M.GetHeaderValue("To", ""));
@@ -85,9 +85,9 @@ namespace Tests.RensarenRepConsole
             Process service = Service(output);
             try
             {
-                Assert.True(Attendre(() => Convert.ToInt64(Db.Scalar("SELECT count(*) FROM alerte_article WHERE no_alerte = @p0 AND no_article = @p0 AND enalerte", n)) == 1), output.ToString());
+                Assert.True(Attendre(() => Convert.ToInt64(Db.Scalar("SELECT count(*) FROM alerte_article WHERE no_alerte = @p0 AND no_article = @p0 AND enalerte", n)) == 1), RensarenRepConsoleJobs.Lu(output));
                 Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT count(*) FROM alerte_article WHERE no_alerte = @p0 AND no_article IN (@p0 + 1, @p0 + 2)", n)));
-                Assert.True(Attendre(() => output.ToString().Contains("sur le modèle S" + n + " de taille T1")), output.ToString());
+                Assert.True(Attendre(() => RensarenRepConsoleJobs.Lu(output).Contains("sur le modèle S" + n + " de taille T1")), RensarenRepConsoleJobs.Lu(output));
             }
             finally
             {
@@ -121,10 +121,10 @@ namespace Tests.RensarenRepConsole
             try
             {
                 // AutoFactDebit éteint : une facturation entière passe sans facture
-                Assert.True(Attendre(() => output.ToString().Split(new[] { "Facturation auto" }, StringSplitOptions.None).Length > 2), output.ToString());
+                Assert.True(Attendre(() => RensarenRepConsoleJobs.Lu(output).Split(new[] { "Facturation auto" }, StringSplitOptions.None).Length > 2), RensarenRepConsoleJobs.Lu(output));
                 Assert.Equal(0L, Factures());
                 Db.Scalar("INSERT INTO params_global (no_params_global, params_key, params_value) VALUES (@p0 + 2, 'AutoFactDebit', 'True')", n);
-                Assert.True(Attendre(() => Factures() > 0), output.ToString());
+                Assert.True(Attendre(() => Factures() > 0), RensarenRepConsoleJobs.Lu(output));
                 Assert.Equal(12m, Convert.ToDecimal(Db.Scalar("SELECT pvtttc FROM facture f JOIN ligvtefacture l USING (no_facture) WHERE l.no_ligvte = @p0", n)));
             }
             finally
@@ -174,7 +174,7 @@ namespace Tests.RensarenRepConsole
             Process service = Service(output, "http_proxy=http://127.0.0.1:" + ((System.Net.IPEndPoint)Cartes.LocalEndpoint).Port + " no_proxy=127.0.0.1,localhost");
             try
             {
-                Assert.True(Attendre(() => Db.Scalar("SELECT lat FROM code_postal WHERE no_code_postal = @p0", n) != null), output.ToString());
+                Assert.True(Attendre(() => Db.Scalar("SELECT lat FROM code_postal WHERE no_code_postal = @p0", n) != null), RensarenRepConsoleJobs.Lu(output));
                 Assert.Equal(4.8357m, Convert.ToDecimal(Db.Scalar("SELECT lng FROM code_postal WHERE no_code_postal = @p0", n)));
                 Assert.Contains(Demandes, D => D.StartsWith("GET http://maps.google.com/maps/api/geocode/xml?address=69001+," + ville + "+"));
             }

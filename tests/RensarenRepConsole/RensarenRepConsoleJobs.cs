@@ -37,6 +37,9 @@ namespace Tests.RensarenRepConsole
             return f;
         }
 
+        /// <summary>What the console wrote so far, read under the lock that its output handlers take.</summary>
+        internal static string Lu(StringBuilder output) { lock (output) return output.ToString(); }
+
         internal static Process Console(StringBuilder output, params string[] args) { return ConsoleEnvironnement(output, "", args); }
 
         /// <summary>La console, Env (« nom=valeur ... ») dans son environnement.</summary>
@@ -84,8 +87,8 @@ namespace Tests.RensarenRepConsole
             Process service = Console(output, "conf=" + conf, "verbose");
             try
             {
-                for (int i = 0; i < 300 && !output.ToString().Contains("démarré"); i++) Thread.Sleep(100);
-                Assert.Contains("démarré", output.ToString());
+                for (int i = 0; i < 300 && !Lu(output).Contains("démarré"); i++) Thread.Sleep(100);
+                Assert.Contains("démarré", Lu(output));
 
                 var tt = new ProgressTraitment();
                 var client = new VNWClient();

@@ -58,8 +58,8 @@ namespace Tests.iCatalog
                 Func<Func<bool>, bool> attendre = c => Attendre(no, c);
                 try
                 {
-                    Assert.True(attendre(() => shop.Liste("products").Any(p => p["reference"].InnerText == "PS" + n)), output.ToString());
-                    Assert.True(attendre(() => shop.Liste("combinations").Count(c => c["quantity"] != null) == 2), output.ToString());
+                    Assert.True(attendre(() => shop.Liste("products").Any(p => p["reference"].InnerText == "PS" + n)), RensarenRepConsoleJobs.Lu(output));
+                    Assert.True(attendre(() => shop.Liste("combinations").Count(c => c["quantity"] != null) == 2), RensarenRepConsoleJobs.Lu(output));
                     Assert.Equal("Robe Rouge", shop.Liste("products")[0]["name"].InnerText);
                     Assert.Equal("5", shop.Liste("combinations").Single(c => c["reference"].InnerText == n + "-" + (n + 1))["quantity"].InnerText);
 
@@ -67,7 +67,7 @@ namespace Tests.iCatalog
                     shop.Ajoute("orders", "reference=WEB" + n, "date_add=2026-12-13 10:00:00");
                     shop.Liste("orders")[0].InnerXml += "<associations><order_rows><order_row><product_attribute_id>" + combinaison + "</product_attribute_id><product_quantity>2</product_quantity>"
                         + "<unit_price_tax_incl>49.90</unit_price_tax_incl></order_row></order_rows></associations>";
-                    Assert.True(attendre(() => Db.Scalar("SELECT no_external FROM si_entcdecli WHERE no_si_site = @p0", n) != null), output.ToString());
+                    Assert.True(attendre(() => Db.Scalar("SELECT no_external FROM si_entcdecli WHERE no_si_site = @p0", n) != null), RensarenRepConsoleJobs.Lu(output));
                     Assert.Equal(2, Convert.ToInt32(Db.Scalar("SELECT d.qte_cde FROM si_entcdecli e JOIN si_ligcdecli l USING (no_si_entcdecli) JOIN si_detcdecli d USING (no_si_ligcdecli) " +
                         "WHERE e.no_si_site = @p0 AND l.no_critmod = @p0 AND d.no_libtaille = @p0 + 1", n)));
                 }
@@ -95,7 +95,7 @@ namespace Tests.iCatalog
                 Process service = Console(output);
                 try
                 {
-                    Assert.True(Attendre(no, () => Db.Scalar("SELECT no_external FROM si_entcdecli WHERE no_si_site = @p0", n) != null), output.ToString());
+                    Assert.True(Attendre(no, () => Db.Scalar("SELECT no_external FROM si_entcdecli WHERE no_si_site = @p0", n) != null), RensarenRepConsoleJobs.Lu(output));
                     Assert.Equal(3, Convert.ToInt32(Db.Scalar("SELECT d.qte_cde FROM si_entcdecli e JOIN si_ligcdecli l USING (no_si_entcdecli) JOIN si_detcdecli d USING (no_si_ligcdecli) " +
                         "WHERE e.no_si_site = @p0 AND l.no_critmod = @p0 AND d.no_libtaille = @p0", n)));
                 }
