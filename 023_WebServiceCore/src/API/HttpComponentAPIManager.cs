@@ -1010,7 +1010,8 @@ namespace WebServiceCore.API
                         {
 
                             // on met les CORS en dur pour le moment, difficile de charger quoi que ce soit d'autre...
-                            if (lnk.Request.Origin != null && lnk.Request.Origin != "")
+                            // seule l'origine du service lui-même reçoit les identifiants, les autres sites ont l'accès anonyme (*)
+                            if (lnk.Request.Origin != null && lnk.Request.Origin != "" && lnk.Request.Origin == lnk.Request.URI.GetLeftPart(UriPartial.Authority))
                             {
                                 lnk.AddMiscHeader("Access-Control-Allow-Origin: " + lnk.Request.Origin);
                                 lnk.AddMiscHeader("Access-Control-Allow-Credentials: true");
