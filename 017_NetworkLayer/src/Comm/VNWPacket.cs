@@ -16,6 +16,8 @@ namespace NetworkLayer.Comm
     public class VNWPacket
     {
         public const string EscapeSequence = "&~/:";
+        /// Taille maximale d'un paquet une fois dézippé : au-delà le paquet est refusé comme données zippées incorrectes
+        private const int MaxUnzippedSize = 256 * 1024 * 1024;
 
         public class StreamWriteEventArgs
         {
@@ -367,6 +369,8 @@ namespace NetworkLayer.Comm
                                         int lidos;
                                         while ((lidos = GZipped.Read(Buffer, 0, Buffer.Length)) > 0)
                                         {
+                                            if (Dest.Length + lidos > MaxUnzippedSize)
+                                                throw new InvalidDataException();
                                             Dest.Write(Buffer, 0, lidos);
                                         }
                                         Dest.Flush();
