@@ -87,6 +87,19 @@ namespace Tests.WebServiceCore
                 Assert.Equal(HttpStatusCode.Forbidden, Get(url + "Administration", out body, "vendeur:vendeur"));
                 Assert.Equal(HttpStatusCode.OK, Get(url + "Administration?doc", out body));
                 Assert.Contains("administrateur du système", body);
+
+                // CORS : un autre site n'a que l'accès anonyme, l'origine du service elle-même garde ses identifiants
+                foreach (string origine in new[] { "http://ailleurs.example", "http://127.0.0.1:" + http })
+                {
+                    var req = (HttpWebRequest)WebRequest.Create(url + "Profils?utilisateur=admin");
+                    req.Headers["Origin"] = origine;
+                    using (var rep = (HttpWebResponse)req.GetResponse())
+                    {
+                        bool memeOrigine = origine.EndsWith(":" + http);
+                        Assert.Equal(memeOrigine ? origine : "*", rep.Headers["Access-Control-Allow-Origin"]);
+                        Assert.Equal(memeOrigine ? "true" : null, rep.Headers["Access-Control-Allow-Credentials"]);
+                    }
+                }
             }
             finally { service.Close(); }
         }
