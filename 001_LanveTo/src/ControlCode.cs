@@ -89,13 +89,13 @@ namespace LanveTo
 		}
 
 		/// <summary>
-		/// A false result still sets Cancel to false, so invalid text never keeps the focus here.
+		/// A false result sets Cancel unless the field is empty, so a wrong code keeps the focus here.
 		/// </summary>
 		private void ControlCode_Validating(object sender, CancelEventArgs e)
 		{
 			if (!OnValidating())
 			{
-				e.Cancel = false;
+				e.Cancel = Text.Length != 0;
 			}
 		}
 		#endregion
