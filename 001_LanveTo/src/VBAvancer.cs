@@ -256,9 +256,9 @@ namespace LanveTo
                 // Normal mode is applied at once so that the window size and the _TN/_TAv flags
                 // start in a known state.
                 _ModeNormal();
-                // _OldCheched is set to true after normal mode so that the next switch to advanced
+                // _OldCheched is set to false after normal mode so that the next switch to advanced
                 // mode sees a change and applies DeltaWidth.
-                _OldCheched = true;
+                _OldCheched = false;
                 if (_WinParent is VForm)
                 {
                     (_WinParent as VForm).AvantSauvegardXml += new EventHandler(VBAvancer_AvantSauvegardXml);
