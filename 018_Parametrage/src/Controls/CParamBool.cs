@@ -45,10 +45,11 @@ namespace Parametrage.Controls
             _ChckBox.Size = new System.Drawing.Size(248, 16);
             _ChckBox.Location = new System.Drawing.Point(0, 0);
             GeneratedControl.Controls.Add(this._ChckBox);
+            _ChckBox.CheckedChanged += new System.EventHandler(this.myNewControl_CheckedChanged);
             if (myEventHandler != null)
             {
-                // The caller's handler is attached before the own handler, so at that time
-                // ParamValue still holds the previous checked state.
+                // The caller's handler is attached after the own handler, so at that time
+                // ParamValue already holds the new checked state.
                 this._ChckBox.CheckedChanged += myEventHandler;
             }
             GeneratedControl.Location = new System.Drawing.Point(pParent.DisplayRectangle.X + 8, WhereIAm + 8);
@@ -63,7 +64,6 @@ namespace Parametrage.Controls
             GeneratedControl.Enabled = Right;
             GeneratedControl.TabIndex = TabIndex++;
             pParent.Controls.Add(GeneratedControl);
-            _ChckBox.CheckedChanged += new System.EventHandler(this.myNewControl_CheckedChanged);
             // The panel keeps its 16 pixel height, so the editor takes 16 + 8 = 24 pixels.
             return GeneratedControl.Height + 8;
         }
