@@ -45,6 +45,9 @@ namespace Parametrage.Controls
             _CtrlList.Size = new System.Drawing.Size(248, Hauteur);
             _CtrlList.Location = new System.Drawing.Point(0, 0);
             GeneratedControl.Controls.Add(_CtrlList);
+            // This handler is added before the caller's, so the caller's handler sees the new
+            // ParamValue.
+            _CtrlList.CheckChanged += new System.EventHandler(this.myNewControl_CheckedChanged);
             if (myEventHandler != null)
                 _CtrlList.CheckChanged += myEventHandler;
 
@@ -58,9 +61,6 @@ namespace Parametrage.Controls
             if (toolTip != null)
                 toolTip.SetToolTip(_CtrlList, Definition.Description);
             pParent.Controls.Add(GeneratedControl);
-            // This handler is added after the caller's, so the caller's handler sees the old
-            // ParamValue.
-            _CtrlList.CheckChanged += new System.EventHandler(this.myNewControl_CheckedChanged);
 
             // 184 + 16 = 200 pixels consumed in the layout.
             return GeneratedControl.Height + 16;
