@@ -775,10 +775,10 @@ namespace Parametrage.Replication
 				// Cell order follows the order of the added columns. The last two entries go
 				// beyond the thirteen visible columns.
 				Ligne.data = new BListViewModule[] {
-						Iconize(DonneeDansListe, (Int32)BListViewModule.TypeApparence.TA_WithStateSend, RepActions.StateReady),
+						Iconize(DonneeDansListe, (Int32)BListViewModule.TypeApparence.TA_WithStateBlock, RepActions.StateBlocked),
 						Iconize(DonneeDansListe, (Int32)BListViewModule.TypeApparence.TA_WithStateSendPartiel, RepActions.StateReadyPartiel),
 						Iconize(DonneeDansListe, (Int32)BListViewModule.TypeApparence.TA_WithStateWaitSynchro, RepActions.WaitForSynchro, DonneeDansListe.NextSynchro),
-						Iconize(DonneeDansListe, (Int32)BListViewModule.TypeApparence.TA_WithStateBlock, RepActions.StateBlocked),
+						Iconize(DonneeDansListe, (Int32)BListViewModule.TypeApparence.TA_WithStateSend, RepActions.StateReady),
 						onLine,
 						new BListViewModule(DonneeDansListe.CompleteName),
 						new BListViewModule(DonneeDansListe.Hostname),
