@@ -258,6 +258,19 @@ namespace Tests.LanveTo
             Assert.Equal((5L << 14) | 2, saisie.Value);
         }
 
+        // Leaving the field (its Validating event): a wrong code (letters, an item number over 999999) keeps the focus, a right one or none lets it go.
+        [Fact]
+        public void CodeEntry_AWrongCodeKeepsTheFocus()
+        {
+            MethodInfo quitte = typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (string texte in new[] { "abc", "1234567", "2-5", "" })
+            {
+                var e = new System.ComponentModel.CancelEventArgs();
+                quitte.Invoke(new ControlCode { Text = texte }, new object[] { e });
+                Assert.Equal(texte == "abc" || texte == "1234567", e.Cancel);
+            }
+        }
+
         [Fact]
         public void MovementTypePicker_ListsTheTypes_WithoutLicenceTheOneStoreTypesOnly()
         {
@@ -292,6 +305,21 @@ namespace Tests.LanveTo
             var f = new Form();
             f.Controls.Add(bouton);
             Assert.Equal(System.Drawing.Size.Empty, f.MaximumSize);
+            f.Dispose();
+        }
+
+        // The advanced-mode button on a window that widens in advanced mode: advanced and back to normal gives the window its width again.
+        [Fact]
+        public void AdvancedModeButton_AdvancedAndBack_KeepsTheWindowWidth()
+        {
+            var f = new Form { Width = 400 };
+            var bouton = new VBAvancer { DeltaWidth = 50 };
+            f.Controls.Add(bouton);
+            int normale = f.Width;
+            bouton.Checked = true;
+            Assert.Equal(normale + 50, f.Width);
+            bouton.Checked = false;
+            Assert.Equal(normale, f.Width);
             f.Dispose();
         }
 
