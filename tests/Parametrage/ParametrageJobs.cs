@@ -54,6 +54,37 @@ namespace Tests.Parametrage
             Assert.Equal(AvForm.PluginMenuEntry.IconSize.TresGrande, Lit(Set).GetValue("ToolBarSize"));
         }
 
+        // A setting's editor stores the new value before it calls the settings window's change handler: a box ticked, the
+        // entries of a list ticked (sorted or not).
+        [Fact]
+        public void EditorsStoreTheNewValueBeforeTheChangeHandlerRuns()
+        {
+            object[] Jours = { DayOfWeek.Monday, DayOfWeek.Friday };
+            var Set = new ParamsSet();
+            Set.Params.Add(new Param("Test", "TestCase", "Case", ParamType.Bool, false, ParamLocation.Magasin, ""));
+            Set.Params.Add(new Param("Test", "TestJours", "Jours", ParamType.MultiValues, "", ParamLocation.Magasin, "", Jours));
+            Set.Params.Add(new Param("Test", "TestJoursTries", "Jours", ParamType.SortedMultiValues, "", ParamLocation.Magasin, "", Jours));
+            var Metier = new MetierParametre(null, Set, new MetierParametre.ParamLocationParam(ParamLocation.All), "", "", true);
+            foreach (Param Def in Set.Params)
+            {
+                var Bloc = new Panel();
+                CParam Champ = CParam.GetCParam(Def, Metier, new System.Collections.Generic.Dictionary<string, CParam>());
+                object Vu = null;
+                int TabIndex = 0;
+                Champ.ConstructControl(Bloc, null, ref TabIndex, 0, delegate { Vu = Champ.ParamValue; }, true);
+                Control Saisie = Bloc.Controls[0].Controls[0];
+                if (Saisie is CheckBox)
+                    ((CheckBox)Saisie).Checked = true;
+                else
+                {
+                    var Liste = Jobs.Champ<global::Listes.BListView>(Saisie, "bListView1");
+                    Liste.CocheTout(Liste.Columns[0], 1);
+                }
+                Assert.NotEqual(Def.Defaut, Champ.ParamValue);
+                Assert.Equal(Champ.ParamValue, Vu);
+            }
+        }
+
         [Fact]
         public void ThemeIsExportedToAFileAndImportedBack()
         {
