@@ -138,6 +138,22 @@ namespace Tests.Parametrage
             }
         }
 
+        // A service blocked by its supervisor, with a state ready to send: each flag is shown under its own column.
+        [Fact]
+        public void AServiceFlagsAreShownUnderTheirColumns()
+        {
+            long mag, no = Service(out mag);
+            Jobs.Sql("UPDATE rep_replicateur SET action = @p1 WHERE no_rep_replicateur = @p0", no, (int)(RepCommon.Constantes.RepActions.StateBlocked | RepCommon.Constantes.RepActions.StateReady));
+            using (var F = Ouvre<VisualRepConf>("&Utilitaires|&Schéma de la réplication..."))
+            {
+                var Liste = Jobs.Champ<RepBrowseMem>(F, "repBrowseMem1");
+                BListViewItem Ligne = null;
+                Jobs.Pump(() => (Ligne = Liste.Items.Cast<BListViewItem>().FirstOrDefault(i => ((RepBrowseMemData)i.Tag).Id == no.ToString())) != null);
+                Assert.Equal("Bloqué par le superviseur", Ligne.data[Jobs.Champ<BColumnHeader>(Liste, "bColumnHeaderIconBlocked").Index].donnee);
+                Assert.Equal("Etat envoyé", Ligne.data[Jobs.Champ<BColumnHeader>(Liste, "bColumnHeaderIconRestore").Index].donnee);
+            }
+        }
+
         [Fact]
         public void AServiceRecordIsShownFromTheSchemaAndChanged()
         {
