@@ -189,8 +189,8 @@ namespace Parametrage.Controls.Afficheur
                 CommandeAffichage = (CommandeAffichage)Reference;
                 _EnCreation = false;
                 vCRester.Visible = false;
-                // When editing, the "next line" box starts unchecked, so InitGetBack leaves it
-                // hidden unless SetAgainFlag or SetCanGetBack checks it first.
+                // When editing, the "next line" box starts unchecked, even if SetAgainFlag checked it
+                // before, so InitGetBack hides it until SetCanGetBack checks it and InitGetBack runs again.
                 vCRester.Checked = false;
             }
 
