@@ -283,14 +283,13 @@ namespace norteRo.Metier.BaseSetup
             {
                 if ((TypeQuarantaine)Taxe["quarantaine"] == TypeQuarantaine.NORMAL)
                 {
-                    // Rows in NORMAL quarantine for another country are deleted, not just left
-                    // out. Non-NORMAL rows are left untouched here, unlike the overload without a
-                    // country.
+                    // Rows of another country are only left out. As in the overload without a
+                    // country, rows not in NORMAL quarantine are marked deleted.
                     if ((long?)Taxe["no_pays"] == No_Pays)
                         Retour.Add(new Taxe(Taxe));
-                    else
-                        Taxe.Delete();
                 }
+                else
+                    Taxe.Delete();
             }
             return Retour;
         }
