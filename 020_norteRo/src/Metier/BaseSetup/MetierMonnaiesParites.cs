@@ -344,7 +344,7 @@ namespace norteRo.Metier.BaseSetup
                 
                 if (_P2 == null)
                 {
-                    return Math.Round(prix, round);
+                    return Math.Round(_P1.ToNormal(prix), round);
                 }
                 else
                 {
@@ -405,7 +405,7 @@ namespace norteRo.Metier.BaseSetup
 
                 if (_P2 == null)
                 {
-                    return Math.Round(prix, round);
+                    return _P1.ToDevise(prix, round);
                 }
                 else
                 {
