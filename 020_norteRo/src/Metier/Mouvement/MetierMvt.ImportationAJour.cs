@@ -47,8 +47,8 @@ namespace norteRo.Metier.Mouvement
                 Dictionary<string, Instructions> instructionsBons;
                 // Outside backorder mode, every open slip line and size missing from the import is
                 // added with a zero quantity. Each one is then closed as missing rather than left
-                // open. The zero-quantity guard further down skips these sizes, so they take
-                // effect only through CalculMiseAJour for sizes that are matched.
+                // open: the zero-quantity guard further down skips sizes only in backorder mode, so
+                // CalculMiseAJour puts what the slip still holds into qt_a.
                 if (!Reliquat)
                 {
                     foreach (Dictionary<long, LigneTra> lignesBon in bonsLignes.Values)
@@ -100,9 +100,9 @@ namespace norteRo.Metier.Mouvement
                         int qteTotale = 0;
                         foreach (LigneTra.CTailles taille in ligne.Tailles.Values)
                         {
-                            // Sizes whose remaining quantity is zero, either consumed by an
-                            // earlier slip or imported as zero, are skipped.
-                            if (taille.Qte == 0)
+                            // In backorder mode, sizes whose remaining quantity is zero, either
+                            // consumed by an earlier slip or imported as zero, are skipped.
+                            if (taille.Qte == 0 && Reliquat)
                             {
                                 continue;
                             }
