@@ -59,5 +59,31 @@ namespace Tests.norteRo
             Assert.Equal(new DateTime(2026, 11, 29), Semaine.Item1);
             Assert.Equal(new DateTime(2026, 12, 6, 23, 59, 59), Semaine.Item2);
         }
+
+        [Fact]
+        public void TaxesListedForOneCountryKeepTheTaxesOfTheOtherCountries()
+        {
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+            {
+                MetierGroupeTaxe Groupe = new MetierGroupeTaxe();
+                Groupe.AddTaxe(Ctx, 16385L);
+                Groupe.AddTaxe(Ctx, 16386L);
+                Assert.Single(Groupe.GetTaxes(16385L));
+                Assert.Single(Groupe.GetTaxes(16386L));
+            }
+        }
+
+        [Fact]
+        public void WithoutASecondCurrencyAPriceConvertsBetweenTheFirstAndTheBase()
+        {
+            // Taux 2 sans multi-parité : 10 de la monnaie valent 20 de la monnaie de base.
+            MetierMonnaiesParites Monnaie = new MetierMonnaiesParites();
+            Monnaie.SetPariteParite(2m);
+            Monnaie.SetPariteMultiParite(false);
+            MetierMonnaiesParites.Parite VersBase = new MetierMonnaiesParites.Parite(Monnaie, null);
+            Assert.Equal(20m, VersBase.ToNormal1(10m));
+            Assert.Equal(20m, VersBase.Monnaie1ToMonnaie2(10m));
+            Assert.Equal(10m, VersBase.Monnaie2ToMonnaie1(20m));
+        }
     }
 }
