@@ -100,7 +100,7 @@ CREATE TABLE IF NOT EXISTS mvtent (
     coef_pa numeric(15,6) NOT NULL DEFAULT 1, parite numeric(15,6) NOT NULL DEFAULT 1, multi boolean NOT NULL DEFAULT false,
     tarification integer NOT NULL DEFAULT 0, autocoef boolean NOT NULL DEFAULT false, optionent integer NOT NULL DEFAULT 0,
     politiquedesaisie integer NOT NULL DEFAULT 0, politiqueprixboutique integer NOT NULL DEFAULT 0, politiqueprixcession integer NOT NULL DEFAULT 0,
-    soustype integer NOT NULL DEFAULT 0, typeent integer NOT NULL DEFAULT 0, datevaleur timestamp, quarantaine integer NOT NULL DEFAULT 0);
+    soustype integer NOT NULL DEFAULT 0, datevaleur timestamp, quarantaine integer NOT NULL DEFAULT 0);
 CREATE TABLE IF NOT EXISTS mvtmagasin (
     no_mvtmagasin bigint PRIMARY KEY, no_mvtent bigint, no_magasin bigint, no_magasinlien bigint, no_collection bigint,
     code_ent bigint, typeent integer NOT NULL DEFAULT 0, soustype integer NOT NULL DEFAULT 0, soustypeclone integer, sens integer NOT NULL DEFAULT 0,
@@ -123,7 +123,7 @@ CREATE TABLE IF NOT EXISTS mvtdet (
     pvht numeric(15,4) NOT NULL DEFAULT 0, pvht2 numeric(15,4) NOT NULL DEFAULT 0, pvttc numeric(15,4) NOT NULL DEFAULT 0, pvttc2 numeric(15,4) NOT NULL DEFAULT 0,
     manuel integer NOT NULL DEFAULT 0, tarification integer NOT NULL DEFAULT 0, metriqueqte integer NOT NULL DEFAULT 1, metriquepv integer NOT NULL DEFAULT 1,
     datevaleur timestamp, t_typeent integer NOT NULL DEFAULT 0, quarantaine integer NOT NULL DEFAULT 0);
-CREATE TABLE IF NOT EXISTS mvtdetdate (no_mvtdetdate bigint PRIMARY KEY, no_mvtdet bigint, datevaleur timestamp);
+CREATE TABLE IF NOT EXISTS mvtdetdate (no_mvtdetdate bigint PRIMARY KEY, no_mvtdet bigint, qt_mvt integer NOT NULL DEFAULT 0, qt_mvtcde integer NOT NULL DEFAULT 0, datevaleur timestamp);
 CREATE TABLE IF NOT EXISTS mvtcde (no_mvtcde bigint PRIMARY KEY, no_mvtent bigint, no_entcde bigint, quarantaine integer NOT NULL DEFAULT 0);
 CREATE TABLE IF NOT EXISTS mvtrec (no_mvtrec bigint PRIMARY KEY, no_mvtent bigint, no_entmvt bigint, quarantaine integer NOT NULL DEFAULT 0);
 CREATE TABLE IF NOT EXISTS enttrabar (no_enttrabar bigint PRIMARY KEY, libelle varchar(200) NOT NULL DEFAULT '', no_collection bigint, date timestamp,
