@@ -72,6 +72,37 @@ namespace Tests.norteRo
         }
 
         [Fact]
+        public void TransferUpdateWithoutBackorderClosesTheSizeMissingFromTheFile()
+        {
+            // Bon de réception de transfert (typeent 0x80) de deux tailles de 3 ; le fichier n'en livre que la première.
+            long Grille = Convert.ToInt64(Db.Scalar("INSERT INTO grille_taille (no_grille_taille, libelle) SELECT COALESCE(MAX(no_grille_taille), 0) + 1, @p0 FROM grille_taille RETURNING no_grille_taille", Db.Code()));
+            long Modele = Convert.ToInt64(Db.Scalar("INSERT INTO modele (no_modele, code_modele, libelle, no_grille_taille) SELECT COALESCE(MAX(no_modele), 0) + 1, @p0, 'Pull', @p1 FROM modele RETURNING no_modele", "M" + Db.Code(), Grille));
+            long Crit = Convert.ToInt64(Db.Scalar("INSERT INTO critmod (no_critmod, no_modele) SELECT COALESCE(MAX(no_critmod), 0) + 1, @p0 FROM critmod RETURNING no_critmod", Modele));
+            long Collection = Convert.ToInt64(Db.Scalar("INSERT INTO collection (no_collection, libelle) SELECT COALESCE(MAX(no_collection), 0) + 1, 'Hiver' FROM collection RETURNING no_collection"));
+            long Ent = Convert.ToInt64(Db.Scalar("INSERT INTO mvtent (no_mvtent, libelle, no_collection) SELECT COALESCE(MAX(no_mvtent), 0) + 1, 'Transfert', @p0 FROM mvtent RETURNING no_mvtent", Collection));
+            long Bon = Convert.ToInt64(Db.Scalar("INSERT INTO mvtmagasin (no_mvtmagasin, no_mvtent, no_magasin, no_magasinlien, no_collection, typeent, datevaleur, t_qt_cde) SELECT COALESCE(MAX(no_mvtmagasin), 0) + 1, @p0, 16385, 16385, @p1, 128, now(), 6 FROM mvtmagasin RETURNING no_mvtmagasin", Ent, Collection));
+            long Lig = Convert.ToInt64(Db.Scalar("INSERT INTO mvtlig (no_mvtlig, no_mvtmagasin, no_critmod, code_ligne) SELECT COALESCE(MAX(no_mvtlig), 0) + 1, @p0, @p1, 1 FROM mvtlig RETURNING no_mvtlig", Bon, Crit));
+            long[] Dets = new long[2];
+            for (int Ordre = 1; Ordre <= 2; Ordre++)
+            {
+                long Taille = Convert.ToInt64(Db.Scalar("INSERT INTO libtaille (no_libtaille, no_grille_taille, ordre, libelle) SELECT COALESCE(MAX(no_libtaille), 0) + 1, @p0, @p1, 'T' FROM libtaille RETURNING no_libtaille", Grille, Ordre));
+                long Article = Convert.ToInt64(Db.Scalar("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin) SELECT COALESCE(MAX(no_article), 0) + 1, @p0, @p1, 16385 FROM article RETURNING no_article", Crit, Taille));
+                Dets[Ordre - 1] = Convert.ToInt64(Db.Scalar("INSERT INTO mvtdet (no_mvtdet, no_mvtlig, no_article, no_libtaille, qt_cde) SELECT COALESCE(MAX(no_mvtdet), 0) + 1, @p0, @p1, @p2, 3 FROM mvtdet RETURNING no_mvtdet", Lig, Article, Taille));
+            }
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+            {
+                Ctx.UserParams.SetValue("CollectionDefaut", Collection.ToString());
+                var L = new MetierMvt.LigneTra { No_CritMod = Crit.ToString(), No_MagasinE = "16385", No_MagasinR = "16385" };
+                L.Tailles.Add("1", new MetierMvt.LigneTra.CTailles(1) { Qte = 3 });
+                MetierMvt.ImportationTransfertAJourTransfert(Ctx, new Dictionary<string, MetierMvt.LigneTra> { { Crit + "-16385-16385", L } }, new Dictionary<string, MetierMvt>(),
+                    "Mise à jour", new List<long> { Bon }, false, null, new Dictionary<string, MetierMvt.RefErreur>());
+            }
+            // Hors reliquat, la taille absente du fichier est soldée : ce qui restait à recevoir passe en qt_a.
+            Assert.Equal(3, Convert.ToInt32(Db.Scalar("SELECT qt_mvt FROM mvtdet WHERE no_mvtdet = @p0", Dets[0])));
+            Assert.Equal(3, Convert.ToInt32(Db.Scalar("SELECT qt_a FROM mvtdet WHERE no_mvtdet = @p0", Dets[1])));
+        }
+
+        [Fact]
         public void WholesaleSaleValidatedBooksItsOrderedQuantityAsMoved()
         {
             long Crit = CritMod(16385);
