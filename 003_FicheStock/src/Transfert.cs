@@ -594,13 +594,13 @@ namespace FicheStock {
                 filtreMag = true;
             }
 
-            object[] facture = null;
+            object[] facture = new object[] { this.browse2.SelectedItem.data[this.bFacture.Index].donnee };
             if (this.browse2.SelectedItem.data[this.bFacture.Index].donnee is object[])
                 facture = (object[])this.browse2.SelectedItem.data[this.bFacture.Index].donnee;
             OpMaj maj = (OpMaj)browse2.GetCustomData(1);
 
             if (!vCI.Checked) {
-                if (facture[0] == DBNull.Value || facture[0] == null) {
+                if (Convert.ToString(facture[0]) == "") {
                     if (maj == OpMaj.MajStkInd && !filtreMag) {
                         vButtonFacturer.Enabled = true;
                         return;
