@@ -189,6 +189,45 @@ namespace Tests.FicheStock
             }
         }
 
+        // The card's "Transferts" tab, receptions: a transfer validated by its shop (maj 7) and not yet invoiced can be
+        // invoiced, one already invoiced cannot.
+        [Fact]
+        public void FicheStock_AReceivedTransferIsInvoicedOnce()
+        {
+            long n = Modele();
+            Jobs.Sql("INSERT INTO mvtent (no_mvtent, no_magasin, libelle) VALUES (@p0, 16385, 'Transfert 003')", n);
+            Jobs.Sql("INSERT INTO mvtmagasin (no_mvtmagasin, no_mvtent, no_magasin, no_magasinlien, code_ent, typeent, maj, datevaleur) VALUES (@p0, @p0, 16385, 16385, @p0, 128, 7, now()), (@p1, @p0, 16385, 16385, @p1, 128, 7, now())", n, n + 1);
+            Jobs.Sql("INSERT INTO mvtlig (no_mvtlig, no_mvtmagasin, no_critmod, t_qt_mvt) VALUES (@p0, @p0, @p0, 1), (@p1, @p1, @p0, 1)", n, n + 1);
+            Jobs.Sql("INSERT INTO mvtdet (no_mvtdet, no_mvtlig, no_article, no_libtaille, qt_cde, qt_mvt, t_typeent, datevaleur) VALUES (@p0, @p0, @p0, @p0, 1, 1, 128, now()), (@p1, @p1, @p0, @p0, 1, 1, 128, now())", n, n + 1);
+            Jobs.Sql("INSERT INTO facture (no_facture, codefacture) VALUES (@p0, @p0)", n);
+            Jobs.Sql("INSERT INTO mvtmagasinfacture (no_mvtmagasinfacture, no_facture, no_mvtmagasin) VALUES (@p0, @p0, @p1)", n, n + 1);
+            // A profile that manages the shops' rights may invoice transfers.
+            IOLicence.Rights droits = LienSGBDM.SGBDM.Replicateur.CurrentRights;
+            droits[IOLicence.CSTRights.Mouvement.Gms.GereDroitMagasin] = true;
+            using (Erreurs erreurs = new Erreurs())
+            {
+                var f = (global::FicheStock.FSMere)Entree("&Analyses|&Fiche Stock").Launch();
+                try
+                {
+                    var fiche = Champ<global::FicheStock.TabFicheStock>(f, "tabFicheStock1");
+                    f.SelectModele(n.ToString());
+                    var transferts = fiche.conteneurTabForm1.TabForms.Single(t => t.GetType().FullName == "FicheStock.Transfert");
+                    Champ<RadioButton>(transferts, "vRecep").PerformClick();
+                    Lignes(fiche, "Transferts");
+                    Browse.Browse liste = Champ<Browse.Browse>(transferts, "browse2");
+                    Func<long, int> ligne = no => Enumerable.Range(0, liste.Items.Count).First(i => Convert.ToString(liste.GetChampDeReference(i)) == no.ToString());
+                    Jobs.Pump(() => liste.Items.Count == 2);
+                    Button facturer = Champ<Button>(transferts, "vButtonFacturer");
+                    liste.Selected = ligne(n + 1);
+                    Jobs.Pump(() => !facturer.Enabled || erreurs.Liste.Count > 0);
+                    liste.Selected = ligne(n);
+                    Jobs.Pump(() => facturer.Enabled || erreurs.Liste.Count > 0);
+                    Assert.Empty(erreurs.Liste);
+                }
+                finally { f.Close(); droits[IOLicence.CSTRights.Mouvement.Gms.GereDroitMagasin] = false; }
+            }
+        }
+
         // The record's "Photos" tab (ListePhoto): two colours share one photo sequence, a third has no photo; its
         // button that gives each colour a sequence of its own runs to the end, past the colour without a photo.
         [Fact]
