@@ -514,15 +514,18 @@ namespace FicheStock.Modele
     }
     /// <summary>
     /// Copies the focused tile's photos to the other selected tiles when more than one is selected,
-    /// and otherwise to every tile.
+    /// and to every tile when one is selected. With none selected it only warns.
     /// </summary>
     private void vToolAll_Click(object sender, EventArgs e)
     {
       if (this._ListeSelect.Count == 0)
+      {
         MessageBox.Show(this.FindForm(), LoadPack.Translate("Aucune image de référence n'est sélectionnée!"), LoadPack.Translate("Aucune sélection"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        return;
+      }
       DesignProgress.Traitment   traitment = new DesignProgress.Traitment();
 
-      // The warning does not stop the method; only the absence of a focused tile does.
+      // Without a focused tile there is no reference to copy from.
       BlockPhoto  bref = (BlockPhoto)this._GetFocus();
       if (bref == null) return;
 
