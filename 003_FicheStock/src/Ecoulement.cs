@@ -570,9 +570,10 @@ namespace FicheStock
 
 
                 // This is the first day of the oldest month in the window. For a 15 March start
-                // with 2 years: 24 months minus one back gives April two years earlier, then the
-                // day is moved to the 1st.
-                string StartingDate = StringSQL.FormatSQLDate(TmpWork.StartingDate.AddMonths(1 - (TmpWork.OnYear * 12)).AddDays(-TmpWork.StartingDate.Day + 1));
+                // with 2 years: the day is moved to the 1st, then 24 months minus one back give
+                // 1 April two years earlier. Moving the day first keeps a start on the 29th-31st
+                // from being clamped into the month before the window.
+                string StartingDate = StringSQL.FormatSQLDate(TmpWork.StartingDate.AddDays(-TmpWork.StartingDate.Day + 1).AddMonths(1 - (TmpWork.OnYear * 12)));
 
                 DateTime TmpDate = TmpWork.StartingDate;
 
