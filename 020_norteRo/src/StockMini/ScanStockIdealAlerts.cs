@@ -113,7 +113,10 @@ namespace norteRo.StockMini
                     // to it further down.
                     QueryVentes.Append("SELECT SUM(dv.qt_vte), a.no_article, GREATEST(a.stock, 0), aa.no_alerte_article, m.code_modele, lt.libelle, mag.nom ");
                     QueryVentes.Append("FROM article AS a ");
-                    QueryVentes.Append("LEFT JOIN detvte AS dv ON (a.no_article = dv.no_article) ");
+                    // Only sale lines with maj = 2 dated after the rule's reference date are
+                    // counted; an article without such lines keeps its row, with a NULL sum read
+                    // as 0 sales.
+                    QueryVentes.AppendFormat("LEFT JOIN detvte AS dv ON (a.no_article = dv.no_article AND dv.date_vte > '{0}' AND dv.maj = 2) ", StringSQL.FormatSQLDate(kvp.Value.date));
                     QueryVentes.Append("LEFT JOIN critmod AS c ON (a.no_critmod = c.no_critmod) ");
                     QueryVentes.Append("LEFT JOIN modele AS m ON (c.no_modele = m.no_modele) ");
                     QueryVentes.AppendFormat("LEFT JOIN alerte_article AS aa ON (a.no_article = aa.no_article AND aa.no_alerte = '{0}') ", kvp.Key);
@@ -129,9 +132,6 @@ namespace norteRo.StockMini
                     // Articles already flagged for this rule are skipped, so each article is
                     // reported once until its flag is cleared.
                     QueryVentes.Append("WHERE (COALESCE(aa.enAlerte, false) = false) ");
-                    // Only sale lines with maj = 2 dated after the rule's reference date are
-                    // counted.
-                    QueryVentes.AppendFormat(" AND dv.date_vte > '{0}' AND dv.maj = 2 ", StringSQL.FormatSQLDate(kvp.Value.date));
                     if (fc.SQLFilter != "")
                     {
                         QueryVentes.Append(" AND ");
