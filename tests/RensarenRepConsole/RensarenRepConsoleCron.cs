@@ -81,6 +81,11 @@ namespace Tests.RensarenRepConsole
             Db.Scalar("INSERT INTO alerte (no_alerte, date, filtre, type_alerte, valeur, libelle) VALUES (@p0, current_date - 1, '<filters><filter name=\"Magasin\"><data mode=\"Include\">16385</data></filter></filters>', 0, "
                 + "'<ParamsAlerte><Coefficient>0.5</Coefficient></ParamsAlerte>', 'Ventes fortes')", n);
             Db.Scalar("INSERT INTO alerte_article (no_alerte_article, no_alerte, no_article, enalerte) VALUES (@p0, @p0, @p0 + 2, true)", n);
+            // Non-ventes sur le magasin @p0 (sans ligne magasin) : le troisième, jamais vendu, et un quatrième vendu seulement avant la date de la règle.
+            Db.Scalar("INSERT INTO article (no_article, no_critmod, no_libtaille, no_magasin, stock) VALUES (@p0 + 3, @p0, @p0, @p0, 2)", n);
+            Db.Scalar("INSERT INTO detvte (no_detvte, no_article, qt_vte, maj, date_vte) VALUES (@p0 + 2, @p0 + 3, 5, 2, current_date - 3)", n);
+            Db.Scalar("INSERT INTO alerte (no_alerte, date, filtre, type_alerte, valeur, libelle) VALUES (@p0 + 1, current_date - 1, '<filters><filter name=\"Magasin\"><data mode=\"Include\">' || @p0 || '</data></filter></filters>', 1, "
+                + "'<ParamsAlerte><Coefficient>0.5</Coefficient></ParamsAlerte>', 'Non ventes')", n);
             var output = new StringBuilder();
             Process service = Service(output);
             try
@@ -88,11 +93,13 @@ namespace Tests.RensarenRepConsole
                 Assert.True(Attendre(() => Convert.ToInt64(Db.Scalar("SELECT count(*) FROM alerte_article WHERE no_alerte = @p0 AND no_article = @p0 AND enalerte", n)) == 1), RensarenRepConsoleJobs.Lu(output));
                 Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT count(*) FROM alerte_article WHERE no_alerte = @p0 AND no_article IN (@p0 + 1, @p0 + 2)", n)));
                 Assert.True(Attendre(() => RensarenRepConsoleJobs.Lu(output).Contains("sur le modèle S" + n + " de taille T1")), RensarenRepConsoleJobs.Lu(output));
+                // chaque article sans vente depuis la date est en alerte, sous son propre numéro
+                Assert.True(Attendre(() => Convert.ToInt64(Db.Scalar("SELECT count(DISTINCT no_article) FROM alerte_article WHERE no_alerte = @p0 + 1 AND no_article IN (@p0 + 2, @p0 + 3) AND enalerte", n)) == 2), RensarenRepConsoleJobs.Lu(output));
             }
             finally
             {
                 Arreter(service);
-                Db.Scalar("UPDATE alerte SET quarantaine = 1 WHERE no_alerte IN (@p0, @p0 - 1)", n);
+                Db.Scalar("UPDATE alerte SET quarantaine = 1 WHERE no_alerte IN (@p0, @p0 - 1, @p0 + 1)", n);
             }
         }
 
