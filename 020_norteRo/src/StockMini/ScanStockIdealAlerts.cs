@@ -205,8 +205,8 @@ namespace norteRo.StockMini
                             // the sales alert because 6 > 5.
                             int qte_stock = SqlDataResult.DataReader.GetInt32(2) + ventes;
                             string noAlerteArticle = SqlDataResult.DataReader.GetString(3);
-                            // The same champsInsert object is reused for every row, so each row
-                            // adds another no_article field to it.
+                            // The same champsInsert object is reused for every row: Add replaces
+                            // its no_article field, and each InstructionInsert copies the fields.
                             champsInsert.Add(new Field("no_article", noArticle));
 
                             switch (dicoAlertes[no_alerte].type)
