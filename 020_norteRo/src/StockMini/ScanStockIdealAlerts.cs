@@ -247,8 +247,8 @@ namespace norteRo.StockMini
                     };
                     DirectQueryB.Execute(_Traitment);
 
-                    // Mail is sent per rule, but listeAlertes covers all rules seen so far, so
-                    // earlier rules' lines appear again in later mails.
+                    // Mail is sent per rule, with the lines of that rule only: listeAlertes is
+                    // emptied once its mail is sent.
                     if (instructionsAlertes.Count > 0)
                     {
                         // Les alertes générent des messages à envoyer
@@ -270,6 +270,7 @@ namespace norteRo.StockMini
                         // Sent to the subscribers of the debit_Stock system list named in the
                         // unsubscribe line.
                         Message.SystemSend(Ctx, TypeInfoSyst.debit_Stock);
+                        listeAlertes.Clear();
                     }
                 }
 
