@@ -95,6 +95,11 @@ namespace Tests.RensarenRepConsole
                 Assert.True(Attendre(() => RensarenRepConsoleJobs.Lu(output).Contains("sur le modèle S" + n + " de taille T1")), RensarenRepConsoleJobs.Lu(output));
                 // chaque article sans vente depuis la date est en alerte, sous son propre numéro
                 Assert.True(Attendre(() => Convert.ToInt64(Db.Scalar("SELECT count(DISTINCT no_article) FROM alerte_article WHERE no_alerte = @p0 + 1 AND no_article IN (@p0 + 2, @p0 + 3) AND enalerte", n)) == 2), RensarenRepConsoleJobs.Lu(output));
+                // un message par règle, avec ses seules alertes : aucune ligne d'une règle ne revient dans le message de l'autre
+                Func<string, int> Fois = t => RensarenRepConsoleJobs.Lu(output).Split(new[] { t }, StringSplitOptions.None).Length - 1;
+                Assert.True(Attendre(() => Fois("'Non ventes' a été déclenchée sur le modèle S" + n + " de") > 0), RensarenRepConsoleJobs.Lu(output));
+                Assert.Equal(1, Fois("'Ventes fortes' a été déclenchée sur le modèle S" + n + " de"));
+                Assert.Equal(2, Fois("'Non ventes' a été déclenchée sur le modèle S" + n + " de"));
             }
             finally
             {
