@@ -108,7 +108,7 @@ namespace Tests.StockIdeal
         public void JournalAlertes_ListsTheArticlesInAlert()
         {
             long n = Article(0);
-            Jobs.Sql("INSERT INTO alerte (no_alerte, libelle) VALUES (@p0, 'Alerte 009')", n);
+            Jobs.Sql("INSERT INTO alerte (no_alerte, valeur, libelle) VALUES (@p0, '<ParamsAlerte><Coefficient>0.5</Coefficient></ParamsAlerte>', 'Alerte 009')", n);
             Jobs.Sql("INSERT INTO alerte_article (no_alerte_article, no_alerte, no_article, enalerte, date_debut) VALUES (@p0, @p0, @p0, true, now())", n);
             Form f = (Form)Entree("&Journal des alertes").Launch();
             ListeAvecBouton liste = Champ<ListeAvecBouton>(f, "browse1");
