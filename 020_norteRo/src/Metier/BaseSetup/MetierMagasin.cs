@@ -868,8 +868,9 @@ namespace norteRo.Metier.BaseSetup
         public static DateTime NextOpenDay(JourBase ouverture, int nbDays)
         {
             DateTime date = DateTime.Now;
-            // When every day is open, this is plain date arithmetic.
-            if (ouverture == JourBase.Always)
+            // When every day is open, or none is set (unknown shop, empty mask), this is plain date
+            // arithmetic.
+            if ((ouverture == JourBase.Always) || (ouverture == JourBase.Nothing))
                 return date.AddDays(nbDays);
             int i = 0;
             while (i < nbDays)
@@ -890,8 +891,7 @@ namespace norteRo.Metier.BaseSetup
         }
 
         /// <summary>
-        /// When no row matches, the mask stays Nothing and the loop never finds an open day, so a
-        /// positive nbDays never returns.
+        /// When no row matches, the mask stays Nothing and every day counts as open.
         /// </summary>
         public static DateTime NextOpenDay(ContexteMetier ctx, string no_magasin, int nbDays)
         {
