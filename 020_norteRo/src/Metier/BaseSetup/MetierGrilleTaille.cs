@@ -25,6 +25,8 @@ namespace norteRo.Metier.BaseSetup
     {
         IParamsValues _ParamsValues;
         TClassTable _GrilleTaille;
+        // Slots that ListCheckData deleted for their empty label: the only ones it restores.
+        List<TClassTable> _TaillesVides = new List<TClassTable>();
 
         /// <summary>
         /// Initialise le métier de la grille de taille
@@ -198,7 +200,8 @@ namespace norteRo.Metier.BaseSetup
 
             foreach (TClassTable LibTaille in _GrilleTaille.GetTables("libtaille"))
             {
-                if (LibTaille["ordre"] == null)
+                // A deleted slot no longer holds its order, so a slot added in its place is kept.
+                if ((LibTaille["ordre"] == null) || LibTaille.A_Supprimer)
                 {
                     continue;
                 }
@@ -304,16 +307,19 @@ namespace norteRo.Metier.BaseSetup
         {
             List<int> Errors = new List<int>();
 
-            // Slots with an empty or null label are deleted and all others are restored, so a slot
-            // deleted earlier comes back once it has a label again. This runs before the count
-            // below, which therefore sees only labelled slots.
+            // Slots with an empty or null label are deleted, and a slot deleted here comes back once
+            // it has a label again; slots deleted elsewhere (by the user, or as duplicate orders by
+            // the listing) stay deleted. This runs before the count below, which therefore sees
+            // only labelled slots.
             foreach (TClassTable Taille in _GrilleTaille.GetTables("libtaille"))
             {
                 if (((string)Taille["libelle"] == "") || ((string)Taille["libelle"] == null))
                 {
+                    if (!Taille.A_Supprimer)
+                        _TaillesVides.Add(Taille);
                     Taille.Delete();
                 }
-                else
+                else if (_TaillesVides.Remove(Taille))
                 {
                     Taille.Restore();
                 }
