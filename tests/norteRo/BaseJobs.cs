@@ -61,6 +61,29 @@ namespace Tests.norteRo
         }
 
         [Fact]
+        public void SizeGridSavesOnlyTheSizesLeftAfterDeletionsAndTheListing()
+        {
+            string Grille = "t" + Db.Code();
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+            {
+                MetierGrilleTaille Metier = new MetierGrilleTaille(Ctx.UserParams);
+                Metier.SetGrilleTailleLibelle(Grille);
+                // Une taille supprimée par l'utilisateur reste supprimée : la grille n'a plus de taille.
+                Metier.DeleteLibTaille(Metier.AddLibTaille("xs", 1));
+                Assert.Equal(new List<int> { 6 }, Metier.ListCheckData(Ctx));
+                // Ordre 1 doublé : la liste garde le premier ; à l'ordre 2, la taille ajoutée à la place d'une supprimée.
+                Metier.AddLibTaille("s", 1);
+                Metier.AddLibTaille("s2", 1);
+                Metier.DeleteLibTaille(Metier.AddLibTaille("m", 2));
+                Metier.AddLibTaille("l", 2);
+                Assert.Equal(new[] { "s", "l" }, Metier.GetLibTailles().GetRange(0, 2).ConvertAll(T => T.Libelle));
+                Assert.Empty(Metier.ListCheckData(Ctx));
+                Metier.Sauvegarde(Ctx, true);
+                Assert.Equal("s,l", Db.Scalar("SELECT string_agg(l.libelle, ',' ORDER BY l.ordre) FROM libtaille AS l JOIN grille_taille AS g USING (no_grille_taille) WHERE g.libelle = @p0 AND l.quarantaine = 0", Grille));
+            }
+        }
+
+        [Fact]
         public void TaxesListedForOneCountryKeepTheTaxesOfTheOtherCountries()
         {
             using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
