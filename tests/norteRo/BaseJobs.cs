@@ -84,6 +84,15 @@ namespace Tests.norteRo
         }
 
         [Fact]
+        public void NextOpenDayOfAnUnknownShopCountsEveryDay()
+        {
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+            {
+                Assert.Equal(DateTime.Today.AddDays(2), MetierMagasin.NextOpenDay(Ctx, "987654321", 2).Date);
+            }
+        }
+
+        [Fact]
         public void TaxesListedForOneCountryKeepTheTaxesOfTheOtherCountries()
         {
             using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
