@@ -1389,7 +1389,9 @@ namespace norteRo.Metier.Client
                     case ColumnCasing.Percent:
                         query.Append("to_char("); break;
                 }
-                query.Append(ChampSQL.Return(ch));
+                // The coderef field is not a column: a mass export has no service code, so it
+                // becomes an empty literal.
+                query.Append(ChampSQL.Return(ch) == "coderef" ? "''" : ChampSQL.Return(ch));
 
                 NeedGroup |= ChampSQL.Return(ch).IndexOf("MAX(") == 0;
                 switch (TypeChamp.Return(ch))
@@ -1432,7 +1434,7 @@ namespace norteRo.Metier.Client
                 // match those selected above.
                 foreach (var ch in GetChampExportMessage(Corps))
                 {
-                    if (ChampSQL.Return(ch).IndexOf("MAX(") != 0)
+                    if (ChampSQL.Return(ch).IndexOf("MAX(") != 0 && ChampSQL.Return(ch) != "coderef")
                     {
                         query.Append(", ");
                         query.Append(ChampSQL.Return(ch));
