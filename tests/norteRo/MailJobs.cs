@@ -175,23 +175,25 @@ namespace Tests.norteRo
         [Fact]
         public void SmsTaskSendsTheSmsOfItsSelectionAndReportsIt()
         {
-            string Code = Db.Code(), Tel = Portable(), Autre = Portable();
+            string Code = Db.Code(), Tel = Portable(), Autre = Portable(), Carte;
             using (DisposableContexteReplicateur Ctx = Contexte(false))
             {
                 long Membre = Client(Ctx, "Sms " + Code, "", Tel);
+                Carte = (string)Db.Scalar("SELECT max(cod.code) FROM carte AS c JOIN codecarte USING(no_carte) JOIN code AS cod USING(no_code) WHERE c.no_membre = @p0", Membre);
                 Client(Ctx, "Hors filtre " + Code, "", Autre);
                 SMSAutoOptions Options = new SMSAutoOptions { GenererMailing = true };
                 global::Filters.UserFilterComponent Filtre = Ctx.CreateFilter();
                 Filtre.Include("Membre", Membre.ToString());
                 Options.AddFilters(true, Filtre, Ctx.UserParams);
-                Options.MailingParams.SmsMessage = "Bonjour #Prenom#, " + Code;
+                // Sans service, le code du service reste vide.
+                Options.MailingParams.SmsMessage = "Bonjour #Prenom#, carte #CodeBarres#, #Code#" + Code;
                 Options.MailingParams.Methods = new[] { MetierMailing.TypeEnvoi.SMS };
                 CronTache.CronTacheRunOutArgs R = new TacheCronSMSAuto().Lancer(Ctx, Options.ToXml());
                 Assert.False(R.IsError, R.Message);
                 Assert.Contains("Envoi SMS", R.Message);
             }
             JToken Sms = Assert.Single(F.Appel("sms?tel=" + Uri.EscapeDataString("+33" + Tel.Substring(1))));
-            Assert.Equal("Bonjour Léa, " + Code, (string)Sms["texte"]);
+            Assert.Equal("Bonjour Léa, carte " + Carte + ", " + Code, (string)Sms["texte"]);
             Assert.Empty(F.Appel("sms?tel=" + Uri.EscapeDataString("+33" + Autre.Substring(1))));
         }
 
