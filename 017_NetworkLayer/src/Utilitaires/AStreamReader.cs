@@ -227,9 +227,8 @@ namespace NetworkLayer.Utilitaires
 					return sb.ToString();
 				}
 				if(_EndOfFile){
-					// Bytes after the last break, with no break following them, are dropped and an
-					// empty string is returned.
-					return String.Empty;
+					// Bytes after the last break, with no break following them, are the last line.
+					return sb.ToString();
 				}
 				_BufferValidLen = _BaseStream.Read(_Buffer , 0 , _Buffer.Length);
 				_PositionInBuffer = 0;//Repositionne le pointeur de lecture !
@@ -243,7 +242,8 @@ namespace NetworkLayer.Utilitaires
 					_EndOfFile = true;
 				}
 			}
-			return String.Empty;
+			// A last line that ends at the buffer's edge is complete when the next load is empty.
+			return sb.ToString();
 			//Fin d'un readline
 		}
 		
