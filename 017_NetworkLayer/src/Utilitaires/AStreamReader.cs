@@ -22,7 +22,8 @@ namespace NetworkLayer.Utilitaires
 		private Boolean _EndOfFile = false;
 		public bool EndOfStream{
 			get {
-				return _EndOfFile ;
+				// The last load may still hold unread lines.
+				return _EndOfFile && (_LectureNormale ? _PositionInBuffer >= _BufferValidLen : _PositionInBuffer < 0);
 			}
 		}
 		
