@@ -166,6 +166,21 @@ namespace Tests.NetworkLayer
         }
 
         [Fact]
+        public void AStreamReader_ReadsEveryLineForwardAndBackward()
+        {
+            // Dernière ligne sans saut de ligne final.
+            var reader = new AStreamReader(new MemoryStream(Encoding.UTF8.GetBytes("un\r\ndeux é\ntrois")));
+            var lines = new List<string>();
+            while (!reader.EndOfStream) lines.Add(reader.ReadLine());
+            Assert.Equal(new[] { "un", "deux é", "trois" }, lines);
+            reader.Revert();
+            reader.Restart();
+            lines.Clear();
+            while (!reader.EndOfStream) lines.Add(reader.ReadLine());
+            Assert.Equal(new[] { "trois", "deux é", "un" }, lines);
+        }
+
+        [Fact]
         public void Pop3_ListRetrieveDelete()
         {
             string marker = Guid.NewGuid().ToString("N");
