@@ -89,13 +89,13 @@ namespace norteRo.Metier.Mouvement
                         DicTra.Add(StrMagasin, new Dictionary<int, List<InfoTra>>());
                     }
 
-                    // Sizes are keyed by their display order; once an order is present for a key,
-                    // later rows with the same order are not added.
+                    // Sizes are keyed by their display order; every row of that order is kept
+                    // in its list, so the rows of several movements all count.
                     if (!DicTra[StrMagasin].ContainsKey(CurTra.Ordre))
                     {
                         DicTra[StrMagasin].Add(CurTra.Ordre, new List<InfoTra>());
-                        DicTra[StrMagasin][CurTra.Ordre].Add(CurTra);
                     }
+                    DicTra[StrMagasin][CurTra.Ordre].Add(CurTra);
                 });
         }
 
