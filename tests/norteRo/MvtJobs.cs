@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 using global::norteRo.Metier.Mouvement;
 using global::RepGestionBase;
 using global::TemplateObjet;
@@ -100,6 +102,33 @@ namespace Tests.norteRo
             // Hors reliquat, la taille absente du fichier est soldée : ce qui restait à recevoir passe en qt_a.
             Assert.Equal(3, Convert.ToInt32(Db.Scalar("SELECT qt_mvt FROM mvtdet WHERE no_mvtdet = @p0", Dets[0])));
             Assert.Equal(3, Convert.ToInt32(Db.Scalar("SELECT qt_a FROM mvtdet WHERE no_mvtdet = @p0", Dets[1])));
+        }
+
+        [Fact]
+        public void RemaindersOfSeveralMovementsOfOneModelAllCount()
+        {
+            // Deux bons de réception de transfert (typeent 0x80), même modèle, mêmes magasins, même taille : 3 demandés, 1 reçu chacun.
+            long Crit = CritMod(16385);
+            long Article = Convert.ToInt64(Db.Scalar("SELECT no_article FROM article WHERE no_critmod = @p0", Crit));
+            var Bons = new List<long>();
+            for (int i = 0; i < 2; i++)
+            {
+                Bons.Add(Convert.ToInt64(Db.Scalar("INSERT INTO mvtmagasin (no_mvtmagasin, no_magasin, no_magasinlien, typeent, maj, datevaleur) SELECT COALESCE(MAX(no_mvtmagasin), 0) + 1, 16385, 16385, 128, 5, now() FROM mvtmagasin RETURNING no_mvtmagasin")));
+                long Lig = Convert.ToInt64(Db.Scalar("INSERT INTO mvtlig (no_mvtlig, no_mvtmagasin, no_critmod, code_ligne) SELECT COALESCE(MAX(no_mvtlig), 0) + 1, @p0, @p1, 1 FROM mvtlig RETURNING no_mvtlig", Bons[i], Crit));
+                Db.Scalar("INSERT INTO mvtdet (no_mvtdet, no_mvtlig, no_article, qt_cde, qt_mvtcde) SELECT COALESCE(MAX(no_mvtdet), 0) + 1, @p0, @p1, 3, 1 FROM mvtdet", Lig, Article);
+            }
+            // L'avoir sur reliquat lit les restants avec leur quantité (son retour, un mouvement entre deux magasins, demande des vues de magasins que le schéma n'a pas).
+            MethodInfo Calcul = typeof(MetierMvt).GetMethod("CalculReliquats", BindingFlags.NonPublic | BindingFlags.Static);
+            var DicTra = (IDictionary)Activator.CreateInstance(Calcul.GetParameters()[2].ParameterType);
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+                Calcul.Invoke(null, new object[] { Ctx, Bons, DicTra, true });
+            int Total = 0;
+            foreach (IDictionary Tailles in DicTra.Values)
+                foreach (IList Lignes in Tailles.Values)
+                    foreach (object Tra in Lignes)
+                        Total += (int)Tra.GetType().GetMethod("Qte").Invoke(Tra, null);
+            // Les 2 restants de chacun des deux bons.
+            Assert.Equal(4, Total);
         }
 
         [Fact]
