@@ -760,6 +760,7 @@ namespace norteRo.Metier.Mouvement
 	        catch (CancelException)
 	        {
 		        ContexteMetier.RollBack();
+		        return false;
 	        }
 	        catch
 	        {
