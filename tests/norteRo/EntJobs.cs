@@ -131,6 +131,33 @@ namespace Tests.norteRo
         }
 
         [Fact]
+        public void ClosingCancelledByTheUserIsNotReportedAsDone()
+        {
+            long NoGrille;
+            long[] Tailles = Grille(out NoGrille);
+            using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
+            {
+                MetierModele.CritMod Crit;
+                MetierModele M = Modele(Ctx, NoGrille, out Crit);
+                M.Sauvegarde(Ctx, true);
+                long NoCrit = Convert.ToInt64(Db.Scalar("SELECT no_critmod FROM critmod WHERE no_modele = @p0", M.GetModeleNoModele().Value));
+                MetierEntrer R = MetierEntrer.CreateReception(Ctx);
+                R.AddEntete(16385);
+                R.SetAllFlagType(global::RepCommon.TypeMvt.ReceptionFournisseur);
+                R.SetAllLibelle("Réception " + Db.Code());
+                R.SetAllDateEnt(DateTime.Today);
+                R.AddLigne(Ctx, null, NoCrit, null)[0].AddDetail(Ctx, null, Tailles[0]).Qte = 1;
+                R.Sauvegarde(Ctx);
+                object Maj = Db.Scalar("SELECT maj FROM entmvt WHERE no_entmvt = @p0", R.GetNoEntetes()[0]);
+
+                // L'utilisateur annule pendant la clôture : rien n'est envoyé, la clôture n'est pas dite faite.
+                Tt.UserCancel();
+                Assert.False(R.Cloture(Ctx));
+                Assert.Equal(Maj, Db.Scalar("SELECT maj FROM entmvt WHERE no_entmvt = @p0", R.GetNoEntetes()[0]));
+            }
+        }
+
+        [Fact]
         public void ReceptionFileOfATerminalIsReadAndClosed()
         {
             long NoGrille;
