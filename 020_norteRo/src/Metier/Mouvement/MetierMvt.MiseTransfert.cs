@@ -30,7 +30,7 @@ namespace norteRo.Metier.Mouvement
         /// <param name="Reliquat">Creation du reliquat en CDE</param>
         /// <param name="typeuniversalmvt">Type de maj</param>
         /// <param name="libelle">Libellé de la commande</param>
-        /// <returns>Retourne Faux si Codes barres non trouvés sinon OK</returns>
+        /// <returns>Retourne Faux si Codes barres non trouvés ou mise à jour annulée sinon OK</returns>
         public static Tuple<bool, List<MAJCBErreur>> MiseTransfertBarre(ContexteMetier ContexteMetier, List<CodeQte> CodeBarres, long NoMvtMagasin, ref ULog ULog, DateTime DateValeur, Boolean Reliquat = true, TypeUniversalMvt typeuniversalmvt = TypeUniversalMvt.ControleTraCI, String libelle = "", decimal CoefPA = 1, Instructions InsExterieur = null)
         {
             List<MAJCBErreur> list = new List<MAJCBErreur>();
@@ -232,6 +232,7 @@ namespace norteRo.Metier.Mouvement
                 catch (CancelException)
                 {
                     ContexteMetier.RollBack();
+                    return new Tuple<bool, List<MAJCBErreur>>(false, list);
                 }
                 catch
                 {
