@@ -34,6 +34,21 @@ namespace Tests.norteRo
             return M;
         }
 
+        /// <summary>Modèle enregistré sur la grille, et réception fournisseur au magasin 16385, à remplir et enregistrer.</summary>
+        private static MetierEntrer Reception(DisposableContexteReplicateur Ctx, long NoGrille, out long NoCrit)
+        {
+            MetierModele.CritMod Crit;
+            MetierModele M = Modele(Ctx, NoGrille, out Crit);
+            M.Sauvegarde(Ctx, true);
+            NoCrit = Convert.ToInt64(Db.Scalar("SELECT no_critmod FROM critmod WHERE no_modele = @p0", M.GetModeleNoModele().Value));
+            MetierEntrer R = MetierEntrer.CreateReception(Ctx);
+            R.AddEntete(16385);
+            R.SetAllFlagType(global::RepCommon.TypeMvt.ReceptionFournisseur);
+            R.SetAllLibelle("Réception " + Db.Code());
+            R.SetAllDateEnt(DateTime.Today);
+            return R;
+        }
+
         private static bool Ean13Valide(string Code)
         {
             int S = 0;
@@ -102,16 +117,8 @@ namespace Tests.norteRo
             long[] Tailles = Grille(out NoGrille);
             using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
             {
-                MetierModele.CritMod Crit;
-                MetierModele M = Modele(Ctx, NoGrille, out Crit);
-                M.Sauvegarde(Ctx, true);
-                long NoCrit = Convert.ToInt64(Db.Scalar("SELECT no_critmod FROM critmod WHERE no_modele = @p0", M.GetModeleNoModele().Value));
-
-                MetierEntrer R = MetierEntrer.CreateReception(Ctx);
-                R.AddEntete(16385);
-                R.SetAllFlagType(global::RepCommon.TypeMvt.ReceptionFournisseur);
-                R.SetAllLibelle("Réception " + Db.Code());
-                R.SetAllDateEnt(DateTime.Today);
+                long NoCrit;
+                MetierEntrer R = Reception(Ctx, NoGrille, out NoCrit);
                 MetierEntrer.Detail D = R.AddLigne(Ctx, null, NoCrit, null)[0].AddDetail(Ctx, null, Tailles[1]);
                 D.Qte = 3;
                 D.PA = 10m;
@@ -137,15 +144,8 @@ namespace Tests.norteRo
             long[] Tailles = Grille(out NoGrille);
             using (DisposableContexteReplicateur Ctx = DisposableContexteReplicateur.Init(Tt, Daemon.CreateEnvironment()))
             {
-                MetierModele.CritMod Crit;
-                MetierModele M = Modele(Ctx, NoGrille, out Crit);
-                M.Sauvegarde(Ctx, true);
-                long NoCrit = Convert.ToInt64(Db.Scalar("SELECT no_critmod FROM critmod WHERE no_modele = @p0", M.GetModeleNoModele().Value));
-                MetierEntrer R = MetierEntrer.CreateReception(Ctx);
-                R.AddEntete(16385);
-                R.SetAllFlagType(global::RepCommon.TypeMvt.ReceptionFournisseur);
-                R.SetAllLibelle("Réception " + Db.Code());
-                R.SetAllDateEnt(DateTime.Today);
+                long NoCrit;
+                MetierEntrer R = Reception(Ctx, NoGrille, out NoCrit);
                 R.AddLigne(Ctx, null, NoCrit, null)[0].AddDetail(Ctx, null, Tailles[0]).Qte = 1;
                 R.Sauvegarde(Ctx);
                 object Maj = Db.Scalar("SELECT maj FROM entmvt WHERE no_entmvt = @p0", R.GetNoEntetes()[0]);
